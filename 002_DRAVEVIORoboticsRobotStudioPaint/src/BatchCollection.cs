@@ -1,0 +1,12 @@
+namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
+{
+    /// <summary>
+    /// Typed collection of batches.
+    /// </summary>
+    public class BatchCollection : BaseObjectCollection<Batch>
+    {
+        public BatchCollection()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
+{
+    /// <summary>
+    /// Specifice the changetype for report generation
+    /// </summary>
+    public enum ChangeType
+    {
+        /// <summary>
+        /// The kind of change made to an item, used when generating reports.
+        /// </summary>
+        EDIT,
+        NEW,
+        DELETE,
+        MIX
+    }
+}

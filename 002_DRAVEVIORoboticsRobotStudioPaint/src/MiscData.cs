@@ -1,0 +1,3 @@
+namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
+{
+}
