@@ -19,9 +19,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
     using System.Xml;
 
     using DRAVEVIO.Robotics.Math;
-    using DRAVEVIO.Robotics.RobotStudioPaint.Controls;
-    using DRAVEVIO.Robotics.RobotStudioPaint.ControlsAndDialogs;
-    using DRAVEVIO.Robotics.RobotStudioPaint.PaintApp;
     using DRAVEVIO.Robotics.RobotStudio;
     using DRAVEVIO.Robotics.RobotStudio.Controllers;
     using DRAVEVIO.Robotics.RobotStudio.Environment;

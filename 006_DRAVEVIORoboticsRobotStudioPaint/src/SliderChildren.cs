@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 
-namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Slider
+namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 {
     [ToolboxItem(true)]
     class MyButton : Button

@@ -1,0 +1,117 @@
+// Stand-in for the host program's virtual controller objects (DRAVEVIO.Robotics.RobotStudio.Stations): controllers, tasks, RAPID data, paths and instructions held in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DRAVEVIO.Robotics.Math;
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class RsIrc5Controller : ProjectObject
+    {
+        public RsIrc5Controller() { Tasks = new ProjectObjectCollection<RsTask>(this); }
+        public ProjectObjectCollection<RsTask> Tasks { get; }
+        public BrushColorCollection BrushIndicatorColors { get; } = new BrushColorCollection();
+        public string SystemId { get; set; } = Guid.NewGuid().ToString();
+    }
+
+    public partial class RsTask : ProjectObject
+    {
+        public RsTask()
+        {
+            DataDeclarations = new ProjectObjectCollection<RsDataDeclaration>(this);
+            PathProcedures = new ProjectObjectCollection<RsPathProcedure>(this);
+            Targets = new ProjectObjectCollection<RsTarget>(this);
+        }
+        public ProjectObjectCollection<RsDataDeclaration> DataDeclarations { get; }
+        public ProjectObjectCollection<RsPathProcedure> PathProcedures { get; }
+        public ProjectObjectCollection<RsTarget> Targets { get; }
+        public RsWorkObject ActiveWorkObject { get; set; }
+        public RsToolData ActiveTool { get; set; }
+        public RsPathProcedure ActivePathProcedure { get; set; }
+        public Mechanism Mechanism { get; set; }
+    }
+
+    public abstract partial class RsDataDeclaration : ProjectObject
+    {
+        public string ModuleName { get; set; } = "Module1";
+        public bool Local { get; set; }
+        public RsStorageType StorageType { get; set; } = RsStorageType.Persistent;
+    }
+
+    public enum RsStorageType { Persistent, Variable, Constant }
+
+    public partial class RsWorkObject : RsDataDeclaration
+    {
+        public RsWorkObject() { Frame = new Transform(this); ObjectFrame = new Transform(this); }
+        public Transform Frame { get; }
+        public Transform ObjectFrame { get; }
+        public bool RobotHold { get; set; }
+        public bool UserFrameProgrammed { get; set; } = true;
+        public string UserFrameMechanicalUnit { get; set; } = string.Empty;
+    }
+
+    public partial class RsToolData : RsDataDeclaration
+    {
+        public RsToolData() { Frame = new Transform(this); }
+        public Transform Frame { get; }
+        public bool RobotHold { get; set; } = true;
+    }
+
+    public abstract partial class RsTarget_Base { }
+
+    public partial class RsRobTarget : RsDataDeclaration
+    {
+        public RsRobTarget() { Frame = new Transform(this); }
+        public Transform Frame { get; }
+        public ExternalAxisValues ExternalAxes { get; set; } = new ExternalAxisValues();
+    }
+
+    public partial class RsJointTarget : RsDataDeclaration
+    {
+    }
+
+    /// <summary>A target: a robtarget placed relative to a work object.</summary>
+    public partial class RsTarget : ProjectObject
+    {
+        public RsTarget() { Transform = new Transform(this); }
+        public RsTarget(RsWorkObject workObject, RsRobTarget robTarget) : this() { WorkObject = workObject; RobTarget = robTarget; Name = robTarget?.Name; }
+        public RsWorkObject WorkObject { get; set; }
+        public RsRobTarget RobTarget { get; set; }
+        public Transform Transform { get; }
+    }
+
+    public partial class RsPathProcedure : ProjectObject
+    {
+        public RsPathProcedure() { Instructions = new ProjectObjectCollection<RsInstruction>(this); }
+        public RsPathProcedure(string name) : this() { Name = name; }
+        public ProjectObjectCollection<RsInstruction> Instructions { get; }
+        public string ModuleName { get; set; } = "Module1";
+        public bool Local { get; set; }
+    }
+
+    public partial class RsInstructionArgument : ProjectObject
+    {
+        public RsInstructionArgument(string name, string value) { Name = name; Value = value; }
+        public string Value { get; set; }
+        public bool Enabled { get; set; } = true;
+    }
+
+    public partial class RsInstruction : ProjectObject
+    {
+        public RsInstruction() { InstructionArguments = new ProjectObjectCollection<RsInstructionArgument>(this); }
+        public ProjectObjectCollection<RsInstructionArgument> InstructionArguments { get; }
+    }
+
+    public partial class RsMoveInstruction : RsInstruction
+    {
+        public MotionType MotionType { get; set; }
+    }
+
+    public partial class RsActionInstruction : RsInstruction
+    {
+    }
+
+    public partial class RsInstructionTemplate : ProjectObject
+    {
+    }
+}
