@@ -13,7 +13,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
     {
         public LogMessage(string text) : this(text, LogMessageSeverity.Information) { }
         public LogMessage(string text, LogMessageSeverity severity) { Text = text; Severity = severity; }
-        public LogMessage(string category, string text, LogMessageSeverity severity) : this(text, severity) { Category = category; }
+        public LogMessage(string text, string category, LogMessageSeverity severity) : this(text, severity) { Category = category; }
         public string Text { get; set; }
         public string Category { get; set; }
         public LogMessageSeverity Severity { get; set; }
@@ -113,6 +113,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
         public bool TryGetObjectFromName(string name, out T obj) { obj = this[name]; return obj != null; }
+        public bool TryGetInstructionArgument(string name, out T obj) => TryGetObjectFromName(name, out obj);
         object IList.this[int index] { get => items[index]; set => this[index] = (T)value; }
         bool IList.IsFixedSize => false;
         bool ICollection.IsSynchronized => false;
@@ -174,6 +175,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         }
         public static event EventHandler ActiveProjectChanged;
         public static UndoContext UndoContext { get; } = new UndoContext();
+        public List<ProjectDocument> Documents { get; } = new List<ProjectDocument>();
         public string FileInfo { get; set; }
     }
 
@@ -183,20 +185,20 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public static SelectionContainer SelectedObjects { get; } = new SelectionContainer();
     }
 
-    public partial class SelectionContainer : IEnumerable<ProjectObject>
+    public partial class SelectionContainer : IEnumerable<object>
     {
-        private readonly List<ProjectObject> items = new List<ProjectObject>();
+        private readonly List<object> items = new List<object>();
         public event EventHandler SelectionChanged;
         public int Count => items.Count;
-        public ProjectObject this[int i] => items[i];
-        public ProjectObject SingleSelectedObject => items.Count == 1 ? items[0] : null;
-        public ProjectObject LastSelectedObject => items.LastOrDefault();
-        public void Add(ProjectObject o) { if (!items.Contains(o)) items.Add(o); SelectionChanged?.Invoke(this, EventArgs.Empty); }
-        public void Remove(ProjectObject o) { items.Remove(o); SelectionChanged?.Invoke(this, EventArgs.Empty); }
+        public object this[int i] => items[i];
+        public object SingleSelectedObject => items.Count == 1 ? items[0] : null;
+        public object LastSelectedObject => items.LastOrDefault();
+        public void Add(object o) { if (!items.Contains(o)) items.Add(o); SelectionChanged?.Invoke(this, EventArgs.Empty); }
+        public void Remove(object o) { items.Remove(o); SelectionChanged?.Invoke(this, EventArgs.Empty); }
         public void Clear() { items.Clear(); SelectionChanged?.Invoke(this, EventArgs.Empty); }
-        public bool Contains(ProjectObject o) => items.Contains(o);
+        public bool Contains(object o) => items.Contains(o);
         public IEnumerable<T> GetItems<T>() => items.OfType<T>();
-        public IEnumerator<ProjectObject> GetEnumerator() => items.GetEnumerator();
+        public IEnumerator<object> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
     }
 
@@ -223,6 +225,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public int EditDecimals { get; set; }
         public double ConvertFromSI(double value) => value * Factor;
         public double ConvertToSI(double value) => value / Factor;
+        public string ConvertFromSIToDisplayString(double value, int decimals) => System.Math.Round(ConvertFromSI(value), decimals).ToString(System.Globalization.CultureInfo.InvariantCulture);
         public string ConvertFromSIToDisplayString(double value) => System.Math.Round(ConvertFromSI(value), EditDecimals).ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
@@ -236,6 +239,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public static Quantity Angle { get; } = new Quantity(BuiltinQuantity.Angle, new MeasuringUnit(180 / System.Math.PI, 2));
         public static Quantity Time { get; } = new Quantity(BuiltinQuantity.Time, new MeasuringUnit(1, 3));
         public static Quantity Speed { get; } = new Quantity(BuiltinQuantity.Speed, new MeasuringUnit(1000, 2));
+        public event EventHandler ActiveMeasuringUnitChanged;
         public static Quantity GetBuiltinQuantity(BuiltinQuantity q) => q == BuiltinQuantity.Length ? Length : q == BuiltinQuantity.Angle ? Angle : q == BuiltinQuantity.Time ? Time : q == BuiltinQuantity.Speed ? Speed : None;
     }
 
@@ -248,10 +252,70 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public static object GetDefaultValue(string category, string name) => defaults.TryGetValue(category + "/" + name, out var v) ? v : null;
         public static void SetValue(string category, string name, object value) => values[category + "/" + name] = value;
         public static void SetDefaultValue(string category, string name, object value) => defaults[category + "/" + name] = value;
+        public static string Language { get; set; } = "en";
+        public static void Save() { }
+    }
+
+    /// <summary>Where the host program is installed.</summary>
+    public static partial class ApiConfiguration
+    {
+        public static string BinDirectory => AppDomain.CurrentDomain.BaseDirectory;
+        public static string BuildTag => "stand-in";
+        /// <summary>The file in the language of the host's options (baseDir/lang/file) if it exists, else baseDir/file.</summary>
+        public static string FindLocalizedFile(string baseDir, string fileName)
+        {
+            var localized = System.IO.Path.Combine(baseDir, Options.Language, fileName);
+            return System.IO.File.Exists(localized) ? localized : System.IO.Path.Combine(baseDir, fileName);
+        }
+    }
+
+    public partial class ExceptionLogMessage : LogMessage
+    {
+        public ExceptionLogMessage(string text, string category, Exception exception) : base(text + ": " + exception?.Message, category, LogMessageSeverity.Error) { Exception = exception; }
+        public Exception Exception { get; }
+    }
+
+    public enum ProjectDocumentType { Data, Library, Geometry, Other }
+
+    /// <summary>A file stored in the station.</summary>
+    public partial class ProjectDocument
+    {
+        private byte[] data;
+        public ProjectDocument(string name, ProjectDocumentType type, byte[] data) { Name = name; Type = type; this.data = data; }
+        public string Name { get; set; }
+        public ProjectDocumentType Type { get; set; }
+        public byte[] GetData() => data;
+        public void SetData(byte[] value) => data = value;
+    }
+
+    /// <summary>Sorts strings with embedded numbers by their numeric value (a2 before a10).</summary>
+    public static partial class UIServices
+    {
+        public static readonly Comparison<string> NaturalOrderSorter = (a, b) =>
+        {
+            int i = 0, j = 0;
+            while (i < a.Length && j < b.Length)
+            {
+                if (char.IsDigit(a[i]) && char.IsDigit(b[j]))
+                {
+                    int si = i, sj = j;
+                    while (i < a.Length && char.IsDigit(a[i])) i++;
+                    while (j < b.Length && char.IsDigit(b[j])) j++;
+                    int c = decimal.Parse(a.Substring(si, i - si)).CompareTo(decimal.Parse(b.Substring(sj, j - sj)));
+                    if (c != 0) return c;
+                }
+                else
+                {
+                    int c = char.ToLowerInvariant(a[i]).CompareTo(char.ToLowerInvariant(b[j]));
+                    if (c != 0) return c;
+                    i++; j++;
+                }
+            }
+            return (a.Length - i).CompareTo(b.Length - j);
+        };
     }
 }
 
-namespace DRAVEVIO.Robotics.RobotStudio.Controllers { internal static class NamespaceHolder { } }
 namespace DRAVEVIO.Robotics.RobotStudio.UI { internal static class NamespaceHolder { } }
 namespace RobotStudio.API.Internal
 {
@@ -270,4 +334,3 @@ namespace RobotStudio.API.Internal
         GfxObjectState GetGfx();
     }
 }
-namespace RobotStudio.Services.RobApi { internal static class NamespaceHolder { } }

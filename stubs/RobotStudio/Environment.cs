@@ -22,7 +22,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     /// <summary>A control of a ribbon group or menu, found by its id.</summary>
     public abstract partial class CommandBarControl
     {
-        protected CommandBarControl(string id) { Id = id; }
+        internal static readonly Dictionary<string, CommandBarControl> Registry = new Dictionary<string, CommandBarControl>();
+        protected CommandBarControl(string id) { Id = id; if (id != null) Registry[id] = this; }
         public string Id { get; }
         public string Caption { get; set; }
         public string HelpText { get; set; }
@@ -33,10 +34,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
     public partial class CommandBarButton : CommandBarControl
     {
-        private static readonly Dictionary<string, CommandBarButton> registry = new Dictionary<string, CommandBarButton>();
-        public CommandBarButton(string id, string caption) : base(id) { Caption = caption; registry[id] = this; }
+        public CommandBarButton(string id, string caption) : base(id) { Caption = caption; }
         public CommandBarButton(string id) : this(id, id) { }
-        public static CommandBarButton FromID(string id) => registry.TryGetValue(id, out var b) ? b : null;
+        public static CommandBarButton FromID(string id) => Registry.TryGetValue(id, out var b) ? b as CommandBarButton : null;
+        /// <summary>The enabled state that the command's UpdateCommandUI handlers give.</summary>
+        public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled }; UpdateCommandUI?.Invoke(this, u); return u.Enabled; } }
         public bool Checked { get; set; }
         public System.Drawing.Image Image { get; set; }
         public event EventHandler<ExecuteCommandEventArgs> ExecuteCommand;
@@ -52,22 +54,144 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
     public partial class CommandBarControlCollection : List<CommandBarControl>
     {
+        public CommandBarControl this[string id] => this.FirstOrDefault(c => c.Id == id);
+        public bool Contains(string id) => this[id] != null;
+        public bool Remove(string id) { var c = this[id]; return c != null && Remove(c); }
     }
 
     public partial class CommandBarPopup : CommandBarControl
     {
         public CommandBarPopup(string id, string caption) : base(id) { Caption = caption; }
         public CommandBarPopup(string id) : this(id, id) { }
+        public static CommandBarPopup FromID(string id) => Registry.TryGetValue(id, out var b) ? b as CommandBarPopup : null;
         public CommandBarControlCollection Controls { get; } = new CommandBarControlCollection();
     }
 
     public partial class CommandBarComboBox : CommandBarControl
     {
         public CommandBarComboBox(string id) : base(id) { }
+        public static CommandBarComboBox FromID(string id) => Registry.TryGetValue(id, out var b) ? b as CommandBarComboBox : null;
     }
 
     public partial class CommandBarCustomControl : CommandBarControl
     {
         public CommandBarCustomControl(string id) : base(id) { }
+        public CommandBarCustomControl(string id, string caption, object control) : base(id) { Caption = caption; Control = control; }
+        public object Control { get; set; }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    /// <summary>A window of the host: a tool window docked at a side, or a document window in the middle.</summary>
+    public abstract partial class Window
+    {
+        protected Window(string id, System.Windows.Forms.Control control, string caption) { Id = id; Control = control; Caption = caption; }
+        public string Id { get; }
+        public System.Windows.Forms.Control Control { get; set; }
+        public string Caption { get; set; }
+        public bool Visible { get; set; } = true;
+        public object Tag { get; set; }
+        public event EventHandler Closed;
+        public void Close() { UIEnvironment.Windows.Remove(this); }
+        internal void OnClosed() => Closed?.Invoke(this, EventArgs.Empty);
+    }
+
+    public partial class ToolWindow : Window
+    {
+        public ToolWindow(string id, System.Windows.Forms.Control control, string caption) : base(id, control, caption) { }
+        public ToolWindow(string id) : this(id, null, id) { }
+    }
+
+    public partial class DocumentWindow : Window
+    {
+        public bool ActiveTab { get; set; }
+        /// <summary>Shows or hides the tab page of the window's tab control whose name is id.</summary>
+        public void SetTabVisibility(string id, bool visible)
+        {
+            if (Control is System.Windows.Forms.TabControl tabs && tabs.TabPages[id] is System.Windows.Forms.TabPage page && !visible) tabs.TabPages.Remove(page);
+        }
+        public DocumentWindow(string id, System.Windows.Forms.Control control, string caption) : base(id, control, caption) { }
+        public DocumentWindow(string id) : this(id, null, id) { }
+    }
+
+    public enum DockStyle { Left, Right, Top, Bottom, Fill }
+
+    public partial class WindowCollection : IList<Window>
+    {
+        private readonly List<Window> items = new List<Window>();
+        public event EventHandler Changed;
+        public int Count => items.Count;
+        public Window this[string id] => items.FirstOrDefault(w => w.Id == id);
+        public void Add(Window w) { if (!items.Contains(w)) items.Add(w); Changed?.Invoke(this, EventArgs.Empty); }
+        public void AddDocked(Window w, DockStyle dock) => Add(w);
+        public void AddDocked(Window w, DockStyle dock, Window relativeTo) => Add(w);
+        public void AddTabbed(Window w, Window relativeTo) => Add(w);
+        public bool Remove(Window w) { bool r = items.Remove(w); if (r) { w.OnClosed(); Changed?.Invoke(this, EventArgs.Empty); } return r; }
+        public bool Contains(Window w) => items.Contains(w);
+        public bool Contains(string id) => items.Any(w => w.Id == id);
+        public Window[] FindWindows(string id) => items.Where(w => w.Id == id).ToArray();
+        public Window this[int i] { get => items[i]; set => items[i] = value; }
+        public int IndexOf(Window w) => items.IndexOf(w);
+        public void Insert(int i, Window w) => items.Insert(i, w);
+        public void RemoveAt(int i) => Remove(items[i]);
+        public void Clear() { foreach (var w in items.ToList()) Remove(w); }
+        public void CopyTo(Window[] a, int i) => items.CopyTo(a, i);
+        public bool IsReadOnly => false;
+        public IEnumerator<Window> GetEnumerator() => items.GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => items.GetEnumerator();
+    }
+
+    /// <summary>The host's main window model: windows, ribbon tabs and command events. The host example draws it.</summary>
+    public static partial class UIEnvironment
+    {
+        public static WindowCollection Windows { get; } = new WindowCollection();
+        public static System.Windows.Forms.Form MainWindow { get; set; }
+        public static CommandBar QuickAccessToolBar { get; } = new CommandBar();
+        public static ApplicationMenu ApplicationMenu { get; } = new ApplicationMenu();
+        public static VisualStyle VisualStyle { get; } = new VisualStyle();
+        public static event EventHandler Exiting;
+        /// <summary>Closes the host: raises Exiting and closes the main window.</summary>
+        public static void Exit(bool force = false) { Exiting?.Invoke(null, EventArgs.Empty); MainWindow?.Close(); }
+    }
+
+    public partial class CommandBar
+    {
+        public CommandBarControlCollection Controls { get; } = new CommandBarControlCollection();
+    }
+
+    public partial class ApplicationMenu : CommandBar
+    {
+        public CommandBarControl ActiveBackstageControl { get; set; }
+    }
+
+    public enum Theme { Default, Light, Dark, Black, Blue }
+    public enum ThemeColor { PortalBackground, ControlBackground, Text, DockingHotTab, DockPanelSplitter }
+
+    public partial class VisualStyle
+    {
+        public Theme Theme { get; set; } = Theme.Default;
+        public event EventHandler ThemeChanged;
+        public System.Drawing.Color GetThemeColor(ThemeColor c) =>
+            c == ThemeColor.Text ? (Theme == Theme.Dark || Theme == Theme.Black ? System.Drawing.Color.White : System.Drawing.Color.Black)
+            : Theme == Theme.Dark || Theme == Theme.Black ? System.Drawing.Color.FromArgb(45, 45, 48) : System.Drawing.SystemColors.Control;
+    }
+
+    /// <summary>Opens the host's text comparison window.</summary>
+    public static partial class RobotStudioWindows
+    {
+        public static DocumentWindow ShowDiffWindow(string leftCaption, string leftText, string rightCaption, string rightText)
+        {
+            var tabs = new System.Windows.Forms.TabControl { Dock = System.Windows.Forms.DockStyle.Fill };
+            foreach (var (cap, text) in new[] { (leftCaption, leftText), (rightCaption, rightText) })
+            {
+                var page = new System.Windows.Forms.TabPage(cap) { Name = cap };
+                page.Controls.Add(new System.Windows.Forms.TextBox { Multiline = true, ReadOnly = true, Dock = System.Windows.Forms.DockStyle.Fill, Text = text });
+                tabs.TabPages.Add(page);
+            }
+            var w = new DocumentWindow("DiffWindow", tabs, leftCaption + " / " + rightCaption);
+            UIEnvironment.Windows.Add(w);
+            return w;
+        }
     }
 }

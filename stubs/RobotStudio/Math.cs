@@ -15,12 +15,12 @@ namespace DRAVEVIO.Robotics.Math
 
     public struct Vector2
     {
-        public double x, y;
-        public Vector2(double x, double y) { this.x = x; this.y = y; }
-        public double Length() => System.Math.Sqrt(x * x + y * y);
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public override string ToString() => $"[{x},{y}]";
+        public double u, v;
+        public Vector2(double u, double v) { this.u = u; this.v = v; }
+        public double Length() => System.Math.Sqrt(u * u + v * v);
+        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.u + b.u, a.v + b.v);
+        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.u - b.u, a.v - b.v);
+        public override string ToString() => $"[{u},{v}]";
     }
 
     public struct Vector3
@@ -29,6 +29,7 @@ namespace DRAVEVIO.Robotics.Math
         public Vector3(double x, double y, double z) { this.x = x; this.y = y; this.z = z; }
         public Vector3(double v) : this(v, v, v) { }
         public Vector3(Vector3 v) : this(v.x, v.y, v.z) { }
+        public Vector3(Vector4 v) : this(v.x, v.y, v.z) { }
         public static Vector3 UnitX => new Vector3(1, 0, 0);
         public static Vector3 UnitY => new Vector3(0, 1, 0);
         public static Vector3 UnitZ => new Vector3(0, 0, 1);

@@ -36,12 +36,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public string ModuleName { get; set; } = "Module1";
         public bool Local { get; set; }
         public RsStorageType StorageType { get; set; } = RsStorageType.Persistent;
+        /// <summary>The RAPID data type name, e.g. wobjdata.</summary>
+        public virtual string DataType => "num";
     }
 
     public enum RsStorageType { Persistent, Variable, Constant }
 
     public partial class RsWorkObject : RsDataDeclaration
     {
+        public override string DataType => "wobjdata";
         public RsWorkObject() { Frame = new Transform(this); ObjectFrame = new Transform(this); }
         public Transform Frame { get; }
         public Transform ObjectFrame { get; }
@@ -52,6 +55,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsToolData : RsDataDeclaration
     {
+        public override string DataType => "tooldata";
         public RsToolData() { Frame = new Transform(this); }
         public Transform Frame { get; }
         public bool RobotHold { get; set; } = true;
@@ -61,6 +65,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsRobTarget : RsDataDeclaration
     {
+        public override string DataType => "robtarget";
         public RsRobTarget() { Frame = new Transform(this); }
         public Transform Frame { get; }
         public ExternalAxisValues ExternalAxes { get; set; } = new ExternalAxisValues();
@@ -68,6 +73,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsJointTarget : RsDataDeclaration
     {
+        public override string DataType => "jointtarget";
     }
 
     /// <summary>A target: a robtarget placed relative to a work object.</summary>

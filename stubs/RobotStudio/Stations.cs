@@ -7,7 +7,7 @@ using DRAVEVIO.Robotics.Math;
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public enum MotionType { Linear, Joint, Circular, Undefined }
-    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device }
+    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device, Other }
 
     /// <summary>A station: the open project with its graphic components and robot controllers.</summary>
     public partial class Station : Project
@@ -96,9 +96,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public MechanismType MechanismType { get; set; }
     }
 
-    public partial class TemporaryGraphic
-    {
-    }
 
     public partial class Body : ProjectObject
     {

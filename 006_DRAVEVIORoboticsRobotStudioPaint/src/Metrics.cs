@@ -4,7 +4,7 @@
  */
 using System.Windows.Forms;
 
-namespace DRAVEVIO.Robotics.Paint.RSPaintPP
+namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 {
     public class Metrics
     {

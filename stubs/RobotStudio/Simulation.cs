@@ -1,0 +1,23 @@
+// Stand-in for the host program's simulation control (DRAVEVIO.Robotics.RobotStudio.Stations): the simulator's state.
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public enum SimulationState { Stopped, Running, Paused }
+
+    public static partial class Simulator
+    {
+        public static SimulationState State { get; set; } = SimulationState.Stopped;
+    }
+}
+
+namespace DRAVEVIO.Robotics.Math
+{
+    /// <summary>A plane given by its normal and a point on it.</summary>
+    public partial struct Plane
+    {
+        public Plane(Vector3 normal, Vector3 point) { normal.Normalize(); Normal = normal; Point = point; }
+        public Vector3 Normal { get; }
+        public Vector3 Point { get; }
+        public Vector3 ProjectPoint(Vector3 p) => p - Normal * (p - Point).Dot(Normal);
+        public double GetDistance(Vector3 p) => (p - Point).Dot(Normal);
+    }
+}
