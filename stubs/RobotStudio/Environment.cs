@@ -93,6 +93,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public bool Visible { get; set; } = true;
         public object Tag { get; set; }
         public event EventHandler Closed;
+        /// <summary>The ribbon tabs (by id) with which this window is shown.</summary>
+        public HashSet<string> VisibleWithTabs { get; } = new HashSet<string>();
+        /// <summary>Shows the window with a ribbon tab, or a tab page of its tab control, whose id is given.</summary>
+        public void SetTabVisibility(string id, bool visible)
+        {
+            if (visible) VisibleWithTabs.Add(id); else VisibleWithTabs.Remove(id);
+            if (Control is System.Windows.Forms.TabControl tabs && tabs.TabPages[id] is System.Windows.Forms.TabPage page && !visible) tabs.TabPages.Remove(page);
+        }
+        public void SetTabVisibility(RibbonTab tab, bool visible) => SetTabVisibility(tab?.Id, visible);
         public void Close() { UIEnvironment.Windows.Remove(this); }
         internal void OnClosed() => Closed?.Invoke(this, EventArgs.Empty);
     }
@@ -106,11 +115,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public partial class DocumentWindow : Window
     {
         public bool ActiveTab { get; set; }
-        /// <summary>Shows or hides the tab page of the window's tab control whose name is id.</summary>
-        public void SetTabVisibility(string id, bool visible)
-        {
-            if (Control is System.Windows.Forms.TabControl tabs && tabs.TabPages[id] is System.Windows.Forms.TabPage page && !visible) tabs.TabPages.Remove(page);
-        }
         public DocumentWindow(string id, System.Windows.Forms.Control control, string caption) : base(id, control, caption) { }
         public DocumentWindow(string id) : this(id, null, id) { }
     }
@@ -146,6 +150,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public static partial class UIEnvironment
     {
         public static WindowCollection Windows { get; } = new WindowCollection();
+        public static RibbonTabCollection RibbonTabs { get; } = new RibbonTabCollection();
+        public static List<RibbonContextTabGroup> RibbonContextualTabs { get; } = new List<RibbonContextTabGroup>();
+        public static List<RibbonContextTabGroup> VisibleRibbonContextualTabs { get; } = new List<RibbonContextTabGroup>();
+        private static RibbonTab activeTab;
+        /// <summary>The tab shown; setting it raises ActiveRibbonTabChanging and ActiveRibbonTabChanged.</summary>
+        public static RibbonTab ActiveRibbonTab
+        {
+            get => activeTab ?? RibbonTabs.FirstOrDefault();
+            set { ActiveRibbonTabChanging?.Invoke(null, EventArgs.Empty); activeTab = value; ActiveRibbonTabChanged?.Invoke(null, EventArgs.Empty); }
+        }
+        public static RibbonTab ActiveNonContextualRibbonTab => RibbonTabs.Contains(ActiveRibbonTab) ? ActiveRibbonTab : RibbonTabs.FirstOrDefault();
+        public static event EventHandler ActiveRibbonTabChanging;
+        public static event EventHandler ActiveRibbonTabChanged;
         public static System.Windows.Forms.Form MainWindow { get; set; }
         public static CommandBar QuickAccessToolBar { get; } = new CommandBar();
         public static ApplicationMenu ApplicationMenu { get; } = new ApplicationMenu();
@@ -193,5 +210,61 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             UIEnvironment.Windows.Add(w);
             return w;
         }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    public enum RibbonControlLayout { Small, Medium, Large }
+
+    /// <summary>A group of controls on a ribbon tab.</summary>
+    public partial class RibbonGroup
+    {
+        public RibbonGroup(string id, string caption) { Id = id; Caption = caption; }
+        public RibbonGroup(string id) : this(id, id) { }
+        public string Id { get; }
+        public string Caption { get; set; }
+        public bool Visible { get; set; } = true;
+        public CommandBarControlCollection Controls { get; } = new CommandBarControlCollection();
+        public Dictionary<CommandBarControl, RibbonControlLayout[]> Layouts { get; } = new Dictionary<CommandBarControl, RibbonControlLayout[]>();
+        public void SetControlLayout(CommandBarControl control, RibbonControlLayout layout) => Layouts[control] = new[] { layout };
+        public void SetControlLayout(CommandBarControl control, RibbonControlLayout[] layouts) => Layouts[control] = layouts;
+    }
+
+    public partial class RibbonGroupCollection : List<RibbonGroup>
+    {
+        public RibbonGroup this[string id] => this.FirstOrDefault(g => g.Id == id);
+        public bool Contains(string id) => this[id] != null;
+    }
+
+    /// <summary>A tab of the host's ribbon.</summary>
+    public partial class RibbonTab
+    {
+        public RibbonTab(string id, string caption) { Id = id; Caption = caption; }
+        public string Id { get; }
+        public string Caption { get; set; }
+        public bool Visible { get; set; } = true;
+        public RibbonGroupCollection Groups { get; } = new RibbonGroupCollection();
+        public override string ToString() => Caption;
+    }
+
+    public partial class RibbonTabCollection : List<RibbonTab>
+    {
+        public RibbonTab this[string id] => this.FirstOrDefault(t => t.Id == id);
+        public bool Contains(string id) => this[id] != null;
+    }
+
+    /// <summary>Tabs that the host shows for a kind of selected object.</summary>
+    public partial class RibbonContextTabGroup
+    {
+        public RibbonContextTabGroup(string id, string caption) { Id = id; Caption = caption; }
+        public string Id { get; }
+        public string Caption { get; set; }
+        public RibbonTabCollection RibbonTabs { get; } = new RibbonTabCollection();
+    }
+
+    public partial class CommandBarSeparator : CommandBarControl
+    {
+        public CommandBarSeparator() : base(null) { }
     }
 }

@@ -1,0 +1,78 @@
+// Stand-in for the host program (DRAVEVIO RobotStudio): opens an example station, loads the add-in named on the command line
+// (OnLoad, CanActivate, OnActivate) and shows the ribbon, windows and output log that the add-in registered.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+
+namespace HostExample
+{
+    public static class Program
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            string addIn = args.Select(a => a.StartsWith("/defaultpowerpac:") ? a.Substring(17).Trim('"') : a).FirstOrDefault(a => a.Length > 0);
+            Project.ActiveProject = CreateStation();
+            var window = new HostWindow();
+            UIEnvironment.MainWindow = window;
+            if (addIn != null) LoadAddIn(addIn);
+            window.ShowRibbon();
+            Application.Run(window);
+        }
+
+        /// <summary>A station with one running paint controller (task T_ROB1, a work object, a tool) and one box workpiece.</summary>
+        public static Station CreateStation()
+        {
+            var station = new Station { Name = "Example station" };
+            var controller = new RsIrc5Controller { Name = "PaintController", SystemState = SystemState.Running };
+            var task = new RsTask { Name = "T_ROB1" };
+            var wobj = new RsWorkObject { Name = "wobj1" };
+            var tool = new RsToolData { Name = "tool1" };
+            task.DataDeclarations.Add(wobj);
+            task.DataDeclarations.Add(tool);
+            task.ActiveWorkObject = wobj;
+            task.ActiveTool = tool;
+            controller.Tasks.Add(task);
+            station.Irc5Controllers.Add(controller);
+            station.ActiveTask = task;
+            var box = new Part { Name = "Box" };
+            box.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(1, 0, 0)), new Vector3(0.5, 0.4, 0.3)));
+            station.GraphicComponents.Add(box);
+            return station;
+        }
+
+        /// <summary>Creates each add-in class of the assembly and runs OnLoad, CanActivate and OnActivate, logging refusals and exceptions.</summary>
+        public static void LoadAddIn(string path)
+        {
+            if (!File.Exists(path)) path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
+            try
+            {
+                var assembly = Assembly.LoadFrom(path);
+                foreach (var type in assembly.GetTypes().Where(t => typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract))
+                {
+                    var addIn = (HostedAddInBase)Activator.CreateInstance(type);
+                    addIn.OnLoad();
+                    if (!addIn.CanActivate(out string reason))
+                    {
+                        Logger.AddMessage($"{type.Name} cannot be activated: {reason}", LogMessageSeverity.Warning);
+                        continue;
+                    }
+                    Logger.AddMessage($"{type.Name} can be activated.");
+                    if (!addIn.OnActivate())
+                        Logger.AddMessage($"{type.Name} was not activated.", LogMessageSeverity.Warning);
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.AddMessage($"Loading {path} failed: {(e as ReflectionTypeLoadException)?.LoaderExceptions.FirstOrDefault()?.Message ?? e.ToString()}", LogMessageSeverity.Error);
+            }
+        }
+    }
+}
