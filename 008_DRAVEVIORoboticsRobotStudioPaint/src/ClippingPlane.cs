@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
 using System.Linq;
 

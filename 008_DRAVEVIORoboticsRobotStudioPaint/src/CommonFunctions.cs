@@ -15,7 +15,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Threading;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Properties;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
 {

@@ -23,6 +23,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// <summary>
         /// Unknown
         /// </summary>
-        Unknown
+        Unknown,
+        FirstCurve,
+        MiddleCurve,
+        LastCurve
     }
 }

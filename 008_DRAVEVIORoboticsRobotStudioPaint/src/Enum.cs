@@ -2,9 +2,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
 {
     using DRAVEVIO.Robotics.Math;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
-    using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Path.CSF;
-    using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Path.Model;
-    using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Utility;
 
     #region Mesh Computing Enum
     /// <summary>
@@ -176,6 +173,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// After filtering Sub Parts, no parts are left
         /// </summary>
         SubPartsFiltered,
+
+        PassedSpaceLimit,
     }
 
     /// <summary>
@@ -310,6 +309,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// Profile of the brush is not be required when using library brushes.
         /// </summary>
         Exclude,
+
+        NotComplete,
     }
 
     /// <summary>
@@ -377,7 +378,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// <summary>
         /// Refers to data item defined inline.
         /// </summary>
-        Inline
+        Inline,
+        System,
+        Module,
+        RobTargetOnly
     }
 
     #endregion Operator Enum

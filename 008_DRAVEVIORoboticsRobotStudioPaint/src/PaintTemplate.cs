@@ -822,7 +822,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// <summary>
         /// Corner4 -> P4 in path
         /// </summary>
-        Corner4
+        Corner4,
+        TopLeft,
+        TopRight,
+        BottomLeft,
+        BottomRight,
+        C,
+        D
     }
 
     /// <summary>
@@ -845,7 +851,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// Shortest Edge
         /// </summary>
         [System.Xml.Serialization.XmlEnum("SHORT")]
-        Short
+        Short,
+        Auto,
+        AlongWidth,
+        PerpendicularToWidth,
+        LongEdge,
+        MiddleEdge,
+        ShortEdge,
+        X,
+        Y,
+        Z
     }
 
     /// <summary>
@@ -860,6 +875,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// <summary>
         /// Regular pattern
         /// </summary>
-        Regular
+        Regular,
+        InteriorPaint,
+        NormalPainting,
+        AirHoleLine,
+        PaintL,
+        MoveL,
+        SprayGun,
+        StateStayOn,
+        Bell,
+        Normal
     }
 }

@@ -2,7 +2,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using System;
 
 using System.Linq;

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Properties;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.Process

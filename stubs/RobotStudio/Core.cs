@@ -161,7 +161,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         }
     }
 
-    public enum CancelUndoStepType { Rollback, Keep }
+    public enum CancelUndoStepType { Rollback, Keep, Commit, DoNotExecute }
 
     /// <summary>The open project; a station is the project the host works on.</summary>
     public partial class Project : ProjectObject

@@ -1,9 +1,7 @@
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.RobotStudio.Diagnostics;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Properties;
 using System;
 using System.Collections.Generic;

@@ -7,16 +7,13 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.Process.ExceptionHandler;
-using DRAVEVIO.Robotics.RobotStudioPaint.Process.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Properties;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PublicMethod;
 using RobotStudio.API;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
 {
+    using BoundingBox = DRAVEVIO.Robotics.Math.BoundingBox;
 #region "Public class"
 
     /// <summary>
@@ -120,7 +117,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                     }
                     foreach (DRAVEVIO.Robotics.RobotStudio.Stations.Part part in partList)
                     {
-                        GraphicComponentGroup gcg = CommonFunctions.RetrieveGraphicComponentGroup(part.Parent.Name);
+                        GraphicComponentGroup gcg = CommonFunctions.RetrieveGraphicComponentGroup(part.Parent.Name, false);
                         Part newPart = new Part();
                         // The global matrix is set first and the local matrix after it, both
                         // copied from the source part, so the bodies keep their world position

@@ -2,8 +2,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
 {
     using DRAVEVIO.Robotics.Math;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
-    using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Mesh;
-    using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Utility;
     using DRAVEVIO.Robotics.RobotStudioPaint.Process;
     using System;
     using System.Collections.Generic;

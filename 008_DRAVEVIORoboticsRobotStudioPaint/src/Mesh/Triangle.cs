@@ -2,7 +2,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
 {
     using DRAVEVIO.Robotics.Math;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
-    using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Mesh;
     using System;
     using System.Collections.Generic;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
@@ -129,7 +128,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Path
                 List<Vector3[]> Lo_Planes;
 
                 Lo_Planes = ClippingPlane.CalculateClippingPlane(trans, ori, minCorner, maxCorner,
-                        totalClippingNumber, clippingDistance, pitch, isFlap, token: token);
+                        totalClippingNumber, clippingDistance, pitch, isFlap, false, token: token);
 
 
                 //Get the curve on the model
@@ -154,7 +153,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Path
             out PaintMeshModel2 paintMM, out IList<Vector3> verticesList, System.Threading.CancellationToken token = new System.Threading.CancellationToken())
         {
             //Retrieve the CAD model list from selection
-            Collection<ProjectObject> partList = CommonFunctions.RetrievePartListFromSelection();
+            IList<ProjectObject> partList = CommonFunctions.RetrievePartListFromSelection();
 
             // All selected parts are merged into one mesh model so one bounding box covers them
             // all.
