@@ -1163,7 +1163,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                                     // Components are removed only when a dispatcher is passed. The
                                     // removal runs synchronously on that dispatcher's thread, and
                                     // the loop goes backwards so the indices stay valid.
-                                    currentDispatcher?.Invoke(new Action(() =>
+                                    currentDispatcher?.Invoke(DispatcherPriority.Send, new Action(() =>
                                     {
                                         for (int i = myGCGroup.GraphicComponents.Count - 1; i >= 0; i--)
                                         {

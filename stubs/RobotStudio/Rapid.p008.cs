@@ -21,19 +21,22 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public double[] GetExternalAxisJointValues() => new double[0];
 
         private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-        private IEnumerable<(string Name, string Module)> Symbols =>
-            DataDeclarations.Select(d => (d.Name, d.ModuleName)).Concat(PathProcedures.Select(p => (p.Name, p.ModuleName)));
+        private IEnumerable<(string Name, string Module, bool Local)> Symbols =>
+            DataDeclarations.Select(d => (d.Name, d.ModuleName, d.Local)).Concat(PathProcedures.Select(p => (p.Name, p.ModuleName, p.Local)));
+        /// <summary>Seen from a module: its own symbols first, then the global ones of other modules.</summary>
+        private static T InScope<T>(IEnumerable<T> items, Func<T, (string Name, string Module, bool Local)> s, string name, string module) =>
+            items.Where(i => Same(s(i).Name, name) && (Same(s(i).Module, module) || !s(i).Local)).OrderBy(i => Same(s(i).Module, module) ? 0 : 1).FirstOrDefault();
         private static bool IsIdentifier(string name) => name != null && Regex.IsMatch(name, "^[A-Za-z][A-Za-z0-9_]{0,31}$");
 
         public bool IsValidRapidNameInTaskScope(string name) => IsIdentifier(name) && !Symbols.Any(s => Same(s.Name, name));
-        public bool IsValidRapidNameInModuleScope(string moduleName, string name) => IsIdentifier(name) && !Symbols.Any(s => Same(s.Name, name) && Same(s.Module, moduleName));
+        public bool IsValidRapidNameInModuleScope(string moduleName, string name) => IsIdentifier(name) && InScope(Symbols, s => s, name, moduleName).Name == null;
         /// <summary>baseName + separator + the first multiple of step that gives a name free in the task.</summary>
         public string GetValidRapidName(string baseName, string separator, int step)
         {
             for (int n = step; ; n += step) if (IsValidRapidNameInTaskScope(baseName + separator + n)) return baseName + separator + n;
         }
-        public RsPathProcedure FindPathProcedureFromModuleScope(string name, string moduleName) => PathProcedures.FirstOrDefault(p => Same(p.Name, name) && Same(p.ModuleName, moduleName));
-        public RsDataDeclaration FindDataDeclarationFromModuleScope(string name, string moduleName) => DataDeclarations.FirstOrDefault(d => Same(d.Name, name) && Same(d.ModuleName, moduleName));
+        public RsPathProcedure FindPathProcedureFromModuleScope(string name, string moduleName) => InScope(PathProcedures, p => (p.Name, p.ModuleName, p.Local), name, moduleName);
+        public RsDataDeclaration FindDataDeclarationFromModuleScope(string name, string moduleName) => InScope(DataDeclarations, d => (d.Name, d.ModuleName, d.Local), name, moduleName);
         public RsTarget[] FindTargetsByWorkObject(RsWorkObject workObject) => Targets.Where(t => t.WorkObject == workObject).ToArray();
         public RsTarget[] FindTargetsByRobTarget(RsRobTarget robTarget) => Targets.Where(t => t.RobTarget == robTarget).ToArray();
     }
