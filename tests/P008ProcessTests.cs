@@ -4,6 +4,7 @@ using System.Threading;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
 using Xunit;
@@ -17,6 +18,7 @@ public class P008ProcessTests
     {
         station = new Station();
         Project.ActiveProject = station;
+        if (GraphicControl.ActiveGraphicControl == null) new GraphicControl();
         var group = new GraphicComponentGroup { Name = "Workpiece" };
         station.GraphicComponents.Add(group);
         var part = new Part { Name = "Box" };
@@ -98,10 +100,14 @@ public class P008ProcessTests
         station.ActiveTask = task;
         var wobj = new RsWorkObject { Name = "wobj0" };
         task.DataDeclarations.Add(wobj);
-        task.InstructionDescriptions.Add(new RsInstructionDescription("PaintL", new RsInstructionParameter("ToPoint", "robtarget"),
+        var paintL = new RsMoveInstructionDescription("PaintL", MotionType.Linear);
+        paintL.InstructionParameterGroups.Add(new RsInstructionParameterGroup(new RsInstructionParameter("ToPoint", "robtarget"),
             new RsInstructionParameter("Speed", "speeddata"), new RsInstructionParameter("Zone", "zonedata"), new RsInstructionParameter("Tool", "tooldata"), new RsInstructionParameter("WObj", "wobjdata")));
+        task.InstructionDescriptions.Add(paintL);
+        var template = new RsInstructionTemplate { Name = "PaintL", MotionType = MotionType.Linear };
+        template.ArgumentNames.AddRange(new[] { "ToPoint", "Speed", "Zone", "Tool", "WObj" });
         var paint = new RsProcessDefinition("Paint");
-        paint.ProcessTemplates.Add(new RsProcessTemplate("Default") { Instructions = { [MotionType.Linear] = "PaintL" } });
+        paint.ProcessTemplates.Add(new RsProcessTemplate { Name = "Default", Templates = { [MotionType.Linear] = template } });
         task.ProcessDefinitions.Add(paint);
 
         var targets = new List<RsRobTarget>();

@@ -25,22 +25,18 @@ namespace DRAVEVIO.Robotics.Math
         }
     }
 
-    /// <summary>A plane n·p + d = 0 with unit normal n = (x, y, z).</summary>
-    public partial class Plane
+    /// <summary>The plane through three points, also read as n·p + d = 0 with n = (x, y, z).</summary>
+    public partial struct Plane
     {
-        public double x, y, z, d;
-        public Plane(Vector3 p0, Vector3 p1, Vector3 p2)
-        {
-            var n = (p1 - p0).Cross(p2 - p0); n.Normalize();
-            x = n.x; y = n.y; z = n.z; d = -n.Dot(p0);
-        }
-        public Vector3 Normal => new Vector3(x, y, z);
-        public double Distance(Vector3 p) => Normal.Dot(p) + d;
-        public Vector3 ProjectPoint(Vector3 p) => p - Normal * Distance(p);
+        public Plane(Vector3 p0, Vector3 p1, Vector3 p2) : this((p1 - p0).Cross(p2 - p0), p0) { }
+        public double x => Normal.x;
+        public double y => Normal.y;
+        public double z => Normal.z;
+        public double d => -Normal.Dot(Point);
         /// <summary>True when the segment a-b crosses the plane; the crossing point is returned in point.</summary>
         public bool Intersect(Vector3 a, Vector3 b, ref Vector3 point)
         {
-            double da = Distance(a), db = Distance(b);
+            double da = GetDistance(a), db = GetDistance(b);
             if (da * db > 0 || da == db) return false;
             point = a + (b - a) * (da / (da - db));
             return true;

@@ -6,53 +6,33 @@ using System.Text.RegularExpressions;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum SystemState { Unknown, Idle, Started }
-
-    public partial class RsIrc5Controller
-    {
-        public SystemState SystemState { get; set; } = SystemState.Started;
-    }
-
     public partial class RsTask
     {
-        public RsInstructionDescriptionCollection InstructionDescriptions { get; } = new RsInstructionDescriptionCollection();
         public RsProcessDefinitionCollection ProcessDefinitions { get; } = new RsProcessDefinitionCollection();
-        /// <summary>The joint values of the task's external axes; the stand-in's tasks have none.</summary>
-        public double[] GetExternalAxisJointValues() => new double[0];
 
         private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-        private IEnumerable<(string Name, string Module, bool Local)> Symbols =>
-            DataDeclarations.Select(d => (d.Name, d.ModuleName, d.Local)).Concat(PathProcedures.Select(p => (p.Name, p.ModuleName, p.Local)));
-        /// <summary>Seen from a module: its own symbols first, then the global ones of other modules.</summary>
-        private static T InScope<T>(IEnumerable<T> items, Func<T, (string Name, string Module, bool Local)> s, string name, string module) =>
-            items.Where(i => Same(s(i).Name, name) && (Same(s(i).Module, module) || !s(i).Local)).OrderBy(i => Same(s(i).Module, module) ? 0 : 1).FirstOrDefault();
         private static bool IsIdentifier(string name) => name != null && Regex.IsMatch(name, "^[A-Za-z][A-Za-z0-9_]{0,31}$");
+        /// <summary>The names that code in a module sees: its own symbols and the global ones of every module.</summary>
+        private IEnumerable<string> Visible(string moduleName) =>
+            DataDeclarations.Where(d => moduleName == null || Same(d.ModuleName, moduleName) || !d.Local).Select(d => d.Name)
+            .Concat(PathProcedures.Where(p => moduleName == null || Same(p.ModuleName, moduleName) || !p.Local).Select(p => p.Name));
 
-        public bool IsValidRapidNameInTaskScope(string name) => IsIdentifier(name) && !Symbols.Any(s => Same(s.Name, name));
-        public bool IsValidRapidNameInModuleScope(string moduleName, string name) => IsIdentifier(name) && InScope(Symbols, s => s, name, moduleName).Name == null;
+        public bool IsValidRapidNameInTaskScope(string name) => IsIdentifier(name) && !Visible(null).Any(n => Same(n, name));
+        public bool IsValidRapidNameInModuleScope(string moduleName, string name) => IsIdentifier(name) && !Visible(moduleName).Any(n => Same(n, name));
         /// <summary>baseName + separator + the first multiple of step that gives a name free in the task.</summary>
         public string GetValidRapidName(string baseName, string separator, int step)
         {
             for (int n = step; ; n += step) if (IsValidRapidNameInTaskScope(baseName + separator + n)) return baseName + separator + n;
         }
-        public RsPathProcedure FindPathProcedureFromModuleScope(string name, string moduleName) => InScope(PathProcedures, p => (p.Name, p.ModuleName, p.Local), name, moduleName);
-        public RsDataDeclaration FindDataDeclarationFromModuleScope(string name, string moduleName) => InScope(DataDeclarations, d => (d.Name, d.ModuleName, d.Local), name, moduleName);
+        public RsPathProcedure FindPathProcedureFromModuleScope(string name, string moduleName) =>
+            PathProcedures.FirstOrDefault(p => Same(p.Name, name) && Same(p.ModuleName, moduleName)) ?? PathProcedures.FirstOrDefault(p => Same(p.Name, name) && !p.Local);
         public RsTarget[] FindTargetsByWorkObject(RsWorkObject workObject) => Targets.Where(t => t.WorkObject == workObject).ToArray();
-        public RsTarget[] FindTargetsByRobTarget(RsRobTarget robTarget) => Targets.Where(t => t.RobTarget == robTarget).ToArray();
     }
 
     public partial class RsRobTarget
     {
         public bool IsInline { get; set; }
         public void SetExternalAxes(ExternalAxisValues values, bool all) => ExternalAxes = values;
-    }
-
-    public partial class ExternalAxisValues
-    {
-        public static void SetAxisValues(ref ExternalAxisValues values, double[] axes)
-        {
-            values.Eax_a = axes[0]; values.Eax_b = axes[1]; values.Eax_c = axes[2]; values.Eax_d = axes[3]; values.Eax_e = axes[4]; values.Eax_f = axes[5];
-        }
     }
 
     public partial class RsInstructionParameter
@@ -64,33 +44,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsInstructionParameterGroup
     {
+        public RsInstructionParameterGroup(params RsInstructionParameter[] parameters) { InstructionParameters.AddRange(parameters); }
         public List<RsInstructionParameter> InstructionParameters { get; } = new List<RsInstructionParameter>();
     }
 
-    /// <summary>The signature of a RAPID instruction: its parameters in order, in groups.</summary>
-    public partial class RsInstructionDescription : ProjectObject
+    public abstract partial class RsInstructionDescription
     {
-        public RsInstructionDescription(string name, params RsInstructionParameter[] parameters)
-        {
-            Name = name;
-            var g = new RsInstructionParameterGroup(); g.InstructionParameters.AddRange(parameters);
-            InstructionParameterGroups.Add(g);
-        }
         public List<RsInstructionParameterGroup> InstructionParameterGroups { get; } = new List<RsInstructionParameterGroup>();
-        internal IEnumerable<RsInstructionParameter> Parameters => InstructionParameterGroups.SelectMany(g => g.InstructionParameters);
     }
 
-    public partial class RsInstructionDescriptionCollection : List<RsInstructionDescription>
-    {
-        public RsInstructionDescription this[string name] => Find(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase));
-        public bool Contains(string name) => this[name] != null;
-    }
-
-    /// <summary>A process template: the instruction that a move of each motion type becomes.</summary>
     public partial class RsProcessTemplate : ProjectObject
     {
-        public RsProcessTemplate(string name) { Name = name; }
-        public Dictionary<MotionType, string> Instructions { get; } = new Dictionary<MotionType, string>();
     }
 
     public partial class RsProcessDefinition : ProjectObject
@@ -104,38 +68,27 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public bool TryGetProcessDefinition(string name, out RsProcessDefinition definition) => (definition = Find(d => d.Name == name)) != null;
     }
 
-    public partial class RsInstruction
-    {
-        /// <summary>Names the instruction and gives it one argument per parameter of its description in the task.</summary>
-        internal void Describe(RsTask task, string name, Func<RsInstructionParameter, string> value)
-        {
-            Name = name;
-            foreach (var p in task?.InstructionDescriptions[name]?.Parameters ?? Enumerable.Empty<RsInstructionParameter>())
-                InstructionArguments.Add(new RsInstructionArgument(p.Name, value(p)) { DataType = p.DataType });
-        }
-    }
-
-    public partial class RsInstructionArgument
-    {
-        public string DataType { get; internal set; }
-    }
-
     public partial class RsMoveInstruction
     {
-        /// <summary>A move made by the process template: the robtarget, tool and work object go to the arguments of those data types.</summary>
+        /// <summary>A move made by a process template of the task (the plain moves when it has none); the robtarget, tool and work object fill its arguments.</summary>
         public RsMoveInstruction(RsTask task, string processDefinition, string processTemplate, MotionType motionType, string workObject, string target, string tool)
         {
-            MotionType = motionType;
-            string name = null;
-            task.ProcessDefinitions.Find(d => d.Name == processDefinition)?.ProcessTemplates.Find(t => t.Name == processTemplate)?.Instructions.TryGetValue(motionType, out name);
-            Describe(task, name ?? (motionType == MotionType.Joint ? "MoveJ" : motionType == MotionType.Circular ? "MoveC" : "MoveL"),
-                p => p.DataType == "robtarget" ? target : p.DataType == "tooldata" ? tool : p.DataType == "wobjdata" ? workObject : string.Empty);
+            var template = task.ProcessDefinitions.Find(d => d.Name == processDefinition)?.ProcessTemplates.Find(t => t.Name == processTemplate)?.GetTemplate(motionType);
+            SetInstructionTemplate(template ?? GetProcessTemplate().GetTemplate(motionType));
+            foreach (var (arg, value) in new[] { ("ToPoint", target), ("Tool", tool), ("WObj", workObject) })
+                if (InstructionArguments[arg] != null) InstructionArguments[arg].Value = value;
         }
-        public RsInstructionArgument GetWObjArgument() => InstructionArguments.FirstOrDefault(a => a.DataType == "wobjdata");
+        public RsInstructionArgument GetWObjArgument() => InstructionArguments["WObj"];
     }
 
     public partial class RsActionInstruction
     {
-        public RsActionInstruction(RsTask task, string instructionName, string templateName) { Describe(task, instructionName, p => string.Empty); }
+        /// <summary>An action instruction with one empty argument per parameter of its description in the task.</summary>
+        public RsActionInstruction(RsTask task, string instructionName, string templateName)
+        {
+            Name = instructionName;
+            foreach (var p in task.InstructionDescriptions[instructionName]?.InstructionParameterGroups.SelectMany(g => g.InstructionParameters) ?? Enumerable.Empty<RsInstructionParameter>())
+                InstructionArguments.Add(new RsInstructionArgument(p.Name, string.Empty));
+        }
     }
 }

@@ -6,7 +6,7 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum SystemState { Unknown, Starting, Started, Running, Run, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController }
+    public enum SystemState { Unknown, Idle, Starting, Started, Running, Run, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController }
 
     public partial class RsIrc5Controller
     {
@@ -75,7 +75,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsInstructionDescriptionCollection : List<RsInstructionDescription>
     {
-        public RsInstructionDescription this[string name] => this.FirstOrDefault(d => d.Name == name);
+        public RsInstructionDescription this[string name] => this.FirstOrDefault(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase));
         public bool Contains(string name) => this[name] != null;
         public bool Remove(string name) { var d = this[name]; return d != null && Remove(d); }
         public bool TryGetInstructionDescription(string name, out RsInstructionDescription description) { description = this[name]; return description != null; }
