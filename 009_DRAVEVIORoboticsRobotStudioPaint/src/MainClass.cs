@@ -12,18 +12,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     using DRAVEVIO.Robotics.RobotStudio.Environment;
     using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
     using DRAVEVIO.Robotics.RobotStudioPaint.Common;
-    using Xceed.Wpf.Toolkit.PropertyGrid;
     using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
     using DRAVEVIO.Robotics.RobotStudioPaint.UAS.BusinessLogic;
     using System.Windows;
     using System.Collections.Generic;
     using DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation;
-    using DRAVEVIO.Robotics.RobotStudioPaint.UI.Panels;
     using DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Batches;
     using System.Windows.Media.Media3D;
     using System.Windows.Controls;
     using System.IO;
-    using DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation.UserControls;
     using System.Threading.Tasks;
     using System.Xml.Serialization;
 

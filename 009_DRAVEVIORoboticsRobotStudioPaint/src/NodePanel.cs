@@ -4,7 +4,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.CmdService;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Workpiece;
-using DRAVEVIO.Robotics.RobotStudioPaint.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

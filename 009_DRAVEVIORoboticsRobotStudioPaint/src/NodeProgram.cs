@@ -17,13 +17,9 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.Paint.Recipes.EventArgs;
-using DRAVEVIO.Robotics.RobotStudioPaint.TaskPanes.PathEditor;
 
 using RobotStudio.API.Internal;
 using Dravevio.Robotics.Paint.Io.FileService;
-using DRAVEVIO.Robotics.Paint.Recipes.GlobalVariables;
-using DRAVEVIO.Robotics.RobotStudioPaint.TaskPanes;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

@@ -6,17 +6,12 @@ using System.Windows.Media.Imaging;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.Math;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common.Exceptions;
 using System.Data;
 using System.Data.SqlServerCe;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using RobotStudio.API.Internal;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common.UASCommands;
 using System.Linq;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.Process.Commands;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common.UASCommands.ViewToolAtTargetSupport;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

@@ -2,7 +2,6 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
-using DRAVEVIOInternal.ElementCommands;
 using RobotStudio.API.Internal;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using DRAVEVIO.Robotics.RobotStudioPaint.CommandService;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
@@ -6,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudio.UI;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.ModelBuilder;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common.DataObject;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

@@ -9,19 +9,14 @@ using System.Windows;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.Stations.ModTools;
 using System.Data.SqlServerCe;
 using System.Windows.Forms;
 using System.ServiceModel;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Properties;
 using DRAVEVIO.Robotics.GenericPropertyPane;
-using DRAVEVIO.Robotics.RobotStudioPaint.Deposition.ShapePanel;
-using DRAVEVIO.Robotics.RobotStudioPaint.Deposition.WTP;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.CmdService;
-using DRAVEVIO.Robotics.RobotStudioPaint.Process.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudio.ProcessPac.DepositionGeneralProcess;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

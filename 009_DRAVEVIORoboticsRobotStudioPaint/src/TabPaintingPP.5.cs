@@ -1,13 +1,9 @@
-using DRAVEVIO.Robotics.GenericPropertyPane.Helpers;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Mathematics;
 using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Tasks;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Tasks.Library;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
@@ -15,9 +11,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI;
 using DRAVEVIOInternal.GUISupport;
-using FileService;
-using GUISupport;
-using ElementCommands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +24,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Point = DRAVEVIO.Robotics.Math.Point;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

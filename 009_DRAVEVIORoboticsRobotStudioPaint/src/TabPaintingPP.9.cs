@@ -10,7 +10,6 @@ using System.Linq;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Licensing;
 using DRAVEVIOInternal.GUISupport;
 using System.Xml;
 using System.Data.SqlServerCe;

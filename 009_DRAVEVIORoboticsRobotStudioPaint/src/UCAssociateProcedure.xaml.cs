@@ -5,7 +5,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.WorkpieceProgramsMapping;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs.Bin;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -8,7 +8,6 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.WorkpieceProgramsMapping;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs.Bin;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

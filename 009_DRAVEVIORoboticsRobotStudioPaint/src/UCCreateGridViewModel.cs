@@ -1,11 +1,7 @@
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.RobotStudio.Actions;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.ClippingCurveViewModel;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintAreaViewModel;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.POViewModel;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs;
@@ -15,7 +11,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Input;
-using static DRAVEVIO.Robotics.RobotStudioPaint.Process.PPError;
 
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI

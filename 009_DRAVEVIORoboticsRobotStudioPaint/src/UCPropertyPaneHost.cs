@@ -3,7 +3,6 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataAccessLayer.UnitOfWork;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using DRAVEVIO.Robotics.RobotStudioPaint.UAS.BusinessLogic;

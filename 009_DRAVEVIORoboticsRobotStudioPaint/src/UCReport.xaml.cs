@@ -10,28 +10,14 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder.Tables;
-using static DRAVEVIO.Robotics.RobotStudioPaint.UI.Core.CommandHandler;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.TD;
 using DRAVEVIO.Robotics.RobotStudio;
 using System.Windows.Documents;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using System.Threading;
-using DRAVEVIO.Robotics.RobotStudio.Controllers.FileSystemDomain;
 using SystemFile = System.IO.File;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RCS;
 using System.Threading.Tasks;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Core;
-using static DRAVEVIO.Robotics.RobotStudioPaint.UI.Core.Common.ViewModelCommandHandlerWithNotification;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Process;
-using static DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.ICommandWithNotification;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Physics;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.Core.Common;
-using static DRAVEVIO.Robotics.RobotStudioPaint.UI.Core.BaseViewModel;
-using static DRAVEVIO.Robotics.RobotStudioPaint.Common.ResManager;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.Core;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

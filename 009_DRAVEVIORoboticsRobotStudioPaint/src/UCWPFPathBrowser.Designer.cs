@@ -1,6 +1,5 @@
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.Browser;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Properties;
 using RobotStudio.API.Internal;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.Browser;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Properties;
 using RobotStudio.API.Internal;
 using System;

@@ -8,7 +8,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using RobotStudio.API.Internal;
+    using global::RobotStudio.API.Internal;
     using DRAVEVIO.Robotics.RobotStudio;
     using DRAVEVIO.Robotics.RobotStudio.Stations;
     using DRAVEVIO.Robotics.RobotStudio.UI;
@@ -18,7 +18,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     using Dravevio.Robotics.Paint.Io.FileService;
     using System.IO;
     using static DRAVEVIO.Robotics.RobotStudioPaint.Common.Helper;
-    using Dravevio.Robotics.Paint.Fs;
     using System.Windows.Threading;
     public partial class UCWpfTree : UserControl
     {

@@ -22,7 +22,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation;
-using Application = DRAVEVIO.Robotics.RobotStudio.Environment.Application;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using Cursor = System.Windows.Forms.Cursor;
 using MenuItem = System.Windows.Controls.MenuItem;

@@ -14,7 +14,6 @@ using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using RobotStudio.API.Internal;
-using Environment = DRAVEVIO.Robotics.RobotStudio.Environment.Environment;
 
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
