@@ -14,6 +14,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     using DRAVEVIO.Robotics.RobotStudioPaint.Common;
     using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
     using DRAVEVIO.Robotics.RobotStudioPaint.UAS.BusinessLogic;
+    using Severity = DRAVEVIO.Robotics.RobotStudioPaint.UAS.BusinessLogic.Severity;
     using System.Windows;
     using System.Collections.Generic;
     using DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation;

@@ -295,7 +295,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     control.OnControlClose += Control_OnControlClose;
                     UcSprayFanHost sprayFanHost = new UcSprayFanHost(control, ResManager.GetString("MSG_SPRAY_FANS"), new Size(control.Width, control.Height));
                     UIManager.Instance.ShowUCIntoRightTW(sprayFanHost);
-                    panelTreeModel = (UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree as WpfTreeView).TreeModel;
+                    panelTreeModel = UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree._treeView.TreeModel;
                     // Listening to expansion changes keeps the open table highlighted.
                     // Control_OnControlClose removes this listener.
                     panelTreeModel.ExpandedNodes.CollectionChanged += ExpandedNodes_CollectionChanged;
@@ -326,7 +326,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// <param name="e"></param>
         private void ExpandedNodes_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            foreach (TreeNodeEx item in (UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree as WpfTreeView).TreeModel.ExpandedNodes)
+            foreach (TreeNodeEx item in UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree._treeView.TreeModel.ExpandedNodes)
             {
                 // Only the table whose UID matches the one being edited is bold. Every other
                 // expanded node, spray fan or not, is set back to normal.

@@ -18,6 +18,9 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
+using PaintTemplate = DRAVEVIO.Robotics.RobotStudioPaint.Process.PaintTemplate;
+using PaintingType = DRAVEVIO.Robotics.RobotStudioPaint.Process.PaintingType;
+using EnumEdgeType = DRAVEVIO.Robotics.RobotStudioPaint.Process.EnumEdgeType;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
@@ -173,7 +176,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             _panelNode = selectedPanel;
             // The first preference template is deep cloned, so edits in this panel do not change
             // the stored preference.
-            paintTemplateInstance = PaintStation.Instance.PpPreferences.Templates.PaintTemplatesList.FirstOrDefault().DeepClone();
+            paintTemplateInstance = PaintStation.Instance.PpPreferences.Templates.PaintTemplatesList.FirstOrDefault().ToProcessTemplate();
             PaintStation.Instance.Controllers.ForEach(x => RobotInfoCollection.Add(new RobotInfo(x)));
             LoadAndSelectPathDirection();
             LoadAndSelectStartingCorner();

@@ -17,6 +17,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.UI.Properties;
 using System.Threading.Tasks;
 using System.Linq;
 using RobotStudio.API.Internal;
+using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

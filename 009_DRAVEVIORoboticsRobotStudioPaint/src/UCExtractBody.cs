@@ -14,6 +14,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using RobotStudio.API.Internal;
 using static DRAVEVIO.Robotics.RobotStudio.Selection;
+using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

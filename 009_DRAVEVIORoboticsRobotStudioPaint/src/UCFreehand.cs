@@ -12,6 +12,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
+using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI

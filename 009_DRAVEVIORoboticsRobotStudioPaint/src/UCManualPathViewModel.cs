@@ -11,6 +11,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
+using PaintTemplate = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintTemplate;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI

@@ -8,6 +8,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
+using WorkpieceProgramsMapping = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.WorkpieceProgramsMapping;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

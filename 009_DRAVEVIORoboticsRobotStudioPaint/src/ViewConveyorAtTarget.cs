@@ -119,7 +119,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // -Store objects that are different in some way.
                     doUpdate =  changedObject is RsTarget  || changedObject is RsRobTarget 
                                 || changedObject is RsWorkObject || changedObject is RsToolData || changedObject is Mechanism 
-                                || changedObject is RsJointTarget || changedObject is global::RobotStudio.API.Internal.ConveyorObject;
+                                || changedObject is RsJointTarget || changedObject is ConveyorObject;
                     break;
                 case ProjectObjectChangeType.Selected:
                     doUpdate = changedObject is RsRobTarget;
@@ -209,7 +209,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 {
                     // With no program records, the position comes from the controller's absolute
                     // conveyor position at index 0 rather than from a per-target record.
-                    global::RobotStudio.API.Internal.ConveyorObject cnvBottle = Helper.ResetConveyorObject(cnv);
+                    ConveyorObject cnvBottle = Helper.ResetConveyorObject(cnv);
                     if (wobj != null)
                         AttachWorkObject(cnvBottle, wobj);
                     double position = ctrl.GetConveyorAbsPosition(cnv, controllerID, 0);
@@ -229,7 +229,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             cnvRecord.TargetName == target.Name);
                         if (matchingrecord != null)
                         {
-                            global::RobotStudio.API.Internal.ConveyorObject cnvBottle = Helper.ResetConveyorObject(cnv);
+                            ConveyorObject cnvBottle = Helper.ResetConveyorObject(cnv);
                             if (wobj != null)
                                 AttachWorkObject(cnvBottle, wobj);
                             Jog(cnv, cnvBottle, matchingrecord.CnvAbsValue);
@@ -256,7 +256,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// <param name="cnv"></param>
         /// <param name="cnvObj"></param>
         /// <param name="CnvAbsValue"></param>
-        private static void Jog(Conveyor cnv, global::RobotStudio.API.Internal.ConveyorObject cnvObj, double CnvAbsValue)
+        private static void Jog(Conveyor cnv, ConveyorObject cnvObj, double CnvAbsValue)
         {
             try
             {
@@ -279,7 +279,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
             }
         }
-        private static void AttachWorkObject(global::RobotStudio.API.Internal.ConveyorObject cnvObj, RsWorkObject workObject)
+        private static void AttachWorkObject(ConveyorObject cnvObj, RsWorkObject workObject)
         {
             if (cnvObj == null)
                 return;
@@ -347,7 +347,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// </summary>
         public static void JogConveyor(Conveyor cnv, RsTarget target, double CnvAbsValue)
         {
-            global::RobotStudio.API.Internal.ConveyorObject cnvObj = Helper.ResetConveyorObject(cnv);
+            ConveyorObject cnvObj = Helper.ResetConveyorObject(cnv);
             if (target != null)
                 AttachWorkObject(cnvObj, target.WorkObject);
             Jog(cnv, cnvObj, CnvAbsValue);

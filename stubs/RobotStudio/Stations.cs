@@ -20,7 +20,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public static Station ActiveStation => ActiveProject as Station;
         public GraphicComponentCollection GraphicComponents { get; }
         public ProjectObjectCollection<RsIrc5Controller> Irc5Controllers { get; }
-        public RsTask ActiveTask { get; set; }
+        public RsTask ActiveTask { get => _activeTask; set { _activeTask = value; ActiveTaskChanged?.Invoke(this, new ProjectObjectPropertyChangedEventArgs(this, "ActiveTask")); } }
         public event EventHandler Closed;
         public void Close() => Closed?.Invoke(this, EventArgs.Empty);
         public void UpdateGraphics(bool force = false) { }

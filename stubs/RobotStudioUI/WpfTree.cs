@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using RobotStudio.API.Internal;
 
 namespace DRAVEVIO.Robotics.RobotStudio.UI
 {
@@ -38,6 +39,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
         public ImageSource Image { get { return _image; } set { _image = value; OnPropertyChanged("Image"); } }
         public bool IsExpanded { get { return _expanded; } set { _expanded = value; OnPropertyChanged("IsExpanded"); } }
         public bool IsSelected { get { return _selected; } set { _selected = value; OnPropertyChanged("IsSelected"); } }
+        /// <summary>The caption row drawn above the node's children.</summary>
+        public WpfTreeHeader Header { get; set; }
 
         internal virtual void Remove()
         {
@@ -50,14 +53,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
         }
     }
 
-    /// <summary>A node as the view shows it: the node object with its place among the expanded nodes.</summary>
-    public class TreeNodeEx
+    /// <summary>A tree node with a check box; null is the part-checked state.</summary>
+    public class WpfCheckedTreeNode : WpfTreeNode
     {
-        internal TreeNodeEx(WpfTreeNode node, TreeNodeEx parent) { Object = node; Parent = parent; }
-        public object Object { get; }
-        public TreeNodeEx Parent { get; }
-        public string Text { get { return (Object as WpfTreeNode)?.Text; } }
-        public bool IsEditing { get; set; }
+        private bool? _checked = false;
+        public bool? IsChecked { get { return _checked; } set { _checked = value; OnPropertyChanged("IsChecked"); } }
+    }
+
+    public class WpfTreeHeader
+    {
+        public WpfTreeHeader(string text, int imageIndex, ImageSource image) { Text = text; ImageIndex = imageIndex; Image = image; }
+        public string Text { get; set; }
+        public int ImageIndex { get; }
+        public ImageSource Image { get; }
     }
 
     public class TreeModel
@@ -140,5 +148,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
         public void Refresh() { ItemsSource = _model?.Root.Children; }
         public void RenameSelectedNode() { foreach (TreeNodeEx n in _model.ExpandedNodes.Where(x => ((WpfTreeNode)x.Object).IsSelected)) n.IsEditing = true; }
         public object GetObjectFromElement(DependencyObject element) { return (element as FrameworkElement)?.DataContext; }
+    }
+}
+
+namespace RobotStudio.API.Internal
+{
+    /// <summary>A node as the view shows it: the node object with its place among the expanded nodes.</summary>
+    public class TreeNodeEx
+    {
+        public TreeNodeEx(DRAVEVIO.Robotics.RobotStudio.UI.WpfTreeNode node, TreeNodeEx parent) { Object = node; Parent = parent; }
+        public object Object { get; }
+        public TreeNodeEx Parent { get; }
+        public string Text { get { return (Object as DRAVEVIO.Robotics.RobotStudio.UI.WpfTreeNode)?.Text; } }
+        public bool IsEditing { get; set; }
     }
 }
