@@ -2,12 +2,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 {
 	using System;
 
-	#region delegates
-
-	public delegate void GroupUpdateCallback(IDataServerGroup group);
-
-	#endregion
-
 	/// <summary>
 	/// Server Group Base which holds different Tags
 	/// </summary>

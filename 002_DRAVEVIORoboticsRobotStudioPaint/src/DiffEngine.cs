@@ -15,12 +15,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         Replace,
         NoOp
     }
-    public enum DiffEngineLevel
-    {
-        SlowPerfect = 0, /* Guaranteed smallest diff, but very slow */
-        MediumGuess = 1, /* Almost perfect diff, but quicker */
-        FastApproximate = 2, /* Not really diff, but quick approximation */
-    };
     /// <summary>
     /// Creates DiffState entries lazily, so slots that are never read stay null.
     /// </summary>

@@ -8,7 +8,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using static DRAVEVIO.Robotics.RobotStudioPaint.Common.Helper;
 
-namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
+namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
 {
     /// <summary>
     /// Front end to the paint job queue and the current job state. Writes to the queue go through

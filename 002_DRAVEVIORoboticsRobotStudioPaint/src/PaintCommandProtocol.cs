@@ -3,12 +3,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 	using System;
 	using System.Threading;
 
-	public enum ClientID
-	{
-		TPU = 1,
-		ExternalGUI = 2
-	}
-
 	/// <summary>
 	/// Paint Command Protocol
 	/// </summary>

@@ -5,16 +5,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 	using System;
 	using System.Collections.Generic;
 
-	#region DataChangeCallback
-
-	public delegate void DataChangeCallback(IDataServerTag tag);
-
-	#endregion
-
-	#region DataChangeBulkCallback
-	public delegate void DataChangeBulkCallback(IDataServerTag tag, IList<DataChange> changes);
-	#endregion
-
 	/// <summary>
 	/// Server Tag Base 
 	/// </summary>

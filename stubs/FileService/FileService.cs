@@ -1,0 +1,155 @@
+// Stand-in for the paint file service (Dravevio.Robotics.Paint.Io.FileService): a controller's disks (MC and IPS) held in local folders.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Dravevio.Robotics.Paint.Io.FileService
+{
+    public enum SpecialFolderId { Programs, Program, ProgramIndex, RapidModule, Alias, AliasFile, DiskAlias, Index, IndexFile, DiskIndex, BrushTables, BrushTable, Brush, A1Brush }
+
+    public static class Settings
+    {
+        /// <summary>Path of the file service process; its folder holds the controller disks.</summary>
+        public static string FileServicePath { get; set; }
+        internal static string Root => Path.Combine(FileServicePath != null ? Path.GetDirectoryName(FileServicePath) : Path.Combine(Path.GetTempPath(), "FileService"), "Controllers");
+    }
+
+    public class FileServiceException : Exception
+    {
+        public FileServiceException(string message) : base(message) { }
+    }
+
+    public class RemoteFileSystemInfo
+    {
+        public string Name { get; set; }
+        public string Path { get; set; }
+        public bool IsDirectory { get; set; }
+    }
+
+    public class ChangedEventArgs : EventArgs
+    {
+        private readonly string _fullPath;
+        public ChangedEventArgs(string fullPath) { _fullPath = fullPath; FileName = Path.GetFileName(fullPath); }
+        public string FileName { get; }
+        public Stream GetFileContent() => File.Exists(_fullPath) ? new MemoryStream(File.ReadAllBytes(_fullPath)) : null;
+    }
+
+    /// <summary>One disk of a controller; paths are relative to its folder.</summary>
+    public class FileService
+    {
+        private readonly string _root;
+        private FileSystemWatcher _watcher;
+        private EventHandler<ChangedEventArgs> _fileChanged;
+        public FileService(string root) { _root = root; Directory.CreateDirectory(root); }
+        public bool Connected => Directory.Exists(_root);
+        public event EventHandler<ChangedEventArgs> FileChanged
+        {
+            add
+            {
+                if (_watcher == null)
+                {
+                    _watcher = new FileSystemWatcher(_root) { IncludeSubdirectories = true };
+                    FileSystemEventHandler raise = (s, e) => _fileChanged?.Invoke(this, new ChangedEventArgs(e.FullPath));
+                    _watcher.Changed += raise;
+                    _watcher.Created += raise;
+                    _watcher.EnableRaisingEvents = true;
+                }
+                _fileChanged += value;
+            }
+            remove { _fileChanged -= value; }
+        }
+        private string Full(string path) => Path.Combine(_root, path.Replace('\\', '/').TrimStart('/'));
+        public bool FileExists(string path, bool refresh) => File.Exists(Full(path));
+        public RemoteFileSystemInfo[] GetDir(string path, bool recursive)
+        {
+            string dir = Full(path);
+            if (!Directory.Exists(dir)) throw new FileServiceException("No such directory: " + path);
+            return Directory.GetFileSystemEntries(dir, "*", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
+                .Select(e => new RemoteFileSystemInfo { Name = Path.GetFileName(e), Path = e.Substring(_root.Length).TrimStart('/', '\\'), IsDirectory = Directory.Exists(e) }).ToArray();
+        }
+        public Stream GetFile(string path, bool refresh)
+        {
+            string file = Full(path);
+            if (!File.Exists(file)) throw new FileServiceException("No such file: " + path);
+            return new MemoryStream(File.ReadAllBytes(file));
+        }
+    }
+
+    /// <summary>A controller reached by the file service: its main computer disk and its IPS disk.</summary>
+    public class RemoteMachine
+    {
+        public RemoteMachine(string root) { FileServiceMc = new FileService(Path.Combine(root, "MC")); FileServiceIps = new FileService(Path.Combine(root, "IPS")); }
+        public FileService FileServiceMc { get; }
+        public FileService FileServiceIps { get; }
+        internal static string FolderOf(SpecialFolderId id)
+        {
+            switch (id)
+            {
+                case SpecialFolderId.Alias: case SpecialFolderId.AliasFile: case SpecialFolderId.DiskAlias: return "alias";
+                case SpecialFolderId.Index: case SpecialFolderId.IndexFile: case SpecialFolderId.DiskIndex: return "index";
+                case SpecialFolderId.BrushTables: case SpecialFolderId.BrushTable: case SpecialFolderId.Brush: case SpecialFolderId.A1Brush: return "brush";
+                default: return "programs";
+            }
+        }
+        public RemoteFileSystemInfo[] GetDir(SpecialFolderId folder, bool recursive) => FileServiceMc.GetDir(FolderOf(folder), recursive);
+        public Stream GetFile(SpecialFolderId folder, string name, bool refresh) => FileServiceMc.GetFile(Path.Combine(FolderOf(folder), name), refresh);
+    }
+
+    public static class RemoteMachineFactory
+    {
+        public static RemoteMachine Create(string address, string name, string user, string password, string options)
+        {
+            if (string.IsNullOrEmpty(name)) throw new FileServiceException("No controller at " + address);
+            return new RemoteMachine(Path.Combine(Settings.Root, name));
+        }
+    }
+
+    public class Distribution
+    {
+        public Distribution(string machineId, string destination) { MachineId = machineId; Destination = destination; }
+        public string MachineId { get; }
+        public string Destination { get; }
+    }
+
+    public class DistributionSet
+    {
+        public DistributionSet(string originalFile, List<Distribution> distributionList) { OriginalFile = originalFile; DistributionList = distributionList; }
+        public string OriginalFile { get; }
+        public List<Distribution> DistributionList { get; }
+    }
+
+    public class DistributionFolderSet
+    {
+        public DistributionFolderSet(string observerId, SpecialFolderId folder, List<Distribution> distributions, List<string> files)
+        { ObserverId = observerId; Folder = folder; Distributions = distributions; Files = files; }
+        public string ObserverId { get; }
+        public SpecialFolderId Folder { get; }
+        public List<Distribution> Distributions { get; }
+        public List<string> Files { get; }
+        public DistributionSet Get(string file) => Files.Contains(file) ? new DistributionSet(file, Distributions) : null;
+    }
+
+    /// <summary>Distribution rules of the controllers, and program mirroring.</summary>
+    public class RemoteDistributionServices
+    {
+        public static RemoteDistributionServices Current { get; } = new RemoteDistributionServices();
+        public readonly List<DistributionFolderSet> FolderSets = new List<DistributionFolderSet>();
+        public DistributionFolderSet GetDistributionFolderSet(string observerId, SpecialFolderId folder) =>
+            FolderSets.FirstOrDefault(s => s.ObserverId == observerId && RemoteMachine.FolderOf(s.Folder) == RemoteMachine.FolderOf(folder));
+
+        /// <summary>Mirrors a RAPID program in the XZ plane: y and the quaternion's q2 and q4 of every robtarget change sign.</summary>
+        public Stream MirrorProgram(Stream program)
+        {
+            program.Position = 0;
+            string text = new StreamReader(program, Encoding.GetEncoding(1252)).ReadToEnd();
+            const string num = @"(-?[\d.eE+-]+)";
+            text = Regex.Replace(text, @"\[\[" + num + "," + num + "," + num + @"\],\[" + num + "," + num + "," + num + "," + num + @"\]",
+                m => string.Format("[[{0},{1},{2}],[{3},{4},{5},{6}]", m.Groups[1], Negate(m.Groups[2].Value), m.Groups[3], m.Groups[4], Negate(m.Groups[5].Value), m.Groups[6], Negate(m.Groups[7].Value)));
+            return new MemoryStream(Encoding.GetEncoding(1252).GetBytes(text));
+        }
+        private static string Negate(string value) => value.StartsWith("-") ? value.Substring(1) : "-" + value;
+    }
+}
