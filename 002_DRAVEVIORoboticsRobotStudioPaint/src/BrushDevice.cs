@@ -7,7 +7,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using System.Threading;
 using System.Threading.Tasks;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using System.Xml;
 using System.ServiceModel;
 

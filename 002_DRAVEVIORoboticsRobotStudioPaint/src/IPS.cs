@@ -4,8 +4,6 @@ using System.IO;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.Discovery;
-using FileService;
-using DRAVEVIO.Robotics.RobotStudio.Services.RobApi;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 {

@@ -8,7 +8,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintProtocol;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 {

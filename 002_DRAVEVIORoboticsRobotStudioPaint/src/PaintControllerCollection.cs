@@ -7,7 +7,6 @@ using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
 using System.Windows.Forms;
 
-using loc = DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer

@@ -2,8 +2,6 @@ using System.ServiceModel;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Weld;
-using DRAVEVIO.Robotics.RobotStudio.Services.RobApi.Mechanics;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer

@@ -7,6 +7,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using System;
+using String = System.String;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;

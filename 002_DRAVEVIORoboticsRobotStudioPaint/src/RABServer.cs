@@ -8,9 +8,7 @@ using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Xml.Linq;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
-using StorePOCO;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 {

@@ -12,7 +12,6 @@ using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.RobApi2.Paint;
 using DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.RobotStudio.Diagnostics;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder;

@@ -8,7 +8,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using System.IO;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects

@@ -1,5 +1,4 @@
 using System;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS.BusinessLogic;
 
 using RS = DRAVEVIO.Robotics.RobotStudio;
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder.Reports

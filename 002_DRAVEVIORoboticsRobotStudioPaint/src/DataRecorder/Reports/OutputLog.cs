@@ -1,5 +1,4 @@
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder.Tables;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS.BusinessLogic;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

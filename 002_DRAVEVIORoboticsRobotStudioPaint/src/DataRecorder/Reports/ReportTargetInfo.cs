@@ -1,4 +1,3 @@
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS.BusinessLogic;
 using System;
 using RS = DRAVEVIO.Robotics.RobotStudio;
 

@@ -1,0 +1,136 @@
+// Stand-in for the host program's API (DRAVEVIO RobotStudio): the signal data recorder (signals, sinks, recordings), custom project objects and RAPID sync results.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public enum SignalDataType { Number, Int, Bool, String, DigitalInput, TextString, DigitalSignal, AnalogSignal, VariableSignal }
+
+    public enum SignalInterpolationType { Linear, Step }
+
+    public enum ProjectObjectChangeType { Unknown, Rename, ReferencesChanged, ValueChanged }
+
+    public partial class DataRecorderSignalInfo
+    {
+        public SignalDataType DataType { get; set; }
+        public SignalInterpolationType InterpolationType { get; set; }
+        public BuiltinQuantity Quantity { get; set; }
+        public string Tag { get; set; } = string.Empty;
+    }
+
+    /// <summary>A recordable signal, named by a backslash path such as "\#Controller\IOSignal\doSpray".</summary>
+    public partial class DataRecorderSignal
+    {
+        public DataRecorderSignal(string id, string displayPath, DataRecorderSignalInfo info) { Id = id; DisplayPath = displayPath; Info = info; }
+        public string Id { get; }
+        public string DisplayPath { get; }
+        public DataRecorderSignalInfo Info { get; }
+        public static string[] GetParametersFromPath(string path) => path.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+        public static string GetPathFromParameters(string[] parameters) => "\\" + string.Join("\\", parameters);
+        public override string ToString() => DisplayPath;
+    }
+
+    /// <summary>Receives what the recorder records: a start, samples and a stop.</summary>
+    public abstract partial class DataRecorderSinkBase
+    {
+        protected DataRecorderSinkBase(string sinkId) { SinkId = sinkId; DisplayName = sinkId; }
+        public string SinkId { get; }
+        public string DisplayName { get; set; }
+        public bool UIVisible { get; set; }
+        public bool Enabled { get; set; } = true;
+        /// <summary>Raised after OnStart, and before OnStop with the duration.</summary>
+        protected event EventHandler Started;
+        protected event EventHandler<double> Stopping;
+        protected virtual void OnStart() { }
+        protected virtual void OnStop(double duration) { }
+        protected virtual void OnData(double time, DataRecorderSignal signal, object value) { }
+        internal void Start() { OnStart(); Started?.Invoke(this, EventArgs.Empty); }
+        internal void Stop(double duration) { Stopping?.Invoke(this, duration); OnStop(duration); }
+        internal void Data(double time, DataRecorderSignal signal, object value) => OnData(time, signal, value);
+        public override string ToString() => DisplayName;
+    }
+
+    /// <summary>Records signal values, with the time since Start, into its enabled sinks.</summary>
+    public partial class DataRecorderBase
+    {
+        private DateTime _start;
+        public List<DataRecorderSinkBase> Sinks { get; } = new List<DataRecorderSinkBase>();
+        public List<DataRecorderSignal> Signals { get; } = new List<DataRecorderSignal>();
+        public bool IsRecording { get; private set; }
+        public double Time => IsRecording ? (DateTime.UtcNow - _start).TotalSeconds : 0;
+        public void Start()
+        {
+            _start = DateTime.UtcNow;
+            IsRecording = true;
+            foreach (var sink in Sinks.Where(s => s.Enabled)) sink.Start();
+        }
+        public void Record(DataRecorderSignal signal, object value, double time)
+        {
+            if (IsRecording) foreach (var sink in Sinks.Where(s => s.Enabled)) sink.Data(time, signal, value);
+        }
+        public void Stop()
+        {
+            double duration = Time;
+            IsRecording = false;
+            foreach (var sink in Sinks.Where(s => s.Enabled)) sink.Stop(duration);
+        }
+    }
+
+    /// <summary>Context handed to a custom project object read back from a station file.</summary>
+    public partial class LoadContext { }
+
+    /// <summary>A project object of an add-in's own type; types are registered by name.</summary>
+    public abstract partial class CustomProjectObject : ProjectObject
+    {
+        private static readonly Dictionary<string, Type> Registered = new Dictionary<string, Type>();
+        protected CustomProjectObject() { }
+        protected CustomProjectObject(LoadContext context) { }
+        public static void RegisterType<T>(string name) where T : CustomProjectObject => Registered[name] = typeof(T);
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public enum ConfigurationStatus { NotApplicable, ToApproach, OnlyShapeSwitch, StbsaSwitchOn, ValidButNotChecked, PathReady }
+
+    public enum MechanicalUnitType { Robot, LinearTrack }
+
+    public enum SyncDirection { ToController, StationToController, Up, Down }
+
+    /// <summary>Robot axis configuration of a target.</summary>
+    public partial class ConfigurationData
+    {
+        public int Cf1 { get; set; }
+        public int Cf4 { get; set; }
+        public int Cf6 { get; set; }
+        public int Cfx { get; set; }
+    }
+
+    /// <summary>A RAPID call of a path procedure.</summary>
+    public partial class RsPathCallInstruction : RsInstruction
+    {
+        public RsPathCallInstruction(string procedureName) { Name = procedureName; }
+    }
+
+    /// <summary>A named set of process templates for move instructions.</summary>
+    public partial class RsProcessDefinition : ProjectObject
+    {
+        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
+    }
+
+    public partial class RsMechanicalUnit : ProjectObject
+    {
+        public MechanicalUnitType MechanicalUnitType { get; set; }
+    }
+
+    public partial class RsIrc5Controller
+    {
+        public List<RsMechanicalUnit> MechanicalUnits { get; } = new List<RsMechanicalUnit>();
+    }
+
+    public partial class RapidSyncResult
+    {
+        public bool Success { get; set; }
+    }
+}
