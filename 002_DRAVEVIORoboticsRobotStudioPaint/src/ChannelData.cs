@@ -79,7 +79,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// </summary>
         public double GetPercentage()
         {
-            return (Math.Max(Math.Min(_value, _maxValue), _minValue) - _minValue) / Math.Abs(_maxValue - _minValue);
+            return (System.Math.Max(System.Math.Min(_value, _maxValue), _minValue) - _minValue) / System.Math.Abs(_maxValue - _minValue);
         }
     }
 }

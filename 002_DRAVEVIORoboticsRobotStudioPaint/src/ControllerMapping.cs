@@ -1,7 +1,5 @@
 using DRAVEVIO.Robotics.Controllers;
-using DRAVEVIO.Robotics.Controllers.PaintDomain;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
-using DRAVEVIO.Robotics.Controllers.EventLogDomain;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using Drawing = System.Drawing;

@@ -73,7 +73,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                             var targetName = nextMs.Split(',')[0];
                             double[] location = controller.Tasks[0].Task.Mechanism.GetJointValues();
                             // Joint values are rounded to 5 decimals before they are stored.
-                            location = Array.ConvertAll(location, x => x = Math.Round(x, 5));
+                            location = Array.ConvertAll(location, x => x = System.Math.Round(x, 5));
                             ConveyorPosData.Add(new ConveyorPosRecord(controller.ID, moduleName, targetName, c1Position.Value, location));
                         }
                     }

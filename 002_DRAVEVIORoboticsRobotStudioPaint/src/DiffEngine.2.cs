@@ -79,7 +79,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     int start = -1, length = 0;
                     for (int s = sourceStart; s <= sourceEnd && sourceEnd - s + 1 > length; s++)
                     {
-                        int run = RunLength(d, s, Math.Min(destEnd - d, sourceEnd - s) + 1);
+                        int run = RunLength(d, s, System.Math.Min(destEnd - d, sourceEnd - s) + 1);
                         if (run > length) { start = s; length = run; }
                     }
                     state.SetMatch(start, length);
@@ -110,7 +110,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             var end = new DiffResultSpan(RangeStatus.Equal, _dest.Count(), _source.Count(), 0);
             foreach (DiffResultSpan match in _matches.OrderBy(m => m.DestIndex).Concat(new[] { end }))
             {
-                int destGap = match.DestIndex - dest, sourceGap = match.SourceIndex - source, common = Math.Min(destGap, sourceGap);
+                int destGap = match.DestIndex - dest, sourceGap = match.SourceIndex - source, common = System.Math.Min(destGap, sourceGap);
                 if (common > 0) report.Add(new DiffResultSpan(RangeStatus.Replace, dest, source, common));
                 if (destGap > common) report.Add(new DiffResultSpan(RangeStatus.Insert, dest + common, -1, destGap - common));
                 if (sourceGap > common) report.Add(new DiffResultSpan(RangeStatus.Delete, -1, source + common, sourceGap - common));

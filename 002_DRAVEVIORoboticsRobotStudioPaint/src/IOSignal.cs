@@ -1,7 +1,7 @@
 using System;
+using String = System.String;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Controllers.EventLogDomain;
 using DRAVEVIO.Robotics.Controllers.IOSystemDomain;
 
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;

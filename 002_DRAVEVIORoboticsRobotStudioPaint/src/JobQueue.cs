@@ -2,9 +2,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DRAVEVIO.Robotics.Controllers.PaintDomain;
 using DRAVEVIO.Robotics.Controllers;
-using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using System.Timers;
 

@@ -28,6 +28,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     using global::RobotStudio.API.Internal;
     using global::RobotStudio.Services.RobApi;
     using Task = DRAVEVIO.Robotics.Controllers.RapidDomain.Task;
+    using String = System.String;
     #endregion
 
     /// <summary>

@@ -1,10 +1,10 @@
 using System;
+using String = System.String;
 using System.Linq;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
 using System.Windows.Forms;
 
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;

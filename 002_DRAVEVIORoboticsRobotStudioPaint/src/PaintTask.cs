@@ -8,6 +8,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using System;
 using String = System.String;
+using Module = DRAVEVIO.Robotics.Controllers.RapidDomain.Module;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.Controllers.PCInterface;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using System.ServiceModel;
 using DocumentFormat.OpenXml.Spreadsheet;

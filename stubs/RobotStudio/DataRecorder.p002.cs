@@ -39,6 +39,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public string DisplayName { get; set; }
         public bool UIVisible { get; set; }
         public bool Enabled { get; set; } = true;
+        public DataRecorderBase DataRecorder { get; internal set; }
         /// <summary>Raised after OnStart, and before OnStop with the duration.</summary>
         protected event EventHandler Started;
         protected event EventHandler<double> Stopping;
@@ -63,7 +64,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         {
             _start = DateTime.UtcNow;
             IsRecording = true;
-            foreach (var sink in Sinks.Where(s => s.Enabled)) sink.Start();
+            foreach (var sink in Sinks.Where(s => s.Enabled)) { sink.DataRecorder = this; sink.Start(); }
         }
         public void Record(DataRecorderSignal signal, object value, double time)
         {

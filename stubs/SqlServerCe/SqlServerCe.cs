@@ -66,7 +66,7 @@ namespace System.Data.SqlServerCe
         public override CommandType CommandType { get; set; } = CommandType.Text;
         public override bool DesignTimeVisible { get; set; }
         public override UpdateRowSource UpdatedRowSource { get; set; }
-        public new SqliteParameterCollection Parameters => _inner.Parameters;
+        public new DbParameterCollection Parameters => _inner.Parameters;
         protected override DbParameterCollection DbParameterCollection => _inner.Parameters;
         protected override DbConnection DbConnection { get => _connection; set => _connection = (SqlCeConnection)value; }
         protected override DbTransaction DbTransaction { get => _transaction; set => _transaction = (SqlCeTransaction)value; }
@@ -135,6 +135,11 @@ namespace System.Data.SqlServerCe
         public override void Close() => _r.Close();
         public override DataTable GetSchemaTable() => _r.GetSchemaTable();
         public override Collections.IEnumerator GetEnumerator() => ((Collections.IEnumerable)_r).GetEnumerator();
+    }
+
+    public static class SqlCeParameterExtensions
+    {
+        public static DbParameter AddWithValue(this DbParameterCollection parameters, string name, object value) => ((SqliteParameterCollection)parameters).AddWithValue(name, value);
     }
 
     public sealed class SqlCeUpdatableRecord

@@ -1,0 +1,161 @@
+// Stand-in for the host program's API (DRAVEVIO RobotStudio): RAPID sync log, data declarations, instruction parameters, simulation configuration, tool data, licences and shell file dialogs.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public partial class LicenseInformation
+    {
+        public DateTime ExpirationDate { get; set; }
+    }
+
+    /// <summary>The host's licence check. The stand-in holds no licences: every check refuses.</summary>
+    public static partial class LicenseValidator
+    {
+        public static bool IsValidLicenseAvailable(string feature) => false;
+        public static bool GetLicenseInformation(string feature, ref LicenseInformation information) => false;
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class SyncLogMessage
+    {
+        public string Text { get; set; }
+    }
+
+    /// <summary>A RAPID data declaration of any type, given by name.</summary>
+    public partial class RsGenericDataDeclaration : RsDataDeclaration
+    {
+        private readonly string _dataType;
+        public RsGenericDataDeclaration(string name, string dataType) { Name = name; _dataType = dataType; }
+        public override string DataType => _dataType;
+        public string InitialExpression { get; set; }
+        public bool Synchronize { get; set; }
+    }
+
+    public enum RsPointType { None, RobTargetAsVariableOrInlined }
+
+    public partial class RsInstructionParameter
+    {
+        public string Name { get; set; }
+        public string DataType { get; set; }
+        public RsPointType PointType { get; set; }
+    }
+
+    public partial class RsInstructionParameterGroup
+    {
+        public List<RsInstructionParameter> InstructionParameters { get; } = new List<RsInstructionParameter>();
+    }
+
+    [Flags]
+    public enum TrigValidity { Valid = 0, TrigPlaneOutsidePath = 1, TrigPlaneInsideZone = 2, TrigPlaneUnfitAxis = 4 }
+
+    public enum BuiltInDataRecorderMotionSignal { MotionPointer, TargetInstructionNumber }
+
+    public partial class RsLoadData
+    {
+        public RsLoadData(double mass, Vector3 centerOfGravity, Quaternion axesOfMoment, Vector3 inertia) { Mass = mass; CenterOfGravity = centerOfGravity; AxesOfMoment = axesOfMoment; Inertia = inertia; }
+        public double Mass { get; }
+        public Vector3 CenterOfGravity { get; }
+        public Quaternion AxesOfMoment { get; }
+        public Vector3 Inertia { get; }
+    }
+
+    public partial class RobotAxisValues
+    {
+        public double Rax_1, Rax_2, Rax_3, Rax_4, Rax_5, Rax_6;
+    }
+
+    /// <summary>Something that can be attached to a mechanism's flange.</summary>
+    public interface IAttachableChild { }
+
+    public partial class ToolDataInfo
+    {
+        public string Name { get; set; }
+        public Matrix4 ToolFrame { get; set; } = Matrix4.Identity;
+    }
+
+    public partial class TaskSimulationConfiguration
+    {
+        public bool Active { get; set; } = true;
+        public string EntryPoint { get; set; } = "main";
+    }
+
+    public partial class ControllerSimulationConfiguration
+    {
+        private readonly Dictionary<RsTask, TaskSimulationConfiguration> _tasks = new Dictionary<RsTask, TaskSimulationConfiguration>();
+        public TaskSimulationConfiguration this[RsTask task] => _tasks.TryGetValue(task, out var t) ? t : (_tasks[task] = new TaskSimulationConfiguration());
+        public ControllerSimulationConfiguration TaskConfigurations => this;
+    }
+
+    public partial class SimulationConfiguration
+    {
+        private readonly Dictionary<RsIrc5Controller, ControllerSimulationConfiguration> _controllers = new Dictionary<RsIrc5Controller, ControllerSimulationConfiguration>();
+        public List<ProjectObject> SimulatedObjects { get; } = new List<ProjectObject>();
+        public SimulationConfiguration ControllerConfigurations => this;
+        public ControllerSimulationConfiguration this[RsIrc5Controller controller] => _controllers.TryGetValue(controller, out var c) ? c : (_controllers[controller] = new ControllerSimulationConfiguration());
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    public abstract partial class DialogControl { }
+
+    public partial class DialogCheckBox : DialogControl
+    {
+        public DialogCheckBox(string text, bool isChecked) { Text = text; Checked = isChecked; }
+        public string Text { get; }
+        public bool Checked { get; set; }
+    }
+
+    /// <summary>The host's file dialogs, shown with WinForms dialogs.</summary>
+    public partial class ShellSaveFileDialog
+    {
+        private string _filter = string.Empty;
+        public List<DialogControl> Controls { get; } = new List<DialogControl>();
+        public string DefaultExt { get; set; }
+        public string DefaultFileName { get; set; }
+        public string FileName { get; set; }
+        public void SetFilter(string filter) => _filter = filter;
+        public void AddControls(DialogControl[] controls) => Controls.AddRange(controls);
+        public DialogResult ShowDialog(IWin32Window owner)
+        {
+            using (var dialog = new SaveFileDialog { DefaultExt = DefaultExt, FileName = DefaultFileName, Filter = _filter })
+            {
+                DialogResult result = dialog.ShowDialog(owner);
+                FileName = dialog.FileName;
+                return result;
+            }
+        }
+    }
+
+    public partial class ShellOpenFileDialog
+    {
+        public bool MultiSelect { get; set; }
+        public string DefaultExt { get; set; }
+        public string InitialDirectory { get; set; }
+        public string FileName { get; set; }
+        public DialogResult ShowDialog(IWin32Window owner)
+        {
+            using (var dialog = new OpenFileDialog { Multiselect = MultiSelect, DefaultExt = DefaultExt, InitialDirectory = InitialDirectory })
+            {
+                DialogResult result = dialog.ShowDialog(owner);
+                FileName = dialog.FileName;
+                return result;
+            }
+        }
+    }
+}
+
+namespace RobotStudio.Services.RobApi
+{
+    public partial class RobApiException : Exception
+    {
+        public RobApiException(string message, int hResult) : base(message) { RobHResult = hResult; }
+        public int RobHResult { get; }
+    }
+}
