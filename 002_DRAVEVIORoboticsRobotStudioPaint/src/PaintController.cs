@@ -2399,7 +2399,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     var baselinePath = Path.Combine(this.IPS.ActiveBrushDevice.BaselinePath, file);
 
                     // Created and changed are treated the same way.
-                    switch (e.FileChangeType)
+                    switch ((FileChangedType)e.FileChangeType)
                     {
                         case FileChangedType.Deleted:
                             // The cache always follows a deletion on the robot.
@@ -2486,7 +2486,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         var programBaselinePath = Path.Combine(this.BaselineProgramsDirectory, program);
 
                         // Created and Changed both go through UpdateOnFileChange.
-                        switch (e.FileChangeType)
+                        switch ((FileChangedType)e.FileChangeType)
                         {
                             case FileChangedType.Created:
                                 UpdateOnFileChange(e, programCachePath, programHomePath, programBaselinePath);
@@ -2537,7 +2537,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
                         // Deletions of alias and index files on the robot do not touch the local
                         // copies. Only creation and change are handled.
-                        switch (e.FileChangeType)
+                        switch ((FileChangedType)e.FileChangeType)
                         {
                             case FileChangedType.Created:
                             case FileChangedType.Changed:
@@ -2562,7 +2562,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                             return;
                         }
 
-                        switch (e.FileChangeType)
+                        switch ((FileChangedType)e.FileChangeType)
                         {
                             case FileChangedType.Created:
                             case FileChangedType.Changed:

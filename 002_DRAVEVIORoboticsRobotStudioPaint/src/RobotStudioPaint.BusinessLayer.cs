@@ -42,7 +42,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     {
         Running,
         Offline,
-        Unknown
+        Unknown,
+        Started
     }
 
     public delegate void ServerStateChangedCallback(object sender, ServerState state);
@@ -59,7 +60,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         Info = 0x01,
         Warning = 0x02,
         Error = 0x04,
-        Debug = 0x08
+        Debug = 0x08,
+        OK = Info,
+        Informational = Info
     }
     public enum ServerTypes
     {
@@ -229,7 +232,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         MSG_CONTROLLER_NOTCONNECTED,
         MSG_CONTROLLER_SHUTDOWN,
         MSG_CONTROLLER_RESTARTING,
-        MSG_TASK_ACTIVE
+        MSG_TASK_ACTIVE,
+        MSG_NOT_VALID,
+        MSG_OUT_OF_RANGE
     }
 
 
@@ -237,6 +242,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     {
         changeObject,
         DistributionObject,
+        ChangedFiles = changeObject
     }
 
 

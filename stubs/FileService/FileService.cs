@@ -29,12 +29,15 @@ namespace Dravevio.Robotics.Paint.Io.FileService
         public bool IsDirectory { get; set; }
     }
 
+    public enum FileChangedType { Changed, Created, Deleted, Renamed, Unknown }
+
     public class ChangedEventArgs : EventArgs
     {
-        private readonly string _fullPath;
-        public ChangedEventArgs(string fullPath) { _fullPath = fullPath; FileName = Path.GetFileName(fullPath); }
+        public ChangedEventArgs(string fullPath, FileChangedType type) { FullPath = fullPath; FileName = Path.GetFileName(fullPath); FileChangeType = type; }
+        public string FullPath { get; }
         public string FileName { get; }
-        public Stream GetFileContent() => File.Exists(_fullPath) ? new MemoryStream(File.ReadAllBytes(_fullPath)) : null;
+        public FileChangedType FileChangeType { get; }
+        public Stream GetFileContent() => File.Exists(FullPath) ? new MemoryStream(File.ReadAllBytes(FullPath)) : null;
     }
 
     /// <summary>One disk of a controller; paths are relative to its folder.</summary>
@@ -52,9 +55,11 @@ namespace Dravevio.Robotics.Paint.Io.FileService
                 if (_watcher == null)
                 {
                     _watcher = new FileSystemWatcher(_root) { IncludeSubdirectories = true };
-                    FileSystemEventHandler raise = (s, e) => _fileChanged?.Invoke(this, new ChangedEventArgs(e.FullPath));
+                    FileSystemEventHandler raise = (s, e) => _fileChanged?.Invoke(this, new ChangedEventArgs(e.FullPath,
+                        e.ChangeType == WatcherChangeTypes.Created ? FileChangedType.Created : e.ChangeType == WatcherChangeTypes.Deleted ? FileChangedType.Deleted : FileChangedType.Changed));
                     _watcher.Changed += raise;
                     _watcher.Created += raise;
+                    _watcher.Deleted += raise;
                     _watcher.EnableRaisingEvents = true;
                 }
                 _fileChanged += value;

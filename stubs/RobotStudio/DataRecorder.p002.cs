@@ -1,6 +1,7 @@
 // Stand-in for the host program's API (DRAVEVIO RobotStudio): the signal data recorder (signals, sinks, recordings), custom project objects and RAPID sync results.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace DRAVEVIO.Robotics.RobotStudio
@@ -40,6 +41,8 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public bool UIVisible { get; set; }
         public bool Enabled { get; set; } = true;
         public DataRecorderBase DataRecorder { get; internal set; }
+        /// <summary>The signals this sink records.</summary>
+        public List<DataRecorderSignal> Signals { get; } = new List<DataRecorderSignal>();
         /// <summary>Raised after OnStart, and before OnStop with the duration.</summary>
         protected event EventHandler Started;
         protected event EventHandler<double> Stopping;
@@ -52,12 +55,23 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public override string ToString() => DisplayName;
     }
 
-    /// <summary>Records signal values, with the time since Start, into its enabled sinks.</summary>
+    public partial class DataRecorderSinkCollection : KeyedCollection<string, DataRecorderSinkBase>
+    {
+        protected override string GetKeyForItem(DataRecorderSinkBase sink) => sink.SinkId;
+    }
+
+    /// <summary>Something that offers signals to record, such as the controllers of a station.</summary>
+    public interface IDataRecorderSource
+    {
+        IEnumerable<DataRecorderSignal> GetSignals();
+    }
+
+    /// <summary>Records signal values, with the time since Start, into the enabled sinks that record that signal.</summary>
     public partial class DataRecorderBase
     {
         private DateTime _start;
-        public List<DataRecorderSinkBase> Sinks { get; } = new List<DataRecorderSinkBase>();
-        public List<DataRecorderSignal> Signals { get; } = new List<DataRecorderSignal>();
+        public DataRecorderSinkCollection Sinks { get; } = new DataRecorderSinkCollection();
+        public List<IDataRecorderSource> Sources { get; } = new List<IDataRecorderSource>();
         public bool IsRecording { get; private set; }
         public double Time => IsRecording ? (DateTime.UtcNow - _start).TotalSeconds : 0;
         public void Start()
@@ -68,7 +82,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         }
         public void Record(DataRecorderSignal signal, object value, double time)
         {
-            if (IsRecording) foreach (var sink in Sinks.Where(s => s.Enabled)) sink.Data(time, signal, value);
+            if (IsRecording) foreach (var sink in Sinks.Where(s => s.Enabled && s.Signals.Any(g => g.Id == signal.Id))) sink.Data(time, signal, value);
         }
         public void Stop()
         {
@@ -76,6 +90,34 @@ namespace DRAVEVIO.Robotics.RobotStudio
             IsRecording = false;
             foreach (var sink in Sinks.Where(s => s.Enabled)) sink.Stop(duration);
         }
+    }
+
+    /// <summary>The signals of the station's controllers, named "\#&lt;system id&gt;\&lt;kind&gt;\&lt;name&gt;".</summary>
+    public partial class ControllerSignalSource : IDataRecorderSource
+    {
+        private readonly Dictionary<string, DataRecorderSignal> _signals = new Dictionary<string, DataRecorderSignal>();
+        private DataRecorderSignal Get(string systemId, string kind, string name, SignalDataType type)
+        {
+            string path = "\\#" + systemId + "\\" + kind + "\\" + name;
+            if (!_signals.TryGetValue(path, out var signal))
+                _signals[path] = signal = new DataRecorderSignal(path, path, new DataRecorderSignalInfo { DataType = type });
+            return signal;
+        }
+        public DataRecorderSignal GetIOSignal(string systemId, string signalName) => Get(systemId, "IOSignal", signalName, SignalDataType.Number);
+        public DataRecorderSignal GetEventLogSignal(string systemId, int categoryId) => Get(systemId, "EventLog", categoryId.ToString(), SignalDataType.String);
+        public DataRecorderSignal GetMotionSignal(string systemId, string mechanism, Stations.BuiltInDataRecorderMotionSignal signal) => Get(systemId, "MotionSignal\\" + mechanism, signal.ToString(), SignalDataType.String);
+        public DataRecorderSignal GetJointSignalByMechanicalUnit(string systemId, string mechanism, int jointIndex) => Get(systemId, "JointSignal\\" + mechanism, jointIndex.ToString(), SignalDataType.Number);
+        public IEnumerable<DataRecorderSignal> GetSignals() => _signals.Values;
+    }
+
+    public partial class BuiltInDataRecorderSignals
+    {
+        public ControllerSignalSource ControllerSignals { get; } = new ControllerSignalSource();
+    }
+
+    public static partial class ApiConfiguration
+    {
+        public static string LocalAppDataDirectory => System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "RobotStudio");
     }
 
     /// <summary>Context handed to a custom project object read back from a station file.</summary>
@@ -93,6 +135,17 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
+    public partial class Station
+    {
+        public BuiltInDataRecorderSignals BuiltInDataRecorderSignals { get; } = new BuiltInDataRecorderSignals();
+    }
+
+    public static partial class Simulator
+    {
+        public static DataRecorderBase DataRecorder { get; } = new DataRecorderBase();
+        public static event EventHandler StateChanged;
+    }
+
     public enum ConfigurationStatus { NotApplicable, ToApproach, OnlyShapeSwitch, StbsaSwitchOn, ValidButNotChecked, PathReady }
 
     public enum MechanicalUnitType { Robot, LinearTrack }
@@ -133,5 +186,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class RapidSyncResult
     {
         public bool Success { get; set; }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Controllers
+{
+    public static partial class ControllerManager
+    {
+        public static DataRecorderBase DataRecorder => Stations.Simulator.DataRecorder;
     }
 }

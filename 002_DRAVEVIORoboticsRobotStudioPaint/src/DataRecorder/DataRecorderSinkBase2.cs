@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DRAVEVIO.Robotics.RobotStudio;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder
@@ -9,16 +10,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder
     /// </summary>
     public abstract class DataRecorderSinkBase2 : DataRecorderSinkBase
     {
-        private readonly List<DataRecorderSignal> _signals;
-
         protected DataRecorderSinkBase2(string sinkId, IList<DataRecorderSignal> signals) : base(sinkId)
         {
-            _signals = new List<DataRecorderSignal>(signals ?? new DataRecorderSignal[0]);
-            Started += (s, e) => OnSignalsEnabled(0, _signals);
-            Stopping += (s, duration) => OnSignalsDisabled(duration, _signals);
+            if (signals != null) Signals.AddRange(signals);
+            Started += (s, e) => OnSignalsEnabled(0, Signals.ToArray());
+            Stopping += (s, duration) => OnSignalsDisabled(duration, Signals.ToArray());
         }
-
-        public IList<DataRecorderSignal> Signals => _signals.AsReadOnly();
 
         protected abstract void OnSignalsEnabled(double time, IEnumerable<DataRecorderSignal> signals);
 
