@@ -167,12 +167,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsPathCallInstruction(string procedureName) { Name = procedureName; }
     }
 
-    /// <summary>A named set of process templates for move instructions.</summary>
-    public partial class RsProcessDefinition : ProjectObject
-    {
-        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
-    }
-
     public partial class RsMechanicalUnit : ProjectObject
     {
         public MechanicalUnitType MechanicalUnitType { get; set; }

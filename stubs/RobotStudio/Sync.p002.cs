@@ -1,4 +1,4 @@
-// Stand-in for the host program's API (DRAVEVIO RobotStudio): RAPID sync log, data declarations, instruction parameters, simulation configuration, tool data, licences and shell file dialogs.
+// Stand-in for the host program's API (DRAVEVIO RobotStudio): RAPID sync log, data declarations, instruction parameters, simulation configuration, tool data, licence expiry and shell file dialogs.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -10,13 +10,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
     public partial class LicenseInformation
     {
         public DateTime ExpirationDate { get; set; }
-    }
-
-    /// <summary>The host's licence check. The stand-in holds no licences: every check refuses.</summary>
-    public static partial class LicenseValidator
-    {
-        public static bool IsValidLicenseAvailable(string feature) => false;
-        public static bool GetLicenseInformation(string feature, ref LicenseInformation information) => false;
     }
 }
 
@@ -41,14 +34,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsInstructionParameter
     {
-        public string Name { get; set; }
-        public string DataType { get; set; }
         public RsPointType PointType { get; set; }
-    }
-
-    public partial class RsInstructionParameterGroup
-    {
-        public List<RsInstructionParameter> InstructionParameters { get; } = new List<RsInstructionParameter>();
     }
 
     [Flags]
