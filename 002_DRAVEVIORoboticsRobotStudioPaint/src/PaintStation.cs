@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using Dravevio.Robotics.Paint.Io.FileService;

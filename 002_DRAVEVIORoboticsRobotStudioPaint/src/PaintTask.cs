@@ -4,6 +4,7 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using System;

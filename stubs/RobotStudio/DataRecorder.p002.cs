@@ -10,7 +10,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public enum SignalInterpolationType { Linear, Step }
 
-    public enum ProjectObjectChangeType { Unknown, Rename, ReferencesChanged, ValueChanged }
+    public enum ProjectObjectChangeType { Attribute, Unknown, Rename, ReferencesChanged, ValueChanged }
 
     public partial class DataRecorderSignalInfo
     {
@@ -146,35 +146,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public static event EventHandler StateChanged;
     }
 
-    public enum ConfigurationStatus { NotApplicable, ToApproach, OnlyShapeSwitch, StbsaSwitchOn, ValidButNotChecked, PathReady }
-
-    public enum MechanicalUnitType { Robot, LinearTrack }
-
     public enum SyncDirection { ToController, StationToController, Up, Down }
-
-    /// <summary>Robot axis configuration of a target.</summary>
-    public partial class ConfigurationData
-    {
-        public int Cf1 { get; set; }
-        public int Cf4 { get; set; }
-        public int Cf6 { get; set; }
-        public int Cfx { get; set; }
-    }
 
     /// <summary>A RAPID call of a path procedure.</summary>
     public partial class RsPathCallInstruction : RsInstruction
     {
         public RsPathCallInstruction(string procedureName) { Name = procedureName; }
-    }
-
-    public partial class RsMechanicalUnit : ProjectObject
-    {
-        public MechanicalUnitType MechanicalUnitType { get; set; }
-    }
-
-    public partial class RsIrc5Controller
-    {
-        public List<RsMechanicalUnit> MechanicalUnits { get; } = new List<RsMechanicalUnit>();
     }
 
     public partial class RapidSyncResult

@@ -20,17 +20,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public string Text { get; set; }
     }
 
-    /// <summary>A RAPID data declaration of any type, given by name.</summary>
-    public partial class RsGenericDataDeclaration : RsDataDeclaration
+    public partial class RsGenericDataDeclaration
     {
-        private readonly string _dataType;
-        public RsGenericDataDeclaration(string name, string dataType) { Name = name; _dataType = dataType; }
-        public override string DataType => _dataType;
-        public string InitialExpression { get; set; }
         public bool Synchronize { get; set; }
     }
-
-    public enum RsPointType { None, RobTargetAsVariableOrInlined }
 
     public partial class RsInstructionParameter
     {
