@@ -192,7 +192,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         {
             try
             {
-                if (e.FileChangeType != FileChangeType.Content)
+                if (e.FileChangeType != FileChangedType.Changed)
                     return;
                 CreateMappingList();
             }

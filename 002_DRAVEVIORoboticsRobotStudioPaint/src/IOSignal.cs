@@ -3,6 +3,7 @@ using String = System.String;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.Controllers.IOSystemDomain;
+using DRAVEVIO.Robotics.RobotStudio;
 
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 

@@ -1,4 +1,5 @@
 using System;
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer

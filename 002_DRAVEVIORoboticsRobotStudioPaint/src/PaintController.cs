@@ -3037,7 +3037,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             this.ChangedObject.ProgramFiles.Add(fileName, ci);
         }
 
-        public void AddToDistributionObjects(ChangeType changeType, string originalFile, SpecialFolderId specialFolderId)
+        public void AddToDistributionObjects(ChangeType changeType, string originalFile, SpecialFolderId specialFolderId = SpecialFolderId.Programs)
         {
             // Brush tables go to DistributionObject, the other folders to ChangedObject.
             if (specialFolderId == SpecialFolderId.BrushTables)

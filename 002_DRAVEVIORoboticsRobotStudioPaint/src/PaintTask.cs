@@ -354,6 +354,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         }
 
         /// <summary>
+        /// Synchronizes every path procedure of the task to the VC
+        /// </summary>
+        public void SynchronizeToVC()
+        {
+            foreach (var path in Task.PathProcedures.ToList())
+            {
+                SyncRsPathProcedure(path).Wait();
+            }
+        }
+
+        /// <summary>
         /// Returns the global matrix of the robot base
         /// </summary>
         /// <returns></returns>
@@ -2291,7 +2302,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public void DeleteProcessDefinition(string definitionName)
         {
             RsProcessDefinition procDef = null;
-            Task.ProcessDefinitions.TryGetProcessDefinition(definitionName, ref procDef);
+            Task.ProcessDefinitions.TryGetProcessDefinition(definitionName, out procDef);
             if (procDef != null)
                 Task.ProcessDefinitions.Remove(procDef);
         }
@@ -2299,7 +2310,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public void DeleteInstructionDescription(string descriptionName)
         {
             RsInstructionDescription description = null;
-            Task.InstructionDescriptions.TryGetInstructionDescription(descriptionName, ref description);
+            Task.InstructionDescriptions.TryGetInstructionDescription(descriptionName, out description);
             if (description != null)
                 Task.InstructionDescriptions.Remove(description);
         }

@@ -14,6 +14,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
     using Application = System.Windows.Forms.Application;
 
+    using Mastership = DRAVEVIO.Robotics.Controllers.Mastership;
     using Task = DRAVEVIO.Robotics.Controllers.RapidDomain.Task;
 
     /// <summary>

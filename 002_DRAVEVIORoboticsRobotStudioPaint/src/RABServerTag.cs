@@ -380,6 +380,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 ));
         }
 
+        /// <summary>
+        /// Writes the value to the RAPID data (a RAPID value as is, anything else as its literal text) under RAPID mastership
+        /// </summary>
+        private void SetVal(object value)
+        {
+            _server.paintController.ControllerMastership.RequestMaster();
+            if (value is IRapidData data)
+                _rapidData.Value = data;
+            else
+                _rapidData.StringValue = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         public override void SetValueNoChangeLogEntry(object value)
         {
             System.Threading.Tasks.Task.Factory.StartNew(() =>

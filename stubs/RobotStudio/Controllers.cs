@@ -55,7 +55,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Controllers
         public static event ControllerReferenceChangedEventHandler ControllerAdded;
         public static event ControllerReferenceChangedEventHandler ControllerRemoved;
         internal static void RaiseAdded(ControllerObjectReference r) => ControllerAdded?.Invoke(null, new ControllerReferenceChangedEventArgs(r));
-        public static void Remove(ControllerObjectReference r) { if (ControllerReferences.Remove(r)) ControllerRemoved?.Invoke(null, new ControllerReferenceChangedEventArgs(r)); }
+        public static void Remove(ControllerObjectReference r) => ControllerReferences.Remove(r);
     }
 }
 

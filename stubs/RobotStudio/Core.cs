@@ -145,7 +145,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         {
             if (open.Count == 0) return;
             var actions = open.Pop(); stepNames.Pop();
-            if (type == CancelUndoStepType.Rollback) for (int i = actions.Count - 1; i >= 0; i--) actions[i]();
+            if (type == CancelUndoStepType.Rollback || type == CancelUndoStepType.DiscardChanges) for (int i = actions.Count - 1; i >= 0; i--) actions[i]();
             else if (open.Count > 0) open.Peek().AddRange(actions);
         }
         /// <summary>Registers how to undo a change made inside the open step.</summary>
@@ -162,7 +162,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         }
     }
 
-    public enum CancelUndoStepType { Rollback, Keep, Commit, DoNotExecute }
+    public enum CancelUndoStepType { Rollback, Keep, Commit, DoNotExecute, DiscardChanges }
 
     /// <summary>The open project; a station is the project the host works on.</summary>
     public partial class Project : ProjectObject
@@ -176,7 +176,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public static event EventHandler ActiveProjectChanged;
         public static UndoContext UndoContext { get; } = new UndoContext();
         public List<ProjectDocument> Documents { get; } = new List<ProjectDocument>();
-        public string FileInfo { get; set; }
+        public System.IO.FileInfo FileInfo { get; set; }
     }
 
     /// <summary>The objects that the user has selected.</summary>
@@ -275,7 +275,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public Exception Exception { get; }
     }
 
-    public enum ProjectDocumentType { Data, Library, Geometry, Other }
+    public enum ProjectDocumentType { Data, Library, Geometry, Other, File }
 
     /// <summary>A file stored in the station.</summary>
     public partial class ProjectDocument

@@ -35,12 +35,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public string ModuleName { get; set; } = "Module1";
         public bool Local { get; set; }
-        public RsStorageType StorageType { get; set; } = RsStorageType.Persistent;
+        public RapidStorageType StorageType { get; set; } = RapidStorageType.Persistent;
         /// <summary>The RAPID data type name, e.g. wobjdata.</summary>
         public virtual string DataType => "num";
     }
-
-    public enum RsStorageType { Persistent, Variable, Constant }
 
     public partial class RsWorkObject : RsDataDeclaration
     {

@@ -73,6 +73,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>A move made by a process template of the task (the plain moves when it has none); the robtarget, tool and work object fill its arguments.</summary>
         public RsMoveInstruction(RsTask task, string processDefinition, string processTemplate, MotionType motionType, string workObject, string target, string tool)
         {
+            ProcessDefinitionName = processDefinition; ProcessTemplateName = processTemplate;
             var template = task.ProcessDefinitions.Find(d => d.Name == processDefinition)?.ProcessTemplates.Find(t => t.Name == processTemplate)?.GetTemplate(motionType);
             SetInstructionTemplate(template ?? GetProcessTemplate().GetTemplate(motionType));
             foreach (var (arg, value) in new[] { ("ToPoint", target), ("Tool", tool), ("WObj", workObject) })

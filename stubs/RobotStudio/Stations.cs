@@ -118,7 +118,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     }
 
     /// <summary>The brush indicator colours of a paint controller, indexed by brush number.</summary>
-    public partial class BrushColorCollection : List<System.Drawing.Color>
+    public partial class BrushColorCollection : Dictionary<int, System.Drawing.Color>
     {
     }
 

@@ -8,11 +8,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public enum SystemState { Unknown, Idle, Starting, Started, Running, Run, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController }
 
-    public partial class RsIrc5Controller
-    {
-        public SystemState SystemState { get; set; } = SystemState.Running;
-    }
-
     public partial class ExternalAxisValues
     {
         public const double NOT_USED = 9E+09;

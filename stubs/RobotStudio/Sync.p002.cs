@@ -18,9 +18,22 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class SyncLogMessage
     {
         public string Text { get; set; }
+        /// <summary>The object's path, then the message text with {0} for the object's name.</summary>
+        public string[] StringArguments { get; set; }
     }
 
-    public partial class RsGenericDataDeclaration
+    public partial class RapidSyncResult
+    {
+        public List<SyncLogMessage> LogMessages { get; } = new List<SyncLogMessage>();
+    }
+
+    /// <summary>Synchronize marks data and paths that a sync with the controller takes along.</summary>
+    public abstract partial class RsDataDeclaration
+    {
+        public bool Synchronize { get; set; }
+    }
+
+    public partial class RsPathProcedure
     {
         public bool Synchronize { get; set; }
     }
@@ -46,7 +59,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RobotAxisValues
     {
-        public double Rax_1, Rax_2, Rax_3, Rax_4, Rax_5, Rax_6;
+        public RobotAxisValues() : this(new double[6]) { }
+        public double Rax_1 { get => values[0]; set => values[0] = value; }
+        public double Rax_2 { get => values[1]; set => values[1] = value; }
+        public double Rax_3 { get => values[2]; set => values[2] = value; }
+        public double Rax_4 { get => values[3]; set => values[3] = value; }
+        public double Rax_5 { get => values[4]; set => values[4] = value; }
+        public double Rax_6 { get => values[5]; set => values[5] = value; }
     }
 
     /// <summary>Something that can be attached to a mechanism's flange.</summary>
@@ -73,6 +92,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class SimulationConfiguration
     {
+        public string Name { get; set; }
         private readonly Dictionary<RsIrc5Controller, ControllerSimulationConfiguration> _controllers = new Dictionary<RsIrc5Controller, ControllerSimulationConfiguration>();
         public List<ProjectObject> SimulatedObjects { get; } = new List<ProjectObject>();
         public SimulationConfiguration ControllerConfigurations => this;

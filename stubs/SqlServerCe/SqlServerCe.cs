@@ -62,6 +62,7 @@ namespace System.Data.SqlServerCe
         public SqlCeCommand(string commandText, SqlCeConnection connection) { CommandText = commandText; _connection = connection; }
         public SqlCeCommand(string commandText, SqlCeConnection connection, SqlCeTransaction transaction) : this(commandText, connection) { _transaction = transaction; }
         public override string CommandText { get; set; }
+        public new SqlCeTransaction Transaction { get => _transaction; set => _transaction = value; }
         public override int CommandTimeout { get => _inner.CommandTimeout; set => _inner.CommandTimeout = value; }
         public override CommandType CommandType { get; set; } = CommandType.Text;
         public override bool DesignTimeVisible { get; set; }

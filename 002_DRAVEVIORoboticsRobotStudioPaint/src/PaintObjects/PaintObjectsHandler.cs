@@ -198,7 +198,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects
                                     // numbering, and later lookups by key in
                                     // GetAllInstructionCollection would throw on that gap.
                                     if (task.InstructionDescriptions.TryGetInstructionDescription("SetBrush",
-                                        ref setBrushInstructionDescription))
+                                        out setBrushInstructionDescription))
                                     {
                                         PaintActionInstruction paintActionInstruction = new PaintActionInstruction(instruction as RsActionInstruction,
                                               ActionInstructionType.SetBrush, paintPath);

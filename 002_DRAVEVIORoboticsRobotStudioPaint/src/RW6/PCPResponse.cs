@@ -12,7 +12,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
             _robApi2Res = robApi2Res;
         }
 
-        public PaintCommandResult Result => _robApi2Res.Result;
+        public PaintCommandResult Result => (PaintCommandResult)_robApi2Res.Result;
 
         /// <summary>
         /// Splits the reply on commas; entries keep any surrounding spaces.

@@ -1,5 +1,6 @@
 using DRAVEVIO.Robotics.RobApi2.Mastership;
 using DRAVEVIO.Robotics.RobApi2.Paint;
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using System;
 using System.Collections.Generic;
