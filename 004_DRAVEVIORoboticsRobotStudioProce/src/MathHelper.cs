@@ -1192,7 +1192,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             double armPlaneOffset = 0;
             int armPlaneIndex = 0;
             // The arm plane outputs are not used afterwards; only the call itself is made.
-            ControllerHelper.GetArmPlaneInfo(task.Mechanism, out armPlaneFrame, out armPlaneReference, out armPlaneAngle, out armPlaneOffset, out armPlaneIndex);
+            ControllerHelper.GetArmPlaneInfo(task.Mechanism, ref armPlaneFrame, ref armPlaneReference, ref armPlaneAngle, ref armPlaneOffset, ref armPlaneIndex);
 
             double[] extAxisValue = new double[] { extAxes.Eax_a };
             jv = await task.Mechanism.CalculateInverseKinematicsAsync(pose, seedJointValues, extAxisValue, tool.Frame.Matrix, false);

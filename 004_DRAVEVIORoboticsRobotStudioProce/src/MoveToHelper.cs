@@ -2046,7 +2046,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                             ProcessPacHelper.WithUndoAppend("Updated configuration status: " + mv.Name, () => SetAllTargetsConfigurationStatus(mv, ConfigurationStatus.CouldNotSolve));
                         }
 
-                        InstructionType InstType = mv.GetInstructionType();
+                        PpInstructionType InstType = mv.GetInstructionType();
                         // The walk stops at the first move that is neither linear nor circular.
                         // Other instructions are skipped.
                         if (mv.GetMotionType()!= MotionType.Linear && mv.GetMotionType() != MotionType.Circular)

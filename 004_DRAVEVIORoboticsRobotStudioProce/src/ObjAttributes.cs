@@ -260,7 +260,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             }
         }
 
-       public static void WriteBool(ProjectObject Obj, string Key, bool value)
+       public static void WriteBool(this ProjectObject Obj, string Key, bool value)
         {
             try
             {
@@ -309,7 +309,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         /// <summary>
         /// Same cast as above: a non-bool value gives Default, plus a logged warning.
         /// </summary>
-        public static bool ReadBool(ProjectObject Obj, string Key, bool Default)
+        public static bool ReadBool(this ProjectObject Obj, string Key, bool Default)
         {
             try
             {

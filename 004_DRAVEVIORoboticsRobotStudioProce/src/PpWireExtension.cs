@@ -1,4 +1,3 @@
-using DRAVEVIO.Robotics.ProcessPac;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using System;

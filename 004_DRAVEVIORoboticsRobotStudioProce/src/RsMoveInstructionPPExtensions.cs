@@ -884,7 +884,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 
         #endregion
         #region Attribute Methods
-        public static void WriteIntAttribute(ProjectObject Obj, string Key, int value)
+        public static void WriteIntAttribute(this ProjectObject Obj, string Key, int value)
         {
             try
             {
@@ -903,7 +903,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             catch { }
         }
 
-        public static int ReadIntAttribute(ProjectObject Obj, string Key, int Default)
+        public static int ReadIntAttribute(this ProjectObject Obj, string Key, int Default)
         {
             try
             {

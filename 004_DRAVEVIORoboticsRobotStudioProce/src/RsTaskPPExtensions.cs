@@ -4,14 +4,12 @@ using System.Linq;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
-using DRAVEVIO.Robotics.RobotStudio.ProcessPac.Controller;
 using RobotStudio.Services.RobApi;
 using RobotStudio.Services.Controller;
 using RobotStudio.Services.Rapid;
 using RobotStudio.Services.RapidLanguage;
 using RobotStudio.Services.RapidLanguage.Symbols;
 using RobotStudio.API.Internal;
-using DRAVEVIO.Robotics.RobotStudio.ProcessPac.Gui;
 using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
