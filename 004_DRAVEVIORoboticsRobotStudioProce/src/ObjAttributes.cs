@@ -7,7 +7,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
     /// Static helpers that read and write typed attributes on a ProjectObject. Every method catches
     /// exceptions, logs a warning and returns a default, so callers never see a failure.
     /// </summary>
-    public class ObjAttributes
+    public static class ObjAttributes
     {
         /// <summary>
         /// Writes only when the key is missing or the stored string differs, so an unchanged value

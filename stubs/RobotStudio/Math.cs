@@ -23,7 +23,7 @@ namespace DRAVEVIO.Robotics.Math
         public override string ToString() => $"[{u},{v}]";
     }
 
-    public struct Vector3
+    public partial struct Vector3
     {
         public double x, y, z;
         public Vector3(double x, double y, double z) { this.x = x; this.y = y; this.z = z; }
@@ -87,7 +87,7 @@ namespace DRAVEVIO.Robotics.Math
     }
 
     /// <summary>A rigid 4x4 frame stored as columns: x, y, z axes and translation t.</summary>
-    public struct Matrix4
+    public partial struct Matrix4
     {
         public Vector4 x, y, z, t;
 
