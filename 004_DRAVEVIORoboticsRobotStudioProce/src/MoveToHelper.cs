@@ -7,7 +7,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Graphics;
 using RobotStudio.API.Internal;
 
 
@@ -265,7 +264,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             List<AnimationPathSegment> SegmentListStart = new List<AnimationPathSegment>();
             foreach (AnimationPathSegment  pathSegment in SegmentList)
             {
-                AnimationPathSegment startJPathSegment = pathSegment.GetJointSegmentPresentToSelected();
+                AnimationPathSegment startJPathSegment = pathSegment.GetJointSegmentPresentToSelected(0);
                 startJPathSegment.MainMechanismName = pathSegment.MainMechanismName;
                 SegmentListStart.Add(startJPathSegment);
             }

@@ -99,7 +99,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                             // For example, 11 points at 0.5 give Start = 5. That is capped at
                             // Count - 3 = 8, and 4 leading points are removed, keeping one point
                             // before the start.
-                            int Start = (int)Math.Floor((kvp.Value.Count - 1) * StartPoint);
+                            int Start = (int)System.Math.Floor((kvp.Value.Count - 1) * StartPoint);
                             if (Start > (kvp.Value.Count - 3)) Start = kvp.Value.Count - 3;
                             if (Start > 1) kvp.Value.RemoveRange(0, Start - 1);
                         }
@@ -385,8 +385,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                     double[] EndValues = kvp.Value[kvp.Value.Count - 1];
                     double difference = StartValues.Zip(EndValues, (i, t) =>
                     {
-                        return Math.Abs(t - i);
-                    }).Max() * (180 / Math.PI);
+                        return System.Math.Abs(t - i);
+                    }).Max() * (180 / System.Math.PI);
                     if (JointDuration < difference) JointDuration = difference;
                     // Joint time at 22.5 degrees/s times the speed. For example, 90 degrees at
                     // speed 2 gives 2 s.

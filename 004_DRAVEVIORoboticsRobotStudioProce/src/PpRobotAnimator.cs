@@ -49,7 +49,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                 double[] initialJointValues = _mechanism.GetJointValues();
                 // The largest joint change in degrees. The arrays are assumed to be the same
                 // length; Zip stops at the shorter one.
-                double dif = initialJointValues.Zip(TargetJointValues, (i, t) => { return Math.Abs(t - i); }).Max() * (180 / Math.PI);
+                double dif = initialJointValues.Zip(TargetJointValues, (i, t) => { return System.Math.Abs(t - i); }).Max() * (180 / System.Math.PI);
                 int speedSetting = SpeedSetting < 1 ? 1 : SpeedSetting;
                 if (speedSetting > 10) speedSetting = 10;
                 // For example, 45 degrees at speed 1 gives 2 s.

@@ -240,3 +240,32 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         }
     }
 }
+
+namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
+{
+    /// <summary>
+    /// A RAPID partdata record read from its initial expression, e.g. [1,"Part",[0,0,0]]; a text
+    /// that is no record throws.
+    /// </summary>
+    public class PartData
+    {
+        private readonly List<string> _Components = new List<string>();
+
+        public PartData(string InitialExpression)
+        {
+            string text = InitialExpression.Trim();
+            if (!text.StartsWith("[") || !text.EndsWith("]"))
+            {
+                throw new FormatException("Not a RAPID record: " + InitialExpression);
+            }
+            int depth = 0, start = 1;
+            for (int i = 1; i < text.Length - 1; i++)
+            {
+                if (text[i] == '[') depth++;
+                else if (text[i] == ']') depth--;
+                else if (text[i] == ',' && depth == 0) { _Components.Add(text.Substring(start, i - start)); start = i + 1; }
+            }
+            _Components.Add(text.Substring(start, text.Length - 1 - start));
+        }
+    }
+}

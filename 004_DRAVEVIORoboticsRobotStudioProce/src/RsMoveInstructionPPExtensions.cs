@@ -493,7 +493,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         {
             string strRet = Header;
             if (strRet.Length > 0)
-                strRet += Environment.NewLine;
+                strRet += System.Environment.NewLine;
 
             var path = instr.GetInternalParentOfType<RsPathProcedure>();
             int pathIndex = path.GetPathMoveInstructionIndex(instr);

@@ -62,7 +62,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Controllers
 namespace RobotStudio.Services.RobApi
 {
     [Flags]
-    public enum RobSymbolType { None = 0, TypeStructure = 1, VarConst = 2, Persistent = 4, Routine = 8 }
+    public enum RobSymbolType { None = 0, TypeStructure = 1, VarConst = 2, Persistent = 4, Routine = 8, Type = TypeStructure, Data = VarConst | Persistent, Module = 16, Procedure = Routine }
 
     public partial class RobSymbolSearchProperties
     {

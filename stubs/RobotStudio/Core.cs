@@ -288,6 +288,10 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public void SetData(byte[] value) => data = value;
     }
 
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.UI
+{
     /// <summary>Sorts strings with embedded numbers by their numeric value (a2 before a10).</summary>
     public static partial class UIServices
     {
@@ -315,8 +319,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
         };
     }
 }
-
-namespace DRAVEVIO.Robotics.RobotStudio.UI { internal static class NamespaceHolder { } }
 namespace RobotStudio.API.Internal
 {
     public enum GfxRenderStateUsage { Selected, Highlighted }

@@ -119,7 +119,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public DocumentWindow(string id) : this(id, null, id) { }
     }
 
-    public enum DockStyle { Left, Right, Top, Bottom, Fill }
 
     public partial class WindowCollection : IList<Window>
     {
@@ -128,8 +127,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public int Count => items.Count;
         public Window this[string id] => items.FirstOrDefault(w => w.Id == id);
         public void Add(Window w) { if (!items.Contains(w)) items.Add(w); Changed?.Invoke(this, EventArgs.Empty); }
-        public void AddDocked(Window w, DockStyle dock) => Add(w);
-        public void AddDocked(Window w, DockStyle dock, Window relativeTo) => Add(w);
+        public void AddDocked(Window w, System.Windows.Forms.DockStyle dock) => Add(w);
+        public void AddDocked(Window w, System.Windows.Forms.DockStyle dock, Window relativeTo) => Add(w);
         public void AddTabbed(Window w, Window relativeTo) => Add(w);
         public bool Remove(Window w) { bool r = items.Remove(w); if (r) { w.OnClosed(); Changed?.Invoke(this, EventArgs.Empty); } return r; }
         public bool Contains(Window w) => items.Contains(w);

@@ -100,8 +100,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public ConfigurationData GetConfiguration() => new ConfigurationData(GetJointValues());
         public ConfigurationData GetConfiguration(double[] values) => new ConfigurationData(values);
 
-        /// <summary>Joints that put tool at pose (both in the base frame), searched from the seed; null when out of reach or limits.</summary>
-        public double[] SolveInverseKinematics(Matrix4 pose, Matrix4 tool, double[] seed)
+        /// <summary>Joints that put tool at pose (both in the base frame), searched from the seed; null when out of reach (or limits).</summary>
+        public double[] SolveInverseKinematics(Matrix4 pose, Matrix4 tool, double[] seed, bool checkLimits = true)
         {
             var q = (double[])seed.Clone();
             int n = Joints.Count;
@@ -115,7 +115,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             for (int it = 0; it < 200; it++)
             {
                 var e = Error(q);
-                if (e.Sum(x => x * x) < 1e-14) return InsideLimits(q) ? q : null;
+                if (e.Sum(x => x * x) < 1e-14) return !checkLimits || InsideLimits(q) ? q : null;
                 var J = new double[6, n];
                 for (int j = 0; j < n; j++)
                 {
@@ -271,6 +271,39 @@ namespace RobotStudio.API.Internal
             jointAngle = jv[3];
             configuration = mechanism.GetConfiguration().Cfx;
             return true;
+        }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class Mechanism
+    {
+        public double[] HomePosition { get; set; }
+        public double[] GetHomePosition() => (double[])(HomePosition ?? new double[Joints.Count]).Clone();
+        public bool SetJointValues(double[] values, bool updateController) => SetJointValuesAsync(values, updateController).Result;
+    }
+
+    /// <summary>A component attached to a link of another, so that it moves with it.</summary>
+    public partial class Attachment
+    {
+        public ProjectObject AttachmentParent { get; set; }
+        public ProjectObject AttachmentChild { get; set; }
+    }
+
+    public partial class Station
+    {
+        public List<Attachment> Attachments { get; } = new List<Attachment>();
+    }
+
+    public partial class ExternalAxisValues
+    {
+        /// <summary>Sets the axes named by logical axis numbers (7 = Eax_a) to the values.</summary>
+        public static void SetAxisValues(ref ExternalAxisValues values, double[] axisValues, int[] logicalAxes)
+        {
+            var v = values.GetAxisValues();
+            for (int i = 0; i < logicalAxes.Length && i < axisValues.Length; i++) if (logicalAxes[i] >= 7 && logicalAxes[i] <= 12) v[logicalAxes[i] - 7] = axisValues[i];
+            SetAxisValues(ref values, v);
         }
     }
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
@@ -130,6 +131,104 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 if (mech.CalculateInverseKinematicsAsync(target, GetToolData(), true).Result != null) return ReachabilityState.Reachable;
                 return mech.GetAllConfigurationsAsync(target, GetToolData()).Result.Length > 0 ? ReachabilityState.ReachableWithOtherConfiguration : ReachabilityState.NotReachable;
             }
+        }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public partial class AttributeCollection
+    {
+        /// <summary>False when the key is missing or its value is not a T.</summary>
+        public bool TryGetValue<T>(string key, out T value) { var found = this[key] is T t; value = found ? (T)this[key] : default; return found; }
+        /// <summary>Adds the attribute, or replaces its value when the key is there.</summary>
+        public void Add(string key, object value) => this[key] = value;
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class Wire
+    {
+        public T GetInternalParentOfType<T>() where T : ProjectObject => Body as T ?? Body?.FindParent<T>();
+    }
+
+    public partial class RsTarget
+    {
+        private Transform referenceFrame;
+        /// <summary>A frame the target's angles are given against; at first the world.</summary>
+        public Transform ReferenceFrame => referenceFrame ??= new Transform(null);
+    }
+
+    public partial class RsInstructionTemplate
+    {
+        private ProjectObjectCollection<RsInstructionArgument> instructionArguments;
+        /// <summary>The template's arguments with their default values, one per argument name.</summary>
+        public ProjectObjectCollection<RsInstructionArgument> InstructionArguments
+        {
+            get
+            {
+                if (instructionArguments != null) return instructionArguments;
+                instructionArguments = new ProjectObjectCollection<RsInstructionArgument>(this);
+                foreach (var name in ArgumentNames) instructionArguments.Add(new RsInstructionArgument(name, string.Empty));
+                return instructionArguments;
+            }
+        }
+    }
+
+    public partial class RsMoveInstruction
+    {
+        public RsInstructionArgument GetToolArgument() => InstructionArguments["Tool"];
+        /// <summary>The arguments whose parameter in the task's description of this instruction has the data type.</summary>
+        public RsInstructionArgument[] GetArgumentsByDataType(string dataType)
+        {
+            var parameters = Task?.InstructionDescriptions[Name]?.InstructionParameterGroups.SelectMany(g => g.InstructionParameters) ?? Enumerable.Empty<RsInstructionParameter>();
+            return InstructionArguments.Where(a => parameters.Any(p => p.Name == a.Name && string.Equals(p.DataType, dataType, StringComparison.OrdinalIgnoreCase))).ToArray();
+        }
+    }
+}
+
+namespace RobotStudio.API.Internal
+{
+    public static partial class ApiExtensionMethods
+    {
+        public static int GetPathInstructionIndex(this RsInstruction instruction) => (instruction.Parent as RsPathProcedure)?.Instructions.IndexOf(instruction) ?? -1;
+    }
+}
+
+namespace DRAVEVIO.Robotics.Math
+{
+    public partial struct Matrix4
+    {
+        /// <summary>Rotation angles about x, then the new y, then the new z.</summary>
+        public Vector3 EulerXYZ
+        {
+            get
+            {
+                double sy = System.Math.Max(-1, System.Math.Min(1, z.x));
+                return System.Math.Abs(sy) < 1 - 1e-12 ? new Vector3(System.Math.Atan2(-z.y, z.z), System.Math.Asin(sy), System.Math.Atan2(-y.x, x.x)) : new Vector3(System.Math.Atan2(y.z, y.y), System.Math.Asin(sy), 0);
+            }
+            set
+            {
+                var r = Identity; r.RotateLocal(Axis.X, value.x); r.RotateLocal(Axis.Y, value.y); r.RotateLocal(Axis.Z, value.z);
+                x = r.x; y = r.y; z = r.z;
+            }
+        }
+        /// <summary>Makes the rotation orthonormal again, keeping the x axis and the plane of x and y.</summary>
+        public void CleanRigid()
+        {
+            var t0 = Translation;
+            this = FromTwoPointXZ(t0, t0 + new Vector3(x), t0 + new Vector3(x).Cross(new Vector3(y)));
+        }
+        /// <summary>The rotation relative to a reference frame as angles about x, y and z (x first); the position is kept.</summary>
+        public Vector3 GetAngleXYS(Matrix4 reference) => (reference.Inverse() * this).EulerXYZ;
+        public Matrix4 SetAngleXYS(Matrix4 reference, Vector3 xys)
+        {
+            var r = reference.Inverse() * this;
+            r.EulerXYZ = xys;
+            var m = reference * r;
+            m.Translation = Translation;
+            return m;
         }
     }
 }

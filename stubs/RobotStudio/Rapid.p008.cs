@@ -32,7 +32,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class RsRobTarget
     {
         public bool IsInline { get; set; }
-        public void SetExternalAxes(ExternalAxisValues values, bool all) => ExternalAxes = values;
     }
 
     public partial class RsInstructionParameter

@@ -26,22 +26,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public int[] GetDimensions() => (int[])Dimensions.Clone();
     }
 
-    public partial class RsProcessTemplate : ProjectObject { }
-
-    /// <summary>A process with its templates, e.g. approach and process moves.</summary>
-    public partial class RsProcessDefinition : ProjectObject
+    public partial class RsProcessDefinitionCollection
     {
-        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
+        public bool Contains(string name) => this[name] != null;
+        public RsProcessDefinition this[string name] => Find(d => d.Name == name);
     }
 
     public partial class RsTask
     {
-        private ProjectObjectCollection<RsProcessDefinition> processDefinitions;
-        public ProjectObjectCollection<RsProcessDefinition> ProcessDefinitions => processDefinitions ??= new ProjectObjectCollection<RsProcessDefinition>(this);
         /// <summary>The task's data of a RAPID type, e.g. tooldata.</summary>
         public RsDataDeclaration[] FindDataDeclarationsByType(string dataType) => DataDeclarations.Where(d => string.Equals(d.DataType, dataType, StringComparison.OrdinalIgnoreCase)).ToArray();
         public RsDataDeclaration FindDataDeclarationFromModuleScope(string name) => DataDeclarations.FirstOrDefault(d => d.Name == name);
-        public RsTarget[] FindTargetsByWorkObject(RsWorkObject workObject) => Targets.Where(t => t.WorkObject == workObject).ToArray();
     }
 }
 

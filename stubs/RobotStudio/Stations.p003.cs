@@ -7,26 +7,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public enum ParameterAccessMode { In, InOut }
 
-    /// <summary>One parameter of an instruction: its name, RAPID data type and how it is passed.</summary>
     public partial class RsInstructionParameter
     {
-        public RsInstructionParameter(string name, string dataType, bool optional = false, ParameterAccessMode accessMode = ParameterAccessMode.In)
-        { Name = name; DataType = dataType; Optional = optional; AccessMode = accessMode; }
-        public string Name { get; }
-        public string DataType { get; }
-        public bool Optional { get; }
-        public ParameterAccessMode AccessMode { get; }
-    }
-
-    /// <summary>Parameters of which only one may be used at a time (e.g. \V or \T).</summary>
-    public partial class RsInstructionParameterGroup
-    {
-        public List<RsInstructionParameter> InstructionParameters { get; } = new List<RsInstructionParameter>();
-    }
-
-    public abstract partial class RsInstructionDescription
-    {
-        public List<RsInstructionParameterGroup> InstructionParameterGroups { get; } = new List<RsInstructionParameterGroup>();
+        public bool Optional { get; set; }
+        public ParameterAccessMode AccessMode { get; set; }
     }
 
     public partial class RsIrc5Controller
@@ -68,5 +52,29 @@ namespace DRAVEVIO.Robotics.RobotStudio
                 lastItems = now;
             };
         }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public partial class ExceptionLogMessage
+    {
+        public ExceptionLogMessage(string text, Exception exception) : this(text, null, exception) { }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    public partial class ToolWindow
+    {
+        public System.Drawing.Size PreferredSize { get; set; }
+        /// <summary>Whether the window's tab shows when it is docked with others.</summary>
+        public bool DefaultTabVisibility { get; set; }
+    }
+
+    public partial class WindowCollection
+    {
+        public Window[] FindWindows(Func<Window, bool> match) => this.Where(match).ToArray();
+        public int RemoveAll(Func<Window, bool> match) => FindWindows(match).Count(w => Remove(w));
     }
 }

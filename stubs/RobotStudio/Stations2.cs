@@ -161,7 +161,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class GraphicComponent
     {
-        public virtual string TypeDisplayName => GetType().Name;
+        public override string TypeDisplayName => GetType().Name;
         /// <summary>A copy of this component with its children.</summary>
         public virtual GraphicComponent CopyInstance()
         {
