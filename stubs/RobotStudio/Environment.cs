@@ -119,7 +119,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public DocumentWindow(string id) : this(id, null, id) { }
     }
 
-
     public partial class WindowCollection : IList<Window>
     {
         private readonly List<Window> items = new List<Window>();
