@@ -2,7 +2,6 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Diagnostics;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using QualeLia.AdditionalTools;
 using RobotStudio.API.Internal;
 using System;
@@ -12,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 {
-    public static class MathHelper
+    public static partial class MathHelper
     {
         public static RsMechanicalUnit GetUserFrameMechanicalUnit(RsWorkObject WorkObject, out bool FoundInOtherTask)
         {
@@ -1589,7 +1588,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 						// once with a warning.
 						if (jv.Length == 0)
 						{
-							DRAVEVIO.Robotics.RobotStudioPaint.Common.Helper.OutputLog(LogMessageSeverity.Warning, "Config Data not available, Set instruction configuration");
+							Logger.AddMessage(new LogMessage("Config Data not available, Set instruction configuration", LogMessageSeverity.Warning));
 							linCircAnimationSegment.SegmentComplete = false;
 							return linCircAnimationSegment;
 						}

@@ -239,10 +239,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             Project.UndoContext.EndUndoStep();
         }
     }
-}
 
-namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
-{
     /// <summary>
     /// A RAPID partdata record read from its initial expression, e.g. [1,"Part",[0,0,0]]; a text
     /// that is no record throws.

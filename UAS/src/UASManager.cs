@@ -28,9 +28,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UAS
         public bool RobotStudioLicenseValid { get; set; }
         public bool PaintingLicenseValid { get; set; }
 
+        /// <summary>Reads the settings file that ships next to this assembly (where it was loaded from, not a shadow copy).</summary>
         public void Init()
         {
-            Model = new UASModel(Path.Combine(Path.GetDirectoryName(typeof(UASManager).Assembly.Location), "UASSettings.xml"));
+            string folder = Path.GetDirectoryName(new System.Uri(typeof(UASManager).Assembly.CodeBase).LocalPath);
+            Model = new UASModel(Path.Combine(folder, "UASSettings.xml"));
         }
 
         public void Uninit()

@@ -99,6 +99,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsMoveInstruction
     {
+        public RsMoveInstruction() { }
         public bool Visible { get; set; } = true;
         public MotionType GetMotionType() => MotionType;
         private RsTask Task => FindParent<RsTask>();
