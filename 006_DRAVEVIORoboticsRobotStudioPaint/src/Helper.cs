@@ -25,6 +25,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
     using DRAVEVIO.Robotics.RobotStudio.Stations;
     using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
     using DRAVEVIO.Robotics.RobotStudio.UI;
+    using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 
     using global::RobotStudio.API.Internal;
     using global::RobotStudio.Services.RobApi;

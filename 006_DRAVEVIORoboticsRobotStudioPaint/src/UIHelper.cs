@@ -6,6 +6,7 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.UI;
+using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 using System.IO;
 using System.Drawing;
 using DRAVEVIO.Robotics.RobotStudio;
