@@ -46,7 +46,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     [Flags]
     public enum TrigValidity { Valid = 0, TrigPlaneOutsidePath = 1, TrigPlaneInsideZone = 2, TrigPlaneUnfitAxis = 4 }
 
-    public enum BuiltInDataRecorderMotionSignal { MotionPointer, TargetInstructionNumber }
+    public enum BuiltInDataRecorderMotionSignal { MotionPointer, TargetInstructionNumber, AbstractTasksSelectedMechunitMotionOffsLocationExtjoint1, ControllerTimestampJointTarget }
 
     public partial class RsLoadData
     {
