@@ -15,7 +15,11 @@ public class P002BusinessLayerTests
     {
         // The host's user documents folder, which the paint add-in's folders are made under.
         Options.SetDefaultValue("RobotStudio", "Directories.UserDocuments", NewDir());
+        if (Directory.Exists(ControllersRoot)) Directory.Delete(ControllersRoot, true);
+        Environment.SetEnvironmentVariable("DRAVEVIO_CONTROLLERS", ControllersRoot);
     }
+
+    static readonly string ControllersRoot = Path.Combine(Path.GetTempPath(), "p002tests", "controllers");
 
     static string NewDir()
     {
@@ -27,10 +31,8 @@ public class P002BusinessLayerTests
     // A station with one controller, task T_ROB1, whose system folder the controller stand-in finds; its paint controller.
     static PaintController NewPaintController()
     {
-        var root = Path.Combine(Path.GetTempPath(), "p002tests", "controllers");
-        Environment.SetEnvironmentVariable("DRAVEVIO_CONTROLLERS", root);
         var id = Guid.NewGuid();
-        var system = Path.Combine(root, "PaintSystem_" + id.ToString("N").Substring(0, 8));
+        var system = Path.Combine(ControllersRoot, "PaintSystem_" + id.ToString("N").Substring(0, 8));
         Directory.CreateDirectory(system);
         File.WriteAllText(Path.Combine(system, "system.id"), "id=" + id.ToString("B") + "\nrobotware=6.8\noption=PaintWare\n");
         var station = new Station { Name = "PaintStation" };
