@@ -21,7 +21,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsGenericDataDeclaration(string name, string dataType) { Name = name; this.dataType = dataType; }
         public override string DataType => dataType;
         public string InitialExpression { get; set; } = string.Empty;
-        public new RapidStorageType StorageType { get; set; } = RapidStorageType.Persistent;
         public int[] Dimensions { get; set; } = new int[0];
         public int[] GetDimensions() => (int[])Dimensions.Clone();
     }
