@@ -106,7 +106,7 @@ public class P008ProcessTests
         task.InstructionDescriptions.Add(paintL);
         var template = new RsInstructionTemplate { Name = "PaintL", MotionType = MotionType.Linear };
         template.ArgumentNames.AddRange(new[] { "ToPoint", "Speed", "Zone", "Tool", "WObj" });
-        var paint = new RsProcessDefinition("Paint");
+        var paint = new RsProcessDefinition { Name = "Paint" };
         paint.ProcessTemplates.Add(new RsProcessTemplate { Name = "Default", Templates = { [MotionType.Linear] = template } });
         task.ProcessDefinitions.Add(paint);
 

@@ -19,6 +19,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
     {
         Empty,
         Recorded,
-        Executed
+        Executed,
+        None = Empty,
+        NoPathRecorded = Empty,
+        PathRecorded = Recorded,
+        SimulationCompleted = Executed
     }
 }

@@ -15,7 +15,6 @@ using OpenTK.Input;
 using QuickFont;
 using System.Threading.Tasks;
 using System.IO;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common.PaintGun;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 {

@@ -91,7 +91,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
           {
             // Each surface is built with every vertex raised by BufferZ1 grid cells in Z, so the
             // bounding box computed next already includes that lift.
-            _mySurfaceList.Add(new Surface(_da.SelectedParts[i], _da.UnitLength * Grids.BufferZ1));
+            _mySurfaceList.Add(new Surface(_da.SelectedParts[i] as Part, _da.UnitLength * Grids.BufferZ1));
           }
 
           // This has to run before the translation below, because the translation reads the
@@ -425,7 +425,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                 DRAVEVIO.Robotics.Math.Matrix4 matrix4 = default(DRAVEVIO.Robotics.Math.Matrix4);
                 // GetTrackAndOffset returns the track carrying the robot, if there is one. Only
                 // joint 1 of that track is recorded.
-                Mechanism mUnitMechanism = mechanism.GetTrackAndOffset(ref matrix4);
+                Mechanism mUnitMechanism = mechanism.GetTrackAndOffset(out matrix4);
                 if (mUnitMechanism != null)
                 {
                   RsMechanicalUnit[] muList = controller.FindMechanicalUnitsByMechanism(mUnitMechanism);

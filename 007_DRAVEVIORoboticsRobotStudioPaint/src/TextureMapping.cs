@@ -152,7 +152,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 
             try
             {
-                GraphicsContext gc = GraphicsContext.CurrentContext;
+                GraphicsContext gc = GraphicsContext.CurrentContext as GraphicsContext;
                 if (gc == null)
                 {
                     throw new GraphicsContextMissingException();

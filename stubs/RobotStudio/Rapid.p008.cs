@@ -57,12 +57,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
     }
 
-    public partial class RsProcessDefinition : ProjectObject
-    {
-        public RsProcessDefinition(string name) { Name = name; }
-        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
-    }
-
     public partial class RsProcessDefinitionCollection : List<RsProcessDefinition>
     {
         public bool TryGetProcessDefinition(string name, out RsProcessDefinition definition) => (definition = Find(d => d.Name == name)) != null;

@@ -1,0 +1,33 @@
+using System.Linq;
+using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
+using Xunit;
+
+public class P007DepositionTests
+{
+    static float[][][] Field(int n) => Enumerable.Range(0, n + 2).Select(i => Enumerable.Range(0, n + 2).Select(j => new float[n + 2]).ToArray()).ToArray();
+
+    [Fact]
+    public void SolverRunLeavesThicknessWhereTheSprayHits()
+    {
+        const int n = 12;
+        var api = new PTSAPI(new Profile(), new PaintViewParameters());
+        api.Da.SetData(0.01f, null);
+        api.Da.SetPhysicsEngineParameters(0, 0, 0, 0.0001f, 0.0001f, 0, 0.1f);
+        var solver = new Solver(api, n, n, n);
+        float[][][] u = Field(n), v = Field(n), w = Field(n), u0 = Field(n), v0 = Field(n), w0 = Field(n), d = Field(n), d0 = Field(n), thickness = Field(n);
+        for (int frame = 0; frame < 20; frame++)
+        {
+            // Each frame the gun at cell (4, 4, 10) emits paint and blows it down, as Engine's update does.
+            foreach (var f in new[] { u0, v0, w0, d0 }) foreach (var plane in f) foreach (var row in plane) System.Array.Clear(row, 0, row.Length);
+            d0[4][4][10] = api.Da.Source;
+            w0[4][4][10] = -1f;
+            solver.VelocityStep(u, v, w, u0, v0, w0);
+            solver.DensityStep(d, d0, u, v, w);
+            for (int i = 0; i < n + 2; i++) for (int j = 0; j < n + 2; j++) for (int k = 0; k < n + 2; k++) thickness[i][j][k] += d[i][j][k];
+        }
+        float Column(int i, int j) => Enumerable.Range(1, n).Sum(k => thickness[i][j][k]);
+        Assert.True(Column(4, 4) > 0);
+        Assert.True(Column(4, 4) > 100 * Column(11, 11));
+        Assert.True(Enumerable.Range(1, 9).Sum(k => thickness[4][4][k]) > 0, "paint reached the cells below the gun");
+    }
+}
