@@ -1545,6 +1545,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
 
                 return result;
             }
+            catch (NotImplementedException)
+            {
+                // Mono has no WMI, so the free memory cannot be read there.
+                return true;
+            }
             catch (Exception E)
             {
                 throw;
