@@ -101,15 +101,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class Face : ProjectObject
     {
         public List<Vector3> Vertices { get; } = new List<Vector3>();
-        public List<Vector3> Normals { get; } = new List<Vector3>();
         public List<int> TriangleIndices { get; } = new List<int>();
         public Body Body => Parent as Body;
         /// <summary>Adds a planar polygon, fan-triangulated from its first corner.</summary>
         internal Face AddPolygon(IList<Vector3> corners)
         {
-            var n = (corners[1] - corners[0]).Cross(corners[corners.Count - 1] - corners[0]); n.Normalize();
             int b = Vertices.Count;
-            foreach (var c in corners) { Vertices.Add(c); Normals.Add(n); }
+            Vertices.AddRange(corners);
             for (int i = 1; i + 1 < corners.Count; i++) TriangleIndices.AddRange(new[] { b, b + i, b + i + 1 });
             return this;
         }
@@ -151,7 +149,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class MeshFace
     {
         public List<Vector3> Vertices { get; } = new List<Vector3>();
-        public List<Vector3> Normals { get; } = new List<Vector3>();
         public List<int> TriangleIndices { get; } = new List<int>();
         public Face Face { get; set; }
         public BoundingBox BoundingBox => BoundingBox.FromPoints(Vertices);
@@ -192,7 +189,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public void Transform(Matrix4 matrix)
         {
             foreach (var mf in levels.Where(l => l != null).SelectMany(l => l.Bodies).SelectMany(b => b.Faces))
-                for (int i = 0; i < mf.Vertices.Count; i++) { mf.Vertices[i] = matrix.MultiplyPoint(mf.Vertices[i]); if (i < mf.Normals.Count) mf.Normals[i] = matrix.MultiplyVector(mf.Normals[i]); }
+                for (int i = 0; i < mf.Vertices.Count; i++) mf.Vertices[i] = matrix.MultiplyPoint(mf.Vertices[i]);
         }
         public MeshInfo GetInfo()
         {
@@ -210,7 +207,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 {
                     var mf = new MeshFace { Face = face };
                     mf.Vertices.AddRange(face.Vertices.Select(v => body.Transform.Matrix.MultiplyPoint(v)));
-                    mf.Normals.AddRange(face.Normals.Select(v => body.Transform.Matrix.MultiplyVector(v)));
                     mf.TriangleIndices.AddRange(face.TriangleIndices);
                     mb.Faces.Add(mf);
                 }
