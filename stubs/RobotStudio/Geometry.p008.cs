@@ -3,6 +3,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRAVEVIO.Robotics.Math;
+using RobotStudio.API;
+
+namespace RobotStudio.API
+{
+    public struct BoundingBox
+    {
+        public Vector3 min, max;
+        internal static BoundingBox FromPoints(IEnumerable<Vector3> points)
+        {
+            var b = new BoundingBox { min = new Vector3(double.MaxValue), max = new Vector3(double.MinValue) };
+            foreach (var p in points)
+                for (int i = 0; i < 3; i++) { b.min[i] = System.Math.Min(b.min[i], p[i]); b.max[i] = System.Math.Max(b.max[i], p[i]); }
+            return b.min.x > b.max.x ? new BoundingBox() : b;
+        }
+    }
+}
 
 namespace DRAVEVIO.Robotics.Math
 {
@@ -11,18 +27,6 @@ namespace DRAVEVIO.Robotics.Math
         public Vector3(Axis axis) : this(axis == Axis.X ? 1 : 0, axis == Axis.Y ? 1 : 0, axis == Axis.Z ? 1 : 0) { }
         /// <summary>Maps a point given in frame <paramref name="from"/> into frame <paramref name="to"/>.</summary>
         public Vector3 TransformPoint(Matrix4 from, Matrix4 to) => to.Inverse().MultiplyPoint(from.MultiplyPoint(this));
-    }
-
-    public struct BoundingBox
-    {
-        public Vector3 min, max;
-        public static BoundingBox FromPoints(IEnumerable<Vector3> points)
-        {
-            var b = new BoundingBox { min = new Vector3(double.MaxValue), max = new Vector3(double.MinValue) };
-            foreach (var p in points)
-                for (int i = 0; i < 3; i++) { b.min[i] = System.Math.Min(b.min[i], p[i]); b.max[i] = System.Math.Max(b.max[i], p[i]); }
-            return b.min.x > b.max.x ? new BoundingBox() : b;
-        }
     }
 
     /// <summary>The plane through three points, also read as n·p + d = 0 with n = (x, y, z).</summary>

@@ -13,7 +13,7 @@ using RobotStudio.API;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
 {
-    using BoundingBox = DRAVEVIO.Robotics.Math.BoundingBox;
+    using BoundingBox = global::RobotStudio.API.BoundingBox;
 #region "Public class"
 
     /// <summary>
