@@ -7,7 +7,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
     /// Static helpers that read and write typed attributes on a ProjectObject. Every method catches
     /// exceptions, logs a warning and returns a default, so callers never see a failure.
     /// </summary>
-    public class ObjAttributes
+    public static class ObjAttributes
     {
         /// <summary>
         /// Writes only when the key is missing or the stored string differs, so an unchanged value
@@ -260,7 +260,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             }
         }
 
-       public static void WriteBool(ProjectObject Obj, string Key, bool value)
+       public static void WriteBool(this ProjectObject Obj, string Key, bool value)
         {
             try
             {
@@ -309,7 +309,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         /// <summary>
         /// Same cast as above: a non-bool value gives Default, plus a logged warning.
         /// </summary>
-        public static bool ReadBool(ProjectObject Obj, string Key, bool Default)
+        public static bool ReadBool(this ProjectObject Obj, string Key, bool Default)
         {
             try
             {

@@ -1,4 +1,4 @@
-// Stand-in for the host program's signal data recorder and controller units (DRAVEVIO RobotStudio): the same types as DataRecorder.p002.cs, so that this branch builds alone. Drop this file once p002 is merged (with its Sinks as DataRecorderSinkCollection).
+// Stand-in for the host program's signal data recorder and process definitions (DRAVEVIO RobotStudio): the same types as DataRecorder.p002.cs, so that this branch builds alone. Drop this file once p002 is merged (with its Sinks as DataRecorderSinkCollection).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,12 +46,5 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class RsProcessDefinition : ProjectObject
     {
         public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
-    }
-
-    public partial class RsMechanicalUnit : ProjectObject { }
-
-    public partial class RsIrc5Controller
-    {
-        public List<RsMechanicalUnit> MechanicalUnits { get; } = new List<RsMechanicalUnit>();
     }
 }
