@@ -15,11 +15,10 @@ public class P002BusinessLayerTests
     {
         // The host's user documents folder, which the paint add-in's folders are made under.
         Options.SetDefaultValue("RobotStudio", "Directories.UserDocuments", NewDir());
-        if (Directory.Exists(ControllersRoot)) Directory.Delete(ControllersRoot, true);
         Environment.SetEnvironmentVariable("DRAVEVIO_CONTROLLERS", ControllersRoot);
     }
 
-    static readonly string ControllersRoot = Path.Combine(Path.GetTempPath(), "p002tests", "controllers");
+    static readonly string ControllersRoot = Path.Combine(Path.GetTempPath(), "p002tests", "controllers" + Guid.NewGuid().ToString("N"));
 
     static string NewDir()
     {

@@ -93,7 +93,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
     }
 
     /// <summary>The signals of the station's controllers, named "\#&lt;system id&gt;\&lt;kind&gt;\&lt;name&gt;".</summary>
-    public partial class ControllerSignalSource : IDataRecorderSource
+    public partial class BuiltInControllerSourceSignals : IDataRecorderSource
     {
         private readonly Dictionary<string, DataRecorderSignal> _signals = new Dictionary<string, DataRecorderSignal>();
         private DataRecorderSignal Get(string systemId, string kind, string name, SignalDataType type)
@@ -112,7 +112,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public partial class BuiltInDataRecorderSignals
     {
-        public ControllerSignalSource ControllerSignals { get; } = new ControllerSignalSource();
+        public BuiltInControllerSourceSignals ControllerSignals { get; } = new BuiltInControllerSourceSignals();
     }
 
     public static partial class ApiConfiguration

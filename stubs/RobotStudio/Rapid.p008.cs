@@ -56,12 +56,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
     }
 
-    public partial class RsProcessDefinition : ProjectObject
-    {
-        public RsProcessDefinition(string name) { Name = name; }
-        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
-    }
-
     public partial class RsProcessDefinitionCollection : List<RsProcessDefinition>
     {
         public bool TryGetProcessDefinition(string name, out RsProcessDefinition definition) => (definition = Find(d => d.Name == name)) != null;
@@ -90,5 +84,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             foreach (var p in task.InstructionDescriptions[instructionName]?.InstructionParameterGroups.SelectMany(g => g.InstructionParameters) ?? Enumerable.Empty<RsInstructionParameter>())
                 InstructionArguments.Add(new RsInstructionArgument(p.Name, string.Empty));
         }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class RsProcessDefinition : ProjectObject
+    {
+        public RsProcessDefinition() { }
+        public RsProcessDefinition(string name) { Name = name; }
+        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
     }
 }
