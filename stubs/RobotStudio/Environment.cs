@@ -167,7 +167,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static VisualStyle VisualStyle { get; } = new VisualStyle();
         public static event EventHandler Exiting;
         /// <summary>Closes the host: raises Exiting and closes the main window.</summary>
-        public static void Exit(bool force = false) { Exiting?.Invoke(null, EventArgs.Empty); MainWindow?.Close(); }
+        public static void Exit(bool force = false)
+        {
+            Exiting?.Invoke(null, EventArgs.Empty);
+            if (MainWindow == null) return;
+            if (MainWindow.InvokeRequired) MainWindow.BeginInvoke(new Action(MainWindow.Close)); else MainWindow.Close();
+        }
     }
 
     public partial class CommandBar
