@@ -4,9 +4,12 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using System;
+using String = System.String;
+using Module = DRAVEVIO.Robotics.Controllers.RapidDomain.Module;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -348,6 +351,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 }
             }
             return syncSuccess;
+        }
+
+        /// <summary>
+        /// Synchronizes every path procedure of the task to the VC
+        /// </summary>
+        public void SynchronizeToVC()
+        {
+            foreach (var path in Task.PathProcedures.ToList())
+            {
+                SyncRsPathProcedure(path).Wait();
+            }
         }
 
         /// <summary>
@@ -2288,7 +2302,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public void DeleteProcessDefinition(string definitionName)
         {
             RsProcessDefinition procDef = null;
-            Task.ProcessDefinitions.TryGetProcessDefinition(definitionName, ref procDef);
+            Task.ProcessDefinitions.TryGetProcessDefinition(definitionName, out procDef);
             if (procDef != null)
                 Task.ProcessDefinitions.Remove(procDef);
         }
@@ -2296,7 +2310,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public void DeleteInstructionDescription(string descriptionName)
         {
             RsInstructionDescription description = null;
-            Task.InstructionDescriptions.TryGetInstructionDescription(descriptionName, ref description);
+            Task.InstructionDescriptions.TryGetInstructionDescription(descriptionName, out description);
             if (description != null)
                 Task.InstructionDescriptions.Remove(description);
         }

@@ -5,13 +5,11 @@ using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.ConfigurationDomain;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.Controllers.ExtensionMethods;
-using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
 using DRAVEVIO.Robotics.Controllers.IOSystemDomain;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
-using DRAVEVIO.Robotics.Controllers.ProcessDomain;
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 {
     /// <summary>
@@ -380,6 +378,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     }
                 }
                 ));
+        }
+
+        /// <summary>
+        /// Writes the value to the RAPID data (a RAPID value as is, anything else as its literal text) under RAPID mastership
+        /// </summary>
+        private void SetVal(object value)
+        {
+            _server.paintController.ControllerMastership.RequestMaster();
+            if (value is IRapidData data)
+                _rapidData.Value = data;
+            else
+                _rapidData.StringValue = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public override void SetValueNoChangeLogEntry(object value)

@@ -2,7 +2,6 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Diagnostics;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using QualeLia.AdditionalTools;
 using RobotStudio.API.Internal;
 using System;
@@ -12,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 {
-    public static class MathHelper
+    public static partial class MathHelper
     {
         public static RsMechanicalUnit GetUserFrameMechanicalUnit(RsWorkObject WorkObject, out bool FoundInOtherTask)
         {
@@ -1192,7 +1191,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             double armPlaneOffset = 0;
             int armPlaneIndex = 0;
             // The arm plane outputs are not used afterwards; only the call itself is made.
-            ControllerHelper.GetArmPlaneInfo(task.Mechanism, out armPlaneFrame, out armPlaneReference, out armPlaneAngle, out armPlaneOffset, out armPlaneIndex);
+            ControllerHelper.GetArmPlaneInfo(task.Mechanism, ref armPlaneFrame, ref armPlaneReference, ref armPlaneAngle, ref armPlaneOffset, ref armPlaneIndex);
 
             double[] extAxisValue = new double[] { extAxes.Eax_a };
             jv = await task.Mechanism.CalculateInverseKinematicsAsync(pose, seedJointValues, extAxisValue, tool.Frame.Matrix, false);
@@ -1589,7 +1588,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 						// once with a warning.
 						if (jv.Length == 0)
 						{
-							DRAVEVIO.Robotics.RobotStudioPaint.Common.Helper.OutputLog(LogMessageSeverity.Warning, "Config Data not available, Set instruction configuration");
+							Logger.AddMessage(new LogMessage("Config Data not available, Set instruction configuration", LogMessageSeverity.Warning));
 							linCircAnimationSegment.SegmentComplete = false;
 							return linCircAnimationSegment;
 						}

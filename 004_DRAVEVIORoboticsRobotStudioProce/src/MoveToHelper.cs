@@ -7,7 +7,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Graphics;
 using RobotStudio.API.Internal;
 
 
@@ -265,7 +264,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             List<AnimationPathSegment> SegmentListStart = new List<AnimationPathSegment>();
             foreach (AnimationPathSegment  pathSegment in SegmentList)
             {
-                AnimationPathSegment startJPathSegment = pathSegment.GetJointSegmentPresentToSelected();
+                AnimationPathSegment startJPathSegment = pathSegment.GetJointSegmentPresentToSelected(0);
                 startJPathSegment.MainMechanismName = pathSegment.MainMechanismName;
                 SegmentListStart.Add(startJPathSegment);
             }
@@ -2046,7 +2045,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                             ProcessPacHelper.WithUndoAppend("Updated configuration status: " + mv.Name, () => SetAllTargetsConfigurationStatus(mv, ConfigurationStatus.CouldNotSolve));
                         }
 
-                        InstructionType InstType = mv.GetInstructionType();
+                        PpInstructionType InstType = mv.GetInstructionType();
                         // The walk stops at the first move that is neither linear nor circular.
                         // Other instructions are skipped.
                         if (mv.GetMotionType()!= MotionType.Linear && mv.GetMotionType() != MotionType.Circular)

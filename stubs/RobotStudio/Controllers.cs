@@ -55,14 +55,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Controllers
         public static event ControllerReferenceChangedEventHandler ControllerAdded;
         public static event ControllerReferenceChangedEventHandler ControllerRemoved;
         internal static void RaiseAdded(ControllerObjectReference r) => ControllerAdded?.Invoke(null, new ControllerReferenceChangedEventArgs(r));
-        public static void Remove(ControllerObjectReference r) { if (ControllerReferences.Remove(r)) ControllerRemoved?.Invoke(null, new ControllerReferenceChangedEventArgs(r)); }
+        public static void Remove(ControllerObjectReference r) => ControllerReferences.Remove(r);
     }
 }
 
 namespace RobotStudio.Services.RobApi
 {
     [Flags]
-    public enum RobSymbolType { None = 0, TypeStructure = 1, VarConst = 2, Persistent = 4, Routine = 8 }
+    public enum RobSymbolType { None = 0, TypeStructure = 1, VarConst = 2, Persistent = 4, Routine = 8, Type = TypeStructure, Data = VarConst | Persistent, Module = 16, Procedure = Routine }
 
     public partial class RobSymbolSearchProperties
     {

@@ -3,6 +3,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRAVEVIO.Robotics.Math;
+using RobotStudio.API;
+
+namespace RobotStudio.API
+{
+    public struct BoundingBox
+    {
+        public Vector3 min, max;
+        internal static BoundingBox FromPoints(IEnumerable<Vector3> points)
+        {
+            var b = new BoundingBox { min = new Vector3(double.MaxValue), max = new Vector3(double.MinValue) };
+            foreach (var p in points)
+                for (int i = 0; i < 3; i++) { b.min[i] = System.Math.Min(b.min[i], p[i]); b.max[i] = System.Math.Max(b.max[i], p[i]); }
+            return b.min.x > b.max.x ? new BoundingBox() : b;
+        }
+    }
+}
 
 namespace DRAVEVIO.Robotics.Math
 {
@@ -11,18 +27,6 @@ namespace DRAVEVIO.Robotics.Math
         public Vector3(Axis axis) : this(axis == Axis.X ? 1 : 0, axis == Axis.Y ? 1 : 0, axis == Axis.Z ? 1 : 0) { }
         /// <summary>Maps a point given in frame <paramref name="from"/> into frame <paramref name="to"/>.</summary>
         public Vector3 TransformPoint(Matrix4 from, Matrix4 to) => to.Inverse().MultiplyPoint(from.MultiplyPoint(this));
-    }
-
-    public struct BoundingBox
-    {
-        public Vector3 min, max;
-        public static BoundingBox FromPoints(IEnumerable<Vector3> points)
-        {
-            var b = new BoundingBox { min = new Vector3(double.MaxValue), max = new Vector3(double.MinValue) };
-            foreach (var p in points)
-                for (int i = 0; i < 3; i++) { b.min[i] = System.Math.Min(b.min[i], p[i]); b.max[i] = System.Math.Max(b.max[i], p[i]); }
-            return b.min.x > b.max.x ? new BoundingBox() : b;
-        }
     }
 
     /// <summary>The plane through three points, also read as n·p + d = 0 with n = (x, y, z).</summary>
@@ -101,15 +105,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class Face : ProjectObject
     {
         public List<Vector3> Vertices { get; } = new List<Vector3>();
-        public List<Vector3> Normals { get; } = new List<Vector3>();
         public List<int> TriangleIndices { get; } = new List<int>();
         public Body Body => Parent as Body;
         /// <summary>Adds a planar polygon, fan-triangulated from its first corner.</summary>
         internal Face AddPolygon(IList<Vector3> corners)
         {
-            var n = (corners[1] - corners[0]).Cross(corners[corners.Count - 1] - corners[0]); n.Normalize();
             int b = Vertices.Count;
-            foreach (var c in corners) { Vertices.Add(c); Normals.Add(n); }
+            Vertices.AddRange(corners);
             for (int i = 1; i + 1 < corners.Count; i++) TriangleIndices.AddRange(new[] { b, b + i, b + i + 1 });
             return this;
         }
@@ -151,7 +153,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class MeshFace
     {
         public List<Vector3> Vertices { get; } = new List<Vector3>();
-        public List<Vector3> Normals { get; } = new List<Vector3>();
         public List<int> TriangleIndices { get; } = new List<int>();
         public Face Face { get; set; }
         public BoundingBox BoundingBox => BoundingBox.FromPoints(Vertices);
@@ -192,7 +193,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public void Transform(Matrix4 matrix)
         {
             foreach (var mf in levels.Where(l => l != null).SelectMany(l => l.Bodies).SelectMany(b => b.Faces))
-                for (int i = 0; i < mf.Vertices.Count; i++) { mf.Vertices[i] = matrix.MultiplyPoint(mf.Vertices[i]); if (i < mf.Normals.Count) mf.Normals[i] = matrix.MultiplyVector(mf.Normals[i]); }
+                for (int i = 0; i < mf.Vertices.Count; i++) mf.Vertices[i] = matrix.MultiplyPoint(mf.Vertices[i]);
         }
         public MeshInfo GetInfo()
         {
@@ -210,7 +211,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 {
                     var mf = new MeshFace { Face = face };
                     mf.Vertices.AddRange(face.Vertices.Select(v => body.Transform.Matrix.MultiplyPoint(v)));
-                    mf.Normals.AddRange(face.Normals.Select(v => body.Transform.Matrix.MultiplyVector(v)));
                     mf.TriangleIndices.AddRange(face.TriangleIndices);
                     mb.Faces.Add(mf);
                 }

@@ -32,7 +32,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class RsRobTarget
     {
         public bool IsInline { get; set; }
-        public void SetExternalAxes(ExternalAxisValues values, bool all) => ExternalAxes = values;
     }
 
     public partial class RsInstructionParameter
@@ -57,12 +56,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
     }
 
-    public partial class RsProcessDefinition : ProjectObject
-    {
-        public RsProcessDefinition(string name) { Name = name; }
-        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
-    }
-
     public partial class RsProcessDefinitionCollection : List<RsProcessDefinition>
     {
         public bool TryGetProcessDefinition(string name, out RsProcessDefinition definition) => (definition = Find(d => d.Name == name)) != null;
@@ -73,6 +66,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>A move made by a process template of the task (the plain moves when it has none); the robtarget, tool and work object fill its arguments.</summary>
         public RsMoveInstruction(RsTask task, string processDefinition, string processTemplate, MotionType motionType, string workObject, string target, string tool)
         {
+            ProcessDefinitionName = processDefinition; ProcessTemplateName = processTemplate;
             var template = task.ProcessDefinitions.Find(d => d.Name == processDefinition)?.ProcessTemplates.Find(t => t.Name == processTemplate)?.GetTemplate(motionType);
             SetInstructionTemplate(template ?? GetProcessTemplate().GetTemplate(motionType));
             foreach (var (arg, value) in new[] { ("ToPoint", target), ("Tool", tool), ("WObj", workObject) })
@@ -90,5 +84,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             foreach (var p in task.InstructionDescriptions[instructionName]?.InstructionParameterGroups.SelectMany(g => g.InstructionParameters) ?? Enumerable.Empty<RsInstructionParameter>())
                 InstructionArguments.Add(new RsInstructionArgument(p.Name, string.Empty));
         }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class RsProcessDefinition : ProjectObject
+    {
+        public RsProcessDefinition() { }
+        public RsProcessDefinition(string name) { Name = name; }
+        public List<RsProcessTemplate> ProcessTemplates { get; } = new List<RsProcessTemplate>();
     }
 }

@@ -6,8 +6,8 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum MotionType { Linear, Joint, Circular, Undefined }
-    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device, Other }
+    public enum MotionType { Linear, Joint, Circular, Undefined, AbsoluteJoint = Joint, Circle = Circular }
+    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device, Other, ExternalMechanicalUnit, ExternalKinematics }
 
     /// <summary>A station: the open project with its graphic components and robot controllers.</summary>
     public partial class Station : Project
@@ -118,7 +118,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     }
 
     /// <summary>The brush indicator colours of a paint controller, indexed by brush number.</summary>
-    public partial class BrushColorCollection : List<System.Drawing.Color>
+    public partial class BrushColorCollection : Dictionary<int, System.Drawing.Color>
     {
     }
 

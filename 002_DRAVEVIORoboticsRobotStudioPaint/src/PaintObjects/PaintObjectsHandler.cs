@@ -8,7 +8,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using System.IO;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects
@@ -199,7 +198,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects
                                     // numbering, and later lookups by key in
                                     // GetAllInstructionCollection would throw on that gap.
                                     if (task.InstructionDescriptions.TryGetInstructionDescription("SetBrush",
-                                        ref setBrushInstructionDescription))
+                                        out setBrushInstructionDescription))
                                     {
                                         PaintActionInstruction paintActionInstruction = new PaintActionInstruction(instruction as RsActionInstruction,
                                               ActionInstructionType.SetBrush, paintPath);
