@@ -94,7 +94,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     selectedsurfaceVector = new Vector3(OrientedWorkObjectMatrix.Translation.x, OrientedWorkObjectMatrix.Translation.y, OrientedWorkObjectMatrix.Translation.z);
                     objectFace.GetNormalToSurface(selectedsurfaceVector, ref Normal, ref SurfaceNormal);
 
-                    RsInstruction instruction = Common.Helper.GetPrevRsInstruction(TrgInstr);
+                    RsInstruction instruction = RobotStudioPaint.Common.Helper.GetPrevRsInstruction(TrgInstr);
                     RsMoveInstruction paintInst = null;
 
                     // When the previous instruction is an action instruction, the move before it
@@ -103,17 +103,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     {
                         if (instruction is RsMoveInstruction)
                         {
-                            paintInst = Common.Helper.GetPrevRsInstruction(TrgInstr) as RsMoveInstruction;
+                            paintInst = RobotStudioPaint.Common.Helper.GetPrevRsInstruction(TrgInstr) as RsMoveInstruction;
                         }
                         else if (instruction is RsActionInstruction)
                         {
-                            paintInst = Common.Helper.GetPrevRsMoveInstruction(instruction as RsActionInstruction) as RsMoveInstruction;
+                            paintInst = RobotStudioPaint.Common.Helper.GetPrevRsMoveInstruction(instruction as RsActionInstruction) as RsMoveInstruction;
                         }
                     }
 
                     if (paintInst != null)
                     {
-                        target = Common.Helper.GetTargetFromInstruction(paintInst);
+                        target = RobotStudioPaint.Common.Helper.GetTargetFromInstruction(paintInst);
 
                         if (target != null)
                         {
@@ -171,7 +171,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             // on a first click when an earlier target survives. It becomes null
                             // when TrgInstr has no predecessor or no target, which skips all
                             // realignment below.
-                            LastKnownGoodTarget = Common.Helper.GetPrevRsInstruction(TrgInstr) != null ? target?.RobTarget : null;
+                            LastKnownGoodTarget = RobotStudioPaint.Common.Helper.GetPrevRsInstruction(TrgInstr) != null ? target?.RobTarget : null;
 
                             if (LastKnownGoodTarget != null)
                             {
@@ -296,10 +296,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                         Matrix4 orientationMatrix = target.Transform.GlobalMatrix;
                                         var swapedM = FinalMatrix;
 
-                                        Vector3 mainAxisVector = Common.Helper.GetVectorByStringID(orientationMatrix, mainAxisString);
-                                        Vector3 orignalMainAxisVector = Common.Helper.GetVectorByStringID(swapedM, mainAxisString);
+                                        Vector3 mainAxisVector = RobotStudioPaint.Common.Helper.GetVectorByStringID(orientationMatrix, mainAxisString);
+                                        Vector3 orignalMainAxisVector = RobotStudioPaint.Common.Helper.GetVectorByStringID(swapedM, mainAxisString);
 
-                                        Vector3 directionalAxisVector = Common.Helper.GetVectorByStringID(swapedM, directionAxisString);
+                                        Vector3 directionalAxisVector = RobotStudioPaint.Common.Helper.GetVectorByStringID(swapedM, directionAxisString);
 
                                         Plane tmpPlane = new Plane(directionalAxisVector, new Vector3(0, 0, 0));
 
@@ -307,7 +307,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                                         projectedVector.Normalize();
 
-                                        swapedM = Common.Helper.CreateRightHandedMatrixFromTwoAxis(directionalAxisVector, projectedVector, swapedM.t, directionAxisString, mainAxisString);
+                                        swapedM = RobotStudioPaint.Common.Helper.CreateRightHandedMatrixFromTwoAxis(directionalAxisVector, projectedVector, swapedM.t, directionAxisString, mainAxisString);
 
                                         FinalMatrix = swapedM;
                                     }
@@ -335,7 +335,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                         // On a different face the 100 degree test is used, only in
                                         // normal mode and only with a PaintL before TrgInstr;
                                         // otherwise the flag from earlier clicks stands.
-                                        if (ClickCount == 2 && !isStayOn && Common.Helper.GetPrevPaintLInstruction(TrgInstr) != null)
+                                        if (ClickCount == 2 && !isStayOn && RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(TrgInstr) != null)
                                         {
                                             this.isAxisDOF = FindDegreeOfFreedomPrevPaintInstruction(TrgInstr, sN1);
                                         }
@@ -375,7 +375,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                                 Matrix4 currentTargetMatrix = new Matrix4();
                                                 Matrix4 swapedMatrix = new Matrix4();
 
-                                                Common.Helper.AlignLockMatrix(ref FinalMatrix, ref FinalMatrixNewOrientations, ref currentTargetMatrix, ref swapedMatrix, "X", "Z");
+                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, ref FinalMatrixNewOrientations, ref currentTargetMatrix, ref swapedMatrix, "X", "Z");
                                                 FinalMatrix = swapedMatrix;
                                             }
                                         }
@@ -410,8 +410,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                             Matrix4 orientationMatrix = target.Transform.GlobalMatrix;
                                             var swapedM = FinalMatrix;
 
-                                            Vector3 mainAxisVector = Common.Helper.GetVectorByStringID(orientationMatrix, mainAxisString);
-                                            Vector3 directionalAxisVector = Common.Helper.GetVectorByStringID(swapedM, directionAxisString);
+                                            Vector3 mainAxisVector = RobotStudioPaint.Common.Helper.GetVectorByStringID(orientationMatrix, mainAxisString);
+                                            Vector3 directionalAxisVector = RobotStudioPaint.Common.Helper.GetVectorByStringID(swapedM, directionAxisString);
 
                                             Plane tmpPlane = new Plane(directionalAxisVector, new Vector3(0, 0, 0));
 
@@ -424,13 +424,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                             {
                                                 projectedVector.Normalize();
 
-                                                swapedM = Common.Helper.CreateRightHandedMatrixFromTwoAxis(directionalAxisVector, projectedVector, swapedM.t, directionAxisString, mainAxisString);
+                                                swapedM = RobotStudioPaint.Common.Helper.CreateRightHandedMatrixFromTwoAxis(directionalAxisVector, projectedVector, swapedM.t, directionAxisString, mainAxisString);
                                                 FinalMatrix = swapedM;
                                             }
                                             else
                                             {
                                                 Matrix4 currentTargetMatrix = target.Transform.GlobalMatrix;
-                                                Common.Helper.AlignLockMatrix(ref FinalMatrix, ref currentTargetMatrix, ref orientationMatrix, ref swapedM, "Y", "Z");
+                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, ref currentTargetMatrix, ref orientationMatrix, ref swapedM, "Y", "Z");
 
                                                 FinalMatrix = swapedM;
                                             }
@@ -518,21 +518,21 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             // Needs three PaintL instructions before trgInstr; with fewer it returns false. yNew
             // is compared with Y of the target two PaintL steps back, not the nearest one.
-            if (Common.Helper.GetPrevPaintLInstruction(trgInstr) != null)
+            if (RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(trgInstr) != null)
             {
-                var prev = Common.Helper.GetPrevPaintLInstruction(trgInstr) as RsMoveInstruction;
+                var prev = RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(trgInstr) as RsMoveInstruction;
 
-                Common.Helper.GetTargetFromInstruction(prev);
+                RobotStudioPaint.Common.Helper.GetTargetFromInstruction(prev);
 
-                if (Common.Helper.GetPrevPaintLInstruction(prev) != null)
+                if (RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prev) != null)
                 {
-                    RsMoveInstruction prevOfprev = Common.Helper.GetPrevPaintLInstruction(prev) as RsMoveInstruction;
+                    RsMoveInstruction prevOfprev = RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prev) as RsMoveInstruction;
 
-                    var prce = Common.Helper.GetTargetFromInstruction(prevOfprev);
+                    var prce = RobotStudioPaint.Common.Helper.GetTargetFromInstruction(prevOfprev);
 
-                    if (Common.Helper.GetPrevPaintLInstruction(prevOfprev) != null)
+                    if (RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prevOfprev) != null)
                     {
-                        RsTarget targetCur = Common.Helper.GetTargetFromInstruction(Common.Helper.GetPrevPaintLInstruction(prevOfprev) as RsMoveInstruction);
+                        RsTarget targetCur = RobotStudioPaint.Common.Helper.GetTargetFromInstruction(RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prevOfprev) as RsMoveInstruction);
 
                         var PM = prce.Transform.GlobalMatrix.Translation;
                         var PN = targetCur.Transform.GlobalMatrix.Translation;
@@ -573,17 +573,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // The caller guarantees a PaintL before trgInstr. Unlike FindDegreeOfFreedom this
             // writes the isAxisDOF field itself, and with fewer than three PaintL instructions it
             // returns the field's current value rather than false.
-            RsMoveInstruction prev = Common.Helper.GetPrevPaintLInstruction(trgInstr) as RsMoveInstruction;
+            RsMoveInstruction prev = RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(trgInstr) as RsMoveInstruction;
 
-            if (Common.Helper.GetPrevPaintLInstruction(prev) != null)
+            if (RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prev) != null)
             {
-                RsMoveInstruction prevOfprev = Common.Helper.GetPrevPaintLInstruction(prev) as RsMoveInstruction;
+                RsMoveInstruction prevOfprev = RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prev) as RsMoveInstruction;
 
-                var prce = Common.Helper.GetTargetFromInstruction(prevOfprev);
+                var prce = RobotStudioPaint.Common.Helper.GetTargetFromInstruction(prevOfprev);
 
-                if (Common.Helper.GetPrevPaintLInstruction(prevOfprev) != null)
+                if (RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prevOfprev) != null)
                 {
-                    RsTarget targetCur = Common.Helper.GetTargetFromInstruction(Common.Helper.GetPrevPaintLInstruction(prevOfprev) as RsMoveInstruction);
+                    RsTarget targetCur = RobotStudioPaint.Common.Helper.GetTargetFromInstruction(RobotStudioPaint.Common.Helper.GetPrevPaintLInstruction(prevOfprev) as RsMoveInstruction);
 
                     var PM = prce.Transform.GlobalMatrix.Translation;
                     var PN = targetCur.Transform.GlobalMatrix.Translation;

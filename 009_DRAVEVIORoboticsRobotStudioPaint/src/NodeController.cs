@@ -90,7 +90,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
       {
         // A failure to build the tooltip is logged and leaves the previous tooltip in place rather
         // than breaking the tree refresh.
-        Common.Helper.ErrorLog(ex);
+        RobotStudioPaint.Common.Helper.ErrorLog(ex);
       }
     }
 

@@ -246,7 +246,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
-                PPUndo.UndoStepStart("Delete Spray Fan");
+                PPUndo.UndoStepStart("Delete Spray Fan", false);
                 DialogResult result;
                 if (UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodeSprayFan>().Count() == 1)
                 {

@@ -117,7 +117,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
       }
       catch (Exception ex)
       {
-        Common.Helper.ErrorLog(ex);
+        RobotStudioPaint.Common.Helper.ErrorLog(ex);
       }
     }
 
@@ -159,7 +159,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
       catch (Exception ex)
       {
         // On failure the names gathered so far are returned, which may be a partial list or empty.
-        Common.Helper.ErrorLog(ex);
+        RobotStudioPaint.Common.Helper.ErrorLog(ex);
       }
       return extAxisName;
     }
@@ -217,7 +217,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     {
       // The station is fetched outside the try, so a failure there is not caught and is not
       // reported as false.
-      RobotStudio.Stations.Station station = Common.StationHelper.GetStation();
+      RobotStudio.Stations.Station station = RobotStudioPaint.Common.StationHelper.GetStation();
       try
       {
         RsTask task = this._task.Task;

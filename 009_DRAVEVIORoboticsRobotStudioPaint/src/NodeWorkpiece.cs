@@ -11,6 +11,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using System.Windows.Media.Imaging;
 using Xceed.Wpf.Toolkit;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
+using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

@@ -13,6 +13,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
+using View = System.Windows.Forms.View;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

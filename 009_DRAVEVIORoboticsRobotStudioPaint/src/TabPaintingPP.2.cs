@@ -293,7 +293,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		{
 			try
 			{
-				DRAVEVIO.Robotics.RobotStudioPaint.Common.PPUndo.UndoStepStart("Identify as Workpiece", false);
+				PPUndo.UndoStepStart("Identify as Workpiece", false);
 				GraphicComponent graphicComponent = (sender as CommandBarButton).Tag as GraphicComponent;
 				if (graphicComponent != null)
 				{
@@ -306,7 +306,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 				}
 				// The undo step is closed only on success; if an exception is thrown, it is logged
 				// and the step stays open.
-				DRAVEVIO.Robotics.RobotStudioPaint.Common.PPUndo.UndoStepEnd();
+				PPUndo.UndoStepEnd();
 			}
 			catch (Exception ex)
 			{

@@ -13,6 +13,8 @@ using System.Windows;
 using System.Windows.Threading;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
+using String = System.String;
+using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

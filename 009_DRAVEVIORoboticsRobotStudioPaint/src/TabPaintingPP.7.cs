@@ -111,7 +111,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
                 catch (System.Exception ex)
                 {
-                    Common.Helper.ErrorLog(ex);
+                    RobotStudioPaint.Common.Helper.ErrorLog(ex);
                 }
             }
         }
@@ -134,7 +134,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             }
             catch (System.Exception ex)
             {
-                Common.Helper.ErrorLog(ex);
+                RobotStudioPaint.Common.Helper.ErrorLog(ex);
             }
         }
 
@@ -282,7 +282,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 var panelToBeMoved = System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<DataLayer.NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects));
                 selectedNodes.Add(panelToBeMoved);
                 if (selectedWorkpiece != null && selectedNodes.Count > 0 &&
-                    (System.Windows.Forms.DialogResult.Yes == Common.UIHelper.ShowPPPMessageBox(
+                    (System.Windows.Forms.DialogResult.Yes == RobotStudioPaint.Common.UIHelper.ShowPPPMessageBox(
                     string.Format(ResManager.GetString("MSG_MOVEPANELS"),selectedWorkpiece.Text),
                     System.Windows.Forms.MessageBoxButtons.YesNo,
                     System.Windows.Forms.MessageBoxIcon.Question)))
@@ -299,7 +299,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // refresh, so the moved panel stays visible and selected.
                     panelToBeMoved.IsSelected = true;
                     DataLayer.NodeWorkpieces.Instance.RefreshTreeNode();
-                    Common.Helper.OutputLog(DRAVEVIO.Robotics.RobotStudio.LogMessageSeverity.Information, ResManager.GetString("MSG_PANEL_MOVEDTO") + " " + selectedWorkpiece.Text);
+                    RobotStudioPaint.Common.Helper.OutputLog(DRAVEVIO.Robotics.RobotStudio.LogMessageSeverity.Information, ResManager.GetString("MSG_PANEL_MOVEDTO") + " " + selectedWorkpiece.Text);
                 }
             }
         }

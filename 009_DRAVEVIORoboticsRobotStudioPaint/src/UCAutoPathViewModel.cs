@@ -515,7 +515,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             try
             {
                 ProgresReport = ResManager.GetString("ANALYZING_PANEL");
-                PPUndo.UndoStepStart(ResManager.GetString("GENERATE_PATH"));
+                PPUndo.UndoStepStart(ResManager.GetString("GENERATE_PATH"), false);
                 cancellationToken = new CancellationTokenSource();
                 UCProgressBar ucPB = new UCProgressBar(this);
                 ucPB.ShowDialog();

@@ -436,7 +436,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 DiableFreehand();
                 // Each pick is one undo step. The finally block always ends the step, including
                 // the early return below, and a failure rolls it back first.
-                PPUndo.UndoStepStart(desc);
+                PPUndo.UndoStepStart(desc, false);
                 if (GraphicControl.ActiveGraphicControl == null || GraphicControl.ActiveGraphicControl.Picker == null)
                 {
                     return;

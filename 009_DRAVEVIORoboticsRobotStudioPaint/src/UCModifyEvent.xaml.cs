@@ -788,7 +788,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 {
                     foreach (RobotStudio.Stations.RsInstructionParameter rsInsParam in paramGrp.InstructionParameters)
                     {
-                        if (Helper.ConvertStringToEnum(rsInsParam.DataType) == Common.DataType.RapidBool)
+                        if (Helper.ConvertStringToEnum(rsInsParam.DataType) == RobotStudioPaint.Common.DataType.RapidBool)
                         {
                             Helper.GetRapidSymbols(rsInsParam.DataType, selectedSetBrush.ActionInstruction).ForEach(x => { RapidSymbols.Add(x, x); });
                         }

@@ -14,6 +14,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
+using ErrorCodes = DRAVEVIO.Robotics.RobotStudioPaint.Process.ErrorCodes;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

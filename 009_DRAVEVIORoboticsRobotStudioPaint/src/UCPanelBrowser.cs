@@ -352,7 +352,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         internal void DeletePanel()
         {
 
-            if (Common.UIHelper.ShowPPPMessageBox(
+            if (RobotStudioPaint.Common.UIHelper.ShowPPPMessageBox(
                 ResManager.GetString("MSG_REMOVE_CONFIRMATION"),
                 MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
             {
@@ -370,17 +370,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         PanelXmlHelper.AddPanelInfoAsAttributes();
                     }
                     UIManager.Instance.ShowHideReload();
-                    Common.Helper.OutputLog(LogMessageSeverity.Information, ResManager.GetString("MSG_PANEL_DELETED"));
+                    RobotStudioPaint.Common.Helper.OutputLog(LogMessageSeverity.Information, ResManager.GetString("MSG_PANEL_DELETED"));
                 }
                 else
                 {
-                    Common.Helper.OutputLog(LogMessageSeverity.Warning, Common.ResManager.GetString(Constants.RES_CANT_REMOVE_PANEL_FROM_WORKPIECE));
+                    RobotStudioPaint.Common.Helper.OutputLog(LogMessageSeverity.Warning, RobotStudioPaint.Common.ResManager.GetString(Constants.RES_CANT_REMOVE_PANEL_FROM_WORKPIECE));
                 }
             }
             else
             {
                 // Choosing No is logged as a failed deletion.
-                Common.Helper.OutputLog(LogMessageSeverity.Error, ResManager.GetString("MSG_PANEL_DELETED_FAILED"));
+                RobotStudioPaint.Common.Helper.OutputLog(LogMessageSeverity.Error, ResManager.GetString("MSG_PANEL_DELETED_FAILED"));
             }
             // Runs on every path, including cancel, so the tree always reflects the current model.
             NodeWorkpieces.Instance.RefreshTreeNode();

@@ -742,7 +742,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 return;
             }
-            RobotStudio.Stations.Conveyor controllerCnvr = Common.StationHelper.GetConveyor();
+            RobotStudio.Stations.Conveyor controllerCnvr = RobotStudioPaint.Common.StationHelper.GetConveyor();
             if (controllerCnvr == null)
             {
                 return;

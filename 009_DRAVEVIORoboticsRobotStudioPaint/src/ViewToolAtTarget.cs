@@ -186,7 +186,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
       }
       catch (Exception e)
       {
-        Common.Helper.ErrorLog(e);
+        RobotStudioPaint.Common.Helper.ErrorLog(e);
       }
     }
     static private void RemoveTool(object key)

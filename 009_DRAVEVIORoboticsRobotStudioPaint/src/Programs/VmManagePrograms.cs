@@ -12,6 +12,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
+using String = System.String;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
 {
@@ -247,7 +248,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
         #region CRUD Operations
         private void RemoveProgram()
         {
-            if (SelectedProgram != null && Common.UIHelper.ShowPPPMessageBox(ResManager.GetString("MSG_CONFIRM_REMOVE_PROGRAM"), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
+            if (SelectedProgram != null && RobotStudioPaint.Common.UIHelper.ShowPPPMessageBox(ResManager.GetString("MSG_CONFIRM_REMOVE_PROGRAM"), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
             {
                 // Removal is deferred: the program stays in the list until OnSave deletes its
                 // cached modules and drops it.

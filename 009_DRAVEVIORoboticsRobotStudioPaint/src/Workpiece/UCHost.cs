@@ -32,7 +32,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Workpiece
                 MinimumSize = new System.Drawing.Size((int)preferredSize.Width, (int)preferredSize.Height);
                 MaximumSize = new System.Drawing.Size((int)preferredSize.Width, (int)preferredSize.Height);
             }
-            this.BackColor = Common.UIHelper.GetBackGroundColor();
+            this.BackColor = RobotStudioPaint.Common.UIHelper.GetBackGroundColor();
             this.ControlHeaderText = caption;
             UIManager.Instance.RightTW.VisibleChanged += new EventHandler(RightTW_VisibleChanged);
         }
