@@ -6,6 +6,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     public enum ActionInstructionType
     {
         SetBrush,
-        Other
+        Other,
+        Gun
     }
 }

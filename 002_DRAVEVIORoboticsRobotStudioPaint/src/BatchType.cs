@@ -44,6 +44,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// <summary>
         /// Indicates a timeout in sending of commands. All commands earlies in the same batch should be canceled.
         /// </summary>
-        Timeout
+        Timeout,
+        ConveyorHandling, DeviceIO, DeviceValue, ExecuteProgram, IOSignalValue, RapidVariableValue, ScPropertyValue, ScSignalValue, StationIO, StationRapidSetting
     }
 }

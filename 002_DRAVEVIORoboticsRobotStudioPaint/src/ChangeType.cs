@@ -11,6 +11,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         EDIT,
         NEW,
         DELETE,
-        MIX
+        MIX,
+        Added, Append, Created, Delete, Deleted, Edit, Edited, Modified, New, Save, Unchanged, Update, Updated
     }
 }

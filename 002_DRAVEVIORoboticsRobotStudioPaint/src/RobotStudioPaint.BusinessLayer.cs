@@ -234,7 +234,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         MSG_CONTROLLER_RESTARTING,
         MSG_TASK_ACTIVE,
         MSG_NOT_VALID,
-        MSG_OUT_OF_RANGE
+        MSG_OUT_OF_RANGE,
+        PAINT_OUTSIDE_PATH, ProcessApplicationAttNotHavePTSource, SUCCESS, VALIDTARGETPOINT
     }
 
 
@@ -714,7 +715,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         Y = 2,
         Z = 3,
         App = 4,
-        Cond = 5
+        Cond = 5,
+        Applicator, BrushIndex, ConditionalParam
     }
 
     /// <summary>
@@ -736,7 +738,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     public enum MoveInstructionType
     {
         PaintL,
-        Move
+        Move,
+        L
     }
 
     public enum FileType

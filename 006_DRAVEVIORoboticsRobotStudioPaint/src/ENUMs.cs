@@ -49,6 +49,7 @@ public enum DataType
     /// - boolean
     /// </summary>
     @bool = 1,
+    RapidBool
 }
 
 /// <summary>

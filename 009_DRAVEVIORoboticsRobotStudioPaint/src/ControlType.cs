@@ -7,7 +7,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     {
         AllAxis,
         Position,
-        Rotation
+        Rotation,
+        All
 
     }
 }

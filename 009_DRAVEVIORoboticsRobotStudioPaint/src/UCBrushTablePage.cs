@@ -80,8 +80,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // Save all values in the registry, including default values
             // use Round and then ToString.
             Options.SetValue("RobotStudio", "Painting.BrushTables.GraphicalEditing", chkBrushTableRows.Checked);
-            Options.SetValue("RobotStudio", "Painting.BrushTables.BrushTableRows", Math.Round(numRowCount.Value, 0).ToString(CultureInfo.InvariantCulture));
-            Options.SetValue("RobotStudio", "Painting.SprayFanTables.TableRows", Math.Round(numericUpDown1.Value, 0).ToString(CultureInfo.InvariantCulture));
+            Options.SetValue("RobotStudio", "Painting.BrushTables.BrushTableRows", System.Math.Round(numRowCount.Value, 0).ToString(CultureInfo.InvariantCulture));
+            Options.SetValue("RobotStudio", "Painting.SprayFanTables.TableRows", System.Math.Round(numericUpDown1.Value, 0).ToString(CultureInfo.InvariantCulture));
             Options.SetValue("RobotStudio", "Painting.SprayFanTables.Name", txtPrefixName.Text);
             Modified = false;
         }
@@ -96,10 +96,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             chkBrushTableRows.Checked = (bool)currentValue;
 
             decimal columnCountTemp = Convert.ToDecimal(Options.GetValue("RobotStudio", "Painting.BrushTables.BrushTableRows"));
-            numRowCount.Value = Math.Round(columnCountTemp, 0);
+            numRowCount.Value = System.Math.Round(columnCountTemp, 0);
 
             decimal tableRowTemp = Convert.ToDecimal(Options.GetValue("RobotStudio", "Painting.SprayFanTables.TableRows"));
-            numericUpDown1.Value = Math.Round(tableRowTemp, 0);
+            numericUpDown1.Value = System.Math.Round(tableRowTemp, 0);
 
             object sprayFanName = Options.GetValue("RobotStudio", "Painting.SprayFanTables.Name");
             txtPrefixName.Text = (string)sprayFanName;
@@ -118,10 +118,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             chkBrushTableRows.Checked = (bool)currentValue;
 
             decimal columnCountTemp = Convert.ToDecimal(Options.GetDefaultValue("RobotStudio", "Painting.BrushTables.BrushTableRows"));
-            numRowCount.Value = Math.Round(columnCountTemp, 0);
+            numRowCount.Value = System.Math.Round(columnCountTemp, 0);
 
             decimal tableRowTemp = Convert.ToDecimal(Options.GetDefaultValue("RobotStudio", "Painting.SprayFanTables.TableRows"));
-            numericUpDown1.Value = Math.Round(tableRowTemp, 0);
+            numericUpDown1.Value = System.Math.Round(tableRowTemp, 0);
 
             object sprayFanName = Options.GetDefaultValue("RobotStudio", "Painting.SprayFanTables.Name");
             txtPrefixName.Text = (string)sprayFanName;

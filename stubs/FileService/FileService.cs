@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace Dravevio.Robotics.Paint.Io.FileService
 {
-    public enum SpecialFolderId { Programs, Program, ProgramIndex, RapidModule, Alias, AliasFile, DiskAlias, Index, IndexFile, DiskIndex, BrushTables, BrushTable, Brush, A1Brush }
+    public enum SpecialFolderId { Programs, Program, ProgramIndex, RapidModule, Alias, AliasFile, DiskAlias, Index, IndexFile, DiskIndex, BrushTables, BrushTable, Brush, A1Brush, BrushRepository, HomeMod, ProgMod }
 
     public static class Settings
     {
@@ -29,7 +29,7 @@ namespace Dravevio.Robotics.Paint.Io.FileService
         public bool IsDirectory { get; set; }
     }
 
-    public enum FileChangedType { Changed, Created, Deleted, Renamed, Unknown }
+    public enum FileChangedType { Changed, Created, Deleted, Renamed, Unknown, ADDED, CHANGED, REMOVED }
 
     public class ChangedEventArgs : EventArgs
     {

@@ -162,7 +162,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         }
     }
 
-    public enum CancelUndoStepType { Rollback, Keep, Commit, DoNotExecute, DiscardChanges }
+    public enum CancelUndoStepType { Rollback, Keep, Commit, DoNotExecute, DiscardChanges, Active, DiscardLastStep }
 
     /// <summary>The open project; a station is the project the host works on.</summary>
     public partial class Project : ProjectObject
@@ -215,7 +215,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
-    public enum BuiltinQuantity { None, Length, Angle, Time, Speed }
+    public enum BuiltinQuantity { None, Length, Angle, Time, Speed, Distance }
 
     /// <summary>Converts between SI values and the unit the user displays; the stand-in shows mm and degrees.</summary>
     public partial class MeasuringUnit
@@ -275,7 +275,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public Exception Exception { get; }
     }
 
-    public enum ProjectDocumentType { Data, Library, Geometry, Other, File }
+    public enum ProjectDocumentType { Data, Library, Geometry, Other, File, Csv, GenericCSharpDocument, PaintComponent }
 
     /// <summary>A file stored in the station.</summary>
     public partial class ProjectDocument

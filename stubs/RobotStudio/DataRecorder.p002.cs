@@ -10,7 +10,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public enum SignalInterpolationType { Linear, Step }
 
-    public enum ProjectObjectChangeType { Attribute, Unknown, Rename, ReferencesChanged, ValueChanged }
+    public enum ProjectObjectChangeType { Attribute, Unknown, Rename, ReferencesChanged, ValueChanged, Add, Added, AddedToCollection, AfterModify, AppliedDataChanged, AttributeChanged, AttributesUpdated, Changed, ChildRemoved, Deleted, Inserted, Mapping, ModifyGraphicsGeometry, ModifyPartGeometry, NameChanged, PartAddedRemoved, PropertyValueUpdated, Remove, Removed, Renamed, Selected, Set, UpdateFinished }
 
     public partial class DataRecorderSignalInfo
     {
@@ -146,7 +146,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public static event EventHandler StateChanged;
     }
 
-    public enum SyncDirection { ToController, StationToController, Up, Down }
+    public enum SyncDirection { ToController, StationToController, Up, Down, DownloadOnly }
 
     /// <summary>A RAPID call of a path procedure.</summary>
     public partial class RsPathCallInstruction : RsInstruction

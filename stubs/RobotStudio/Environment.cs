@@ -218,7 +218,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
 namespace DRAVEVIO.Robotics.RobotStudio.Environment
 {
-    public enum RibbonControlLayout { Small, Medium, Large }
+    public enum RibbonControlLayout { Small, Medium, Large, Menu }
 
     /// <summary>A group of controls on a ribbon tab.</summary>
     public partial class RibbonGroup

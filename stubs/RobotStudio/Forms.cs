@@ -8,7 +8,7 @@ using DRAVEVIO.Robotics.Math;
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
     [Flags]
-    public enum SelectionModes { None = 0, Default = 1, Part = 1, Body = 2, Face = 4, Edge = 8, Point = 16, Target = 32, Frame = 64 }
+    public enum SelectionModes { None = 0, Default = 1, Part = 1, Body = 2, Face = 4, Edge = 8, Point = 16, Target = 32, Frame = 64, FaceLoop = 128, Feature = 256, Normal = 1, Object = 1024, PickSelect = 2048 }
 
     public partial class Picker
     {

@@ -50,7 +50,7 @@ namespace DRAVEVIO.Robotics.Math
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum DetailLevels { Coarse, Medium, Fine }
+    public enum DetailLevels { Coarse, Medium, Fine, Collision, Rendering, Standard }
 
     public partial class Vertex
     {

@@ -3,7 +3,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
-    public enum Axis { X, Y, Z, None }
+    public enum Axis { X, Y, Z, None, Unknown }
 
     public static class Globals
     {

@@ -44,7 +44,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     }
 
     [Flags]
-    public enum TrigValidity { Valid = 0, TrigPlaneOutsidePath = 1, TrigPlaneInsideZone = 2, TrigPlaneUnfitAxis = 4 }
+    public enum TrigValidity { Valid = 0, TrigPlaneOutsidePath = 1, TrigPlaneInsideZone = 2, TrigPlaneUnfitAxis = 4, None = 0, InvalidDO = 8, MissingDOParam = 16, NoDOSpecified = 32, PaintPathStartNotSet = 64, ResourceNamesInvalid = 128, TrackIDInvalid = 256, TrackIDNotPresent = 512 }
 
     public enum BuiltInDataRecorderMotionSignal { MotionPointer, TargetInstructionNumber, AbstractTasksSelectedMechunitMotionOffsLocationExtjoint1, ControllerTimestampJointTarget }
 

@@ -16,7 +16,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
-    public enum GraphicDetailLevel { Coarse, Medium, Fine }
+    public enum GraphicDetailLevel { Coarse, Medium, Fine, Wireframe }
 
     public partial class GraphicControl
     {

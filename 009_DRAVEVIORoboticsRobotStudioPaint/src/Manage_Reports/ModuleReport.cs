@@ -71,7 +71,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 		{
 			// Getters round for display, while totals add up the unrounded fields, e.g. 1.4 + 1.4
 			// shows as 3, not 2.
-			get => Math.Round(airConsumption, 0);
+			get => System.Math.Round(airConsumption, 0);
 
 			set
 			{
@@ -81,7 +81,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 		}
 		public double AirConsumption1
 		{
-			get => Math.Round(airConsumption1, 0);
+			get => System.Math.Round(airConsumption1, 0);
 
 			set
 			{
@@ -100,7 +100,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 		}
 		public double FluidConsumption
 		{
-			get => Math.Round(fluidConsumption, 0);
+			get => System.Math.Round(fluidConsumption, 0);
 
 			set
 			{
@@ -124,7 +124,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 		{
 			// Gun-on time is shown to one decimal place; the other totals are shown as whole
 			// numbers.
-			get => Math.Round(gunOnTime, 1);
+			get => System.Math.Round(gunOnTime, 1);
 
 			set
 			{

@@ -110,30 +110,30 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
                             if (brush == null) { continue; }
                             // The sign is dropped, so negative table entries count as positive
                             // flow.
-                            gunStatus = Math.Abs(brush.Values[0]);
-                            fluidAtomisingAirFlow = Math.Abs(brush.Values[2]);
+                            gunStatus = System.Math.Abs(brush.Values[0]);
+                            fluidAtomisingAirFlow = System.Math.Abs(brush.Values[2]);
                             // Flow is per minute and duration is in seconds: 300 per minute over
                             // 12 s gives 300*12/60 = 60. Each step is rounded to 3 places before
                             // it is added.
-                            AirConsumption += Math.Round(fluidAtomisingAirFlow * duration / 60, 3);
+                            AirConsumption += System.Math.Round(fluidAtomisingAirFlow * duration / 60, 3);
                             // Channel 4 is read only when the table has at least four channels, so
                             // a smaller Values array is never indexed past its end.
                             if (this.Channels >= 4)
                             {
-                                ShapingAtomisingCh4 = Math.Abs(brush.Values[3]);
-                                AirConsumption1 += Math.Round(ShapingAtomisingCh4 * duration / 60, 3);
+                                ShapingAtomisingCh4 = System.Math.Abs(brush.Values[3]);
+                                AirConsumption1 += System.Math.Round(ShapingAtomisingCh4 * duration / 60, 3);
                             }
                             if (this.Channels >= 5)
                             {
-                                var gunReciprocatorSpeed = Math.Abs(brush.Values[4]);
+                                var gunReciprocatorSpeed = System.Math.Abs(brush.Values[4]);
                             }
 
                         }
                         // Gun-on time and fluid use only grow when the first channel is non-zero.
                         if (gunStatus != 0)
                         {
-                            GunOnTime += Math.Round(duration, 3);
-                            FluidConsumption += Math.Round(gunStatus * duration / 60, 3);
+                            GunOnTime += System.Math.Round(duration, 3);
+                            FluidConsumption += System.Math.Round(gunStatus * duration / 60, 3);
                         }
                     }
                 }
@@ -166,13 +166,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
         /// </summary>
         public double AirConsumption
         {
-            get { return Math.Round(airConsumption, 0); }
+            get { return System.Math.Round(airConsumption, 0); }
             set { airConsumption = value; NotifyPropertyChanged("AirConsumption"); }
         }
 
         public double AirConsumption1
         {
-            get { return Math.Round(airConsumption1, 0); }
+            get { return System.Math.Round(airConsumption1, 0); }
             set { airConsumption1 = value; NotifyPropertyChanged("AirConsumption1"); }
         }
 
@@ -184,7 +184,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 
         public double FluidConsumption
         {
-            get { return Math.Round(fluidConsumption, 0); }
+            get { return System.Math.Round(fluidConsumption, 0); }
             set { fluidConsumption = value; NotifyPropertyChanged("FluidConsumption"); }
         }
 
@@ -199,7 +199,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
         /// </summary>
         public double GunOnTime
         {
-            get { return Math.Round(gunOnTime, 1); }
+            get { return System.Math.Round(gunOnTime, 1); }
             set { gunOnTime = value; NotifyPropertyChanged("GunOnTime"); }
         }
 

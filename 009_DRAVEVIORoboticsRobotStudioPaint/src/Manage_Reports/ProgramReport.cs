@@ -171,13 +171,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 
         public double AirConsumption
         {
-            get { return Math.Round(airConsumption, 0); }
+            get { return System.Math.Round(airConsumption, 0); }
             set { airConsumption = value; NotifyPropertyChanged("AirConsumption"); }
         }
 
         public double AirConsumption1
         {
-            get { return Math.Round(airConsumption1, 0); }
+            get { return System.Math.Round(airConsumption1, 0); }
             set { airConsumption1 = value; NotifyPropertyChanged("AirConsumption1"); }
         }
 
@@ -189,7 +189,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 
         public double FluidConsumption
         {
-            get { return Math.Round(fluidConsumption, 0); }
+            get { return System.Math.Round(fluidConsumption, 0); }
             set { fluidConsumption = value; NotifyPropertyChanged("FluidConsumption"); }
         }
 
@@ -201,7 +201,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Reports
 
         public double GunOnTime
         {
-            get { return Math.Round(gunOnTime, 1); }
+            get { return System.Math.Round(gunOnTime, 1); }
             set { gunOnTime = value; NotifyPropertyChanged("GunOnTime"); }
         }
 

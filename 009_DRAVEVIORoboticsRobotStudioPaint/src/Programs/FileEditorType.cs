@@ -7,6 +7,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
         /// </summary>
         Programs,
         Materials,
-        Segments
+        Segments,
+        ManagePrograms
     }
 }
