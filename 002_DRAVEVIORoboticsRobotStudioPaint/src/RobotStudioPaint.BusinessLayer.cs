@@ -782,7 +782,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         Created,
         Deleted,
         Renamed,
-        Unknown
+        Unknown,
+        ADDED, CHANGED, REMOVED
     }
     /// <summary>
     /// These are sequential codes, not bit flags. PROGRAM | BRUSH gives 3, which is SYSTEM and not

@@ -12,6 +12,108 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public CommandBarContextPopup() : base(null) { }
     }
 
+    public enum CommandBarPopupEnableMode { Enabled, Disabled, NoChildren, AlwaysEnabled, AlwaysDisabled, OnEnabled, OnDisabled, TrueAtRuntime, FalseAtRuntime }
+    public enum GalleryTextPosition { Bottom, Right, None }
+    public enum CloseButtonBehavior { Default, ShowOnSelectedTab, Hide }
+
+    public abstract partial class CommandBarControl
+    {
+        public string HelpId { get; set; }
+        public System.Drawing.Image Image { get; set; }
+        public static CommandBarControl FromID(string id) => id != null && Registry.TryGetValue(id, out var c) ? c : null;
+    }
+
+    public partial class CommandBarButton
+    {
+        public bool DefaultEnabled { get => Enabled; set => Enabled = value; }
+        public bool DefaultChecked { get => Checked; set => Checked = value; }
+        public bool IsChecked => Checked;
+        public bool DisplayAsCheckBox { get; set; }
+        public System.Drawing.Image LargeImage { get; set; }
+    }
+
+    public partial class CommandBarPopup
+    {
+        public new CommandBarPopupEnableMode Enabled { get; set; }
+        public event EventHandler UpdateContent;
+        /// <summary>The pointer location where the menu was last opened; its content is made first.</summary>
+        public System.Drawing.Point? ShownAt { get; private set; }
+        public void Show(int x, int y) { UpdateContent?.Invoke(this, EventArgs.Empty); ShownAt = new System.Drawing.Point(x, y); }
+    }
+
+    public partial class CommandBarGalleryPopup
+    {
+        public System.Drawing.Size GalleryItemSize { get; set; }
+        public GalleryTextPosition GalleryTextPosition { get; set; }
+        public int NumberOfColumns { get; set; }
+        public event EventHandler UpdateContent;
+        public void Open() => UpdateContent?.Invoke(this, EventArgs.Empty);
+    }
+
+    public partial class CommandBarComboBoxItem
+    {
+        public CommandBarComboBoxItem(string text, object tag = null) { Text = text; Tag = tag; }
+        public string Text { get; set; }
+        public object Tag { get; set; }
+        public override string ToString() => Text;
+    }
+
+    public partial class CommandBarComboBox
+    {
+        private int selectedIndex = -1;
+        public List<CommandBarComboBoxItem> Items { get; } = new List<CommandBarComboBoxItem>();
+        public event EventHandler DropDown, SelectionChanged;
+        public int SelectedIndex { get => selectedIndex; set { selectedIndex = value; SelectionChanged?.Invoke(this, EventArgs.Empty); } }
+        public CommandBarComboBoxItem SelectedItem { get => selectedIndex >= 0 && selectedIndex < Items.Count ? Items[selectedIndex] : null; set => SelectedIndex = Items.IndexOf(value); }
+        public void OpenDropDown() => DropDown?.Invoke(this, EventArgs.Empty);
+    }
+
+    public partial class ExecuteCommandEventArgs
+    {
+        public string Id => CommandId;
+    }
+
+    public partial class UpdateCommandUIEventArgs
+    {
+        public string Id => CommandId;
+        public string Caption { get; set; }
+    }
+
+    public abstract partial class Window
+    {
+        public static Window ActiveWindow { get; set; }
+        public string HelpId { get; set; }
+        public bool ActiveTab { get; set; }
+        public bool DefaultTabVisibility { get; set; } = true;
+        public event EventHandler VisibleChanged;
+        public event System.ComponentModel.CancelEventHandler Closing;
+    }
+
+    public partial class ToolWindow
+    {
+        public CloseButtonBehavior CloseButtonBehavior { get; set; }
+    }
+
+    /// <summary>The tabs a context tab group shows for objects of the selection types.</summary>
+    public partial class SelectionTypeList : List<Type>
+    {
+        public bool Contains(string typeName) => this.Any(t => t.Name == typeName);
+        public static implicit operator SelectionTypeList(Type[] types) { var l = new SelectionTypeList(); l.AddRange(types); return l; }
+    }
+
+    public partial class RibbonContextTabGroup
+    {
+        public SelectionTypeList SelectionTypes { get; set; } = new SelectionTypeList();
+        public static RibbonContextTabGroup FromSelectionType(Type type) => UIEnvironment.RibbonContextualTabs.FirstOrDefault(g => g.SelectionTypes.Any(t => t.IsAssignableFrom(type)));
+    }
+
+    public partial class ApplicationMenu
+    {
+        /// <summary>The options page last asked to open, by its id.</summary>
+        public string LaunchedOptionsPage { get; private set; }
+        public void LaunchOptionsPage(string id) => LaunchedOptionsPage = id;
+    }
+
     /// <summary>A control of the status bar holding a command bar.</summary>
     public abstract partial class ToolBarControl : System.Windows.Forms.Control
     {
@@ -57,5 +159,25 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public static partial class UIEnvironment
     {
         public static StatusBar StatusBar { get; } = new StatusBar();
+        public static bool BackstageVisible { get; set; }
+        private static readonly Dictionary<object, CommandBarContextPopup> contextMenus = new Dictionary<object, CommandBarContextPopup>();
+        /// <summary>The context menu the host shows for a kind of object (by type or by name); made empty on first use.</summary>
+        public static CommandBarControl GetContextMenu(object key) => contextMenus.TryGetValue(key, out var m) ? m : contextMenus[key] = new CommandBarContextPopup(null);
+        public static void ShowContextMenu(Type[] types, int x, int y) { foreach (var t in types) (GetContextMenu(t) as CommandBarPopup).Show(x, y); }
+        /// <summary>The message of the notification bar, or null when it is hidden.</summary>
+        public static string NotificationText { get; private set; }
+        public static void ShowNotificationArea(System.Drawing.Image image, string text, string linkText, string linkId, EventHandler linkClicked = null) => NotificationText = text;
+        public static void HideNotificationArea() => NotificationText = null;
+        public static void SaveWindowConfiguration(System.Xml.XmlWriter writer)
+        {
+            writer.WriteStartElement("Windows");
+            foreach (var w in Windows) { writer.WriteStartElement("Window"); writer.WriteAttributeString("Id", w.Id); writer.WriteAttributeString("Visible", w.Visible.ToString()); writer.WriteEndElement(); }
+            writer.WriteEndElement();
+        }
+        public static void LoadWindowConfiguration(System.Xml.XmlReader reader)
+        {
+            while (reader.Read())
+                if (reader.IsStartElement("Window") && Windows[reader.GetAttribute("Id")] is Window w) w.Visible = bool.Parse(reader.GetAttribute("Visible"));
+        }
     }
 }
