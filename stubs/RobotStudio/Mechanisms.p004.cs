@@ -70,12 +70,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>Sets the joints when they are inside the limits; the change joins the open undo step.</summary>
         public Task<bool> SetJointValuesAsync(double[] values, bool updateController = false)
         {
-            if (!InsideLimits(values)) return Task.FromResult(false);
+            if (!InsideLimits(values)) return System.Threading.Tasks.Task.FromResult(false);
             var old = GetJointValues();
             Project.UndoContext.AddUndoAction(() => jointValues = old);
             jointValues = (double[])values.Clone();
             OnChanged("JointValues");
-            return Task.FromResult(true);
+            return System.Threading.Tasks.Task.FromResult(true);
         }
 
         /// <summary>The frame of joint index (after its motion) relative to the base.</summary>
@@ -162,9 +162,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 .Select(q => new ConfigurationData(q)).GroupBy(c => c.ToString()).Select(g => g.First()).ToArray();
         }
 
-        public Task<double[]> CalculateInverseKinematicsAsync(Matrix4 pose, Matrix4 tool, bool fixedObject) => Task.FromResult(SolveInverseKinematics(pose, tool, GetJointValues()));
-        public Task<double[]> CalculateInverseKinematicsAsync(Matrix4 pose, double[] seed, double[] externalAxes, Matrix4 tool, bool fixedObject) => Task.FromResult(SolveInverseKinematics(pose, tool, seed));
-        public Task<bool> CanReachAsync(Matrix4 pose, Matrix4 tool) => Task.FromResult(GetAllConfigurations(pose, tool).Length > 0);
+        public Task<double[]> CalculateInverseKinematicsAsync(Matrix4 pose, Matrix4 tool, bool fixedObject) => System.Threading.Tasks.Task.FromResult(SolveInverseKinematics(pose, tool, GetJointValues()));
+        public Task<double[]> CalculateInverseKinematicsAsync(Matrix4 pose, double[] seed, double[] externalAxes, Matrix4 tool, bool fixedObject) => System.Threading.Tasks.Task.FromResult(SolveInverseKinematics(pose, tool, seed));
+        public Task<bool> CanReachAsync(Matrix4 pose, Matrix4 tool) => System.Threading.Tasks.Task.FromResult(GetAllConfigurations(pose, tool).Length > 0);
 
         /// <summary>The target's pose in the base frame, for the tool; with a stationary tool the roles of target and tool swap.</summary>
         private (Matrix4 Pose, Matrix4 Tool) PoseOf(RsTarget target, RsToolData tool)
@@ -179,18 +179,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             var (pose, t) = PoseOf(target, tool);
             var stored = target.RobTarget?.ConfigurationData;
-            if (!useConfiguration || stored == null) return Task.FromResult(SolveInverseKinematics(pose, t, GetJointValues()));
-            return Task.FromResult(GetAllConfigurations(pose, t).FirstOrDefault(c => c == stored)?.GetJointValues());
+            if (!useConfiguration || stored == null) return System.Threading.Tasks.Task.FromResult(SolveInverseKinematics(pose, t, GetJointValues()));
+            return System.Threading.Tasks.Task.FromResult(GetAllConfigurations(pose, t).FirstOrDefault(c => c == stored)?.GetJointValues());
         }
 
         public Task<ConfigurationData[]> GetAllConfigurationsAsync(RsTarget target, RsToolData tool, bool sort = false)
         {
             var (pose, t) = PoseOf(target, tool);
-            return Task.FromResult(GetAllConfigurations(pose, t));
+            return System.Threading.Tasks.Task.FromResult(GetAllConfigurations(pose, t));
         }
         public Task<ConfigurationData[]> GetAllConfigurationsAsync(RsMoveInstruction instruction, bool sort = false) => GetAllConfigurationsAsync(instruction.GetToTarget(), instruction.GetToolData(), sort);
         /// <summary>The configurations for the flange's present pose.</summary>
-        public Task<ConfigurationData[]> GetAllConfigurationsAsync() => Task.FromResult(GetAllConfigurations(CalculateForwardKinematics(GetJointValues(), out _), Matrix4.Identity));
+        public Task<ConfigurationData[]> GetAllConfigurationsAsync() => System.Threading.Tasks.Task.FromResult(GetAllConfigurations(CalculateForwardKinematics(GetJointValues(), out _), Matrix4.Identity));
     }
 
     /// <summary>A mechanism as the controller sees it: which of its joints are which logical axes (1-6 robot, 7-12 external).</summary>

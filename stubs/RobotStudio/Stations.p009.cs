@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
@@ -150,5 +151,194 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public static System.Threading.Tasks.Task StopAsync() { timer?.Dispose(); timer = null; State = SimulationState.Stopped; return System.Threading.Tasks.Task.CompletedTask; }
         public static System.Threading.Tasks.Task PauseAsync() { State = SimulationState.Paused; return System.Threading.Tasks.Task.CompletedTask; }
         public static System.Threading.Tasks.Task ResumeAsync() { State = SimulationState.Running; return System.Threading.Tasks.Task.CompletedTask; }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    using DRAVEVIO.Robotics.Math;
+
+    public partial class Shell : ProjectObject
+    {
+        public Body Body => Parent as Body;
+        public IEnumerable<Face> Faces => Body?.Faces ?? Enumerable.Empty<Face>();
+    }
+
+    /// <summary>A closed chain of edges bounding a face.</summary>
+    public partial class Loop
+    {
+        public List<Coedge> Coedges { get; } = new List<Coedge>();
+    }
+
+    public partial class Face
+    {
+        public List<Loop> Loops { get; } = new List<Loop>();
+        /// <summary>The surface normal at the mesh point nearest to a point (both in world coordinates).</summary>
+        public void GetNormalToSurface(Vector3 point, ref Vector3 normal, ref Vector3 surfacePoint)
+        {
+            var m = Body?.Transform.GlobalMatrix ?? Matrix4.Identity; double best = double.MaxValue;
+            for (int i = 0; i + 2 < TriangleIndices.Count; i += 3)
+            {
+                Vector3 a = m.MultiplyPoint(Vertices[TriangleIndices[i]]), b = m.MultiplyPoint(Vertices[TriangleIndices[i + 1]]), c = m.MultiplyPoint(Vertices[TriangleIndices[i + 2]]);
+                var center = (a + b + c) * (1.0 / 3);
+                if (center.Distance(point) >= best) continue;
+                best = center.Distance(point); surfacePoint = center;
+                normal = (b - a).Cross(c - a); normal.Normalize();
+            }
+        }
+    }
+
+    public partial class Edge
+    {
+        public Body Body { get; internal set; }
+    }
+
+    public partial class Body
+    {
+        /// <summary>A copy of the body with its faces.</summary>
+        public Body Copy()
+        {
+            var copy = new Body { Name = Name, Color = Color };
+            copy.Transform.Matrix = Transform.Matrix;
+            foreach (var f in Faces) { var nf = new Face { Name = f.Name }; nf.Vertices.AddRange(f.Vertices); nf.TriangleIndices.AddRange(f.TriangleIndices); copy.Faces.Add(nf); }
+            return copy;
+        }
+    }
+
+    public partial class Part
+    {
+        public Part Copy()
+        {
+            var copy = new Part { Name = Name, Color = Color };
+            copy.Transform.Matrix = Transform.Matrix;
+            foreach (var b in Bodies) copy.Bodies.Add(b.Copy());
+            return copy;
+        }
+    }
+
+    public partial class GraphicComponent
+    {
+        /// <summary>Puts this object under a parent component, optionally keeping its place in the world.</summary>
+        public void Attach(IHasGraphicComponents parent, bool keepPosition, Matrix4 offset)
+        {
+            var global = Transform.GlobalMatrix;
+            (Parent as IHasGraphicComponents)?.GraphicComponents.Remove(this);
+            parent.GraphicComponents.Add(this);
+            Transform.GlobalMatrix = keepPosition ? global : offset;
+        }
+    }
+
+    public partial class GraphicComponentGroup
+    {
+        /// <summary>The library the group was imported from, if any.</summary>
+        public GraphicComponentLibrary Library { get; set; }
+        public void DeleteGeometry() { foreach (var p in GraphicComponents.OfType<Part>()) p.DeleteGeometry(); }
+        public global::RobotStudio.API.BoundingBox GetBoundingBox(bool global)
+        {
+            var boxes = GraphicComponents.OfType<Part>().Where(p => p.HasGeometry).Select(p => p.GetBoundingBox(global)).ToList();
+            return global::RobotStudio.API.BoundingBox.FromPoints(boxes.SelectMany(b => new[] { b.min, b.max }));
+        }
+    }
+
+    public partial class GraphicComponentLibrary
+    {
+        public bool ReadOnly { get; set; }
+    }
+
+    public partial class CollisionSet
+    {
+        public bool IncludeInvisible { get; set; }
+        public bool ShowMarkup { get; set; } = true;
+        public double NearMissDistance { get; set; } = 0.01;
+    }
+
+    public partial class ConveyorObject
+    {
+        public List<ProjectObject> ChildInstances { get; } = new List<ProjectObject>();
+    }
+
+    public partial class Mechanism
+    {
+        /// <summary>The RAPID task that drives the mechanism.</summary>
+        public RsTask Task { get; set; }
+    }
+
+    public partial class Picker
+    {
+        public bool EnableSelection { get; set; } = true;
+        public int SnapMode { get; set; }
+    }
+
+    public partial class TemporaryGraphic
+    {
+        /// <summary>The object the graphic follows.</summary>
+        public ProjectObject AttachedTo { get; private set; }
+        public void Attach(ProjectObject obj) => AttachedTo = obj;
+    }
+
+    public partial class Station
+    {
+        public TemporaryGraphicCollection TemporaryGraphics { get; } = new TemporaryGraphicCollection();
+    }
+
+    public partial class ToolDataInfo
+    {
+        public GraphicComponent ToolComponent { get; set; }
+    }
+
+    public partial class RsDataDeclaration
+    {
+        /// <summary>The instructions of the task whose arguments name this data.</summary>
+        public RsInstruction[] GetReferencingInstructions() =>
+            (Parent as RsTask)?.PathProcedures.SelectMany(p => p.Instructions).Where(i => i.InstructionArguments.Any(a => a.Value == Name)).ToArray() ?? new RsInstruction[0];
+    }
+
+    public partial class RsPathCallInstruction
+    {
+        public RsPathProcedure FindPathProcedure()
+        {
+            for (var p = Parent; p != null; p = p.Parent) if (p is RsTask t) return t.PathProcedures.FirstOrDefault(x => x.Name == Name);
+            return null;
+        }
+    }
+
+    public partial class RsProcessDefinition
+    {
+        public RsProcessTemplate ActiveProcessTemplate { get; set; }
+    }
+
+    public partial class RsTask
+    {
+        /// <summary>The external axis values of the task's active joint position (9E9 where unused).</summary>
+        public ExternalAxisValues GetExternalAxisValues() => new ExternalAxisValues();
+        /// <summary>Removes the data of a type that no instruction names.</summary>
+        public void RemoveUnusedDataDeclarations(string dataType)
+        {
+            foreach (var d in DataDeclarations.Where(d => d.DataType == dataType && d.GetReferencingInstructions().Length == 0).ToList()) DataDeclarations.Remove(d);
+        }
+    }
+
+    public partial class IOSignal
+    {
+        public Type GetValueType() => Value?.GetType() ?? typeof(double);
+    }
+
+    public static partial class ShellTaskDialog
+    {
+        public static DialogResult ShowMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+    }
+
+    public partial class RapidSyncResult
+    {
+        public List<RsPathProcedure> SynchronizedPathProcedures { get; } = new List<RsPathProcedure>();
+    }
+}
+
+namespace DRAVEVIO.Robotics.Math
+{
+    public partial struct Vector3
+    {
+        /// <summary>The direction seen from one frame, expressed in another (no translation).</summary>
+        public Vector3 TransformVector(Matrix4 from, Matrix4 to) => to.Inverse().MultiplyVector(from.MultiplyVector(this));
     }
 }

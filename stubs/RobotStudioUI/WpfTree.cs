@@ -13,6 +13,12 @@ using RobotStudio.API.Internal;
 namespace DRAVEVIO.Robotics.RobotStudio.UI
 {
     public enum DropTargetFeedback { None, Move, Copy }
+    public enum DisplayOrder { Sorted, NodeInsertOrder }
+
+    public class WpfTreeNodeCollection : ObservableCollection<WpfTreeNode>
+    {
+        public DisplayOrder DisplayOrder { get; set; }
+    }
 
     public class WpfTreeNode : INotifyPropertyChanged
     {
@@ -22,7 +28,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
 
         public WpfTreeNode()
         {
-            Children = new ObservableCollection<WpfTreeNode>();
+            Children = new WpfTreeNodeCollection();
             Children.CollectionChanged += (s, e) =>
             {
                 if (e.NewItems != null) foreach (WpfTreeNode n in e.NewItems) n.Parent = this;
@@ -32,7 +38,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
 
         public event PropertyChangedEventHandler PropertyChanged;
         public WpfTreeNode Parent { get; private set; }
-        public ObservableCollection<WpfTreeNode> Children { get; }
+        public WpfTreeNodeCollection Children { get; }
+        /// <summary>The tree model the node belongs to.</summary>
+        public TreeModel Model { get; internal set; }
+        public bool StartExpanded { get; set; }
         public object Tag { get; set; }
         public string Text { get { return _text; } set { _text = value; OnPropertyChanged("Text"); } }
         public string ToolTip { get { return _toolTip; } set { _toolTip = value; OnPropertyChanged("ToolTip"); } }
@@ -42,7 +51,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
         /// <summary>The caption row drawn above the node's children.</summary>
         public WpfTreeHeader Header { get; set; }
 
-        internal virtual void Remove()
+        public void Remove()
         {
             Parent?.Children.Remove(this);
         }
@@ -57,6 +66,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
     public class WpfCheckedTreeNode : WpfTreeNode
     {
         private bool? _checked = false;
+        public bool CheckBoxEnabled { get; set; } = true;
         public bool? IsChecked { get { return _checked; } set { _checked = value; OnPropertyChanged("IsChecked"); } }
     }
 
@@ -96,6 +106,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
 
         private void Watch(WpfTreeNode node)
         {
+            node.Model = this;
             node.Children.CollectionChanged += Children_CollectionChanged;
             node.PropertyChanged += Node_PropertyChanged;
             foreach (WpfTreeNode c in node.Children) Watch(c);
@@ -159,7 +170,14 @@ namespace RobotStudio.API.Internal
         public TreeNodeEx(DRAVEVIO.Robotics.RobotStudio.UI.WpfTreeNode node, TreeNodeEx parent) { Object = node; Parent = parent; }
         public object Object { get; }
         public TreeNodeEx Parent { get; }
-        public string Text { get { return (Object as DRAVEVIO.Robotics.RobotStudio.UI.WpfTreeNode)?.Text; } }
+        private DRAVEVIO.Robotics.RobotStudio.UI.WpfTreeNode Node => (DRAVEVIO.Robotics.RobotStudio.UI.WpfTreeNode)Object;
+        public string Text => Node.Text;
+        public string EditText { get => Node.Text; set => Node.Text = value; }
         public bool IsEditing { get; set; }
+        public bool IsExpanded { get => Node.IsExpanded; set => Node.IsExpanded = value; }
+        public bool IsSelected { get => Node.IsSelected; set => Node.IsSelected = value; }
+        public System.Windows.Media.ImageSource Image { get => Node.Image; set => Node.Image = value; }
+        public System.Windows.FontWeight FontWeight { get; set; } = System.Windows.FontWeights.Normal;
+        public System.Windows.Media.Brush Foreground { get; set; } = System.Windows.Media.Brushes.Black;
     }
 }
