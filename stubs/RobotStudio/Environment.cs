@@ -41,8 +41,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled }; UpdateCommandUI?.Invoke(this, u); return u.Enabled; } }
         public bool Checked { get; set; }
         public System.Drawing.Image Image { get; set; }
-        public event EventHandler<ExecuteCommandEventArgs> ExecuteCommand;
-        public event EventHandler<UpdateCommandUIEventArgs> UpdateCommandUI;
+        public event ExecuteCommandEventHandler ExecuteCommand;
+        public event UpdateCommandUIEventHandler UpdateCommandUI;
         /// <summary>What a click does: asks for the command's state, then raises ExecuteCommand if it is enabled.</summary>
         public void Execute()
         {

@@ -95,6 +95,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     }
 
     /// <summary>The tabs a context tab group shows for objects of the selection types.</summary>
+    public partial class CommandBarControlCollection
+    {
+        public int IndexOf(string id) => FindIndex(c => c.Id == id);
+    }
+
     public partial class SelectionTypeList : List<Type>
     {
         public bool Contains(string typeName) => this.Any(t => t.Name == typeName);
@@ -162,8 +167,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static bool BackstageVisible { get; set; }
         private static readonly Dictionary<object, CommandBarContextPopup> contextMenus = new Dictionary<object, CommandBarContextPopup>();
         /// <summary>The context menu the host shows for a kind of object (by type or by name); made empty on first use.</summary>
-        public static CommandBarControl GetContextMenu(object key) => contextMenus.TryGetValue(key, out var m) ? m : contextMenus[key] = new CommandBarContextPopup(null);
-        public static void ShowContextMenu(Type[] types, int x, int y) { foreach (var t in types) (GetContextMenu(t) as CommandBarPopup).Show(x, y); }
+        public static CommandBarContextPopup GetContextMenu(object key) => contextMenus.TryGetValue(key, out var m) ? m : contextMenus[key] = new CommandBarContextPopup(null);
+        public static void ShowContextMenu(object[] types, int x, int y) { foreach (var t in types) GetContextMenu(t).Show(x, y); }
         /// <summary>The message of the notification bar, or null when it is hidden.</summary>
         public static string NotificationText { get; private set; }
         public static void ShowNotificationArea(System.Drawing.Image image, string text, string linkText, string linkId, EventHandler linkClicked = null) => NotificationText = text;
