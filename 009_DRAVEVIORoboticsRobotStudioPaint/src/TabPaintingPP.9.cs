@@ -626,7 +626,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     if (UIEnvironment.ActiveRibbonTab.Id != RibbonTabPainting.Id)
                     {
                         CommandBarPopup popup = CommandBarPopup.FromID("AssociateCollisionSets");
-                        ReadOnlyCollection<ConveyorObject> conveyorObjs = StationHelper.GetConveyor()?.ConveyorObjects;
+                        var conveyorObjs = StationHelper.GetConveyor()?.ConveyorObjects;
                         GraphicComponent targetObj = Selection.SelectedObjects.SingleSelectedObject as GraphicComponent;
                         if (targetObj != null && conveyorObjs != null)
                         {

@@ -95,6 +95,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     }
 
     /// <summary>The tabs a context tab group shows for objects of the selection types.</summary>
+    public partial class WindowCollection
+    {
+        public Window this[object id] => this[id as string];
+        /// <summary>Adds a window given through an interface that a window class implements.</summary>
+        public void Add(object window) => Add((Window)window);
+    }
+
+    public partial class DocumentWindow
+    {
+        public DocumentWindow(object id, System.Windows.Forms.Control control, string caption) : this(id as string, control, caption) { }
+    }
+
     public partial class CommandBarControlCollection
     {
         public int IndexOf(string id) => FindIndex(c => c.Id == id);
@@ -171,7 +183,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static void ShowContextMenu(object[] types, int x, int y) { foreach (var t in types) GetContextMenu(t).Show(x, y); }
         /// <summary>The message of the notification bar, or null when it is hidden.</summary>
         public static string NotificationText { get; private set; }
-        public static void ShowNotificationArea(System.Drawing.Image image, string text, string linkText, string linkId, EventHandler linkClicked = null) => NotificationText = text;
+        public static void ShowNotificationArea(System.Drawing.Image image, string text, string linkText, string linkId, object context = null) => NotificationText = text;
         public static void HideNotificationArea() => NotificationText = null;
         public static void SaveWindowConfiguration(System.Xml.XmlWriter writer)
         {

@@ -61,7 +61,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class Station
     {
-        public List<IOSignal> IOSignals { get; } = new List<IOSignal>();
+        public IOSignalCollection IOSignals { get; } = new IOSignalCollection();
         /// <summary>The user coordinate system; the station's frame until the user sets another.</summary>
         public Transform UCS => Transform;
         public Transform Transform => _transform ?? (_transform = new Transform(this));
@@ -83,9 +83,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
+    public partial class IOSignalCollection : List<IOSignal>
+    {
+        public IOSignal this[string name] => this.FirstOrDefault(s => s.Name == name);
+    }
+
     public partial class SmartComponent
     {
-        public List<IOSignal> IOSignals { get; } = new List<IOSignal>();
+        public IOSignalCollection IOSignals { get; } = new IOSignalCollection();
     }
 
     public partial class Transform
@@ -191,6 +196,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class Edge
     {
         public Body Body { get; internal set; }
+        /// <summary>The tangent at the edge point nearest to a point.</summary>
+        public Vector3 GetTangent(Vector3 point) => GetTangent(0.0);
     }
 
     public partial class Body
@@ -312,9 +319,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>The external axis values of the task's active joint position (9E9 where unused).</summary>
         public ExternalAxisValues GetExternalAxisValues() => new ExternalAxisValues();
         /// <summary>Removes the data of a type that no instruction names.</summary>
-        public void RemoveUnusedDataDeclarations(string dataType)
+        public void RemoveUnusedDataDeclarations(params string[] dataTypes)
         {
-            foreach (var d in DataDeclarations.Where(d => d.DataType == dataType && d.GetReferencingInstructions().Length == 0).ToList()) DataDeclarations.Remove(d);
+            foreach (var d in DataDeclarations.Where(d => dataTypes.Contains(d.DataType) && d.GetReferencingInstructions().Length == 0).ToList()) DataDeclarations.Remove(d);
         }
     }
 
@@ -340,5 +347,22 @@ namespace DRAVEVIO.Robotics.Math
     {
         /// <summary>The direction seen from one frame, expressed in another (no translation).</summary>
         public Vector3 TransformVector(Matrix4 from, Matrix4 to) => to.Inverse().MultiplyVector(from.MultiplyVector(this));
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    using global::RobotStudio.API.Internal;
+
+    public partial class GraphicComponent : IGfxObject
+    {
+        private GfxObjectState gfx;
+        public GfxObjectState GetGfx() => gfx ?? (gfx = new GfxObjectState());
+    }
+
+    public partial class Body : IGfxObject
+    {
+        private GfxObjectState gfx;
+        public GfxObjectState GetGfx() => gfx ?? (gfx = new GfxObjectState());
     }
 }

@@ -1271,7 +1271,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       RsActionInstruction actionInstruction = SelectedObjects.FirstOrDefault<object>() as RsActionInstruction;
       if (actionInstruction != null && ((ProjectObject) actionInstruction).Name.Equals("SetBrush"))
       {
-        RsPathProcedureCollection procedures = ((RsTask) ((ProjectObject) actionInstruction).GetInternalParentOfType<RsTask>()).PathProcedures;
+        var procedures = ((RsTask) ((ProjectObject) actionInstruction).GetInternalParentOfType<RsTask>()).PathProcedures;
         if (procedures.Count > 0)
         {
           foreach (RsPathProcedure rsPathProcedure in procedures)
