@@ -272,14 +272,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         }
         private void menuItem_ExecuteCommand(object sender, DRAVEVIO.Robotics.RobotStudio.Environment.ExecuteCommandEventArgs e)
         {
-            var selectedWorkpiece = (sender as DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton).Tag as DataLayer.NodeWorkpiece;
-            var selectedNodes = new System.Collections.Generic.List<UI.Manage_PaintPanels.PanelBrowserNode>();
+            var selectedWorkpiece = (sender as DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton).Tag as NodeWorkpiece;
+            var selectedNodes = new System.Collections.Generic.List<PanelBrowserNode>();
             if (UIManager.Instance.paintPanelBrowser.PanelTreeView != null &&
-                System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<DataLayer.NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects)))
+                System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects)))
             {
                 // Only the first panel in PaintPanelObjects is moved, even though the code loops
                 // over a list.
-                var panelToBeMoved = System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<DataLayer.NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects));
+                var panelToBeMoved = System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects));
                 selectedNodes.Add(panelToBeMoved);
                 if (selectedWorkpiece != null && selectedNodes.Count > 0 &&
                     (System.Windows.Forms.DialogResult.Yes == RobotStudioPaint.Common.UIHelper.ShowPPPMessageBox(
@@ -287,18 +287,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     System.Windows.Forms.MessageBoxButtons.YesNo,
                     System.Windows.Forms.MessageBoxIcon.Question)))
                 {
-                    foreach (UI.Manage_PaintPanels.PanelBrowserNode node in selectedNodes)
+                    foreach (PanelBrowserNode node in selectedNodes)
                     {
-                        Manage_PaintPanels.PanelHelper.MovePanelintoWorkpiece(node as DataLayer.NodePanel, selectedWorkpiece);
+                        PanelHelper.MovePanelintoWorkpiece(node as NodePanel, selectedWorkpiece);
                         // Panel attributes are rewritten after each move so the stored XML follows
                         // the new workpiece.
-                        Storage.PanelXmlHelper.AddPanelInfoAsAttributes();
+                        PanelXmlHelper.AddPanelInfoAsAttributes();
                     }
                     selectedWorkpiece.IsExpanded = true;
                     // The workpiece is expanded and the moved panel reselected before the tree
                     // refresh, so the moved panel stays visible and selected.
                     panelToBeMoved.IsSelected = true;
-                    DataLayer.NodeWorkpieces.Instance.RefreshTreeNode();
+                    NodeWorkpieces.Instance.RefreshTreeNode();
                     RobotStudioPaint.Common.Helper.OutputLog(DRAVEVIO.Robotics.RobotStudio.LogMessageSeverity.Information, ResManager.GetString("MSG_PANEL_MOVEDTO") + " " + selectedWorkpiece.Text);
                 }
             }
@@ -307,20 +307,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             if (UIManager.Instance.paintPanelBrowser.PanelTreeView != null)
             {
-                if (System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<DataLayer.NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects)))
+                if (System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects)))
                 {
-                    var currentPanel = System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<DataLayer.NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects));
+                    var currentPanel = System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<NodePanel>(UIManager.Instance.paintPanelBrowser.PaintPanelObjects));
                     // A panel that is the only child of its parent has nothing to merge with, so
                     // it falls through to the disabled "no valid panel" entry.
                     if (currentPanel != null && currentPanel.Parent != null && currentPanel.Parent.Children.Count > 1)
                     {
-                        var currentWorkpiece = currentPanel.Parent as DataLayer.NodeWorkpiece;
+                        var currentWorkpiece = currentPanel.Parent as NodeWorkpiece;
                         if (currentWorkpiece != null)
                         {
-                            var panels = new System.Collections.Generic.List<UI.Manage_PaintPanels.PanelBrowserNode>();
+                            var panels = new System.Collections.Generic.List<PanelBrowserNode>();
                             // The foreach casts every child to NodePanel. Any child of a different
                             // type throws an invalid cast exception here.
-                            foreach (DataLayer.NodePanel sibling in currentWorkpiece.Children)
+                            foreach (NodePanel sibling in currentWorkpiece.Children)
                             {
                                 // Siblings are compared by display text, not by reference. Any
                                 // sibling whose text equals the current panel's text is left out
@@ -334,13 +334,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             // The popup is cleared before it is refilled on each update, so
                             // earlier entries are not duplicated.
                             popupMergeWithWorkpiece.Controls.Clear();
-                            foreach (UI.Manage_PaintPanels.PanelBrowserNode siblingPanel in panels)
+                            foreach (PanelBrowserNode siblingPanel in panels)
                             {
                                 var cmdBarBtn = new DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton(siblingPanel.Text, siblingPanel.Text)
                                 {
                                     Caption = siblingPanel.Text,
                                     // Don't store the workpiece, because we need to retrieve all of them to update the menu item if any of them has changed
-                                    Tag = siblingPanel as DataLayer.NodePanel,
+                                    Tag = siblingPanel as NodePanel,
                                     Image = Properties.Resources.elements_selection,
                                     DefaultEnabled = true
                                 };

@@ -21,6 +21,7 @@ using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 using PaintTemplate = DRAVEVIO.Robotics.RobotStudioPaint.Process.PaintTemplate;
 using PaintingType = DRAVEVIO.Robotics.RobotStudioPaint.Process.PaintingType;
 using EnumEdgeType = DRAVEVIO.Robotics.RobotStudioPaint.Process.EnumEdgeType;
+using PaintObjects = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {

@@ -271,7 +271,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // The tree and the static node collection are both cleared, whichever controller was
             // removed, so no nodes remain from it.
             this.pathTreeView.WpfTree.TreeModel.Root.Children.Clear();
-            DRAVEVIO.Robotics.RobotStudioPaint.UI.Browser.PaintInstructionNode.PaintNodeCollection.Clear();
+            PaintInstructionNode.PaintNodeCollection.Clear();
             this.pathTreeView.WpfTree._treeView.Refresh(true);
         }
 
