@@ -112,16 +112,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public int IndexOf(string id) => FindIndex(c => c.Id == id);
     }
 
-    public partial class SelectionTypeList : List<Type>
+    public partial class SelectionTypeList : List<Type>, IEnumerable<string>
     {
-        public bool Contains(string typeName) => this.Any(t => t.Name == typeName);
+        IEnumerator<string> IEnumerable<string>.GetEnumerator() => ConvertAll(t => t.Name).GetEnumerator();
+        public bool Contains(string typeName) => Exists(t => t.Name == typeName);
         public static implicit operator SelectionTypeList(Type[] types) { var l = new SelectionTypeList(); l.AddRange(types); return l; }
     }
 
     public partial class RibbonContextTabGroup
     {
         public SelectionTypeList SelectionTypes { get; set; } = new SelectionTypeList();
-        public static RibbonContextTabGroup FromSelectionType(Type type) => UIEnvironment.RibbonContextualTabs.FirstOrDefault(g => g.SelectionTypes.Any(t => t.IsAssignableFrom(type)));
+        public static RibbonContextTabGroup FromSelectionType(Type type) => UIEnvironment.RibbonContextualTabs.FirstOrDefault(g => ((List<Type>)g.SelectionTypes).Any(t => t.IsAssignableFrom(type)));
+        public RibbonContextTabGroup() : this(null, null) { }
     }
 
     public partial class ApplicationMenu

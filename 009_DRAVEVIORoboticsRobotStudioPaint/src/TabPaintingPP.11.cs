@@ -1,0 +1,193 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudioPaint.Common;
+using DRAVEVIO.Robotics.RobotStudioPaint.UI.Properties;
+
+namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
+{
+    /// <summary>
+    /// Ids of ribbon controls that the tab code looks up by name.
+    /// </summary>
+    internal enum CommandList
+    {
+        BrushTables,
+        Rbn_Properties_ID
+    }
+
+    public partial class TabPaintingPP
+    {
+        /// <summary>
+        /// The groups of the Painting tab: group id, caption key, and per button its id, caption key
+        /// and image. Every command that cmd_ExecuteCommand handles has its button here or on the
+        /// batch tab.
+        /// </summary>
+        private static readonly Tuple<string, string, Tuple<string, string, Image>[]>[] PaintingGroups =
+        {
+            G("Rbn_WorkpieceGroup_ID", "RIBBON_GROUP_IMPORT",
+                B("Rbn_Show_Hide_Panels_ID", "RIBBON_SHOW_HIDE_PANELS", RibbonImages.show32),
+                B("RBN_VIEW_SPRAY_FAN", "RBN_VIEW_SPRAY_FAN", RibbonImages.spray_gun_angle)),
+            G("Rbn_PanelGroup_Painting_ID", "RIBBON_GROUP_PANEL",
+                B("Rbn_Panel_Create_ID", "RIBBON_CREATE", RibbonImages.create_panel16),
+                B("Rbn_ShapePanel_CuttingPlanes_ID", "RIBBON_CUTTINGPLANES", RibbonImages.cuttiong_planes32),
+                B("Rbn_ShapePanel_ExtractBody_ID", "RIBBON_EXTRACT_BODY", RibbonImages.extract16),
+                B("Rbn_ShapePanel_Freehand_ID", "RIBBON_FREEHAND", RibbonImages.Freehand32)),
+            G("Rbn_TargetGroup_ID", "RIBBON_GROUP_TARGET_MODIFY",
+                B("Rbn_Target_Modify_ID", "BTN_MODIFY", RibbonImages.Target),
+                B("Rbn_ModifyTargets_Flip_ID", "RIBBON_CAPTION_FLIPBY180", RibbonImages.Flip),
+                B("Rbn_ModifyTargets_RotateClockwise_ID", "RIBBON_CAPTION_ROTATECLOCKWISE", RibbonImages.Clockwise),
+                B("Rbn_ModifyTargets_RotateCounterClockwise_ID", "RIBBON_CAPTION_ROTATECOUNTERCLOCKWISE", RibbonImages.AntiClockwise),
+                B("Rbn_Reachability_ID", "RBN_REACHABILITY_CAPTION", RibbonImages.reachability32),
+                B("MENU_CHECKTRIGERRORS", "BTN_CHECK_TRIGERROR", RibbonImages.TrigError)),
+            G("Rbn_ViewGroup_ID", "RIBBON_GROUP_TARGET_VIEW",
+                B("Rbn_ViewRobotAtTargetID", "Rbn_ViewRobotAtTargetID", RibbonImages.Robot),
+                B("Rbn_ViewConveyorAtTargetID", "Rbn_ViewConveyorAtTargetID", RibbonImages.Conveyor),
+                B("Rbn_Examine_ID", "Rbn_Examine_ID", RibbonImages.location),
+                B("Rbn_UnExamine_ID", "Rbn_UnExamine_ID", RibbonImages.location),
+                B("Rbn_ConveyorJog_ID", "RBN_GROUP_CONVEYOR", RibbonImages.Conveyor_Reset)),
+            G("Rbn_ProgramGroup_ID", "RIBBON_GROUP_PROGRAM",
+                B("Rbn_Manage_Programs_ID", "RBN_GROUP_MANAGE", RibbonImages.ProgramInTask),
+                B("Rbn_LoadPrograms_ID", "RIBBON_LOAD_PROGRAMS", RibbonImages.load_program32),
+                B("RBN_NEWMODULE_ID", "RIBBON_NEW_PROGRAM_TEXT", RibbonImages.new_program32),
+                B("RBN_LOADMODULE_ID", "RIBBON_LOAD_MODULE_HELP_TEXT", RibbonImages.Open),
+                B("Rbn_Synchronize_VC_ID", "RIBBON_SYNCHRONIZE", RibbonImages.ControllerSyncToVC)),
+            G("Rbn_BrushTableGroup_ID", "RIBBON_GROUP_BRUSHTABLE",
+                B("Rbn_BrushTable_Edit_ID", "RIBBON_CONFIGURE", RibbonImages.brushEditor32)),
+            G("Rbn_SimulationGroup_ID", "RIBBON_SIMULATION",
+                B("Rbn_Full_Simulation_ID", "RBN_BTN_FULLSIMULATION", RibbonImages.full_simulation32),
+                B("Rbn_Production_PaintDeposition_ID", "Rbn_Production_PaintDeposition_ID", RibbonImages.measure_paint),
+                B("Rbn_SimulationGroup_RecordViewer_ID", "RBN_HISTORY", RibbonImages.CycleTime),
+                B("RBN_RECORDING_ENABLED_BTN_ID", "RBN_ENABLED", RibbonImages.check),
+                B("RBN_REPORTS_BTN_ID", "RBN_BATCH_HISTORY", RibbonImages.document),
+                B("RBN_ANALYSE_REPORT_BTN_ID", "RBN_ANALYSE_REPORT_HELPTEXT", RibbonImages.information2)),
+            G("Rbn_BatchGroup_ID", "RBN_BATCH_LIST",
+                B("RBN_NEWBATCH_ID", "RBN_NEW_BATCH_LIST", RibbonImages.NewBatchList),
+                B("RBN_BATCHSIMULATION_ID", "RBN_BATCH_SETUP", RibbonImages.OpenBatchList),
+                B("Rbn_JobQueue_ID", "Rbn_JobQueue_ID", RibbonImages.JobQ)),
+            G("Rbn_TransferGroup_ID", "RIBBON_GROUP_TRANSFER",
+                B("Rbn_DistributeGroup_ID", "RIBBON_DISTRIBUTE", RibbonImages.Distribute),
+                B("RBN_DISTRIBUTION_RULE_ID", "RBN_DISTRIBUTION_RULE_ID", RibbonImages.Distribution_Rule),
+                B("RBN_CONNECTION_MAP_ID", "RIBBON_WORKPIECE_PROGRAM_MAPPING", RibbonImages.Map_to_online_controller_32x32px)),
+            G("Rbn_SettingsGroup_ID", "RIBBON_SETTINGS",
+                B("RBN_PREFERENCES_ID", "RBN_PREFERENCES_ID", RibbonImages.Preferences2),
+                B("RBN_SIMULATIONOPTIONS_ID", "RIBBON_SIMULATION", RibbonImages.properties32),
+                B("RBN_SETTINGSOPTIONS_ID", "RIBBON_SETTINGS", RibbonImages.Configure_32x32px),
+                B("RBN_BRUSHTABLEOPTIONS_ID", "RIBBON_GROUP_BRUSHTABLE", RibbonImages.BrushSpecification),
+                B("Rbn_Tools_UserAuthorization_ID", "RIBBON_USER_AUTHENTICATION", RibbonImages.forbidden)),
+            G("Rbn_HelpGroup_ID", "RIBBON_GROUP_HELP",
+                B("Rbn_HelpGroup_About_ID", "RIBBON_ABOUT_CAPTION", RibbonImages.info),
+                B("Rbn_HelpGroup_Manual_ID", "RIBBON_MANUAL", RibbonImages.rbn32_generalhelp))
+        };
+
+        /// <summary>
+        /// The run controls of the batch tab.
+        /// </summary>
+        private static readonly Tuple<string, string, Image>[] BatchButtons =
+        {
+            B("RBN_EXECUTE_BTN_ID", "RBN_EXECUTE", RibbonImages.ExecuteBatch),
+            B("RBN_PAUSE_BTN_ID", "RBN_PAUSE", RibbonImages.PauseBatch),
+            B("RBN_RESUME_BTN_ID", "RBN_RESUME", RibbonImages.ResumeBatch),
+            B("RBN_CANCEL_BTN_ID", "RBN_CANCEL", RibbonImages.Cancel_Large),
+            B("RBN_CLOSE_BTN_ID", "RBN_CLOSE_TAB", RibbonImages.Stop)
+        };
+
+        private static Tuple<string, string, Image> B(string id, string captionKey, Image image) => Tuple.Create(id, captionKey, image);
+
+        private static Tuple<string, string, Tuple<string, string, Image>[]> G(string id, string captionKey, params Tuple<string, string, Image>[] buttons) => Tuple.Create(id, captionKey, buttons);
+
+        /// <summary>
+        /// A registered command of that id is reused; otherwise one is made with its caption,
+        /// help text and image.
+        /// </summary>
+        private static CommandBarButton GetOrCreateButton(Tuple<string, string, Image> button)
+        {
+            CommandBarButton cmd = CommandBarButton.FromID(button.Item1);
+            if (cmd == null)
+            {
+                cmd = new CommandBarButton(button.Item1, ResManager.GetString(button.Item2, button.Item1));
+                cmd.HelpText = ResManager.GetString(button.Item2 + "_HELPTEXT", cmd.Caption);
+                cmd.Image = button.Item3;
+            }
+            return cmd;
+        }
+
+        private void AddRibbonTabs()
+        {
+            RibbonControlLayout[] layoutButtonRow23 = new RibbonControlLayout[3];
+            foreach (var group in PaintingGroups)
+            {
+                RibbonGroup ribbonGroup = new RibbonGroup(group.Item1, ResManager.GetString(group.Item2, group.Item1));
+                RibbonTabPainting.Groups.Add(ribbonGroup);
+                foreach (var button in group.Item3)
+                    AddCmdBarBtnIntoGroup(GetOrCreateButton(button), ribbonGroup, layoutButtonRow23);
+            }
+        }
+
+        private void AddRibbonTabsBatchFunctions()
+        {
+            RibbonControlLayout[] layoutButtonRow23 = new RibbonControlLayout[3];
+            RibbonGroup batchGroup = new RibbonGroup("Rbn_BatchRunGroup_ID", ResManager.GetString("RBN_BATCH_LIST"));
+            RibbonTabBatch.Groups.Add(batchGroup);
+            foreach (var button in BatchButtons)
+                AddCmdBarBtnIntoGroup(GetOrCreateButton(button), batchGroup, layoutButtonRow23);
+        }
+
+        /// <summary>
+        /// The Modify tab of a selected SetBrush: the brush table, and the event offset and brush
+        /// number boxes.
+        /// </summary>
+        private void AddModifyTab()
+        {
+            RibbonControlLayout[] layoutButtonRow23 = new RibbonControlLayout[3];
+            RibbonGroup propertiesGroup = new RibbonGroup(CommandList.Rbn_Properties_ID.ToString(), ResManager.GetString("BTN_MODIFY"));
+            RibbonTabModify.Groups.Add(propertiesGroup);
+
+            CommandBarComboBox brushTables = CommandBarComboBox.FromID(CommandList.BrushTables.ToString()) ?? new CommandBarComboBox(CommandList.BrushTables.ToString());
+            brushTables.Caption = ResManager.GetString("RIBBON_GROUP_BRUSHTABLE");
+            brushTables.DropDown += cmdBox_DropDown;
+            brushTables.SelectionChanged += cmdBox_SelectionChanged;
+            AddCmdBarComboBoxIntoGroup(brushTables, propertiesGroup, layoutButtonRow23);
+
+            NumericUpDown numUpDownOffset = new NumericUpDown { Name = STR_ID_NUMUPDOWNOFFSET, DecimalPlaces = 2, Width = 80 };
+            numUpDownOffset.ValueChanged += numUpDownOffset_ValueChanged;
+            propertiesGroup.Controls.Add(new CommandBarCustomControl(STR_ID_NUMUPDOWNOFFSETCMD, ResManager.GetString("MSG_OFFSET", "Offset"), numUpDownOffset));
+
+            NumericUpDown numUpDownBrushNumber = new NumericUpDown { Name = STR_ID_NUMUPDOWNBRUSHNUMBER, Width = 80 };
+            numUpDownBrushNumber.ValueChanged += numUpDownBrushNumber_ValueChanged;
+            numUpDownBrushNumber.KeyDown += numUpDownBrushNumber_KeyDown;
+            propertiesGroup.Controls.Add(new CommandBarCustomControl(STR_ID_NUMUPDOWNBRUSHNUMBER + "Cmd", ResManager.GetString("MSG_BRUSH_NUMBER", "Brush"), numUpDownBrushNumber));
+        }
+
+        /// <summary>
+        /// The host's target tab gets the painting target commands in place of the groups
+        /// CreateContextTabForTarget took out.
+        /// </summary>
+        private void GetContextualTabForTarget(ref RibbonTab targetTab)
+        {
+            RibbonControlLayout[] layoutButtonRow23 = new RibbonControlLayout[3];
+            RibbonGroup targetGroup = new RibbonGroup("Rbn_PaintTargetGroup_ID", ResManager.GetString("RIBBON_GROUP_TARGET_MODIFY"));
+            targetTab.Groups.Add(targetGroup);
+            foreach (var button in PaintingGroups.First(g => g.Item1 == "Rbn_TargetGroup_ID").Item3)
+                AddCmdBarBtnIntoGroup(GetOrCreateButton(button), targetGroup, layoutButtonRow23);
+        }
+
+        /// <summary>
+        /// The host's task tab gets the program commands of the Painting tab.
+        /// </summary>
+        private void ModifyContextualTabForTask()
+        {
+            RibbonContextTabGroup taskTab = UIEnvironment.RibbonContextualTabs.FirstOrDefault(tab => tab.SelectionTypes.Contains("RsTask"));
+            if (taskTab == null)
+                return;
+            RibbonTab ribbonTab = taskTab.RibbonTabs.First();
+            if (ribbonTab.Groups.Contains("Rbn_PaintTaskGroup_ID"))
+                return;
+            RibbonGroup taskGroup = new RibbonGroup("Rbn_PaintTaskGroup_ID", ResManager.GetString("RIBBON_GROUP_PROGRAM"));
+            ribbonTab.Groups.Add(taskGroup);
+            foreach (var button in PaintingGroups.First(g => g.Item1 == "Rbn_ProgramGroup_ID").Item3)
+                AddCmdBarBtnIntoGroup(GetOrCreateButton(button), taskGroup, new RibbonControlLayout[3]);
+        }
+    }
+}
