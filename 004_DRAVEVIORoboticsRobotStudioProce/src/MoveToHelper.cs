@@ -1033,7 +1033,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         }
 
 
-        public static async Task<MoveToResult> JumpToMoveAsync(this RsMoveInstruction instr, System.Threading.CancellationToken Token, IncMoveToSpeedSetting SpeedSetting, bool UpdateController)
+        public static async Task<MoveToResult> JumpToMoveAsync(this RsMoveInstruction instr, System.Threading.CancellationToken Token, IncMoveToSpeedSetting SpeedSetting, bool UpdateController = false)
         {
             MoveToResult Result = new MoveToResult();
 

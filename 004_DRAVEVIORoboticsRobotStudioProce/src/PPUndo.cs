@@ -12,7 +12,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         {
             public static bool TempUndoActive;
 
-            public static void UndoStepStart(string undoStepName, bool appendIfPossible)
+            public static void UndoStepStart(string undoStepName, bool appendIfPossible = false)
             {
                 try
                 {

@@ -1135,7 +1135,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// <param name="removeAll">If is true, remove all component inside retrieved graphic component group.</param>
         /// <returns>Returns graphic componnet group.</returns>
         [CLSCompliant(false)]
-        public static GraphicComponentGroup RetrieveGraphicComponentGroup(string name, bool removeAll, [Optional] Dispatcher currentDispatcher)
+        public static GraphicComponentGroup RetrieveGraphicComponentGroup(string name, bool removeAll = false, Dispatcher currentDispatcher = null)
         {
             GraphicComponentGroup myGCGroup = null;
             try

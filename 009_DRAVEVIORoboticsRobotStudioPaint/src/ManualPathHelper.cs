@@ -375,7 +375,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                                 Matrix4 currentTargetMatrix = new Matrix4();
                                                 Matrix4 swapedMatrix = new Matrix4();
 
-                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, ref FinalMatrixNewOrientations, ref currentTargetMatrix, ref swapedMatrix, "X", "Z");
+                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, ref FinalMatrixNewOrientations, out currentTargetMatrix, out swapedMatrix, "X", "Z");
                                                 FinalMatrix = swapedMatrix;
                                             }
                                         }
@@ -430,7 +430,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                             else
                                             {
                                                 Matrix4 currentTargetMatrix = target.Transform.GlobalMatrix;
-                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, ref currentTargetMatrix, ref orientationMatrix, ref swapedM, "Y", "Z");
+                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, out currentTargetMatrix, out orientationMatrix, ref swapedM, "Y", "Z");
 
                                                 FinalMatrix = swapedM;
                                             }

@@ -292,7 +292,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                             // The project document removal is its own undo step, nested inside the
                             // delete step and always ended by the finally block.
-                            UndoContext.BeginUndoStep("Update ProjectDocument");
+                            Project.UndoContext.BeginUndoStep("Update ProjectDocument");
                             try
                             {
                                 // Documents are matched on file name only, so the fan's UID and
@@ -302,7 +302,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             }
                             finally
                             {
-                                UndoContext.EndUndoStep();
+                                Project.UndoContext.EndUndoStep();
                             }
                         }
                     }

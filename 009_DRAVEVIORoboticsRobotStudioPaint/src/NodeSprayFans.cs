@@ -365,7 +365,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             // Adding the document is wrapped in one undo step. The finally block closes the step
             // even when the constructor or Add throws.
-            UndoContext.BeginUndoStep("Update ProjectDocument");
+            Project.UndoContext.BeginUndoStep("Update ProjectDocument");
                 try
                 {
                     document = new ProjectDocument(Path.GetFileName(filenamepath), fileBytes);
@@ -376,7 +376,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
                 finally
                 {
-                    UndoContext.EndUndoStep();
+                    Project.UndoContext.EndUndoStep();
                 }
             // The returned id links the tree node to its stored document.
             return document.UniqueId;

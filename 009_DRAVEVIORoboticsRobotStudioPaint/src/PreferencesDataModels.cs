@@ -253,7 +253,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
       // Flags are cleared before saving, so Apply and Cancel become disabled even if serialization
       // returns null and nothing is stored.
       this.SetIsDirtyToFalse();
-      string serialisedPreferences = new XmlObjectSerialization().SerializeObject((object) PaintStation.Instance.PpPreferences);
+      string serialisedPreferences = new XmlObjectSerialization().SerializeObject(PaintStation.Instance.PpPreferences);
       if (serialisedPreferences == null)
         return;
       this.stn.Attributes.Add("Preferences", (object) serialisedPreferences);

@@ -317,7 +317,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		/// Marks the paint controller that owns the changed object as dirty. Objects outside any
 		/// IRC5 controller, and controllers unknown to the paint station, are ignored.
 		/// </summary>
-		private static void SetControllerDirty(ProjectObjectChangedEventArgs e)
+		private void SetControllerDirty(ProjectObjectChangedEventArgs e)
 		{
 			ProjectObject changedObject = e.ChangedObject;
 			RsIrc5Controller controller = changedObject?.GetInternalParentOfType<RsIrc5Controller>();

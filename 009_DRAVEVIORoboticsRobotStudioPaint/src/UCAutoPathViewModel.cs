@@ -295,7 +295,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 // GetEdgeLength fills these by ref. Below, xAxis picks the size component for the
                 // long edge, yAxis for the middle edge and zAxis for the short edge.
                 Axis xAxis = 0, yAxis = 0, zAxis = 0;
-                PaintTemplate.GetEdgeLength(size, ref xAxis, ref yAxis, ref zAxis);
+                PaintTemplate.GetEdgeLength(size, out xAxis, out yAxis, out zAxis);
                 // Cancellation is checked again after point generation. The exception goes up to
                 // DoWork, which logs it as information instead of failing.
                 if (cancellationToken.Token.IsCancellationRequested)

@@ -489,7 +489,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 // sessions are not reused.
                 if (stn.Attributes.ContainsAttributeKey("TotalEnvelope"))
                 {
-                    stn.Attributes.TryGetValue("TotalEnvelope", ref countEnvelope);
+                    stn.Attributes.TryGetValue("TotalEnvelope", out countEnvelope);
                 }
             }
             else
@@ -870,8 +870,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     return false;
                 }
 
-                BoundingBox.CalculateMinVolumeBoundingBox(mesh.GetVerticesInWorld(), ref trans, ref ori, ref minCorner,
-                                                                        ref maxCorner, CancellationToken.None);
+                BoundingBox.CalculateMinVolumeBoundingBox(mesh.GetVerticesInWorld(), out trans, out ori, out minCorner,
+                                                                        out maxCorner, CancellationToken.None);
                 return CreateEnvelope(trans, ori, minCorner, maxCorner, _envelopeString);
             }
             catch { }

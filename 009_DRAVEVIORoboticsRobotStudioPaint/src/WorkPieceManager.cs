@@ -1318,7 +1318,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             finally
             {
                 CommonFunctions.ModeSelection = SelectionModes.Part;
-                Station.UpdateGraphics(true);
+                Station.ActiveStation.UpdateGraphics(true);
                 ThreadedProgressPane.StopProgressBar();
                 PPUndo.UndoStepEnd();
             }

@@ -107,6 +107,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public DocumentWindow(object id, System.Windows.Forms.Control control, string caption) : this(id as string, control, caption) { }
     }
 
+    public static partial class ShellTaskDialog
+    {
+        public static System.Windows.Forms.DialogResult ShowMessage(string text, string caption, System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon) => System.Windows.Forms.MessageBox.Show(text, caption, buttons, icon);
+    }
+
     public partial class CommandBarControlCollection
     {
         public int IndexOf(string id) => FindIndex(c => c.Id == id);
@@ -187,14 +192,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static string NotificationText { get; private set; }
         public static void ShowNotificationArea(System.Drawing.Image image, string text, string linkText, string linkId, object context = null) => NotificationText = text;
         public static void HideNotificationArea() => NotificationText = null;
-        public static void SaveWindowConfiguration(System.Xml.XmlWriter writer)
+        public static void SaveWindowConfiguration(System.IO.TextWriter text)
         {
+            var writer = System.Xml.XmlWriter.Create(text);
             writer.WriteStartElement("Windows");
             foreach (var w in Windows) { writer.WriteStartElement("Window"); writer.WriteAttributeString("Id", w.Id); writer.WriteAttributeString("Visible", w.Visible.ToString()); writer.WriteEndElement(); }
             writer.WriteEndElement();
+            writer.Flush();
         }
-        public static void LoadWindowConfiguration(System.Xml.XmlReader reader)
+        public static void LoadWindowConfiguration(System.IO.TextReader text)
         {
+            var reader = System.Xml.XmlReader.Create(text);
             while (reader.Read())
                 if (reader.IsStartElement("Window") && Windows[reader.GetAttribute("Id")] is Window w) w.Visible = bool.Parse(reader.GetAttribute("Visible"));
         }

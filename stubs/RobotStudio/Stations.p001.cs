@@ -120,7 +120,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         public static void Hover(Vector3 position) => GraphicHover?.Invoke(GraphicControl.ActiveGraphicControl?.Picker, new GraphicHoverEventArgs(position));
     }
 
-    public partial class Picker : GraphicPicker { }
 
     public partial class GraphicControl
     {

@@ -226,11 +226,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class GraphicComponent
     {
         /// <summary>Puts this object under a parent component, optionally keeping its place in the world.</summary>
-        public void Attach(IHasGraphicComponents parent, bool keepPosition, Matrix4 offset)
+        public void Attach(GraphicComponent parent, bool keepPosition, Matrix4 offset)
         {
             var global = Transform.GlobalMatrix;
             (Parent as IHasGraphicComponents)?.GraphicComponents.Remove(this);
-            parent.GraphicComponents.Add(this);
+            ((IHasGraphicComponents)parent).GraphicComponents.Add(this);
             Transform.GlobalMatrix = keepPosition ? global : offset;
         }
     }
@@ -250,6 +250,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class GraphicComponentLibrary
     {
         public bool ReadOnly { get; set; }
+        /// <summary>Loads a library, reporting the progress from 0 to 1.</summary>
+        public static GraphicComponentLibrary Load(string path, bool readOnly, Action<double> progress)
+        {
+            progress?.Invoke(0);
+            var library = Load(path, readOnly);
+            library.ReadOnly = readOnly;
+            progress?.Invoke(1);
+            return library;
+        }
     }
 
     public partial class CollisionSet
@@ -270,11 +279,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsTask Task { get; set; }
     }
 
-    public partial class Picker
-    {
-        public bool EnableSelection { get; set; } = true;
-        public int SnapMode { get; set; }
-    }
 
     public partial class TemporaryGraphic
     {
@@ -330,10 +334,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Type GetValueType() => Value?.GetType() ?? typeof(double);
     }
 
-    public static partial class ShellTaskDialog
-    {
-        public static DialogResult ShowMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
-    }
 
     public partial class RapidSyncResult
     {
@@ -364,5 +364,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         private GfxObjectState gfx;
         public GfxObjectState GetGfx() => gfx ?? (gfx = new GfxObjectState());
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
+{
+    public enum SnapMode { None = 0, Object = 1, Center = 2, Edge = 4, End = 8, Grid = 16 }
+
+    public partial class Picker
+    {
+        public bool EnableSelection { get; set; } = true;
+        public SnapMode SnapMode { get; set; }
     }
 }

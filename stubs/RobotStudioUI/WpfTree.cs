@@ -157,6 +157,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.UI
         public object FirstColumnHeader { get; set; }
         public TreeModel TreeModel { get { return _model; } set { _model = value; Refresh(); } }
         public void Refresh() { ItemsSource = _model?.Root.Children; }
+        public void Refresh(object node) => Refresh();
         public void RenameSelectedNode() { foreach (TreeNodeEx n in _model.ExpandedNodes.Where(x => ((WpfTreeNode)x.Object).IsSelected)) n.IsEditing = true; }
         public object GetObjectFromElement(DependencyObject element) { return (element as FrameworkElement)?.DataContext; }
     }

@@ -322,7 +322,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Batches
 						taskNumber = paramList[0];
 					}
 					SimulationManager.Instance.ExecuteProgram(controller,
-					  Convert.ToInt32(taskNumber), firstProgramNumber, defaultOption, defaultQuantity, lastProgramNumber, isDefault: true);
+					  Convert.ToInt32(taskNumber), firstProgramNumber, defaultOption, defaultQuantity, lastProgramNumber, true);
 				}
 			}
 		}
