@@ -430,7 +430,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                             else
                                             {
                                                 Matrix4 currentTargetMatrix = target.Transform.GlobalMatrix;
-                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, out currentTargetMatrix, out orientationMatrix, ref swapedM, "Y", "Z");
+                                                RobotStudioPaint.Common.Helper.AlignLockMatrix(ref FinalMatrix, ref currentTargetMatrix, out orientationMatrix, out swapedM, "Y", "Z");
 
                                                 FinalMatrix = swapedM;
                                             }

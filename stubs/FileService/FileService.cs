@@ -41,7 +41,7 @@ namespace Dravevio.Robotics.Paint.Io.FileService
     }
 
     /// <summary>One disk of a controller; paths are relative to its folder.</summary>
-    public class FileService
+    public partial class FileService
     {
         private readonly string _root;
         private FileSystemWatcher _watcher;
@@ -84,7 +84,7 @@ namespace Dravevio.Robotics.Paint.Io.FileService
     }
 
     /// <summary>A controller reached by the file service: its main computer disk and its IPS disk.</summary>
-    public class RemoteMachine
+    public partial class RemoteMachine
     {
         public RemoteMachine(string root) { FileServiceMc = new FileService(Path.Combine(root, "MC")); FileServiceIps = new FileService(Path.Combine(root, "IPS")); }
         public FileService FileServiceMc { get; }
@@ -112,7 +112,7 @@ namespace Dravevio.Robotics.Paint.Io.FileService
         }
     }
 
-    public class Distribution
+    public partial class Distribution
     {
         public Distribution(string machineId, string destination) { MachineId = machineId; Destination = destination; }
         public string MachineId { get; }
