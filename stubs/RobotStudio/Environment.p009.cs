@@ -208,3 +208,34 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         }
     }
 }
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    /// <summary>The host's folder picker.</summary>
+    public partial class ShellFolderBrowser
+    {
+        public string SelectedPath { get; set; }
+        public System.Windows.Forms.DialogResult ShowDialog()
+        {
+            using (var dialog = new System.Windows.Forms.FolderBrowserDialog { SelectedPath = SelectedPath })
+            {
+                var result = dialog.ShowDialog();
+                SelectedPath = dialog.SelectedPath;
+                return result;
+            }
+        }
+    }
+}
+
+namespace DRAVEVIO.Robotics.Diagnostics
+{
+    public static class ApplicationLogger
+    {
+        private static readonly HashSet<string> logged = new HashSet<string>();
+        /// <summary>Writes an exception to the log the first time its message is seen.</summary>
+        public static void LogExceptionOnce(Exception ex)
+        {
+            if (logged.Add(ex.Message)) RobotStudio.Logger.AddMessage(new RobotStudio.LogMessage(ex.ToString(), RobotStudio.LogMessageSeverity.Error));
+        }
+    }
+}

@@ -263,6 +263,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class CollisionSet
     {
+        public bool Highlight { get; set; }
         public bool IncludeInvisible { get; set; }
         public bool ShowMarkup { get; set; } = true;
         public double NearMissDistance { get; set; } = 0.01;
@@ -311,6 +312,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             for (var p = Parent; p != null; p = p.Parent) if (p is RsTask t) return t.PathProcedures.FirstOrDefault(x => x.Name == Name);
             return null;
         }
+    }
+
+    public partial class RsProcessTemplate
+    {
+        public MotionType ActiveMotionType { get; set; }
+    }
+
+    /// <summary>What a library file holds, read without loading it.</summary>
+    public partial class DocumentInfo
+    {
+        public string FileName { get; private set; }
+        /// <summary>Null for a file that is not a station library.</summary>
+        public static DocumentInfo FromFile(string path) => System.IO.File.Exists(path) && System.IO.Path.GetExtension(path).Equals(".rslib", StringComparison.OrdinalIgnoreCase) ? new DocumentInfo { FileName = path } : null;
     }
 
     public partial class RsProcessDefinition
@@ -375,5 +389,39 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
     {
         public bool EnableSelection { get; set; } = true;
         public SnapMode SnapMode { get; set; }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
+{
+    public partial class GraphicControl
+    {
+        public ProjectObject RootObject { get; set; }
+        public bool ShowFloor { get; set; } = true;
+        public bool AdvancedLighting { get; set; }
+        public static void CopySettings(GraphicControl source, GraphicControl target) { target.Camera = source.Camera; target.BackColor = source.BackColor; }
+    }
+}
+
+namespace RobotStudio.API.Internal
+{
+    using DRAVEVIO.Robotics.RobotStudio;
+    using DRAVEVIO.Robotics.RobotStudio.Stations;
+
+    public static class ArgumentListFormatter
+    {
+        /// <summary>The enabled arguments of an instruction, as RAPID writes them ("v100, z10").</summary>
+        public static string GetFormattedArgumentList(RsInstruction instruction, object options) =>
+            string.Join(", ", instruction.InstructionArguments.Where(a => a.Enabled).Select(a => a.Value));
+    }
+
+    public static class GfxProperties
+    {
+        /// <summary>Shows or hides an object in the graphics.</summary>
+        public static void SetVisible(ProjectObject obj, bool visible)
+        {
+            if (obj is GraphicComponent gc) gc.Visible = visible;
+            else if (obj is RsInstruction instruction) instruction.UIVisible = visible;
+        }
     }
 }

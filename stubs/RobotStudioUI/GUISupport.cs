@@ -20,3 +20,12 @@ namespace DRAVEVIOInternal.GUISupport
         }
     }
 }
+
+namespace DRAVEVIOInternal.GUISupport
+{
+    /// <summary>A browser window of the host (object, element browser) showing a tree.</summary>
+    public interface IObjectBrowser
+    {
+        DRAVEVIO.Robotics.RobotStudio.UI.WpfTreeView TreeView { get; }
+    }
+}
