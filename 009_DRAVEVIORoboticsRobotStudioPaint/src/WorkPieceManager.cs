@@ -1222,7 +1222,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             // Only the first prototype of the conveyor layout receives the workpiece, and only
             // when that prototype is a Part.
-            var part = layout.ConveyorObjectsPrototypesReadonly[0].GraphicComponent as Part;
+            var part = layout.ConveyorObjectsPrototypesReadonly[0] as Part;
             // Attaching passes the workpiece's current global matrix, so the conveyor step runs
             // before the work object frame is applied below.
             part?.Attach(ImportedWorkpiece, true, ImportedWorkpiece.Transform.GlobalMatrix);

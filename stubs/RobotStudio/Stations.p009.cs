@@ -83,6 +83,28 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
+    /// <summary>A property of a smart component, with the type its value must have.</summary>
+    public partial class DynamicProperty
+    {
+        public DynamicProperty(string name, object value) { Name = name; Value = value; ValueType = value?.GetType() ?? typeof(object); }
+        public string Name { get; }
+        public object Value { get; set; }
+        public Type ValueType { get; set; }
+        public bool TrySetValue(object value)
+        {
+            if (value != null && !ValueType.IsInstanceOfType(value)) return false;
+            Value = value;
+            return true;
+        }
+        public override string ToString() => Value?.ToString();
+    }
+
+    public partial class DynamicPropertyCollection : List<DynamicProperty>
+    {
+        public DynamicProperty this[string name] => Find(p => p.Name == name);
+        public void Add(string name, object value) => Add(new DynamicProperty(name, value));
+    }
+
     public partial class IOSignalCollection : List<IOSignal>
     {
         public IOSignal this[string name] => this.FirstOrDefault(s => s.Name == name);
@@ -144,7 +166,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         private static System.Threading.Timer timer;
         /// <summary>Simulated time in milliseconds since the start.</summary>
         public static double CurrentTime { get; private set; }
-        public static object ActiveConfiguration { get; set; }
+        /// <summary>The simulation configuration of the active station.</summary>
+        public static SimulationConfiguration ActiveConfiguration => Station.ActiveStation?.SimulationConfigurations.FirstOrDefault();
         public static event EventHandler Tick;
         /// <summary>Runs the simulation clock in steps of 24 ms, raising Tick each step.</summary>
         public static System.Threading.Tasks.Task StartAsync()
@@ -271,6 +294,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class ConveyorObject
     {
+
         public List<ProjectObject> ChildInstances { get; } = new List<ProjectObject>();
     }
 
@@ -334,8 +358,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsTask
     {
+        /// <summary>Sets the first external axes of the task (the rest keep their values).</summary>
+        public void SetExternalAxisJointValues(double[] values) => Array.Copy(values, ExternalAxisJointValues, System.Math.Min(values.Length, ExternalAxisJointValues.Length));
         /// <summary>The external axis values of the task's active joint position (9E9 where unused).</summary>
-        public ExternalAxisValues GetExternalAxisValues() => new ExternalAxisValues();
+        public ExternalAxisValues GetExternalAxisValues() { var v = new ExternalAxisValues(); ExternalAxisValues.SetAxisValues(ref v, GetExternalAxisJointValues()); return v; }
         /// <summary>Removes the data of a type that no instruction names.</summary>
         public void RemoveUnusedDataDeclarations(params string[] dataTypes)
         {

@@ -151,7 +151,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public ProjectObject RoleObject { get; set; }
         public string CodeBehindLocation { get; set; } = string.Empty;
-        public Dictionary<string, object> Properties { get; } = new Dictionary<string, object>();
+        public DynamicPropertyCollection Properties { get; } = new DynamicPropertyCollection();
     }
 
     public partial class GraphicComponent
