@@ -295,7 +295,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     control.OnControlClose += Control_OnControlClose;
                     UcSprayFanHost sprayFanHost = new UcSprayFanHost(control, ResManager.GetString("MSG_SPRAY_FANS"), new Size(control.Width, control.Height));
                     UIManager.Instance.ShowUCIntoRightTW(sprayFanHost);
-                    panelTreeModel = UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree._treeView.TreeModel;
+                    panelTreeModel = UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree._treeView.TreeModel as WpfTreeModel;
                     // Listening to expansion changes keeps the open table highlighted.
                     // Control_OnControlClose removes this listener.
                     panelTreeModel.ExpandedNodes.CollectionChanged += ExpandedNodes_CollectionChanged;

@@ -161,7 +161,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                                     // Copies the display and detection settings so the stored
                                     // setup mirrors the station set as it is now.
-                                    var properties = new Properties
+                                    var properties = new BusinessLayer.Properties
                                     {
                                         Active = matchedCollisionSet.Active,
                                         InvisibleObjects = matchedCollisionSet.IncludeInvisible,

@@ -263,7 +263,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		/// Offers to merge the first panel in the panel browser into the panel on the clicked
 		/// button. Nothing happens when the browser has no tree view or no panels.
 		/// </summary>
-		private static void menuItemPanel1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
+		private void menuItemPanel1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
 		{
 			NodePanel nodePanel = (sender as CommandBarButton).Tag as NodePanel;
 			List<PanelBrowserNode> list = new List<PanelBrowserNode>();

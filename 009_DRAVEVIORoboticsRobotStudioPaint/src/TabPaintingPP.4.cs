@@ -256,7 +256,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     break;
                 case "Rbn_Synchronize_VC_ID":
                     //Save Program For Latest Change
-                    SaveProgram();
+                    SaveProgram(true);
                     break;
 
                 case "Rbn_Full_Simulation_ID":
@@ -269,7 +269,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             //PREVENT SCREEN FROM CLOSING WHILE SIMULATION IS RUNNING
                             if (cmd.Tag.ToString().Equals("false", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                SimulationManager.Instance.StartSimulation();
+                                SimulationManager.Instance.StartSimulation(false);
                                 break;
                             }
                         }

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
     using BusinessLayer;
-    using Common;
+    using RobotStudioPaint.Common;
 
     public class UCBatchBrowser : UCBase
     {

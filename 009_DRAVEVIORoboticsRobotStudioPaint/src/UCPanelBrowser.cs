@@ -374,7 +374,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
                 else
                 {
-                    RobotStudioPaint.Common.Helper.OutputLog(LogMessageSeverity.Warning, RobotStudioPaint.Common.ResManager.GetString(Constants.RES_CANT_REMOVE_PANEL_FROM_WORKPIECE));
+                    RobotStudioPaint.Common.Helper.OutputLog(LogMessageSeverity.Warning, ResManager.GetString(Constants.RES_CANT_REMOVE_PANEL_FROM_WORKPIECE));
                 }
             }
             else

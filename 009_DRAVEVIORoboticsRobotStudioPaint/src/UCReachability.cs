@@ -263,7 +263,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                 }
             }
-            else if (e.ChangedObject is global::RobotStudio.API.Internal.ConveyorObject && e.ChangeType == ProjectObjectChangeType.UpdateFinished)
+            else if (e.ChangedObject is ConveyorObject && e.ChangeType == ProjectObjectChangeType.UpdateFinished)
             {
                 CheckReachability();
                 targetValidatorResult.RefreshUI(dictionaryReachErrors);

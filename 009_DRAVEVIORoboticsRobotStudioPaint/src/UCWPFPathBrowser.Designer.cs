@@ -1,3 +1,4 @@
+using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Properties;

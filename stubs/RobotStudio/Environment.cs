@@ -76,8 +76,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public partial class CommandBarCustomControl : CommandBarControl
     {
         public CommandBarCustomControl(string id) : base(id) { }
-        public CommandBarCustomControl(string id, string caption, object control) : base(id) { Caption = caption; Control = control; }
-        public object Control { get; set; }
+        public CommandBarCustomControl(string id, string caption, System.Windows.Forms.Control control) : base(id) { Caption = caption; Control = control; }
+        public System.Windows.Forms.Control Control { get; set; }
     }
 }
 
@@ -165,11 +165,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static CommandBar QuickAccessToolBar { get; } = new CommandBar();
         public static ApplicationMenu ApplicationMenu { get; } = new ApplicationMenu();
         public static VisualStyle VisualStyle { get; } = new VisualStyle();
-        public static event EventHandler Exiting;
+        public static event System.ComponentModel.CancelEventHandler Exiting;
         /// <summary>Closes the host: raises Exiting and closes the main window.</summary>
         public static void Exit(bool force = false)
         {
-            Exiting?.Invoke(null, EventArgs.Empty);
+            Exiting?.Invoke(null, new System.ComponentModel.CancelEventArgs());
             if (MainWindow == null) return;
             if (MainWindow.InvokeRequired) MainWindow.BeginInvoke(new Action(MainWindow.Close)); else MainWindow.Close();
         }

@@ -10,6 +10,7 @@ namespace DRAVEVIO.Robotics.Math
         public MathExpression(string expression) { ExpressionString = expression; }
         public MathExpression(double value, int decimals) { ExpressionString = System.Math.Round(value, decimals).ToString(CultureInfo.CurrentCulture); }
         public string ExpressionString { get; }
+        public bool IsValid { get { try { Evaluate(); return true; } catch (Exception) { return false; } } }
         public double Evaluate()
         {
             string s = ExpressionString.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ".");

@@ -28,6 +28,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
+    public partial class ProjectDocument
+    {
+        public ProjectDocument(string name, byte[] data) : this(name, ProjectDocumentType.File, data) { }
+    }
+
+    public abstract partial class HostedAddInBase
+    {
+        /// <summary>Asks the host to deactivate the add-in: it does so when CanDeactivate allows.</summary>
+        public void Deactivate() { if (CanDeactivate(out _)) OnDeactivate(); }
+    }
+
     public partial class ProjectObjectPropertyChangedEventArgs
     {
         public object OldValue { get; set; }
@@ -338,6 +349,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
+    public partial class RsTask
+    {
+        public bool Visible { get; set; } = true;
+    }
+
     public partial class RsProcessTemplate
     {
         public MotionType ActiveMotionType { get; set; }
@@ -347,6 +363,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class DocumentInfo
     {
         public string FileName { get; private set; }
+        /// <summary>The library's preview image; libraries here carry none.</summary>
+        public System.Drawing.Image Preview => null;
         /// <summary>Null for a file that is not a station library.</summary>
         public static DocumentInfo FromFile(string path) => System.IO.File.Exists(path) && System.IO.Path.GetExtension(path).Equals(".rslib", StringComparison.OrdinalIgnoreCase) ? new DocumentInfo { FileName = path } : null;
     }
@@ -409,6 +427,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
+    public partial class Picker : GraphicPicker { }
+
     public enum SnapMode { None = 0, Object = 1, Center = 2, Edge = 4, End = 8, Grid = 16 }
 
     public partial class Picker
@@ -439,6 +459,19 @@ namespace RobotStudio.API.Internal
         /// <summary>The enabled arguments of an instruction, as RAPID writes them ("v100, z10").</summary>
         public static string GetFormattedArgumentList(RsInstruction instruction, object options) =>
             string.Join(", ", instruction.InstructionArguments.Where(a => a.Enabled).Select(a => a.Value));
+    }
+
+    /// <summary>Moves or copies path procedures from one task to another.</summary>
+    public static class MovePathToTaskCommandHandler
+    {
+        public static void Execute(RsTask source, ProjectObject[] objects, RsTask target, bool copy, bool includeTargets)
+        {
+            foreach (RsPathProcedure path in objects.OfType<RsPathProcedure>())
+            {
+                if (!copy) source.PathProcedures.Remove(path);
+                target.PathProcedures.Add(copy ? new RsPathProcedure { Name = path.Name } : path);
+            }
+        }
     }
 
     public static class GfxProperties

@@ -222,7 +222,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                                 // brushFile. specificFullPath is only used later as the copy
                                 // source for other robots, so the save must finish before
                                 // distribution starts.
-                                ActiveBrushTable.Save();                                
+                                ActiveBrushTable.Save(true);                                
                                 break;
 
                             case ChangeType.Deleted:

@@ -330,7 +330,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation
             // and the handler detaches itself, so it acts once per subscription.
             if (value is not null && value.Index <= 0)
             {
-                if (sender is JobQueue queue)
+                if (sender is BusinessLayer.JobQueue queue)
                 {
                     queue.Controller?.StopRapid();
                     queue.ProgramChanged -= JobQueue_ProgramChanged;
