@@ -16,6 +16,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             cbPanels = new ComboBox { ItemsSource = PanelList, DisplayMemberPath = "Name", Width = 140 };
             var row = new StackPanel { Orientation = Orientation.Horizontal };
+            row.Children.Add(imageWarning);
             row.Children.Add(txtModule);
             row.Children.Add(cbPanels);
             Content = row;
@@ -24,6 +25,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         public ObservableCollection<PaintPanel> PanelList { get; } = new ObservableCollection<PaintPanel>();
 
         public ComboBox cbPanels { get; }
+
+        public Image imageWarning { get; } = new Image { Width = 16, Height = 16 };
+
+        public PaintPanel SelectedPanel
+        {
+            get { return cbPanels.SelectedItem as PaintPanel; }
+            set { cbPanels.SelectedItem = value; }
+        }
 
         public string ModuleName
         {
