@@ -19,27 +19,18 @@ using Shell = Microsoft.WindowsAPICodePack.Shell;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.IOMonitoring;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgram;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.Translator;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Tasks.Path.PaintOperations;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CommandBar1.Commands;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.RCS_ConveyorManager;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.SynchronizationRobotBrowserAndVirtualControl;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.RuntimeFiles;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ClusteringAnalysis;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.InitializeConveyorResourceFiles;
 using RobotStudio.API.Internal;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using ProjectManager = DRAVEVIO.Robotics.RobotStudio.Project;
@@ -117,7 +108,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                         // tab is the active one.
                         if (ResManager.GetString(Robotics.RobotStudio.Environment.UIEnvironment.ActiveRibbonTab.Id) == ResManager.GetString("PAINT_RIBBON_TAB_NAME"))
                         {
-                            BrowserCntrl browserCtrl = ((Window)PaintAddin.BrowserToolWindow).Control.Controls[0] as BrowserCntrl;
+                            ToolWindows.PpBrowser browserCtrl = ((Window)PaintAddin.BrowserToolWindow).Control.Controls[0] as ToolWindows.PpBrowser;
                             // Deletion needs the active project to be a Station; for any other
                             // project type stn is null and nothing below runs.
                             Robotics.RobotStudio.Stations.Station stn = Robotics.RobotStudio.Project.ActiveProject as Robotics.RobotStudio.Stations.Station;

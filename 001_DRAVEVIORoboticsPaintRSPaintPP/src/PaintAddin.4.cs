@@ -29,9 +29,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
     using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
     using DRAVEVIO.Robotics.RobotStudio.Controllers;
     using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Functions;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.WorkobjectStudio;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CreateProgram.RobotMechanic;
     using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInstructions;
     #endregion
 

@@ -15,7 +15,6 @@ using System.Xml.Serialization;
 using System.Xml;
 using System.Runtime.InteropServices;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Common.User;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -23,11 +22,8 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Interface;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData.Command;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Transform;
 
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP

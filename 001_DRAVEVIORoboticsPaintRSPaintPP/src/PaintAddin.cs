@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Data.HHModel;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPreference;
@@ -35,13 +34,8 @@ using System.ComponentModel;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ppSupport;
 using System.Text.RegularExpressions;
 using DRAVEVIO.Robotics.Math;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.HeatMap;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.VisualSimulationAnalysis;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute.Types;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Survey;
 using System.Xml.Serialization;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Copy_Task;
 
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP

@@ -22,40 +22,29 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.Controllers;
-using DRAVEVIO.Robotics.Controllers.PC;
-using DRAVEVIO.Robotics.Controllers.PanelDomain;
 
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.ToolBox;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.DataSupervision;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic.RapidInstructions.Output;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADModel.MeshModel.Controls;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming.PpGeneration;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workpiece;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Navigation;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic.RapidInstructions;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming.Instructions;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic.RapidInstructions.Input;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPreference;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice;
 
-using DRAVEVIO.Robotics.RobotStudio.Stations.Extensibility;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP

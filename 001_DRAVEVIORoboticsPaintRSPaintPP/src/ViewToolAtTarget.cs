@@ -9,7 +9,6 @@
  */
 using System;
 using System.Collections.Generic;
-using DRAVEVIO.Robotics.Controllers.PC;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;

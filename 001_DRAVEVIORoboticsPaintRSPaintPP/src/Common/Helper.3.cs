@@ -13,7 +13,6 @@
 using System.Linq;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.ExtraSettings;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System.Collections;
@@ -23,15 +22,10 @@ using DRAVEVIO.Robotics.RobotStudio;
 using System;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Tasks;
-using DRAVEVIO.Robotics.RobotStudio.Path;
 using System.Xml;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.UI;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.QueryMonitoring;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI.ControllerAPI;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI.CustomValidationAttributes;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 

@@ -13,17 +13,13 @@ using System.Collections.Generic;
 using System.Collections;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.PaintData;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ToolWindows.PpBrowser.TabPages;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CustomControl;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.DataLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete;
 using System.Linq;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
-using DRAVEVIO.Robotics.GuiFramework;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
 {

@@ -9,9 +9,7 @@
  * jog, copy and paste select objects and run the host's command-bar buttons.
  */
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Configuration.Lib;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Event;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInstructions;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;

@@ -22,10 +22,7 @@ using DRAVEVIO.Robotics.RobotStudio.UI;
 
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Controllers.PC;
 
-using DRAVEVIO.Robotics.Controllers.MotionDomain;
-using DRAVEVIO.Robotics.Controllers.EventLogDomain;
 
 using DRAVEVIO.Robotics.Math;
 
@@ -167,7 +164,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     // If Type matches but the object is a different class, the as-cast gives null,
                     // the property access throws, and the catch returns null. Node types without a
                     // branch fall through to null.
-                    if (PaintNode.Type == InstructionType.Paintl || PaintNode is NodePaintL)
+                    if (PaintNode.Type == InstructionType.PaintL || PaintNode is NodePaintL)
                     {
                         NodePaintL PaintLNode = PaintNode as NodePaintL;
                         return PaintLNode.RsInstruction;

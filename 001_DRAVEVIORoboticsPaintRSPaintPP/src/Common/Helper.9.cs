@@ -28,13 +28,10 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Math;
 
-using DRAVEVIO.Robotics.Paint.RSPaintPP.DAL;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ppSupport;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.PaintInstructions;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolBars;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common

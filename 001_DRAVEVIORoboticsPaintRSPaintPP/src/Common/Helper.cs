@@ -30,10 +30,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.UI;
-using DRAVEVIO.Robotics.RobotStudioPaint.Deposition.Common;
-using DRAVEVIO.Robotics.RobotStudioPaint.Process.Objects;
-using DRAVEVIO.Robotics.RobotStudioPaint.Process.Wrappers;
-using Microsoft.WindowsAPICodePack.Shell;
 using RobotStudio.API.Internal;
 
 #endregion

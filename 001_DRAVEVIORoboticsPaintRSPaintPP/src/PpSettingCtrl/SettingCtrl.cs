@@ -115,7 +115,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl
         {
             if (this._settingEditor != null)
             {
-                this._settingEditor.TitleChanged -= new DRAVEVIO.Robotics.Paint.RSPaintPP.ppSupport.SettingEditor.TitleChangedEventHandler(_settingEditor_TitleChanged);
+                this._settingEditor.TitleChanged -= new DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl.SettingEditor.TitleChangedEventHandler(_settingEditor_TitleChanged);
                 this._settingEditor.CtrlClosingEdit();
                 this._settingEditor = null;
             }

@@ -25,10 +25,8 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADModel
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workpiece;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.PanelFunctionality;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.ProgramObjectBrowserFolder.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
 
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ExtentProperties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows

@@ -40,9 +40,6 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workpiece;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.PanelFunctionality;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor.ConveyorParameters;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.GridEditor;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor.ConveyerSetup;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CustomControl;

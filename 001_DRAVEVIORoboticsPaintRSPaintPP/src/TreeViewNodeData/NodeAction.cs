@@ -18,7 +18,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Processes.IntegratorProcess;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;

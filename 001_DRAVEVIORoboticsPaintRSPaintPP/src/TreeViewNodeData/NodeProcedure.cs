@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using RobotStudio = DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.Controllers.PaintDomain;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Math;

@@ -16,7 +16,6 @@ using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Forms;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 

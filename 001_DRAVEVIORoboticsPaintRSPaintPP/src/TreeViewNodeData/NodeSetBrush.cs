@@ -14,7 +14,6 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using RobotStudio = DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;

@@ -20,12 +20,10 @@ using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudio.UI;
-using DRAVEVIO.Robotics.RobotStudio.Selection;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.BasicControls;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData

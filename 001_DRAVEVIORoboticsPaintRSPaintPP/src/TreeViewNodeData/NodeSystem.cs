@@ -11,7 +11,6 @@ using System.Text;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio;
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData

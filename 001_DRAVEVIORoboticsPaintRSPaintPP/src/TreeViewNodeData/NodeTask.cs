@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.RsBrowser;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 {

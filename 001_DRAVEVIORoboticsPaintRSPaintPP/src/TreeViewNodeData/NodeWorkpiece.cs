@@ -14,8 +14,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.PartProcessSettings;
-using DRAVEVIO.Robotics.Paint.PaintDataModel;
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 {
     /// <summary>

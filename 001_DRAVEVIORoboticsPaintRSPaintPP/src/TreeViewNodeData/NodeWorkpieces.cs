@@ -9,7 +9,6 @@
 using System;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Actions;
 
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

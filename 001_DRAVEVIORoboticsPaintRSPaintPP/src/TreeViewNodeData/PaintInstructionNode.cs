@@ -13,12 +13,9 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Tool;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.DataLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.GUI;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor;
 using RobotStudio.API.Internal;
@@ -92,7 +89,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 				{
 					if (pData.PaintNode.Type == InstructionType.PaintL)
 					{
-						NodePaint nodePaint = pData.PaintNode as NodePaint;
+						NodePaintL nodePaint = pData.PaintNode as NodePaintL;
 					}
 					else if (pData.PaintNode.Type == InstructionType.SetBrush)
 					{                       

@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Actions;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 {

@@ -11,7 +11,6 @@
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Slider;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.Math;
@@ -97,7 +96,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 		private RadioButton rbZAxis;
 		private RadioButton rbYAxis;
 		private RadioButton rbXAxis;
-		private SliderEx dRXRYRZ;
+		private DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx dRXRYRZ;
 		private Label lblAboutLocalAxis;
 		private Panel panel1;
 
@@ -191,11 +190,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			{
 				if (currentNodes.Count > 1)
 				{
-					return DRAVEVIO.Robotics.Paint.RSPaintPP.Common.ResManager.GetString("TW_TITLE_ADJUST_POS_ORIENTATION") + ":Multiple Targets";
+					return DRAVEVIO.Robotics.Paint.RSPaintPP.ResManager.GetString("TW_TITLE_ADJUST_POS_ORIENTATION") + ":Multiple Targets";
 				}
 				else
 				{
-					return DRAVEVIO.Robotics.Paint.RSPaintPP.Common.ResManager.GetString("TW_TITLE_ADJUST_POS_ORIENTATION") + ":" + this.nodeText;
+					return DRAVEVIO.Robotics.Paint.RSPaintPP.ResManager.GetString("TW_TITLE_ADJUST_POS_ORIENTATION") + ":" + this.nodeText;
 				}
             }
 			set
@@ -895,7 +894,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 						applyChanges = true;
 
 						this.SetButtonsVisibility(visible: false);
-						PaintAddin.OutputLog(LogMessageSeverity.Information, projectName, DRAVEVIO.Robotics.Paint.RSPaintPP.Common.ResManager.GetString("MSG_POSE_MODIFIED"));
+						PaintAddin.OutputLog(LogMessageSeverity.Information, projectName, DRAVEVIO.Robotics.Paint.RSPaintPP.ResManager.GetString("MSG_POSE_MODIFIED"));
 					}
 					catch (System.Exception ex)
 					{
@@ -1356,7 +1355,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			this.rbZAxis = new System.Windows.Forms.RadioButton();
 			this.rbYAxis = new System.Windows.Forms.RadioButton();
 			this.rbXAxis = new System.Windows.Forms.RadioButton();
-			this.dRXRYRZ = new DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx();
+			this.dRXRYRZ = new DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx();
 			this.lblAboutLocalAxis = new System.Windows.Forms.Label();
 			this.panel1 = new System.Windows.Forms.Panel();
 			((System.ComponentModel.ISupportInitialize)(this.errorProvider3)).BeginInit();

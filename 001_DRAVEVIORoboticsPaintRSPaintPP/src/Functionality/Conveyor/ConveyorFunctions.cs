@@ -19,7 +19,6 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RSPaintPP.Functionality.Events.Args;
 using DRAVEVIO.Robotics.RSPaintPP.Functionality.Services;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor

@@ -19,10 +19,8 @@ using System.Windows.Forms;
 
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Controllers.PanelDomain;
 using DRAVEVIO.Robotics.RobotStudio;
 
-using Microsoft.WindowsAPICodePack.Dialogs;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 
 

@@ -10,7 +10,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Slider;
     public class DivideWorpiece : UserControl
     {
         /// <summary>
@@ -23,7 +22,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.GroupBox gbDivideWorkpiece;
         private System.Windows.Forms.CheckBox _breakWorkpiece;
-        private DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx _hSrollBarFilterPer;
+        private DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx _hSrollBarFilterPer;
         private System.Windows.Forms.Label lblScrollBarTitle;
 
         public static bool DefaultBreakWorkpieceCheckStatus
@@ -120,7 +119,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell
             this.gbDivideWorkpiece = new System.Windows.Forms.GroupBox();
             this.lblScrollBarTitle = new System.Windows.Forms.Label();
             this._breakWorkpiece = new System.Windows.Forms.CheckBox();
-            this._hSrollBarFilterPer = new DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx();
+            this._hSrollBarFilterPer = new DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx();
             this.gbDivideWorkpiece.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -13,9 +13,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Logics;
 
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Logics.GenericLogics;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell
 {

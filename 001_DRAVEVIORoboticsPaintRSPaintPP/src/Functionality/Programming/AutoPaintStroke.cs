@@ -26,22 +26,17 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Paint.RSPaintPP;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.CommonAPI;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPreference;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.UICtrl;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.WorkSpace;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudioPaint.Deposition.Epr;
-using DRAVEVIO.Robotics.RobotStudioPaint.Deposition.XafSettings;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming

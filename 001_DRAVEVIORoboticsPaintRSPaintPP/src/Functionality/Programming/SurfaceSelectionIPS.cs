@@ -4,7 +4,6 @@
 using System;
 using System.Windows.Forms;
 
-using DRAVEVIO.Robotics.Controllers.PC;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;

@@ -22,8 +22,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
     using System.Text;
     using System.Windows.Forms;
     using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Utility;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator.VAClientImpl;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
     using DRAVEVIO.Robotics.RSPaintPP.Functionality.Services;
 

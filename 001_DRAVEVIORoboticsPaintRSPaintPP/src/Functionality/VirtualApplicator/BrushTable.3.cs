@@ -16,6 +16,7 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
+using String = System.String;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
@@ -32,7 +33,6 @@ using System.Drawing;
 
 
 using System.Linq;
-using ZedGraph;
 
 
 

@@ -19,7 +19,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 using DRAVEVIO.Robotics.RSPaintPP.Functionality.Services;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 

@@ -10,7 +10,6 @@
  * those changes do not count as user edits.
  */
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -36,9 +36,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
             this.lblZRot = new System.Windows.Forms.Label();
             this.lblYRot = new System.Windows.Forms.Label();
             this.lblXRot = new System.Windows.Forms.Label();
-            this.hsbZRotation = new DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx();
-            this.hsbYRotation = new DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx();
-            this.hsbXRotation = new DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx();
+            this.hsbZRotation = new DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx();
+            this.hsbYRotation = new DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx();
+            this.hsbXRotation = new DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx();
             this.gbGridAxis = new System.Windows.Forms.GroupBox();
             this.cbAxisZ = new System.Windows.Forms.CheckBox();
             this.cbAxisY = new System.Windows.Forms.CheckBox();
@@ -262,10 +262,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
         private System.Windows.Forms.CheckBox cbAxisY;
         private System.Windows.Forms.CheckBox cbAxisX;
         private System.Windows.Forms.GroupBox gbRotation;
-        private DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx hsbXRotation;
+        private DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx hsbXRotation;
         private System.Windows.Forms.Button bCreateGrid;
-        private DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx hsbYRotation;
-        private DRAVEVIO.Robotics.Paint.RSPaintPP.Slider.SliderEx hsbZRotation;
+        private DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx hsbYRotation;
+        private DRAVEVIO.Robotics.RobotStudioPaint.Common.SliderEx hsbZRotation;
         private System.Windows.Forms.Label lblXRot;
         private System.Windows.Forms.Label lblZRot;
         private System.Windows.Forms.Label lblYRot;

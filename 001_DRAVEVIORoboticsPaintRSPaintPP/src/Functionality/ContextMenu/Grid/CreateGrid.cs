@@ -19,7 +19,6 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Quantity;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;

@@ -8,15 +8,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
     using System.Linq;
     using System.Windows.Forms;
     using DRAVEVIO.Robotics.Math;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.VDS;
     using System.ComponentModel;
     using System.Drawing;
     using DRAVEVIO.Robotics.RobotStudio;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintAllocation.PaintProcess;
     using System.Drawing.Drawing2D;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.Orientation;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushesSpecificationEditor;
     public class AddBrushNumbers : Form
     {
         private System.ComponentModel.IContainer components;

@@ -6,11 +6,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
 {
     using System.Windows.Forms;
     using DRAVEVIO.Robotics.Math;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.VDS;
     using System.Drawing;
     using DRAVEVIO.Robotics.RobotStudio;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
-    using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintAllocation.PaintProcess;
 
 
 

@@ -23,9 +23,8 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Controllers.PC;
+using String = System.String;
 using DRAVEVIO.Robotics.Controllers.Discovery;
-using DRAVEVIO.Robotics.Controllers.PanelDomain;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
@@ -33,7 +32,6 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.EventShifting;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgram

@@ -14,7 +14,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.Drawing;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADModel.MeshModel.Controls;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
@@ -26,7 +25,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
-using Pano.Graph;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.PanelFunctionality
 {

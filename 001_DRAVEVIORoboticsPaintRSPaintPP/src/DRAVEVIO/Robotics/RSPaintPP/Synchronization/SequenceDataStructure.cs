@@ -18,7 +18,6 @@ using System.Web.Services;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 
-using DRAVEVIO.Robotics.Controllers.EventLogDomain;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 
 using DRAVEVIO.Robotics.RobotStudio.Controllers;

@@ -20,7 +20,6 @@ using System.Security.Cryptography;
 using System.Web.Services.Description;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 using RsForms = DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using RsStn = DRAVEVIO.Robotics.RobotStudio.Stations;
