@@ -21,6 +21,7 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete;
 using System.Linq;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
+using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
 {
     public partial class Helper

@@ -33,6 +33,7 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
+using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
 {

@@ -16,6 +16,7 @@ using System.Security.AccessControl;
 using RobotStudio.API.Internal;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
+using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
 {

@@ -23,7 +23,6 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.Discovery;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using RobStyle = global::DRAVEVIO.Robotics.RobotStudio.UI.Style;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System.Drawing;
 

@@ -33,7 +33,6 @@ using System.Drawing.Imaging;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 using DRAVEVIO.Robotics.RSPaintPP.Functionality.Services;
 using System.Windows.Forms.TreeListView;
-using Application = DRAVEVIO.Robotics.RobotStudio.Environment.Application;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator

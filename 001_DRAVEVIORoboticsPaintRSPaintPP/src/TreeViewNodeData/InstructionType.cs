@@ -1,4 +1,4 @@
-namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
+namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 {
     /// <summary>Kind of a node of the paint program browser.</summary>
     internal enum InstructionType { Program, Task, Procedure, Sequence, BeginSequence, EndSequence, PaintStroke, SetBrush, Set, PaintL, Move, Action, SupportInst }
@@ -9,7 +9,4 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         Other, Program, Procedure, Sequence, PaintStroke, PaintL, Setbrush, MoveInstruction, ActionInstruction, SupportInstructions,
         MixedInstruction, MixedPaintStroke, MixedPaintStroke_SequenceNodes, MixedPaintStroke_SupportNodes, ExtractPart
     }
-
-    /// <summary>The paint move instruction that a process definition file describes.</summary>
-    public enum PaintMoveInstructionType { PaintL, PaintLDO, PaintC }
 }
