@@ -1,13 +1,12 @@
 using System;
+using String = System.String;
 using System.Linq;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
 using System.Windows.Forms;
 
-using loc = DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer

@@ -12,9 +12,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
-using DRAVEVIO.Robotics.RobotStudioPaint.UAS.Common;
-using DRAVEVIO.Robotics.Controllers.PCInterface;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using System.ServiceModel;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -27,8 +24,6 @@ using System.Runtime.CompilerServices;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer;
 using System.IO.Compression;
-using DRAVEVIO.Robotics.RobotStudioPaint.DataAccessLayer.Tables;
-using DRAVEVIO.Robotics.RobotStudio.Collaboration.Watch;
 using DocumentFormat.OpenXml;
 using System.Security.Policy;
 using DRAVEVIO.Robotics.Math;
@@ -47,7 +42,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     {
         Running,
         Offline,
-        Unknown
+        Unknown,
+        Started
     }
 
     public delegate void ServerStateChangedCallback(object sender, ServerState state);
@@ -64,7 +60,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         Info = 0x01,
         Warning = 0x02,
         Error = 0x04,
-        Debug = 0x08
+        Debug = 0x08,
+        OK = Info,
+        Informational = Info
     }
     public enum ServerTypes
     {
@@ -234,7 +232,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         MSG_CONTROLLER_NOTCONNECTED,
         MSG_CONTROLLER_SHUTDOWN,
         MSG_CONTROLLER_RESTARTING,
-        MSG_TASK_ACTIVE
+        MSG_TASK_ACTIVE,
+        MSG_NOT_VALID,
+        MSG_OUT_OF_RANGE
     }
 
 
@@ -242,6 +242,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     {
         changeObject,
         DistributionObject,
+        ChangedFiles = changeObject
     }
 
 
