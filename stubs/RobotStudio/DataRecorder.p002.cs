@@ -10,7 +10,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public enum SignalInterpolationType { Linear, Step }
 
-    public enum ProjectObjectChangeType { Attribute, Unknown, Rename, ReferencesChanged, ValueChanged }
+    public enum ProjectObjectChangeType { Attribute, Unknown, Rename, ReferencesChanged, ValueChanged, AttributesChanged, Added, ChildAdded, Activated, DisplayNameChanged, Create, Delete, Deleted, Undo, Modified, ModifiedChildren, Renamed, New }
 
     public partial class DataRecorderSignalInfo
     {

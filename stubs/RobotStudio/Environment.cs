@@ -38,17 +38,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public CommandBarButton(string id) : this(id, id) { }
         public static CommandBarButton FromID(string id) => Registry.TryGetValue(id, out var b) ? b as CommandBarButton : null;
         /// <summary>The enabled state that the command's UpdateCommandUI handlers give.</summary>
-        public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled }; UpdateCommandUI?.Invoke(this, u); return u.Enabled; } }
+        public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled }; UpdateCommandUI?.Invoke(this, u); UIEnvironment.OnUpdateCommandUI(this, u); return u.Enabled; } }
         public bool Checked { get; set; }
         public System.Drawing.Image Image { get; set; }
-        public event EventHandler<ExecuteCommandEventArgs> ExecuteCommand;
-        public event EventHandler<UpdateCommandUIEventArgs> UpdateCommandUI;
+        public event ExecuteCommandEventHandler ExecuteCommand;
+        public event UpdateCommandUIEventHandler UpdateCommandUI;
         /// <summary>What a click does: asks for the command's state, then raises ExecuteCommand if it is enabled.</summary>
         public void Execute()
         {
             var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled };
             UpdateCommandUI?.Invoke(this, u);
-            if (UpdateCommandUI == null || u.Enabled) ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id));
+            UIEnvironment.OnUpdateCommandUI(this, u);
+            if ((UpdateCommandUI == null || u.Enabled) && UIEnvironment.OnExecuting(this)) { ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id)); UIEnvironment.OnExecuted(this); }
         }
     }
 

@@ -8,7 +8,7 @@ using DRAVEVIO.Robotics.Math;
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
     [Flags]
-    public enum SelectionModes { None = 0, Default = 1, Part = 1, Body = 2, Face = 4, Edge = 8, Point = 16, Target = 32, Frame = 64 }
+    public enum SelectionModes { None = 0, Default = 1, Part = 1, Body = 2, Face = 4, Edge = 8, Point = 16, Target = 32, Frame = 64, Line = 128 }
 
     public partial class Picker
     {

@@ -19,11 +19,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsTask()
         {
             DataDeclarations = new ProjectObjectCollection<RsDataDeclaration>(this);
-            PathProcedures = new ProjectObjectCollection<RsPathProcedure>(this);
+            PathProcedures = new RsPathProcedureCollection(this);
             Targets = new ProjectObjectCollection<RsTarget>(this);
         }
         public ProjectObjectCollection<RsDataDeclaration> DataDeclarations { get; }
-        public ProjectObjectCollection<RsPathProcedure> PathProcedures { get; }
+        public RsPathProcedureCollection PathProcedures { get; }
         public ProjectObjectCollection<RsTarget> Targets { get; }
         public RsWorkObject ActiveWorkObject { get; set; }
         public RsToolData ActiveTool { get; set; }

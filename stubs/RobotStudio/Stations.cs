@@ -15,11 +15,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Station()
         {
             GraphicComponents = new GraphicComponentCollection(this);
-            Irc5Controllers = new ProjectObjectCollection<RsIrc5Controller>(this);
+            Irc5Controllers = new RsIrc5ControllerCollection(this);
         }
         public static Station ActiveStation => ActiveProject as Station;
         public GraphicComponentCollection GraphicComponents { get; }
-        public ProjectObjectCollection<RsIrc5Controller> Irc5Controllers { get; }
+        public RsIrc5ControllerCollection Irc5Controllers { get; }
         public RsTask ActiveTask { get; set; }
         public event EventHandler Closed;
         public void Close() => Closed?.Invoke(this, EventArgs.Empty);

@@ -23,8 +23,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 namespace DRAVEVIO.Robotics.RobotStudio
 {
     /// <summary>The stand-in reports every change of an object as an attribute change.</summary>
-    public enum ProjectObjectChangeType { Attribute }
-
     public partial class ProjectObjectChangedEventArgs
     {
         public ProjectObjectChangeType ChangeType => ProjectObjectChangeType.Attribute;
@@ -39,8 +37,8 @@ namespace DRAVEVIO.Robotics.RobotStudio
     public partial class SelectionContainer
     {
         private List<object> lastItems = new List<object>();
-        public event EventHandler<SelectionEventArgs> ObjectAdded;
-        public event EventHandler<SelectionEventArgs> ObjectRemoved;
+        public event SelectionEventHandler ObjectAdded;
+        public event SelectionEventHandler ObjectRemoved;
         /// <summary>Raises ObjectAdded and ObjectRemoved from the change of the selection.</summary>
         public SelectionContainer()
         {
