@@ -14,7 +14,6 @@ using System.Xml;
 using System.IO;
 using System.Diagnostics;
 using System.Collections;
-using Shell = Microsoft.WindowsAPICodePack.Shell;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;

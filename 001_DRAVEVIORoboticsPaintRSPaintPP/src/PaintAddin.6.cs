@@ -216,7 +216,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         /// Controller data is updated before the browser is rebuilt, so RefreshBrowser loads
         /// programs from the current controller state.
         /// </summary>
-        private static void btnRefresh_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
+        internal static void btnRefresh_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
         {
             UpdateControllerData();
             RefreshBrowser();

@@ -20,22 +20,18 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Functionality.Services
 
 namespace DRAVEVIO.Robotics.RSPaintPP.Functionality
 {
-    /// <summary>Opens the add-in's editors as host document windows and keeps track of them by id.</summary>
+    /// <summary>
+    /// Makes the add-in's editors into host document windows. Callers add a new document to the host's
+    /// windows and to Documents; a closed document leaves both.
+    /// </summary>
     public class DocumentWindowService
     {
-        private readonly List<PaintDocument> _documents = new List<PaintDocument>();
-
-        public IEnumerable<IPaintDocument> Documents
-        {
-            get { return _documents.ToArray(); }
-        }
+        public readonly List<IPaintDocument> Documents = new List<IPaintDocument>();
 
         public IPaintDocument CreateDocumentWindow(string id, Control control, string caption)
         {
-            PaintDocument doc = new PaintDocument(this, id, control, caption);
-            _documents.Add(doc);
-            UIEnvironment.Windows.Add(doc.Window);
-            ShowWindow(id);
+            PaintDocument doc = new PaintDocument(id, control, caption);
+            doc.Closed += (s, e) => Documents.Remove(doc);
             return doc;
         }
 
@@ -48,66 +44,57 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Functionality
         public bool IsDocumentFocused(string id)
         {
             PaintDocument doc = Find(id);
-            return doc != null && doc.Window.ActiveTab;
+            return doc != null && doc.ActiveTab;
         }
 
         public void ShowWindow(string id)
         {
-            PaintDocument doc = Find(id);
-            if (doc == null)
+            PaintDocument shown = Find(id);
+            if (shown == null)
                 return;
-            foreach (PaintDocument other in _documents)
-                other.Window.ActiveTab = other == doc;
-            doc.Window.Visible = true;
+            foreach (PaintDocument doc in Documents.OfType<PaintDocument>())
+                doc.ActiveTab = doc == shown;
+            shown.Visible = true;
         }
 
         public void CloseAllPaintDocumentWindows()
         {
-            foreach (PaintDocument doc in _documents.ToArray())
+            foreach (IPaintDocument doc in Documents.ToArray())
                 doc.Close();
         }
 
         private PaintDocument Find(string id)
         {
-            return _documents.FirstOrDefault(d => d.Id == id);
+            return Documents.OfType<PaintDocument>().FirstOrDefault(d => d.Id == id);
         }
 
-        private class PaintDocument : IPaintDocument
+        private class PaintDocument : DocumentWindow, IPaintDocument
         {
-            private readonly DocumentWindowService _service;
             private readonly string _caption;
             private bool _dirty;
-            public readonly DocumentWindow Window;
 
-            public PaintDocument(DocumentWindowService service, string id, Control control, string caption)
+            public PaintDocument(string id, Control control, string caption) : base(id, control, caption)
             {
-                _service = service;
                 _caption = caption;
-                Window = new DocumentWindow(id, control, caption);
-                Window.Closed += (s, e) => _service._documents.Remove(this);
             }
 
-            public string Id { get { return Window.Id; } }
-            public Control Control { get { return Window.Control; } }
             public event CancelEventHandler Closing;
 
             /// <summary>A changed document shows a star after its caption.</summary>
             public bool DisplayAsDirty
             {
                 get { return _dirty; }
-                set { _dirty = value; Window.Caption = value ? _caption + "*" : _caption; }
+                set { _dirty = value; Caption = value ? _caption + "*" : _caption; }
             }
 
-            public void Close()
+            /// <summary>Asks the Closing handlers, then takes the window out of the host.</summary>
+            public new void Close()
             {
                 CancelEventArgs e = new CancelEventArgs();
                 if (Closing != null)
                     Closing(this, e);
                 if (!e.Cancel)
-                {
-                    Window.Close();
-                    _service._documents.Remove(this);
-                }
+                    base.Close();
             }
         }
     }

@@ -19,7 +19,6 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Math;
-using RapidDataType =DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic.RapidDataType;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgram
