@@ -79,6 +79,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon
                 { D.Rbn_Import_SelectFromStation_ID, SelectFromStation },
                 { D.Rbn_Divide_Divide_ID, () => ShowPanelEditor(new DivideWorkpieceNewUI()) },
                 { D.Rbn_Panel_Create_ID, () => ShowPanelEditor(new NewPanel(PaintAddin.ProcessedWorkpiecesBrowser.PanelTreeView.SingleSelectedNode, true)) },
+                { D.Rbn_Panel_PanelArea_ID, ShowPanelArea },
                 { D.Rbn_ShapePanel_CuttingPlanes_ID, () => PaintAddin.ProcessedWorkpiecesBrowser.CuttingPlanes() },
                 { D.Rbn_ShapePanel_Freehand_ID, () => PaintAddin.ProcessedWorkpiecesBrowser.Freehand() },
                 { D.Rbn_ShapePanel_ExtractBody_ID, () => PaintAddin.ProcessedWorkpiecesBrowser.ExtractBody() },
@@ -211,6 +212,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon
             PaintAddin.browserWindow.ClosePropertiesSettingEditor();
             PanelBrowser.FunctionToolEditor = editor;
             PaintAddin.browserWindow.ShowPropertiesSettingEditor(editor, editor.Size);
+        }
+
+        private static void ShowPanelArea()
+        {
+            PaintAddin.panelAreaUI = new PanelArea();
+            PaintAddin.IsPanelAreaOpen = true;
+            ShowPanelEditor(PaintAddin.panelAreaUI);
         }
 
         private static void ShowVirtualFluidDevice()
