@@ -269,7 +269,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             {
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
                 Station station = Project.ActiveProject as Station;
-                if (paintSystemNode.Type == TreeViewNodeData.SystemType.Task)
+                if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
                     if (station != null)
@@ -297,7 +297,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
                 text = "JumpHome : " + paintSystemNode.Text;
                 PaintAddin.UndoStepStart(text, false);
-                if (paintSystemNode.Type == TreeViewNodeData.SystemType.Task)
+                if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
                     RsTask rsTask = nodeTask.RsNode as RsTask;
@@ -337,7 +337,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
                 text = "JointJog : " + paintSystemNode.Text;
                 PaintAddin.UndoStepStart(text, false);
-                if (paintSystemNode.Type == TreeViewNodeData.SystemType.Task)
+                if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
                     Station station = Project.ActiveProject as Station;

@@ -16,6 +16,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Math;
 using System.Drawing;
+using static DRAVEVIO.Robotics.RobotStudio.Quantity;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
 {

@@ -52,7 +52,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor
             lblSynchornizationOffset.Text = ResManager.GetString("MSG_SWITCHOFFSET");
             btnOK.Text = ResManager.GetString("BTN_APPLY");
             btnCancel.Text = ResManager.GetString("BTN_CLOSE");
-            Conveyor cnv = ConveyorFunctions.GetConveyor();
+            DRAVEVIO.Robotics.RobotStudio.Stations.Conveyor cnv = ConveyorFunctions.GetConveyor();
             if (cnv != null)
             {
                 foreach (ConveyorConnection mConnection in cnv.Layout.ConveyorConnections)

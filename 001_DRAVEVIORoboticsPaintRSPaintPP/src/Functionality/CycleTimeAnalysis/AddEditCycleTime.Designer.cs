@@ -105,11 +105,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                 if (_numDuration.Value == 0)
                     return 0;
 
-                return Math.Round(_numDuration.Value, 2);
+                return System.Math.Round(_numDuration.Value, 2);
             }
             set
             {
-                _numDuration.Value = Math.Round(value, 2);
+                _numDuration.Value = System.Math.Round(value, 2);
             }
         }
 

@@ -2075,7 +2075,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                 // Every point built in InitializeEdit carries its Record in Tag, which supplies
                 // Info here.
                 e.Text = record.Info + "\n" + "\n"+ "Start Time (hh:mm:ss.ms) - "+ timeString + "\n" + "End Time (hh:mm:ss.ms)   - "+
-                         EndtimeString+ "\n"+ "Duration"+"                            "+"- "+ Math.Round(dtSpan.TotalSeconds,2) + " sec" +"\n" ;
+                         EndtimeString+ "\n"+ "Duration"+"                            "+"- "+ System.Math.Round(dtSpan.TotalSeconds,2) + " sec" +"\n" ;
                 
             }
             // Custom labels on the X axis carry controller names.
@@ -2450,8 +2450,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                 const float YFactor = 50f;
                 float maxWScale = (float)e.MarginBounds.Width / (float)position.Width;
                 float maxHScale = (float)e.MarginBounds.Height / (float)position.Height;
-                position.Width = (int)(position.Width * Math.Min(maxWScale, maxHScale)) + (int)(XFactor * 2);//100
-                position.Height = (int)(position.Height * Math.Min(maxWScale, maxHScale)) + (int)(YFactor * 2);//100
+                position.Width = (int)(position.Width * System.Math.Min(maxWScale, maxHScale)) + (int)(XFactor * 2);//100
+                position.Height = (int)(position.Height * System.Math.Min(maxWScale, maxHScale)) + (int)(YFactor * 2);//100
 
 
                 // An unzoomed axis has a NaN view size. The view is then anchored at the axis

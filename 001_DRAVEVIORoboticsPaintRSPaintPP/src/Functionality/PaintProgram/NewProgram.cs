@@ -407,7 +407,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 							bool IsProgramExist = Helper.CreateProgram(ProgramName, BrushDefn, WorkPiece, rsControllerInfo.ShortName);
 							if (!IsProgramExist)
 							{
-								Task task = station.ActiveTask;
+								RsTask task = station.ActiveTask;
 								procedure = new RsPathProcedure(procName);
 								// Stores name, brush and workpiece joined by "@", e.g.
 								// "m8@Blue@Part_1".

@@ -289,7 +289,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
         {
             // An empty context menu replaces the editing control's built-in one, so right-clicking
             // while editing offers no cut or paste commands.
-            e.Control.ContextMenu = new ContextMenu();
+            e.Control.ContextMenu = new System.Windows.Forms.ContextMenu();
             try
             {
                 // Column indexes follow the designer order: 0 number, 1 name, 2 group, 3 nominal
@@ -1160,11 +1160,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                                 // separator, the form btnSave_Click expects.
                                 if (!PaintAddin.culture.NumberFormat.NumberDecimalSeparator.ToString().Equals("."))
                                 {
-                                    dgvPaintSpecification.Rows[e.RowIndex].Cells[7].Value = Math.Round(resultLtr, 2).ToString().Replace(".", ",");
+                                    dgvPaintSpecification.Rows[e.RowIndex].Cells[7].Value = System.Math.Round(resultLtr, 2).ToString().Replace(".", ",");
                                 }
                                 else
                                 {
-                                    dgvPaintSpecification.Rows[e.RowIndex].Cells[7].Value = Math.Round(resultLtr, 2).ToString().Replace(",", ".");
+                                    dgvPaintSpecification.Rows[e.RowIndex].Cells[7].Value = System.Math.Round(resultLtr, 2).ToString().Replace(",", ".");
                                 }
                             }
                             else
@@ -1208,11 +1208,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                         double resultLtr = (solidContentWt * (densityWet / densityDry));
                         if (!PaintAddin.culture.NumberFormat.NumberDecimalSeparator.ToString().Equals("."))
                         {
-                            row.Cells[7].Value = Math.Round(resultLtr, 2).ToString().Replace(".", ",");
+                            row.Cells[7].Value = System.Math.Round(resultLtr, 2).ToString().Replace(".", ",");
                         }
                         else
                         {
-                            row.Cells[7].Value = Math.Round(resultLtr, 2).ToString().Replace(",", ".");
+                            row.Cells[7].Value = System.Math.Round(resultLtr, 2).ToString().Replace(",", ".");
                         }
 
                     }

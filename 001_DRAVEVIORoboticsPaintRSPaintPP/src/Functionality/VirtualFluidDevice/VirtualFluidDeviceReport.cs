@@ -1664,12 +1664,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
                     	if (!(error))
                     	{
                             //calculate all the requirements on the present total time and set the required values
-                    	    next[0] = Math.Round(fluidConsumptionTotalAfterOff, 2);
-                            next[1] = Math.Round(gunOnTimeAfterOff, 2);
+                    	    next[0] = System.Math.Round(fluidConsumptionTotalAfterOff, 2);
+                            next[1] = System.Math.Round(gunOnTimeAfterOff, 2);
                     	    next[2] = duration;
-                    	    next[3] = Math.Round(gunOffTimeAfterOff, 2);
-                            next[4] = Math.Round(newFluidAtGunOff, 2);
-                            next[5] = Math.Round(Air2Consumption, 2);
+                    	    next[3] = System.Math.Round(gunOffTimeAfterOff, 2);
+                            next[4] = System.Math.Round(newFluidAtGunOff, 2);
+                            next[5] = System.Math.Round(Air2Consumption, 2);
                             
                             dataGridView2.Rows.Clear();
                             dataGridView2.Rows.Add();
@@ -1755,7 +1755,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
                                         }
                                         else
                                         {
-                                            dataGridView2.Rows[Cnt - 1].Cells[1].Value = Math.Round(gunOffTime, 2);
+                                            dataGridView2.Rows[Cnt - 1].Cells[1].Value = System.Math.Round(gunOffTime, 2);
                                         }
                                     }
                                 }
@@ -1961,12 +1961,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
                                                 if (!(error))
                                                 {
                                                     //calculate all the requirements on the present total time and set the required values
-                                                    next[0] = Math.Round(fluidConsumptionTotalAfterOff, 2);
-                                                    next[1] = Math.Round(gunOnTimeAfterOff, 2);
+                                                    next[0] = System.Math.Round(fluidConsumptionTotalAfterOff, 2);
+                                                    next[1] = System.Math.Round(gunOnTimeAfterOff, 2);
                                                     next[2] = duration;
-                                                    next[3] = Math.Round(gunOffTimeAfterOff, 2);
-                                                    next[4] = Math.Round(newFluidAtGunOff, 2);
-                                                    next[5] = Math.Round(Air2Consumption, 2);
+                                                    next[3] = System.Math.Round(gunOffTimeAfterOff, 2);
+                                                    next[4] = System.Math.Round(newFluidAtGunOff, 2);
+                                                    next[5] = System.Math.Round(Air2Consumption, 2);
                                                     
                                                     bool addRows = false;
                                                     // When a row for the routine name already exists,

@@ -25,6 +25,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using Body = DRAVEVIO.Robotics.RobotStudio.Stations.Body;
 using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
+using static DRAVEVIO.Robotics.RobotStudio.Quantity;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 {

@@ -182,7 +182,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Functionality.VirtualApplicator
                 // Dims each channel by a factor between 0.95 and 1 that varies with a. At the five
                 // points above the cosine term is 1, so those colours keep full brightness, while
                 // a = 0.25 gives the lowest factor, 0.95.
-                a = 0.975 + 0.025 * Math.Cos(2 * arc);
+                a = 0.975 + 0.025 * System.Math.Cos(2 * arc);
                 f[0] = f[0] * a;
                 f[1] = f[1] * a;
                 f[2] = f[2] * a;
