@@ -578,7 +578,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         /// and currentStepName records the active step. Each call should be matched by UndoStepEnd,
         /// which turns supervision back on and restores the cursor.
         /// </summary>
-        public static void UndoStepStart(string undoStepName, bool appendIfPossible)
+        public static void UndoStepStart(string undoStepName, bool appendIfPossible = false)
         {
             try
             {
@@ -734,7 +734,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 LicRet = LicenseValidator.AcquireLicense(Feature, LicenseHoldType.Session);
                 if (LicRet && !_LicenseInfoDisplayed)
                 {
-                    LicenseValidator.GetLicenseInformation(Feature, out LicInfo);
+                    LicenseValidator.GetLicenseInformation(Feature, ref LicInfo);
                     _ExpirationDate = LicInfo.ExpirationDate.ToShortDateString();
                 }
                 else if (!_LicenseInfoDisplayed)

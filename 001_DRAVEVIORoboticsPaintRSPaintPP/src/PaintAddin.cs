@@ -140,7 +140,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         {
             // Adds a caption entry keyed by the MSG_PP_NAME resource string, so messages logged
             // under that category show a caption.
-            if (!Logger.CategoryCaptions.ContainsKey(ResManager.GetString("PAINT_RIBBON_TAB_NAME")))
+            if (!Logger.CategoryCaptions.ContainsKey(ResManager.GetString("MSG_PP_NAME")))
             {
                 Logger.CategoryCaptions.Add(ResManager.GetString("MSG_PP_NAME"), ResManager.GetString("MSG_PP_NAME"));
             }
@@ -182,7 +182,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 ThreadedProgressPane.StartProgressBar();
                 // With pDisplayErrorMessage set to true, the check reports its own error to the
                 // user. The throw only routes control to the outer catch for cleanup.
-                if (!pvLicenseValid(featureName: "Painting_PowerPac", pLicenseVersionNumber: cLicenseVersionNumber, pDisplayErrorMessage: true))
+                if (!pvLicenseValid(Feature: "Painting_PowerPac", Version: cLicenseVersionNumber, Keep: true))
                 {
                     throw new System.Exception("License check failed.");
                 }
@@ -234,7 +234,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                     if (browserWindow.ActiveTabView != null && browserWindow.ActiveTabView.Nodes.Count > 0)
                         browserWindow.ActiveTabView.SelectedNode = browserWindow.ActiveTabView.Nodes[0];
                     browserWindow.TabEnter();
-                    this.OutputLog(LogMessageSeverity.Information, ResManager.GetString("MSG_ONLOAD"));
+                    OutputLog(LogMessageSeverity.Information, ResManager.GetString("MSG_ONLOAD"));
                 }
                 catch (Exception ex)
                 {
@@ -248,9 +248,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 // Cleanup for a failed license or process-pac check: the license feature is
                 // released, the process pac is closed and the virtual controller reference is
                 // dropped.
-                LicenseRelease(featureName: "Painting_PowerPac");
+                LicenseRelease(Feature: "Painting_PowerPac");
                 CloseProcessPac();
-                this.OutputLog(LogMessageSeverity.Error, ResManager.GetString("MSG_ONACTIVATE_FALSE"));
+                OutputLog(LogMessageSeverity.Error, ResManager.GetString("MSG_ONACTIVATE_FALSE"));
                 success = false;
                 myVc = null;
             }
@@ -361,7 +361,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 // The license is released first, so it is freed even if a later step throws. Steps
                 // after a throwing step are skipped, and the catch logs the failure and returns
                 // false.
-                LicenseRelease(featureName: "Painting_PowerPac");
+                LicenseRelease(Feature: "Painting_PowerPac");
                 CloseProcessPac();
                 UndoStepCLear();
                 PaintInstructionNode.DeInitailizeInstructionBase();

@@ -25,6 +25,8 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
+using static DRAVEVIO.Robotics.RobotStudio.Project;
+using static DRAVEVIO.Robotics.RobotStudio.Selection;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 {

@@ -483,7 +483,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 
                 PaintPanel panel = new PaintPanel(listSelection);
                 // Stroke points come from the selected parts combined with the edited template.
-                var pathPoints = PathProcess.GeneratePoints(panel, _setting.PaintingType, _setting);
+                var pathPoints = PathProcess.GeneratePoints(panel, _setting.PaintingType, _setting, System.Threading.CancellationToken.None);
 
                 // The panel's bounding-box size is used to find its length along the chosen edge.
                 Vector3 panelSize = GetPanelSize();
@@ -493,7 +493,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 // Fills in which world axis corresponds to each template edge for this panel size;
                 // the branches below read the axis for the chosen edge and take that size
                 // component.
-                PaintTemplate.GetEdgeLength(panelSize, ref axisXDirection, ref axisYDirection, ref axisZDirection);
+                PaintTemplate.GetEdgeLength(panelSize, out axisXDirection, out axisYDirection, out axisZDirection);
                 double lengthAlongEdge = 0;
                 if (_setting.EnumAlongEdge == EnumEdgeType.X)
                 {
@@ -567,7 +567,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                     // a plain string becomes null through the as cast.
                     PathProcess.CreatePaintPath(pathPoints, _setting.PaintingType, cbPanel.SelectedItem.ToString(),
                         cbModule.SelectedItem.ToString(), _setting, cbWorkObject.SelectedItem as RsWorkObject,
-                        cbTool.SelectedItem.ToString(), _setting.PaintStartBrushNumber.ToString(), _setting.PaintEndBrushNumber.ToString());
+                        cbTool.SelectedItem.ToString(), _setting.PaintStartBrushNumber.ToString(), _setting.PaintEndBrushNumber.ToString(), System.Threading.CancellationToken.None);
 
                     strMessage = "Path has been created.";
                     PaintAddin.OutputLog(LogMessageSeverity.Information, strControllerName, strMessage);
@@ -588,7 +588,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 
                         PathProcess.CreatePaintPath(pathPoints, _setting.PaintingType, cbPanel.SelectedItem.ToString(),
                             cbModule.SelectedItem.ToString(), _setting, cbWorkObject.SelectedItem as RsWorkObject,
-                            cbTool.SelectedItem.ToString(), _setting.PaintStartBrushNumber.ToString(), _setting.PaintEndBrushNumber.ToString());
+                            cbTool.SelectedItem.ToString(), _setting.PaintStartBrushNumber.ToString(), _setting.PaintEndBrushNumber.ToString(), System.Threading.CancellationToken.None);
 
                         strMessage = "Path has been created.";
                         PaintAddin.OutputLog(LogMessageSeverity.Information, strControllerName, strMessage);
@@ -714,7 +714,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 double rotation = Convert.ToDouble(numRotation.Value, CultureInfo.InvariantCulture);
                 IList<ProjectObject> objectList = CommonFunctions.RetrievePartListFromSelection();
 
-                PathProcess.GenerateCurve(objectList, rotation, _setting);
+                PathProcess.GenerateCurve(objectList, rotation, _setting, false);
             }
             catch (Exception ex)
             {

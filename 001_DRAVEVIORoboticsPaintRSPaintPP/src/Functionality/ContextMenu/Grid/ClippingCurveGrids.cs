@@ -144,7 +144,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
                 // the catch below logs the exception.
                 Delegate d = Delegate.CreateDelegate(typeof(CreateCurveHandler), typeof(ProcessInternal), "CreateCurve");
                 CreateCurveHandler medhHandler = (CreateCurveHandler)d;
-                medhHandler.Invoke(offset, pitch, xRotationValue, yRotationValue, zRotationValue);
+                medhHandler.Invoke(true, true, true, offset, pitch, xRotationValue, yRotationValue, zRotationValue, System.Threading.CancellationToken.None);
 
                 bool created = false;
                 // Scans only the station's top-level components and finds the three groups by
@@ -205,7 +205,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
         /// The signature mirrors CreateCurve's parameters so that Delegate.CreateDelegate can bind
         /// to it.
         /// </summary>
-        private delegate void CreateCurveHandler(double offset, double pitch, int xRotationAngle, int yRotationAngle, int zRotationAngle);
+        private delegate void CreateCurveHandler(bool xAxis, bool yAxis, bool zAxis, double offset, double pitch, int xRotationAngle, int yRotationAngle, int zRotationAngle, System.Threading.CancellationToken token);
 
     }
 }

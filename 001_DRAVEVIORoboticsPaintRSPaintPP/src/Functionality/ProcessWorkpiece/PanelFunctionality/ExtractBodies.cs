@@ -175,7 +175,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                     {
                         var _selectedList = selectedFaceList;
                         List<Part> newListPart = null;
-                        if (PartProcess.ExtractPart(_selectedList, ref newListPart))
+                        if (PartProcess.ExtractPart(_selectedList, out newListPart))
                         {
                             ResetGUI();
                             CommonFunctions.ModeSelection = SelectionModes.Body;

@@ -223,7 +223,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                 // Relies on ReSelectPanel above having filled the selection with this panel's
                 // parts.
                 IList<ProjectObject> componentList = CommonFunctions.RetrievePartListFromSelection();
-                PartProcess.CreateCuttingPlane(componentList, clippingNumber, isClearGrComponent);
+                PartProcess.CreateCuttingPlane(componentList, clippingNumber);
 
                 if (isClearGrComponent)
                 {

@@ -1354,7 +1354,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                 FilterSize fs = new FilterSize(reference, reference, reference);
                 // Resolution handed to DivideWorkpiece below.
                 double resolutionVal = 0.001;
-                IList<int> sizeFilter = null; //to Divide the parts
+                List<int> sizeFilter = null; //to Divide the parts
 
                 // Collects the box CreateEnvelope just added, matched by exact name, from the
                 // _envelopeString group.
