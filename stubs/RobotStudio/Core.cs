@@ -159,6 +159,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
             if (done.Count == 0) return;
             var actions = done.Pop().Undo;
             for (int i = actions.Count - 1; i >= 0; i--) actions[i]();
+            OnUndone();
         }
     }
 

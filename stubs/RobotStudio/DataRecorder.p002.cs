@@ -146,7 +146,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public static event EventHandler StateChanged;
     }
 
-    public enum SyncDirection { ToController, StationToController, Up, Down }
+    public enum SyncDirection { ToController, StationToController, Up, Down, ToStation, FromVirtualController }
 
     /// <summary>A RAPID call of a path procedure.</summary>
     public partial class RsPathCallInstruction : RsInstruction

@@ -91,7 +91,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public string Id { get; }
         public System.Windows.Forms.Control Control { get; set; }
         public string Caption { get; set; }
-        public bool Visible { get; set; } = true;
+        public bool Visible { get => visible; set { visible = value; OnVisibleChanged(); } }
         public object Tag { get; set; }
         public event EventHandler Closed;
         /// <summary>The ribbon tabs (by id) with which this window is shown.</summary>
@@ -182,7 +182,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     }
 
     public enum Theme { Default, Light, Dark, Black, Blue }
-    public enum ThemeColor { PortalBackground, ControlBackground, Text, DockingHotTab, DockPanelSplitter }
+    public enum ThemeColor { PortalBackground, ControlBackground, Text, DockingHotTab, DockPanelSplitter, ColorBackground, ColorModelessDialogBackground, DockedFormBackColor, ToolWindowBackground, ToolbarBorderBackground, Window, WindowBackColor }
 
     public partial class VisualStyle
     {

@@ -8,11 +8,10 @@ using DRAVEVIO.Robotics.Math;
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
     [Flags]
-    public enum SelectionModes { None = 0, Default = 1, Part = 1, Body = 2, Face = 4, Edge = 8, Point = 16, Target = 32, Frame = 64, Line = 128 }
+    public enum SelectionModes { None = 0, Default = 1, Part = 1, Body = 2, Face = 4, Edge = 8, Point = 16, Target = 32, Frame = 64, Line = 128, Assembly = 256, Component = 512, GraphicsComponent = Component, Geometry = 1024, Selection = 2048, Shape = 4096, Surface = Face, Targets = Target, Tree = 8192, Vertex = Point }
 
     public partial class Picker
     {
-        public SelectionModes SelectionMode { get; set; } = SelectionModes.Part;
     }
 
     /// <summary>The 3D view of the station.</summary>

@@ -46,7 +46,7 @@ namespace DRAVEVIO.Robotics.Math
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum DetailLevels { Coarse, Medium, Fine }
+    public enum DetailLevels { Coarse, Medium, Fine, Low = Coarse, Middle = Medium, High = Fine }
 
     public partial class Vertex
     {
@@ -225,7 +225,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         private Mesh mesh;
         public Part(bool createGraphics) : this() { }
         public Mesh Mesh => mesh ?? (mesh = new Mesh(this));
-        public double Opacity { get; set; } = 1;
         public bool PickingEnabled { get; set; } = true;
         public void DeleteGeometry() { Bodies.Clear(); mesh = null; }
 

@@ -3,7 +3,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
-    public enum Axis { X, Y, Z, None }
+    public enum Axis { X, Y, Z, None, AX_X = X, AX_Y = Y, AX_Z = Z }
 
     public static class Globals
     {
@@ -69,7 +69,7 @@ namespace DRAVEVIO.Robotics.Math
         public override string ToString() => $"[{x},{y},{z}]";
     }
 
-    public struct Vector4
+    public partial struct Vector4
     {
         public double x, y, z, w;
         public Vector4(double x, double y, double z, double w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -78,7 +78,7 @@ namespace DRAVEVIO.Robotics.Math
     }
 
     /// <summary>Orientation as a unit quaternion; q1 is the scalar part.</summary>
-    public struct Quaternion
+    public partial struct Quaternion
     {
         public double q1, q2, q3, q4;
         public Quaternion(double q1, double q2, double q3, double q4) { this.q1 = q1; this.q2 = q2; this.q3 = q3; this.q4 = q4; }

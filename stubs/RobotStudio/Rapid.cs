@@ -8,8 +8,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public partial class RsIrc5Controller : ProjectObject
     {
-        public RsIrc5Controller() { Tasks = new ProjectObjectCollection<RsTask>(this); }
-        public ProjectObjectCollection<RsTask> Tasks { get; }
+        public RsIrc5Controller() { Tasks = new RsTaskCollection(this); }
+        public RsTaskCollection Tasks { get; }
         public BrushColorCollection BrushIndicatorColors { get; } = new BrushColorCollection();
         public string SystemId { get; set; } = Guid.NewGuid().ToString();
     }
@@ -18,11 +18,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public RsTask()
         {
-            DataDeclarations = new ProjectObjectCollection<RsDataDeclaration>(this);
+            DataDeclarations = new RsDataDeclarationCollection(this);
             PathProcedures = new RsPathProcedureCollection(this);
             Targets = new ProjectObjectCollection<RsTarget>(this);
         }
-        public ProjectObjectCollection<RsDataDeclaration> DataDeclarations { get; }
+        public RsDataDeclarationCollection DataDeclarations { get; }
         public RsPathProcedureCollection PathProcedures { get; }
         public ProjectObjectCollection<RsTarget> Targets { get; }
         public RsWorkObject ActiveWorkObject { get; set; }

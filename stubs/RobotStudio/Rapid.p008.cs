@@ -13,12 +13,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         private static bool IsIdentifier(string name) => name != null && Regex.IsMatch(name, "^[A-Za-z][A-Za-z0-9_]{0,31}$");
         /// <summary>The names that code in a module sees: its own symbols and the global ones of every module.</summary>
-        private IEnumerable<string> Visible(string moduleName) =>
+        private IEnumerable<string> VisibleNames(string moduleName) =>
             DataDeclarations.Where(d => moduleName == null || Same(d.ModuleName, moduleName) || !d.Local).Select(d => d.Name)
             .Concat(PathProcedures.Where(p => moduleName == null || Same(p.ModuleName, moduleName) || !p.Local).Select(p => p.Name));
 
-        public bool IsValidRapidNameInTaskScope(string name) => IsIdentifier(name) && !Visible(null).Any(n => Same(n, name));
-        public bool IsValidRapidNameInModuleScope(string moduleName, string name) => IsIdentifier(name) && !Visible(moduleName).Any(n => Same(n, name));
+        public bool IsValidRapidNameInTaskScope(string name) => IsIdentifier(name) && !VisibleNames(null).Any(n => Same(n, name));
+        public bool IsValidRapidNameInModuleScope(string moduleName, string name) => IsIdentifier(name) && !VisibleNames(moduleName).Any(n => Same(n, name));
         /// <summary>baseName + separator + the first multiple of step that gives a name free in the task.</summary>
         public string GetValidRapidName(string baseName, string separator, int step)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the host program's simulation control (DRAVEVIO.Robotics.RobotStudio.Stations): the simulator's state.
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum SimulationState { Stopped, Running, Paused, Ready }
+    public enum SimulationState { Stopped, Running, Paused, Ready, Initialized, Starting, Startup, Stopping }
 
     public static partial class Simulator
     {

@@ -7,7 +7,7 @@ using DRAVEVIO.Robotics.Math;
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public enum MotionType { Linear, Joint, Circular, Undefined, AbsoluteJoint = Joint, Circle = Circular }
-    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device, Other, ExternalMechanicalUnit, ExternalKinematics }
+    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device, Other, ExternalMechanicalUnit, ExternalKinematics, RobotArm = Robot, IndustrialRobot = Robot, TableMechanism = ExternalAxis }
 
     /// <summary>A station: the open project with its graphic components and robot controllers.</summary>
     public partial class Station : Project

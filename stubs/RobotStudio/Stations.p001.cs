@@ -50,7 +50,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsPathProcedureCollection(ProjectObject owner) : base(owner) { }
     }
 
-    public partial class RsIrc5ControllerCollection : ProjectObjectCollection<RsIrc5Controller>
+    public partial class RsIrc5ControllerCollection
     {
         public RsIrc5ControllerCollection(ProjectObject owner) : base(owner) { }
     }

@@ -33,7 +33,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     [Flags]
     public enum TrigValidity { Valid = 0, TrigPlaneOutsidePath = 1, TrigPlaneInsideZone = 2, TrigPlaneUnfitAxis = 4 }
 
-    public enum BuiltInDataRecorderMotionSignal { MotionPointer, TargetInstructionNumber }
+    public enum BuiltInDataRecorderMotionSignal { MotionPointer, TargetInstructionNumber, ControllerTimestampJointTarget, AbstractTasksSelectedMechunitMotionOffsLocationExtjoint1 }
 
     public partial class RsLoadData
     {

@@ -1936,7 +1936,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                 // The sync and position teach items are disabled when ControllerStarted returns
                 // false and Helper.GetSimulatorState returns true. Indexing by key assumes the
                 // node's menu contains all three items.
@@ -1969,7 +1969,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2001,7 +2001,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                         ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                        this._contextMenu.Items.AddRange(menuItems);
+                        this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                         EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeProgram));
                         this._contextMenu.Font = treeview.Font;
 
@@ -2016,7 +2016,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                     this._contextMenu.Font = treeview.Font;
 
@@ -2052,7 +2052,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                         ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                        this._contextMenu.Items.AddRange(menuItems);
+                        this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                         EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeProcedure));
                         this._contextMenu.Font = treeview.Font;
 
@@ -2065,7 +2065,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                     this._contextMenu.Font = treeview.Font;
 
@@ -2098,7 +2098,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     this._contextMenu.Font = treeview.Font;
                     this._contextMenu.Show(treeview, ptMousePointerLocation);
                 }
@@ -2109,7 +2109,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2138,7 +2138,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeStroke));
 
                     // Support instructions cannot be inserted next to an existing one. Insert
@@ -2163,7 +2163,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2188,7 +2188,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     this._contextMenu.Font = treeview.Font;
                     this._contextMenu.Show(treeview, ptMousePointerLocation);
                 }
@@ -2199,7 +2199,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2228,7 +2228,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeSetBrush));
                     this._contextMenu.Font = treeview.Font;
@@ -2242,7 +2242,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2313,7 +2313,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodePaintL));
                     this._contextMenu.Font = treeview.Font;
 
@@ -2326,7 +2326,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2353,7 +2353,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                 EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeAction));
                 this._contextMenu.Font = treeview.Font;
 
@@ -2365,7 +2365,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2394,7 +2394,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeMove));
                     this._contextMenu.Font = treeview.Font;
 
@@ -2407,7 +2407,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 

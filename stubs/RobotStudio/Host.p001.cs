@@ -1,0 +1,369 @@
+// Stand-in for the host program's API (DRAVEVIO RobotStudio): the station, RAPID, geometry, window and licence members that the 001 add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public enum LicenseHoldType { Session, Transient }
+
+    public static partial class LicenseValidator
+    {
+        /// <summary>No licence can be acquired.</summary>
+        public static bool AcquireLicense(string feature, LicenseHoldType hold) => false;
+        public static void ReleaseLicense(string feature) { }
+    }
+
+    public partial class UndoContext
+    {
+        public event EventHandler Undone;
+        public event EventHandler Redone;
+        internal void OnUndone() => Undone?.Invoke(this, EventArgs.Empty);
+        /// <summary>The names of the steps that can be undone, latest first.</summary>
+        public string[] GetUndoNames() => done.Select(d => d.Name).ToArray();
+    }
+
+    public abstract partial class HostedAddInBase
+    {
+        /// <summary>The add-in asks the host to deactivate it.</summary>
+        public void Deactivate() => OnDeactivate();
+    }
+
+    public static partial class ApiConfiguration
+    {
+        public static string Bin32Directory => AppDomain.CurrentDomain.BaseDirectory;
+    }
+
+    public partial class ProjectObjectCollection<T>
+    {
+        public T[] ToArray() => items.ToArray();
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class IRC5ControllerCollection : ProjectObjectCollection<RsIrc5Controller>
+    {
+        public IRC5ControllerCollection(ProjectObject owner) : base(owner) { }
+        public bool TryGetIrc5Controller(string name, out RsIrc5Controller controller) { controller = this[name]; return controller != null; }
+    }
+
+    public partial class RsIrc5ControllerCollection : IRC5ControllerCollection { }
+
+    public partial class RsTaskCollection : ProjectObjectCollection<RsTask>
+    {
+        public RsTaskCollection(ProjectObject owner) : base(owner) { }
+    }
+
+    public partial class RsDataDeclarationCollection : ProjectObjectCollection<RsDataDeclaration>
+    {
+        public RsDataDeclarationCollection(ProjectObject owner) : base(owner) { }
+    }
+
+    public partial class RsIrc5Controller
+    {
+        /// <summary>The folder of the controller's system (its HOME, config files).</summary>
+        public string SystemPath { get; set; }
+        public global::RobotStudio.API.Internal.ControllerConnection ControllerConnection { get; } = new global::RobotStudio.API.Internal.ControllerConnection();
+    }
+
+    public partial class Station
+    {
+        public TemporaryGraphicCollection TemporaryGraphics { get; } = new TemporaryGraphicCollection();
+        public bool IsDirty { get; set; }
+        public ProjectObject GetObjectFromUniqueId(string id) => Descendants.FirstOrDefault(o => o.UniqueId == id);
+    }
+
+    public partial class RsTask
+    {
+        private RsProcessDefinition activeProcessDefinition;
+        public RsProcessDefinition ActiveProcessDefinition { get => activeProcessDefinition ?? ProcessDefinitions.FirstOrDefault(); set => activeProcessDefinition = value; }
+        public string EntryPoint { get; set; } = "main";
+        public bool IsMotionTask { get; set; } = true;
+        public bool Simulate { get; set; } = true;
+        public bool Visible { get; set; } = true;
+        public static bool IsValidRapidName(string name) => !string.IsNullOrEmpty(name) && name.Length <= 32 && char.IsLetter(name[0]) && name.All(c => char.IsLetterOrDigit(c) || c == '_');
+    }
+
+    public partial class RsDataDeclaration
+    {
+        public bool Synchronize { get; set; }
+    }
+
+    public partial class RsPathProcedure
+    {
+        public bool Synchronize { get; set; }
+        public bool ShowName { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+
+    public abstract partial class GraphicComponent
+    {
+        public double Opacity { get; set; } = 1;
+    }
+
+    public partial class GraphicComponentGroup
+    {
+        public void DeleteGeometry() { foreach (var gc in GraphicComponents.ToArray()) GraphicComponents.Remove(gc); }
+    }
+
+    public partial class Edge
+    {
+        public Body Body { get; internal set; }
+    }
+
+    /// <summary>A closed run of edges around a face.</summary>
+    public partial class Loop
+    {
+        public List<Coedge> Coedges { get; } = new List<Coedge>();
+    }
+
+    public partial class Face
+    {
+        public System.Drawing.Color Color { get; set; } = System.Drawing.Color.Gray;
+
+        /// <summary>The face's boundary: the edges of its triangles that no other triangle of the face shares.</summary>
+        public List<Loop> Loops
+        {
+            get
+            {
+                var count = new Dictionary<(int, int), int>();
+                for (int i = 0; i + 2 < TriangleIndices.Count; i += 3)
+                    for (int k = 0; k < 3; k++)
+                    {
+                        int a = TriangleIndices[i + k], b = TriangleIndices[i + (k + 1) % 3];
+                        var key = (System.Math.Min(a, b), System.Math.Max(a, b));
+                        count[key] = count.TryGetValue(key, out int n) ? n + 1 : 1;
+                    }
+                var loop = new Loop();
+                foreach (var e in count.Where(c => c.Value == 1).Select(c => c.Key))
+                    loop.Coedges.Add(new Coedge(new Edge(new Vertex(Vertices[e.Item1]), new Vertex(Vertices[e.Item2])) { Body = Body }));
+                return loop.Coedges.Count > 0 ? new List<Loop> { loop } : new List<Loop>();
+            }
+        }
+
+        /// <summary>The normal of the triangle nearest to the point (body coordinates).</summary>
+        public void GetNormalToSurface(Vector3 point, ref Vector3 normal, ref Vector3 closest)
+        {
+            double best = double.MaxValue;
+            for (int i = 0; i + 2 < TriangleIndices.Count; i += 3)
+            {
+                var c = (Vertices[TriangleIndices[i]] + Vertices[TriangleIndices[i + 1]] + Vertices[TriangleIndices[i + 2]]) / 3;
+                double d = c.Distance(point);
+                if (d < best) { best = d; closest = c; normal = Normals[TriangleIndices[i]]; }
+            }
+        }
+    }
+
+    public partial class Shell : ProjectObject
+    {
+        /// <summary>The body whose faces the shell bounds.</summary>
+        public Body Body { get; internal set; }
+        public List<Face> Faces => Body?.Faces.ToList() ?? new List<Face>();
+    }
+
+    public partial class TemporaryGraphic
+    {
+        /// <summary>The object the graphic follows.</summary>
+        public ProjectObject AttachedTo { get; private set; }
+        public void Attach(ProjectObject obj) => AttachedTo = obj;
+    }
+
+    public partial class ToolDataInfo
+    {
+        public GraphicComponent ToolComponent { get; set; }
+    }
+
+    public partial class Mechanism
+    {
+        public event EventHandler JointValuesChanged;
+        internal void OnJointValuesChanged() => JointValuesChanged?.Invoke(this, EventArgs.Empty);
+        public List<ToolDataInfo> ToolDataInfos { get; } = new List<ToolDataInfo>();
+        public ToolDataInfo[] GetToolDataInfo() => ToolDataInfos.ToArray();
+        public Flange[] GetFlanges() => new[] { flange ?? (flange = new Flange(this)) };
+        private Flange flange;
+    }
+
+    /// <summary>The mounting point of a mechanism where tools are attached.</summary>
+    public partial class Flange
+    {
+        internal Flange(Mechanism mechanism) { Mechanism = mechanism; }
+        public Mechanism Mechanism { get; }
+        public List<GraphicComponent> Children { get; } = new List<GraphicComponent>();
+        public void Attach(GraphicComponent child, bool mount) { if (!Children.Contains(child)) Children.Add(child); }
+    }
+
+    public abstract partial class RsInstructionDescription : ProjectObject { }
+
+    public partial class RsActionInstructionDescription
+    {
+        public string InformationText { get; set; }
+        public RsInstructionTemplate ActiveTemplate { get; set; }
+    }
+
+    public partial class ConveyorLayout
+    {
+        public List<ConveyorConnection> ConveyorConnections { get; } = new List<ConveyorConnection>();
+    }
+
+    /// <summary>A controller's connection to a conveyor, with its synchronisation offset.</summary>
+    public partial class ConveyorConnection
+    {
+        public RsIrc5Controller Controller { get; set; }
+        public Matrix4 Offset { get; set; } = Matrix4.Identity;
+    }
+
+    public static partial class Simulator
+    {
+        public static void Start() { State = SimulationState.Running; StateChanged?.Invoke(null, EventArgs.Empty); }
+        public static void Stop() { State = SimulationState.Stopped; StateChanged?.Invoke(null, EventArgs.Empty); }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
+{
+    public enum SnapMode { None, Part, Object, Edge, Surface }
+
+    public partial class GraphicPicker
+    {
+        public SelectionModes SelectionMode { get; set; } = SelectionModes.Part;
+        public SnapMode SnapMode { get; set; }
+        public System.Drawing.Color SelectionColor { get; set; } = System.Drawing.Color.Yellow;
+    }
+
+    public partial class NumericTextBox
+    {
+        public System.Windows.Forms.ErrorProvider ErrorProviderControl { get; set; }
+        public string ExpressionErrorString { get; set; }
+        public string MaxValueErrorString { get; set; }
+        public string MinValueErrorString { get; set; }
+        public string LabelText { get; set; }
+        public bool ShowLabel { get; set; }
+        public double StepSize { get; set; } = 1;
+        public bool UserEdited { get; set; }
+        public BuiltinQuantity Quantity { get; set; }
+    }
+
+    public partial class NumericTextBoxArray
+    {
+        public System.Windows.Forms.ErrorProvider ErrorProviderControl { get; set; }
+        public string ExpressionErrorString { get; set; }
+        public string MaxValueErrorString { get; set; }
+        public string MinValueErrorString { get; set; }
+        public string LabelText { get; set; }
+        public BuiltinQuantity LabelQuantity { get; set; }
+        public bool ReadOnly { get; set; }
+        public bool ShowLabel { get; set; }
+        public bool VerticalLayout { get; set; }
+        public event EventHandler ValueChanged;
+        internal void OnValueChanged() => ValueChanged?.Invoke(this, EventArgs.Empty);
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    public partial class ExecuteCommandEventArgs { public string Id => CommandId; }
+    public partial class UpdateCommandUIEventArgs { public string Id => CommandId; }
+
+    /// <summary>A ribbon button, as the add-in finds it in its groups.</summary>
+    public partial class RibbonButton : CommandBarButton
+    {
+        public RibbonButton(string id, string caption) : base(id, caption) { }
+    }
+
+    public partial class CommandBarButton
+    {
+        public bool DefaultEnabled { get; set; } = true;
+        public System.Drawing.Image LargeImage { get; set; }
+    }
+
+    /// <summary>The context menu that the host shows for a kind of object.</summary>
+    public partial class CommandBarContextPopup : CommandBarPopup
+    {
+        public CommandBarContextPopup(string id) : base(id) { }
+    }
+
+    public abstract partial class Window
+    {
+        public event EventHandler VisibleChanged;
+        private bool visible = true;
+        public bool VisibleLocked { get; set; }
+        internal void OnVisibleChanged() => VisibleChanged?.Invoke(this, EventArgs.Empty);
+    }
+
+    public partial class ToolWindow : IDisposable
+    {
+        public ToolWindow(object id, System.Windows.Forms.Control control, string caption) : this(id as string ?? id?.ToString(), control, caption) { }
+        public bool ActiveTab { get; set; }
+        /// <summary>Docks the window as a tab beside another.</summary>
+        public void DockTabbed(Window other) { UIEnvironment.Windows.AddTabbed(this, other); }
+        public void Dispose() { Close(); Control?.Dispose(); }
+    }
+
+    public static partial class UIEnvironment
+    {
+        private static readonly Dictionary<Type, CommandBarContextPopup> contextMenus = new Dictionary<Type, CommandBarContextPopup>();
+        public static CommandBarContextPopup GetContextMenu(Type type) => contextMenus.TryGetValue(type, out var m) ? m : contextMenus[type] = new CommandBarContextPopup("ContextMenu" + type.Name);
+        /// <summary>The text shown in the notification area of the graphics view; null when hidden.</summary>
+        public static string NotificationText { get; private set; }
+        public static void ShowNotificationArea(System.Drawing.Image icon, string text, EventHandler close, string helpKey) => NotificationText = text;
+        public static void HideNotificationArea() => NotificationText = null;
+    }
+
+    /// <summary>A library file's information: its name and preview picture.</summary>
+    public partial class DocumentInfo
+    {
+        public string FileName { get; private set; }
+        public string Name => System.IO.Path.GetFileNameWithoutExtension(FileName);
+        public System.Drawing.Image Preview { get; private set; }
+        public static DocumentInfo FromFile(string file) => new DocumentInfo { FileName = file, Preview = new System.Drawing.Bitmap(32, 32) };
+    }
+}
+
+namespace RobotStudio.API.Internal
+{
+    public enum ApiControllerConnectionState { Initializing, Connected, Disconnected }
+
+    public partial class ControllerConnection
+    {
+        public ApiControllerConnectionState State { get; set; } = ApiControllerConnectionState.Connected;
+    }
+
+    /// <summary>The arguments of a routine call, as a project object.</summary>
+    public partial class RoutineArgumentList : DRAVEVIO.Robotics.RobotStudio.ProjectObject { }
+
+    public static partial class ArgumentListFormatter
+    {
+        /// <summary>"Name := value" of each enabled argument, comma separated.</summary>
+        public static string GetFormattedArgumentList(RsInstruction instruction, object options) =>
+            string.Join(", ", instruction.InstructionArguments.Where(a => a.Enabled).Select(a => a.Name + ":=" + a.Value));
+    }
+}
+
+namespace DRAVEVIO.Robotics.Math
+{
+    public partial struct Vector4
+    {
+        public Vector4(double x, double y, double z) : this(x, y, z, 0) { }
+        /// <summary>Scales x, y, z to unit length (w is kept).</summary>
+        public void Normalize() { double l = System.Math.Sqrt(x * x + y * y + z * z); if (l > 0) { x /= l; y /= l; z /= l; } }
+    }
+
+    public partial struct Quaternion
+    {
+        /// <summary>The rotation as Euler angles about X, then Y, then Z (radians).</summary>
+        public Vector3 EulerXYZ
+        {
+            get => new Matrix4(new Vector3(), this).EulerZYX;
+            set { var m = new Matrix4(new Vector3(), value); this = m.Quaternion; }
+        }
+    }
+
+    public partial struct Vector3
+    {
+        /// <summary>A direction given in one frame, expressed in another (no translation).</summary>
+        public Vector3 TransformVector(Matrix4 from, Matrix4 to) => TransformPoint(from, to) - new Vector3().TransformPoint(from, to);
+    }
+}
