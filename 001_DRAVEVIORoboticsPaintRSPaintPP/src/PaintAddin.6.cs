@@ -273,7 +273,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                         PpBrowser p = browserWindow;
                         if (p.TabCtrl.TabPages.ContainsKey(Cinfo.ShortName))
                         {
-                            MultiSelectionTreeView t = (((UserControl)p.TabCtrl.TabPages[Cinfo.ShortName].Controls[0]) as MultiSelectionTreeView);
+                            MultiSelectionTreeView t = (p.TabCtrl.TabPages[Cinfo.ShortName].Controls[0] as MultiSelectionTreeView);
                             // The expanded IDs are read before the Clear below, since clearing
                             // removes the nodes they are read from.
                             dict.Add(t, t.GetExpandedNodeIDs());

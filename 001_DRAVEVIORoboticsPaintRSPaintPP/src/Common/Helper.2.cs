@@ -27,6 +27,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain; 
+using String = System.String;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using System.Linq;

@@ -643,7 +643,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     RsInstructionArgument toPoolArg = null;
                     // Both ref variables start as null, so a missing argument leaves them null and
                     // the checks below skip it.
-                    inst.InstructionArguments.TryGetInstructionArgument("WObj", ref wobjArg);
+                    inst.InstructionArguments.TryGetInstructionArgument("WObj", out wobjArg);
                     inst.InstructionArguments.TryGetInstructionArgument("ToPoint", ref toPoolArg);
                     if (wobjArg != null)
                         wobjArg.Value = conveyorWorkobjectName.DisplayName;

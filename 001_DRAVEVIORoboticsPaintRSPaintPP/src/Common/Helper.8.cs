@@ -22,6 +22,7 @@ using DRAVEVIO.Robotics.RobotStudio.UI;
 
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
+using String = System.String;
 
 
 using DRAVEVIO.Robotics.Math;

@@ -87,8 +87,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
                 if (_InstructionSelected != null)
                 {
                     RsPathProcedure _RsSelectedProcedure = _InstructionSelected.Parent as RsPathProcedure;
-                    List<RsInstruction> _ListInstructionsTypePaintL = _SelectedInstructionCollection.OfType<NodePaintL>().Select(node => node.RsInstruction).ToList();
-                    List<RsInstruction> _ListInstructionsTypeSetBrush = _SelectedInstructionCollection.OfType<NodeSetBrush>().Select(node => node.RsInstruction).ToList();
+                    List<RsInstruction> _ListInstructionsTypePaintL = _SelectedInstructionCollection.OfType<NodePaintL>().Select(node => (RsInstruction)node.RsInstruction).ToList();
+                    List<RsInstruction> _ListInstructionsTypeSetBrush = _SelectedInstructionCollection.OfType<NodeSetBrush>().Select(node => (RsInstruction)node.RsInstruction).ToList();
                     List<RsInstruction> _ListSelectedInstructions = _ListInstructionsTypePaintL.Concat(_ListInstructionsTypeSetBrush).ToList();
                     // Intersect walks the procedure's instruction list and keeps those present in
                     // the selection, so the copy follows program order and drops duplicates as

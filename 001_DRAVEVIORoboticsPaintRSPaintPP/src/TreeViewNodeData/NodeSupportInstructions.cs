@@ -171,7 +171,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
             ToolStripMenuItem sendermenu = sender as ToolStripMenuItem;
             RsTask rsTask = (((this.Parent as NodeProcedure).RsProcedure).Parent as RsTask);
-            RsProcedure rsproc = (this.Parent as NodeProcedure).RsProcedure;
+            RsPathProcedure rsproc = (this.Parent as NodeProcedure).RsProcedure;
             LgTask lgTask = new LgTask(rsTask);
             // The clicked submenu item's Text, the path procedure's display name, is the name
             // given to the new call instruction.
@@ -198,7 +198,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             }
             else
             {
-                RsTask rsTask = ActiveProject as RsTask;
+                RsTask rsTask = (ActiveProject as Station).ActiveTask;
 
                 // The first instruction is read before the branches below, because each branch
                 // that must put inst at the very front needs it.

@@ -57,7 +57,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             finally
             {
                 CommonFunctions.ModeSelection = SelectionModes.Assembly;
-                Station.UpdateGraphics(true);
+                Station.ActiveStation.UpdateGraphics(true);
                 ThreadedProgressPane.StopProgressBar();
             }
         }

@@ -174,8 +174,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 				lblWorkpiece.Text = ResManager.GetString("L_WORKPIECE");
 				label2.Text = ResManager.GetString("L_PROGRAMNAME");
 				label4.Text = ResManager.GetString("L_BRUSHSPECIFICATION");
-				UIHelper.DefineButton(btnCreate, UIButtonStyle.Ok);
-				UIHelper.DefineButton(btnClose, UIButtonStyle.Cancel);
+				UIHelper.DefineButton(btnCreate, (int)UIHelper.eButtonType.Create);
+				UIHelper.DefineButton(btnClose, (int)UIHelper.eButtonType.Close);
 				// Collects the numeric parts of "m<digits>" names found in the browser, in tree
 				// order.
 				ArrayList readProgramList = new ArrayList();

@@ -116,8 +116,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
                 lblWorkPiece.Text =ResManager.GetString("L_WORKPIECE");
                 lblProgramName.Text = ResManager.GetString("L_PROGRAMNAME");
                 lblBrushSpecification.Text = ResManager.GetString("L_BRUSHSPECIFICATION");
-                UIHelper.DefineButton(btnChange, UIHelper.ButtonTypes.Normal);
-                UIHelper.DefineButton(btnClose, UIHelper.ButtonTypes.Cancel);
+                UIHelper.DefineButton(btnChange, (int)UIHelper.eButtonType.Change);
+                UIHelper.DefineButton(btnClose, (int)UIHelper.eButtonType.Close);
                 hProgramNames.Clear();
 
                 path = rsControllerInfo.BaseDirectory;

@@ -25,6 +25,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
   using DRAVEVIO.Robotics.Controllers;
   using DRAVEVIO.Robotics.Controllers.Discovery;
   using DRAVEVIO.Robotics.Controllers.RapidDomain;
+  using String = System.String;
+  using View = System.Windows.Forms.View;
   using DRAVEVIO.Robotics.RobotStudio;
   using DRAVEVIO.Robotics.RobotStudio.Environment;
   using DRAVEVIO.Robotics.RobotStudio.Stations;

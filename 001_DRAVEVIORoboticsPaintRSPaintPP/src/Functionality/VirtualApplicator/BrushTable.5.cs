@@ -159,7 +159,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
         private void dgvBrushTable_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             // Checks the column
-            e.Control.ContextMenu = new ContextMenu();
+            e.Control.ContextMenu = new System.Windows.Forms.ContextMenu();
             try
             {
                 // The editing control is reused for every cell, so the filter is chosen from the

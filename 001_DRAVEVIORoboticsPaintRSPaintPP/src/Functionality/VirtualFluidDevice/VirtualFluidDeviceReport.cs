@@ -20,6 +20,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
+using String = System.String;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio.Environment;

@@ -332,7 +332,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 station = Project.ActiveProject as Station;
                 rsTask = station.ActiveTask;
                 LgTask lgTask = new LgTask(rsTask);
-                myValues = Helper.GetZoneData(lgTask);
+                myValues = new ArrayList(Helper.GetZoneData(lgTask));
                 return new TypeConverter.StandardValuesCollection(myValues);
             }
             catch (System.Exception ex)

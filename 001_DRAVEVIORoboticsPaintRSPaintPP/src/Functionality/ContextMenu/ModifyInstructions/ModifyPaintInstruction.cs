@@ -72,7 +72,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
         {
             try
             {
-                if (lgTask != null && selectedNode != null && selectedNode.Type == OLPNodeType.PaintLNode)
+                if (lgTask != null && selectedNode != null && selectedNode.Type == InstructionType.PaintL)
                 {
                     InitializeComponent();
                     Title = ResManager.GetString("Modify Instruction") + ": PaintL " + selectedNode.Text;

@@ -1704,7 +1704,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
 
         private void AppendJobs()
         {
-            Task ta = Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task ta = System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 Point menuStripLocation = new Point(0, btnAppend.Height - 1);
                 appendContextMenuStrip.Show(btnAppend, menuStripLocation, ToolStripDropDownDirection.BelowRight);

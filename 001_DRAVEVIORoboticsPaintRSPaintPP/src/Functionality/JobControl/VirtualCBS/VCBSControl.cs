@@ -183,12 +183,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                                     // ic5Ctrl stays null when no station controller has this
                                     // system name; the Tasks[0] access then throws, and the empty
                                     // catch skips the rest of the block.
-                                    Paint.RSPaintPP.Common.Helper.GetStation().Irc5Controllers.TryGetIrc5Controller(ctrl.SystemName, out ic5Ctrl);
+                                    DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.GetStation().Irc5Controllers.TryGetIrc5Controller(ctrl.SystemName, out ic5Ctrl);
                                     PaintAddin.myVc.RsVirtControllers.FindRsControllerInfo(ic5Ctrl);
                                     // Wraps the first task of the station controller and syncs it
                                     // as the valid active task.
                                     Paint.RSPaintPP.ObjectLogic.LgTask obj = new Paint.RSPaintPP.ObjectLogic.LgTask(ic5Ctrl.Tasks[0]);
-                                    Paint.RSPaintPP.Common.Helper.SyncValidActiveTask(obj);
+                                    DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.SyncValidActiveTask(obj);
                                     PaintAddin.UndoStepEnd();
                                 }
                                 catch

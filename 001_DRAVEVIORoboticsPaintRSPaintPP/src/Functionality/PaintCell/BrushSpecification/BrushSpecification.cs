@@ -1043,7 +1043,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
         /// </summary>
         private void dataGridView1_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            e.Control.ContextMenu = new ContextMenu();
+            e.Control.ContextMenu = new System.Windows.Forms.ContextMenu();
             int columnIndex = ((DataGridView)sender).CurrentCell.ColumnIndex;
             // Column 3 is the speed combo: the keys allowed are digits, backspace and a decimal
             // point, and committing a drop-down choice marks the table dirty.
