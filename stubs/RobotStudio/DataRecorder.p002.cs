@@ -112,7 +112,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public partial class BuiltInDataRecorderSignals
     {
-        public ControllerSignalSource ControllerSignals { get; } = new ControllerSignalSource();
+        public BuiltInControllerSourceSignals ControllerSignals { get; } = new BuiltInControllerSourceSignals();
     }
 
     public static partial class ApiConfiguration

@@ -31,6 +31,8 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public void Deactivate() => OnDeactivate();
     }
 
+    public partial class BuiltInControllerSourceSignals : ControllerSignalSource { }
+
     public static partial class ApiConfiguration
     {
         public static string Bin32Directory => AppDomain.CurrentDomain.BaseDirectory;
@@ -365,5 +367,250 @@ namespace DRAVEVIO.Robotics.Math
     {
         /// <summary>A direction given in one frame, expressed in another (no translation).</summary>
         public Vector3 TransformVector(Matrix4 from, Matrix4 to) => TransformPoint(from, to) - new Vector3().TransformPoint(from, to);
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class RobotAxisValues
+    {
+        public RobotAxisValues() : this(new double[6]) { }
+    }
+
+    public partial class RsJointTarget
+    {
+        public void SetExternalAxes(ExternalAxisValues values, bool convertFromSI) => ExternalAxes = values.Convert(convertFromSI ? FindParent<RsTask>() : null, false);
+        /// <summary>Sets the robot axes (degrees) from the six axis fields, or from radians when convertFromSI.</summary>
+        public void SetRobotAxes(RobotAxisValues values, bool convertFromSI)
+        {
+            var v = new[] { values.Rax_1, values.Rax_2, values.Rax_3, values.Rax_4, values.Rax_5, values.Rax_6 };
+            RobotAxes = new RobotAxisValues(convertFromSI ? v.Select(a => a * 180 / System.Math.PI).ToArray() : v) { Rax_1 = v[0], Rax_2 = v[1], Rax_3 = v[2], Rax_4 = v[3], Rax_5 = v[4], Rax_6 = v[5] };
+        }
+    }
+
+    public partial class RsMoveInstruction
+    {
+        /// <summary>A joint move to a target of the task, with the task's active tool and work object.</summary>
+        internal RsMoveInstruction() { }
+
+        public RsMoveInstruction(RsTask task, string processDefinition, string processTemplate, string target)
+            : this(task, processDefinition, processTemplate, MotionType.Joint, task.ActiveWorkObject?.Name, target, task.ActiveTool?.Name) { }
+    }
+
+    public partial class RsActionInstruction
+    {
+        internal RsActionInstruction() { }
+    }
+
+    public partial class RsInstruction
+    {
+        /// <summary>A new instruction of the same kind with the same name and argument values.</summary>
+        public virtual ProjectObject Copy()
+        {
+            var copy = this is RsMoveInstruction m ? new RsMoveInstruction { MotionType = m.MotionType } : this is RsActionInstruction ? new RsActionInstruction() : new RsInstruction();
+            copy.Name = Name;
+            foreach (var a in InstructionArguments) copy.InstructionArguments.Add(new RsInstructionArgument(a.Name, a.Value) { Enabled = a.Enabled });
+            return copy;
+        }
+    }
+
+    public partial class RsRobTarget
+    {
+        public ProjectObject Copy() => new RsRobTarget { Name = Name, ModuleName = ModuleName, Local = Local, StorageType = StorageType, ExternalAxes = ExternalAxes, ConfigurationData = ConfigurationData, ConfigurationStatus = ConfigurationStatus, Frame = { Matrix = Frame.Matrix } };
+    }
+
+    public partial class RsDataDeclaration
+    {
+        /// <summary>The instructions of the task whose arguments name this data.</summary>
+        public RsInstruction[] GetReferencingInstructions() =>
+            FindParent<RsTask>()?.PathProcedures.SelectMany(p => p.Instructions).Where(i => i.InstructionArguments.Any(a => a.Value == Name)).ToArray() ?? new RsInstruction[0];
+    }
+
+    public partial class RsTask
+    {
+        /// <summary>Copies the data (path "module/name") between the station and the virtual controller; false when the station has no such data.</summary>
+        public bool SyncData(string path, SyncDirection direction, System.Collections.IList messages)
+        {
+            var data = DataDeclarations.FirstOrDefault(d => d.ModuleName + "/" + d.Name == path);
+            if (data != null) data.Synchronize = true;
+            else messages?.Add("Data " + path + " was not found in task " + Name);
+            return data != null;
+        }
+
+        /// <summary>Copies a procedure (path "module/name") between the station and the virtual controller; false when the station has no such procedure.</summary>
+        public bool SyncPathProcedure(string path, SyncDirection direction, System.Collections.IList changes, ProgressNotification progress = null)
+        {
+            var procedure = PathProcedures.FirstOrDefault(p => p.ModuleName + "/" + p.Name == path);
+            if (procedure != null) { procedure.Synchronize = true; progress?.Report(procedure.Name); }
+            return procedure != null;
+        }
+
+        /// <summary>Reads process definitions (elements with a name and process templates) and adds those the task lacks.</summary>
+        public void ImportProcessDefinitions(System.Xml.XmlReader reader)
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(reader);
+            foreach (System.Xml.XmlElement e in doc.GetElementsByTagName("ProcessDefinition"))
+            {
+                string name = e.GetAttribute("name");
+                if (name.Length == 0 || ProcessDefinitions.Exists(d => d.Name == name)) continue;
+                var definition = new RsProcessDefinition(name);
+                foreach (System.Xml.XmlElement t in e.GetElementsByTagName("ProcessTemplate")) definition.ProcessTemplates.Add(new RsProcessTemplate { Name = t.GetAttribute("name") });
+                ProcessDefinitions.Add(definition);
+            }
+        }
+
+        public RsTarget[] FindTargetsByRobTarget(string robTargetName) => Targets.Where(t => t.RobTarget?.Name == robTargetName).ToArray();
+    }
+
+    public partial class RsProcessDefinition
+    {
+        private RsProcessTemplate active;
+        public RsProcessTemplate ActiveProcessTemplate { get => active ?? ProcessTemplates.FirstOrDefault(); set => active = value; }
+    }
+
+    public partial class RsProcessTemplate
+    {
+        public MotionType ActiveMotionType { get; set; } = MotionType.Linear;
+    }
+
+    /// <summary>Reports how far a long operation has come.</summary>
+    public partial class ProgressNotification
+    {
+        public ProgressNotification(Action<string> report) { this.report = report; }
+        private readonly Action<string> report;
+        public void Report(string step) => report?.Invoke(step);
+    }
+
+    public partial class ConveyorConnection
+    {
+        public double SynchronizationSwitchOffset { get; set; }
+    }
+
+    public partial class RsTarget
+    {
+        /// <summary>Moves the task's robot to the target: true when a configuration reaches it.</summary>
+        public bool JumpTo(RsToolData tool, ConfigurationData configuration)
+        {
+            var mechanism = FindParent<RsTask>()?.Mechanism;
+            var found = mechanism?.GetAllConfigurationsAsync(this, tool).Result;
+            if (found == null || found.Length == 0) return false;
+            return mechanism.SetJointValues((found.FirstOrDefault(c => c == configuration) ?? found[0]).GetJointValues(), false);
+        }
+    }
+
+    public partial class Mechanism
+    {
+        public ConfigurationData[] GetAllConfigurations(RsTarget target, RsToolData tool, bool closest) => GetAllConfigurationsAsync(target, tool, closest).Result;
+    }
+
+    public partial class Flange
+    {
+        public void Detach(GraphicComponent child) => Children.Remove(child);
+    }
+
+    public partial class Edge
+    {
+        /// <summary>The edge's direction; an edge is straight in the stand-in.</summary>
+        public Vector3 GetTangent(Vector3 point) { var d = EndVertex.Position - StartVertex.Position; d.Normalize(); return d; }
+    }
+
+    public partial class Body
+    {
+        public ProjectObject Copy()
+        {
+            var copy = new Body { Name = Name };
+            copy.Transform.Matrix = Transform.Matrix;
+            foreach (var f in Faces)
+            {
+                var g = new Face { Name = f.Name, Color = f.Color };
+                g.Vertices.AddRange(f.Vertices); g.Normals.AddRange(f.Normals); g.TriangleIndices.AddRange(f.TriangleIndices);
+                copy.Faces.Add(g);
+            }
+            foreach (var s in Shells) { var t = new Shell { Body = copy }; foreach (var w in s.Wires) t.Wires.Add(new Wire(copy, w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position }))); copy.Shells.Add(t); }
+            return copy;
+        }
+
+        /// <summary>A wire body through the points.</summary>
+        public static Body CreatePolyLine(Vector3[] points)
+        {
+            var body = new Body(); var shell = new Shell { Body = body };
+            shell.Wires.Add(new Wire(body, points)); body.Shells.Add(shell);
+            return body;
+        }
+
+        /// <summary>One wire body made of the wires one after another.</summary>
+        public static Body JoinCurves(Wire[] wires) =>
+            CreatePolyLine(wires.SelectMany(w => w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position })).ToArray());
+    }
+
+    public partial class Part
+    {
+        public ProjectObject Copy()
+        {
+            var copy = new Part { Name = Name, Color = Color, Visible = Visible, Opacity = Opacity };
+            copy.Transform.Matrix = Transform.Matrix;
+            foreach (var b in Bodies) copy.Bodies.Add((Body)b.Copy());
+            return copy;
+        }
+    }
+
+    public partial class GraphicComponentGroup
+    {
+        public ProjectObject Copy()
+        {
+            var copy = new GraphicComponentGroup { Name = Name, Visible = Visible };
+            copy.Transform.Matrix = Transform.Matrix;
+            foreach (var gc in GraphicComponents) copy.GraphicComponents.Add((GraphicComponent)(gc is Part p ? p.Copy() : gc is GraphicComponentGroup g ? g.Copy() : gc));
+            return copy;
+        }
+
+        /// <summary>The box around the group's parts.</summary>
+        public BoundingBox GetBoundingBox(bool global)
+        {
+            var boxes = GraphicComponents.OfType<Part>().Select(p => p.GetBoundingBox(global)).Concat(GraphicComponents.OfType<GraphicComponentGroup>().Select(g => g.GetBoundingBox(global))).ToList();
+            return BoundingBox.FromPoints(boxes.SelectMany(b => new[] { b.min, b.max }));
+        }
+    }
+
+    public partial class InformationStream
+    {
+        public void UnsubscribeIOSignals(Guid subscriber) => _signals.Clear();
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
+{
+    public enum FreehandMode { Connected, Disconnected, None, Select, Jog, Flat, DisableFreehand }
+}
+
+namespace RobotStudio.API.Internal
+{
+    public static partial class ControllerHelper
+    {
+        /// <summary>The names of the task's data of a RAPID type (in the module, or visible to it when global).</summary>
+        public static string[] GetDataNamesByDataType(RsTask task, string module, string routine, string dataType, bool includeGlobal) =>
+            task.DataDeclarations.Where(d => string.Equals(d.DataType, dataType, StringComparison.OrdinalIgnoreCase) && (d.ModuleName == module || includeGlobal && !d.Local)).Select(d => d.Name).ToArray();
+    }
+
+    /// <summary>Graphic properties of objects shown in the 3D view.</summary>
+    public static partial class GfxProperties
+    {
+        public static void SetVisible(DRAVEVIO.Robotics.RobotStudio.ProjectObject obj, bool visible)
+        {
+            if (obj is GraphicComponent gc) gc.Visible = visible;
+            else if (obj is RsMoveInstruction m) m.Visible = visible;
+            else if (obj is RsPathProcedure p) p.Visible = visible;
+        }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Environment
+{
+    /// <summary>The host's progress pane text.</summary>
+    public static partial class ProgressPane
+    {
+        public static string Text { get; private set; }
+        public static void SetText(string text) => Text = text;
     }
 }

@@ -95,8 +95,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
-    public enum FreehandMode { Connected, Disconnected }
-
     public delegate void GraphicPickEventHandler(object sender, GraphicPickEventArgs e);
     public delegate void GraphicHoverEventHandler(object sender, GraphicHoverEventArgs e);
 
