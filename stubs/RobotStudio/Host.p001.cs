@@ -59,6 +59,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsTaskCollection(ProjectObject owner) : base(owner) { }
     }
 
+    public partial class RsMechanicalUnitCollection : ProjectObjectCollection<RsMechanicalUnit>
+    {
+        public RsMechanicalUnitCollection(ProjectObject owner) : base(owner) { }
+    }
+
     public partial class RsDataDeclarationCollection : ProjectObjectCollection<RsDataDeclaration>
     {
         public RsDataDeclarationCollection(ProjectObject owner) : base(owner) { }
@@ -226,7 +231,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
-    public enum SnapMode { None, Part, Object, Edge, Surface }
+    public enum SnapMode { None, Part, Object, Edge, Surface, PartGroupBody }
 
     public partial class GraphicPicker
     {
@@ -310,7 +315,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static CommandBarContextPopup GetContextMenu(Type type) => contextMenus.TryGetValue(type, out var m) ? m : contextMenus[type] = new CommandBarContextPopup("ContextMenu" + type.Name);
         /// <summary>The text shown in the notification area of the graphics view; null when hidden.</summary>
         public static string NotificationText { get; private set; }
-        public static void ShowNotificationArea(System.Drawing.Image icon, string text, EventHandler close, string helpKey) => NotificationText = text;
+        public static void ShowNotificationArea(System.Drawing.Image icon, string text, CommandBarPopup helpMenu, string helpKey) => NotificationText = text;
         public static void HideNotificationArea() => NotificationText = null;
     }
 
@@ -540,8 +545,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
 
         /// <summary>One wire body made of the wires one after another.</summary>
-        public static Body JoinCurves(Wire[] wires) =>
-            CreatePolyLine(wires.SelectMany(w => w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position })).ToArray());
+        public static Body[] JoinCurves(Wire[] wires) => new[] {
+            CreatePolyLine(wires.SelectMany(w => w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position })).ToArray()) };
     }
 
     public partial class Part
@@ -612,5 +617,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     {
         public static string Text { get; private set; }
         public static void SetText(string text) => Text = text;
+        public static void OnProgress(string step) => Text = step;
     }
 }

@@ -15,8 +15,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsIrc5Controller
     {
-        public ProjectObjectCollection<RsMechanicalUnit> MechanicalUnits => mechanicalUnits ??= new ProjectObjectCollection<RsMechanicalUnit>(this);
-        private ProjectObjectCollection<RsMechanicalUnit> mechanicalUnits;
+        public RsMechanicalUnitCollection MechanicalUnits => mechanicalUnits ??= new RsMechanicalUnitCollection(this);
+        private RsMechanicalUnitCollection mechanicalUnits;
     }
 }
 

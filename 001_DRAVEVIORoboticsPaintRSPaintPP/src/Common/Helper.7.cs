@@ -644,7 +644,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     // Both ref variables start as null, so a missing argument leaves them null and
                     // the checks below skip it.
                     inst.InstructionArguments.TryGetInstructionArgument("WObj", out wobjArg);
-                    inst.InstructionArguments.TryGetInstructionArgument("ToPoint", ref toPoolArg);
+                    inst.InstructionArguments.TryGetInstructionArgument("ToPoint", out toPoolArg);
                     if (wobjArg != null)
                         wobjArg.Value = conveyorWorkobjectName.DisplayName;
                     //add the target to collection

@@ -649,7 +649,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
         static void CreateFirstStrokeinEmptyProc(PaintInstructionNode node, Dictionary<string, IList<RsInstruction>> CreatedInstructions, RsTask sourceTask = null)
         {
             NodeProcedure nodeProcedure = node as NodeProcedure;
-            NodeController _NodeController = nodeProcedure.ControllerNode as NodeController;
+            PaintSystemNode _NodeController = nodeProcedure.ControllerNode;
             PaintInstructionNode _NewStrokeNode = null;
             PpBrowser PpBrowser = PaintAddin.BrowserToolWindow.Control.Controls[0] as PpBrowser;
 

@@ -7,6 +7,18 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl
     /// </summary>
     public class SettingEditor : UserControl
     {
+        /// <summary>The setting control that hosts the editor, if any.</summary>
+        protected readonly SettingCtrl SettingControl;
+
+        public SettingEditor()
+        {
+        }
+
+        public SettingEditor(SettingCtrl settingCtrl)
+        {
+            SettingControl = settingCtrl;
+        }
+
         public delegate void TitleChangedEventHandler();
 
         public event TitleChangedEventHandler TitleChanged;

@@ -400,7 +400,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
             if (_customTreeView.SelectionList.Count > 0)
             {
-                if (_customTreeView.SelectionList[0].Type == PntPanel.PanelNodeType.Workpieces && e.Button == MouseButtons.Right)
+                if (_customTreeView.SelectionList[0].Type == PntPanel.PanelNodeType.WorkPieces && e.Button == MouseButtons.Right)
                 {
                     cntxtMenuWorkpieces.Show(_panelTreeView, point);
                 }

@@ -322,7 +322,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             {
                 command.Execute();
 
-                SortedDictionary<object, UIWindow> windows = UIEnvironment.Windows;
+                WindowCollection windows = UIEnvironment.Windows;
                 Control toolControlWin = UIEnvironment.Windows["ToolControlWindow"].Control;
                 if (toolControlWin != null)
                 {

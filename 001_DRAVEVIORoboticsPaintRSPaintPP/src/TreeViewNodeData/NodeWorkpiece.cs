@@ -471,7 +471,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         {
             // Only a Workpieces parent is accepted; any other parent leaves the node without text,
             // tree parent or PanelCollection.
-            if (parent.Type == PanelNodeType.Workpieces)
+            if (parent.Type == PanelNodeType.WorkPieces)
             {
                 // Text is set before the parent's Add, so the parent sees the name when it decides
                 // whether to accept the node.

@@ -1198,7 +1198,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 						foreach (String eventID in theEventNode)
 						{
 							String eventNode = eventID;
-							ProjectRepository pr = Project.ActiveProject;
+							Project pr = Project.ActiveProject;
 							NodeSetBrush theEventNode1 = (NodeSetBrush)Helper.GetNodeFromUniqueId(eventNode);
 							RsActionInstruction actionInstr = (RsActionInstruction)Helper.GetRsInstruction(theEventNode1);
 
@@ -1371,7 +1371,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			// errorProvider3
 			// 
 			this.errorProvider3.BlinkStyle = System.Windows.Forms.ErrorBlinkStyle.NeverBlink;
-			this.errorProvider3.ContainerControl = this.dzUpDown;
+			this.errorProvider3.ContainerControl = this;
 			// 
 			// dzUpDown
 			// 
@@ -1400,7 +1400,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			// errorProvider1
 			// 
 			this.errorProvider1.BlinkStyle = System.Windows.Forms.ErrorBlinkStyle.NeverBlink;
-			this.errorProvider1.ContainerControl = this.dxUpDown;
+			this.errorProvider1.ContainerControl = this;
 			// 
 			// dxUpDown
 			// 
@@ -1429,7 +1429,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			// errorProvider2
 			// 
 			this.errorProvider2.BlinkStyle = System.Windows.Forms.ErrorBlinkStyle.NeverBlink;
-			this.errorProvider2.ContainerControl = this.dyUpDown;
+			this.errorProvider2.ContainerControl = this;
 			// 
 			// dyUpDown
 			// 

@@ -171,6 +171,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             /// Invalid brush table license.
             /// </summary>
             Invalid = 1 /* No license */     
+            , NoLicense = 2, Purchased = 3, Premium = 4
         }
 
         /// <summary>
@@ -1072,7 +1073,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             SaveCalculatedBrushTableForm saveCalculatedBT = new SaveCalculatedBrushTableForm(this);
             saveCalculatedBT.ShowDialog();
 
-            if (saveCalculatedBT.Result == SaveCalculatedBrushTableForm.SaveBrushTableResult.OK)
+            if (saveCalculatedBT.Result == SaveCalculatedBrushTableForm.SaveBrushTableResult.SAVE)
             {
                 if (saveCalculatedBT.TableNumber != -1)
                 {

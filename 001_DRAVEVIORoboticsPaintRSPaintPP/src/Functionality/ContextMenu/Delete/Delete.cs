@@ -277,7 +277,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
             ppbrowser = PaintAddin.browserWindow;
             if (paintEvent != null)
             {
-                NodeController controller = paintEvent.ControllerNode;
+                PaintSystemNode controller = paintEvent.ControllerNode;
                 try
                 {
                     GraphicPicker graphicPicker = GraphicControl.ActiveGraphicControl.Picker;
@@ -540,7 +540,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                 ppbrowser = PaintAddin.browserWindow;
                 if (CPprocedureNode != null)
                 {
-                    NodeController controller = CPprocedureNode.ControllerNode;
+                    PaintSystemNode controller = CPprocedureNode.ControllerNode;
                     try
                     {
                         ArrayList instrList = new ArrayList();
@@ -639,7 +639,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
 
                     try
                     {
-                        PaintInstructionNode controllerNode = paintInst.ControllerNode;
+                        PaintSystemNode controllerNode = paintInst.ControllerNode;
                         ppbrowser = PaintAddin.browserWindow;
                         if (paintInst != null)
                         {

@@ -276,7 +276,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 station = Project.ActiveProject as Station;
                 rsTask = station.ActiveTask;
                 LgTask lgTask = new LgTask(rsTask);
-                myValues = Helper.GetSpeedData(lgTask);
+                myValues = new ArrayList(Helper.GetSpeedData(lgTask));
                 // Wraps the helper's list in the collection type the grid expects, keeping the
                 // order the helper produced.
                 return new TypeConverter.StandardValuesCollection(myValues);

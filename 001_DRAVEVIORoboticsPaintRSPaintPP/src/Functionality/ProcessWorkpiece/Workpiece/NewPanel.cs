@@ -1247,7 +1247,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                     return false;
                 }
                 ReadOnlyCollection<Vector3> vertices = new ReadOnlyCollection<Vector3>(meshModel.GetVerticesInWorld()); // Get Vertices from the list of parts selected
-                BoundingBox.CalculateMinVolumeBoundingBox(vertices, out trans, out ori, out minCorner, out maxCorner); // Calculate center transform, orientation, min and max corners of the minimum volume bounding box around the parts
+                DRAVEVIO.Robotics.RobotStudioPaint.Process.BoundingBox.CalculateMinVolumeBoundingBox(vertices, out trans, out ori, out minCorner, out maxCorner); // Calculate center transform, orientation, min and max corners of the minimum volume bounding box around the parts
                 return CreateEnvelope(trans, ori, minCorner, maxCorner, _envelopeString); // Creating Envelope around the Minimum volume bounding box
             }
             catch
