@@ -443,7 +443,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
 
         /// <summary>Copies a procedure (path "module/name") between the station and the virtual controller; false when the station has no such procedure.</summary>
-        public bool SyncPathProcedure(string path, SyncDirection direction, System.Collections.IList changes, ProgressNotification progress = null)
+        public bool SyncPathProcedure(string path, SyncDirection direction, System.Collections.IList changes, ProgressNotification progress = null, double progressStart = 0, double progressEnd = 1)
         {
             var procedure = PathProcedures.FirstOrDefault(p => p.ModuleName + "/" + p.Name == path);
             if (procedure != null) { procedure.Synchronize = true; progress?.Report(procedure.Name); }

@@ -197,6 +197,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
         private DataSet rowCompareSprayPattern = new DataSet();
 
         private bool _LicenseInfoDisplayed = false;
+        private static string _ExpirationDate = string.Empty;
 
         internal DataGridView.HitTestInfo hitTestInfo;
 
@@ -483,7 +484,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                     VAClientImpl vaClient = new VAClientImpl();
                     htPaintGroup = vaClient.GetPaintGroups();
                 }
-                PaintSpecificationController paintSpecificationObj = PaintAddin.paintSpecificationObj;
+                PaintSpecifications paintSpecificationObj = PaintAddin.paintSpecificationObj;
                 foreach (PaintSpecification paintSpecificationInfo in paintSpecificationObj.ListPaintSpecification)
                 {
                     // A repeated paint name gets its number appended. For example, two

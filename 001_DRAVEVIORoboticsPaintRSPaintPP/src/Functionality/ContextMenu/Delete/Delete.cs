@@ -709,7 +709,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                         // a detached tree node no longer has a NextNode.
                         if ((paintInst.NextNode is NodeSetBrush))
                             ins1 = Helper.GetRsInstruction(paintNode.NextNode as PaintInstructionNode);
-                        PaintInstructionNode controllerNode = paintInst.ControllerNode;
+                        PaintSystemNode controllerNode = paintInst.ControllerNode;
                         // The preceding SetBrush nodes are collected before DeleteInstruction
                         // detaches the PaintL, for the same reason: once the node is detached, its
                         // siblings can no longer be reached from it.
