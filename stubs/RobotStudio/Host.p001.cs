@@ -396,8 +396,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class RsMoveInstruction
     {
         /// <summary>A joint move to a target of the task, with the task's active tool and work object.</summary>
-        internal RsMoveInstruction() { }
-
         public RsMoveInstruction(RsTask task, string processDefinition, string processTemplate, string target)
             : this(task, processDefinition, processTemplate, MotionType.Joint, task.ActiveWorkObject?.Name, target, task.ActiveTool?.Name) { }
     }
