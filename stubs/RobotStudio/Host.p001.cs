@@ -87,8 +87,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         private RsProcessDefinition activeProcessDefinition;
         public RsProcessDefinition ActiveProcessDefinition { get => activeProcessDefinition ?? ProcessDefinitions.FirstOrDefault(); set => activeProcessDefinition = value; }
-        public string EntryPoint { get; set; } = "main";
-        public bool IsMotionTask { get; set; } = true;
         public bool Simulate { get; set; } = true;
         public bool Visible { get; set; } = true;
         public static bool IsValidRapidName(string name) => !string.IsNullOrEmpty(name) && name.Length <= 32 && char.IsLetter(name[0]) && name.All(c => char.IsLetterOrDigit(c) || c == '_');
