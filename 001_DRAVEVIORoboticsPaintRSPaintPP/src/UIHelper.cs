@@ -502,11 +502,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
             Color themecolor = UIEnvironment.VisualStyle.GetThemeColor(ThemeColor.ColorModelessDialogBackground);
             if (UIEnvironment.VisualStyle.Theme == Theme.Dark)
                 themecolor = UIEnvironment.VisualStyle.GetThemeColor(ThemeColor.ColorBackground);
+            // WPF (PresentationCore) is missing under Mono; the WPF colour is made in a local function so that only it fails there.
+            try { MediaColor(); } catch (System.IO.FileNotFoundException) { }
+            void MediaColor() {
             System.Windows.Media.Color backgroundColor = new System.Windows.Media.Color();
             backgroundColor.A = themecolor.A;
             backgroundColor.R = themecolor.R;
             backgroundColor.G = themecolor.G;
             backgroundColor.B = themecolor.B;
+            }
 
             // The value returned is the System.Drawing colour read from the theme.
             return themecolor;

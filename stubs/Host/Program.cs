@@ -41,6 +41,10 @@ namespace HostExample
             task.ActiveTool = tool;
             controller.Tasks.Add(task);
             station.Irc5Controllers.Add(controller);
+            var robot = new Mechanism { Name = "PaintRobot", MechanismType = MechanismType.Robot };
+            station.GraphicComponents.Add(robot);
+            task.Mechanism = robot;
+            controller.MechanicalUnits.Add(new RsMechanicalUnit { Name = "ROB_1", Mechanism = robot, Task = task });
             station.ActiveTask = task;
             var box = new Part { Name = "Box" };
             box.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(1, 0, 0)), new Vector3(0.5, 0.4, 0.3)));

@@ -253,7 +253,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public static object GetDefaultValue(string category, string name) => defaults.TryGetValue(category + "/" + name, out var v) ? v : null;
         public static void SetValue(string category, string name, object value) => values[category + "/" + name] = value;
         public static void SetDefaultValue(string category, string name, object value) => defaults[category + "/" + name] = value;
-        public static string Language { get; set; } = "en";
+        public static string Language { get; set; } = "en-US";
         public static void Save() { }
     }
 

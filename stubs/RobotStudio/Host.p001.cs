@@ -71,8 +71,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsIrc5Controller
     {
-        /// <summary>The folder of the controller's system (its HOME, config files).</summary>
-        public string SystemPath { get; set; }
+        private string systemPath;
+        /// <summary>The folder of the controller's system (its HOME, config files): by default where the virtual controller keeps it.</summary>
+        public string SystemPath
+        {
+            get => systemPath ?? System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("DRAVEVIO_CONTROLLERS") ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "DRAVEVIO.Controllers"), SystemId.Trim('{', '}'));
+            set => systemPath = value;
+        }
         public global::RobotStudio.API.Internal.ControllerConnection ControllerConnection { get; } = new global::RobotStudio.API.Internal.ControllerConnection();
     }
 
@@ -329,11 +334,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
 namespace RobotStudio.API.Internal
 {
-    public enum ApiControllerConnectionState { Initializing, Connected, Disconnected }
+    /// <summary>Connected is an online real controller; a station's own virtual controller is Virtual.</summary>
+    public enum ApiControllerConnectionState { Initializing, Connected, Virtual }
 
     public partial class ControllerConnection
     {
-        public ApiControllerConnectionState State { get; set; } = ApiControllerConnectionState.Connected;
+        public ApiControllerConnectionState State { get; set; } = ApiControllerConnectionState.Virtual;
     }
 
     /// <summary>The arguments of a routine call, as a project object.</summary>

@@ -6,7 +6,7 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum SystemState { Unknown, Idle, Starting, Started, Running, Run, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController, Corrupt }
+    public enum SystemState { Unknown, Idle, Starting, Started, Running, Run = Running, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController, Corrupt }
 
     public partial class RsIrc5Controller
     {

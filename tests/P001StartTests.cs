@@ -1,0 +1,85 @@
+using System.Linq;
+using System.Reflection;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Paint.RSPaintPP;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using Xunit;
+
+[Collection("Station")]
+public class P001StartTests
+{
+    // The host example's station: one running paint controller (task T_ROB1 with a robot, wobj1, tool1) and a box.
+    static Station NewStation()
+    {
+        var station = new Station { Name = "Example station" };
+        var controller = new RsIrc5Controller { Name = "PaintController", SystemState = SystemState.Running };
+        var task = new RsTask { Name = "T_ROB1" };
+        var wobj = new RsWorkObject { Name = "wobj1" };
+        var tool = new RsToolData { Name = "tool1" };
+        task.DataDeclarations.Add(wobj);
+        task.DataDeclarations.Add(tool);
+        task.ActiveWorkObject = wobj;
+        task.ActiveTool = tool;
+        controller.Tasks.Add(task);
+        station.Irc5Controllers.Add(controller);
+        var robot = new Mechanism { Name = "PaintRobot", MechanismType = MechanismType.Robot };
+        station.GraphicComponents.Add(robot);
+        task.Mechanism = robot;
+        controller.MechanicalUnits.Add(new RsMechanicalUnit { Name = "ROB_1", Mechanism = robot, Task = task });
+        station.ActiveTask = task;
+        var box = new Part { Name = "Box" };
+        box.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(1, 0, 0)), new Vector3(0.5, 0.4, 0.3)));
+        station.GraphicComponents.Add(box);
+        Project.ActiveProject = station;
+        return station;
+    }
+
+    static object Call(PaintAddin addIn, string name) =>
+        typeof(PaintAddin).GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(addIn, null);
+
+    [Fact]
+    public void ActivationStopsAtTheLicenceCheck()
+    {
+        NewStation();
+        var addIn = new PaintAddin();
+        addIn.OnLoad();
+        Assert.True(addIn.CanActivate(out _));
+        Assert.False(addIn.OnActivate());
+        Assert.DoesNotContain(UIEnvironment.RibbonTabs, t => t.Id == TabPaintingDef.Rbn_Path_ID);
+    }
+
+    [Fact]
+    public void BehindTheCheckTheRibbonAndWindowsOpenAndACommandReachesItsHandler()
+    {
+        NewStation();
+        var addIn = new PaintAddin();
+        // The steps of OnActivate after the licence check.
+        Assert.True((bool)Call(addIn, "OpenProcessPac"));
+        PaintAddin.PpPreferences = new DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPreference.PaintPreferences();
+        Call(addIn, "LoadPaintTemplates");
+        Call(addIn, "LoadDefaultPaintSpecification");
+        PaintAddin.AddPanelToolWindow();
+        PaintAddin.tabPaintingPP.InitAdditionalTabs();
+        addIn.LoadPaintProgramIfExists();
+
+        foreach (var (id, caption) in new[] { (TabPaintingDef.Rbn_ID, "Painting"), (TabPaintingDef.Rbn_Path_ID, "Paint Path"), (TabPaintingDef.Rbn_Panel_ID, "Paint Panel") })
+        {
+            var tab = UIEnvironment.RibbonTabs[id];
+            Assert.Equal(caption, tab.Caption);
+            Assert.All(tab.Groups, g => Assert.NotEmpty(g.Controls));
+        }
+        Assert.Contains(UIEnvironment.Windows, w => w == PaintAddin.BrowserToolWindow);
+        Assert.Contains(UIEnvironment.Windows, w => w == PaintAddin.PanelToolWindow);
+
+        var newProgram = (CommandBarButton)UIEnvironment.RibbonTabs[TabPaintingDef.Rbn_ID].Groups[TabPaintingDef.Rbn_PaintProgramGroup_ID].Controls[TabPaintingDef.Rbn_PaintProgram_New_ID];
+        newProgram.Execute();
+        System.Console.WriteLine(string.Join("\n", Logger.Messages.Select(m => m.Text)));
+        Assert.IsType<NewProgram>(PaintAddin.PropertiesToolWindow.SettingEditor);
+        Assert.False(((CommandBarButton)UIEnvironment.RibbonTabs[TabPaintingDef.Rbn_ID].Groups[TabPaintingDef.Rbn_ProductionGroup_ID].Controls[TabPaintingDef.Rbn_Production_ConveyorSimulation_ID]).Enabled);
+        PaintAddin.tabPaintingPP.UninitTab();
+    }
+}
