@@ -77,7 +77,6 @@ public class P001StartTests
 
         var newProgram = (CommandBarButton)UIEnvironment.RibbonTabs[TabPaintingDef.Rbn_ID].Groups[TabPaintingDef.Rbn_PaintProgramGroup_ID].Controls[TabPaintingDef.Rbn_PaintProgram_New_ID];
         newProgram.Execute();
-        System.Console.WriteLine(string.Join("\n", Logger.Messages.Select(m => m.Text)));
         Assert.IsType<NewProgram>(PaintAddin.PropertiesToolWindow.SettingEditor);
         Assert.False(((CommandBarButton)UIEnvironment.RibbonTabs[TabPaintingDef.Rbn_ID].Groups[TabPaintingDef.Rbn_ProductionGroup_ID].Controls[TabPaintingDef.Rbn_Production_ConveyorSimulation_ID]).Enabled);
         PaintAddin.tabPaintingPP.UninitTab();

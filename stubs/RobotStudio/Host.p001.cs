@@ -69,13 +69,22 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsDataDeclarationCollection(ProjectObject owner) : base(owner) { }
     }
 
+    /// <summary>The colours that show brush numbers 0 to 15 along painted paths: the host's default palette until set.</summary>
+    public partial class BrushColorCollection
+    {
+        public BrushColorCollection()
+        {
+            for (int i = 0; i < 16; i++) Add(System.Drawing.Color.FromArgb(255, (i * 97) % 256, (i * 53 + 80) % 256, (i * 151 + 160) % 256));
+        }
+    }
+
     public partial class RsIrc5Controller
     {
         private string systemPath;
-        /// <summary>The folder of the controller's system (its HOME, config files): by default where the virtual controller keeps it.</summary>
+        /// <summary>The folder of the controller's system (its HOME, config files), named after the controller; by default in the temp folder.</summary>
         public string SystemPath
         {
-            get => systemPath ?? System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("DRAVEVIO_CONTROLLERS") ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "DRAVEVIO.Controllers"), SystemId.Trim('{', '}'));
+            get => systemPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "DRAVEVIO.Systems", Name);
             set => systemPath = value;
         }
         public global::RobotStudio.API.Internal.ControllerConnection ControllerConnection { get; } = new global::RobotStudio.API.Internal.ControllerConnection();
