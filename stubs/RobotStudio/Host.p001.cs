@@ -31,8 +31,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public void Deactivate() => OnDeactivate();
     }
 
-    public partial class BuiltInControllerSourceSignals : ControllerSignalSource { }
-
     public static partial class ApiConfiguration
     {
         public static string Bin32Directory => AppDomain.CurrentDomain.BaseDirectory;
@@ -74,20 +72,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public BrushColorCollection()
         {
-            for (int i = 0; i < 16; i++) Add(System.Drawing.Color.FromArgb(255, (i * 97) % 256, (i * 53 + 80) % 256, (i * 151 + 160) % 256));
+            for (int i = 0; i < 16; i++) this[i] = (System.Drawing.Color.FromArgb(255, (i * 97) % 256, (i * 53 + 80) % 256, (i * 151 + 160) % 256));
         }
     }
 
     public partial class RsIrc5Controller
     {
-        private string systemPath;
-        /// <summary>The folder of the controller's system (its HOME, config files), named after the controller; by default in the temp folder.</summary>
-        public string SystemPath
-        {
-            get => systemPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "DRAVEVIO.Systems", Name);
-            set => systemPath = value;
-        }
-        public global::RobotStudio.API.Internal.ControllerConnection ControllerConnection { get; } = new global::RobotStudio.API.Internal.ControllerConnection();
     }
 
     public partial class Station
@@ -106,14 +96,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public static bool IsValidRapidName(string name) => !string.IsNullOrEmpty(name) && name.Length <= 32 && char.IsLetter(name[0]) && name.All(c => char.IsLetterOrDigit(c) || c == '_');
     }
 
-    public partial class RsDataDeclaration
-    {
-        public bool Synchronize { get; set; }
-    }
-
     public partial class RsPathProcedure
     {
-        public bool Synchronize { get; set; }
         public bool ShowName { get; set; }
         public bool Visible { get; set; } = true;
     }
@@ -171,7 +155,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 var c = (Vertices[TriangleIndices[i]] + Vertices[TriangleIndices[i + 1]] + Vertices[TriangleIndices[i + 2]]) / 3;
                 double d = c.Distance(point);
-                if (d < best) { best = d; closest = c; normal = Normals[TriangleIndices[i]]; }
+                if (d < best) { best = d; closest = c; normal = (Vertices[TriangleIndices[i + 1]] - Vertices[TriangleIndices[i]]).Cross(Vertices[TriangleIndices[i + 2]] - Vertices[TriangleIndices[i]]); normal.Normalize(); }
             }
         }
     }
@@ -195,43 +179,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public GraphicComponent ToolComponent { get; set; }
     }
 
-    public partial class Mechanism
-    {
-        public event EventHandler JointValuesChanged;
-        internal void OnJointValuesChanged() => JointValuesChanged?.Invoke(this, EventArgs.Empty);
-        public List<ToolDataInfo> ToolDataInfos { get; } = new List<ToolDataInfo>();
-        public ToolDataInfo[] GetToolDataInfo() => ToolDataInfos.ToArray();
-        public Flange[] GetFlanges() => new[] { flange ?? (flange = new Flange(this)) };
-        private Flange flange;
-    }
-
-    /// <summary>The mounting point of a mechanism where tools are attached.</summary>
-    public partial class Flange
-    {
-        internal Flange(Mechanism mechanism) { Mechanism = mechanism; }
-        public Mechanism Mechanism { get; }
-        public List<GraphicComponent> Children { get; } = new List<GraphicComponent>();
-        public void Attach(GraphicComponent child, bool mount) { if (!Children.Contains(child)) Children.Add(child); }
-    }
-
     public abstract partial class RsInstructionDescription : ProjectObject { }
 
     public partial class RsActionInstructionDescription
     {
         public string InformationText { get; set; }
         public RsInstructionTemplate ActiveTemplate { get; set; }
-    }
-
-    public partial class ConveyorLayout
-    {
-        public List<ConveyorConnection> ConveyorConnections { get; } = new List<ConveyorConnection>();
-    }
-
-    /// <summary>A controller's connection to a conveyor, with its synchronisation offset.</summary>
-    public partial class ConveyorConnection
-    {
-        public RsIrc5Controller Controller { get; set; }
-        public Matrix4 Offset { get; set; } = Matrix4.Identity;
     }
 
     public static partial class Simulator
@@ -341,15 +294,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     }
 }
 
+namespace DRAVEVIO.Robotics.RobotStudio.Controllers
+{
+    public partial class ControllerConnection
+    {
+        public global::RobotStudio.API.Internal.ApiControllerConnectionState State { get; set; } = global::RobotStudio.API.Internal.ApiControllerConnectionState.Virtual;
+    }
+}
+
 namespace RobotStudio.API.Internal
 {
     /// <summary>Connected is an online real controller; a station's own virtual controller is Virtual.</summary>
     public enum ApiControllerConnectionState { Initializing, Connected, Virtual }
 
-    public partial class ControllerConnection
-    {
-        public ApiControllerConnectionState State { get; set; } = ApiControllerConnectionState.Virtual;
-    }
 
     /// <summary>The arguments of a routine call, as a project object.</summary>
     public partial class RoutineArgumentList : DRAVEVIO.Robotics.RobotStudio.ProjectObject { }
@@ -390,27 +347,8 @@ namespace DRAVEVIO.Robotics.Math
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public partial class RobotAxisValues
-    {
-        public RobotAxisValues() : this(new double[6]) { }
-    }
-
-    public partial class RsJointTarget
-    {
-        public void SetExternalAxes(ExternalAxisValues values, bool convertFromSI) => ExternalAxes = values.Convert(convertFromSI ? FindParent<RsTask>() : null, false);
-        /// <summary>Sets the robot axes (degrees) from the six axis fields, or from radians when convertFromSI.</summary>
-        public void SetRobotAxes(RobotAxisValues values, bool convertFromSI)
-        {
-            var v = new[] { values.Rax_1, values.Rax_2, values.Rax_3, values.Rax_4, values.Rax_5, values.Rax_6 };
-            RobotAxes = new RobotAxisValues(convertFromSI ? v.Select(a => a * 180 / System.Math.PI).ToArray() : v) { Rax_1 = v[0], Rax_2 = v[1], Rax_3 = v[2], Rax_4 = v[3], Rax_5 = v[4], Rax_6 = v[5] };
-        }
-    }
-
     public partial class RsMoveInstruction
     {
-        /// <summary>A joint move to a target of the task, with the task's active tool and work object.</summary>
-        public RsMoveInstruction(RsTask task, string processDefinition, string processTemplate, string target)
-            : this(task, processDefinition, processTemplate, MotionType.Joint, task.ActiveWorkObject?.Name, target, task.ActiveTool?.Name) { }
     }
 
     public partial class RsActionInstruction
@@ -461,21 +399,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return procedure != null;
         }
 
-        /// <summary>Reads process definitions (elements with a name and process templates) and adds those the task lacks.</summary>
-        public void ImportProcessDefinitions(System.Xml.XmlReader reader)
-        {
-            var doc = new System.Xml.XmlDocument();
-            doc.Load(reader);
-            foreach (System.Xml.XmlElement e in doc.GetElementsByTagName("ProcessDefinition"))
-            {
-                string name = e.GetAttribute("name");
-                if (name.Length == 0 || ProcessDefinitions.Exists(d => d.Name == name)) continue;
-                var definition = new RsProcessDefinition(name);
-                foreach (System.Xml.XmlElement t in e.GetElementsByTagName("ProcessTemplate")) definition.ProcessTemplates.Add(new RsProcessTemplate { Name = t.GetAttribute("name") });
-                ProcessDefinitions.Add(definition);
-            }
-        }
-
         public RsTarget[] FindTargetsByRobTarget(string robTargetName) => Targets.Where(t => t.RobTarget?.Name == robTargetName).ToArray();
     }
 
@@ -498,11 +421,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public void Report(string step) => report?.Invoke(step);
     }
 
-    public partial class ConveyorConnection
-    {
-        public double SynchronizationSwitchOffset { get; set; }
-    }
-
     public partial class RsTarget
     {
         /// <summary>Moves the task's robot to the target: true when a configuration reaches it.</summary>
@@ -520,11 +438,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public ConfigurationData[] GetAllConfigurations(RsTarget target, RsToolData tool, bool closest) => GetAllConfigurationsAsync(target, tool, closest).Result;
     }
 
-    public partial class Flange
-    {
-        public void Detach(GraphicComponent child) => Children.Remove(child);
-    }
-
     public partial class Edge
     {
         /// <summary>The edge's direction; an edge is straight in the stand-in.</summary>
@@ -540,7 +453,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             foreach (var f in Faces)
             {
                 var g = new Face { Name = f.Name, Color = f.Color };
-                g.Vertices.AddRange(f.Vertices); g.Normals.AddRange(f.Normals); g.TriangleIndices.AddRange(f.TriangleIndices);
+                g.Vertices.AddRange(f.Vertices); g.TriangleIndices.AddRange(f.TriangleIndices);
                 copy.Faces.Add(g);
             }
             foreach (var s in Shells) { var t = new Shell { Body = copy }; foreach (var w in s.Wires) t.Wires.Add(new Wire(copy, w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position }))); copy.Shells.Add(t); }
@@ -582,10 +495,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
 
         /// <summary>The box around the group's parts.</summary>
-        public BoundingBox GetBoundingBox(bool global)
+        public global::RobotStudio.API.BoundingBox GetBoundingBox(bool global)
         {
             var boxes = GraphicComponents.OfType<Part>().Select(p => p.GetBoundingBox(global)).Concat(GraphicComponents.OfType<GraphicComponentGroup>().Select(g => g.GetBoundingBox(global))).ToList();
-            return BoundingBox.FromPoints(boxes.SelectMany(b => new[] { b.min, b.max }));
+            return global::RobotStudio.API.BoundingBox.FromPoints(boxes.SelectMany(b => new[] { b.min, b.max }));
         }
     }
 

@@ -35,8 +35,8 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public event SavingProjectEventHandler Saving;
         public event ProjectObjectRemovedEventHandler ProjectObjectRemoved;
 
-        /// <summary>Saves the project: the Saving handlers store their data in attributes first.</summary>
-        public void Save(string fileName) { Saving?.Invoke(this, new SavingProjectEventArgs(fileName)); FileInfo = fileName; }
+        /// <summary>Before saving: the Saving handlers store their data in attributes.</summary>
+        protected void OnSaving(string fileName) => Saving?.Invoke(this, new SavingProjectEventArgs(fileName));
 
         /// <summary>Deletes an object of the project and tells the ProjectObjectRemoved handlers.</summary>
         public void Remove(ProjectObject obj) { obj.Delete(); ProjectObjectRemoved?.Invoke(this, new ProjectObjectRemovedEventArgs(obj)); }

@@ -22,13 +22,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsIrc5Controller
     {
-        public RsMechanicalUnit[] FindMechanicalUnitsByMechanism(Mechanism mechanism) => MechanicalUnits.Where(u => u.Mechanism == mechanism).ToArray();
     }
 
     public partial class RsTask
     {
-        public bool IsMotionTask => Mechanism != null;
-        public string EntryPoint { get; set; } = "main";
     }
 
     public partial class Attachment

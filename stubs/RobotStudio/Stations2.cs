@@ -8,11 +8,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public enum SystemState { Unknown, Idle, Starting, Started, Running, Run = Running, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController, Corrupt }
 
-    public partial class RsIrc5Controller
-    {
-        public SystemState SystemState { get; set; } = SystemState.Running;
-    }
-
     public partial class ExternalAxisValues
     {
         public const double NOT_USED = 9E+09;
