@@ -179,6 +179,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public GraphicComponent ToolComponent { get; set; }
     }
 
+    public partial class Mechanism
+    {
+        public event EventHandler JointValuesChanged;
+    }
+
     public abstract partial class RsInstructionDescription : ProjectObject { }
 
     public partial class RsActionInstructionDescription

@@ -75,6 +75,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             Project.UndoContext.AddUndoAction(() => jointValues = old);
             jointValues = (double[])values.Clone();
             OnChanged("JointValues");
+            JointValuesChanged?.Invoke(this, EventArgs.Empty);
             return Task.FromResult(true);
         }
 
