@@ -8,10 +8,13 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADModel.MeshModel.Controls;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workpiece;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice;
@@ -60,6 +63,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon
                 { D.Rbn_Synchronize_Station_ID, Helper.SyncToStation },
                 { D.Rbn_BrushTable_Edit_ID, ShowBrushTable },
                 { D.Rbn_Production_JobQueue_ID, Helper.ShowSettingCtrl_JobQueue },
+                { D.Rbn_Production_VirtualCBS_ID, ShowVirtualCBS },
+                { D.Rbn_Production_PaintDeposition_ID, ShowPaintDeposition },
                 { D.Rbn_Reports_CycleTime_ID, () => new CycleTimeAnalysisReport() },
                 { D.Rbn_Reports_VirtualFluidDevice_ID, ShowVirtualFluidDevice },
                 { D.Rbn_Help_ID, Helper.OpenHelp },
@@ -74,6 +79,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon
                 { D.Rbn_ModifyTargets_Flip_ID, Helper.Flip180 },
                 { D.Rbn_ModifyTargets_RotateClockwise_ID, Helper.RotateClockwise },
                 { D.Rbn_ModifyTargets_RotateCounterClockwise_ID, Helper.RotateCounterClockwise },
+                { D.ModifySyncSwitchOffset, ShowSyncOffset },
                 { D.Rbn_ModifyTargets_SprayAngle_ID, () => Helper.ModifySprayAngle(SelectedInstruction()) },
                 { D.Rbn_Import_BrowseWorkpiece_ID, ImportWorkpiece },
                 { D.Rbn_Import_SelectFromStation_ID, SelectFromStation },
@@ -219,6 +225,30 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon
             PaintAddin.panelAreaUI = new PanelArea();
             PaintAddin.IsPanelAreaOpen = true;
             ShowPanelEditor(PaintAddin.panelAreaUI);
+        }
+
+        /// <summary>The virtual CBS editor of the active system, kept in PaintAddin.cbsEditor for the browser's refresh.</summary>
+        private static void ShowVirtualCBS()
+        {
+            PaintAddin.cbsEditor = new VCBSControl(PaintAddin.RsControllerInformation);
+            PaintAddin.browserWindow.ClosePropertiesSettingEditor();
+            PaintAddin.browserWindow.ShowPropertiesSettingEditor(PaintAddin.cbsEditor, PaintAddin.cbsEditor.Size);
+        }
+
+        /// <summary>The paint deposition editor, kept in PaintAddin.ptsHandler so that saving and closing reach it.</summary>
+        private static void ShowPaintDeposition()
+        {
+            if (PaintAddin.ptsHandler == null)
+                PaintAddin.ptsHandler = new PaintDeposition();
+            PaintAddin.isPaintDepositionOpen = true;
+            PaintAddin.browserWindow.ShowAdvancePropertiesSettingEditor(PaintAddin.ptsHandler, PaintAddin.ptsHandler.Size);
+        }
+
+        /// <summary>The conveyor synchronisation offset editor, kept in PpBrowser.syncOffset.</summary>
+        private static void ShowSyncOffset()
+        {
+            PpBrowser.syncOffset = new UCSynchronizationOffset();
+            PaintAddin.browserWindow.ShowAdvancePropertiesSettingEditor(PpBrowser.syncOffset, PpBrowser.syncOffset.Size);
         }
 
         private static void ShowVirtualFluidDevice()
