@@ -13,7 +13,7 @@ using Xunit;
 public class P001StartTests
 {
     // The host example's station: one running paint controller (task T_ROB1 with a robot, wobj1, tool1) and a box.
-    static Station NewStation()
+    internal static Station NewStation()
     {
         var station = new Station { Name = "Example station" };
         var controller = new RsIrc5Controller { Name = "PaintController", SystemState = SystemState.Running };
@@ -38,7 +38,7 @@ public class P001StartTests
         return station;
     }
 
-    static object Call(PaintAddin addIn, string name) =>
+    internal static object Call(PaintAddin addIn, string name) =>
         typeof(PaintAddin).GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(addIn, null);
 
     [Fact]
@@ -79,6 +79,6 @@ public class P001StartTests
         newProgram.Execute();
         Assert.IsType<NewProgram>(PaintAddin.PropertiesToolWindow.SettingEditor);
         Assert.False(((CommandBarButton)UIEnvironment.RibbonTabs[TabPaintingDef.Rbn_ID].Groups[TabPaintingDef.Rbn_ProductionGroup_ID].Controls[TabPaintingDef.Rbn_Production_ConveyorSimulation_ID]).Enabled);
-        PaintAddin.tabPaintingPP.UninitTab();
+        PaintAddin.CloseProcessPac();
     }
 }
