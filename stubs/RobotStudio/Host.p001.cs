@@ -407,6 +407,25 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsTarget[] FindTargetsByRobTarget(string robTargetName) => Targets.Where(t => t.RobTarget?.Name == robTargetName).ToArray();
     }
 
+    public partial class RsProcessDefinitionCollection
+    {
+        /// <summary>The process definitions every task has: Move (MoveL, MoveJ, MoveC) and MoveAbs (MoveAbsJ), each with a Default template.</summary>
+        public static RsProcessDefinitionCollection CreateDefault()
+        {
+            var move = new RsProcessDefinition("Move");
+            var moveTemplate = new RsMoveInstruction().GetProcessTemplate();
+            moveTemplate.Name = "Default";
+            move.ProcessTemplates.Add(moveTemplate);
+            var moveAbs = new RsProcessDefinition("MoveAbs");
+            var absTemplate = new RsProcessTemplate { Name = "Default", ActiveMotionType = MotionType.Joint };
+            var absJ = new RsInstructionTemplate { Name = "MoveAbsJ", MotionType = MotionType.Joint };
+            absJ.ArgumentNames.AddRange(new[] { "ToJointPos", "Speed", "Zone", "Tool" });
+            absTemplate.Templates[MotionType.Joint] = absJ;
+            moveAbs.ProcessTemplates.Add(absTemplate);
+            return new RsProcessDefinitionCollection { move, moveAbs };
+        }
+    }
+
     public partial class RsProcessDefinition
     {
         private RsProcessTemplate active;

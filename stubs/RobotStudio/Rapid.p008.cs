@@ -8,7 +8,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public partial class RsTask
     {
-        public RsProcessDefinitionCollection ProcessDefinitions { get; } = new RsProcessDefinitionCollection();
+        public RsProcessDefinitionCollection ProcessDefinitions { get; } = RsProcessDefinitionCollection.CreateDefault();
 
         private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         private static bool IsIdentifier(string name) => name != null && Regex.IsMatch(name, "^[A-Za-z][A-Za-z0-9_]{0,31}$");
