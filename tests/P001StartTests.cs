@@ -35,6 +35,9 @@ public class P001StartTests
         box.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(1, 0, 0)), new Vector3(0.5, 0.4, 0.3)));
         station.GraphicComponents.Add(box);
         Project.ActiveProject = station;
+        // The host's graphics view, in a document window.
+        if (!UIEnvironment.Windows.Contains("Graphics"))
+            UIEnvironment.Windows.Add(new DocumentWindow("Graphics", new DRAVEVIO.Robotics.RobotStudio.Stations.Forms.GraphicControl(), "Station"));
         return station;
     }
 
