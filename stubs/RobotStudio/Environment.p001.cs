@@ -51,14 +51,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         }
 
         internal static void OnExecuted(CommandBarControl c) => ExecutedCommand?.Invoke(c, new ExecutedCommandEventArgs(c));
-
-        /// <summary>The reason a disabled control gives, as its tooltip shows it.</summary>
-        public static string GetDisabledReason(CommandBarButton button)
-        {
-            var e = new TrackCommandBarControlEventArgs(button.Id, button.IsEnabled);
-            TrackCommandBarControl?.Invoke(button, e);
-            return e.DisabledReason;
-        }
     }
 
     public partial class CommandBarHeader : CommandBarControl
@@ -97,20 +89,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static CommandBarButtonGroup FromID(string id) => Registry.TryGetValue(id, out var b) ? b as CommandBarButtonGroup : new CommandBarButtonGroup(id);
         public event DisplayCommandGroupEventHandler DisplayCommandGroup;
         public event CommandGroupExecuteCommandEventHandler ExecuteCommand;
-
-        /// <summary>Opens the group: the captions of its items.</summary>
-        public List<string> Display()
-        {
-            var e = new DisplayCommandGroupEventArgs();
-            DisplayCommandGroup?.Invoke(this, e);
-            _items = e.Items;
-            return _items.ConvertAll(i => i.Caption);
-        }
-
-        private List<(string Caption, object Tag, bool Checked)> _items = new List<(string, object, bool)>();
-
-        /// <summary>Picks an item of the group as the last Display gave it.</summary>
-        public void Execute(int index) => ExecuteCommand?.Invoke(this, new CommandGroupExecuteCommandEventArgs(_items[index].Tag));
     }
 
     /// <summary>What the host's open and save dialogs share; they are shown with WinForms dialogs.</summary>

@@ -37,9 +37,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
         /// <summary>Before saving: the Saving handlers store their data in attributes.</summary>
         protected void OnSaving(string fileName) => Saving?.Invoke(this, new SavingProjectEventArgs(fileName));
-
-        /// <summary>Deletes an object of the project and tells the ProjectObjectRemoved handlers.</summary>
-        public void Remove(ProjectObject obj) { obj.Delete(); ProjectObjectRemoved?.Invoke(this, new ProjectObjectRemovedEventArgs(obj)); }
     }
 }
 
@@ -79,12 +76,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public event InformationStreamEventHandler EventsAvailable;
         public void SubscribeIOSignal(Guid subscriber, string signalName) => _signals.Add(signalName);
         public void UnsubscribeIOSignal(Guid subscriber, string signalName) => _signals.Remove(signalName);
-
-        /// <summary>A signal of the controller changed value.</summary>
-        public void OnSignalChanged(string name, object value, double timestamp)
-        {
-            if (_signals.Contains(name)) EventsAvailable?.Invoke(this, new InformationStreamEventArgs(new object[] { new IOSignalChangeEvent(name, value, timestamp) }));
-        }
     }
 
     public partial class RsIrc5Controller
@@ -118,10 +109,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         public static event GraphicHoverEventHandler GraphicHover;
         public FreehandMode FreehandMode { get; set; }
         public bool SelectionHighlight { get; set; } = true;
-
-        /// <summary>The user clicks on an object at a point.</summary>
-        public static void Pick(ProjectObject obj, Vector3 position) => GraphicPick?.Invoke(GraphicControl.ActiveGraphicControl?.Picker, new GraphicPickEventArgs(obj, position));
-        public static void Hover(Vector3 position) => GraphicHover?.Invoke(GraphicControl.ActiveGraphicControl?.Picker, new GraphicHoverEventArgs(position));
     }
 
     public partial class Picker : GraphicPicker { }
