@@ -45,9 +45,10 @@ namespace DRAVEVIO.Robotics.RobotStudio
             SelectionChanged += (s, e) =>
             {
                 var now = this.ToList();
-                foreach (var o in lastItems.Except(now)) ObjectRemoved?.Invoke(this, new SelectionEventArgs(o));
-                foreach (var o in now.Except(lastItems)) ObjectAdded?.Invoke(this, new SelectionEventArgs(o));
+                var last = lastItems;
                 lastItems = now;
+                foreach (var o in last.Except(now)) ObjectRemoved?.Invoke(this, new SelectionEventArgs(o));
+                foreach (var o in now.Except(last)) ObjectAdded?.Invoke(this, new SelectionEventArgs(o));
             };
         }
     }
