@@ -38,7 +38,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public CommandBarButton(string id) : this(id, id) { }
         public static CommandBarButton FromID(string id) => Registry.TryGetValue(id, out var b) ? b as CommandBarButton : null;
         /// <summary>The enabled state that the command's UpdateCommandUI handlers give.</summary>
-        public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled }; UpdateCommandUI?.Invoke(this, u); return u.Enabled; } }
+        public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled }; UpdateCommandUI?.Invoke(this, u); UIEnvironment.OnUpdateCommandUI(this, u); return u.Enabled; } }
         public bool Checked { get; set; }
         public System.Drawing.Image Image { get; set; }
         public event ExecuteCommandEventHandler ExecuteCommand;
@@ -48,7 +48,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         {
             var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled };
             UpdateCommandUI?.Invoke(this, u);
-            if (UpdateCommandUI == null || u.Enabled) ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id));
+            UIEnvironment.OnUpdateCommandUI(this, u);
+            if ((UpdateCommandUI == null || u.Enabled) && UIEnvironment.OnExecuting(this)) { ExecuteCommand?.Invoke(this, new ExecuteCommandEventArgs(Id)); UIEnvironment.OnExecuted(this); }
         }
     }
 
@@ -90,7 +91,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public string Id { get; }
         public System.Windows.Forms.Control Control { get; set; }
         public string Caption { get; set; }
-        public bool Visible { get; set; } = true;
+        public bool Visible { get => visible; set { visible = value; OnVisibleChanged(); } }
         public object Tag { get; set; }
         public event EventHandler Closed;
         /// <summary>The ribbon tabs (by id) with which this window is shown.</summary>
@@ -186,7 +187,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     }
 
     public enum Theme { Default, Light, Dark, Black, Blue }
-    public enum ThemeColor { PortalBackground, ControlBackground, Text, DockingHotTab, DockPanelSplitter }
+    public enum ThemeColor { PortalBackground, ControlBackground, Text, DockingHotTab, DockPanelSplitter, ColorBackground, ColorModelessDialogBackground, DockedFormBackColor, ToolWindowBackground, ToolbarBorderBackground, Window, WindowBackColor }
 
     public partial class VisualStyle
     {

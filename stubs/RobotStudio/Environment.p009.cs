@@ -8,7 +8,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     /// <summary>A menu that opens at the pointer.</summary>
     public partial class CommandBarContextPopup : CommandBarPopup
     {
-        public CommandBarContextPopup(string id) : base(id) { }
         public CommandBarContextPopup() : base(null) { }
     }
 
@@ -25,11 +24,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
     public partial class CommandBarButton
     {
-        public bool DefaultEnabled { get => Enabled; set => Enabled = value; }
         public bool DefaultChecked { get => Checked; set => Checked = value; }
         public bool IsChecked => Checked;
         public bool DisplayAsCheckBox { get; set; }
-        public System.Drawing.Image LargeImage { get; set; }
     }
 
     public partial class CommandBarPopup
@@ -68,14 +65,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public void OpenDropDown() => DropDown?.Invoke(this, EventArgs.Empty);
     }
 
-    public partial class ExecuteCommandEventArgs
-    {
-        public string Id => CommandId;
-    }
-
     public partial class UpdateCommandUIEventArgs
     {
-        public string Id => CommandId;
         public string Caption { get; set; }
     }
 
@@ -85,7 +76,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public string HelpId { get; set; }
         public bool ActiveTab { get; set; }
         public bool DefaultTabVisibility { get; set; } = true;
-        public event EventHandler VisibleChanged;
         public event System.ComponentModel.CancelEventHandler Closing;
     }
 
@@ -184,14 +174,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     {
         public static StatusBar StatusBar { get; } = new StatusBar();
         public static bool BackstageVisible { get; set; }
-        private static readonly Dictionary<object, CommandBarContextPopup> contextMenus = new Dictionary<object, CommandBarContextPopup>();
-        /// <summary>The context menu the host shows for a kind of object (by type or by name); made empty on first use.</summary>
-        public static CommandBarContextPopup GetContextMenu(object key) => contextMenus.TryGetValue(key, out var m) ? m : contextMenus[key] = new CommandBarContextPopup(null);
+        private static readonly Dictionary<string, CommandBarContextPopup> namedContextMenus = new Dictionary<string, CommandBarContextPopup>();
+        /// <summary>The context menu of a kind of object, given by its type or by a name; made empty on first use.</summary>
+        public static CommandBarContextPopup GetContextMenu(object key) => key is Type type ? GetContextMenu(type)
+            : namedContextMenus.TryGetValue(key.ToString(), out var m) ? m : namedContextMenus[key.ToString()] = new CommandBarContextPopup(key.ToString());
         public static void ShowContextMenu(object[] types, int x, int y) { foreach (var t in types) GetContextMenu(t).Show(x, y); }
-        /// <summary>The message of the notification bar, or null when it is hidden.</summary>
-        public static string NotificationText { get; private set; }
         public static void ShowNotificationArea(System.Drawing.Image image, string text, string linkText, string linkId, object context = null) => NotificationText = text;
-        public static void HideNotificationArea() => NotificationText = null;
         public static void SaveWindowConfiguration(System.IO.TextWriter text)
         {
             var writer = System.Xml.XmlWriter.Create(text);

@@ -7,7 +7,7 @@ using DRAVEVIO.Robotics.Math;
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public enum MotionType { Linear, Joint, Circular, Undefined, AbsoluteJoint = Joint, Circle = Circular }
-    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device, Other, ExternalMechanicalUnit, ExternalKinematics, RobotArm, TCPRobot }
+    public enum MechanismType { Robot, Tool, ExternalAxis, Conveyor, Device, Other, ExternalMechanicalUnit, ExternalKinematics, RobotArm = Robot, IndustrialRobot = Robot, TableMechanism = ExternalAxis, TCPRobot }
 
     /// <summary>A station: the open project with its graphic components and robot controllers.</summary>
     public partial class Station : Project
@@ -15,11 +15,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Station()
         {
             GraphicComponents = new GraphicComponentCollection(this);
-            Irc5Controllers = new ProjectObjectCollection<RsIrc5Controller>(this);
+            Irc5Controllers = new RsIrc5ControllerCollection(this);
         }
         public static Station ActiveStation => ActiveProject as Station;
         public GraphicComponentCollection GraphicComponents { get; }
-        public ProjectObjectCollection<RsIrc5Controller> Irc5Controllers { get; }
+        public RsIrc5ControllerCollection Irc5Controllers { get; }
         public RsTask ActiveTask { get => _activeTask; set { _activeTask = value; ActiveTaskChanged?.Invoke(this, new ProjectObjectPropertyChangedEventArgs(this, "ActiveTask")); } }
         public event EventHandler Closed;
         public void Close() => Closed?.Invoke(this, EventArgs.Empty);

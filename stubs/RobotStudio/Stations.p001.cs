@@ -37,9 +37,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
         /// <summary>Before saving: the Saving handlers store their data in attributes.</summary>
         protected void OnSaving(string fileName) => Saving?.Invoke(this, new SavingProjectEventArgs(fileName));
-
-        /// <summary>Deletes an object of the project and tells the ProjectObjectRemoved handlers.</summary>
-        public void Remove(ProjectObject obj) { obj.Delete(); ProjectObjectRemoved?.Invoke(this, new ProjectObjectRemovedEventArgs(obj)); }
     }
 }
 
@@ -50,6 +47,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsPathProcedureCollection(ProjectObject owner) : base(owner) { }
     }
 
+    public partial class RsIrc5ControllerCollection
+    {
+        public RsIrc5ControllerCollection(ProjectObject owner) : base(owner) { }
+    }
 
     public delegate void InformationStreamEventHandler(object sender, InformationStreamEventArgs e);
 
@@ -75,12 +76,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public event InformationStreamEventHandler EventsAvailable;
         public void SubscribeIOSignal(Guid subscriber, string signalName) => _signals.Add(signalName);
         public void UnsubscribeIOSignal(Guid subscriber, string signalName) => _signals.Remove(signalName);
-
-        /// <summary>A signal of the controller changed value.</summary>
-        public void OnSignalChanged(string name, object value, double timestamp)
-        {
-            if (_signals.Contains(name)) EventsAvailable?.Invoke(this, new InformationStreamEventArgs(new object[] { new IOSignalChangeEvent(name, value, timestamp) }));
-        }
     }
 
     public partial class RsIrc5Controller
@@ -114,12 +109,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         public static event GraphicHoverEventHandler GraphicHover;
         public FreehandMode FreehandMode { get; set; }
         public bool SelectionHighlight { get; set; } = true;
-
-        /// <summary>The user clicks on an object at a point.</summary>
-        public static void Pick(ProjectObject obj, Vector3 position) => GraphicPick?.Invoke(GraphicControl.ActiveGraphicControl?.Picker, new GraphicPickEventArgs(obj, position));
-        public static void Hover(Vector3 position) => GraphicHover?.Invoke(GraphicControl.ActiveGraphicControl?.Picker, new GraphicHoverEventArgs(position));
     }
 
+    public partial class Picker : GraphicPicker { }
 
     public partial class GraphicControl
     {
@@ -135,4 +127,3 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         public bool ShowGraphicalFrame { get; set; }
     }
 }
-namespace DRAVEVIO.Robotics.RobotStudio { public enum FreehandMode { Connected, Disconnected, None, Select, Jog, Flat, DisableFreehand } }

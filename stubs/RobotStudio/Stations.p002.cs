@@ -120,6 +120,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>Writes the station's outline (controllers, tasks, components) to the file.</summary>
         public void SaveAs(string fileName)
         {
+            OnSaving(fileName);
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
             File.WriteAllLines(fileName, new[] { "Station " + Name }.Concat(Irc5Controllers.SelectMany(c => new[] { "Controller " + c.Name + " " + c.SystemId }.Concat(c.Tasks.Select(t => " Task " + t.Name))))
                 .Concat(GraphicComponents.Select(g => "Component " + g.Name)));

@@ -15,8 +15,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsIrc5Controller
     {
-        public ProjectObjectCollection<RsMechanicalUnit> MechanicalUnits => mechanicalUnits ??= new ProjectObjectCollection<RsMechanicalUnit>(this);
-        private ProjectObjectCollection<RsMechanicalUnit> mechanicalUnits;
+        public RsMechanicalUnitCollection MechanicalUnits => mechanicalUnits ??= new RsMechanicalUnitCollection(this);
+        private RsMechanicalUnitCollection mechanicalUnits;
     }
 }
 
@@ -45,9 +45,10 @@ namespace DRAVEVIO.Robotics.RobotStudio
             SelectionChanged += (s, e) =>
             {
                 var now = this.ToList();
-                foreach (var o in lastItems.Except(now)) ObjectRemoved?.Invoke(this, new SelectionEventArgs(o));
-                foreach (var o in now.Except(lastItems)) ObjectAdded?.Invoke(this, new SelectionEventArgs(o));
+                var last = lastItems;
                 lastItems = now;
+                foreach (var o in last.Except(now)) ObjectRemoved?.Invoke(this, new SelectionEventArgs(o));
+                foreach (var o in now.Except(last)) ObjectAdded?.Invoke(this, new SelectionEventArgs(o));
             };
         }
     }

@@ -35,8 +35,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public abstract partial class HostedAddInBase
     {
-        /// <summary>Asks the host to deactivate the add-in: it does so when CanDeactivate allows.</summary>
-        public void Deactivate() { if (CanDeactivate(out _)) OnDeactivate(); }
     }
 
     public partial class ProjectObjectPropertyChangedEventArgs
@@ -54,7 +52,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public partial class UndoContext
     {
-        public event EventHandler Undoing, Undone, Redoing, Redone;
+        public event EventHandler Undoing, Redoing;
     }
 }
 
@@ -77,9 +75,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Transform UCS => Transform;
         public Transform Transform => _transform ?? (_transform = new Transform(this));
         private Transform _transform;
-        public bool IsDirty { get; set; }
         public event EventHandler Saved;
-        public ProjectObject GetObjectFromUniqueId(string uniqueId) => FindObjects(o => o.UniqueId == uniqueId).FirstOrDefault();
         private IEnumerable<ProjectObject> FindObjects(Func<ProjectObject, bool> match)
         {
             var seen = new HashSet<ProjectObject>();
@@ -136,15 +132,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class Body
     {
-        /// <summary>A wire body through the points in order.</summary>
-        public static Body CreatePolyLine(Vector3[] points)
-        {
-            var body = new Body();
-            var shell = new Shell();
-            shell.Wires.Add(new Wire(body, points));
-            body.Shells.Add(shell);
-            return body;
-        }
     }
 
     public partial class Conveyor
@@ -154,12 +141,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsTask
     {
-        public RsProcessDefinition ActiveProcessDefinition { get; set; }
     }
 
     public partial class RsPathProcedure
     {
-        public bool Visible { get; set; } = true;
     }
 
     public partial class RsInstruction
@@ -199,62 +184,27 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class Shell : ProjectObject
     {
-        public Body Body => Parent as Body;
-        public IEnumerable<Face> Faces => Body?.Faces ?? Enumerable.Empty<Face>();
     }
 
     /// <summary>A closed chain of edges bounding a face.</summary>
     public partial class Loop
     {
-        public List<Coedge> Coedges { get; } = new List<Coedge>();
     }
 
     public partial class Face
     {
-        public List<Loop> Loops { get; } = new List<Loop>();
-        /// <summary>The surface normal at the mesh point nearest to a point (both in world coordinates).</summary>
-        public void GetNormalToSurface(Vector3 point, ref Vector3 normal, ref Vector3 surfacePoint)
-        {
-            var m = Body?.Transform.GlobalMatrix ?? Matrix4.Identity; double best = double.MaxValue;
-            for (int i = 0; i + 2 < TriangleIndices.Count; i += 3)
-            {
-                Vector3 a = m.MultiplyPoint(Vertices[TriangleIndices[i]]), b = m.MultiplyPoint(Vertices[TriangleIndices[i + 1]]), c = m.MultiplyPoint(Vertices[TriangleIndices[i + 2]]);
-                var center = (a + b + c) * (1.0 / 3);
-                if (center.Distance(point) >= best) continue;
-                best = center.Distance(point); surfacePoint = center;
-                normal = (b - a).Cross(c - a); normal.Normalize();
-            }
-        }
     }
 
     public partial class Edge
     {
-        public Body Body { get; internal set; }
-        /// <summary>The tangent at the edge point nearest to a point.</summary>
-        public Vector3 GetTangent(Vector3 point) => GetTangent(0.0);
     }
 
     public partial class Body
     {
-        /// <summary>A copy of the body with its faces.</summary>
-        public Body Copy()
-        {
-            var copy = new Body { Name = Name, Color = Color };
-            copy.Transform.Matrix = Transform.Matrix;
-            foreach (var f in Faces) { var nf = new Face { Name = f.Name }; nf.Vertices.AddRange(f.Vertices); nf.TriangleIndices.AddRange(f.TriangleIndices); copy.Faces.Add(nf); }
-            return copy;
-        }
     }
 
     public partial class Part
     {
-        public Part Copy()
-        {
-            var copy = new Part { Name = Name, Color = Color };
-            copy.Transform.Matrix = Transform.Matrix;
-            foreach (var b in Bodies) copy.Bodies.Add(b.Copy());
-            return copy;
-        }
     }
 
     public partial class GraphicComponent
@@ -273,12 +223,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         /// <summary>The library the group was imported from, if any.</summary>
         public GraphicComponentLibrary Library { get; set; }
-        public void DeleteGeometry() { foreach (var p in GraphicComponents.OfType<Part>()) p.DeleteGeometry(); }
-        public global::RobotStudio.API.BoundingBox GetBoundingBox(bool global)
-        {
-            var boxes = GraphicComponents.OfType<Part>().Where(p => p.HasGeometry).Select(p => p.GetBoundingBox(global)).ToList();
-            return global::RobotStudio.API.BoundingBox.FromPoints(boxes.SelectMany(b => new[] { b.min, b.max }));
-        }
     }
 
     public partial class GraphicComponentLibrary
@@ -318,26 +262,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class TemporaryGraphic
     {
-        /// <summary>The object the graphic follows.</summary>
-        public ProjectObject AttachedTo { get; private set; }
-        public void Attach(ProjectObject obj) => AttachedTo = obj;
     }
 
     public partial class Station
     {
-        public TemporaryGraphicCollection TemporaryGraphics { get; } = new TemporaryGraphicCollection();
     }
 
     public partial class ToolDataInfo
     {
-        public GraphicComponent ToolComponent { get; set; }
     }
 
     public partial class RsDataDeclaration
     {
-        /// <summary>The instructions of the task whose arguments name this data.</summary>
-        public RsInstruction[] GetReferencingInstructions() =>
-            (Parent as RsTask)?.PathProcedures.SelectMany(p => p.Instructions).Where(i => i.InstructionArguments.Any(a => a.Value == Name)).ToArray() ?? new RsInstruction[0];
     }
 
     public partial class RsPathCallInstruction
@@ -351,27 +287,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsTask
     {
-        public bool Visible { get; set; } = true;
     }
 
     public partial class RsProcessTemplate
     {
-        public MotionType ActiveMotionType { get; set; }
     }
 
-    /// <summary>What a library file holds, read without loading it.</summary>
-    public partial class DocumentInfo
-    {
-        public string FileName { get; private set; }
-        /// <summary>The library's preview image; libraries here carry none.</summary>
-        public System.Drawing.Image Preview => null;
-        /// <summary>Null for a file that is not a station library.</summary>
-        public static DocumentInfo FromFile(string path) => System.IO.File.Exists(path) && System.IO.Path.GetExtension(path).Equals(".rslib", StringComparison.OrdinalIgnoreCase) ? new DocumentInfo { FileName = path } : null;
-    }
 
     public partial class RsProcessDefinition
     {
-        public RsProcessTemplate ActiveProcessTemplate { get; set; }
     }
 
     public partial class RsTask
@@ -403,8 +327,6 @@ namespace DRAVEVIO.Robotics.Math
 {
     public partial struct Vector3
     {
-        /// <summary>The direction seen from one frame, expressed in another (no translation).</summary>
-        public Vector3 TransformVector(Matrix4 from, Matrix4 to) => to.Inverse().MultiplyVector(from.MultiplyVector(this));
     }
 }
 
@@ -429,7 +351,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
     public partial class Picker : GraphicPicker { }
 
-    public enum SnapMode { None = 0, Object = 1, Center = 2, Edge = 4, End = 8, Grid = 16 }
 
     public partial class Picker
     {
@@ -454,13 +375,6 @@ namespace RobotStudio.API.Internal
     using DRAVEVIO.Robotics.RobotStudio;
     using DRAVEVIO.Robotics.RobotStudio.Stations;
 
-    public static class ArgumentListFormatter
-    {
-        /// <summary>The enabled arguments of an instruction, as RAPID writes them ("v100, z10").</summary>
-        public static string GetFormattedArgumentList(RsInstruction instruction, object options) =>
-            string.Join(", ", instruction.InstructionArguments.Where(a => a.Enabled).Select(a => a.Value));
-    }
-
     /// <summary>Moves or copies path procedures from one task to another.</summary>
     public static class MovePathToTaskCommandHandler
     {
@@ -471,16 +385,6 @@ namespace RobotStudio.API.Internal
                 if (!copy) source.PathProcedures.Remove(path);
                 target.PathProcedures.Add(copy ? new RsPathProcedure { Name = path.Name } : path);
             }
-        }
-    }
-
-    public static class GfxProperties
-    {
-        /// <summary>Shows or hides an object in the graphics.</summary>
-        public static void SetVisible(ProjectObject obj, bool visible)
-        {
-            if (obj is GraphicComponent gc) gc.Visible = visible;
-            else if (obj is RsInstruction instruction) instruction.UIVisible = visible;
         }
     }
 }

@@ -9,9 +9,7 @@
  * jog, copy and paste select objects and run the host's command-bar buttons.
  */
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Configuration.Lib;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Event;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInstructions;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
@@ -271,7 +269,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             {
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
                 Station station = Project.ActiveProject as Station;
-                if (paintSystemNode.Type == TreeViewNodeData.SystemType.Task)
+                if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
                     if (station != null)
@@ -299,7 +297,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
                 text = "JumpHome : " + paintSystemNode.Text;
                 PaintAddin.UndoStepStart(text, false);
-                if (paintSystemNode.Type == TreeViewNodeData.SystemType.Task)
+                if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
                     RsTask rsTask = nodeTask.RsNode as RsTask;
@@ -339,7 +337,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
                 text = "JointJog : " + paintSystemNode.Text;
                 PaintAddin.UndoStepStart(text, false);
-                if (paintSystemNode.Type == TreeViewNodeData.SystemType.Task)
+                if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
                     Station station = Project.ActiveProject as Station;

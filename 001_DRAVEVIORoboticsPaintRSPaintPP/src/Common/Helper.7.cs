@@ -20,17 +20,14 @@ using System.Xml;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.AdjustPosition;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInstructions;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.MoveTargetstoConveyor;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.SprayAngle;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.UserControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -646,8 +643,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     RsInstructionArgument toPoolArg = null;
                     // Both ref variables start as null, so a missing argument leaves them null and
                     // the checks below skip it.
-                    inst.InstructionArguments.TryGetInstructionArgument("WObj", ref wobjArg);
-                    inst.InstructionArguments.TryGetInstructionArgument("ToPoint", ref toPoolArg);
+                    inst.InstructionArguments.TryGetInstructionArgument("WObj", out wobjArg);
+                    inst.InstructionArguments.TryGetInstructionArgument("ToPoint", out toPoolArg);
                     if (wobjArg != null)
                         wobjArg.Value = conveyorWorkobjectName.DisplayName;
                     //add the target to collection

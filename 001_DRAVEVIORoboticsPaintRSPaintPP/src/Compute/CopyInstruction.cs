@@ -87,8 +87,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
                 if (_InstructionSelected != null)
                 {
                     RsPathProcedure _RsSelectedProcedure = _InstructionSelected.Parent as RsPathProcedure;
-                    List<RsInstruction> _ListInstructionsTypePaintL = _SelectedInstructionCollection.OfType<NodePaintL>().Select(node => node.RsInstruction).ToList();
-                    List<RsInstruction> _ListInstructionsTypeSetBrush = _SelectedInstructionCollection.OfType<NodeSetBrush>().Select(node => node.RsInstruction).ToList();
+                    List<RsInstruction> _ListInstructionsTypePaintL = _SelectedInstructionCollection.OfType<NodePaintL>().Select(node => (RsInstruction)node.RsInstruction).ToList();
+                    List<RsInstruction> _ListInstructionsTypeSetBrush = _SelectedInstructionCollection.OfType<NodeSetBrush>().Select(node => (RsInstruction)node.RsInstruction).ToList();
                     List<RsInstruction> _ListSelectedInstructions = _ListInstructionsTypePaintL.Concat(_ListInstructionsTypeSetBrush).ToList();
                     // Intersect walks the procedure's instruction list and keeps those present in
                     // the selection, so the copy follows program order and drops duplicates as
@@ -649,7 +649,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
         static void CreateFirstStrokeinEmptyProc(PaintInstructionNode node, Dictionary<string, IList<RsInstruction>> CreatedInstructions, RsTask sourceTask = null)
         {
             NodeProcedure nodeProcedure = node as NodeProcedure;
-            NodeController _NodeController = nodeProcedure.ControllerNode as NodeController;
+            PaintSystemNode _NodeController = nodeProcedure.ControllerNode;
             PaintInstructionNode _NewStrokeNode = null;
             PpBrowser PpBrowser = PaintAddin.BrowserToolWindow.Control.Controls[0] as PpBrowser;
 

@@ -25,10 +25,8 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADModel
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workpiece;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.PanelFunctionality;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.ProgramObjectBrowserFolder.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
 
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ExtentProperties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
@@ -402,7 +400,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
             if (_customTreeView.SelectionList.Count > 0)
             {
-                if (_customTreeView.SelectionList[0].Type == PntPanel.PanelNodeType.Workpieces && e.Button == MouseButtons.Right)
+                if (_customTreeView.SelectionList[0].Type == PntPanel.PanelNodeType.WorkPieces && e.Button == MouseButtons.Right)
                 {
                     cntxtMenuWorkpieces.Show(_panelTreeView, point);
                 }

@@ -40,9 +40,6 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workpiece;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.PanelFunctionality;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor.ConveyorParameters;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.GridEditor;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor.ConveyerSetup;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CustomControl;
@@ -1939,7 +1936,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                 // The sync and position teach items are disabled when ControllerStarted returns
                 // false and Helper.GetSimulatorState returns true. Indexing by key assumes the
                 // node's menu contains all three items.
@@ -1972,7 +1969,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2004,7 +2001,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                         ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                        this._contextMenu.Items.AddRange(menuItems);
+                        this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                         EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeProgram));
                         this._contextMenu.Font = treeview.Font;
 
@@ -2019,7 +2016,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                     this._contextMenu.Font = treeview.Font;
 
@@ -2055,7 +2052,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                         ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                        this._contextMenu.Items.AddRange(menuItems);
+                        this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                         EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeProcedure));
                         this._contextMenu.Font = treeview.Font;
 
@@ -2068,7 +2065,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                     this._contextMenu.Font = treeview.Font;
 
@@ -2101,7 +2098,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     this._contextMenu.Font = treeview.Font;
                     this._contextMenu.Show(treeview, ptMousePointerLocation);
                 }
@@ -2112,7 +2109,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2141,7 +2138,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeStroke));
 
                     // Support instructions cannot be inserted next to an existing one. Insert
@@ -2166,7 +2163,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2191,7 +2188,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     this._contextMenu.Font = treeview.Font;
                     this._contextMenu.Show(treeview, ptMousePointerLocation);
                 }
@@ -2202,7 +2199,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2231,7 +2228,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeSetBrush));
                     this._contextMenu.Font = treeview.Font;
@@ -2245,7 +2242,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2316,7 +2313,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodePaintL));
                     this._contextMenu.Font = treeview.Font;
 
@@ -2329,7 +2326,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2356,7 +2353,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                 EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeAction));
                 this._contextMenu.Font = treeview.Font;
 
@@ -2368,7 +2365,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 
@@ -2397,7 +2394,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                     ArrayList menuItems = paintSysNode.CreateContextMenuItems();
 
-                    this._contextMenu.Items.AddRange(menuItems);
+                    this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
                     EnableDisablePasteMenuItem(typeof(TreeViewNodeData.NodeMove));
                     this._contextMenu.Font = treeview.Font;
 
@@ -2410,7 +2407,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 ArrayList menuItems = firstSelectedNode.CreateContextMenuItemsMultiNodes();
 
-                this._contextMenu.Items.AddRange(menuItems);
+                this._contextMenu.Items.AddRange((ToolStripItem[])menuItems.ToArray(typeof(ToolStripItem)));
 
                 this._contextMenu.Font = treeview.Font;
 

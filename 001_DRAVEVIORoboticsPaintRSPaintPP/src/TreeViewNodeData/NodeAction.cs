@@ -18,7 +18,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Processes.IntegratorProcess;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
@@ -323,7 +322,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             {
                 command.Execute();
 
-                SortedDictionary<object, UIWindow> windows = UIEnvironment.Windows;
+                WindowCollection windows = UIEnvironment.Windows;
                 Control toolControlWin = UIEnvironment.Windows["ToolControlWindow"].Control;
                 if (toolControlWin != null)
                 {

@@ -20,13 +20,13 @@ using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudio.UI;
-using DRAVEVIO.Robotics.RobotStudio.Selection;
 
 using DRAVEVIO.Robotics.Paint.RSPaintPP;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Properties;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.BasicControls;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic;
+using static DRAVEVIO.Robotics.RobotStudio.Project;
+using static DRAVEVIO.Robotics.RobotStudio.Selection;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 {
@@ -171,7 +171,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
             ToolStripMenuItem sendermenu = sender as ToolStripMenuItem;
             RsTask rsTask = (((this.Parent as NodeProcedure).RsProcedure).Parent as RsTask);
-            RsProcedure rsproc = (this.Parent as NodeProcedure).RsProcedure;
+            RsPathProcedure rsproc = (this.Parent as NodeProcedure).RsProcedure;
             LgTask lgTask = new LgTask(rsTask);
             // The clicked submenu item's Text, the path procedure's display name, is the name
             // given to the new call instruction.
@@ -198,7 +198,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             }
             else
             {
-                RsTask rsTask = ActiveProject as RsTask;
+                RsTask rsTask = (ActiveProject as Station).ActiveTask;
 
                 // The first instruction is read before the branches below, because each branch
                 // that must put inst at the very front needs it.

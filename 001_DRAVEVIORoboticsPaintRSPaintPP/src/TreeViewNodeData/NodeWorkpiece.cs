@@ -14,8 +14,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.PartProcessSettings;
-using DRAVEVIO.Robotics.Paint.PaintDataModel;
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 {
     /// <summary>
@@ -473,7 +471,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         {
             // Only a Workpieces parent is accepted; any other parent leaves the node without text,
             // tree parent or PanelCollection.
-            if (parent.Type == PanelNodeType.Workpieces)
+            if (parent.Type == PanelNodeType.WorkPieces)
             {
                 // Text is set before the parent's Add, so the parent sees the name when it decides
                 // whether to accept the node.

@@ -16,10 +16,6 @@ using System.Text;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI.RsApplied;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Applicator;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Mechanisms;
-using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProductivityToolKit.DbGeneratorTools;
 using DRAVEVIO.Robotics.RSPaintPP.Functionality.Services;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
@@ -163,7 +159,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
         private void dgvBrushTable_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             // Checks the column
-            e.Control.ContextMenu = new ContextMenu();
+            e.Control.ContextMenu = new System.Windows.Forms.ContextMenu();
             try
             {
                 // The editing control is reused for every cell, so the filter is chosen from the

@@ -18,14 +18,11 @@ using System.IO;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.Services;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.Discovery;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Controllers.MotionDomain;
-using RobStyle = global::DRAVEVIO.Robotics.RobotStudio.UI.Style;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System.Drawing;
 

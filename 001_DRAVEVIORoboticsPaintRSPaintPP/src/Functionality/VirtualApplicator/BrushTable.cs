@@ -10,7 +10,6 @@
  * those changes do not count as user edits.
  */
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +33,6 @@ using System.Drawing.Imaging;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 using DRAVEVIO.Robotics.RSPaintPP.Functionality.Services;
 using System.Windows.Forms.TreeListView;
-using Application = DRAVEVIO.Robotics.RobotStudio.Environment.Application;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
@@ -173,6 +171,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             /// Invalid brush table license.
             /// </summary>
             Invalid = 1 /* No license */     
+            , NoLicense = 2, Purchased = 3, Premium = 4
         }
 
         /// <summary>
@@ -198,6 +197,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
         private DataSet rowCompareSprayPattern = new DataSet();
 
         private bool _LicenseInfoDisplayed = false;
+        private static string _ExpirationDate = string.Empty;
 
         internal DataGridView.HitTestInfo hitTestInfo;
 
@@ -484,7 +484,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                     VAClientImpl vaClient = new VAClientImpl();
                     htPaintGroup = vaClient.GetPaintGroups();
                 }
-                PaintSpecificationController paintSpecificationObj = PaintAddin.paintSpecificationObj;
+                PaintSpecifications paintSpecificationObj = PaintAddin.paintSpecificationObj;
                 foreach (PaintSpecification paintSpecificationInfo in paintSpecificationObj.ListPaintSpecification)
                 {
                     // A repeated paint name gets its number appended. For example, two
@@ -1074,7 +1074,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             SaveCalculatedBrushTableForm saveCalculatedBT = new SaveCalculatedBrushTableForm(this);
             saveCalculatedBT.ShowDialog();
 
-            if (saveCalculatedBT.Result == SaveCalculatedBrushTableForm.SaveBrushTableResult.OK)
+            if (saveCalculatedBT.Result == SaveCalculatedBrushTableForm.SaveBrushTableResult.SAVE)
             {
                 if (saveCalculatedBT.TableNumber != -1)
                 {

@@ -277,7 +277,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
             ppbrowser = PaintAddin.browserWindow;
             if (paintEvent != null)
             {
-                NodeController controller = paintEvent.ControllerNode;
+                PaintSystemNode controller = paintEvent.ControllerNode;
                 try
                 {
                     GraphicPicker graphicPicker = GraphicControl.ActiveGraphicControl.Picker;
@@ -540,7 +540,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                 ppbrowser = PaintAddin.browserWindow;
                 if (CPprocedureNode != null)
                 {
-                    NodeController controller = CPprocedureNode.ControllerNode;
+                    PaintSystemNode controller = CPprocedureNode.ControllerNode;
                     try
                     {
                         ArrayList instrList = new ArrayList();
@@ -639,7 +639,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
 
                     try
                     {
-                        PaintInstructionNode controllerNode = paintInst.ControllerNode;
+                        PaintSystemNode controllerNode = paintInst.ControllerNode;
                         ppbrowser = PaintAddin.browserWindow;
                         if (paintInst != null)
                         {
@@ -709,7 +709,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                         // a detached tree node no longer has a NextNode.
                         if ((paintInst.NextNode is NodeSetBrush))
                             ins1 = Helper.GetRsInstruction(paintNode.NextNode as PaintInstructionNode);
-                        PaintInstructionNode controllerNode = paintInst.ControllerNode;
+                        PaintSystemNode controllerNode = paintInst.ControllerNode;
                         // The preceding SetBrush nodes are collected before DeleteInstruction
                         // detaches the PaintL, for the same reason: once the node is detached, its
                         // siblings can no longer be reached from it.

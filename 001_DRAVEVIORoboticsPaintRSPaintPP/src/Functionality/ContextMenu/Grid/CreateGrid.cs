@@ -19,13 +19,13 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Compute;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Quantity;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using Body = DRAVEVIO.Robotics.RobotStudio.Stations.Body;
 using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
+using static DRAVEVIO.Robotics.RobotStudio.Quantity;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 {

@@ -1246,8 +1246,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                 {
                     return false;
                 }
-                ReadOnlyCollection<Vector3> vertices = meshModel.GetVerticesInWorld(); // Get Vertices from the list of parts selected
-                BoundingBox.CalculateMinVolumeBoundingBox(vertices, out trans, out ori, out minCorner, out maxCorner); // Calculate center transform, orientation, min and max corners of the minimum volume bounding box around the parts
+                ReadOnlyCollection<Vector3> vertices = new ReadOnlyCollection<Vector3>(meshModel.GetVerticesInWorld()); // Get Vertices from the list of parts selected
+                DRAVEVIO.Robotics.RobotStudioPaint.Process.BoundingBox.CalculateMinVolumeBoundingBox(vertices, out trans, out ori, out minCorner, out maxCorner); // Calculate center transform, orientation, min and max corners of the minimum volume bounding box around the parts
                 return CreateEnvelope(trans, ori, minCorner, maxCorner, _envelopeString); // Creating Envelope around the Minimum volume bounding box
             }
             catch
@@ -1354,7 +1354,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                 FilterSize fs = new FilterSize(reference, reference, reference);
                 // Resolution handed to DivideWorkpiece below.
                 double resolutionVal = 0.001;
-                IList<int> sizeFilter = null; //to Divide the parts
+                List<int> sizeFilter = null; //to Divide the parts
 
                 // Collects the box CreateEnvelope just added, matched by exact name, from the
                 // _envelopeString group.
