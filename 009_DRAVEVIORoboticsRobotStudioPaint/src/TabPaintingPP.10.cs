@@ -20,7 +20,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         private readonly List<CommandBarComboBox> _cmdBarCBList = new List<CommandBarComboBox>();
         private readonly List<CommandBarGalleryPopup> _cmdBarGalleryPopupList = new List<CommandBarGalleryPopup>();
         private readonly RibbonGroup[] targetGroupCollection = new RibbonGroup[4];
-        private ElementHost host1 = new ElementHost();
         private CancellationTokenSource _Cts = new CancellationTokenSource();
 
         internal static int count = 0;

@@ -488,8 +488,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		{
 			// ucUAS and host1 are created again on every call, even when the document is already
 			// open and only receives focus.
-			ucUAS = UASManager.Instance.HandleToUI();
-			host1 = new ElementHost();
+			var ucUAS = UASManager.Instance.HandleToUI();
+			var host1 = new ElementHost();
 			var docName = "Rbn_Tools_UserAuthorization_ID";
 			if (!UIManager.Instance.DocumentService.IsDocumentOpen(docName))
 			{

@@ -48,7 +48,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         public UCPropertyPaneHost PropertyPane { get; set; }
         private UCBase instanceBase;
 
-        private System.Windows.Controls.UserControl ucUAS;
 
         /// <summary>
         /// For contextual tab 

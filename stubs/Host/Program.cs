@@ -19,6 +19,9 @@ namespace HostExample
         {
             Application.EnableVisualStyles();
             string addIn = args.Select(a => a.StartsWith("/defaultpowerpac:") ? a.Substring(17).Trim('"') : a).FirstOrDefault(a => a.Length > 0);
+            string options = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Options.xml");
+            if (File.Exists(options)) Options.LoadDefaults(options);
+            BuiltInCommands.Register();
             Project.ActiveProject = CreateStation();
             var window = new HostWindow();
             UIEnvironment.MainWindow = window;
@@ -59,7 +62,10 @@ namespace HostExample
             try
             {
                 var assembly = Assembly.LoadFrom(path);
-                foreach (var type in assembly.GetTypes().Where(t => typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract))
+                Type[] types;
+                // Types that need assemblies the runtime lacks (WPF under Mono) are skipped; the others still load.
+                try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                foreach (var type in types.Where(t => typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract))
                 {
                     var addIn = (HostedAddInBase)Activator.CreateInstance(type);
                     addIn.OnLoad();

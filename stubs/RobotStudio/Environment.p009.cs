@@ -227,3 +227,22 @@ namespace DRAVEVIO.Robotics.Diagnostics
         }
     }
 }
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public static partial class Options
+    {
+        /// <summary>Reads option defaults from an XML file of Option elements (name, type, value).</summary>
+        public static void LoadDefaults(string path)
+        {
+            var root = System.Xml.Linq.XDocument.Load(path).Root;
+            foreach (var o in root.Elements("Option"))
+            {
+                string type = (string)o.Attribute("type"), value = (string)o.Attribute("value");
+                object v = type == "bool" ? bool.Parse(value) : type == "int" ? int.Parse(value, System.Globalization.CultureInfo.InvariantCulture)
+                    : type == "double" ? double.Parse(value, System.Globalization.CultureInfo.InvariantCulture) : (object)value;
+                SetDefaultValue((string)root.Attribute("category"), (string)o.Attribute("name"), v);
+            }
+        }
+    }
+}
