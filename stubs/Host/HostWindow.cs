@@ -61,18 +61,25 @@ namespace HostExample
             }
         }
 
+        /// <summary>Runs an add-in's command handler; an exception it throws is logged, as the host does, and counts as false.</summary>
+        private static bool Run(Func<bool> handler)
+        {
+            try { return handler(); }
+            catch (Exception e) { Logger.AddMessage(e.GetBaseException().Message, LogMessageSeverity.Error); return false; }
+        }
+
         private static Control CreateControl(CommandBarControl control)
         {
             var b = new Button { Text = control.Caption, Name = control.Id ?? string.Empty, AutoSize = true, Enabled = control.Enabled, Tag = control };
             if (control is CommandBarButton button)
             {
-                b.Enabled = button.IsEnabled;
-                b.Click += (s, e) => button.Execute();
+                b.Enabled = Run(() => button.IsEnabled);
+                b.Click += (s, e) => Run(() => { button.Execute(); return true; });
             }
             else if (control is CommandBarPopup popup)
             {
                 var menu = new ContextMenuStrip();
-                foreach (var item in popup.Controls.OfType<CommandBarButton>()) menu.Items.Add(item.Caption, null, (s, e) => item.Execute());
+                foreach (var item in popup.Controls.OfType<CommandBarButton>()) menu.Items.Add(item.Caption, null, (s, e) => Run(() => { item.Execute(); return true; }));
                 b.Click += (s, e) => menu.Show(b, new Point(0, b.Height));
             }
             else if (control is CommandBarSeparator) b = new Button { Width = 2, Enabled = false };

@@ -61,11 +61,14 @@ namespace HostExample
             if (!File.Exists(path)) path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
             try
             {
+                // Assemblies that the add-in needs are looked for beside it.
+                string dir = Path.GetDirectoryName(Path.GetFullPath(path));
+                AppDomain.CurrentDomain.AssemblyResolve += (s, e) => { string f = Path.Combine(dir, new AssemblyName(e.Name).Name + ".dll"); return File.Exists(f) ? Assembly.LoadFrom(f) : null; };
                 var assembly = Assembly.LoadFrom(path);
                 Type[] types;
                 // Types that need assemblies the runtime lacks (WPF under Mono) are skipped; the others still load.
                 try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                foreach (var type in types.Where(t => typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract))
+                foreach (var type in types.Where(t => { try { return typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract; } catch (TypeLoadException) { return false; } }))
                 {
                     var addIn = (HostedAddInBase)Activator.CreateInstance(type);
                     addIn.OnLoad();
