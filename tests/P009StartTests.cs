@@ -29,18 +29,22 @@ public class P009StartTests
         var log = new List<string>();
         System.EventHandler<LogMessage> onLog = (s, m) => log.Add(m.Text);
         Logger.MessageAdded += onLog;
+        var addIn = new MainClass();
+        RibbonTab painting;
         try
         {
             // Under Mono the start stops where the browsers create their WPF trees.
-            Record.Exception(() => new MainClass().OnActivate());
+            Record.Exception(() => addIn.OnActivate());
+            painting = UIEnvironment.RibbonTabs["PaintingTab"];
         }
         finally
         {
             Logger.MessageAdded -= onLog;
+            // The tab's station and UI events are let go again, so later tests' stations do not reach them.
+            Record.Exception(() => UIManager.Instance.TabPaintingPP.UninitTab());
         }
 
         Assert.Contains(log, m => m.Contains(ResManager.GetString("PaintingPowerPacBasic")));
-        RibbonTab painting = UIEnvironment.RibbonTabs["PaintingTab"];
         Assert.NotNull(painting);
         var onTab = new HashSet<string>(painting.Groups.SelectMany(g => g.Controls).Select(c => c.Id));
         var batchRun = ((System.Tuple<string, string, System.Drawing.Image>[])typeof(TabPaintingPP)
