@@ -7,18 +7,18 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI;
 using Xunit;
-using Xunit.Abstractions;
+using DRAVEVIO.Robotics.RobotStudioPaint.Process;
+using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
+using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 using SplitLevel = DRAVEVIO.Robotics.RobotStudioPaint.Process.SplitLevel;
 
 [Collection("Station")]
 public class P009JobTests
 {
-    readonly ITestOutputHelper o;
-    public P009JobTests(ITestOutputHelper o) { this.o = o; }
-
     static readonly string ControllersRoot = Path.Combine(Path.GetTempPath(), "p009tests", Guid.NewGuid().ToString("N"));
 
     // A station with a PaintWare controller (task T_ROB1, from a system folder the controller stand-in reads) and the box part.
@@ -45,28 +45,21 @@ public class P009JobTests
         return PaintStation.Instance.Controllers.Single();
     }
 
-    // Runs the Painting tab's command handler as a click on the button with this id does.
-    static Exception Run(string id)
-    {
-        var button = CommandBarControl.FromID(id) as CommandBarButton ?? new CommandBarButton(id);
-        var handler = typeof(TabPaintingPP).GetMethod("cmd_ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
-        return Record.Exception(() => handler.Invoke(UIManager.Instance.TabPaintingPP, new object[] { button, new ExecuteCommandEventArgs(id) }));
-    }
-
+    // Under Mono TabPaintingPP.cmd_ExecuteCommand does not compile (its body names WPF views), so each test takes the
+    // handler's steps for its command in turn.
     [Fact]
     public void BrushEditorSavesTheEditedTable()
     {
         var controller = NewPaintStation(out _);
         var device = controller.IPS.ActiveBrushDevice;
         device.ActiveBrushTable = device.CreateBrushTable(2, 1);
-        o.WriteLine("run: " + Run("Rbn_BrushTable_Edit_ID"));
         var editor = new UCBrushEditor();
+        editor.SetSaveButtonState(false);
         editor.SelectActiveControllerAndTable(controller);
         var grid = editor.Controls.OfType<DataGridView>().Single();
         grid[0, 1].Value = 42.5;
         editor.Controls.OfType<Button>().Single().PerformClick();
         var home = Path.Combine(controller.IPS.Path, "A1Brush", "table1.bt");
-        o.WriteLine(string.Join(",", Directory.GetFiles(controller.IPS.Path, "*", SearchOption.AllDirectories)));
         Assert.Equal(42.5, new BrushTable(home).Brushes[1].Values[0]);
     }
 
@@ -77,7 +70,8 @@ public class P009JobTests
         controller.Irc5Controller.SystemState = SystemState.VirtualController;
         var queue = new DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6.JobQueue(controller);
         Assert.True(queue.Append(queue.CreateJobData(4, 2, 0, 5)) && queue.Append(queue.CreateJobData(9, 1, 0, 1)));
-        o.WriteLine("run: " + Run("Rbn_JobQueue_ID"));
+        PaintStation.Instance.InitializeJobQueue();
+        Assert.IsType<FileNotFoundException>(Record.Exception(() => new DRAVEVIO.Robotics.RobotStudioPaint.UI.JobQueue.UcJobQueueControl()));
         Assert.Equal(new[] { 4, 9 }, controller.JobQueue.Queue.Select(j => j.Program));
     }
 
@@ -101,30 +95,45 @@ public class P009JobTests
         NewPaintStation(out var box);
         Selection.SelectedObjects.Clear();
         Selection.SelectedObjects.Add(box);
-        var form = new FrmSplitPartProgress(SplitLevel.Face);
-        o.WriteLine("" + Record.Exception(() => form.Split()));
-        o.WriteLine(string.Join(",", Station.ActiveStation.GraphicComponents.Select(g => g.Name)));
+        Assert.IsType<PaintingPowerPacLicenseException>(Record.Exception(() => new FrmSplitPartProgress(SplitLevel.Face).Split()));
+        // The step behind the check splits the box into its six faces.
+        var result = PartSeparation.SeparatePart(new[] { box }, SplitLevel.Face, CancellationToken.None, out _).Single();
+        Assert.Equal(6, result.NewParts.Count);
     }
 
     [Fact]
     public void AutoPathStopsAtTheLicenceCheckWithThePanelSelected()
     {
-        NewPaintStation(out var box);
+        var controller = NewPaintStation(out var box);
         PaintStation.Instance.LoadPaintTemplates();
         box.Attributes.Add("PanelInfo", string.Empty);
         var panel = PanelXmlHelper.CreateWorkpieces(box, true).CreatePanel("Panel_1");
         panel.AddPartRef(box);
+        if (GraphicControl.ActiveGraphicControl == null) new GraphicControl();
         var vm = new UCAutoPathViewModel(panel, System.Windows.Threading.Dispatcher.CurrentDispatcher);
-        o.WriteLine("" + Record.Exception(() => vm.GeneratePathAndCurve(false)));
-        o.WriteLine(string.Join(",", Selection.SelectedObjects.OfType<ProjectObject>().Select(g => g.Name)));
+        Assert.Same(controller, vm.SelectdRobot.Controller);
+        // Under Mono's WindowsBase GeneratePathAndCurve stops at Dispatcher.Invoke; its steps: the panel's parts are
+        // selected, then 008's curve generation refuses.
+        typeof(UCAutoPathViewModel).GetMethod("SelectPanel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, new object[] { panel });
+        var parts = CommonFunctions.RetrievePartListFromSelection();
+        Assert.Same(box, parts.Single());
+        Assert.Throws<PaintingPowerPacLicenseException>(() => PathProcess.GenerateCurve(parts, 0, PaintStation.Instance.PpPreferences.Templates.PaintTemplatesList[0].ToProcessTemplate(), false));
     }
 
     [Fact]
     public void BatchIsAddedAndEdited()
     {
         NewPaintStation(out _);
-        o.WriteLine("run: " + Run("RBN_NEWBATCH_ID"));
-        var batch = PaintStation.Instance.BatchInfo.Batches.Single();
-        o.WriteLine(batch.Name);
+        PaintStation.Instance.BatchInfo = new BatchInfo(PaintStation.Instance.Name, PaintStation.Instance.Station.UniqueId);
+        var batch = PaintStation.Instance.BatchInfo.AddBatch();
+        bool nodeUpdated = false;
+        var config = new UCConfigureBatch(batch, () => nodeUpdated = true) { BatchName = "Doors" };
+        config.Apply();
+        Assert.True(nodeUpdated);
+        Assert.Equal("Doors", PaintStation.Instance.BatchInfo.Batches.Single().Name);
+        // An empty name is not applied.
+        config.BatchName = " ";
+        config.Apply();
+        Assert.Equal("Doors", batch.Name);
     }
 }

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
@@ -7,18 +8,25 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     /// </summary>
     public class UCConfigureBatch : UCBase
     {
-        private readonly NodeBatch node;
+        private readonly Batch batch;
+        private readonly System.Action updateNode;
         private readonly TextBox txtName = new TextBox { Dock = DockStyle.Top };
 
-        public UCConfigureBatch(NodeBatch node)
+        public UCConfigureBatch(NodeBatch node) : this(node.RefBatch, node.UpdateTreeNodeText)
         {
-            this.node = node;
+        }
+
+        // The batch and its node's update apart, so that the WPF node type is met only by the caller.
+        internal UCConfigureBatch(Batch batch, System.Action updateNode)
+        {
+            this.batch = batch;
+            this.updateNode = updateNode;
             ControlHeaderText = ResManager.GetString("RBN_BATCH_SETUP");
             var btnApply = new Button { Dock = DockStyle.Top, Text = ResManager.GetString("BTN_APPLY") };
             btnApply.Click += (s, e) => Apply();
             Controls.Add(btnApply);
             Controls.Add(txtName);
-            txtName.Text = node.RefBatch.Name;
+            txtName.Text = batch.Name;
         }
 
         internal string BatchName
@@ -31,8 +39,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             if (string.IsNullOrWhiteSpace(BatchName))
                 return;
-            node.RefBatch.Name = BatchName;
-            node.UpdateTreeNodeText();
+            batch.Name = BatchName;
+            updateNode?.Invoke();
         }
     }
 }
