@@ -57,6 +57,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 B("Rbn_BrushTable_Edit_ID", "RIBBON_CONFIGURE", RibbonImages.brushEditor32)),
             G("Rbn_SimulationGroup_ID", "RIBBON_SIMULATION",
                 B("Rbn_Full_Simulation_ID", "RBN_BTN_FULLSIMULATION", RibbonImages.full_simulation32),
+                B("Rbn_Quick_Simulation_ID", "RBN_BTN_QUICKSIMULATION", RibbonImages.PathSimulation),
                 B("Rbn_Production_PaintDeposition_ID", "Rbn_Production_PaintDeposition_ID", RibbonImages.measure_paint),
                 B("Rbn_SimulationGroup_RecordViewer_ID", "RBN_HISTORY", RibbonImages.CycleTime),
                 B("RBN_RECORDING_ENABLED_BTN_ID", "RBN_ENABLED", RibbonImages.check),

@@ -277,6 +277,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     UIHelper.GetCmdBarSimulatePlay().Execute();
                     break;
 
+                case "Rbn_Quick_Simulation_ID":
+                    // Quick simulation of the selected procedure, as its context menu runs it.
+                    var quickProc = DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.SingleSelectedObject as RsPathProcedure;
+                    PaintStation.Instance.ActiveController?.Tasks[0].GetAllProcedures().FirstOrDefault(p => p.Path.UniqueId == quickProc?.UniqueId)?.Simulate();
+                    break;
+
                 case "Rbn_JobQueue_ID":
                     // The job queue is initialized before the control is built, so the control
                     // sees the current queue.

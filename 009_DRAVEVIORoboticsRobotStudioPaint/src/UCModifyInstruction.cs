@@ -516,12 +516,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         #region Event Handlers
 
-        private void btnRobotatTarget_Click(object sender, RoutedEventArgs e)
+        private async void btnRobotatTarget_Click(object sender, RoutedEventArgs e)
         {
+            // The robot jumps to the first selected instruction, as ViewRobotAtTarget does on selection.
+            if (selectedInstructions.Count > 0)
+                await DRAVEVIO.Robotics.RobotStudio.ProcessPac.MoveToHelper.JumpToMoveAsync(selectedInstructions[0], System.Threading.CancellationToken.None, DRAVEVIO.Robotics.RobotStudio.ProcessPac.MoveToHelper.GetFastMoveToSpeedSetting(), false);
         }
                 
         private void btnToolAtTarget_Click(object sender, RoutedEventArgs e)
         {
+            // Toggles the chosen tool shown at the selected targets.
+            isToolAtTargetClicked = !isToolAtTargetClicked;
+            ViewToolAtSelectedTarget(isToolAtTargetClicked);
         }
                 
         private void btnModify_Click(object sender, RoutedEventArgs e)
