@@ -136,4 +136,25 @@ public class P009JobTests
         config.Apply();
         Assert.Equal("Doors", batch.Name);
     }
+
+    [Fact]
+    public void PaintingTabEnableChecksRunWithoutWpf()
+    {
+        P001StartTests.NewStation();
+        Options.LoadDefaults(Path.Combine(Repo.Root, "stubs", "Host", "Options.xml"));
+        HostExample.BuiltInCommands.Register();
+        try
+        {
+            Record.Exception(() => new MainClass().OnActivate());
+            var buttons = UIEnvironment.RibbonTabs["PaintingTab"].Groups.SelectMany(g => g.Controls).OfType<CommandBarButton>().ToList();
+            Assert.All(buttons, b => Assert.Null(Record.Exception(() => b.IsEnabled)));
+            Assert.True(CommandBarButton.FromID("Rbn_HelpGroup_About_ID").IsEnabled);
+            // Panel tools are premium features, off while the host's licence check refuses.
+            Assert.False(CommandBarButton.FromID("Rbn_ShapePanel_Freehand_ID").IsEnabled);
+        }
+        finally
+        {
+            Record.Exception(() => UIManager.Instance.TabPaintingPP.UninitTab());
+        }
+    }
 }

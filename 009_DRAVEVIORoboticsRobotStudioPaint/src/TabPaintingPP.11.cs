@@ -19,6 +19,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
     public partial class TabPaintingPP
     {
+        // The browser-node checks of cmd_UpdateCommandUI, apart so that the handler itself names no WPF node type.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool NoWorkpieceNodes() => NodeWorkpieces.Instance != null && NodeWorkpieces.Instance.Children.Count == 0;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool AnyBrowserPanel() => UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodePanel>().Any();
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static BusinessLayer.PaintPanel FirstBrowserPanel() => UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodePanel>().FirstOrDefault()?.Tag as BusinessLayer.PaintPanel;
+
         /// <summary>
         /// The groups of the Painting tab: group id, caption key, and per button its id, caption key
         /// and image. Every command that cmd_ExecuteCommand handles has its button here or on the
@@ -124,6 +134,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 foreach (var button in group.Item3)
                     AddCmdBarBtnIntoGroup(GetOrCreateButton(button), ribbonGroup, layoutButtonRow23);
             }
+            // The simulation gallery, whose caption cmd_UpdateCommandUI keeps to the host's play button.
+            var simulationGallery = CommandBarGalleryPopup.FromID(TabPaintingDef.RBN_GALLERYPOPUP_SIMULATION_ID) ?? new CommandBarGalleryPopup(TabPaintingDef.RBN_GALLERYPOPUP_SIMULATION_ID);
+            if (!simulationGallery.GalleryControls.Contains("Rbn_Full_Simulation_ID"))
+                simulationGallery.GalleryControls.Add(CommandBarButton.FromID("Rbn_Full_Simulation_ID"));
         }
 
         private void AddRibbonTabsBatchFunctions()

@@ -448,7 +448,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     // The check applies only when the workpieces node exists. With a null node,
                     // this check is skipped.
-                    if (NodeWorkpieces.Instance != null && NodeWorkpieces.Instance.Children.Count == 0)
+                    if (NoWorkpieceNodes())
                     {
                         SetDisableReason(e.Id, ResManager.GetString("INVALID_OPERATION_CREATEPANEL"));
                         e.Enabled = false;
@@ -475,7 +475,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // Only the first NodePanel in the browser is checked. If there is no panel, or
                     // the tag is not a PaintPanel, the button stays enabled. It is disabled only
                     // when a found panel has no part references.
-                    var freehandSelectedPanel = UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<UI.NodePanel>().FirstOrDefault()?.Tag as PaintPanel;
+                    var freehandSelectedPanel = FirstBrowserPanel();
                     if (freehandSelectedPanel != null && freehandSelectedPanel.PartRefs.Count() <= 0)
                     {
                         SetDisableReason(e.Id, ResManager.GetString("INVALID_PANEL_PARTS_EMPTY"));
@@ -493,7 +493,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     // This uses the same first-panel rule as freehand: only a found panel with no
                     // part references disables the button.
-                    var cuttingPlanesSelectedPanel = UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<UI.NodePanel>().FirstOrDefault()?.Tag as PaintPanel;
+                    var cuttingPlanesSelectedPanel = FirstBrowserPanel();
                     if (cuttingPlanesSelectedPanel != null && cuttingPlanesSelectedPanel.PartRefs.Count() <= 0)
                     {
                         SetDisableReason(e.Id, ResManager.GetString("INVALID_PANEL_PARTS_EMPTY"));
@@ -512,7 +512,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     // Extract body checks in order: workpieces exist, at least one workpiece has
                     // panels, a panel node is shown, and the first panel has parts.
-                    if (NodeWorkpieces.Instance != null && NodeWorkpieces.Instance.Children.Count == 0)
+                    if (NoWorkpieceNodes())
                     {
                         SetDisableReason(e.Id, ResManager.GetString("INVALID_OPERATION_CREATEPANEL"));
                         e.Enabled = false;
@@ -524,13 +524,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         e.Enabled = false;
                         return;
                     }
-                    if (!UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<UI.NodePanel>().Any())
+                    if (!AnyBrowserPanel())
                     {
                         SetDisableReason(e.Id, ResManager.GetString("INVALID_PANEL_OBJECT"));
                         e.Enabled = false;
                         return;
                     }
-                    var selectedPanel = UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<UI.NodePanel>().FirstOrDefault()?.Tag as PaintPanel;
+                    var selectedPanel = FirstBrowserPanel();
                     if (selectedPanel != null && selectedPanel.PartRefs.Count() <= 0)
                     {
                         SetDisableReason(e.Id, ResManager.GetString("INVALID_PANEL_PARTS_EMPTY"));
