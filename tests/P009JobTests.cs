@@ -90,6 +90,21 @@ public class P009JobTests
     }
 
     [Fact]
+    public void ShowHidePanelsHidesAPanelsParts()
+    {
+        NewPaintStation(out var box);
+        box.Attributes.Add("PanelInfo", string.Empty);
+        var workpiece = PanelXmlHelper.CreateWorkpieces(box, true);
+        workpiece.CreatePanel("Panel_1").AddPartRef(box);
+        WorkPieceManager.Instance.WorkPieceCollection = new PaintWorkpieces { Name = "PaintWorkpieces" };
+        WorkPieceManager.Instance.WorkPieceCollection.AddWorkpieceRef(workpiece);
+        var list = new UCShowHidePanels().Controls.OfType<CheckedListBox>().Single();
+        Assert.True(list.GetItemChecked(0) && box.Visible);
+        list.SetItemChecked(0, false);
+        Assert.False(box.Visible);
+    }
+
+    [Fact]
     public void SplitByFacesStopsAtTheLicenceCheck()
     {
         NewPaintStation(out var box);

@@ -1,12 +1,10 @@
-using System.Linq;
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
     /// <summary>
-    /// Lists the panels of the imported workpiece with a check box each; unticking a panel hides
+    /// Lists the panels of the station's workpieces with a check box each; unticking a panel hides
     /// its parts in the station.
     /// </summary>
     public class UCShowHidePanels : UCBase
@@ -16,17 +14,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         public UCShowHidePanels()
         {
             Controls.Add(lstPanels);
-            if (NodeWorkpieces.Instance != null)
-                foreach (PaintWorkpiece workpiece in NodeWorkpieces.Instance.Children.Select(n => n.Tag).OfType<PaintWorkpiece>())
+            if (WorkPieceManager.Instance.WorkPieceCollection != null)
+                foreach (PaintWorkpiece workpiece in WorkPieceManager.Instance.WorkPieceCollection.WorkpieceRefs)
                     foreach (PaintPanel panel in workpiece.PanelRefs)
-                        lstPanels.Items.Add(panel, panel.PartRefs.OfType<GraphicComponent>().All(p => p.Visible));
-            lstPanels.ItemCheck += (s, e) => SetVisible((PaintPanel)lstPanels.Items[e.Index], e.NewValue == CheckState.Checked);
-        }
-
-        internal static void SetVisible(PaintPanel panel, bool visible)
-        {
-            foreach (GraphicComponent part in panel.PartRefs.OfType<GraphicComponent>())
-                part.Visible = visible;
+                        lstPanels.Items.Add(panel, panel.Visible);
+            lstPanels.ItemCheck += (s, e) => ((PaintPanel)lstPanels.Items[e.Index]).Visible = e.NewValue == CheckState.Checked;
         }
 
         internal void RemovePanels() => lstPanels.Items.Clear();
