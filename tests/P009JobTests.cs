@@ -173,3 +173,28 @@ public class P009JobTests
         }
     }
 }
+[Collection("Station")]
+public class P009Probe
+{
+    [Fact]
+    public void ProbeExec()
+    {
+        P001StartTests.NewStation();
+        Options.LoadDefaults(Path.Combine(Repo.Root, "stubs", "Host", "Options.xml"));
+        HostExample.BuiltInCommands.Register();
+        try
+        {
+            Record.Exception(() => new MainClass().OnActivate());
+            var h = typeof(TabPaintingPP).GetMethod("cmd_ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var id in new[] { "MENU_CHECKTRIGERRORS", "Rbn_Show_Hide_Panels_ID", "Rbn_ModifyTargets_Flip_ID" })
+            {
+                var ex = Record.Exception(() => h.Invoke(UIManager.Instance.TabPaintingPP, new object[] { CommandBarButton.FromID(id), new ExecuteCommandEventArgs(id) }));
+                System.Console.WriteLine("PROBE " + id + " " + (ex?.InnerException ?? ex) + " RightTW " + UIManager.Instance.RightTW?.Control);
+            }
+        }
+        finally
+        {
+            Record.Exception(() => UIManager.Instance.TabPaintingPP.UninitTab());
+        }
+    }
+}

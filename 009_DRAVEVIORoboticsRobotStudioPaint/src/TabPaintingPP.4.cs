@@ -50,6 +50,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             switch (cmd.Id)
             {
                 case "Rbn_Panel_Create_ID":
+                    CreatePanel();
+                    break;
+                    // The cases that name WPF types run in local functions, so the handler itself compiles where WPF does not load.
+                    void CreatePanel()
+                    {
                     //GENERATE PANEL
                     if (UIManager.Instance.paintPanelBrowser.PaintPanelObjects.Count == 1)
                     {
@@ -101,8 +106,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             }
                         }
                     }
-                    break;
+                    }
                 case "Rbn_ShapePanel_CuttingPlanes_ID":
+                    ShowCuttingPlanes();
+                    break;
+                    void ShowCuttingPlanes()
+                    {
                     //ADD CUTTING PLANES 
                     UCCuttingPlane ctrl1 = null;
                     // The cutting-plane, extract-body and freehand tools act on one selected node
@@ -121,8 +130,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             }
                         }
                     }
-                    break;
+                    }
                 case "Rbn_ShapePanel_ExtractBody_ID":
+                    ShowExtractBody();
+                    break;
+                    void ShowExtractBody()
+                    {
                     //EXTRACT BODY
 
                     UCExtractBody ctrl2 = null;
@@ -158,8 +171,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             }
                         }
                     }
-                    break;
+                    }
                 case "Rbn_ShapePanel_Freehand_ID":
+                    ShowFreehand();
+                    break;
+                    void ShowFreehand()
+                    {
                     //ADD FREEHAND 
                     UCFreehand ctrl3 = null;
                     if (UIManager.Instance.paintPanelBrowser.PaintPanelObjects.Count == 1)
@@ -176,7 +193,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             }
                         }
                     }
-                    break;
+                    }
                 case "Rbn_ConveyorJog_ID":
                     //RUN CONVEYOR JOG
                     var machine = StationHelper.GetConveyor();
@@ -245,6 +262,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     break;
                 case "Rbn_Manage_Programs_ID":
+                    ShowProgramsManager();
+                    break;
+                    void ShowProgramsManager()
+                    {
                     if (PaintStation.Instance == null || PaintStation.Instance.ActiveController == null)
                     {
                         return;
@@ -253,7 +274,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     UCGenericFileEditor progsManager = new UCGenericFileEditor(FileEditorType.Programs);
                     UcFileEditorHost host = new UcFileEditorHost(progsManager, ResManager.GetString("TXT_MANAGE_PROGRAMS"), new Size(progsManager.Width, progsManager.Height));
                     UIManager.Instance.ShowUCIntoRightTW(host);
-                    break;
+                    }
                 case "Rbn_Synchronize_VC_ID":
                     //Save Program For Latest Change
                     SaveProgram(true);
@@ -284,6 +305,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     break;
 
                 case "Rbn_JobQueue_ID":
+                    ShowJobQueue();
+                    break;
+                    void ShowJobQueue()
+                    {
                     // The job queue is initialized before the control is built, so the control
                     // sees the current queue.
                     PaintStation.Instance.InitializeJobQueue();
@@ -292,7 +317,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // The browser tool window is sized to the job-queue host before it is shown.
                     UIManager.Instance.paintPathBrowser.BrowserToolWindow.PreferredSize = new System.Drawing.Size(jobQueueCtrl.Width, jobQueueCtrl.Height);
                     UIManager.Instance.ShowUCIntoRightTW(jobQueueCtrl);
-                    break;
+                    }
                 case "RBN_BATCHSIMULATION_ID":
                     InitBatchSimulationTab();
                     UIManager.Instance.InitBatchSimulationBrowser();
@@ -318,6 +343,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     break;
 
                 case "Rbn_Target_Modify_ID":
+                    ToggleTargetProperties();
+                    break;
+                    void ToggleTargetProperties()
+                    {
                     // This is a toggle. Checking the button opens a new property pane, and
                     // unchecking it closes the right properties window.
                     cmd.DefaultChecked = !cmd.DefaultChecked;
@@ -328,7 +357,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     else
                         UIManager.Instance.CloseRightPropertiesTWControl();
-                    break;
+                    }
 
                 case "Rbn_SimulationGroup_RecordViewer_ID":
                     var combo1 = CommandBarComboBox.FromID("RBN_PROGRAM_COMBO_BOX_ID");
@@ -376,10 +405,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     ((DRAVEVIO.Robotics.RobotStudio.Environment.Window)UIManager.Instance.RightTW).SetTabVisibility("Home", true);
                     break;
                 case "Rbn_Reachability_ID":
+                    ShowReachability();
+                    break;
+                    void ShowReachability()
+                    {
                     UCReachability ctrlR = new UCReachability();
                     UIManager.Instance.ShowUCIntoRightTW(ctrlR);
                     ((DRAVEVIO.Robotics.RobotStudio.Environment.Window)UIManager.Instance.RightTW).SetTabVisibility("Home", true);
-                    break;
+                    }
                 case "Rbn_Examine_ID":
                     StationHelper.Examine();
                     break;
@@ -402,11 +435,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     break;
 
                 case "Rbn_LoadPrograms_ID":
+                    ShowLoadPrograms();
+                    break;
+                    void ShowLoadPrograms()
+                    {
                     UCLoadPrograms ctrl5 = new UCLoadPrograms();
                     string hostTitle = ResManager.GetString("RIBBON_LOAD_PROGRAMS");
                     var host1 = new UCHost(ctrl5, hostTitle, new Size(ctrl5.Width, ctrl5.Height), false);
                     UIManager.Instance.ShowUCIntoRightTW(host1);
-                    break;
+                    }
 
                 case "RBN_SIMULATIONOPTIONS_ID":
                     UIEnvironment.ApplicationMenu.LaunchOptionsPage("Painting.Simulation");
@@ -420,12 +457,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     UIEnvironment.ApplicationMenu.LaunchOptionsPage("Painting.BrushTables");
                     break;
                 case "RBN_DISTRIBUTION_RULE_ID":
+                    ShowDistributionRule();
+                    break;
+                    void ShowDistributionRule()
+                    {
                     UCDistributionRule DistributionRule = new UCDistributionRule(PaintStation.Instance.Controllers);
                     string hostTitle2 = ResManager.GetString("DISTRIBUTION_RULE");
                     var host2 = new UCHost(DistributionRule, hostTitle2, new Size(DistributionRule.Width, DistributionRule.Height), false);
                     UIManager.Instance.ShowUCIntoRightTW(host2);
-                    break;
+                    }
                 case "RBN_CONNECTION_MAP_ID":
+                    ShowConnectionMap();
+                    break;
+                    void ShowConnectionMap()
+                    {
                     if (PaintStation.Instance == null || PaintStation.Instance.ActiveController == null)
                     {
                         return;
@@ -435,9 +480,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     string hostTitle3 = ResManager.GetString("MSG_MAP_TO_ONLINE_CONTROLLER");
                     var host3 = new UCHost(ctrlMapping, hostTitle3, new Size(ctrlMapping.Width, ctrlMapping.Height), false);
                     UIManager.Instance.ShowUCIntoRightTW(host3);
-                    break;
+                    }
 
                 case "RBN_PREFERENCES_ID":
+                    ShowPreferences();
+                    break;
+                    void ShowPreferences()
+                    {
                     if (PaintStation.Instance == null || PaintStation.Instance.ActiveController == null)
                     {
                         return;
@@ -471,7 +520,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
 
 
-                    break;
+                    }
                 case "RBN_VIEW_SPRAY_FAN":
                     cmd.DefaultChecked = !cmd.DefaultChecked;
                     // The new check state is stored as the ShowSprayFan option, so the setting
@@ -482,6 +531,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     CloseBatchTab();
                     break;
                 case "RBN_NEWBATCH_ID":
+                    AddBatch();
+                    break;
+                    void AddBatch()
+                    {
                     // Batch info is created lazily for this station on the first new batch. After
                     // that each click adds one batch, refreshes the batch browser and repopulates
                     // the batch combo box.
@@ -494,7 +547,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     PaintStation.Instance.BatchInfo.AddBatch();
                     UIManager.Instance.paintBatchBrowser.RefreshBatchNodes();
                     PopulateBatches(CommandBarComboBox.FromID("RBN_SELECT_BATCH_CMB"));
-                    break;
+                    }
 
                 case "RBN_EXECUTE_BTN_ID":
                     BatchManager.Instance.Execute();
@@ -550,9 +603,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Add(path);
                     break;
                 case "Rbn_Production_PaintDeposition_ID":
+                    ShowPaintDeposition();
+                    break;
+                    void ShowPaintDeposition()
+                    {
                     paintdeposition = new PaintDeposition();
                     UIManager.Instance.ShowUCIntoRightPropertiesTW(paintdeposition);
-                    break;
+                    }
             }
         }
     }
