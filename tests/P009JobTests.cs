@@ -45,17 +45,25 @@ public class P009JobTests
         return PaintStation.Instance.Controllers.Single();
     }
 
-    // Under Mono TabPaintingPP.cmd_ExecuteCommand does not compile (its body names WPF views), so each test takes the
-    // handler's steps for its command in turn.
+    // Runs the Painting tab's command handler as a click on the button does; gives what it threw.
+    static Exception Run(string id)
+    {
+        var button = CommandBarControl.FromID(id) as CommandBarButton ?? new CommandBarButton(id);
+        var handler = typeof(TabPaintingPP).GetMethod("cmd_ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
+        return Record.Exception(() => handler.Invoke(UIManager.Instance.TabPaintingPP ?? new TabPaintingPP(), new object[] { button, new ExecuteCommandEventArgs(id) }))?.InnerException;
+    }
+
     [Fact]
     public void BrushEditorSavesTheEditedTable()
     {
         var controller = NewPaintStation(out _);
         var device = controller.IPS.ActiveBrushDevice;
         device.ActiveBrushTable = device.CreateBrushTable(2, 1);
-        var editor = new UCBrushEditor();
-        editor.SetSaveButtonState(false);
-        editor.SelectActiveControllerAndTable(controller);
+        // The document service that the start makes after the first WPF browser.
+        if (UIManager.Instance.DocumentService == null)
+            typeof(UIManager).GetProperty("DocumentService").SetValue(UIManager.Instance, new DocumentWindowService());
+        Assert.Null(Run("Rbn_BrushTable_Edit_ID"));
+        var editor = (UCBrushEditor)UIManager.Instance.DocumentService.Documents.Single(d => d.Id == "Rbn_BrushTable_Edit_ID").Control;
         var grid = editor.Controls.OfType<DataGridView>().Single();
         grid[0, 1].Value = 42.5;
         editor.Controls.OfType<Button>().Single().PerformClick();
@@ -70,8 +78,9 @@ public class P009JobTests
         controller.Irc5Controller.SystemState = SystemState.VirtualController;
         var queue = new DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6.JobQueue(controller);
         Assert.True(queue.Append(queue.CreateJobData(4, 2, 0, 5)) && queue.Append(queue.CreateJobData(9, 1, 0, 1)));
+        // The case names the WPF job queue view, so it stops before its first step; that step reads the queue.
+        Assert.IsType<FileNotFoundException>(Run("Rbn_JobQueue_ID"));
         PaintStation.Instance.InitializeJobQueue();
-        Assert.IsType<FileNotFoundException>(Record.Exception(() => new DRAVEVIO.Robotics.RobotStudioPaint.UI.JobQueue.UcJobQueueControl()));
         Assert.Equal(new[] { 4, 9 }, controller.JobQueue.Queue.Select(j => j.Program));
     }
 
@@ -139,8 +148,10 @@ public class P009JobTests
     public void BatchIsAddedAndEdited()
     {
         NewPaintStation(out _);
-        PaintStation.Instance.BatchInfo = new BatchInfo(PaintStation.Instance.Name, PaintStation.Instance.Station.UniqueId);
-        var batch = PaintStation.Instance.BatchInfo.AddBatch();
+        PaintStation.Instance.BatchInfo = null;
+        // The batch is added; the batch browser, made after the start's first WPF browser, is not there.
+        Run("RBN_NEWBATCH_ID");
+        var batch = PaintStation.Instance.BatchInfo.Batches.Single();
         bool nodeUpdated = false;
         var config = new UCConfigureBatch(batch, () => nodeUpdated = true) { BatchName = "Doors" };
         config.Apply();
@@ -153,7 +164,7 @@ public class P009JobTests
     }
 
     [Fact]
-    public void PaintingTabEnableChecksRunWithoutWpf()
+    public void PaintingTabEnableChecksAndWinFormsCommandsRunWithoutWpf()
     {
         P001StartTests.NewStation();
         Options.LoadDefaults(Path.Combine(Repo.Root, "stubs", "Host", "Options.xml"));
@@ -166,31 +177,13 @@ public class P009JobTests
             Assert.True(CommandBarButton.FromID("Rbn_HelpGroup_About_ID").IsEnabled);
             // Panel tools are premium features, off while the host's licence check refuses.
             Assert.False(CommandBarButton.FromID("Rbn_ShapePanel_Freehand_ID").IsEnabled);
-        }
-        finally
-        {
-            Record.Exception(() => UIManager.Instance.TabPaintingPP.UninitTab());
-        }
-    }
-}
-[Collection("Station")]
-public class P009Probe
-{
-    [Fact]
-    public void ProbeExec()
-    {
-        P001StartTests.NewStation();
-        Options.LoadDefaults(Path.Combine(Repo.Root, "stubs", "Host", "Options.xml"));
-        HostExample.BuiltInCommands.Register();
-        try
-        {
-            Record.Exception(() => new MainClass().OnActivate());
-            var h = typeof(TabPaintingPP).GetMethod("cmd_ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (var id in new[] { "MENU_CHECKTRIGERRORS", "Rbn_Show_Hide_Panels_ID", "Rbn_ModifyTargets_Flip_ID" })
-            {
-                var ex = Record.Exception(() => h.Invoke(UIManager.Instance.TabPaintingPP, new object[] { CommandBarButton.FromID(id), new ExecuteCommandEventArgs(id) }));
-                System.Console.WriteLine("PROBE " + id + " " + (ex?.InnerException ?? ex) + " RightTW " + UIManager.Instance.RightTW?.Control);
-            }
+            // The right tool window that the start makes after the browsers; then WinForms views open from a click.
+            typeof(UIManager).GetMethod("InitRightTW", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(UIManager.Instance, null);
+            Assert.True(CommandBarButton.FromID("MENU_CHECKTRIGERRORS").IsEnabled);
+            Assert.Null(Run("MENU_CHECKTRIGERRORS"));
+            Assert.IsType<UCTrigErrors>(UIManager.Instance.RightTW.Control);
+            Assert.Null(Run("Rbn_Show_Hide_Panels_ID"));
+            Assert.IsType<UCShowHidePanels>(UIManager.Instance.RightTW.Control);
         }
         finally
         {
