@@ -119,10 +119,18 @@ public class P009JobTests
         NewPaintStation(out var box);
         Selection.SelectedObjects.Clear();
         Selection.SelectedObjects.Add(box);
-        Assert.IsType<PaintingPowerPacLicenseException>(Record.Exception(() => new FrmSplitPartProgress(SplitLevel.Face).Split()));
-        // The step behind the check splits the box into its six faces.
-        var result = PartSeparation.SeparatePart(new[] { box }, SplitLevel.Face, CancellationToken.None, out _).Single();
-        Assert.Equal(6, result.NewParts.Count);
+        // The part menu's "split by face" opens the progress dialog, whose split stops at 008's licence check; the error is logged.
+        var log = new System.Collections.Generic.List<string>();
+        System.EventHandler<LogMessage> onLog = (_, m) => log.Add(m.Text);
+        Logger.MessageAdded += onLog;
+        try { WorkPieceManager.Instance.SplitPart(SplitLevel.Face); }
+        finally { Logger.MessageAdded -= onLog; }
+        Assert.Contains(log, m => m.Contains(License.message));
+        // The step behind the check splits the box into its six faces, which the dialog puts where the box is.
+        FrmSplitPartProgress.AddPieces(PartSeparation.SeparatePart(new[] { box }, SplitLevel.Face, CancellationToken.None, out _));
+        var pieces = Station.ActiveStation.GraphicComponents.OfType<GraphicComponentGroup>().Single(g => g.Name == "Box");
+        Assert.Equal(6, pieces.GraphicComponents.Count);
+        Assert.False(box.Visible);
     }
 
     [Fact]

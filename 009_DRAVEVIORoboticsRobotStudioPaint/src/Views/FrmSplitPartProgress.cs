@@ -27,7 +27,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             btnCancel.Click += (s, e) => cancel.Cancel();
             Controls.Add(bar);
             Controls.Add(btnCancel);
-            Shown += (s, e) => { Split(); Close(); };
+            Shown += (s, e) =>
+            {
+                try { Split(); }
+                catch (Exception ex) { RobotStudioPaint.Common.Helper.ErrorLog(ex); }
+                Close();
+            };
         }
 
         internal List<DividePartResult> Results { get; private set; }
@@ -36,6 +41,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             List<GraphicComponent> parts = Selection.SelectedObjects.OfType<GraphicComponent>().ToList();
             Results = PartProcess.SplitParts(parts, splitLevel, cancel.Token, out List<int> _);
+            AddPieces(Results);
+        }
+
+        /// <summary>
+        /// The pieces of each split part, in the group the split made, go where the part is; the part is hidden.
+        /// </summary>
+        internal static void AddPieces(List<DividePartResult> results)
+        {
+            foreach (DividePartResult result in results.Where(r => r.ErrorCode == ErrorCodes.Success && r.NewParts.Count > 0))
+            {
+                ((IHasGraphicComponents)result.Part.Parent).GraphicComponents.Add((GraphicComponent)result.NewParts[0].Parent);
+                result.Part.Visible = false;
+            }
         }
     }
 }
