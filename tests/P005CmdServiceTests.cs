@@ -43,14 +43,14 @@ public class P005CmdServiceTests
         Assert.Contains("Admin has been logged out", Send(PaintOperationEnum.LogoutUser).Message);
         var noUser = Send(PaintOperationEnum.ChangeRemoteUser, remoteUser: "Remote3");
         Assert.Equal(-2, noUser.Result);
-        Assert.Contains("UAS is not enabled", noUser.Message);
+        Assert.Contains("No user is logged in", noUser.Message);
         Assert.Contains("Command: 42 is not supported", Send((PaintOperationEnum)42).Message);
     }
 
     [Fact]
-    public void WithAuthorisationOnNothingRunsWithoutAUserAndFunctionsFollowTheUser()
+    public void ShippedAuthorisationIsOnSoNothingRunsWithoutAUserAndFunctionsFollowTheUser()
     {
-        UASManager.Instance.Model.UASEnabled = true;
+        Assert.True(UASManager.Instance.Model.UASEnabled);
         var refused = Send(PaintOperationEnum.TopmostSetTrue);
         Assert.Equal(-1, refused.Result);
         Assert.Contains("No user is loged in", refused.Message);
