@@ -41,9 +41,11 @@ public class P005CmdServiceTests
         Assert.Equal(-2, Send(PaintOperationEnum.ChangeRemoteUser).Result);
 
         Assert.Contains("Admin has been logged out", Send(PaintOperationEnum.LogoutUser).Message);
+        Assert.Contains("No user is loged in", Send(PaintOperationEnum.ChangeRemoteUser, remoteUser: "Remote3").Message);
+        UASManager.Instance.Model.UASEnabled = false;
         var noUser = Send(PaintOperationEnum.ChangeRemoteUser, remoteUser: "Remote3");
         Assert.Equal(-2, noUser.Result);
-        Assert.Contains("No user is logged in", noUser.Message);
+        Assert.Contains("UAS is not enabled", noUser.Message);
         Assert.Contains("Command: 42 is not supported", Send((PaintOperationEnum)42).Message);
     }
 

@@ -4,15 +4,15 @@ using Xunit;
 
 public class P010CommandLineTests
 {
-    private static string Run(string args)
+    internal static string Run(string args)
     {
         var exe = Path.Combine(Repo.Root, "010_DRAVEVIO/bin/Debug/PaintShopFloorCmd.exe");
         var psi = new ProcessStartInfo("mono", $"\"{exe}\" {args}") { RedirectStandardOutput = true, UseShellExecute = false };
         using (var p = Process.Start(psi))
         {
-            string output = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return output;
+            var output = p.StandardOutput.ReadToEndAsync();
+            if (!p.WaitForExit(60000)) p.Kill();
+            return output.Result;
         }
     }
 
