@@ -12,7 +12,7 @@ namespace HostExample
 {
     public class HostWindow : Form
     {
-        private readonly TabControl ribbon = new TabControl { Dock = DockStyle.Top, Height = 120 };
+        private readonly TabControl ribbon = new TabControl { Dock = DockStyle.Top, Height = 180 };
         private readonly TabControl toolWindows = new TabControl { Dock = DockStyle.Left, Width = 260 };
         private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
         private readonly ListBox log = new ListBox { Dock = DockStyle.Bottom, Height = 120 };
@@ -50,8 +50,8 @@ namespace HostExample
                 var groups = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
                 foreach (var group in tab.Groups.Where(g => g.Visible))
                 {
-                    var box = new GroupBox { Text = group.Caption, AutoSize = true, Height = 90 };
-                    var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, FlowDirection = FlowDirection.TopDown, Height = 70 };
+                    var box = new GroupBox { Text = group.Caption, AutoSize = true };
+                    var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, FlowDirection = FlowDirection.TopDown, MaximumSize = new Size(0, 120) };
                     foreach (var control in group.Controls.Where(c => c.Visible)) buttons.Controls.Add(CreateControl(control));
                     box.Controls.Add(buttons);
                     groups.Controls.Add(box);
