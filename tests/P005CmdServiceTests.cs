@@ -41,6 +41,8 @@ public class P005CmdServiceTests
         Assert.Equal(-2, Send(PaintOperationEnum.ChangeRemoteUser).Result);
 
         Assert.Contains("Admin has been logged out", Send(PaintOperationEnum.LogoutUser).Message);
+        Assert.Contains("No user is loged in", Send(PaintOperationEnum.ChangeRemoteUser, remoteUser: "Remote3").Message);
+        UASManager.Instance.Model.UASEnabled = false;
         var noUser = Send(PaintOperationEnum.ChangeRemoteUser, remoteUser: "Remote3");
         Assert.Equal(-2, noUser.Result);
         Assert.Contains("UAS is not enabled", noUser.Message);
@@ -48,9 +50,9 @@ public class P005CmdServiceTests
     }
 
     [Fact]
-    public void WithAuthorisationOnNothingRunsWithoutAUserAndFunctionsFollowTheUser()
+    public void ShippedAuthorisationIsOnSoNothingRunsWithoutAUserAndFunctionsFollowTheUser()
     {
-        UASManager.Instance.Model.UASEnabled = true;
+        Assert.True(UASManager.Instance.Model.UASEnabled);
         var refused = Send(PaintOperationEnum.TopmostSetTrue);
         Assert.Equal(-1, refused.Result);
         Assert.Contains("No user is loged in", refused.Message);
