@@ -9,10 +9,10 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI;
-using Xunit;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
+using DRAVEVIO.Robotics.RobotStudioPaint.UI;
+using Xunit;
 using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
 using SplitLevel = DRAVEVIO.Robotics.RobotStudioPaint.Process.SplitLevel;
 
