@@ -1,0 +1,40 @@
+// Stand-in for the host program's API (DRAVEVIO RobotStudio): the process templates and action instruction arguments that a process definition file names.
+using System;
+using System.Linq;
+using System.Xml;
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class RsTask
+    {
+        /// <summary>Reads the definition's ProcessTemplate elements and their InstructionTemplate elements (MotionType, Arguments as a comma list).</summary>
+        private static RsProcessDefinition ImportProcessTemplates(XmlReader reader, RsProcessDefinition definition)
+        {
+            RsProcessTemplate template = null;
+            using (var sub = reader.ReadSubtree())
+                while (sub.Read())
+                {
+                    if (sub.NodeType != XmlNodeType.Element || sub.GetAttribute("Name") is not string name) continue;
+                    if (sub.LocalName.EndsWith("ProcessTemplate")) definition.ProcessTemplates.Add(template = new RsProcessTemplate { Name = name });
+                    else if (sub.LocalName.EndsWith("InstructionTemplate") && template != null)
+                    {
+                        var t = new RsInstructionTemplate { Name = name, MotionType = (MotionType)Enum.Parse(typeof(MotionType), sub.GetAttribute("MotionType") ?? "Linear") };
+                        t.ArgumentNames.AddRange((sub.GetAttribute("Arguments") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+                        template.Templates[t.MotionType] = t;
+                        template.ActiveMotionType = t.MotionType;
+                    }
+                }
+            return definition;
+        }
+    }
+
+    public partial class RsActionInstructionDescription
+    {
+        /// <summary>A description whose one parameter group holds the comma-listed arguments.</summary>
+        public RsActionInstructionDescription(string name, string arguments) : this(name)
+        {
+            if (!string.IsNullOrEmpty(arguments))
+                InstructionParameterGroups.Add(new RsInstructionParameterGroup(arguments.Split(',').Select(a => new RsInstructionParameter(a, "num")).ToArray()));
+        }
+    }
+}
