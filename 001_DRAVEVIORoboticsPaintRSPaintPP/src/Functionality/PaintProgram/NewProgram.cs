@@ -310,7 +310,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 					{
 						// Keeps the file name before its first dot, so
 						// "...\BrushSpecification\Blue.v2.bs" is listed as "Blue".
-						string[] bsData = s.Split('\\');
+						string[] bsData = s.Split('\\', '/');
 						string bs = bsData[bsData.Length - 1].ToString();
 						string[] strArray = bs.Split('.');
 						cbBrushSpecification.Enabled = true;
@@ -628,7 +628,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 			{
 				if (!cbBrushSpecification.Items.Contains(s))
 				{
-					string[] bsData = s.Split('\\');
+					string[] bsData = s.Split('\\', '/');
 					string bs = bsData[bsData.Length - 1].ToString();
 					string[] strArray = bs.Split('.');
 					cbBrushSpecification.Enabled = true;

@@ -186,7 +186,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
                         // The file name is cut to the text before its first dot:
                         // "...\BrushSpecification\Fine.bs" becomes "Fine", and "Fine.v2.bs" also
                         // becomes "Fine".
-                        string[] str = filename.Split('\\');
+                        string[] str = filename.Split('\\', '/');
                         string NameWithExtension = str[str.Length - 1].ToString();
                         string[] charsToTrim = NameWithExtension.Split('.');
                         cbBrushSpecification.Enabled = true;
@@ -329,7 +329,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
                 if (!cbBrushSpecification.Items.Contains(filename))
                 {
 
-                    string[] str = filename.Split('\\');
+                    string[] str = filename.Split('\\', '/');
                     string NameWithExtension = str[str.Length - 1].ToString();
                     string[] charsToTrim = NameWithExtension.Split('.');
                     cbBrushSpecification.Enabled = true;

@@ -155,7 +155,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                         // The display name is the text before the first dot of the last path
                         // segment, e.g. ...\BrushSpecification\Door.bs gives Door, and Door.v2.bs
                         // also gives Door.
-                        string[] brushSpecificationFileNameList = brushSpecificationName.Split('\\');
+                        string[] brushSpecificationFileNameList = brushSpecificationName.Split('\\', '/');
                         string brushSpecificationFileName = brushSpecificationFileNameList[brushSpecificationFileNameList.Length - 1].ToString();
                         string[] brushSpecificationFileName1 = brushSpecificationFileName.Split('.');
                         this.cbBrushSpecification.Enabled = true;
@@ -559,7 +559,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                 {
                     if (!this.cbBrushSpecification.Items.Contains(brushSpecificationName))
                     {
-                        string[] brushSpecificationFileNameList = brushSpecificationName.Split('\\');
+                        string[] brushSpecificationFileNameList = brushSpecificationName.Split('\\', '/');
                         string brushSpecificationFileName = brushSpecificationFileNameList[brushSpecificationFileNameList.Length - 1].ToString();
                         string[] brushSpecificationFileName1 = brushSpecificationFileName.Split('.');
                         this.cbBrushSpecification.Items.Add(brushSpecificationFileName1[0].ToString());
@@ -595,7 +595,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                 // and text unchanged.
                 if (useDialog.FileName.ToLower().EndsWith(".mod"))
                 {
-                    string[] fileNameList1 = useDialog.FileName.Split('\\');
+                    string[] fileNameList1 = useDialog.FileName.Split('\\', '/');
                     this.tbProgramLoad.Text = fileNameList1[fileNameList1.Length - 1].ToString();
                     this.fileName = useDialog.FileName;
                     // The module name must be read first, because the constant search matches
