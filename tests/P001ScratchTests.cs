@@ -15,40 +15,16 @@ public class P001ScratchTests : System.IDisposable
     [Fact]
     public void Scratch()
     {
-        var log = new System.Collections.Generic.List<string>();
-        System.AppDomain.CurrentDomain.FirstChanceException += (s, e) => { lock (log) log.Add(e.Exception.GetType().Name + ": " + e.Exception.Message + "\n" + System.Environment.StackTrace); };
-        try { Body(); } finally { foreach (var l in log.ToArray()) o.WriteLine(l.Length > 2500 ? l.Substring(0, 2500) : l); }
-    }
-    void Body()
-    {
-        var station = P001JobTests.OpenForScratch();
-        P001JobTests.NewProgramForScratch("Door");
-        var task = station.ActiveTask;
-        var proc = task.PathProcedures["mainDoor"];
-        foreach (var a in proc.Attributes) o.WriteLine("attr " + a);
-        int i = 0;
-        foreach (var brush in new[] { "1", null, null, "0" })
-        {
-            if (brush != null) { var sb = new RsActionInstruction(task, "SetBrush", "Default"); sb.InstructionArguments[0].Value = brush; proc.Instructions.Add(sb); continue; }
-            var t = new RsRobTarget { Name = "Paint_" + (10 * ++i), ModuleName = "Door" };
-            t.Frame.Matrix = new DRAVEVIO.Robotics.Math.Matrix4(new DRAVEVIO.Robotics.Math.Vector3(0.8 + 0.1 * i, 0, 0.3));
-            task.DataDeclarations.Add(t);
-            task.Targets.Add(new RsTarget(task.ActiveWorkObject, t));
-            proc.Instructions.Add(new RsMoveInstruction(task, "ProcessDefinitions_Paint_0", "Paint", MotionType.Linear, "wobj1", t.Name, "tool1"));
-        }
-        foreach (System.Collections.DictionaryEntry a in proc.Attributes) o.WriteLine(a.Key + "=" + a.Value);
-        Dump(PaintAddin.browserWindow.ActiveTabView.Nodes, "");
-        o.WriteLine("----");
-        PaintAddin.CloseProcessPac();
-        task.ActivePathProcedure = proc;
-        P001JobTests.OpenForScratch(station);
-        o.WriteLine("vcs " + PaintAddin.myVc.RsVirtControllers.List.Count + " active " + task.ActivePathProcedure?.Name + " prog " + DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.GetProgramNode(station.Irc5Controllers[0])?.Text);
         DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Clear();
-        foreach (var pp in station.Irc5Controllers[0].Tasks[0].PathProcedures) o.WriteLine("proc " + pp.Name + " " + pp.Attributes.ContainsAttributeKey("PathInfo") + " " + pp.Instructions.Count);
-        DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.LoadProgram();
-        o.WriteLine("tabs " + PaintAddin.browserWindow.TabCtrl.TabPages.Count + " same " + (PaintAddin.browserWindow.ActiveTabView == PaintAddin.browserWindow.TabCtrl.TabPages[0].Controls[0]));
-        Dump(DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.GetProgramNode(station.Irc5Controllers[0]).Nodes, "P ");
-        Dump(PaintAddin.browserWindow.ActiveTabView.Nodes, "");
-        foreach (var m in DRAVEVIO.Robotics.RobotStudio.Logger.Messages) o.WriteLine("LOG " + m.Severity + " " + m.Text);
+        try { new P001JobTests().InsertEventAddsASetBrushAtThePickBetweenTwoPaintTargets(); }
+        finally
+        {
+            Dump(PaintAddin.browserWindow.ActiveTabView.Nodes, "");
+            var ed = DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows.PpBrowser.addEvent;
+            foreach (var f in ed.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+                if (f.FieldType == typeof(double) || f.FieldType == typeof(int) || f.FieldType == typeof(bool)) o.WriteLine("F " + f.Name + "=" + f.GetValue(ed));
+            foreach (var m in DRAVEVIO.Robotics.RobotStudio.Logger.Messages) o.WriteLine("LOG " + m.Severity + " " + m.Text);
+            foreach (var i in Station.ActiveStation.ActiveTask.PathProcedures["mainDoor"].Instructions) o.WriteLine("I " + i.Name + " " + string.Join(",", i.InstructionArguments.Select(a => a.Value)));
+        }
     }
 }

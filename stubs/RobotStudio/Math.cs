@@ -3,7 +3,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
-    public enum Axis { X, Y, Z, None, AX_X = X, AX_Y = Y, AX_Z = Z }
+    public enum Axis { X, Y, Z, None, AX_X, AX_Y, AX_Z }
 
     public static class Globals
     {

@@ -77,11 +77,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     /// <summary>A target: a robtarget placed relative to a work object.</summary>
     public partial class RsTarget : ProjectObject
     {
-        public RsTarget() { Transform = new Transform(this); }
+        public RsTarget() { transform = new Transform(this); }
         public RsTarget(RsWorkObject workObject, RsRobTarget robTarget) : this() { WorkObject = workObject; RobTarget = robTarget; Name = robTarget?.Name; }
         public RsWorkObject WorkObject { get; set; }
         public RsRobTarget RobTarget { get; set; }
-        public Transform Transform { get; }
+        private readonly Transform transform;
+        /// <summary>The target's frame in its work object, which is its robtarget's frame.</summary>
+        public Transform Transform => RobTarget?.Frame ?? transform;
     }
 
     public partial class RsPathProcedure : ProjectObject

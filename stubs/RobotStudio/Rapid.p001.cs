@@ -28,6 +28,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
     }
 
+    public partial class RsMoveInstruction
+    {
+        /// <summary>As the browser shows a move: its name and the target it goes to.</summary>
+        public override string DisplayName => Name + " " + (InstructionArguments["ToPoint"] ?? InstructionArguments["ToJointPos"])?.Value;
+    }
+
     public partial class RsActionInstructionDescription
     {
         /// <summary>A description whose one parameter group holds the comma-listed arguments.</summary>

@@ -9,8 +9,8 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
     public partial class ProjectObjectCollection<T>
     {
-        /// <summary>Inserts an item before another one, or at the end when that one is not in the list.</summary>
-        public void Add(T item, T before) => Insert(before != null && Contains(before) ? IndexOf(before) : Count, item);
+        /// <summary>Inserts an item after another one (first when that is null), or at the end when that one is not in the list.</summary>
+        public void Add(T item, T after) => Insert(after == null ? 0 : Contains(after) ? IndexOf(after) + 1 : Count, item);
     }
 }
 
