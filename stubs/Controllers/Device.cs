@@ -19,7 +19,7 @@ namespace DRAVEVIO.Robotics.Controllers
     /// (loaded at start) and EIO.cfg (signals: -Name "x" -SignalType "DO" [-Default "1"]).
     /// Root is %DRAVEVIO_CONTROLLERS% or %TEMP%\DRAVEVIO.Controllers.
     /// </summary>
-    internal sealed class ControllerSystem
+    internal sealed partial class ControllerSystem
     {
         static readonly Dictionary<Guid, ControllerSystem> systems = new Dictionary<Guid, ControllerSystem>();
         static int nextPort = 50001;
@@ -98,6 +98,7 @@ namespace DRAVEVIO.Robotics.Controllers
             }
             if (s.Id == Guid.Empty) return null;
             s.LoadProgramsAndSignals();
+            s.StartGuiSocket();
             systems[s.Id] = s;
             return s;
         }

@@ -26,6 +26,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 }
             return definition;
         }
+
+        /// <summary>A MoveInstructionDescription element (MotionType) describes a move, any other an action with the comma-listed Arguments.</summary>
+        private static RsInstructionDescription ImportInstructionDescription(XmlReader reader, string name) =>
+            reader.LocalName.StartsWith("Move") ? new RsMoveInstructionDescription(name, (MotionType)Enum.Parse(typeof(MotionType), reader.GetAttribute("MotionType") ?? "Linear"))
+                : (RsInstructionDescription)new RsActionInstructionDescription(name, reader.GetAttribute("Arguments"));
     }
 
     public partial class RsMoveInstruction

@@ -167,7 +167,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 if (reader.NodeType != XmlNodeType.Element || reader.GetAttribute("Name") is not string name) continue;
                 if (reader.LocalName.EndsWith("ProcessDefinition") && !ProcessDefinitions.Contains(name)) ProcessDefinitions.Add(ImportProcessTemplates(reader, new RsProcessDefinition(name)));
-                else if (reader.LocalName.EndsWith("InstructionDescription") && !InstructionDescriptions.Contains(name)) InstructionDescriptions.Add(new RsActionInstructionDescription(name, reader.GetAttribute("Arguments")));
+                else if (reader.LocalName.EndsWith("InstructionDescription") && !InstructionDescriptions.Contains(name)) InstructionDescriptions.Add(ImportInstructionDescription(reader, name));
             }
         }
 
