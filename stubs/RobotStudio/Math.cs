@@ -3,7 +3,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
-    public enum Axis { X, Y, Z, None, AX_X = X, AX_Y = Y, AX_Z = Z, Unknown }
+    public enum Axis { X, Y, Z, None, AX_X, AX_Y, AX_Z, Unknown }
 
     public static class Globals
     {
@@ -114,7 +114,7 @@ namespace DRAVEVIO.Robotics.Math
         private Vector4 Col(int i) => i == 0 ? x : i == 1 ? y : i == 2 ? z : t;
 
         public Vector3 Translation { get => new Vector3(t.x, t.y, t.z); set => t = new Vector4(value, 1); }
-        public Vector3 GetAxisVector(Axis axis) => axis == Axis.X ? new Vector3(x.x, x.y, x.z) : axis == Axis.Y ? new Vector3(y.x, y.y, y.z) : new Vector3(z.x, z.y, z.z);
+        public Vector3 GetAxisVector(Axis axis) => axis == Axis.X || axis == Axis.AX_X ? new Vector3(x.x, x.y, x.z) : axis == Axis.Y || axis == Axis.AX_Y ? new Vector3(y.x, y.y, y.z) : new Vector3(z.x, z.y, z.z);
         public Vector3 UpVector => GetAxisVector(Axis.Z);
 
         public Vector3 EulerZYX
