@@ -1,4 +1,4 @@
-// Stand-in for the host program's API (DRAVEVIO RobotStudio): the process templates and action instruction arguments that a process definition file names.
+// Stand-in for the host program's API (DRAVEVIO RobotStudio): the process templates and instruction descriptions that a process definition file names, how moves show, and the numeric box's text entry.
 using System;
 using System.Linq;
 using System.Xml;
@@ -46,6 +46,21 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             if (!string.IsNullOrEmpty(arguments))
                 InstructionParameterGroups.Add(new RsInstructionParameterGroup(arguments.Split(',').Select(a => new RsInstructionParameter(a, "num")).ToArray()));
+        }
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
+{
+    public partial class NumericTextBox
+    {
+        /// <summary>The host's box is a composite of its text entry and its label; here the entry holds the same text.</summary>
+        public NumericTextBox()
+        {
+            var entry = new System.Windows.Forms.TextBox { Visible = false };
+            Controls.Add(entry);
+            Controls.Add(new System.Windows.Forms.Label { Visible = false });
+            TextChanged += (s, e) => entry.Text = Text;
         }
     }
 }
