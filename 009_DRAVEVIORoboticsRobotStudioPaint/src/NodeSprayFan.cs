@@ -1,6 +1,5 @@
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Project;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
@@ -247,7 +246,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
-                PPUndo.UndoStepStart("Delete Spray Fan");
+                PPUndo.UndoStepStart("Delete Spray Fan", false);
                 DialogResult result;
                 if (UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodeSprayFan>().Count() == 1)
                 {
@@ -293,7 +292,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                             // The project document removal is its own undo step, nested inside the
                             // delete step and always ended by the finally block.
-                            UndoContext.BeginUndoStep("Update ProjectDocument");
+                            Project.UndoContext.BeginUndoStep("Update ProjectDocument");
                             try
                             {
                                 // Documents are matched on file name only, so the fan's UID and
@@ -303,7 +302,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             }
                             finally
                             {
-                                UndoContext.EndUndoStep();
+                                Project.UndoContext.EndUndoStep();
                             }
                         }
                     }

@@ -10,7 +10,6 @@ using System.Data;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.ContextMenus;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Windows.Controls;
@@ -20,14 +19,9 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System.Windows;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudio.Project;
-using DRAVEVIO.Robotics.RobotStudio.PICode;
-using DRAVEVIO.Robotics.RobotStudio.UI.PropertyPages;
 using RobotStudio.API;
 using RobotStudio.API.Internal;
-using DRAVEVIO.Robotics.RobotStudioPaint.Notifications;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
-using DRAVEVIO.Robotics.RobotStudio.DataDefinition;
 using DRAVEVIO.Robotics.RobotStudio.Controllers;
 using DRAVEVIO.Robotics.RobotStudio.ProcessPac;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
@@ -301,7 +295,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     control.OnControlClose += Control_OnControlClose;
                     UcSprayFanHost sprayFanHost = new UcSprayFanHost(control, ResManager.GetString("MSG_SPRAY_FANS"), new Size(control.Width, control.Height));
                     UIManager.Instance.ShowUCIntoRightTW(sprayFanHost);
-                    panelTreeModel = (UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree as WpfTreeView).TreeModel;
+                    panelTreeModel = UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree._treeView.TreeModel as WpfTreeModel;
                     // Listening to expansion changes keeps the open table highlighted.
                     // Control_OnControlClose removes this listener.
                     panelTreeModel.ExpandedNodes.CollectionChanged += ExpandedNodes_CollectionChanged;
@@ -332,7 +326,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// <param name="e"></param>
         private void ExpandedNodes_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            foreach (TreeNodeEx item in (UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree as WpfTreeView).TreeModel.ExpandedNodes)
+            foreach (TreeNodeEx item in UIManager.Instance.paintPanelBrowser.PanelTreeView.WorkpieceTree._treeView.TreeModel.ExpandedNodes)
             {
                 // Only the table whose UID matches the one being edited is bold. Every other
                 // expanded node, spray fan or not, is set back to normal.
@@ -371,7 +365,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             // Adding the document is wrapped in one undo step. The finally block closes the step
             // even when the constructor or Add throws.
-            UndoContext.BeginUndoStep("Update ProjectDocument");
+            Project.UndoContext.BeginUndoStep("Update ProjectDocument");
                 try
                 {
                     document = new ProjectDocument(Path.GetFileName(filenamepath), fileBytes);
@@ -382,7 +376,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
                 finally
                 {
-                    UndoContext.EndUndoStep();
+                    Project.UndoContext.EndUndoStep();
                 }
             // The returned id links the tree node to its stored document.
             return document.UniqueId;

@@ -6,11 +6,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.GenericDialogs;
-using FileService;
-using PaintProcess;
-using PaintProcess.Utils;
-using RapidSyntax;
 using RobotStudio.API.Internal;
 using System;
 using System.Collections.Generic;
@@ -268,7 +263,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		/// Offers to merge the first panel in the panel browser into the panel on the clicked
 		/// button. Nothing happens when the browser has no tree view or no panels.
 		/// </summary>
-		private static void menuItemPanel1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
+		private void menuItemPanel1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
 		{
 			NodePanel nodePanel = (sender as CommandBarButton).Tag as NodePanel;
 			List<PanelBrowserNode> list = new List<PanelBrowserNode>();
@@ -298,7 +293,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		{
 			try
 			{
-				DRAVEVIO.Robotics.RobotStudioPaint.Common.PPUndo.UndoStepStart("Identify as Workpiece", false);
+				PPUndo.UndoStepStart("Identify as Workpiece", false);
 				GraphicComponent graphicComponent = (sender as CommandBarButton).Tag as GraphicComponent;
 				if (graphicComponent != null)
 				{
@@ -311,7 +306,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 				}
 				// The undo step is closed only on success; if an exception is thrown, it is logged
 				// and the step stays open.
-				DRAVEVIO.Robotics.RobotStudioPaint.Common.PPUndo.UndoStepEnd();
+				PPUndo.UndoStepEnd();
 			}
 			catch (Exception ex)
 			{
@@ -322,7 +317,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		/// Marks the paint controller that owns the changed object as dirty. Objects outside any
 		/// IRC5 controller, and controllers unknown to the paint station, are ignored.
 		/// </summary>
-		private static void SetControllerDirty(ProjectObjectChangedEventArgs e)
+		private void SetControllerDirty(ProjectObjectChangedEventArgs e)
 		{
 			ProjectObject changedObject = e.ChangedObject;
 			RsIrc5Controller controller = changedObject?.GetInternalParentOfType<RsIrc5Controller>();

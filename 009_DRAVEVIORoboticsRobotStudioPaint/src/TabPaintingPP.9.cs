@@ -10,7 +10,6 @@ using System.Linq;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.UAS;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
-using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Licensing;
 using DRAVEVIOInternal.GUISupport;
 using System.Xml;
 using System.Data.SqlServerCe;
@@ -627,7 +626,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     if (UIEnvironment.ActiveRibbonTab.Id != RibbonTabPainting.Id)
                     {
                         CommandBarPopup popup = CommandBarPopup.FromID("AssociateCollisionSets");
-                        ReadOnlyCollection<ConveyorObject> conveyorObjs = StationHelper.GetConveyor()?.ConveyorObjects;
+                        var conveyorObjs = StationHelper.GetConveyor()?.ConveyorObjects;
                         GraphicComponent targetObj = Selection.SelectedObjects.SingleSelectedObject as GraphicComponent;
                         if (targetObj != null && conveyorObjs != null)
                         {

@@ -18,6 +18,10 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using PaintPanel = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintPanel;
+using PaintTemplate = DRAVEVIO.Robotics.RobotStudioPaint.Process.PaintTemplate;
+using PaintingType = DRAVEVIO.Robotics.RobotStudioPaint.Process.PaintingType;
+using EnumEdgeType = DRAVEVIO.Robotics.RobotStudioPaint.Process.EnumEdgeType;
+using PaintObjects = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
@@ -173,7 +177,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             _panelNode = selectedPanel;
             // The first preference template is deep cloned, so edits in this panel do not change
             // the stored preference.
-            paintTemplateInstance = PaintStation.Instance.PpPreferences.Templates.PaintTemplatesList.FirstOrDefault().DeepClone();
+            paintTemplateInstance = PaintStation.Instance.PpPreferences.Templates.PaintTemplatesList.FirstOrDefault().ToProcessTemplate();
             PaintStation.Instance.Controllers.ForEach(x => RobotInfoCollection.Add(new RobotInfo(x)));
             LoadAndSelectPathDirection();
             LoadAndSelectStartingCorner();
@@ -291,7 +295,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 // GetEdgeLength fills these by ref. Below, xAxis picks the size component for the
                 // long edge, yAxis for the middle edge and zAxis for the short edge.
                 Axis xAxis = 0, yAxis = 0, zAxis = 0;
-                PaintTemplate.GetEdgeLength(size, ref xAxis, ref yAxis, ref zAxis);
+                PaintTemplate.GetEdgeLength(size, out xAxis, out yAxis, out zAxis);
                 // Cancellation is checked again after point generation. The exception goes up to
                 // DoWork, which logs it as information instead of failing.
                 if (cancellationToken.Token.IsCancellationRequested)
@@ -512,7 +516,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             try
             {
                 ProgresReport = ResManager.GetString("ANALYZING_PANEL");
-                PPUndo.UndoStepStart(ResManager.GetString("GENERATE_PATH"));
+                PPUndo.UndoStepStart(ResManager.GetString("GENERATE_PATH"), false);
                 cancellationToken = new CancellationTokenSource();
                 UCProgressBar ucPB = new UCProgressBar(this);
                 ucPB.ShowDialog();

@@ -11,6 +11,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
+using PaintTemplate = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintTemplate;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
@@ -435,7 +436,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 DiableFreehand();
                 // Each pick is one undo step. The finally block always ends the step, including
                 // the early return below, and a failure rolls it back first.
-                PPUndo.UndoStepStart(desc);
+                PPUndo.UndoStepStart(desc, false);
                 if (GraphicControl.ActiveGraphicControl == null || GraphicControl.ActiveGraphicControl.Picker == null)
                 {
                     return;

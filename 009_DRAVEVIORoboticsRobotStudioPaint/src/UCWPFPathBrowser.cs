@@ -7,7 +7,6 @@ using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process;
-using DRAVEVIO.Robotics.RobotStudioPaint.UI.Browser;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Properties;
 using RobotStudio.API.Internal;
 using System;
@@ -272,7 +271,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // The tree and the static node collection are both cleared, whichever controller was
             // removed, so no nodes remain from it.
             this.pathTreeView.WpfTree.TreeModel.Root.Children.Clear();
-            DRAVEVIO.Robotics.RobotStudioPaint.UI.Browser.PaintInstructionNode.PaintNodeCollection.Clear();
+            PaintInstructionNode.PaintNodeCollection.Clear();
             this.pathTreeView.WpfTree._treeView.Refresh(true);
         }
 

@@ -22,7 +22,6 @@ using DRAVEVIO.Robotics.RobotStudioPaint.Process;
 using DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation;
-using Application = DRAVEVIO.Robotics.RobotStudio.Environment.Application;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using Cursor = System.Windows.Forms.Cursor;
 using MenuItem = System.Windows.Controls.MenuItem;
@@ -1223,7 +1222,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             // Only the first prototype of the conveyor layout receives the workpiece, and only
             // when that prototype is a Part.
-            var part = layout.ConveyorObjectsPrototypesReadonly[0].GraphicComponent as Part;
+            var part = layout.ConveyorObjectsPrototypesReadonly[0] as Part;
             // Attaching passes the workpiece's current global matrix, so the conveyor step runs
             // before the work object frame is applied below.
             part?.Attach(ImportedWorkpiece, true, ImportedWorkpiece.Transform.GlobalMatrix);
@@ -1319,7 +1318,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             finally
             {
                 CommonFunctions.ModeSelection = SelectionModes.Part;
-                Station.UpdateGraphics(true);
+                Station.ActiveStation.UpdateGraphics(true);
                 ThreadedProgressPane.StopProgressBar();
                 PPUndo.UndoStepEnd();
             }

@@ -77,8 +77,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     public partial class CommandBarCustomControl : CommandBarControl
     {
         public CommandBarCustomControl(string id) : base(id) { }
-        public CommandBarCustomControl(string id, string caption, object control) : base(id) { Caption = caption; Control = control; }
-        public object Control { get; set; }
+        public CommandBarCustomControl(string id, string caption, System.Windows.Forms.Control control) : base(id) { Caption = caption; Control = control; }
+        public System.Windows.Forms.Control Control { get; set; }
     }
 }
 
@@ -166,11 +166,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public static CommandBar QuickAccessToolBar { get; } = new CommandBar();
         public static ApplicationMenu ApplicationMenu { get; } = new ApplicationMenu();
         public static VisualStyle VisualStyle { get; } = new VisualStyle();
-        public static event EventHandler Exiting;
+        public static event System.ComponentModel.CancelEventHandler Exiting;
         /// <summary>Closes the host: raises Exiting and closes the main window.</summary>
         public static void Exit(bool force = false)
         {
-            Exiting?.Invoke(null, EventArgs.Empty);
+            Exiting?.Invoke(null, new System.ComponentModel.CancelEventArgs());
             if (MainWindow == null) return;
             if (MainWindow.InvokeRequired) MainWindow.BeginInvoke(new Action(MainWindow.Close)); else MainWindow.Close();
         }
@@ -219,7 +219,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
 
 namespace DRAVEVIO.Robotics.RobotStudio.Environment
 {
-    public enum RibbonControlLayout { Small, Medium, Large }
+    public enum RibbonControlLayout { Small, Medium, Large, Menu }
 
     /// <summary>A group of controls on a ribbon tab.</summary>
     public partial class RibbonGroup

@@ -50,7 +50,7 @@ namespace DRAVEVIO.Robotics.Math
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum DetailLevels { Coarse, Medium, Fine, Low = Coarse, Middle = Medium, High = Fine }
+    public enum DetailLevels { Coarse, Medium, Fine, Low = Coarse, Middle = Medium, High = Fine, Collision, Rendering, Standard }
 
     public partial class Vertex
     {

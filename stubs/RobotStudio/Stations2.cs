@@ -6,7 +6,7 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum SystemState { Unknown, Idle, Starting, Started, Running, Run = Running, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController, Corrupt }
+    public enum SystemState { Unknown, Idle, Starting, Started, Running, Run = Running, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController, Corrupt, Halted, Motoron, MotorsOff, MotorsOn, Off }
 
     public partial class ExternalAxisValues
     {
@@ -151,7 +151,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public ProjectObject RoleObject { get; set; }
         public string CodeBehindLocation { get; set; } = string.Empty;
-        public Dictionary<string, object> Properties { get; } = new Dictionary<string, object>();
+        public DynamicPropertyCollection Properties { get; } = new DynamicPropertyCollection();
     }
 
     public partial class GraphicComponent
