@@ -28,7 +28,13 @@ namespace System.Data.SqlServerCe
         {
             if (!IO.File.Exists(DataSource)) throw new SqlCeException("The database file cannot be found: " + DataSource);
             Inner = new SqliteConnection("Data Source=" + DataSource + ";Version=3");
-            Inner.Open();
+            // SQLite looks up the thread's ambient transaction on Open; it is opened on a thread of its own so that a scope
+            // left completed on a pooled thread does not stop it.
+            Exception error = null;
+            var opener = new System.Threading.Thread(() => { try { Inner.Open(); } catch (Exception e) { error = e; } });
+            opener.Start();
+            opener.Join();
+            if (error != null) throw error;
             using (var pragma = new SqliteCommand("PRAGMA foreign_keys = ON", Inner)) pragma.ExecuteNonQuery();
         }
         public override void Close() { Inner?.Close(); Inner = null; }
