@@ -15,25 +15,7 @@ public class P001StartTests
     // The host example's station: one running paint controller (task T_ROB1 with a robot, wobj1, tool1) and a box.
     internal static Station NewStation()
     {
-        var station = new Station { Name = "Example station" };
-        var controller = new RsIrc5Controller { Name = "PaintController", SystemState = SystemState.Running };
-        var task = new RsTask { Name = "T_ROB1" };
-        var wobj = new RsWorkObject { Name = "wobj1" };
-        var tool = new RsToolData { Name = "tool1" };
-        task.DataDeclarations.Add(wobj);
-        task.DataDeclarations.Add(tool);
-        task.ActiveWorkObject = wobj;
-        task.ActiveTool = tool;
-        controller.Tasks.Add(task);
-        station.Irc5Controllers.Add(controller);
-        var robot = new Mechanism { Name = "PaintRobot", MechanismType = MechanismType.Robot };
-        station.GraphicComponents.Add(robot);
-        task.Mechanism = robot;
-        controller.MechanicalUnits.Add(new RsMechanicalUnit { Name = "ROB_1", Mechanism = robot, Task = task });
-        station.ActiveTask = task;
-        var box = new Part { Name = "Box" };
-        box.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(1, 0, 0)), new Vector3(0.5, 0.4, 0.3)));
-        station.GraphicComponents.Add(box);
+        var station = HostExample.Program.CreateStation();
         Project.ActiveProject = station;
         // The host's graphics view, in a document window.
         if (!UIEnvironment.Windows.Contains("Graphics"))
