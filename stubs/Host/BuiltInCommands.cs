@@ -25,7 +25,7 @@ namespace HostExample
         public static void Register()
         {
             if (CommandBarControl.FromID("FileImportGeometry") != null) return;
-            foreach (string id in Buttons) if (CommandBarButton.FromID(id) == null) new CommandBarButton(id);
+            foreach (string id in Buttons) new CommandBarButton(id);
             foreach (string id in new[] { "MenuMultiRobotJog", "MenuShowHide", "MenuToolAtTarget" }) new CommandBarPopup(id);
             new CommandBarButtonGroup("ViewToolAtTargetList");
             new CommandBarComboBox("ComboFreehandReference");
