@@ -22,7 +22,7 @@ public class P009JobTests
     static readonly string ControllersRoot = Path.Combine(Path.GetTempPath(), "p009tests", Guid.NewGuid().ToString("N"));
 
     // A station with a PaintWare controller (task T_ROB1, from a system folder the controller stand-in reads) and the box part.
-    static PaintController NewPaintStation(out Part box)
+    internal static PaintController NewPaintStation(out Part box)
     {
         Environment.SetEnvironmentVariable("DRAVEVIO_CONTROLLERS", ControllersRoot);
         Options.SetDefaultValue("RobotStudio", "Directories.UserDocuments", Path.Combine(ControllersRoot, "docs"));
@@ -46,7 +46,7 @@ public class P009JobTests
     }
 
     // Runs the Painting tab's command handler as a click on the button does; gives what it threw.
-    static Exception Run(string id)
+    internal static Exception Run(string id)
     {
         var button = CommandBarControl.FromID(id) as CommandBarButton ?? new CommandBarButton(id);
         var handler = typeof(TabPaintingPP).GetMethod("cmd_ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
