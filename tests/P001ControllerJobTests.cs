@@ -1,0 +1,57 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Paint.RSPaintPP;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
+using Xunit;
+using static P001JobTests;
+
+/// <summary>Controller jobs of the 001 add-in (job queue, teach position, cycle time, conveyor, synchronization), behind the licence check.</summary>
+[Collection("Station")]
+public class P001ControllerJobTests : System.IDisposable
+{
+    public void Dispose() => PaintAddin.CloseProcessPac();
+
+    static void Invoke(object owner, string method, params object[] args) =>
+        owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+
+    // Fills in and accepts the next Append dialog, which the handler shows modally.
+    static void AnswerAppend(string program, string quantity)
+    {
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            if (!(Application.OpenForms.OfType<Append>().FirstOrDefault() is Append dialog)) return;
+            timer.Dispose();
+            Field<TextBox>(dialog, "_program").Text = program;
+            Field<TextBox>(dialog, "_quantity").Text = quantity;
+            ((Button)dialog.AcceptButton).PerformClick();
+        };
+        timer.Start();
+    }
+
+    [Fact]
+    public void AppendingAJobPutsItInTheControllersQueue()
+    {
+        var station = OpenPaintSystem();
+        var map = Path.Combine(PaintAddin.myVc.RsVirtControllers.List[0].BaseDirectory, "HOME", "alias");
+        Directory.CreateDirectory(map);
+        File.WriteAllText(Path.Combine(map, "program.map"), "3,Base\n");
+        Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_JobQueue_ID);
+        // The host holds the properties window in its main window (the dialog is placed from that window).
+        var host = new Form();
+        host.Controls.Add(PaintAddin.PropertiesToolWindow.Control);
+        host.Show();
+        AnswerAppend("Base", "5");
+        Invoke(PpBrowser.jobQueue, "CurrentControllerToolStripMenuItem_Click", null, null);
+        // The controller's queue, and the editor's grid that JobQueueUpdate refreshes from it through its JobQueueHandler.
+        var grid = Field<DataGridView>(PpBrowser.jobQueue, "dgvAppendedJobs");
+        for (var wait = System.Diagnostics.Stopwatch.StartNew(); grid.Rows.Count < 3 && wait.ElapsedMilliseconds < 5000;) Application.DoEvents();
+        Assert.StartsWith("[[1,1,1,0,1,1,5],[2,2,1,0,1,1,3],[3,3,0,0,1,1,5]", JobQueueData("JobQueue"));
+        Assert.Equal(new object[] { "3", "Base", "No MC", "0", "5" }, grid.Rows[2].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+        host.Dispose();
+    }
+}
