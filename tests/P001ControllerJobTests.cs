@@ -2,10 +2,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Paint.RSPaintPP;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 using static P001JobTests;
 
@@ -53,5 +55,21 @@ public class P001ControllerJobTests : System.IDisposable
         Assert.StartsWith("[[1,1,1,0,1,1,5],[2,2,1,0,1,1,3],[3,3,0,0,1,1,5]", JobQueueData("JobQueue"));
         Assert.Equal(new object[] { "3", "Base", "No MC", "0", "5" }, grid.Rows[2].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
         host.Dispose();
+    }
+
+    [Fact]
+    public void TeachPositionTakesTheJoggedToolPoseAsTheHomePosition()
+    {
+        var task = OpenPaintSystem().ActiveTask;
+        // The robot's tool0, where the jog below leaves it.
+        var tool0 = new RsToolData { Name = "tool0" };
+        tool0.Frame.Matrix = new Matrix4(new Vector3(0.8, 0.1, 1.2));
+        task.DataDeclarations.Add(tool0);
+        Run(TabPaintingDef.Rbn_SystemGroup_ID, TabPaintingDef.Rbn_System_PosTeach_ID);
+        task.Mechanism.SetJointValues(task.Mechanism.GetJointValues(), false);
+        Field<Button>(PpBrowser.pos, "btnUpdate").PerformClick();
+        var home = (RsRobTarget)task.DataDeclarations["pHomePos"];
+        Assert.Equal(new Vector3(0.8, 0.1, 1.2), home.Frame.Translation);
+        Assert.Contains(task.Targets, t => t.RobTarget == home);
     }
 }
