@@ -845,7 +845,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
             string queueName = string.Empty;
             // Lowercasing the piece has no effect on the result, because the comparison below
             // ignores case anyway.
-            string strsignalValue = sArrSignal[1].ToLower();
+            string strsignalValue = sArrSignal[1].TrimStart('#').ToLower();
             // Scans every mapping without stopping at the first hit. If more than one key matched,
             // the last one would win.
             if (controllerMappings.Count > 0)
