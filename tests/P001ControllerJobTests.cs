@@ -7,6 +7,7 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 using static P001JobTests;
@@ -100,5 +101,52 @@ public class P001ControllerJobTests : System.IDisposable
         Assert.Equal(new[] { 42.5, 17 }, report.RecordCollection.Select(r => r.Duration));
         // The report's chart (Reports > Cycle Time, CTVisualization) is not built here: Mono's Chart throws NotImplementedException
         // from BeginInit and from adding a chart area or series.
+    }
+
+    // The example station's controller as a paint system with conveyor tracking (option 606-1), reopened with program "Door":
+    // SetBrush 1, PaintL, SetBrush 0.
+    static Station OpenConveyorSystem()
+    {
+        var station = P001StartTests.NewStation();
+        var controller = station.Irc5Controllers[0];
+        var id = System.Guid.NewGuid();
+        controller.Name = "PaintSystem_" + id.ToString("N").Substring(0, 8);
+        controller.SystemId = id.ToString();
+        controller.SystemPath = Path.Combine(System.Environment.GetEnvironmentVariable("DRAVEVIO_CONTROLLERS") ?? Path.Combine(Path.GetTempPath(), "DRAVEVIO.Controllers"), controller.Name);
+        Directory.CreateDirectory(Path.Combine(controller.SystemPath, "RAPID", "T_ROB1"));
+        File.WriteAllText(Path.Combine(controller.SystemPath, "system.id"), "id=" + id.ToString("B") + "\nrobotware=5.16\noption=PaintWare\noption=606-1 Conveyor Tracking\n");
+        File.WriteAllText(Path.Combine(controller.SystemPath, "RAPID", "T_ROB1", "user.sys"), "MODULE user(SYSMODULE)\nENDMODULE\n");
+        var task = Open(station).ActiveTask;
+        NewProgram("Door");
+        var main = task.PathProcedures["mainDoor"];
+        task.DataDeclarations.Add(new RsRobTarget { Name = "Paint_10", ModuleName = "Door" });
+        task.Targets.Add(new RsTarget(task.ActiveWorkObject, (RsRobTarget)task.DataDeclarations["Paint_10"]));
+        foreach (var brush in new[] { "1", null, "0" })
+        {
+            var setBrush = new RsActionInstruction(task, "SetBrush", "Default");
+            if (brush != null) setBrush.InstructionArguments[0].Value = brush;
+            main.Instructions.Add(brush != null ? setBrush : (RsInstruction)new RsMoveInstruction(task, "ProcessDefinitions_Paint_0", "Paint", MotionType.Linear, "wobj1", "Paint_10", "tool1"));
+        }
+        PaintAddin.CloseProcessPac();
+        return Open(station);
+    }
+
+    [Fact]
+    public void ConveyorSupportInstructionsWaitForTheConveyorWorkObject()
+    {
+        var task = OpenConveyorSystem().ActiveTask;
+        // The browser made one conveyor work object (not one per opening); the program is made on it.
+        task.ActiveWorkObject = task.DataDeclarations.OfType<RsWorkObject>().Single(w => w.UserFrameMechanicalUnit == "CNV1");
+        var tree = PaintAddin.browserWindow.ActiveTabView;
+        tree.SelectedNode = Node<NodeStroke>(tree.Nodes);
+        Run(TabPaintingDef.Rbn_InstructionGroup_ID, TabPaintingDef.Rbn_Instruction_SupportInst_Above_ID, TabPaintingDef.Rbn_Path_ID);
+        // The support node's Insert menu, "WaitWobj".
+        tree.SelectedNode = Node<NodeSupportInstructions>(tree.Nodes);
+        var menu = new ToolStripMenuItem();
+        ((PaintInstructionNode)tree.SelectedNode).AddDropDownItemsInsertInstructions(menu);
+        menu.DropDownItems["WaitWobj"].PerformClick();
+        var wait = task.PathProcedures["mainDoor"].Instructions[0];
+        Assert.Equal("WaitWObj", wait.Name);
+        Assert.Equal(task.ActiveWorkObject.Name, wait.InstructionArguments["WObj"].Value);
     }
 }

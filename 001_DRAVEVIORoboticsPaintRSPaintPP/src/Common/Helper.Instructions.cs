@@ -121,12 +121,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             return imported;
         }
 
-        /// <summary>Makes a work object held by the conveyor in the active task of the controller.</summary>
+        /// <summary>Makes a work object whose user frame the conveyor (mechanical unit CNV1) moves, in the active task of the controller.</summary>
         public static RsWorkObject CreateConveyorWorkobject(PpRsControllerInfo controllerInfo, string name, bool robotHold)
         {
             RsTask task = Station.ActiveStation.ActiveTask;
-            RsWorkObject workObject = new RsWorkObject { Name = task.GetValidRapidName(string.IsNullOrEmpty(name) ? "wobj_cnv" : name, "_", 1), RobotHold = robotHold };
-            workObject.Attributes["Conveyor"] = controllerInfo.ShortName;
+            RsWorkObject workObject = new RsWorkObject { Name = task.GetValidRapidName(string.IsNullOrEmpty(name) ? "wobj_cnv" : name, "_", 1), RobotHold = robotHold,
+                UserFrameMechanicalUnit = "CNV1", UserFrameProgrammed = false };
             task.DataDeclarations.Add(workObject);
             return workObject;
         }
