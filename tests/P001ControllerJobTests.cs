@@ -149,4 +149,19 @@ public class P001ControllerJobTests : System.IDisposable
         Assert.Equal("WaitWObj", wait.Name);
         Assert.Equal(task.ActiveWorkObject.Name, wait.InstructionArguments["WObj"].Value);
     }
+
+    [Fact]
+    public void SyncSwitchOffsetIsWrittenToTheConveyorConnection()
+    {
+        var station = Open();
+        var conveyor = new Conveyor { Name = "Conveyor" };
+        var connection = new ConveyorConnection { Irc5Controller = station.Irc5Controllers[0], SynchronizationSwitchOffset = 0.1 };
+        conveyor.Layout.ConveyorConnections.Add(connection);
+        station.GraphicComponents.Add(conveyor);
+        Run(TabPaintingDef.Rbn_ModifyTargetsGroup_ID, TabPaintingDef.ModifySyncSwitchOffset, TabPaintingDef.Rbn_Path_ID);
+        Assert.Equal(100, Field<NumericUpDown>(PpBrowser.syncOffset, "numOffset").Value);
+        Field<NumericUpDown>(PpBrowser.syncOffset, "numOffset").Value = 250; // mm
+        Field<Button>(PpBrowser.syncOffset, "btnOK").PerformClick();
+        Assert.Equal(0.25, connection.SynchronizationSwitchOffset.Value, 6);
+    }
 }
