@@ -425,7 +425,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 // and the first assignment then throws into the rollback branch.
                 PaintTemplate _setting = GetTemplate(cbTemplate.Text);
                 _setting.PaintTool = cbTool.Text;
-                _setting.StartingCorner = Convert.ToDouble(cbCorner.Text);
+                _setting.StartingCorner = Convert.ToDouble(cbCorner.Text.Trim('C', ':'));
                 // Maps the list position to the edge enum by numeric value, so the list order
                 // filled in LoadTemplate must match X, Y, Z. With no selection (-1), the
                 // template's own edge is kept.
@@ -1408,7 +1408,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 }
                 // Convert.ToInt32 rounds to the nearest integer, so a corner stored as 2.0 selects
                 // an entry "2" when one is listed.
-                string conners = Convert.ToInt32(template.StartingCorner).ToString();
+                string conners = ResManager.GetString("TXT_C" + Convert.ToInt32(template.StartingCorner));
                 if (cbCorner.Items.Contains(conners))
                 {
                     cbCorner.SelectedItem = conners;

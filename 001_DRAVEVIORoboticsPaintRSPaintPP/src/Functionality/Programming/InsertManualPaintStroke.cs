@@ -3941,6 +3941,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 bStartKeyValidate = false;
                 // Clears the browser's static reference to this editor.
                 DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows.PpBrowser.InsertPaintStrokeEditor = null;
+                if (this == DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows.PpBrowser.createPaintStrokeEditor) DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows.PpBrowser.createPaintStrokeEditor = null;
                 //Remove the Paint Stroke editor
                 PaintAddin.browserWindow.ClosePropertiesSettingEditor();
 

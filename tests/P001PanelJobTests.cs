@@ -1,0 +1,150 @@
+using System.Linq;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Paint.RSPaintPP;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.PanelFunctionality;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using DRAVEVIO.Robotics.RobotStudioPaint.Process;
+using Xunit;
+using static P001JobTests;
+
+/// <summary>Workpiece, panel and paint-stroke jobs of the 001 add-in, each started from its ribbon command or panel browser menu.</summary>
+[Collection("Station")]
+public class P001PanelJobTests : System.IDisposable
+{
+    readonly int logged = Logger.Messages.Count;
+    public void Dispose() => PaintAddin.CloseProcessPac();
+
+    static void Menu(string item) => Field<ToolStripMenuItem>(PaintAddin.ProcessedWorkpiecesBrowser, item).PerformClick();
+
+    static void Select(PntPanel node)
+    {
+        PaintAddin.ProcessedWorkpiecesBrowser.PanelTreeView.SelectionList.Clear();
+        PaintAddin.ProcessedWorkpiecesBrowser.PanelTreeView.SelectionList.Add(node);
+    }
+
+    // The example station's box made a workpiece (Select From Station) with panel Panel_1 holding its part (New Panel).
+    static NodePanel BoxPanel(Station station)
+    {
+        Run(TabPaintingDef.Rbn_ImportGroup_ID, TabPaintingDef.Rbn_Import_SelectFromStation_ID, TabPaintingDef.Rbn_Panel_ID);
+        Selection.SelectedObjects.Clear();
+        Selection.SelectedObjects.Add(station.GraphicComponents["Box"]);
+        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnSeparatePart").PerformClick();
+        var workpiece = NodeWorkpieces.Instance.Nodes.OfType<NodeWorkpiece>().Single();
+        Select(workpiece);
+        Menu("menuItem_NewPanel");
+        // The part picked in the view.
+        Selection.SelectedObjects.Clear();
+        Selection.SelectedObjects.Add(BoxPart(station));
+        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnApply").PerformClick();
+        var panel = workpiece.Nodes.OfType<NodePanel>().Single();
+        Select(panel);
+        return panel;
+    }
+
+    static Part BoxPart(Station station) => ((GraphicComponentGroup)station.GraphicComponents["Box"]).GraphicComponents.OfType<Part>().Single();
+
+    // What the painting process library answers on the refusing host, logged by the handler during this test.
+    void AssertRefusalLogged() =>
+        Assert.Contains(Logger.Messages.Skip(logged), m => m.Text.StartsWith(Assert.Throws<PaintingPowerPacLicenseException>(() => PathProcess.TargetsScope).Message));
+
+    [Fact]
+    public void ImportWorkpieceMakesTheImportedPartAWorkpiece()
+    {
+        var station = Open();
+        // The host's import of the file the user chooses, which the stand-in leaves to its caller.
+        ExecutingCommandEventHandler import = (s, e) => { if (e.Control.Id == "FileImportGeometry") station.GraphicComponents.Add(new Part { Name = "Hood" }); };
+        UIEnvironment.ExecutingCommand += import;
+        try { Run(TabPaintingDef.Rbn_ImportGroup_ID, TabPaintingDef.Rbn_Import_BrowseWorkpiece_ID, TabPaintingDef.Rbn_Panel_ID); }
+        finally { UIEnvironment.ExecutingCommand -= import; }
+        var workpiece = Assert.Single(NodeWorkpieces.Instance.Nodes.OfType<NodeWorkpiece>());
+        Assert.Same(station.GraphicComponents["Hood"], workpiece.Component);
+    }
+
+    [Fact]
+    public void NewPanelTakesThePickedPartAndEditPanelRenamesIt()
+    {
+        var station = Open();
+        var panel = BoxPanel(station);
+        Assert.Equal("Panel_1", panel.Text);
+        Assert.Same(BoxPart(station), Assert.Single(panel.PartCollection.Cast<PaintPart>()).RsPart);
+        Menu("menuItem_EditPanel");
+        Field<TextBox>(PaintAddin.PropertiesToolWindow.SettingEditor, "tbPanel").Text = "Roof";
+        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnApply").PerformClick();
+        Assert.Equal("Roof", panel.Text);
+        Assert.Contains("Roof", (string)station.GraphicComponents["Box"].Attributes["PanelInfo"]);
+    }
+
+    [Fact]
+    public void ExtractBodiesStopsAtTheLicenceCheckWithoutANewPanel()
+    {
+        var station = Open();
+        var panel = BoxPanel(station);
+        Run(TabPaintingDef.Rbn_ShapePanelGroup_ID, TabPaintingDef.Rbn_ShapePanel_ExtractBody_ID, TabPaintingDef.Rbn_Panel_ID);
+        // The body picked in the view.
+        Selection.SelectedObjects.Add(BoxPart(station).Bodies[0]);
+        Answer(DialogResult.Yes);
+        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnExtractPart").PerformClick();
+        AssertRefusalLogged();
+        Assert.Single(panel.Parent.Nodes);
+    }
+
+    [Fact]
+    public void CuttingPlanesPreviewStopsAtTheLicenceCheck()
+    {
+        var station = Open();
+        BoxPanel(station);
+        Run(TabPaintingDef.Rbn_ShapePanelGroup_ID, TabPaintingDef.Rbn_ShapePanel_CuttingPlanes_ID, TabPaintingDef.Rbn_Panel_ID);
+        Assert.IsType<UCCuttingPlane>(PaintAddin.PropertiesToolWindow.SettingEditor);
+        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnApply").PerformClick();
+        AssertRefusalLogged();
+    }
+
+    [Fact]
+    public void ManualPaintStrokeOnTheClippingCurveGridAddsAStrokeWithItsEvents()
+    {
+        // Program Door: PaintL, SetBrush 1, PaintL | PaintL, SetBrush 0, PaintL; the new stroke follows the selected last one.
+        var station = OpenPaintProgram(null, "1", null, null, "0", null);
+        var view = PaintAddin.browserWindow.ActiveTabView;
+        view.SelectionList.Add(Nodes<NodeStroke>(view.Nodes).Last());
+        Run(TabPaintingDef.Rbn_ProgrammingGroup_ID, TabPaintingDef.Rbn_Programming_ManualPaintStroke_ID, TabPaintingDef.Rbn_Path_ID);
+        var editor = PpBrowser.createPaintStrokeEditor;
+        Field<ComboBox>(editor, "cbWorkObject").SelectedItem = "wobj1";
+        var start = Field<Button>(editor, "btnFinish");
+        start.PerformClick();
+        // The grid over the box, as a guide for the picks.
+        Field<Button>(editor, "btnCreateGrid").PerformClick();
+        Selection.SelectedObjects.Clear();
+        Selection.SelectedObjects.Add(station.GraphicComponents["Box"]);
+        Field<Button>(PaintAddin.gridUI, "bCreateGrid").PerformClick();
+        Assert.NotEmpty(((GraphicComponentGroup)station.GraphicComponents[RSNames.XClippingCurve]).GraphicComponents);
+        // The user sets the view back to surface picking and picks two points on the box's top face.
+        GraphicControl.ActiveGraphicControl.Picker.SelectionMode = SelectionModes.Surface;
+        var top = ((Part)station.GraphicComponents["Box"]).Bodies[0].Faces[5];
+        foreach (var point in new[] { new Vector3(1.1, 0.1, 0.3), new Vector3(1.4, 0.1, 0.3) })
+            editor.GraphicPicker_GraphicPicker(null, new GraphicPickEventArgs(top, point));
+        start.PerformClick();
+        Assert.Equal(new[] { "PaintL", "SetBrush", "SetBrush", "PaintL" }, station.ActiveTask.PathProcedures["mainDoor"].Instructions.Skip(6).Select(i => i.Name));
+        Assert.Equal(3, Nodes<NodeStroke>(view.Nodes).Count());
+    }
+
+    [Fact]
+    public void AutoPaintStrokeSelectsThePanelAndStopsAtTheLicenceCheck()
+    {
+        // The systems registry outlives CloseProcessPac: drop the entry of an earlier test's station.
+        PaintSystemNode.RemoveSystem("PaintController");
+        var station = OpenPaintProgram();
+        BoxPanel(station);
+        Run(TabPaintingDef.Rbn_ProgrammingGroup_ID, TabPaintingDef.Rbn_Programming_AutoPaintStroke_ID, TabPaintingDef.Rbn_Path_ID);
+        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnGenerate").PerformClick();
+        Assert.Contains(BoxPart(station), Selection.SelectedObjects.Cast<object>());
+        AssertRefusalLogged();
+        Assert.Empty(PaintAddin.currentProcedures);
+    }
+}
