@@ -1407,7 +1407,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                     cbPathDirection.SelectedItem = ResManager.GetString("TXT_V3");
                 }
                 // Convert.ToInt32 rounds to the nearest integer, so a corner stored as 2.0 selects
-                // an entry "2" when one is listed.
+                // the entry TXT_C2 ("C2:") when one is listed.
                 string conners = ResManager.GetString("TXT_C" + Convert.ToInt32(template.StartingCorner));
                 if (cbCorner.Items.Contains(conners))
                 {
