@@ -198,6 +198,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             var result = new RapidSyncResult { Success = File.Exists(fileName) && File.ReadAllText(fileName).TrimStart().StartsWith("MODULE", StringComparison.OrdinalIgnoreCase) };
             if (!result.Success) result.LogMessages.Add(new SyncLogMessage { Text = fileName + " holds no module", StringArguments = new[] { fileName, "Module {0} could not be synchronized" } });
+            else if (direction == SyncDirection.Down || direction == SyncDirection.ToStation)
+            {
+                // Towards the station the module's procedures become the task's path procedures.
+                string text = File.ReadAllText(fileName), module = Regex.Match(text, @"MODULE\s+(\w+)", RegexOptions.IgnoreCase).Groups[1].Value;
+                foreach (Match m in Regex.Matches(text, @"^\s*PROC\s+(\w+)", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                {
+                    var proc = PathProcedures.FirstOrDefault(p => Same(p.ModuleName, module) && Same(p.Name, m.Groups[1].Value));
+                    if (proc == null) PathProcedures.Add(proc = new RsPathProcedure(m.Groups[1].Value) { ModuleName = module });
+                    result.SynchronizedPathProcedures.Add(proc);
+                }
+            }
             return Task.FromResult(result);
         }
     }
