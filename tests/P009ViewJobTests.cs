@@ -6,6 +6,7 @@ using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.Common;
 using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudioPaint.UI.Configuration.Distribution_Rule;
 using Xunit;
 using LoadAction = DRAVEVIO.Robotics.RobotStudioPaint.UI.LoadAction;
 using Program = DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Program;
@@ -67,5 +68,34 @@ public class P009ViewJobTests
         // What MENU_CHECKTRIGERRORS shows in the right tool window; the trigger lies between its PaintL targets,
         // which PaintActionInstruction.ValidateEvent reports as MSG_NOT_VALID.
         Assert.Equal(1, new UCTrigErrors().ErrorCount);
+    }
+
+    // A second PaintWare controller beside the stand-in station's first.
+    internal static PaintController SecondController()
+    {
+        var id = System.Guid.NewGuid();
+        var system = Path.Combine(System.Environment.GetEnvironmentVariable("DRAVEVIO_CONTROLLERS"), "PaintSystem_" + id.ToString("N").Substring(0, 8));
+        Directory.CreateDirectory(system);
+        File.WriteAllText(Path.Combine(system, "system.id"), "id=" + id.ToString("B") + "\nrobotware=6.8\noption=PaintWare\n");
+        var rs = new RsIrc5Controller { Name = Path.GetFileName(system), SystemId = id.ToString(), SystemPath = system };
+        rs.Tasks.Add(new RsTask { Name = "T_ROB1" });
+        Station.ActiveStation.Irc5Controllers.Add(rs);
+        var controller = new PaintController(rs);
+        PaintStation.Instance.Controllers.Add(controller);
+        return controller;
+    }
+
+    [Fact]
+    public void DistributionRuleViewModelWritesACopyRule()
+    {
+        var first = P009JobTests.NewPaintStation(out _);
+        var second = SecondController();
+        File.Delete(DRuleXmlWriter.FilePath);
+        // RBN_DISTRIBUTION_RULE_ID's WPF view binds its check boxes to this view model's rows.
+        var vm = new UCDistributionViewModel(PaintStation.Instance.Controllers);
+        var row = vm.Rules.Single(r => r.ParentControllerUniqueID == first.Irc5Controller.UniqueId);
+        row.Data.Single(d => d.operation == Operation.Copy).ProgramFile = true;
+        var copy = System.Xml.Linq.XDocument.Load(DRuleXmlWriter.FilePath).Descendants("CopyAction").Single();
+        Assert.Equal(new[] { first.Irc5Controller.UniqueId, second.Irc5Controller.UniqueId }, copy.Elements("PartOf").Select(e => e.Value));
     }
 }
