@@ -39,6 +39,7 @@ public class P009ViewJobTests
     {
         var proc = new RsPathProcedure("pDoor") { ModuleName = "Door" };
         task.PathProcedures.Add(proc);
+        if (task.ActiveWorkObject == null) task.DataDeclarations.Add(task.ActiveWorkObject = new RsWorkObject { Name = "wobj1", ModuleName = "Door" });
         foreach (var x in new[] { 0, -1, 1 })
         {
             if (x < 0)
@@ -97,5 +98,25 @@ public class P009ViewJobTests
         row.Data.Single(d => d.operation == Operation.Copy).ProgramFile = true;
         var copy = System.Xml.Linq.XDocument.Load(DRuleXmlWriter.FilePath).Descendants("CopyAction").Single();
         Assert.Equal(new[] { first.Irc5Controller.UniqueId, second.Irc5Controller.UniqueId }, copy.Elements("PartOf").Select(e => e.Value));
+    }
+
+    [Fact]
+    public void QuickSimulationSetsTheSelectedProceduresEntryPointAndPlays()
+    {
+        var controller = P009JobTests.NewPaintStation(out _);
+        HostExample.BuiltInCommands.Register();
+        var task = controller.Tasks[0].Task;
+        DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Clear();
+        DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Add(PaintProcedure(task, "500"));
+        // The paint objects that the start makes from the task's procedures.
+        UIManager.Instance.InitPaintObjects();
+        bool played = false;
+        DRAVEVIO.Robotics.RobotStudio.Environment.ExecuteCommandEventHandler onPlay = (_, e) => played = true;
+        var play = DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton.FromID("SimulationPlay");
+        play.ExecuteCommand += onPlay;
+        try { Assert.Null(P009JobTests.Run("Rbn_Quick_Simulation_ID")); }
+        finally { play.ExecuteCommand -= onPlay; }
+        Assert.Equal("QuickSim_pDoor", Station.ActiveStation.SimulationConfigurations[0].ControllerConfigurations[controller.Irc5Controller].TaskConfigurations[task].EntryPoint);
+        Assert.True(played);
     }
 }
