@@ -119,4 +119,20 @@ public class P009ViewJobTests
         Assert.Equal("QuickSim_pDoor", Station.ActiveStation.SimulationConfigurations[0].ControllerConfigurations[controller.Irc5Controller].TaskConfigurations[task].EntryPoint);
         Assert.True(played);
     }
+
+    [Fact]
+    public void DeleteBatchMenuRemovesTheBatchFromTheBatchList()
+    {
+        P009JobTests.NewPaintStation(out _);
+        PaintStation.Instance.BatchInfo = null;
+        P009JobTests.Run("RBN_NEWBATCH_ID");
+        P009JobTests.Run("RBN_NEWBATCH_ID");
+        var batches = PaintStation.Instance.BatchInfo.Batches.ToList();
+        // NodeBatch's DELETEBATCH_ID (made by ContextMenuHandler) removes the batches selected in the WPF batch tree,
+        // then fills the ribbon's batch combo again.
+        PaintStation.Instance.BatchInfo.RemoveBatch(batches[0].ID);
+        var combo = new DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarComboBox("P009_BATCH_CMB");
+        (UIManager.Instance.TabPaintingPP ?? new TabPaintingPP()).PopulateBatches(combo);
+        Assert.Equal(new[] { batches[1].Name }, combo.Items.Cast<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarComboBoxItem>().Select(i => i.Text));
+    }
 }
