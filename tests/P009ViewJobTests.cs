@@ -135,4 +135,29 @@ public class P009ViewJobTests
         (UIManager.Instance.TabPaintingPP ?? new TabPaintingPP()).PopulateBatches(combo);
         Assert.Equal(new[] { batches[1].Name }, combo.Items.Cast<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarComboBoxItem>().Select(i => i.Text));
     }
+
+    [Fact]
+    public void ToolAtTargetDrawsTheRobotsToolAtTheSelectedTarget()
+    {
+        var controller = P009JobTests.NewPaintStation(out _);
+        var robot = new Mechanism { Name = "Robot", MechanismType = MechanismType.TCPRobot };
+        var gun = new Part { Name = "Gun" };
+        robot.GraphicComponents.Add(gun);
+        robot.ToolData.Add(new ToolDataInfo { Name = "tGun", ToolComponent = gun, ToolFrame = new Matrix4(new Vector3(0, 0, 0.2)) });
+        Station.ActiveStation.GraphicComponents.Add(robot);
+        PaintProcedure(controller.Tasks[0].Task, "500");
+        var target = controller.Tasks[0].Task.Targets.Cast<RsTarget>().Last();
+        DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Clear();
+        DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Add(target);
+        var tab = typeof(UIManager).GetProperty("TabPaintingPP");
+        var before = tab.GetValue(UIManager.Instance);
+        tab.SetValue(UIManager.Instance, before ?? new TabPaintingPP());
+        // UCModifyInstruction's tool-at-target button finds the tool named in its WPF combo among the robots' tool data, then:
+        try { ViewToolAtTarget.Execute(new ToolInfo(robot, 0, "tGun"), true); }
+        finally { tab.SetValue(UIManager.Instance, before); }
+        var drawn = Station.ActiveStation.TemporaryGraphics.Single(g => g.Kind == "Part");
+        Assert.Same(target, drawn.AttachedTo);
+        Assert.Equal(-0.2, drawn.Matrix.Translation.z, 9);
+        ViewToolAtTarget.Execute(null, false);
+    }
 }
