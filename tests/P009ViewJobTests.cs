@@ -34,30 +34,28 @@ public class P009ViewJobTests
         Assert.Contains(controller.Irc5Controller.Tasks[0].PathProcedures.Cast<RsPathProcedure>(), p => p.Name == "pDoor" && p.ModuleName == "Door");
     }
 
-    // A procedure "pDoor": PaintL to x = 0 m, SetBrush 1 \X:=<x mm>, PaintL to x = 1 m.
-    internal static RsPathProcedure PaintProcedure(RsTask task, string setBrushX)
+    // A procedure "pDoor": PaintL to x = 0 m, SetBrush 1 \X:=500 (mm), PaintL to x = 1 m.
+    static RsPathProcedure PaintProcedure(RsTask task)
     {
         var proc = new RsPathProcedure("pDoor") { ModuleName = "Door" };
         task.PathProcedures.Add(proc);
         if (task.ActiveWorkObject == null) task.DataDeclarations.Add(task.ActiveWorkObject = new RsWorkObject { Name = "wobj1", ModuleName = "Door" });
-        foreach (var x in new[] { 0, -1, 1 })
+        RsMoveInstruction PaintL(int x)
         {
-            if (x < 0)
-            {
-                var setBrush = new RsActionInstruction(task, "SetBrush", "Default");
-                setBrush.InstructionArguments.Add(new RsInstructionArgument("BrushNumber", "1"));
-                setBrush.InstructionArguments.Add(new RsInstructionArgument("X", setBrushX));
-                proc.Instructions.Add(setBrush);
-                continue;
-            }
             var target = new RsRobTarget { Name = "p" + x, ModuleName = "Door" };
             target.Frame.Matrix = new Matrix4(new Vector3(x, 0, 0.3));
             task.DataDeclarations.Add(target);
             task.Targets.Add(new RsTarget(task.ActiveWorkObject, target));
             var move = new RsMoveInstruction { Name = "PaintL" };
             move.InstructionArguments.Add(new RsInstructionArgument("ToPoint", target.Name));
-            proc.Instructions.Add(move);
+            return move;
         }
+        var setBrush = new RsActionInstruction(task, "SetBrush", "Default");
+        setBrush.InstructionArguments.Add(new RsInstructionArgument("BrushNumber", "1"));
+        setBrush.InstructionArguments.Add(new RsInstructionArgument("X", "500"));
+        proc.Instructions.Add(PaintL(0));
+        proc.Instructions.Add(setBrush);
+        proc.Instructions.Add(PaintL(1));
         return proc;
     }
 
@@ -65,14 +63,14 @@ public class P009ViewJobTests
     public void TrigErrorsListsTheSetBrushThatItsValidationRejects()
     {
         var controller = P009JobTests.NewPaintStation(out _);
-        PaintProcedure(controller.Tasks[0].Task, "500");
+        PaintProcedure(controller.Tasks[0].Task);
         // What MENU_CHECKTRIGERRORS shows in the right tool window; the trigger lies between its PaintL targets,
         // which PaintActionInstruction.ValidateEvent reports as MSG_NOT_VALID.
         Assert.Equal(1, new UCTrigErrors().ErrorCount);
     }
 
     // A second PaintWare controller beside the stand-in station's first.
-    internal static PaintController SecondController()
+    static PaintController SecondController()
     {
         var id = System.Guid.NewGuid();
         var system = Path.Combine(System.Environment.GetEnvironmentVariable("DRAVEVIO_CONTROLLERS"), "PaintSystem_" + id.ToString("N").Substring(0, 8));
@@ -107,7 +105,7 @@ public class P009ViewJobTests
         HostExample.BuiltInCommands.Register();
         var task = controller.Tasks[0].Task;
         DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Clear();
-        DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Add(PaintProcedure(task, "500"));
+        DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Add(PaintProcedure(task));
         // The paint objects that the start makes from the task's procedures.
         UIManager.Instance.InitPaintObjects();
         bool played = false;
@@ -145,7 +143,7 @@ public class P009ViewJobTests
         robot.GraphicComponents.Add(gun);
         robot.ToolData.Add(new ToolDataInfo { Name = "tGun", ToolComponent = gun, ToolFrame = new Matrix4(new Vector3(0, 0, 0.2)) });
         Station.ActiveStation.GraphicComponents.Add(robot);
-        PaintProcedure(controller.Tasks[0].Task, "500");
+        PaintProcedure(controller.Tasks[0].Task);
         var target = controller.Tasks[0].Task.Targets.Cast<RsTarget>().Last();
         DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Clear();
         DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.Add(target);
