@@ -4,11 +4,11 @@ using DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules;
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
     /// <summary>
-    /// Dialog around the brush table distribution scope rules; its OK button follows the rules' state.
+    /// Dialog around the brush table distribution scope rules (its caller sets Rules.ScopeRule and Rules.ActiveBrushTable); its OK button follows the rules' state and applies them.
     /// </summary>
     public class FrmBrushScopeRules : Form
     {
-        private readonly Button btnOK = new Button { Text = ResManager.GetString("BTN_OK"), DialogResult = DialogResult.OK, Enabled = false };
+        private readonly Button btnOK = new Button { Text = ResManager.GetString("BTN_OK"), DialogResult = DialogResult.OK };
         private readonly Button btnCancel = new Button { Text = ResManager.GetString("BTN_CANCEL"), DialogResult = DialogResult.Cancel };
 
         public FrmBrushScopeRules()
@@ -21,6 +21,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             Controls.Add(buttons);
             AcceptButton = btnOK;
             CancelButton = btnCancel;
+            Load += (s, e) => Rules.UpdateDataToControls();
+            btnOK.Click += (s, e) => Rules.ApplyChanges();
         }
 
         internal UCBrushScopeRules Rules { get; }

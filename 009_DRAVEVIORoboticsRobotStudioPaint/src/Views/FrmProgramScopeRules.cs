@@ -4,11 +4,11 @@ using DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules;
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
     /// <summary>
-    /// Dialog around the program distribution scope rules; its OK button follows the rules' state.
+    /// Dialog around the program distribution scope rules; its OK button follows the rules' state and applies them.
     /// </summary>
     public class FrmProgramScopeRules : Form
     {
-        private readonly Button btnOK = new Button { Text = ResManager.GetString("BTN_OK"), DialogResult = DialogResult.OK, Enabled = false };
+        private readonly Button btnOK = new Button { Text = ResManager.GetString("BTN_OK") };
         private readonly Button btnCancel = new Button { Text = ResManager.GetString("BTN_CANCEL"), DialogResult = DialogResult.Cancel };
 
         public FrmProgramScopeRules()
@@ -21,6 +21,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             Controls.Add(buttons);
             AcceptButton = btnOK;
             CancelButton = btnCancel;
+            Load += (s, e) => Rules.UpdateDataToControls();
+            btnOK.Click += async (s, e) => { await Rules.ApplyChanges(); DialogResult = DialogResult.OK; };
         }
 
         internal UCProgramScopeRules Rules { get; }
