@@ -179,10 +179,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
         {
             try
             {
-                // The step name comes from the browser's selected node, not from the selectedNode
-                // parameter.
+                // The step name comes from the edited node (the browser's tnSelectedNode is set
+                // only by a mouse-down on the tree).
                 undoModifyInstructionStepName =
-                "Modify Paint Instruction : " + PpBrowser.tnSelectedNode.Text.ToString();
+                "Modify Paint Instruction : " + selectedNode.Text;
                 PaintAddin.UndoStepStart(undoModifyInstructionStepName, false);
 
                 Helper.SyncValidActiveTask(lgTask);

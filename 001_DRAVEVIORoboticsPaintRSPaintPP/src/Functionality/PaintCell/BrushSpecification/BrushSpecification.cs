@@ -294,9 +294,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
                     line = reader.ReadLine();
                 }
                 int speedIndex = 0;
-                foreach (DataGridViewRow row in dgvObj.Rows)
+                for (int rowIndex = 0; rowIndex < dgvObj.Rows.Count; rowIndex++)
                 {
-                    DataGridViewComboBoxCell speedCell = (DataGridViewComboBoxCell)row.Cells["TCPSpeed"];
+                    DataGridViewComboBoxCell speedCell = (DataGridViewComboBoxCell)dgvObj.Rows[rowIndex].Cells["TCPSpeed"];
                     // When arrSpeeds is null no row gets a speed at all, because both filling and
                     // assignment sit inside this check.
                     if (arrSpeeds != null)
@@ -368,7 +368,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
                 {
                     // The file name is taken as the text after the last backslash of the full path
                     // returned by Directory.GetFiles.
-                    string[] pathParts = file.Split(new char[] { '\\' });
+                    string[] pathParts = file.Split(new char[] { '\\', '/' });
                     string name = pathParts[pathParts.Length - 1];
                     if (name.EndsWith(".bs"))
                     {

@@ -1,0 +1,144 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Paint.RSPaintPP;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInstructions;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecification;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using Xunit;
+using static P001JobTests;
+
+/// <summary>Jobs of the 001 add-in's editors and node menus, each started from its handler behind the licence check.</summary>
+[Collection("Station")]
+public class P001EditorJobTests : System.IDisposable
+{
+    public void Dispose() => PaintAddin.CloseProcessPac();
+
+    // The program "Door" reopened with a MoveL and an ActUnit ahead of its strokes, which the browser shows as support instructions.
+    static Station OpenSupportProgram()
+    {
+        var station = OpenPaintProgram();
+        var task = station.ActiveTask;
+        var main = task.PathProcedures["mainDoor"];
+        var target = new RsRobTarget { Name = "Home", ModuleName = "Door" };
+        task.DataDeclarations.Add(target);
+        task.Targets.Add(new RsTarget(task.ActiveWorkObject, target));
+        main.Instructions.Insert(0, new RsMoveInstruction(task, "Move", "Default", MotionType.Linear, "wobj1", "Home", "tool1"));
+        main.Instructions.Insert(1, new RsActionInstruction(task, "ActUnit", "Default"));
+        // Closed as on station close, which also empties the browser's node index.
+        PaintAddin.ClosePowerPac();
+        return Open(station);
+    }
+
+    [Theory]
+    [InlineData("NodeMove", "MENU_INSERT_MOVE_J", 1, "MoveJ")]
+    [InlineData("NodeSupportInstructions", "MENU_INSERT_MOVE_ABS_J", 2, "MoveAbsJ")]
+    [InlineData("NodeAction", "MENU_INSERT_ACTION", 2, "ActUnit")]
+    public void InsertFromTheSupportNodeMenusPutsTheInstructionAfterThePickedOne(string nodeType, string menu, int index, string name)
+    {
+        var main = OpenSupportProgram().ActiveTask.PathProcedures["mainDoor"];
+        var support = Node<NodeSupportInstructions>(PaintAddin.browserWindow.ActiveTabView.Nodes);
+        var node = support.Nodes.Cast<TreeNode>().Prepend(support).First(n => n.GetType().Name == nodeType);
+        // The right click that opens the node's menu selects it.
+        PaintAddin.browserWindow.ActiveTabView.SelectNode(node);
+        node.GetType().GetMethod("cmd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(node, new object[] { new ToolStripMenuItem { Name = menu }, System.EventArgs.Empty });
+        Assert.Equal(7, main.Instructions.Count);
+        Assert.Equal(name, main.Instructions[index].Name);
+    }
+
+    [Fact]
+    public void ModifyPaintLSetsTheSpeedAndZoneOfItsInstruction()
+    {
+        var main = OpenPaintProgram().ActiveTask.PathProcedures["mainDoor"];
+        var node = Node<NodePaintL>(PaintAddin.browserWindow.ActiveTabView.Nodes);
+        // The stroke's Modify menu puts the browser in modify mode; picking a PaintL then opens its editor.
+        Helper.ModifyPaintStroke((PaintInstructionNode)node.Parent);
+        PpBrowser.tnSelectedNode = null; // picked with the keyboard: no mouse-down on the tree
+        PaintAddin.browserWindow.ActiveTabView.SelectedNode = node;
+        var editor = PaintAddin.PropertiesToolWindow.SettingEditor;
+        var attributes = Field<ModifyPLAttributes>(editor, "MPSAObj");
+        attributes.Speed = "v500";
+        attributes.Zone = "z50";
+        Field<Button>(editor, "btnApply").PerformClick();
+        Assert.Equal(new[] { "Paint_10", "", "v500", "", "z50", "tool1", "wobj1" }, main.Instructions[1].InstructionArguments.Select(a => a.Value));
+    }
+
+    [Fact]
+    public void BrushSpecificationSaveWritesTheEditedTable()
+    {
+        Open();
+        Run(TabPaintingDef.Rbn_PaintCellGroup_ID, TabPaintingDef.Rbn_PaintCell_BrushSpecification_ID);
+        var editor = PaintAddin.service.Documents.Select(d => d.Control).OfType<BrushSpecification>().Single();
+        var file = Path.Combine(Field<string>(editor, "PIBFolder"), "BrushSpecification", "DefaultBrush.bs");
+        var original = File.ReadAllText(file);
+        try
+        {
+            Field<DataGridView>(editor, "dgvBrushSpec").Rows[1].Cells["Pitch"].Value = 200;
+            // The key typed into the cell, as its editing box passes it on.
+            editor.GetType().GetMethod("TextboxNumeric_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, new KeyPressEventArgs('2') });
+            Field<Button>(editor, "btn_Save").PerformClick();
+            Assert.EndsWith(",v300,200,150", File.ReadAllLines(file)[1]);
+        }
+        finally
+        {
+            File.WriteAllText(file, original);
+            PaintAddin.service.CloseAllPaintDocumentWindows();
+        }
+    }
+
+    [Fact]
+    public void BrushTableNewEditAndSaveWritesTheTableFile()
+    {
+        Open();
+        Run(TabPaintingDef.Rbn_BrushTableGroup_ID, TabPaintingDef.Rbn_BrushTable_Edit_ID);
+        var editor = (BrushTable)PaintAddin.service.Documents.Single(d => d.Id == "PaintController_a").Control;
+        var file = Path.Combine(Field<string>(editor, "defaultBrowseFolder").Replace('\\', '/'), "Table7.bt");
+        try
+        {
+            When<NewBrushTable>(form => { Field<NumericUpDown>(form, "_number").Value = 7; form.AcceptButton.PerformClick(); });
+            Field<Button>(editor, "bNew").PerformClick();
+            var grid = Field<DataGridView>(editor, "dgvBrushTable");
+            grid.CurrentCell = grid.Rows[0].Cells["Atom"];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = "250";
+            grid.EndEdit();
+            Field<Button>(editor, "btnSave").PerformClick();
+            Assert.Equal("0,250,0,0,0", File.ReadAllText(file).Trim());
+        }
+        finally
+        {
+            File.Delete(file);
+            PaintAddin.service.CloseAllPaintDocumentWindows();
+        }
+    }
+
+    [Fact]
+    public void TheVirtualApplicatorCalculationIsRefusedWithoutItsLicence()
+    {
+        Open();
+        var table = new BrushTable(PaintAddin.RsControllerInformation);
+        Assert.Equal("No License found", table.GetLicenseValidDate());
+        // Without the licence the editor removes its calculation controls.
+        Assert.Equal(BrushTable.VAlicense.Invalid, table.LicenseState);
+        Assert.True(Field<Button>(table, "btnCalculate").IsDisposed);
+    }
+
+    // Does in the next modal form of type T what the user does there.
+    static void When<T>(System.Action<T> answer) where T : Form
+    {
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            if (!(Application.OpenForms.OfType<T>().FirstOrDefault() is T form)) return;
+            timer.Dispose();
+            answer(form);
+        };
+        timer.Start();
+    }
+}
