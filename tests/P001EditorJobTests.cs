@@ -129,6 +129,29 @@ public class P001EditorJobTests : System.IDisposable
         Assert.True(Field<Button>(table, "btnCalculate").IsDisposed);
     }
 
+    [Fact]
+    public void PaintSpecificationSaveStoresTheEditedSpecificationInTheStation()
+    {
+        var station = Open();
+        // The virtual applicator service lists the paint groups the editor offers.
+        using var service = new VAService.VAServer(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "VAService.xml"));
+        DRAVEVIO.Robotics.Paint.RSPaintPP.Properties.Settings.Default["DRAVEVIO_Robotics_Paint_RSPaintPP_com_dravevio_www101_VAService"] = service.Url;
+        When<PaintSpecificationGUI>(form =>
+        {
+            var row = Field<DataGridView>(form, "dgvPaintSpecification").Rows[0];
+            // Picked from the groups the cell offers.
+            row.Cells["Group"].Value = ((DataGridViewComboBoxCell)row.Cells["Group"]).Items.Cast<string>().Single(g => g == "Waterborne");
+            row.Cells["NominalThickness"].Value = "30";
+            // The digit typed into the thickness cell, as its editing box passes it on.
+            form.GetType().GetMethod("TextboxNonPrecNumeric_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, new KeyPressEventArgs('0') });
+            Field<Button>(form, "btnSave").PerformClick();
+            form.Close();
+        });
+        Run(TabPaintingDef.Rbn_PaintCellGroup_ID, TabPaintingDef.Rbn_PaintCell_PaintSpecification_ID);
+        var spec = new RetreivePaintSpecification().DeserializeObject((string)station.Attributes["PaintSpecification"]).ListPaintSpecification.Single();
+        Assert.Equal(("RED", "Waterborne", 30), (spec.PaintName, spec.PaintGroup, spec.PaintNominalThickness));
+    }
+
     // Does in the next modal form of type T what the user does there.
     static void When<T>(System.Action<T> answer) where T : Form
     {
