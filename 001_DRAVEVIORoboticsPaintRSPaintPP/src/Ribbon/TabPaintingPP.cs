@@ -255,6 +255,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon
         {
             if (PaintAddin.vfd == null)
                 PaintAddin.vfd = new VirtualFluidDeviceReport();
+            if (PaintAddin.vfd.Controls.Count == 0)
+                PaintAddin.vfd.UpdateUI();
             PaintAddin.browserWindow.ShowAdvancePropertiesSettingEditor(PaintAddin.vfd, PaintAddin.vfd.Size);
         }
 
