@@ -177,6 +177,21 @@ public class P001EditorJobTests : System.IDisposable
         finally { File.Delete(file); }
     }
 
+    [Fact]
+    public void PaintDepositionProfileIsKeptWithTheStation()
+    {
+        var station = Open();
+        PaintAddin.ptsHandler = null; // an editor of this station
+        Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_PaintDeposition_ID);
+        Field<Button>(PaintAddin.ptsHandler, "btnAddProfile").PerformClick();
+        // What the browser does when the station is saved.
+        PaintAddin.ptsHandler.SaveProfileDataToStation();
+        var profile = System.Xml.Linq.XElement.Parse((string)station.Attributes["PaintThicknessSimulation"]).Element("Profiles").Element("Profile");
+        Assert.Equal("Profile_1", (string)profile.Element("ProfileName"));
+        var map = profile.Element("ControllerProgramsBrushMap").Element("ControllerProgramsBrushMap");
+        Assert.Equal(("PaintController", "DefaultBrush"), ((string)map.Element("ControllerName"), (string)map.Element("BrushName")));
+    }
+
     // Does in the next modal form of type T what the user does there.
     static void When<T>(System.Action<T> answer) where T : Form
     {

@@ -1042,7 +1042,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
         {
           // The file name is the last backslash-separated segment with ".bs" removed, e.g.
           // "...\BrushSpecification\Wide.bs" becomes "Wide".
-          string[] pathArray = path.Split('\\');
+          string[] pathArray = path.Split('\\', '/');
           string fileName = pathArray[pathArray.Length - 1];
           if (fileName.EndsWith(".bs"))
             fileName = fileName.Replace(".bs", "");
