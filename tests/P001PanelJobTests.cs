@@ -30,7 +30,7 @@ public class P001PanelJobTests : System.IDisposable
     }
 
     // The example station's box made a workpiece (Select From Station) with panel Panel_1 holding its part (New Panel).
-    static NodePanel BoxPanel(Station station)
+    internal static NodePanel BoxPanel(Station station)
     {
         Run(TabPaintingDef.Rbn_ImportGroup_ID, TabPaintingDef.Rbn_Import_SelectFromStation_ID, TabPaintingDef.Rbn_Panel_ID);
         Selection.SelectedObjects.Clear();
@@ -48,7 +48,7 @@ public class P001PanelJobTests : System.IDisposable
         return panel;
     }
 
-    static Part BoxPart(Station station) => ((GraphicComponentGroup)station.GraphicComponents["Box"]).GraphicComponents.OfType<Part>().Single();
+    internal static Part BoxPart(Station station) => ((GraphicComponentGroup)station.GraphicComponents["Box"]).GraphicComponents.OfType<Part>().Single();
 
     // What the painting process library answers on the refusing host, logged by the handler during this test.
     void AssertRefusalLogged() =>

@@ -106,7 +106,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public List<Vector3> Vertices { get; } = new List<Vector3>();
         public List<int> TriangleIndices { get; } = new List<int>();
-        public Body Body => Parent as Body;
+        public Body Body => (Parent as Shell)?.Body;
         /// <summary>Adds a planar polygon, fan-triangulated from its first corner.</summary>
         internal Face AddPolygon(IList<Vector3> corners)
         {

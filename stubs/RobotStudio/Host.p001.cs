@@ -164,7 +164,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         /// <summary>The body whose faces the shell bounds.</summary>
         public Body Body { get; internal set; }
-        public List<Face> Faces => Body?.Faces.ToList() ?? new List<Face>();
+        public Shell() { Faces = new ProjectObjectCollection<Face>(this); }
+        public ProjectObjectCollection<Face> Faces { get; }
     }
 
     public partial class TemporaryGraphic
@@ -480,7 +481,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 g.Vertices.AddRange(f.Vertices); g.TriangleIndices.AddRange(f.TriangleIndices);
                 copy.Faces.Add(g);
             }
-            foreach (var s in Shells) { var t = new Shell { Body = copy }; foreach (var w in s.Wires) t.Wires.Add(new Wire(copy, w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position }))); copy.Shells.Add(t); }
+            foreach (var s in Shells.Where(s => s.Faces.Count == 0)) { var t = new Shell { Body = copy }; foreach (var w in s.Wires) t.Wires.Add(new Wire(copy, w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position }))); copy.Shells.Add(t); }
             return copy;
         }
 

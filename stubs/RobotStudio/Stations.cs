@@ -99,7 +99,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class Body : ProjectObject
     {
-        public Body() { Faces = new ProjectObjectCollection<Face>(this); Transform = new Transform(this); }
+        /// <summary>The faces hang on the body's face shell, which joins the body's Shells with the first face.</summary>
+        public Body()
+        {
+            var shell = new Shell { Body = this, Parent = this };
+            Faces = shell.Faces;
+            Faces.Changed += (s, e) => { if (Faces.Count > 0 && !Shells.Contains(shell)) Shells.Add(shell); };
+            ChildLists.Add(Shells);
+            Transform = new Transform(this);
+        }
         public ProjectObjectCollection<Face> Faces { get; }
         public Transform Transform { get; }
         public System.Drawing.Color Color { get; set; } = System.Drawing.Color.Gray;
