@@ -10,6 +10,7 @@ using DRAVEVIO.Robotics.Controllers.IOSystemDomain;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DRAVEVIO.Robotics.RobApi2")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DRAVEVIO.Robotics.RobotStudio")]
 
 namespace DRAVEVIO.Robotics.Controllers
 {
@@ -212,6 +213,23 @@ namespace DRAVEVIO.Robotics.Controllers
             return true;
         }
 
+        /// <summary>Puts routines and declarations (RAPID text) into the module, each replacing one of its name; a missing module is made.</summary>
+        internal void Put(string module, string text)
+        {
+            lock (System.Sync)
+            {
+                ModuleState m = FindModule(module);
+                if (m == null) Modules.Add(m = ModuleState.Parse("MODULE " + module + "\nENDMODULE", this));
+                foreach (object item in ModuleState.Parse("MODULE " + module + "\n" + text + "\nENDMODULE", this).Items)
+                {
+                    if (item is DataDecl) ((DataDecl)item).Module = m;
+                    if (item is RoutineDecl) ((RoutineDecl)item).Module = m;
+                    int i = m.Items.FindIndex(x => ModuleState.NameOf(x) != null && string.Equals(ModuleState.NameOf(x), ModuleState.NameOf(item), StringComparison.OrdinalIgnoreCase));
+                    if (i < 0) m.Items.Add(item); else m.Items[i] = item;
+                }
+            }
+        }
+
         internal void SetPointer(string module, string routine)
         {
             PointerModule = module ?? string.Empty;
@@ -288,11 +306,20 @@ namespace DRAVEVIO.Robotics.Controllers
             return false;
         }
 
+        internal static string TextOf(object item)
+        {
+            return item is DataDecl ? ((DataDecl)item).ToText() : item is RoutineDecl ? ((RoutineDecl)item).Text : item is RecordDecl ? ((RecordDecl)item).Text : (string)item;
+        }
+
+        internal static string NameOf(object item)
+        {
+            return item is DataDecl ? ((DataDecl)item).Name : item is RoutineDecl ? ((RoutineDecl)item).Name : item is RecordDecl ? ((RecordDecl)item).Name : null;
+        }
+
         internal string ToText()
         {
             var sb = new StringBuilder(Header).Append("\r\n");
-            foreach (object item in Items)
-                sb.Append(item is DataDecl ? ((DataDecl)item).ToText() : item is RoutineDecl ? ((RoutineDecl)item).Text : item is RecordDecl ? ((RecordDecl)item).Text : (string)item).Append("\r\n");
+            foreach (object item in Items) sb.Append(TextOf(item)).Append("\r\n");
             return sb.Append("ENDMODULE\r\n").ToString().Replace("\r\n", "\n").Replace("\n", "\r\n");
         }
     }
@@ -300,7 +327,7 @@ namespace DRAVEVIO.Robotics.Controllers
     /// <summary>A data declaration; its value is kept as RAPID literal text.</summary>
     internal sealed class DataDecl
     {
-        internal readonly ModuleState Module;
+        internal ModuleState Module;
         internal readonly bool IsLocal, IsTask;
         internal readonly string Storage, TypeName, Name, Comment;
         internal readonly int[] Dims;

@@ -104,7 +104,7 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public bool Recursive { get; set; }
         public bool GlobalSymbols { get; set; }
         public bool LocalSymbols { get; set; }
-        /// <summary>Kept for callers; the stand-in does not track references, so every declaration counts as in use.</summary>
+        /// <summary>Only symbols that other code of the task names (a whole-word match in its other declarations and routines).</summary>
         public bool InUse { get; set; }
 
         internal bool Accepts(SymbolTypes type, bool isLocal, string dataType, string name, string wantedType, string wantedName)
@@ -239,11 +239,13 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
                     var d = item as DataDecl;
                     var r = item as RoutineDecl;
                     var rec = item as RecordDecl;
-                    if (d != null && properties.Accepts(d.SymbolType, d.IsLocal, d.TypeName, d.Name, dataType, name))
+                    bool used = !properties.InUse || ModuleState.NameOf(item) != null && State.Task.Modules.SelectMany(x => x.Items)
+                        .Any(x => x != item && Regex.IsMatch(ModuleState.TextOf(x), @"\b" + Regex.Escape(ModuleState.NameOf(item)) + @"\b", RegexOptions.IgnoreCase));
+                    if (used && d != null && properties.Accepts(d.SymbolType, d.IsLocal, d.TypeName, d.Name, dataType, name))
                         found.Add(new RapidSymbol(d.Name, d.SymbolType, State.Task.Name, State.Name, d.Name));
-                    else if (r != null && properties.Accepts(r.Kind, false, "", r.Name, dataType, name))
+                    else if (used && r != null && properties.Accepts(r.Kind, false, "", r.Name, dataType, name))
                         found.Add(new RapidSymbol(r.Name, r.Kind, State.Task.Name, State.Name, r.Name));
-                    else if (rec != null && properties.Accepts(SymbolTypes.RecordDef, false, "", rec.Name, dataType, name))
+                    else if (used && rec != null && properties.Accepts(SymbolTypes.RecordDef, false, "", rec.Name, dataType, name))
                         found.Add(new RapidSymbol(rec.Name, SymbolTypes.RecordDef, State.Task.Name, State.Name, rec.Name));
                     if (r != null && properties.Recursive)
                         found.AddRange(new Routine(r).SearchRapidSymbol(properties, dataType, name));

@@ -30,7 +30,7 @@ namespace HostExample
             Application.Run(window);
         }
 
-        /// <summary>A station with one running paint controller (task T_ROB1, a work object, a tool) and one box workpiece.</summary>
+        /// <summary>A station with one running paint controller (task T_ROB1, its built-in wobj0, a work object, a tool) and one box workpiece.</summary>
         public static Station CreateStation()
         {
             var station = new Station { Name = "Example station" };
@@ -40,6 +40,8 @@ namespace HostExample
             var tool = new RsToolData { Name = "tool1" };
             task.DataDeclarations.Add(wobj);
             task.DataDeclarations.Add(tool);
+            // The controller's built-in work object.
+            task.DataDeclarations.Add(new RsWorkObject { Name = "wobj0", ModuleName = "BASE" });
             task.ActiveWorkObject = wobj;
             task.ActiveTool = tool;
             controller.Tasks.Add(task);

@@ -388,23 +388,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsTask
     {
-        /// <summary>Copies the data (path "module/name") between the station and the virtual controller; false when the station has no such data.</summary>
-        public bool SyncData(string path, SyncDirection direction, System.Collections.IList messages)
-        {
-            var data = DataDeclarations.FirstOrDefault(d => d.ModuleName + "/" + d.Name == path);
-            if (data != null) data.Synchronize = true;
-            else messages?.Add("Data " + path + " was not found in task " + Name);
-            return data != null;
-        }
-
-        /// <summary>Copies a procedure (path "module/name") between the station and the virtual controller; false when the station has no such procedure.</summary>
-        public bool SyncPathProcedure(string path, SyncDirection direction, System.Collections.IList changes, ProgressNotification progress = null, double progressStart = 0, double progressEnd = 1)
-        {
-            var procedure = PathProcedures.FirstOrDefault(p => p.ModuleName + "/" + p.Name == path);
-            if (procedure != null) { procedure.Synchronize = true; progress?.Report(procedure.Name); }
-            return procedure != null;
-        }
-
         public RsTarget[] FindTargetsByRobTarget(string robTargetName) => Targets.Where(t => t.RobTarget?.Name == robTargetName).ToArray();
     }
 
