@@ -112,9 +112,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 value = new R.WobjData { Robhold = o.RobotHold, Ufprog = o.UserFrameProgrammed, Ufmec = o.UserFrameMechanicalUnit, Uframe = ToPose(o.Frame.Matrix), Oframe = ToPose(o.ObjectFrame.Matrix) }.ToString();
             else if (d is RsToolData tool)
             {
-                var l = tool.LoadData;
-                var load = l == null ? new R.LoadData { Mass = 1, Aom = ToPose(Matrix4.Identity).Rot }
-                    : new R.LoadData { Mass = l.Mass, Cog = ToPose(new Matrix4(l.CenterOfGravity)).Trans, Aom = ToPose(new Matrix4(new Vector3(), l.AxesOfMoment)).Rot, Ix = l.Inertia.x, Iy = l.Inertia.y, Iz = l.Inertia.z };
+                var l = tool.LoadData ?? new RsLoadData(1, new Vector3(), new Quaternion(1, 0, 0, 0), new Vector3());
+                var cog = ToPose(new Matrix4(l.CenterOfGravity, l.AxesOfMoment));
+                var load = new R.LoadData { Mass = l.Mass, Cog = cog.Trans, Aom = cog.Rot, Ix = l.Inertia.x, Iy = l.Inertia.y, Iz = l.Inertia.z };
                 value = new R.ToolData { Robhold = tool.RobotHold, Tframe = ToPose(tool.Frame.Matrix), Tload = load }.ToString();
             }
             string storage = d.StorageType == RapidStorageType.Constant ? "CONST" : d.StorageType == RapidStorageType.Variable ? "VAR" : "PERS";
