@@ -164,7 +164,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         /// <summary>The body whose faces the shell bounds.</summary>
         public Body Body { get; internal set; }
-        public List<Face> Faces => Body?.Faces.ToList() ?? new List<Face>();
+        public Shell() { Faces = new ProjectObjectCollection<Face>(this); }
+        public ProjectObjectCollection<Face> Faces { get; }
     }
 
     public partial class TemporaryGraphic
@@ -387,23 +388,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsTask
     {
-        /// <summary>Copies the data (path "module/name") between the station and the virtual controller; false when the station has no such data.</summary>
-        public bool SyncData(string path, SyncDirection direction, System.Collections.IList messages)
-        {
-            var data = DataDeclarations.FirstOrDefault(d => d.ModuleName + "/" + d.Name == path);
-            if (data != null) data.Synchronize = true;
-            else messages?.Add("Data " + path + " was not found in task " + Name);
-            return data != null;
-        }
-
-        /// <summary>Copies a procedure (path "module/name") between the station and the virtual controller; false when the station has no such procedure.</summary>
-        public bool SyncPathProcedure(string path, SyncDirection direction, System.Collections.IList changes, ProgressNotification progress = null, double progressStart = 0, double progressEnd = 1)
-        {
-            var procedure = PathProcedures.FirstOrDefault(p => p.ModuleName + "/" + p.Name == path);
-            if (procedure != null) { procedure.Synchronize = true; progress?.Report(procedure.Name); }
-            return procedure != null;
-        }
-
         public RsTarget[] FindTargetsByRobTarget(string robTargetName) => Targets.Where(t => t.RobTarget?.Name == robTargetName).ToArray();
     }
 
@@ -480,7 +464,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 g.Vertices.AddRange(f.Vertices); g.TriangleIndices.AddRange(f.TriangleIndices);
                 copy.Faces.Add(g);
             }
-            foreach (var s in Shells) { var t = new Shell { Body = copy }; foreach (var w in s.Wires) t.Wires.Add(new Wire(copy, w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position }))); copy.Shells.Add(t); }
+            foreach (var s in Shells.Where(s => s.Faces.Count == 0)) { var t = new Shell { Body = copy }; foreach (var w in s.Wires) t.Wires.Add(new Wire(copy, w.Coedges.Select(c => c.StartVertex.Position).Concat(new[] { w.EndVertex.Position }))); copy.Shells.Add(t); }
             return copy;
         }
 
