@@ -61,7 +61,13 @@ public class P001ControllerJobTests : System.IDisposable
     [Fact]
     public void TeachPositionTakesTheJoggedToolPoseAsTheHomePosition()
     {
-        var task = OpenPaintSystem().ActiveTask;
+        var station = OpenPaintSystem();
+        var task = station.ActiveTask;
+        // The controller's taught positions, which the editor shows and the teach commands replace.
+        var file = Path.Combine(station.Irc5Controllers[0].SystemPath, "RAPID", "T_ROB1", "sysdata.sys");
+        File.WriteAllText(file, "MODULE sysdata(SYSMODULE)\n" + string.Concat(new[] { "pHomePos", "pMtrlChPos", "pReadyPos", "pUserPos" }.Select(p => "  PERS robtarget " + p + " := [[0,0,1000],[1,0,0,0],[0,0,0,0],[9E9,9E9,9E9,9E9,9E9,9E9]];\n")) + "ENDMODULE\n");
+        var rapid = PaintAddin.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask("T_ROB1");
+        rapid.LoadModuleFromFile(file, DRAVEVIO.Robotics.Controllers.RapidDomain.RapidLoadMode.Replace);
         // The robot's tool0, where the jog below leaves it.
         var tool0 = new RsToolData { Name = "tool0" };
         tool0.Frame.Matrix = new Matrix4(new Vector3(0.8, 0.1, 1.2));
@@ -72,6 +78,9 @@ public class P001ControllerJobTests : System.IDisposable
         var home = (RsRobTarget)task.DataDeclarations["pHomePos"];
         Assert.Equal(new Vector3(0.8, 0.1, 1.2), home.Frame.Translation);
         Assert.Contains(task.Targets, t => t.RobTarget == home);
+        // The robot jumped there, and the controller taught Home where its robot is.
+        var taught = (DRAVEVIO.Robotics.Controllers.RapidDomain.RobTarget)rapid.GetModule("sysdata").GetRapidData("pHomePos").Value;
+        Assert.Equal(new[] { 800.0, 100, 1200 }, new[] { taught.Trans.X, taught.Trans.Y, taught.Trans.Z }.Select(v => System.Math.Round(v, 6)));
     }
 
     [Fact]

@@ -48,6 +48,7 @@ namespace DRAVEVIO.Robotics.Controllers
                 {
                     string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     if (w.Length < 3) continue;
+                    Teach(w[0], w[1], w.Skip(3).ToArray());
                     writer.WriteLine(string.Join(" ", w.Take(3)) + " 0");
                     EditJobQueue(w[0], w.Skip(3).ToArray());
                 }

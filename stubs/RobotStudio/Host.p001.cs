@@ -451,6 +451,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public bool JumpTo(RsToolData tool, ConfigurationData configuration)
         {
             var mechanism = FindParent<RsTask>()?.Mechanism;
+            if (tool != null && mechanism?.Joints.Count == 0) return mechanism.JumpTool(this, tool);
             var found = mechanism?.GetAllConfigurationsAsync(this, tool).Result;
             if (found == null || found.Length == 0) return false;
             return mechanism.SetJointValues((found.FirstOrDefault(c => c == configuration) ?? found[0]).GetJointValues(), false);
