@@ -3,8 +3,6 @@ using System;
 using System.Linq;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DRAVEVIO.Robotics.RobotStudio")]
-
 namespace DRAVEVIO.Robotics.Controllers
 {
     internal sealed partial class ControllerSystem
