@@ -22,19 +22,12 @@ public class P001ControllerJobTests : System.IDisposable
         owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
 
     // Fills in and accepts the next Append dialog, which the handler shows modally.
-    static void AnswerAppend(string program, string quantity)
+    static void AnswerAppend(string program, string quantity) => WhenShown<Append>(dialog =>
     {
-        var timer = new Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
-        {
-            if (!(Application.OpenForms.OfType<Append>().FirstOrDefault() is Append dialog)) return;
-            timer.Dispose();
-            Field<TextBox>(dialog, "_program").Text = program;
-            Field<TextBox>(dialog, "_quantity").Text = quantity;
-            ((Button)dialog.AcceptButton).PerformClick();
-        };
-        timer.Start();
-    }
+        Field<TextBox>(dialog, "_program").Text = program;
+        Field<TextBox>(dialog, "_quantity").Text = quantity;
+        ((Button)dialog.AcceptButton).PerformClick();
+    });
 
     [Fact]
     public void AppendingAJobPutsItInTheControllersQueue()

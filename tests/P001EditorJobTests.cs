@@ -101,7 +101,7 @@ public class P001EditorJobTests : System.IDisposable
         var file = Path.Combine(Field<string>(editor, "defaultBrowseFolder").Replace('\\', '/'), "Table7.bt");
         try
         {
-            When<NewBrushTable>(form => { Field<NumericUpDown>(form, "_number").Value = 7; form.AcceptButton.PerformClick(); });
+            WhenShown<NewBrushTable>(form => { Field<NumericUpDown>(form, "_number").Value = 7; form.AcceptButton.PerformClick(); });
             Field<Button>(editor, "bNew").PerformClick();
             var grid = Field<DataGridView>(editor, "dgvBrushTable");
             grid.CurrentCell = grid.Rows[0].Cells["Atom"];
@@ -136,7 +136,7 @@ public class P001EditorJobTests : System.IDisposable
         // The virtual applicator service lists the paint groups the editor offers.
         using var service = new VAService.VAServer(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "VAService.xml"));
         DRAVEVIO.Robotics.Paint.RSPaintPP.Properties.Settings.Default["DRAVEVIO_Robotics_Paint_RSPaintPP_com_dravevio_www101_VAService"] = service.Url;
-        When<PaintSpecificationGUI>(form =>
+        WhenShown<PaintSpecificationGUI>(form =>
         {
             var row = Field<DataGridView>(form, "dgvPaintSpecification").Rows[0];
             // Picked from the groups the cell offers.
@@ -190,18 +190,5 @@ public class P001EditorJobTests : System.IDisposable
         Assert.Equal("Profile_1", (string)profile.Element("ProfileName"));
         var map = profile.Element("ControllerProgramsBrushMap").Element("ControllerProgramsBrushMap");
         Assert.Equal(("PaintController", "DefaultBrush"), ((string)map.Element("ControllerName"), (string)map.Element("BrushName")));
-    }
-
-    // Does in the next modal form of type T what the user does there.
-    static void When<T>(System.Action<T> answer) where T : Form
-    {
-        var timer = new Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
-        {
-            if (!(Application.OpenForms.OfType<T>().FirstOrDefault() is T form)) return;
-            timer.Dispose();
-            answer(form);
-        };
-        timer.Start();
     }
 }

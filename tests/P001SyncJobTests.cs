@@ -24,19 +24,6 @@ public class P001SyncJobTests : System.IDisposable
     readonly int logged = Logger.Messages.Count;
     public void Dispose() => PaintAddin.CloseProcessPac();
 
-    // Works the next dialog of type T once the handler shows it modally.
-    static void WhenShown<T>(System.Action<T> work) where T : Form
-    {
-        var timer = new Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
-        {
-            if (!(Application.OpenForms.OfType<T>().FirstOrDefault() is T dialog)) return;
-            timer.Dispose();
-            work(dialog);
-        };
-        timer.Start();
-    }
-
     static Task ControllerTask() => PaintAddin.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask("T_ROB1");
 
     [Fact]

@@ -194,15 +194,11 @@ public class P009JobTests
             Assert.IsType<UCShowHidePanels>(UIManager.Instance.RightTW.Control);
             // About shows the add-in's version in its modal box; the box is read and closed as a user does.
             string about = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            P001JobTests.WhenShown<FrmAboutPP>(box =>
             {
-                if (!(Application.OpenForms.OfType<FrmAboutPP>().FirstOrDefault() is FrmAboutPP box)) return;
-                timer.Dispose();
                 about = string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text));
                 box.DialogResult = DialogResult.OK;
-            };
-            timer.Start();
+            });
             Assert.Null(Run("Rbn_HelpGroup_About_ID"));
             Assert.Contains(typeof(MainClass).Assembly.GetName().Version.ToString(), about);
         }

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI;
 using Xunit;
@@ -17,16 +16,11 @@ public class P009ScopeRuleJobTests
         controller.ChangedObject.ProgramFiles["NewMod"] = new ChangeInfo(ChangeType.Added, null);
         controller.IsDirty = true;
         // Clicks OK on the scope rules dialog that TabPaintingPP.Save shows.
-        var timer = new Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
+        P001JobTests.WhenShown<FrmProgramScopeRules>(form =>
         {
-            var form = Application.OpenForms.OfType<FrmProgramScopeRules>().FirstOrDefault();
-            if (form == null) return;
-            timer.Dispose();
             form.AcceptButton.PerformClick();
             form.Close();
-        };
-        timer.Start();
+        });
         (UIManager.Instance.TabPaintingPP ?? new TabPaintingPP()).SaveProgram(false);
         Assert.Equal(text, File.ReadAllText(Path.Combine(controller.ProgramsDirectory, "NewMod.mod")));
         Assert.False(File.Exists(backup));
