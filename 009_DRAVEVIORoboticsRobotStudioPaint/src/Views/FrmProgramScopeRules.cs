@@ -1,32 +1,16 @@
-using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules;
 
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
     /// <summary>
-    /// Dialog around the program distribution scope rules; its OK button follows the rules' state and applies them.
+    /// Dialog around the program distribution scope rules.
     /// </summary>
-    public class FrmProgramScopeRules : Form
+    public class FrmProgramScopeRules : FrmScopeRules
     {
-        private readonly Button btnOK = new Button { Text = ResManager.GetString("BTN_OK") };
-        private readonly Button btnCancel = new Button { Text = ResManager.GetString("BTN_CANCEL"), DialogResult = DialogResult.Cancel };
+        public FrmProgramScopeRules() : this(new UCProgramScopeRules()) { }
 
-        public FrmProgramScopeRules()
-        {
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(btnCancel);
-            buttons.Controls.Add(btnOK);
-            Rules = new UCProgramScopeRules { Dock = DockStyle.Fill };
-            Controls.Add(Rules);
-            Controls.Add(buttons);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            Load += (s, e) => Rules.UpdateDataToControls();
-            btnOK.Click += async (s, e) => { await Rules.ApplyChanges(); DialogResult = DialogResult.OK; };
-        }
+        private FrmProgramScopeRules(UCProgramScopeRules rules) : base(rules, rules.ApplyChanges) => Rules = rules;
 
         internal UCProgramScopeRules Rules { get; }
-
-        internal void UpdateButtons(bool canApply) => btnOK.Enabled = canApply;
     }
 }
