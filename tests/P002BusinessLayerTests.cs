@@ -15,10 +15,7 @@ public class P002BusinessLayerTests
     {
         // The host's user documents folder, which the paint add-in's folders are made under.
         Options.SetDefaultValue("RobotStudio", "Directories.UserDocuments", NewDir());
-        Environment.SetEnvironmentVariable("DRAVEVIO_CONTROLLERS", ControllersRoot);
     }
-
-    static readonly string ControllersRoot = Path.Combine(Path.GetTempPath(), "p002tests", "controllers" + Guid.NewGuid().ToString("N"));
 
     static string NewDir()
     {
@@ -27,27 +24,10 @@ public class P002BusinessLayerTests
         return dir;
     }
 
-    // A station with one controller, task T_ROB1, whose system folder the controller stand-in finds; its paint controller.
-    static PaintController NewPaintController()
-    {
-        var id = Guid.NewGuid();
-        var system = Path.Combine(ControllersRoot, "PaintSystem_" + id.ToString("N").Substring(0, 8));
-        Directory.CreateDirectory(system);
-        File.WriteAllText(Path.Combine(system, "system.id"), "id=" + id.ToString("B") + "\nrobotware=6.8\noption=PaintWare\n");
-        var station = new Station { Name = "PaintStation" };
-        Project.ActiveProject = station;
-        var rsController = new RsIrc5Controller { Name = Path.GetFileName(system), SystemId = id.ToString(), SystemPath = system };
-        rsController.Tasks.Add(new RsTask { Name = "T_ROB1" });
-        station.Irc5Controllers.Add(rsController);
-        PaintStation.InitializePaintStation();
-        PaintStation.Instance.LoadControllers();
-        return PaintStation.Instance.Controllers.Single();
-    }
-
     [Fact]
     public void PaintCommandGoesToTheControllerAndItsResponseIsReadBack()
     {
-        var commands = new Rw6.PaintCommands(NewPaintController());
+        var commands = new Rw6.PaintCommands(P009JobTests.NewPaintStation(out _));
         Assert.True(commands.SetBrushFactor(1, 0, 2, 1.25));
         Assert.True(commands.GetBrushFactors(1, 0, out var factors));
         Assert.Equal(1.25, factors[1]);
@@ -62,7 +42,7 @@ public class P002BusinessLayerTests
     [Fact]
     public void JobQueueAppendsInsertsAndDeletes()
     {
-        var queue = new Rw6.JobQueue(NewPaintController());
+        var queue = new Rw6.JobQueue(P009JobTests.NewPaintStation(out _));
         Assert.True(queue.Append(queue.CreateJobData(1, 2, 0, 5)));
         Assert.True(queue.Append(queue.CreateJobData(3, 2, 0, 1)));
         var job = queue.CreateJobData(7, 1, 0, 2);
@@ -138,7 +118,7 @@ public class P002BusinessLayerTests
     [Fact]
     public void FileDifferenceComparesCacheBaselineAndHome()
     {
-        var controller = NewPaintController();
+        var controller = P009JobTests.NewPaintStation(out _);
         const string module = "Prog1.mod";
         void Write(string dir, params string[] lines) => File.WriteAllLines(Path.Combine(dir, module), lines);
         Write(controller.CacheProgramsDirectory, "MODULE Prog1", "PROC p()", "ENDPROC", "ENDMODULE");
