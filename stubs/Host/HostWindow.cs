@@ -1,5 +1,6 @@
 // Stand-in for the host program (DRAVEVIO RobotStudio): its main window shows the ribbon tabs, groups and buttons, the tool and
-// document windows, and the output log; a click on a button raises the command's events.
+// document windows (among them the station's graphics window, which draws nothing), and the output log; a click on a button raises
+// the command's events.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -7,6 +8,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 namespace HostExample
 {
@@ -99,5 +101,11 @@ namespace HostExample
             foreach (var pages in new[] { documents.TabPages, toolWindows.TabPages })
                 foreach (var page in pages.Cast<TabPage>().Where(p => p.Tag is Window w && !UIEnvironment.Windows.Contains(w)).ToList()) pages.Remove(page);
         }
+    }
+
+    /// <summary>The host's graphics window: a document window holding the station's graphics view.</summary>
+    public class GraphicWindow : DocumentWindow
+    {
+        public GraphicWindow() : base("GraphicWindow", new GraphicControl(), "Station") { }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the host program (DRAVEVIO RobotStudio): opens an example station, loads the add-in named on the command line
-// (OnLoad, CanActivate, OnActivate) and shows the ribbon, windows and output log that the add-in registered.
+// Stand-in for the host program (DRAVEVIO RobotStudio): opens an example station and its graphics window, loads the add-in named on
+// the command line (OnLoad, CanActivate, OnActivate) and shows the ribbon, windows and output log that the add-in registered.
 using System;
 using System.IO;
 using System.Linq;
@@ -18,11 +18,15 @@ namespace HostExample
         public static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            // An exception that an add-in's event handler throws is written to the output log, and the host stays open.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (s, e) => Logger.AddMessage(e.Exception.GetType().Name + ": " + e.Exception.Message, LogMessageSeverity.Error);
             string addIn = args.Select(a => a.StartsWith("/defaultpowerpac:") ? a.Substring(17).Trim('"') : a).FirstOrDefault(a => a.Length > 0);
             string options = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Options.xml");
             if (File.Exists(options)) Options.LoadDefaults(options);
             BuiltInCommands.Register();
             Project.ActiveProject = CreateStation();
+            UIEnvironment.Windows.Add(new GraphicWindow());
             var window = new HostWindow();
             UIEnvironment.MainWindow = window;
             if (addIn != null) LoadAddIn(addIn);
