@@ -549,13 +549,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
             // Must be set before InitializeEdit, which looks up the controller from this task.
             currentTask = lgTask;
 
-            // The editor must be opened on a stroke node. Any other node gives null here, and the
-            // next line throws outside any try block.
-            NodeStroke selectedNodeStroke = selectednode as NodeStroke;
+            // The editor is opened on a stroke node, or on a procedure node for the procedure's
+            // first stroke.
+            PaintInstructionNode selectedNodeStroke = selectednode as PaintInstructionNode;
 
-            // A stroke node's parent is its procedure node, which Helper maps to the path
-            // procedure.
-            NodeProcedure parentNode = selectedNodeStroke.Parent as NodeProcedure;
+            // A stroke node's parent is its procedure node (a procedure node is its own), which
+            // Helper maps to the path procedure.
+            NodeProcedure parentNode = selectedNodeStroke.ProcedureNode as NodeProcedure;
             RsPathProcedure path = Helper.GetRsPathProcedure(parentNode);
             // Static; every log message from this editor uses it as its source, including messages
             // from instances created later.
@@ -598,6 +598,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 }
             }
 
+            // The selected stroke. The new stroke is inserted right after it, and its last paint
+            // node gives the first insertion point; a selected procedure takes it at its start.
+            this.workingnode = selectednode;
+
             // Loads templates, tools, work objects and controller data into the controls, and
             // subscribes the graphics key handler.
             InitializeEdit();
@@ -615,10 +619,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 // stroke.
                 btnFinish.Enabled = true;
             }
-
-            // The selected stroke. The new stroke is inserted right after it, and its last paint
-            // node gives the first insertion point.
-            this.workingnode = selectednode;
 
             // Nothing to clear yet; the picker handler's finally block enables it after each pick.
             btnClear.Enabled = false;
@@ -1131,18 +1131,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 // Reset here and then overwritten with the stored controller value below.
                 checkBoxMaintainOrientation.Checked = false;
 
-                // The browser control is the first child of the browser tool window.
-                PpBrowser browser = PaintAddin.BrowserToolWindow.Control.Controls[0] as PpBrowser;
-
                 // Root node of the edited controller's program tree.
                 PaintAddin.pPBrowserRootProgramNode = Helper.GetTaskNode(currentTask.Task.Parent.Name);
 
-                // Looks for the program node that contains the selected stroke.
+                // Looks for the program node that contains the editor's stroke or procedure.
                 foreach (TreeNode node in PaintAddin.pPBrowserRootProgramNode.Nodes)
                 {
-                    // The program node is two levels above the selected stroke: stroke, then
-                    // procedure, then program.
-                    if (node.Text == browser.ActiveTabView.SingleSelectedNode.Parent.Parent.Text)
+                    // The program node above the editor's stroke or procedure.
+                    if (node.Text == ((PaintInstructionNode)workingnode).ProgramNode.Text)
                     {
                         // Associations are keyed as "<program>;<controller short name>".
                         object value = PaintAddin.htProgramAssociations[node.Text + ";" + rsControllerInfo.ShortName];
@@ -1780,8 +1776,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                                             IsLastNode = true;
                                         }
                                     }
-                                    // Paint node, then stroke, then procedure node.
-                                    nodeProcedure = (NodeProcedure)paintL.Parent.Parent;
+                                    // Paint node, then stroke, then procedure node; or the
+                                    // selected procedure itself.
+                                    nodeProcedure = (node as NodeProcedure) ?? (NodeProcedure)paintL.Parent.Parent;
 
                                     // Finds the path procedure whose UniqueId equals the procedure
                                     // node's UID.
@@ -1833,8 +1830,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                             args[6].Value = cbWorkObject.Text;
 
                             // Without an anchor instruction, the new instruction is not added to
-                            // the path here.
-                            if (rsInstrInsertAfter != null)
+                            // the path here, except at the start of a selected procedure.
+                            if (rsInstrInsertAfter != null || workingnode is NodeProcedure)
                             {
                                 // From the second point on, the anchor is the instruction of the
                                 // new stroke's last node, so points follow click order.
@@ -1936,7 +1933,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 
                                 // Fills vecNormal, which points out of the face and is inverted
                                 // below.
-                                objectFace.GetNormalToSurface(curPos, ref normal, ref vecNormal);
+                                objectFace.GetNormalToSurface(curPos, ref vecNormal, ref normal);
 
                                 #region Code for connceting two PaintL instructions
 
@@ -1958,7 +1955,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                                         // Previous target's position from its frame translation.
                                         currentposition = new Vector3(prev_Tar.RobTarget.Frame.Translation.x, prev_Tar.RobTarget.Frame.Translation.y, prev_Tar.RobTarget.Frame.Translation.z);
                                         // Normal of the previous face at that point.
-                                        prevObjectFace.GetNormalToSurface(currentposition, ref normal, ref vecvert1);
+                                        prevObjectFace.GetNormalToSurface(currentposition, ref vecvert1, ref normal);
                                         // Inverted to point into the surface.
                                         vecvert1 = vecvert1.Multiply(-1);
                                         // Unit length.
@@ -2569,8 +2566,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                                             nodeStroke.UID = gPaintStrokeUID.ToString();
                                             // Placed right after the selected stroke. For example,
                                             // a selected index of 2 puts the new stroke at index
-                                            // 3.
-                                            rapidNode.Nodes.Insert(workingnode.Index + 1, nodeStroke);
+                                            // 3. A selected procedure takes it first.
+                                            rapidNode.Nodes.Insert(workingnode is NodeProcedure ? 0 : workingnode.Index + 1, nodeStroke);
                                         }
 
                                         // Shows its points.

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.PpSettingCtrl;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
 
@@ -7,7 +8,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 {
     /// <summary>
     /// The ribbon's manual paint stroke: picks on the surface make a new stroke after the selected
-    /// stroke, or after the last stroke of the active tab's program.
+    /// stroke, or after the last stroke of the active tab's program; without a stroke, the first
+    /// stroke of the selected procedure, or of the active one.
     /// </summary>
     public class ManulPaintStroke : InsertManualPaintStroke
     {
@@ -26,7 +28,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
             TreeNode selected = PaintAddin.browserWindow.ActiveTabView.SelectedNode;
             if (selected is NodeStroke)
                 return selected;
-            return Descendants(PaintAddin.browserWindow.ActiveTabView.Nodes).LastOrDefault(n => n is NodeStroke);
+            return Descendants(PaintAddin.browserWindow.ActiveTabView.Nodes).LastOrDefault(n => n is NodeStroke)
+                ?? (selected as NodeProcedure ?? Helper.GetNodeFromUniqueId(PaintSystemNode.GetLgTaskFromActiveTab().Task.ActivePathProcedure.UniqueId));
         }
 
         private static System.Collections.Generic.IEnumerable<TreeNode> Descendants(TreeNodeCollection nodes)

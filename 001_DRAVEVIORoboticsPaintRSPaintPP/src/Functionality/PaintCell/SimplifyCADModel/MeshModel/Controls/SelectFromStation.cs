@@ -4,9 +4,9 @@
  * selection's add and remove events and starts with a blank, read-only name box and a disabled OK
  * button. Each selection change runs SelectionChanged, which shows the picked name and enables OK
  * only for a usable pick. Clicking OK rejects picks whose group is already a workpiece, wraps
- * ImportWithoutDivision in an undo step, then disposes the control, which unsubscribes the events,
- * and closes the settings editor. The static station field and the static undo-step name are
- * shared by every instance.
+ * ImportWithoutDivision (BreakWorkPiece for Divide) in an undo step, then disposes the control,
+ * which unsubscribes the events, and closes the settings editor. The static station field and the
+ * static undo-step name are shared by every instance.
  */
 using System;
 using System.Collections.Generic;
@@ -26,6 +26,8 @@ using RsStn = DRAVEVIO.Robotics.RobotStudio.Stations;
 using RsEnvironment = DRAVEVIO.Robotics.RobotStudio;
 using LogMessageSeverity = DRAVEVIO.Robotics.RobotStudio.LogMessageSeverity;
 using CommonFunctions = DRAVEVIO.Robotics.RobotStudioPaint.Process.CommonFunctions;
+using DividePartResult = DRAVEVIO.Robotics.RobotStudioPaint.Process.DividePartResult;
+using PartProcess = DRAVEVIO.Robotics.RobotStudioPaint.Process.PartProcess;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADModel.MeshModel.Controls
 {
@@ -246,7 +248,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
                         {
                             PaintAddin.UndoStepStart(undoSeperatePart, false);
                         }
-                        ImportWithoutDivision();
+                        // Divide (SelectFromStation(false)) splits the pick into a workpiece of its
+                        // pieces instead.
+                        if (blnSelectFromStation)
+                            ImportWithoutDivision();
+                        else
+                            BreakWorkPiece((double)_percent);
                         if (undoSeperatePart != null)
                         {
                             PaintAddin.UndoStepEnd();
@@ -433,6 +440,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
                             colPartsSelected.Add(comp);
                     }
                 }
+                // 008 checks its licence before it divides anything.
+                AddPiecesAsWorkpieces(PartProcess.DivideWorkpiece(colPartsSelected, tolerance, false, out List<int> sizeFilter));
 
                 DRAVEVIO.Robotics.Paint.RSPaintPP.Compute.ThreadedProgressPane.StopProgressBar();
                 System.Threading.Thread.Sleep(100);
@@ -440,6 +449,21 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
             catch (RobotStudio.RobotStudioLicenseException e) 
             {
                 PaintAddin.OutputLog(RobotStudio.LogMessageSeverity.Warning, e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Each divided part gives way, in its group or the station, to the group of its pieces,
+        /// which becomes a workpiece.
+        /// </summary>
+        internal static void AddPiecesAsWorkpieces(List<DividePartResult> results)
+        {
+            foreach (DividePartResult div in results.FindAll(r => r.ErrorCode == DRAVEVIO.Robotics.RobotStudioPaint.Process.ErrorCodes.Success && r.NewParts.Count > 0))
+            {
+                RsStn.IHasGraphicComponents owner = (RsStn.IHasGraphicComponents)div.Part.Parent;
+                owner.GraphicComponents.Remove(div.Part);
+                owner.GraphicComponents.Add((RsStn.GraphicComponent)div.NewParts[0].Parent);
+                CreateWorkpiece((RsStn.GraphicComponent)div.NewParts[0].Parent);
             }
         }
 
