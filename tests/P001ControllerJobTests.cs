@@ -62,9 +62,7 @@ public class P001ControllerJobTests : System.IDisposable
         var rapid = PaintAddin.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask("T_ROB1");
         rapid.LoadModuleFromFile(file, DRAVEVIO.Robotics.Controllers.RapidDomain.RapidLoadMode.Replace);
         // The robot's tool0, where the jog below leaves it.
-        var tool0 = new RsToolData { Name = "tool0" };
-        tool0.Frame.Matrix = new Matrix4(new Vector3(0.8, 0.1, 1.2));
-        task.DataDeclarations.Add(tool0);
+        ((RsToolData)task.DataDeclarations["tool0"]).Frame.Matrix = new Matrix4(new Vector3(0.8, 0.1, 1.2));
         Run(TabPaintingDef.Rbn_SystemGroup_ID, TabPaintingDef.Rbn_System_PosTeach_ID);
         task.Mechanism.SetJointValues(task.Mechanism.GetJointValues(), false);
         Field<Button>(PpBrowser.pos, "btnUpdate").PerformClick();

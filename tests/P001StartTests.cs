@@ -12,9 +12,11 @@ using Xunit;
 [Collection("Station")]
 public class P001StartTests
 {
-    // The host example's station: one running paint controller (task T_ROB1 with a robot, wobj1, tool1) and a box.
+    // The host example's station: one running paint controller (task T_ROB1 with a robot, wobj1, tool1, the built-in tool0 and
+    // wobj0; its system on the controller's disk) and a box. Each station gets a new controller disk, so that no test sees another's modules.
     internal static Station NewStation()
     {
+        System.Environment.SetEnvironmentVariable("DRAVEVIO_CONTROLLERS", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p001tests", System.Guid.NewGuid().ToString("N")));
         var station = HostExample.Program.CreateStation();
         Project.ActiveProject = station;
         // The host's graphics view, in a document window.

@@ -30,7 +30,7 @@ namespace HostExample
             Application.Run(window);
         }
 
-        /// <summary>A station with one running paint controller (task T_ROB1, its built-in wobj0, a work object, a tool) and one box workpiece.</summary>
+        /// <summary>A station with one running paint controller (task T_ROB1, its built-in tool0 and wobj0, a work object, a tool; its system on the controller's disk) and one box workpiece.</summary>
         public static Station CreateStation()
         {
             var station = new Station { Name = "Example station" };
@@ -40,12 +40,21 @@ namespace HostExample
             var tool = new RsToolData { Name = "tool1" };
             task.DataDeclarations.Add(wobj);
             task.DataDeclarations.Add(tool);
-            // The controller's built-in work object.
+            // The controller's built-in work object and tool.
             task.DataDeclarations.Add(new RsWorkObject { Name = "wobj0", ModuleName = "BASE" });
+            task.DataDeclarations.Add(new RsToolData { Name = "tool0", ModuleName = "BASE" });
             task.ActiveWorkObject = wobj;
             task.ActiveTool = tool;
             controller.Tasks.Add(task);
             station.Irc5Controllers.Add(controller);
+            // Its system on the controller's disk (the folder SystemPath, where the controller looks for systems), kept from an
+            // earlier start with its id: the task T_ROB1 and its module BASE with the built-in tool0, wobj0 and load0.
+            string idFile = Path.Combine(controller.SystemPath, "system.id"), rapid = Path.Combine(controller.SystemPath, "RAPID", "T_ROB1");
+            if (File.Exists(idFile)) controller.SystemId = new Guid(File.ReadAllLines(idFile)[0].Substring(3)).ToString();
+            Directory.CreateDirectory(rapid);
+            File.WriteAllText(idFile, "id=" + controller.SystemId + "\noption=PaintWare\n");
+            File.WriteAllText(Path.Combine(rapid, "BASE.sys"), "MODULE BASE(SYSMODULE,NOSTEPIN,VIEWONLY)\n  PERS tooldata tool0 := [TRUE,[[0,0,0],[1,0,0,0]],[0.001,[0,0,0.001],[1,0,0,0],0,0,0]];\n"
+                + "  PERS wobjdata wobj0 := [FALSE,TRUE,\"\",[[0,0,0],[1,0,0,0]],[[0,0,0],[1,0,0,0]]];\n  PERS loaddata load0 := [0.001,[0,0,0.001],[1,0,0,0],0,0,0];\nENDMODULE\n");
             var robot = new Mechanism { Name = "PaintRobot", MechanismType = MechanismType.Robot };
             station.GraphicComponents.Add(robot);
             task.Mechanism = robot;

@@ -1,4 +1,4 @@
-// Stand-in for the host program's API (DRAVEVIO RobotStudio): the process templates and instruction descriptions that a process definition file names, how moves show, and the numeric box's text entry.
+// Stand-in for the host program's API (DRAVEVIO RobotStudio): the process templates and instruction descriptions that a process definition file names, how moves and actions show, and the numeric box's text entry.
 using System;
 using System.Linq;
 using System.Xml;
@@ -37,6 +37,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         /// <summary>As the browser shows a move: its name and the target it goes to.</summary>
         public override string DisplayName => Name + " " + (InstructionArguments["ToPoint"] ?? InstructionArguments["ToJointPos"])?.Value;
+    }
+
+    public partial class RsActionInstruction
+    {
+        /// <summary>As the browser shows an action: its name, its first argument's value, then each further argument that has a value as
+        /// RAPID's optional argument, spaced out: "SetBrush 1 \ X:=150".</summary>
+        public override string DisplayName => string.Join(" ", new[] { Name }.Concat(InstructionArguments.Where(a => a.Enabled && !string.IsNullOrEmpty(a.Value))
+            .Select(a => a == InstructionArguments.FirstOrDefault() ? a.Value : "\\ " + a.Name + ":=" + a.Value)));
     }
 
     public partial class RsActionInstructionDescription

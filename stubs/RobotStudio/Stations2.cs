@@ -6,7 +6,8 @@ using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public enum SystemState { Unknown, Idle, Starting, Started, Running, Run = Running, Stopped, Paused, Reset, Virtual, Virtualized, VirtualController, Corrupt, Halted, Motoron, MotorsOff, MotorsOn, Off }
+    /// <summary>A controller's state. A started controller is running: Started and Running (Run) are one state, so that each check passes for it; the later states keep their numbers.</summary>
+    public enum SystemState { Unknown, Idle, Starting, Started, Running = Started, Run = Running, Stopped = 5, Paused, Reset, Virtual, Virtualized, VirtualController, Corrupt, Halted, Motoron, MotorsOff, MotorsOn, Off }
 
     public partial class ExternalAxisValues
     {

@@ -1,0 +1,32 @@
+using System.Linq;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Paint.RSPaintPP;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Common;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
+using Xunit;
+using static P001JobTests;
+
+/// <summary>Jobs of the 001 add-in on the host example's station that read what the host shows of its instructions.</summary>
+[Collection("Station")]
+public class P001StationJobTests : System.IDisposable
+{
+    public void Dispose() => PaintAddin.CloseProcessPac();
+
+    [Fact]
+    public void ModifyPaintStrokeShiftMovesItsEventsAndKeepsTheStrokesTool()
+    {
+        // The last stroke: SetBrush 2 \X:=150, PaintL, SetBrush 0 \X:=250, PaintL (tool1).
+        var main = OpenPaintProgram(null, "1@50", null, "2@150", null, "0@250", null).ActiveTask.PathProcedures["mainDoor"];
+        var stroke = Nodes<NodeStroke>(PaintAddin.browserWindow.ActiveTabView.Nodes).Last();
+        PpBrowser.tnSelectedNode = stroke;
+        Helper.ModifyPaintStroke(stroke);
+        var editor = (Control)PaintAddin.PropertiesToolWindow.SettingEditor;
+        var attributes = Field<object>(editor, "_mpsaObj");
+        attributes.GetType().GetProperty("X").SetValue(attributes, 10m);
+        Field<Button>(editor, "btnApply").PerformClick();
+        // Each event moves 10 mm along its major axis; the PaintL keep the tool the editor read from the stroke.
+        Assert.Equal(new[] { "160.00", "260.00" }, new[] { 3, 5 }.Select(i => main.Instructions[i].InstructionArguments[1].Value));
+        Assert.All(new[] { 4, 6 }, i => Assert.Equal("tool1", ((DRAVEVIO.Robotics.RobotStudio.Stations.RsMoveInstruction)main.Instructions[i]).GetToolArgument().Value));
+    }
+}
