@@ -51,8 +51,9 @@ public class P009ViewJobTests
             return move;
         }
         var setBrush = new RsActionInstruction(task, "SetBrush", "Default");
-        setBrush.InstructionArguments.Add(new RsInstructionArgument("BrushNumber", "1"));
-        setBrush.InstructionArguments.Add(new RsInstructionArgument("X", "500"));
+        // Its arguments come from the task's SetBrush description (Paint.xml).
+        setBrush.InstructionArguments["BrushNumber"].Value = "1";
+        setBrush.InstructionArguments["X"].Value = "500";
         proc.Instructions.Add(PaintL(0));
         proc.Instructions.Add(setBrush);
         proc.Instructions.Add(PaintL(1));

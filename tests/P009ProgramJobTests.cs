@@ -1,0 +1,46 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudioPaint.UI;
+using DRAVEVIO.Robotics.RobotStudioPaint.UI.Common;
+using Xunit;
+
+/// <summary>Jobs of the 009 add-in that make paint programs.</summary>
+[Collection("Station")]
+public class P009ProgramJobTests
+{
+    [Fact]
+    public void ImportPathMakesPaintLInstructions()
+    {
+        var task = P009JobTests.NewPaintStation(out _).Tasks[0].Task;
+        task.DataDeclarations.Add(task.ActiveWorkObject = new RsWorkObject { Name = "wobj1", ModuleName = "Door" });
+        task.DataDeclarations.Add(task.ActiveTool = new RsToolData { Name = "tool1", ModuleName = "Door" });
+        var proc = new RsPathProcedure("pDoor") { ModuleName = "Door" };
+        task.PathProcedures.Add(proc);
+        Selection.SelectedObjects.Clear();
+        Selection.SelectedObjects.Add(proc);
+        var csv = Path.Combine(Path.GetTempPath(), "p009import.csv");
+        File.WriteAllLines(csv, new[] { "name,x,y,z,rx,ry,rz", "p10,100,0,300,0,180,0" });
+        // The path menu's Import Path asks for the file in the open dialog; the name is typed and Open clicked.
+        P001JobTests.WhenShown<Form>(dialog =>
+        {
+            dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = csv;
+            dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+        });
+        var tab = typeof(UIManager).GetProperty("TabPaintingPP");
+        var before = tab.GetValue(UIManager.Instance);
+        tab.SetValue(UIManager.Instance, before ?? new TabPaintingPP());
+        // After the import the handler refreshes the WPF path browser, which does not load under Mono.
+        try
+        {
+            Record.Exception(() => typeof(ContextMenuHandler).GetMethod("CmdImportPath_ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new ContextMenuHandler(), new object[] { null, new ExecuteCommandEventArgs("Cmd_ImportPath_ID") }));
+        }
+        finally { tab.SetValue(UIManager.Instance, before); }
+        Assert.Equal(new[] { "PaintL p10" }, proc.Instructions.Select(i => i.DisplayName));
+    }
+}
