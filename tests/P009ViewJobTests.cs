@@ -19,12 +19,17 @@ public class P009ViewJobTests
     public async System.Threading.Tasks.Task LoadProgramsSyncsTheTickedModuleIntoTheTask()
     {
         var controller = P009JobTests.NewPaintStation(out _);
-        File.WriteAllLines(Path.Combine(controller.ProgramsDirectory, "Door.mod"), new[] { "MODULE Door", "PROC pDoor()", "ENDPROC", "ENDMODULE" });
-        var program = new Program { Name = "Door", Number = 0 };
-        program.Modules.Add(new ModuleInfo("Door"));
-        controller.Programs = new List<Program> { program };
-        // UCLoadPrograms (WPF) passes the ticked modules to the program loader dialog; its worker queues them.
-        var loader = new ProgramLoader(controller, 0, new List<ModuleData> { new ModuleData { ModuleName = "Door", Action = LoadAction.Reload } });
+        controller.Programs = new List<Program>();
+        foreach (var (name, number) in new[] { ("Hood", 0), ("Door", 3) })
+        {
+            File.WriteAllLines(Path.Combine(controller.ProgramsDirectory, name + ".mod"), new[] { "MODULE " + name, "PROC p" + name + "()", "ENDPROC", "ENDMODULE" });
+            controller.Programs.Add(new Program { Name = name, Number = number });
+            controller.Programs.Last().Modules.Add(new ModuleInfo(name));
+        }
+        // UCLoadPrograms (WPF) passes the picked program (Door, 3) and the ticked modules to the program loader dialog;
+        // its worker queues the ticked modules of that program.
+        var ticked = new[] { "Hood", "Door" }.Select(m => new ModuleData { ModuleName = m, Action = LoadAction.Reload }).ToList();
+        var loader = new ProgramLoader(controller, 3, ticked);
         loader.LoadModulesToTask();
         var queued = P001JobTests.Field<List<ModuleInfo>>(loader, "modulesToBeLoaded").Single();
         // Its completion handler, which also names the WPF path browser and so does not load under Mono, syncs each queued module.

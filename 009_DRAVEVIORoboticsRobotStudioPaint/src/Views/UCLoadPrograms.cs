@@ -6,11 +6,12 @@ using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 {
     /// <summary>
-    /// Lists the program modules of the active controller with a check box each and loads the
-    /// ticked ones into its task through the program loader.
+    /// Lists the programs and the program modules of the active controller, a check box each module,
+    /// and loads the ticked modules of the picked program into its task through the program loader.
     /// </summary>
     public class UCLoadPrograms : UserControl
     {
+        private readonly ComboBox cmbPrograms = new ComboBox { DisplayMemberPath = "Name" };
         private readonly ListBox lstModules = new ListBox { Height = 300 };
 
         public UCLoadPrograms()
@@ -20,10 +21,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             var load = new Button { Content = ResManager.GetString("RIBBON_LOAD_PROGRAMS") };
             load.Click += (s, e) => Load();
             var panel = new StackPanel();
+            panel.Children.Add(cmbPrograms);
             panel.Children.Add(lstModules);
             panel.Children.Add(load);
             Content = panel;
             PaintController controller = PaintStation.Instance?.ActiveController;
+            cmbPrograms.ItemsSource = controller?.Programs;
+            cmbPrograms.SelectedIndex = 0;
             if (controller != null && System.IO.Directory.Exists(controller.ProgramsDirectory))
                 foreach (string file in System.IO.Directory.GetFiles(controller.ProgramsDirectory, "*.mod"))
                     lstModules.Items.Add(new CheckBox { Content = System.IO.Path.GetFileNameWithoutExtension(file) });
@@ -35,8 +39,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         private void Load()
         {
             PaintController controller = PaintStation.Instance?.ActiveController;
-            if (controller != null && SelectedModules.Count > 0)
-                WorkPieceManager.Instance.LoadModules(controller, 0, SelectedModules);
+            if (controller != null && cmbPrograms.SelectedItem is BusinessLayer.Program program && SelectedModules.Count > 0)
+                WorkPieceManager.Instance.LoadModules(controller, program.Number, SelectedModules);
         }
     }
 }
