@@ -81,7 +81,16 @@ public class P009JobTests
         // The case names the WPF job queue view, so it stops before its first step; that step reads the queue.
         Assert.IsType<FileNotFoundException>(Run("Rbn_JobQueue_ID"));
         PaintStation.Instance.InitializeJobQueue();
+        // The view subscribes to each queue's QueueChanged (the queue registers with the controller in the background),
+        // so that the queue reads the controller again after each change.
+        var changed = new AutoResetEvent(false);
+        controller.JobQueue.QueueChanged += (s, q) => changed.Set();
+        Thread.Sleep(200);
         Assert.Equal(new[] { 4, 9 }, controller.JobQueue.Queue.Select(j => j.Program));
+        Assert.True(controller.JobQueue.Delete(controller.JobQueue.Queue[0]) && changed.WaitOne(5000));
+        // The editor's OK (WPF) hands the view a new job for the controller, which the view appends to its queue.
+        Assert.True(controller.JobQueue.Append(controller.JobQueue.CreateJobData(7, 1, 0, 2)) && changed.WaitOne(5000));
+        Assert.Equal(new[] { 9, 7 }, controller.JobQueue.Queue.Select(j => j.Program));
     }
 
     [Fact]
