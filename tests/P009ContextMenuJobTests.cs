@@ -34,7 +34,7 @@ public class P009ContextMenuJobTests
         foreach (string brush in new[] { "1", "2", "1" })
         {
             var setBrush = new RsActionInstruction(task, "SetBrush", "Default");
-            setBrush.InstructionArguments.Add(new RsInstructionArgument("BrushNumber", brush));
+            setBrush.InstructionArguments["BrushNumber"].Value = brush;
             proc.Instructions.Add(setBrush);
         }
         OnCustomizedMenus(() =>

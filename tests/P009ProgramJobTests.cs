@@ -41,6 +41,7 @@ public class P009ProgramJobTests
                 .Invoke(new ContextMenuHandler(), new object[] { null, new ExecuteCommandEventArgs("Cmd_ImportPath_ID") }));
         }
         finally { tab.SetValue(UIManager.Instance, before); }
-        Assert.Equal(new[] { "PaintL p10" }, proc.Instructions.Select(i => i.DisplayName));
+        var paintL = (RsMoveInstruction)Assert.Single(proc.Instructions);
+        Assert.Equal(("PaintL p10", "v500", "z10"), (paintL.DisplayName, paintL.InstructionArguments["Speed"].Value, paintL.InstructionArguments["Zone"].Value));
     }
 }

@@ -7,7 +7,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public partial class RsTask
     {
-        /// <summary>Reads the definition's ProcessTemplate elements and their InstructionTemplate elements (MotionType, Arguments as a comma list).</summary>
+        /// <summary>Reads the definition's ProcessTemplate elements and their InstructionTemplate elements (MotionType, Arguments as a comma list, each "Name" or "Name:=default value").</summary>
         private static RsProcessDefinition ImportProcessTemplates(XmlReader reader, RsProcessDefinition definition)
         {
             RsProcessTemplate template = null;
@@ -19,7 +19,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                     else if (sub.LocalName.EndsWith("InstructionTemplate") && template != null)
                     {
                         var t = new RsInstructionTemplate { Name = name, MotionType = (MotionType)Enum.Parse(typeof(MotionType), sub.GetAttribute("MotionType") ?? "Linear") };
-                        t.ArgumentNames.AddRange((sub.GetAttribute("Arguments") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+                        foreach (var a in (sub.GetAttribute("Arguments") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(a => a.Split(new[] { ":=" }, 2, StringSplitOptions.None)))
+                        {
+                            t.ArgumentNames.Add(a[0]);
+                            if (a.Length > 1) t.DefaultValues[a[0]] = a[1];
+                        }
                         template.Templates[t.MotionType] = t;
                         template.ActiveMotionType = t.MotionType;
                     }

@@ -171,7 +171,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 if (instructionArguments != null) return instructionArguments;
                 instructionArguments = new ProjectObjectCollection<RsInstructionArgument>(this);
-                foreach (var name in ArgumentNames) instructionArguments.Add(new RsInstructionArgument(name, string.Empty));
+                foreach (var name in ArgumentNames) instructionArguments.Add(new RsInstructionArgument(name, DefaultValue(name)));
                 return instructionArguments;
             }
         }

@@ -198,6 +198,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public MotionType MotionType { get; set; }
         public List<string> ArgumentNames { get; } = new List<string>();
+        public Dictionary<string, string> DefaultValues { get; } = new Dictionary<string, string>();
+        public string DefaultValue(string argument) => DefaultValues.TryGetValue(argument, out var v) ? v : string.Empty;
     }
 
     /// <summary>The templates of a process: one instruction template per motion type.</summary>
@@ -222,13 +224,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
             return p;
         }
-        /// <summary>Makes this instruction follow the template: its name, motion type and argument list.</summary>
+        /// <summary>Makes this instruction follow the template: its name, motion type and argument list with the template's default values.</summary>
         public void SetInstructionTemplate(RsInstructionTemplate template)
         {
             Name = template.Name;
             MotionType = template.MotionType;
             InstructionArguments.Clear();
-            foreach (var a in template.ArgumentNames) InstructionArguments.Add(new RsInstructionArgument(a, string.Empty));
+            foreach (var a in template.ArgumentNames) InstructionArguments.Add(new RsInstructionArgument(a, template.DefaultValue(a)));
         }
     }
 
