@@ -21,7 +21,7 @@ public class P009ScopeRuleJobTests
             form.AcceptButton.PerformClick();
             form.Close();
         });
-        (UIManager.Instance.TabPaintingPP ?? new TabPaintingPP()).SaveProgram(false);
+        Assert.Null(P009JobTests.Run("Rbn_Synchronize_VC_ID"));
         Assert.Equal(text, File.ReadAllText(Path.Combine(controller.ProgramsDirectory, "NewMod.mod")));
         Assert.False(File.Exists(backup));
         Assert.False(controller.IsDirty);

@@ -50,6 +50,6 @@ public class P009StartTests
         var batchRun = ((System.Tuple<string, string, System.Drawing.Image>[])typeof(TabPaintingPP)
             .GetField("BatchButtons", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Select(b => b.Item1);
         Assert.Empty(HandledCommands().Except(onTab).Except(batchRun));
-        Assert.All(onTab, id => Assert.True(((CommandBarButton)CommandBarControl.FromID(id)).Caption.Length > 0));
+        Assert.All(onTab, id => Assert.True(CommandBarControl.FromID(id).Caption.Length > 0));
     }
 }

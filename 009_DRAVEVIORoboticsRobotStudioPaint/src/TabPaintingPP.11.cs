@@ -138,6 +138,21 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             var simulationGallery = CommandBarGalleryPopup.FromID(TabPaintingDef.RBN_GALLERYPOPUP_SIMULATION_ID) ?? new CommandBarGalleryPopup(TabPaintingDef.RBN_GALLERYPOPUP_SIMULATION_ID);
             if (!simulationGallery.GalleryControls.Contains("Rbn_Full_Simulation_ID"))
                 simulationGallery.GalleryControls.Add(CommandBarButton.FromID("Rbn_Full_Simulation_ID"));
+            // Not paused until Simulator_StateChanged says otherwise, so a first Full Simulation starts the chosen program.
+            CommandBarButton.FromID("Rbn_Full_Simulation_ID").Tag = false;
+            // The tool-at-target popup, whose tools cmdBarPopup_UpdateContent lists; the contextual tabs and menus take it from here.
+            var toolAtTarget = CommandBarPopup.FromID(TabPaintingDef.Rbn_View_Tool_At_Target_ID) ?? new CommandBarPopup(TabPaintingDef.Rbn_View_Tool_At_Target_ID, ResManager.GetString(TabPaintingDef.Rbn_View_Tool_At_Target_ID));
+            AddCmdBarPopUpBtnIntoGroup(toolAtTarget, RibbonTabPainting.Groups["Rbn_ViewGroup_ID"], layoutButtonRow23);
+            // The program that Full Simulation runs; SimulationManager fills it and follows its selection.
+            var programs = CommandBarComboBox.FromID(TabPaintingDef.RBN_PROGRAM_COMBO_BOX_ID) ?? new CommandBarComboBox(TabPaintingDef.RBN_PROGRAM_COMBO_BOX_ID);
+            programs.Caption = ResManager.GetString("TXT_SELECT_PROGRAM_SIMULATION");
+            AddCmdBarComboBoxIntoGroup(programs, RibbonTabPainting.Groups["Rbn_SimulationGroup_ID"], layoutButtonRow23);
+            // The batch list that sets the batch manager's active batch.
+            var batches = CommandBarComboBox.FromID("RBN_SELECT_BATCH_CMB") ?? new CommandBarComboBox("RBN_SELECT_BATCH_CMB");
+            batches.Caption = ResManager.GetString("RBN_SELECT_BATCH_LIST");
+            batches.DropDown += cmdBoxBatch_DropDown;
+            batches.SelectionChanged += cmdBoxBatch_SelectionChanged;
+            AddCmdBarComboBoxIntoGroup(batches, RibbonTabPainting.Groups["Rbn_BatchGroup_ID"], layoutButtonRow23);
         }
 
         private void AddRibbonTabsBatchFunctions()

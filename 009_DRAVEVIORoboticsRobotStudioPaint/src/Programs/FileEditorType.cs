@@ -7,7 +7,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
         /// </summary>
         Programs,
         Materials,
-        Segments,
-        ManagePrograms
+        Segments
     }
 }

@@ -36,11 +36,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
 
         private void LoadEditor(FileEditorType editorType)
         {
-            // Only ManagePrograms loads an editor. Any other type leaves the placeholder empty and
+            // Only Programs loads an editor. Any other type leaves the placeholder empty and
             // Editor unassigned.
             switch (editorType)
             {
-                case FileEditorType.ManagePrograms:
+                case FileEditorType.Programs:
                     vmGenericEditor.Editor = new VmManagePrograms();
                     var managePrograms = new UCManagePrograms(vmGenericEditor.Editor as VmManagePrograms);
                     gridPlaceHolder.Children.Clear();
