@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.Deposition;
 using Xunit;
 
@@ -29,5 +35,40 @@ public class P007DepositionTests
         Assert.True(Column(4, 4) > 0);
         Assert.True(Column(4, 4) > 100 * Column(11, 11));
         Assert.True(Enumerable.Range(1, 9).Sum(k => thickness[4][4][k]) > 0, "paint reached the cells below the gun");
+    }
+
+    [Fact]
+    public void ClosingTheSimulatorSavesTheThicknessPictureAndMapsItOnThePart()
+    {
+        // OpenTK names the simulator's X window after the entry assembly, which the test runner lacks; in a domain
+        // named after this assembly it finds this one instead.
+        var domain = AppDomain.CreateDomain(typeof(P007DepositionTests).Assembly.ManifestModule.Name, null, AppDomain.CurrentDomain.SetupInformation);
+        domain.DoCallBack(SimulateOnTheBoxAndClose);
+        var picture = (string)domain.GetData("picture");
+        Assert.True((bool)domain.GetData("mapped"));
+        AppDomain.Unload(domain);
+        Assert.True(File.Exists(picture));
+        File.Delete(picture);
+    }
+
+    // The deposition dialog's Run Simulation on the example station's box; the user closes the simulator's window.
+    static void SimulateOnTheBoxAndClose()
+    {
+        var box = (Part)P001StartTests.NewStation().GraphicComponents["Box"];
+        var profile = new Profile { RecordedData = new DRAVEVIO.Robotics.RobotStudioPaint.Deposition.Record { TargetList = new List<Target>() } };
+        var api = new PTSAPI(profile, new PaintViewParameters());
+        api.Da.SetData(0.1f, new List<ProjectObject> { box });
+        api.Da.SetPhysicsEngineParameters(1f, 1f, -5f, 0.001f, 0.001f, api.Da.UnitLength * 1f, 0f);
+        api.Da.SetSprayPattern(0f, 0f, null);
+        var engine = typeof(PTSAPI).GetField("_myEngine", BindingFlags.Instance | BindingFlags.NonPublic);
+        new System.Threading.Thread(() =>
+        {
+            while (engine.GetValue(api) == null) System.Threading.Thread.Sleep(50);
+            // Sends the window its close message, as the window's close button does.
+            ((OpenTK.GameWindow)engine.GetValue(api)).Exit();
+        }) { IsBackground = true }.Start();
+        api.Simulate();
+        AppDomain.CurrentDomain.SetData("picture", profile.ImageFilePath);
+        AppDomain.CurrentDomain.SetData("mapped", box.Material?.Texture != null);
     }
 }

@@ -50,6 +50,18 @@ public class P008ProcessTests
     }
 
     [Fact]
+    public void SplitByBodyPutsThePiecesInTheirGroupWhereThePartWas()
+    {
+        var part = NewBox(out _);
+        part.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(2, 0, 0)), new Vector3(0.5, 0.5, 0.5)));
+        // The part menu's Split by Body stops at 008's licence check as split by face does (P009JobTests); the steps behind it.
+        DRAVEVIO.Robotics.RobotStudioPaint.UI.FrmSplitPartProgress.AddPieces(PartSeparation.SeparatePart(new List<GraphicComponent> { part }, SplitLevel.Body, CancellationToken.None, out _));
+        var pieces = ((GraphicComponentGroup)part.Parent).GraphicComponents.OfType<GraphicComponentGroup>().Single();
+        Assert.Equal(new[] { "Box_1", "Box_2" }, pieces.GraphicComponents.Select(p => p.Name));
+        Assert.False(part.Visible);
+    }
+
+    [Fact]
     public void MinimumBoundingBoxAndClippingPlanesOfABox()
     {
         var box = NewBox(out _);

@@ -229,7 +229,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                 // capture throws.
                 blnIsGameWindowLoaded = false;
 
-                string myDocuments = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), @"RobotStudio\Paint\ThicknessResult");
+                string myDocuments = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "RobotStudio", "Paint", "ThicknessResult");
 
 
                 // The file name is built from each date part without zero padding, for example

@@ -542,6 +542,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                     // filtered bodies leave gaps in the numbering. Example: if body 2 of 3 is
                     // filtered, the parts are named _1 and _3.
                     p.Name = part.Name + "_" + (i + 1);
+                    gcg.GraphicComponents.Add(p);
                     p.Transform.GlobalMatrix = part.Transform.GlobalMatrix;
                     p.Transform.Matrix = part.Transform.Matrix;
                     subPartList.Add(p);

@@ -55,9 +55,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
         private double yWCoOrdinate;
         private double zWCoOrdinate;
         /// <summary>
-        /// Orientation is held in radians: it is converted from degrees when parsed and back to
-        /// degrees when written to the component transform, so 90 in the file becomes about 1.5708
-        /// here and 90 again on the part.
+        /// Orientation is held in radians, as the component transform takes it: it is converted
+        /// from degrees when parsed, so 90 in the file becomes about 1.5708 here and on the part.
         /// </summary>
         private double xWOrientation;
         private double yWOrientation;
@@ -240,11 +239,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                                 gcomponent.Transform.X = this.xWCoOrdinate;
                                                 gcomponent.Transform.Y = this.yWCoOrdinate;
                                                 gcomponent.Transform.Z = this.zWCoOrdinate;
-                                                // The stored radians are turned back to degrees for
-                                                // the transform's rotation properties.
-                                                gcomponent.Transform.RX = DRAVEVIO.Robotics.Math.Globals.RadToDeg(this.xWOrientation);
-                                                gcomponent.Transform.RY = DRAVEVIO.Robotics.Math.Globals.RadToDeg(this.yWOrientation);
-                                                gcomponent.Transform.RZ = DRAVEVIO.Robotics.Math.Globals.RadToDeg(this.zWOrientation);
+                                                gcomponent.Transform.RX = this.xWOrientation;
+                                                gcomponent.Transform.RY = this.yWOrientation;
+                                                gcomponent.Transform.RZ = this.zWOrientation;
                                             }
                                         }
                                     }
