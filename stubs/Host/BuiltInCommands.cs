@@ -29,7 +29,7 @@ namespace HostExample
             new[] { "CreateMoveInstructionContextMenuDispatch", "CreateActionInstructionContextMenuCommand", "ToolEditInstruction" }.Concat(Edit).ToArray();
         private static readonly string[] Target =
         {
-            "ViewRobotAtTarget", "JumpToTarget", "TargetConfigurations", "MenuModifyTarget", "ToolSetPosition", "ToolOffsetPosition", "TargetNormalToSurface",
+            "ViewRobotAtTarget", "MenuToolAtTarget", "JumpToTarget", "TargetConfigurations", "MenuModifyTarget", "ToolSetPosition", "ToolOffsetPosition", "TargetNormalToSurface",
             "ReachabilityTool", "ViewExamine", "ViewVisible", "ViewShowName"
         };
 

@@ -80,9 +80,23 @@ namespace HostExample
             }
             else if (control is CommandBarPopup popup)
             {
-                var menu = new ContextMenuStrip();
-                foreach (var item in popup.Controls.OfType<CommandBarButton>()) menu.Items.Add(item.Caption, null, (s, e) => Run(() => { item.Execute(); return true; }));
-                b.Click += (s, e) => menu.Show(b, new Point(0, b.Height));
+                // The menu is made anew on each opening, after the popup has updated its content.
+                b.Click += (s, e) =>
+                {
+                    Run(() => { popup.Show(0, 0); return true; });
+                    var menu = new ContextMenuStrip();
+                    foreach (var item in popup.Controls.OfType<CommandBarButton>()) menu.Items.Add(item.Caption, null, (o, a) => Run(() => { item.Execute(); return true; }));
+                    menu.Show(b, new Point(0, b.Height));
+                };
+            }
+            else if (control is CommandBarComboBox combo)
+            {
+                var box = new ComboBox { Name = control.Id, DropDownStyle = ComboBoxStyle.DropDownList, Width = 140, Enabled = control.Enabled };
+                void Fill() { box.Items.Clear(); box.Items.AddRange(combo.Items.ToArray()); if (combo.SelectedIndex < box.Items.Count) box.SelectedIndex = combo.SelectedIndex; }
+                Fill();
+                box.DropDown += (s, e) => { Run(() => { combo.OpenDropDown(); return true; }); Fill(); };
+                box.SelectionChangeCommitted += (s, e) => Run(() => { combo.SelectedIndex = box.SelectedIndex; return true; });
+                return box;
             }
             else if (control is CommandBarSeparator) b = new Button { Width = 2, Enabled = false };
             return b;
