@@ -1,10 +1,11 @@
-// Stand-in for the paint file service (Dravevio.Robotics.Paint.Io.FileService): a controller's disks (MC and IPS) held in local folders.
+// Stand-in for the paint file service (Dravevio.Robotics.Paint.Io.FileService): a controller's disks (MC and IPS) held in local folders, and the plant structure's distribution rules.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 
 namespace Dravevio.Robotics.Paint.Io.FileService
 {
@@ -15,6 +16,8 @@ namespace Dravevio.Robotics.Paint.Io.FileService
         /// <summary>Path of the file service process; its folder holds the controller disks.</summary>
         public static string FileServicePath { get; set; }
         internal static string Root => Path.Combine(FileServicePath != null ? Path.GetDirectoryName(FileServicePath) : Path.Combine(Path.GetTempPath(), "FileService"), "Controllers");
+        /// <summary>The plant structure's distribution rules, in the folder beside the file service's folder.</summary>
+        internal static string DistributionRulesFile => Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Root)), "PlantStructure", "DistributionRules.xml");
     }
 
     public class FileServiceException : Exception
@@ -141,9 +144,22 @@ namespace Dravevio.Robotics.Paint.Io.FileService
     public class RemoteDistributionServices
     {
         public static RemoteDistributionServices Current { get; } = new RemoteDistributionServices();
-        public readonly List<DistributionFolderSet> FolderSets = new List<DistributionFolderSet>();
-        public DistributionFolderSet GetDistributionFolderSet(string observerId, SpecialFolderId folder) =>
-            FolderSets.FirstOrDefault(s => s.ObserverId == observerId && RemoteMachine.FolderOf(s.Folder) == RemoteMachine.FolderOf(folder));
+        /// <summary>
+        /// The rules of the folder's scope in the distribution rules file: each action that names the observer among its
+        /// controllers (&lt;Rule&gt;&lt;Scope&gt;Programs&lt;/Scope&gt;&lt;CopyAction&gt;&lt;PartOf&gt;id&lt;/PartOf&gt;...) gives its other
+        /// controllers, for the whole folder (file ""); null when there is none.
+        /// </summary>
+        public DistributionFolderSet GetDistributionFolderSet(string observerId, SpecialFolderId folder)
+        {
+            string file = Settings.DistributionRulesFile;
+            var distributions = !File.Exists(file) ? new List<Distribution>() : XDocument.Load(file).Descendants("Rule")
+                .Where(r => Enum.TryParse((string)r.Element("Scope"), out SpecialFolderId scope) && RemoteMachine.FolderOf(scope) == RemoteMachine.FolderOf(folder))
+                .SelectMany(r => r.Elements().Where(a => a.Name.LocalName.EndsWith("Action") && a.Elements("PartOf").Any(p => p.Value == observerId)))
+                .SelectMany(a => a.Elements("PartOf").Where(p => p.Value != observerId).Select(p => new Distribution(p.Value, RemoteMachine.FolderOf(folder))
+                    { Action = (DistributionAction)Enum.Parse(typeof(DistributionAction), a.Name.LocalName.Replace("Action", string.Empty)), DirectConnection = true }))
+                .ToList();
+            return distributions.Count == 0 ? null : new DistributionFolderSet(observerId, folder, distributions, new List<string> { string.Empty });
+        }
 
         /// <summary>Mirrors a RAPID program in the XZ plane: y and the quaternion's q2 and q4 of every robtarget change sign.</summary>
         public Stream MirrorProgram(Stream program)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using VC = DRAVEVIO.Robotics.Controllers;
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
@@ -103,7 +104,21 @@ namespace DRAVEVIO.Robotics.RobotStudio
                 _signals[path] = signal = new DataRecorderSignal(path, path, new DataRecorderSignalInfo { DataType = type });
             return signal;
         }
-        public DataRecorderSignal GetIOSignal(string systemId, string signalName) => Get(systemId, "IOSignal", signalName, SignalDataType.Number);
+        /// <summary>A digital signal records as Bool and a group signal as Int, an analog or unknown one as a number.</summary>
+        public DataRecorderSignal GetIOSignal(string systemId, string signalName)
+        {
+            string type = FindIOSignal(systemId, signalName)?.Type.ToString() ?? string.Empty;
+            return Get(systemId, "IOSignal", signalName, type.StartsWith("Digital") ? SignalDataType.Bool : type.StartsWith("Group") ? SignalDataType.Int : SignalDataType.Number);
+        }
+        /// <summary>The I/O signal in the system of the station's controller with that system id or unique id, or null.</summary>
+        internal static VC.SignalDevice FindIOSignal(string controllerId, string signalName)
+        {
+            var controller = Stations.Station.ActiveStation?.Irc5Controllers.FirstOrDefault(c => c.SystemId == controllerId || c.UniqueId == controllerId);
+            var system = Guid.TryParse(controller?.SystemId, out var id) ? VC.ControllerSystem.Scan().FirstOrDefault(s => s.Id == id) : null;
+            VC.SignalDevice signal = null;
+            if (system != null) lock (system.Sync) system.Signals.TryGetValue(signalName, out signal);
+            return signal;
+        }
         public DataRecorderSignal GetEventLogSignal(string systemId, int categoryId) => Get(systemId, "EventLog", categoryId.ToString(), SignalDataType.String);
         public DataRecorderSignal GetMotionSignal(string systemId, string mechanism, Stations.BuiltInDataRecorderMotionSignal signal) => Get(systemId, "MotionSignal\\" + mechanism, signal.ToString(), SignalDataType.String);
         public DataRecorderSignal GetJointSignalByMechanicalUnit(string systemId, string mechanism, int jointIndex) => Get(systemId, "JointSignal\\" + mechanism, jointIndex.ToString(), SignalDataType.Number);
@@ -144,6 +159,30 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public static DataRecorderBase DataRecorder { get; } = new DataRecorderBase();
         public static event EventHandler StateChanged;
+        private static readonly List<Action> unwatch = new List<Action>();
+
+        /// <summary>Starts the data recorder; each controller I/O signal that an enabled sink records gives its value now and at each change.</summary>
+        private static void StartRecording()
+        {
+            DataRecorder.Start();
+            foreach (var signal in DataRecorder.Sinks.Where(s => s.Enabled).SelectMany(s => s.Signals).GroupBy(s => s.Id).Select(g => g.First()))
+            {
+                string[] path = DataRecorderSignal.GetParametersFromPath(signal.Id);
+                var io = path.Length == 3 && path[1] == "IOSignal" ? BuiltInControllerSourceSignals.FindIOSignal(path[0].TrimStart('#'), path[2]) : null;
+                if (io == null) continue;
+                EventHandler changed = (s, e) => DataRecorder.Record(signal, io.Value, DataRecorder.Time);
+                io.Changed += changed;
+                unwatch.Add(() => io.Changed -= changed);
+                DataRecorder.Record(signal, io.Value, 0);
+            }
+        }
+
+        private static void StopRecording()
+        {
+            unwatch.ForEach(u => u());
+            unwatch.Clear();
+            DataRecorder.Stop();
+        }
     }
 
     public enum SyncDirection { ToController, StationToController, Up, Down, ToStation, FromVirtualController, DownloadOnly }

@@ -195,8 +195,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public static partial class Simulator
     {
-        public static void Start() { State = SimulationState.Running; StateChanged?.Invoke(null, EventArgs.Empty); }
-        public static void Stop() { State = SimulationState.Stopped; StateChanged?.Invoke(null, EventArgs.Empty); }
+        public static void Start() => SetState(SimulationState.Running);
+        public static void Stop() => SetState(SimulationState.Stopped);
     }
 }
 

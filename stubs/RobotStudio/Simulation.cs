@@ -1,4 +1,6 @@
 // Stand-in for the host program's simulation control (DRAVEVIO.Robotics.RobotStudio.Stations): the simulator's state.
+using System;
+
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public enum SimulationState { Stopped, Running, Paused, Ready, Initialized, Starting, Startup, Stopping, Reset }
@@ -6,6 +8,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public static partial class Simulator
     {
         public static SimulationState State { get; set; } = SimulationState.Stopped;
+
+        /// <summary>Changes the state and raises StateChanged; the data recorder records from a start out of Stopped until the stop.</summary>
+        private static void SetState(SimulationState state)
+        {
+            if (State == state) return;
+            var was = State;
+            State = state;
+            if (was == SimulationState.Stopped && state == SimulationState.Running) StartRecording();
+            else if (state == SimulationState.Stopped && DataRecorder.IsRecording) StopRecording();
+            StateChanged?.Invoke(null, EventArgs.Empty);
+        }
     }
 }
 

@@ -168,13 +168,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>Runs the simulation clock in steps of 24 ms, raising Tick each step.</summary>
         public static System.Threading.Tasks.Task StartAsync()
         {
-            CurrentTime = 0; State = SimulationState.Running;
+            CurrentTime = 0; SetState(SimulationState.Running);
             timer = new System.Threading.Timer(_ => { if (State != SimulationState.Running) return; CurrentTime += 24; Tick?.Invoke(null, EventArgs.Empty); }, null, 0, 24);
             return System.Threading.Tasks.Task.CompletedTask;
         }
-        public static System.Threading.Tasks.Task StopAsync() { timer?.Dispose(); timer = null; State = SimulationState.Stopped; return System.Threading.Tasks.Task.CompletedTask; }
-        public static System.Threading.Tasks.Task PauseAsync() { State = SimulationState.Paused; return System.Threading.Tasks.Task.CompletedTask; }
-        public static System.Threading.Tasks.Task ResumeAsync() { State = SimulationState.Running; return System.Threading.Tasks.Task.CompletedTask; }
+        public static System.Threading.Tasks.Task StopAsync() { timer?.Dispose(); timer = null; SetState(SimulationState.Stopped); return System.Threading.Tasks.Task.CompletedTask; }
+        public static System.Threading.Tasks.Task PauseAsync() { SetState(SimulationState.Paused); return System.Threading.Tasks.Task.CompletedTask; }
+        public static System.Threading.Tasks.Task ResumeAsync() { SetState(SimulationState.Running); return System.Threading.Tasks.Task.CompletedTask; }
     }
 }
 
