@@ -91,12 +91,10 @@ public class P001ControllerJobTests : System.IDisposable
         // A report is made at the pause while the job queue is open.
         Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_JobQueue_ID);
         Simulator.Start();
-        Simulator.DataRecorder.Start();
         // The controller ends a job: JobComplete, then the cycle's report.
         Simulator.DataRecorder.Record(station.BuiltInDataRecorderSignals.ControllerSignals.GetIOSignal(controller.SystemId, "JobComplete"), 1, 0);
         vc.Rapid.GetTask("T_ROB1").GetModule("cycinfo").GetRapidData("LastCycReport").StringValue = "[[\"Door\",\"Prog 1\",\"0000-00-00 10:00:00\",42.5],[\"Hood\",\"Prog 2\",\"0000-00-00 10:01:00\",17]]";
         for (var wait = System.Diagnostics.Stopwatch.StartNew(); wait.ElapsedMilliseconds < 1000;) Application.DoEvents();
-        Simulator.DataRecorder.Stop();
         Simulator.Pause();
         Simulator.Stop();
         var report = Assert.Single(PaintAddin._cycleTimeReportCollection).Reports.Single().LastReport.Single();

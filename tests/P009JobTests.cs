@@ -21,7 +21,7 @@ public class P009JobTests
 {
     static readonly string ControllersRoot = Path.Combine(Path.GetTempPath(), "p009tests", Guid.NewGuid().ToString("N"));
 
-    // A station with a PaintWare controller (task T_ROB1, from a system folder the controller stand-in reads) and the box part.
+    // A station with a PaintWare controller (task T_ROB1 and its spray output, from a system folder the controller stand-in reads) and the box part.
     internal static PaintController NewPaintStation(out Part box)
     {
         Environment.SetEnvironmentVariable("DRAVEVIO_CONTROLLERS", ControllersRoot);
@@ -30,6 +30,7 @@ public class P009JobTests
         var system = Path.Combine(ControllersRoot, "PaintSystem_" + id.ToString("N").Substring(0, 8));
         Directory.CreateDirectory(system);
         File.WriteAllText(Path.Combine(system, "system.id"), "id=" + id.ToString("B") + "\nrobotware=6.8\noption=PaintWare\n");
+        File.WriteAllText(Path.Combine(system, "EIO.cfg"), "EIO_SIGNAL:\n  -Name \"doT_ROB1_Spray\" -SignalType \"DO\"\n");
         var station = new Station { Name = "PaintStation" };
         Project.ActiveProject = station;
         var rsController = new RsIrc5Controller { Name = Path.GetFileName(system), SystemId = id.ToString(), SystemPath = system };

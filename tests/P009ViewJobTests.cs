@@ -70,7 +70,7 @@ public class P009ViewJobTests
     }
 
     // A second PaintWare controller beside the stand-in station's first.
-    static PaintController SecondController()
+    internal static PaintController SecondController()
     {
         var id = System.Guid.NewGuid();
         var system = Path.Combine(System.Environment.GetEnvironmentVariable("DRAVEVIO_CONTROLLERS"), "PaintSystem_" + id.ToString("N").Substring(0, 8));

@@ -12,8 +12,11 @@ public class P010ControlServiceTests
     {
         // Under Mono the add-in's start stops at its first WPF control, before these two steps; they are called directly.
         var addIn = new MainClass();
+        // Each step runs on a thread of its own: Mono's WCF leaves the transaction scope that it opens the service's listener
+        // in on the opening thread, and System.Data.Linq then refuses every later query there (the recorder's, in other tests).
         foreach (var step in new[] { "InitializeUAS", "StartCmdService" })
-            typeof(MainClass).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addIn, null);
+            System.Threading.Tasks.Task.Factory.StartNew(() => typeof(MainClass).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addIn, null),
+                System.Threading.Tasks.TaskCreationOptions.LongRunning).Wait();
         try
         {
             // Logout (-o 5) does not look for the host's process, so the command goes straight to the service.
