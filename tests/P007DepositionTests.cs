@@ -41,12 +41,12 @@ public class P007DepositionTests
     public void ClosingTheSimulatorSavesTheThicknessPictureAndMapsItOnThePart()
     {
         // OpenTK names the simulator's X window after the entry assembly, which the test runner lacks; in a domain
-        // named after this assembly it finds this one instead.
+        // named after this assembly it finds this one instead. The domain is not unloaded: under Mono that breaks the runtime's
+        // type tables for the tests after it.
         var domain = AppDomain.CreateDomain(typeof(P007DepositionTests).Assembly.ManifestModule.Name, null, AppDomain.CurrentDomain.SetupInformation);
         domain.DoCallBack(SimulateOnTheBoxAndClose);
         var picture = (string)domain.GetData("picture");
         Assert.True((bool)domain.GetData("mapped"));
-        AppDomain.Unload(domain);
         Assert.True(File.Exists(picture));
         File.Delete(picture);
     }

@@ -119,7 +119,7 @@ public class P009ViewJobTests
         var play = DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton.FromID("SimulationPlay");
         play.ExecuteCommand += onPlay;
         try { Assert.Null(P009JobTests.Run("Rbn_Quick_Simulation_ID")); }
-        finally { play.ExecuteCommand -= onPlay; }
+        finally { play.ExecuteCommand -= onPlay; Simulator.Stop(); }
         Assert.Equal("QuickSim_pDoor", Station.ActiveStation.SimulationConfigurations[0].ControllerConfigurations[controller.Irc5Controller].TaskConfigurations[task].EntryPoint);
         Assert.True(played);
     }
