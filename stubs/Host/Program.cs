@@ -59,6 +59,8 @@ namespace HostExample
             File.WriteAllText(idFile, "id=" + controller.SystemId + "\noption=PaintWare\n");
             File.WriteAllText(Path.Combine(rapid, "BASE.sys"), "MODULE BASE(SYSMODULE,NOSTEPIN,VIEWONLY)\n  PERS tooldata tool0 := [TRUE,[[0,0,0],[1,0,0,0]],[0.001,[0,0,0.001],[1,0,0,0],0,0,0]];\n"
                 + "  PERS wobjdata wobj0 := [FALSE,TRUE,\"\",[[0,0,0],[1,0,0,0]],[[0,0,0],[1,0,0,0]]];\n  PERS loaddata load0 := [0.001,[0,0,0.001],[1,0,0,0],0,0,0];\nENDMODULE\n");
+            // Its I/O: the paint task's spray output.
+            File.WriteAllText(Path.Combine(controller.SystemPath, "EIO.cfg"), "EIO_SIGNAL:\n  -Name \"doT_ROB1_Spray\" -SignalType \"DO\"\n");
             var robot = new Mechanism { Name = "PaintRobot", MechanismType = MechanismType.Robot };
             station.GraphicComponents.Add(robot);
             task.Mechanism = robot;
