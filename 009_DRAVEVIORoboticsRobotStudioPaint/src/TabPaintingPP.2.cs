@@ -172,7 +172,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		/// Saving happens only when showMessage is false; with true this method does nothing. The
 		/// module-name map is reset before filtering so that only the current changes are saved.
 		/// </summary>
-		internal void SaveProgram(bool showMessage)
+		internal void SaveProgram(bool showMessage = false)
 		{
 			try
 			{

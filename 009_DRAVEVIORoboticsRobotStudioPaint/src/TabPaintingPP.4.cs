@@ -277,7 +277,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                 case "Rbn_Synchronize_VC_ID":
                     //Save Program For Latest Change
-                    SaveProgram(false);
+                    SaveProgram();
                     break;
 
                 case "Rbn_Full_Simulation_ID":
