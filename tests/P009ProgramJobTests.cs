@@ -23,14 +23,19 @@ public class P009ProgramJobTests
         task.PathProcedures.Add(proc);
         Selection.SelectedObjects.Clear();
         Selection.SelectedObjects.Add(proc);
-        var csv = Path.Combine(Path.GetTempPath(), "p009import.csv");
+        var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "p009import" + System.Guid.NewGuid().ToString("N"))).FullName;
+        var csv = Path.Combine(folder, "p009import.csv");
+        // The dialog opens in the folder of an earlier import, which holds only the file: its default, "Desktop", is a folder that
+        // Mono's dialog reports missing, and Mono's dialog can hang on closing while it makes thumbnails of a folder's pictures.
+        typeof(DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintTask).GetField("defaultImportDirectory", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintStation.Instance.ActiveController.Tasks[0], folder);
         File.WriteAllLines(csv, new[] { "name,x,y,z,rx,ry,rz", "p10,100,0,300,0,180,0" });
         // The path menu's Import Path asks for the file in the open dialog; the name is typed and Open clicked.
         P001JobTests.WhenShown<Form>(dialog =>
         {
             dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = csv;
             dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
-        });
+        }, form => form.Controls.OfType<Button>().Any(b => b.Text == "Open"));
         var tab = typeof(UIManager).GetProperty("TabPaintingPP");
         var before = tab.GetValue(UIManager.Instance);
         tab.SetValue(UIManager.Instance, before ?? new TabPaintingPP());
