@@ -80,17 +80,16 @@ public class P001ControllerJobTests : System.IDisposable
         var station = OpenPaintSystem();
         var controller = station.Irc5Controllers[0];
         var vc = PaintAddin.myVc.RsVirtControllers.List[0].VirtController;
-        // The paint system's cycle information module, and its id in the braced form that CycleTimeAnalyser matches.
+        // The paint system's cycle information module.
         var file = Path.Combine(controller.SystemPath, "RAPID", "T_ROB1", "cycinfo.sys");
         File.WriteAllText(file, "MODULE cycinfo(SYSMODULE)\n  RECORD cycrec\n    string tag;\n    string info;\n    string start;\n    num duration;\n  ENDRECORD\n"
             + "  CONST num MAX_CR_ENTRIES := 2;\n  PERS cycrec CurrCycReport{2} := [[\"\",\"\",\"\",0],[\"\",\"\",\"\",0]];\n  PERS cycrec LastCycReport{2} := [[\"\",\"\",\"\",0],[\"\",\"\",\"\",0]];\nENDMODULE\n");
         vc.Rapid.GetTask("T_ROB1").LoadModuleFromFile(file, DRAVEVIO.Robotics.Controllers.RapidDomain.RapidLoadMode.Replace);
-        controller.SystemId = "{" + vc.SystemId.ToString().ToUpper() + "}";
         // A report is made at the pause while the job queue is open.
         Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_JobQueue_ID);
         Simulator.Start();
         // The controller ends a job: JobComplete, then the cycle's report.
-        Simulator.DataRecorder.Record(station.BuiltInDataRecorderSignals.ControllerSignals.GetIOSignal(controller.SystemId, "JobComplete"), 1, 0);
+        vc.IOSystem.GetSignal("JobComplete").Value = 1;
         vc.Rapid.GetTask("T_ROB1").GetModule("cycinfo").GetRapidData("LastCycReport").StringValue = "[[\"Door\",\"Prog 1\",\"0000-00-00 10:00:00\",42.5],[\"Hood\",\"Prog 2\",\"0000-00-00 10:01:00\",17]]";
         for (var wait = System.Diagnostics.Stopwatch.StartNew(); wait.ElapsedMilliseconds < 1000;) Application.DoEvents();
         Simulator.Pause();

@@ -33,7 +33,7 @@ public class P009JobTests
         File.WriteAllText(Path.Combine(system, "EIO.cfg"), "EIO_SIGNAL:\n  -Name \"doT_ROB1_Spray\" -SignalType \"DO\"\n");
         var station = new Station { Name = "PaintStation" };
         Project.ActiveProject = station;
-        var rsController = new RsIrc5Controller { Name = Path.GetFileName(system), SystemId = id.ToString(), SystemPath = system };
+        var rsController = new RsIrc5Controller { Name = Path.GetFileName(system), SystemId = id.ToString("B").ToUpper(), SystemPath = system };
         var task = new RsTask { Name = "T_ROB1" };
         rsController.Tasks.Add(task);
         station.Irc5Controllers.Add(rsController);

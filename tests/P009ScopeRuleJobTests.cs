@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
+using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using DRAVEVIO.Robotics.RobotStudioPaint.UI;
+using DRAVEVIO.Robotics.RobotStudioPaint.UI.Configuration.Distribution_Rule;
 using Xunit;
 
 [Collection("Station")]
@@ -11,6 +13,12 @@ public class P009ScopeRuleJobTests
     public void ProgramScopeRulesOkSavesTheAddedModuleIntoTheController()
     {
         var controller = P009JobTests.NewPaintStation(out _);
+        var second = P009ViewJobTests.SecondController();
+        // The stored rule: programs of the first controller are copied to the second.
+        Dravevio.Robotics.Paint.Io.FileService.Settings.FileServicePath = Path.Combine(AppConfiguration.FileServiceDirectory, "FileServicesProcess.exe");
+        File.Delete(DRuleXmlWriter.FilePath);
+        new UCDistributionViewModel(PaintStation.Instance.Controllers).Rules.Single(r => r.ParentControllerUniqueID == controller.Irc5Controller.UniqueId)
+            .Data.Single(d => d.operation == Operation.Copy).ProgramFile = true;
         string backup = Path.Combine(controller.TemporaryDirectory, "NewMod.mod"), text = "MODULE NewMod\nENDMODULE\n";
         File.WriteAllText(backup, text);
         controller.ChangedObject.ProgramFiles["NewMod"] = new ChangeInfo(ChangeType.Added, null);
@@ -18,11 +26,16 @@ public class P009ScopeRuleJobTests
         // Clicks OK on the scope rules dialog that TabPaintingPP.Save shows.
         P001JobTests.WhenShown<FrmProgramScopeRules>(form =>
         {
+            // The dialog offers the stored rule: saving to the other robots can be checked.
+            var saveToRobots = P001JobTests.Field<System.Windows.Forms.CheckBox>(form.Rules, "chkSaveToRobots");
+            Assert.True(saveToRobots.Enabled);
+            saveToRobots.Checked = true;
             form.AcceptButton.PerformClick();
             form.Close();
         });
         Assert.Null(P009JobTests.Run("Rbn_Synchronize_VC_ID"));
         Assert.Equal(text, File.ReadAllText(Path.Combine(controller.ProgramsDirectory, "NewMod.mod")));
+        Assert.Equal(text, File.ReadAllText(Path.Combine(second.ProgramsDirectory, "NewMod.mod")));
         Assert.False(File.Exists(backup));
         Assert.False(controller.IsDirty);
     }

@@ -82,7 +82,7 @@ public class P009ViewJobTests
         var system = Path.Combine(System.Environment.GetEnvironmentVariable("DRAVEVIO_CONTROLLERS"), "PaintSystem_" + id.ToString("N").Substring(0, 8));
         Directory.CreateDirectory(system);
         File.WriteAllText(Path.Combine(system, "system.id"), "id=" + id.ToString("B") + "\nrobotware=6.8\noption=PaintWare\n");
-        var rs = new RsIrc5Controller { Name = Path.GetFileName(system), SystemId = id.ToString(), SystemPath = system };
+        var rs = new RsIrc5Controller { Name = Path.GetFileName(system), SystemId = id.ToString("B").ToUpper(), SystemPath = system };
         rs.Tasks.Add(new RsTask { Name = "T_ROB1" });
         Station.ActiveStation.Irc5Controllers.Add(rs);
         var controller = new PaintController(rs);

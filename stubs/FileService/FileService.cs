@@ -137,7 +137,9 @@ namespace Dravevio.Robotics.Paint.Io.FileService
         public SpecialFolderId Folder { get; }
         public List<Distribution> Distributions { get; }
         public List<string> Files { get; }
-        public DistributionSet Get(string file) => Files.Contains(file) ? new DistributionSet(file, Distributions) : null;
+        /// <summary>The rules of an entry of Files (the folder, ""); any other file has its folder's rules, where a copy rule adds the file to the machine it names.</summary>
+        public DistributionSet Get(string file) => new DistributionSet(file, Files.Contains(file) ? Distributions : Distributions.Select(d => d.Action != DistributionAction.Copy ? d
+            : new Distribution(d.MachineId, d.Destination) { Action = DistributionAction.Add, DirectConnection = d.DirectConnection }).ToList());
     }
 
     /// <summary>Distribution rules of the controllers, and program mirroring.</summary>

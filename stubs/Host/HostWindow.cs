@@ -85,7 +85,7 @@ namespace HostExample
                 {
                     Run(() => { popup.Show(0, 0); return true; });
                     var menu = new ContextMenuStrip();
-                    foreach (var item in popup.Controls.OfType<CommandBarButton>()) menu.Items.Add(item.Caption, null, (o, a) => Run(() => { item.Execute(); return true; }));
+                    foreach (var item in popup.Controls.OfType<CommandBarButton>()) menu.Items.Add(item.Caption, null, (o, a) => Run(() => { item.Execute(); return true; })).Enabled = Run(() => item.IsEnabled);
                     menu.Show(b, new Point(0, b.Height));
                 };
             }
@@ -107,10 +107,12 @@ namespace HostExample
             foreach (var w in UIEnvironment.Windows)
             {
                 var pages = w is DocumentWindow ? documents.TabPages : toolWindows.TabPages;
-                if (pages.ContainsKey(w.Id ?? w.Caption)) continue;
-                var page = new TabPage(w.Caption) { Name = w.Id ?? w.Caption, Tag = w };
-                if (w.Control != null) { w.Control.Dock = DockStyle.Fill; page.Controls.Add(w.Control); }
-                pages.Add(page);
+                var page = pages[w.Id ?? w.Caption];
+                if (page == null) pages.Add(page = new TabPage(w.Caption) { Name = w.Id ?? w.Caption, Tag = w });
+                if (w.Control == null || page.Controls.Contains(w.Control)) continue;
+                page.Controls.Clear();
+                w.Control.Dock = DockStyle.Fill;
+                page.Controls.Add(w.Control);
             }
             foreach (var pages in new[] { documents.TabPages, toolWindows.TabPages })
                 foreach (var page in pages.Cast<TabPage>().Where(p => p.Tag is Window w && !UIEnvironment.Windows.Contains(w)).ToList()) pages.Remove(page);

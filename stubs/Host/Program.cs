@@ -54,7 +54,8 @@ namespace HostExample
             // Its system on the controller's disk (the folder SystemPath, where the controller looks for systems), kept from an
             // earlier start with its id: the task T_ROB1 and its module BASE with the built-in tool0, wobj0 and load0.
             string idFile = Path.Combine(controller.SystemPath, "system.id"), rapid = Path.Combine(controller.SystemPath, "RAPID", "T_ROB1");
-            if (File.Exists(idFile)) controller.SystemId = new Guid(File.ReadAllLines(idFile)[0].Substring(3)).ToString();
+            // The id in the braced upper-case form in which the host gives it.
+            controller.SystemId = (File.Exists(idFile) ? new Guid(File.ReadAllLines(idFile)[0].Substring(3)) : Guid.NewGuid()).ToString("B").ToUpper();
             Directory.CreateDirectory(rapid);
             File.WriteAllText(idFile, "id=" + controller.SystemId + "\noption=PaintWare\n");
             File.WriteAllText(Path.Combine(rapid, "BASE.sys"), "MODULE BASE(SYSMODULE,NOSTEPIN,VIEWONLY)\n  PERS tooldata tool0 := [TRUE,[[0,0,0],[1,0,0,0]],[0.001,[0,0,0.001],[1,0,0,0],0,0,0]];\n"

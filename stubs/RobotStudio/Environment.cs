@@ -37,15 +37,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public CommandBarButton(string id, string caption) : base(id) { Caption = caption; }
         public CommandBarButton(string id) : this(id, id) { }
         public static CommandBarButton FromID(string id) => Registry.TryGetValue(id, out var b) ? b as CommandBarButton : null;
-        /// <summary>The enabled state that the command's UpdateCommandUI handlers give.</summary>
-        public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled }; UpdateCommandUI?.Invoke(this, u); UIEnvironment.OnUpdateCommandUI(this, u); return u.Enabled; } }
+        /// <summary>The enabled state that the command's UpdateCommandUI handlers give; a control that is off by default starts disabled.</summary>
+        public bool IsEnabled { get { var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled && DefaultEnabled }; UpdateCommandUI?.Invoke(this, u); UIEnvironment.OnUpdateCommandUI(this, u); return u.Enabled; } }
         public bool Checked { get; set; }
         public System.Drawing.Image Image { get; set; }
         public event ExecuteCommandEventHandler ExecuteCommand;
         public event UpdateCommandUIEventHandler UpdateCommandUI;
-        /// <summary>What a click does: asks for the command's state, then raises ExecuteCommand if it is enabled.</summary>
+        /// <summary>What a click does: asks for the command's state, then raises ExecuteCommand if it is enabled; a control that is off by default does nothing.</summary>
         public void Execute()
         {
+            if (!DefaultEnabled) return;
             var u = new UpdateCommandUIEventArgs(Id) { Enabled = Enabled };
             UpdateCommandUI?.Invoke(this, u);
             UIEnvironment.OnUpdateCommandUI(this, u);
@@ -89,7 +90,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
     {
         protected Window(string id, System.Windows.Forms.Control control, string caption) { Id = id; Control = control; Caption = caption; }
         public string Id { get; }
-        public System.Windows.Forms.Control Control { get; set; }
+        private System.Windows.Forms.Control control;
+        /// <summary>The control shown in the window; a new one is shown at once.</summary>
+        public System.Windows.Forms.Control Control { get => control; set { control = value; if (UIEnvironment.Windows.Contains(this)) UIEnvironment.Windows.OnChanged(); } }
         public string Caption { get; set; }
         public bool Visible { get => visible; set { visible = value; OnVisibleChanged(); } }
         public object Tag { get; set; }
@@ -131,6 +134,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public void AddDocked(Window w, System.Windows.Forms.DockStyle dock, Window relativeTo) => Add(w);
         public void AddTabbed(Window w, Window relativeTo) => Add(w);
         public bool Remove(Window w) { bool r = items.Remove(w); if (r) { w.OnClosed(); Changed?.Invoke(this, EventArgs.Empty); } return r; }
+        internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
         public bool Contains(Window w) => items.Contains(w);
         public bool Contains(string id) => items.Any(w => w.Id == id);
         public Window[] FindWindows(string id) => items.Where(w => w.Id == id).ToArray();

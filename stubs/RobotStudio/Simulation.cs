@@ -9,15 +9,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public static SimulationState State { get; set; } = SimulationState.Stopped;
 
-        /// <summary>Changes the state and raises StateChanged; the data recorder records from a start out of Stopped until the stop.</summary>
+        /// <summary>Changes the state and raises StateChanged; the data recorder records from a start out of Stopped until the stop,
+        /// into the sinks present after StateChanged of the start.</summary>
         private static void SetState(SimulationState state)
         {
             if (State == state) return;
             var was = State;
             State = state;
-            if (was == SimulationState.Stopped && state == SimulationState.Running) StartRecording();
-            else if (state == SimulationState.Stopped && DataRecorder.IsRecording) StopRecording();
+            if (state == SimulationState.Stopped && DataRecorder.IsRecording) StopRecording();
             StateChanged?.Invoke(null, EventArgs.Empty);
+            if (was == SimulationState.Stopped && state == SimulationState.Running) StartRecording();
         }
     }
 }

@@ -159,7 +159,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon
             foreach (string commandId in commandIds)
             {
                 CommandBarButton button = CommandBarButton.FromID(commandId) ?? new CommandBarButton(commandId, Caption(commandId));
-                button.Enabled = _handlers.ContainsKey(commandId);
+                button.Enabled = button.DefaultEnabled = _handlers.ContainsKey(commandId);
                 button.ExecuteCommand -= Button_ExecuteCommand;
                 button.ExecuteCommand += Button_ExecuteCommand;
                 _buttons.Add(button);
