@@ -1,4 +1,6 @@
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Paint.RSPaintPP;
@@ -135,16 +137,37 @@ public class P001PanelJobTests : System.IDisposable
     }
 
     [Fact]
-    public void AutoPaintStrokeSelectsThePanelAndStopsAtTheLicenceCheck()
+    public void AutoPaintStrokeSelectsThePanelAndStopsAtTheLicenceCheckAndBehindItAppliesAPaintLPerPoint()
     {
         // The systems registry outlives CloseProcessPac: drop the entry of an earlier test's station.
         PaintSystemNode.RemoveSystem("PaintController");
         var station = OpenPaintProgram();
         BoxPanel(station);
         Run(TabPaintingDef.Rbn_ProgrammingGroup_ID, TabPaintingDef.Rbn_Programming_AutoPaintStroke_ID, TabPaintingDef.Rbn_Path_ID);
-        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnGenerate").PerformClick();
+        var editor = PaintAddin.PropertiesToolWindow.SettingEditor;
+        Field<Button>(editor, "btnGenerate").PerformClick();
         Assert.Contains(BoxPart(station), Selection.SelectedObjects.Cast<object>());
         AssertRefusalLogged();
         Assert.Empty(PaintAddin.currentProcedures);
+        // The preview's steps behind 008's check (PathGeneration.CreatePaintPath reads the refused TargetsScope itself): the points of the
+        // template that the click set up, a robtarget at each and 008's path through them, with the editor's work object and tool.
+        var setting = PaintAddin.PpPreferences.Templates.PaintTemplatesList.Cast<PaintTemplate>().Single(t => t.PaintTemplateName == Field<ComboBox>(editor, "cbTemplate").Text);
+        DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh.PartPartition.GenerateCurve(CommonFunctions.RetrievePartListFromSelection(), 0, setting, false);
+        var points = PathGeneration.GeneratePoints(new PaintPanel((Collection<ProjectObject>)CommonFunctions.RetrievePartListFromSelection()), setting.PaintingType, setting, CancellationToken.None).SelectMany(p => p).SelectMany(s => s).ToList();
+        var task = station.ActiveTask;
+        var wobj = (RsWorkObject)Field<ComboBox>(editor, "cbWorkObject").SelectedItem;
+        var targets = points.Select(p =>
+        {
+            var target = new RsRobTarget { Name = task.GetValidRapidName("Paint", "_", 10), ModuleName = "Door", Frame = { Matrix = p.Frame.Transform.Matrix } };
+            task.DataDeclarations.Add(target);
+            task.Targets.Add(new RsTarget(wobj, target));
+            return target;
+        }).ToList();
+        PaintAddin.currentProcedures.Add(CommonFunctions.CreatePath("Panel_1", targets, Field<ComboBox>(editor, "cbTool").Text, wobj, "Door", "1", "0", setting, task));
+        // The button now applies: the program's node gets the procedure with its stroke.
+        Field<Button>(editor, "btnGenerate").PerformClick();
+        var procedure = Field<PaintInstructionNode>(editor, "moduleNode").Nodes.OfType<NodeProcedure>().Single(n => n.Text == "Panel_1");
+        var stroke = Assert.Single(procedure.Nodes.OfType<NodeStroke>());
+        Assert.Equal(targets.Select(t => "PaintL " + t.Name), stroke.Nodes.OfType<NodePaintL>().Select(n => n.Text));
     }
 }
