@@ -53,6 +53,19 @@ public class P001EditorJobTests : System.IDisposable
     }
 
     [Fact]
+    public void MoveLFromAnEmptySupportNodeAboveTheFirstStrokeLeavesNoPlaceholder()
+    {
+        var main = OpenPaintProgram().ActiveTask.PathProcedures["mainDoor"];
+        var tree = PaintAddin.browserWindow.ActiveTabView;
+        tree.SelectedNode = Node<NodeStroke>(tree.Nodes);
+        Run(TabPaintingDef.Rbn_InstructionGroup_ID, TabPaintingDef.Rbn_Instruction_SupportInst_Above_ID, TabPaintingDef.Rbn_Path_ID);
+        // No instruction comes before the new support node, so its menu's MoveL anchors on a placeholder.
+        var support = Node<NodeSupportInstructions>(tree.Nodes);
+        support.GetType().GetMethod("cmd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(support, new object[] { new ToolStripMenuItem { Name = "MENU_INSERT_MOVE_L" }, System.EventArgs.Empty });
+        Assert.Equal(new[] { "MoveL", "SetBrush", "PaintL", "PaintL", "SetBrush" }, main.Instructions.Select(i => i.Name));
+    }
+
+    [Fact]
     public void ModifyPaintLSetsTheSpeedAndZoneOfItsInstruction()
     {
         var main = OpenPaintProgram().ActiveTask.PathProcedures["mainDoor"];

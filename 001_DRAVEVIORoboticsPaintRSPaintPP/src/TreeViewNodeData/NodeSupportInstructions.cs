@@ -278,6 +278,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                     Station.ActiveStation.ActiveTask.ActiveProcessDefinition.ActiveProcessTemplate.ActiveMotionType = MotionType.Linear;
                     this.SelectRSNode();
                     Helper.InsertRSMove();
+                    this.RemoveTempInstruction();
                     this.SubscribeEventsForMoveInsert();
                     break;
                 // Same sequence as MoveL, but with joint motion.
@@ -286,6 +287,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                     Station.ActiveStation.ActiveTask.ActiveProcessDefinition.ActiveProcessTemplate.ActiveMotionType = MotionType.Joint;
                     this.SelectRSNode();
                     Helper.InsertRSMove();
+                    this.RemoveTempInstruction();
                     this.SubscribeEventsForMoveInsert();
                     break;
 
@@ -298,6 +300,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                     Station.ActiveStation.ActiveTask.ActiveProcessDefinition.ActiveProcessTemplate = Station.ActiveStation.ActiveTask.ActiveProcessDefinition.ProcessTemplates[0]; 
                     this.SelectRSNode();
                     Helper.InsertRSMoveAbsJ();
+                    this.RemoveTempInstruction();
                     this.SubscribeEventsForAction();
                     break;
 
@@ -305,6 +308,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 case "MENU_INSERT_ACTION":
                     this.SelectRSNode();
                     Helper.InsertRSAction();
+                    this.RemoveTempInstruction();
                     this.SubscribeEventsForAction();
                     break;
 
