@@ -164,4 +164,30 @@ public class P009ViewJobTests
         Assert.Equal(-0.2, drawn.Matrix.Translation.z, 9);
         ViewToolAtTarget.Execute(null, false);
     }
+    [Fact]
+    public void ManualPathPointsItsTargetsIntoThePickedFace()
+    {
+        var controller = P009JobTests.NewPaintStation(out var box);
+        var task = controller.Tasks[0].Task;
+        var proc = new RsPathProcedure("pDoor") { ModuleName = "Door" };
+        task.PathProcedures.Add(proc);
+        var wobj = new RsWorkObject { Name = "wobj1", ModuleName = "Door" };
+        task.DataDeclarations.Add(wobj);
+        // INSERT_PAINT_STROKE's WPF view (UCManualHost) does not load under Mono; each pick on the box's top face
+        // in its view model adds a target and its PaintL, then the manual path helper gives the target's frame.
+        var helper = new ManualPathHelper();
+        var points = new[] { new Vector3(1.1, 0.1, 0.3), new Vector3(1.4, 0.1, 0.3), new Vector3(1.4, 0.3, 0.3) };
+        for (int click = 1; click <= points.Length; click++)
+        {
+            var robTarget = new RsRobTarget { Name = "Paint_" + click, ModuleName = "Door" };
+            task.DataDeclarations.Add(robTarget);
+            task.Targets.Add(new RsTarget(wobj, robTarget));
+            proc.Instructions.Add(helper.TrgInstr = new RsMoveInstruction(task, "Paint", "Default", MotionType.Linear, "wobj1", robTarget.Name, "tool0"));
+            bool isDifferent = false;
+            var pick = new DRAVEVIO.Robotics.RobotStudio.Stations.Forms.GraphicPickEventArgs(box.Bodies[0].Faces[5], points[click - 1]);
+            robTarget.Frame.Matrix = helper.GenerateFinalmatrix(pick, new Matrix4(pick.PickedPosition), new Matrix4(), task, false, Matrix4.Identity, click, ref isDifferent, ref robTarget);
+        }
+        // Each target's tool z points into the face.
+        Assert.All(task.Targets.Cast<RsTarget>().Select(t => t.Transform.GlobalMatrix.z), z => Assert.Equal(new[] { 0, 0, -1.0 }, new[] { z.x, z.y, z.z }.Select(v => System.Math.Round(v, 6))));
+    }
 }

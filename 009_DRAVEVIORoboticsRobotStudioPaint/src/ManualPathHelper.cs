@@ -92,7 +92,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // The target position is the translation of OrientedWorkObjectMatrix, not
                     // e.PickedPosition, and the normal is evaluated there.
                     selectedsurfaceVector = new Vector3(OrientedWorkObjectMatrix.Translation.x, OrientedWorkObjectMatrix.Translation.y, OrientedWorkObjectMatrix.Translation.z);
-                    objectFace.GetNormalToSurface(selectedsurfaceVector, ref Normal, ref SurfaceNormal);
+                    objectFace.GetNormalToSurface(selectedsurfaceVector, ref SurfaceNormal, ref Normal);
 
                     RsInstruction instruction = RobotStudioPaint.Common.Helper.GetPrevRsInstruction(TrgInstr);
                     RsMoveInstruction paintInst = null;
@@ -125,7 +125,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                 // Normal of the face clicked last time, taken at the previous
                                 // target's position and reversed like the current normal that
                                 // becomes Z.
-                                prevObjectFace.GetNormalToSurface(currentTargetPosition, ref Normal, ref NormalVector);
+                                prevObjectFace.GetNormalToSurface(currentTargetPosition, ref NormalVector, ref Normal);
                                 NormalVector = NormalVector.Multiply(-1);
                                 NormalVector.Normalize();
                                 if (loopExists)
