@@ -63,4 +63,13 @@ public class P009ContextMenuJobTests
         });
         Assert.Equal(new[] { "wobjDoor" }, listed);
     }
+
+    [Fact]
+    public void SynchronizationOffsetInTheConveyorMenuIsOffInBasicMode()
+    {
+        P009JobTests.NewPaintStation(out _);
+        bool enabled = true;
+        OnCustomizedMenus(() => enabled = ((CommandBarButton)UIEnvironment.GetContextMenu(typeof(Conveyor)).Controls["ModifySyncSwitchOffset"]).IsEnabled);
+        Assert.False(enabled);
+    }
 }
