@@ -58,11 +58,18 @@ public class P009RibbonJobTests : System.IDisposable
         // The start fills the program list (UIManager.InitOthers); the user picks program 12.
         SimulationManager.Instance.Init();
         programs.SelectedItem = programs.Items.Single(i => (i.Tag as Program)?.Number == 12);
+        // Two clicks: the shared progress dialog runs each click's work once.
         Assert.Null(P009JobTests.Run("Rbn_Full_Simulation_ID"));
-        // A fresh read of the controller's queue, off the thread that the progress dialog made a WinForms one:
-        // the options' first and last program (1) around the chosen one, with the default material's index.
-        var queue = System.Threading.Tasks.Task.Run(() => new DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6.JobQueue(controller).Queue).Result;
-        Assert.Equal(new[] { 1, 12, 1 }, queue.Select(j => j.Program));
+        Assert.Null(P009JobTests.Run("Rbn_Full_Simulation_ID"));
+        // The job queue command's steps around its WPF view: the queues are initialized, then the view subscribes to
+        // the controller's queue and lists it (off the thread that the progress dialog made a WinForms one). Each click
+        // queues the options' first and last program (1) around the chosen one, with the default material's index.
+        PaintStation.Instance.InitializeJobQueue();
+        QueueChangedEventHandler view = (s, q) => { };
+        controller.JobQueue.QueueChanged += view;
+        var queue = System.Threading.Tasks.Task.Run(() => controller.JobQueue.Queue).Result;
+        controller.JobQueue.QueueChanged -= view;
+        Assert.Equal(new[] { 1, 12, 1, 1, 12, 1 }, queue.Select(j => j.Program));
         Assert.All(queue, j => Assert.Equal(3, j.Material));
         Simulator.Stop();
     }

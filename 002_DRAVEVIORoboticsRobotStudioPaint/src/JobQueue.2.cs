@@ -234,6 +234,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
                 _queueChanged += value;
                 if (shouldRegister)
                 {
+                    // Changes were not followed without a subscriber, so the next read of Queue reads the controller again.
+                    _queue = null;
                     // register to the JobQueueChanged event
                     Task.Run(async () => await RobApi2Connection.Paint.JobQueue.AddHandlerToChangedEvent(JobQueueChanged));
                 }

@@ -42,14 +42,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             cts = new CancellationTokenSource();
             var progress = new Progress<string>(text => lblStatus.Text = text);
-            Shown += async (s, e) =>
+            EventHandler shown = async (s, e) =>
             {
                 btnCancel.Enabled = allowCancel;
                 try { await work(progress, cts); }
                 catch (Exception ex) { Helper.ErrorLog(ex); }
                 finally { Close(); }
             };
-            ShowDialog(UIEnvironment.MainWindow);
+            // The dialog is shared, so this use's work comes off again and a later use runs only its own.
+            Shown += shown;
+            try { ShowDialog(UIEnvironment.MainWindow); }
+            finally { Shown -= shown; }
         }
     }
 
