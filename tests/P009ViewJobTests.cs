@@ -164,6 +164,7 @@ public class P009ViewJobTests
         Assert.Equal(-0.2, drawn.Matrix.Translation.z, 9);
         ViewToolAtTarget.Execute(null, false);
     }
+
     [Fact]
     public void ManualPathPointsItsTargetsIntoThePickedFace()
     {

@@ -129,11 +129,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         public event EventHandler Changed;
         public int Count => items.Count;
         public Window this[string id] => items.FirstOrDefault(w => w.Id == id);
-        public void Add(Window w) { if (!items.Contains(w)) items.Add(w); Changed?.Invoke(this, EventArgs.Empty); }
+        public void Add(Window w) { if (!items.Contains(w)) items.Add(w); OnChanged(); }
         public void AddDocked(Window w, System.Windows.Forms.DockStyle dock) => Add(w);
         public void AddDocked(Window w, System.Windows.Forms.DockStyle dock, Window relativeTo) => Add(w);
         public void AddTabbed(Window w, Window relativeTo) => Add(w);
-        public bool Remove(Window w) { bool r = items.Remove(w); if (r) { w.OnClosed(); Changed?.Invoke(this, EventArgs.Empty); } return r; }
+        public bool Remove(Window w) { bool r = items.Remove(w); if (r) { w.OnClosed(); OnChanged(); } return r; }
         internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
         public bool Contains(Window w) => items.Contains(w);
         public bool Contains(string id) => items.Any(w => w.Id == id);
