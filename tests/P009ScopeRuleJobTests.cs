@@ -23,17 +23,19 @@ public class P009ScopeRuleJobTests
         File.WriteAllText(backup, text);
         controller.ChangedObject.ProgramFiles["NewMod"] = new ChangeInfo(ChangeType.Added, null);
         controller.IsDirty = true;
-        // Clicks OK on the scope rules dialog that TabPaintingPP.Save shows.
+        // Clicks OK on the scope rules dialog that TabPaintingPP.Save shows, with saving to the other robots checked.
+        bool offered = false;
         P001JobTests.WhenShown<FrmProgramScopeRules>(form =>
         {
-            // The dialog offers the stored rule: saving to the other robots can be checked.
             var saveToRobots = P001JobTests.Field<System.Windows.Forms.CheckBox>(form.Rules, "chkSaveToRobots");
-            Assert.True(saveToRobots.Enabled);
+            offered = saveToRobots.Enabled;
             saveToRobots.Checked = true;
             form.AcceptButton.PerformClick();
             form.Close();
         });
         Assert.Null(P009JobTests.Run("Rbn_Synchronize_VC_ID"));
+        // The dialog offered the stored rule.
+        Assert.True(offered);
         Assert.Equal(text, File.ReadAllText(Path.Combine(controller.ProgramsDirectory, "NewMod.mod")));
         Assert.Equal(text, File.ReadAllText(Path.Combine(second.ProgramsDirectory, "NewMod.mod")));
         Assert.False(File.Exists(backup));
