@@ -98,31 +98,47 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI
                 {
                     for (int numberVControl = 0; numberVControl < List.Count; numberVControl++)
                     {
-                        if (List[numberVControl].VirtController != null)
+                        try
                         {
-                            // Only connected controllers are unsubscribed, logged off and
-                            // disposed. Disconnected ones are just dropped from their entry.
-                            if (List[numberVControl].VirtController.Connected)
+                            if (List[numberVControl].VirtController != null)
                             {
-                                List[numberVControl].VirtController.ConnectionChanged -= new EventHandler<RBC.ConnectionChangedEventArgs>(VirtController_ConnectionChanged);
-                                List[numberVControl].ControllerLogOff();
-                                List[numberVControl].VirtController.Dispose();
-                                List[numberVControl].VirtController = null;
+                                // Only connected controllers are logged off. Disconnected ones are
+                                // unsubscribed and disposed without a log off.
+                                if (List[numberVControl].VirtController.Connected)
+                                {
+                                    List[numberVControl].VirtController.ConnectionChanged -= new EventHandler<RBC.ConnectionChangedEventArgs>(VirtController_ConnectionChanged);
+                                    try
+                                    {
+                                        List[numberVControl].ControllerLogOff();
+                                    }
+                                    finally
+                                    {
+                                        List[numberVControl].VirtController.Dispose();
+                                        List[numberVControl].VirtController = null;
+                                    }
+                                }
+                                else
+                                {
+                                    List[numberVControl].VirtController.ConnectionChanged -= new EventHandler<RBC.ConnectionChangedEventArgs>(VirtController_ConnectionChanged);
+                                    List[numberVControl].VirtController.Dispose();
+                                    List[numberVControl].VirtController = null;
+                                }
                             }
-                            else
-                            {
-                                List[numberVControl].VirtController = null;
-                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            PaintAddin.OutputLog(RobotStudio.LogMessageSeverity.Error, "DeactivateVirtControllerEvents", ex.Message);
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    PaintAddin.OutputLog(RobotStudio.LogMessageSeverity.Error, "DeactivateVirtControllerEvents", ex.Message);
                 }
                 finally
                 {
-                    // Runs in finally, so the list is empty afterwards even when a log off or
-                    // dispose throws. Such an exception also skips the remaining entries.
+                    // Runs in finally, so the list is empty afterwards even when an exception
+                    // escapes the loop.
                     List.Clear();
                 }
             }
@@ -174,7 +190,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI
 							{
 								RBC.Controller c = ( RBC.Controller ) sender;
 								// Only the controller that sent the event is disposed. Its list
-								// entry stays in place.
+								// entry is detached from it.
+								c.ConnectionChanged -= new EventHandler<RBC.ConnectionChangedEventArgs>( VirtController_ConnectionChanged );
+								for ( int i = 0; i < List.Count; i++ )
+								{
+									if ( List[i].VirtController == c ) List[i].VirtController = null;
+								}
 								c.Dispose();
 								c = null;
 							}
