@@ -439,7 +439,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI
             {
                 PaintAddin.OutputLog(RobotStudio.LogMessageSeverity.Warning, aController.Name, "Could not go to Auto, " + ex.Message);
             }
-            panel.Dispose();
+            finally
+            {
+                panel.Dispose();
+            }
         }
 
         /// <summary>
@@ -550,6 +553,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI
                 if (VcTask.VcTask != null)
                 {
                     VcTask.RemoveModule(ModuleName);
+                    return true;
                 }
             }
             else
@@ -598,6 +602,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI
                         }
                     }
                 }
+                else
+                {
+                    PaintAddin.OutputLog(RobotStudio.LogMessageSeverity.Error, controller.ToString(), "Failed to clean modules in task: " + rsTask.Name + "reason: Controller not in Auto Mode");
+                    return false;
+                }
                 return true;
             }
             catch(Exception ex)
@@ -627,7 +636,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI
                     return SearchTaskForProcName(vTask, ProcedureName);
                 }
             }
-            return true;
+            return false;
         }
         /// <summary>
         /// Perform a Mastership action with the given Controller object.
