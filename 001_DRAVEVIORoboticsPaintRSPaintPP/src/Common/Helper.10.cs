@@ -374,7 +374,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 // searching.
                 if ((programNode != null) && (programNode != string.Empty) && (taskNode != null))
                 {
-                    TreeNode findProgram = new TreeNode();
+                    TreeNode findProgram = null;
 
                     foreach (TreeNode programChild in taskNode.Nodes)
                     {
