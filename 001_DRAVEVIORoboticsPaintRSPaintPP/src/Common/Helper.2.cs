@@ -291,7 +291,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     string baseSys = RWPath + @"\system\base_shared.sys";
                     if (File.Exists(baseSys))
                     {
-                        StreamReader parse = File.OpenText(baseSys);
+                        using (StreamReader parse = File.OpenText(baseSys))
+                        {
                         while ((s = parse.ReadLine()) != null)
                         {
                             if (s.Contains("speeddata"))
@@ -310,6 +311,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                             }
                         }
                         parse.Close();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -329,7 +331,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     string robdataSys = SystemPath + @"\HOME\robdata\robdata.sys";
                     if (File.Exists(robdataSys))
                     {
-                        StreamReader parse = File.OpenText(robdataSys);
+                        using (StreamReader parse = File.OpenText(robdataSys))
+                        {
                         while ((s = parse.ReadLine()) != null)
                         {
                             if (s.Contains("speeddata"))
@@ -342,6 +345,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                             }
                         }
                         parse.Close();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -391,7 +395,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     string baseSys = RWPath + @"\system\base_shared.sys";
                     if (File.Exists(baseSys))
                     {
-                        StreamReader parse = File.OpenText(baseSys);
+                        using (StreamReader parse = File.OpenText(baseSys))
+                        {
                         while ((s = parse.ReadLine()) != null)
                         {
                             if (s.Contains("zonedata"))
@@ -409,6 +414,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                             }
                         }
                         parse.Close();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -424,7 +430,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     string robdataSys = SystemPath + @"\HOME\robdata\robdata.sys";
                     if (File.Exists(robdataSys))
                     {
-                        StreamReader parse = File.OpenText(robdataSys);
+                        using (StreamReader parse = File.OpenText(robdataSys))
+                        {
                         while ((s = parse.ReadLine()) != null)
                         {
                             if (s.Contains("zonedata"))
@@ -439,6 +446,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                             }
                         }
                         parse.Close();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -658,7 +666,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 // type or parent; unlike the FindPrevious methods there is no parent check.
                 for (int i = 0; i < paintingNodeSequenceList.Count; i++)
                 {
-                    if (paintingNodeSequenceList[i].Equals(tnNode) && paintingNodeSequenceList[i + 1] != null)
+                    if (paintingNodeSequenceList[i].Equals(tnNode) && i + 1 < paintingNodeSequenceList.Count && paintingNodeSequenceList[i + 1] != null)
                     {
                         return paintingNodeSequenceList[i + 1];
                     }
