@@ -650,7 +650,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             int result = isGreater(diffx, diffy, diffz);
 
             if (result == -1)
-                return "X";
+                return diffx < diffy ? "Y" : "X";
 
             switch (result)
             {

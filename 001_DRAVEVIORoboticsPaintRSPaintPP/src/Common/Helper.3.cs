@@ -94,6 +94,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                     PaintAddin.UndoStepStart(PpBrowser.undoDeletePaintStrokeStepName, true);
                                 }
                                 #endregion
+                                try
+                                {
                                 // The tree node is looked up by the instruction's unique id. A
                                 // null node skips the X and Y branches and the Z branch test.
                                 TreeViewNodeData.NodeSetBrush ppSetBrush = (TreeViewNodeData.NodeSetBrush)GetNodeFromUniqueId(setBrushInstruction.UniqueId);
@@ -216,6 +218,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                     }
                                 }
 
+                                }
+                                finally
+                                {
                                 #region undo
                                 // Closes the undo step opened at the top of this iteration.
                                 if (PpBrowser.undoDeletePaintStrokeStepName != null)
@@ -223,6 +228,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                     PaintAddin.UndoStepEnd();
                                 }
                                 #endregion
+                                }
 
                             }
                         }
@@ -321,18 +327,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     // Refreshes the node label, since changed arguments alter the instruction's
                     // display name.
                     ppsetbrush.Text = setbrush.DisplayName;
-
-                    #region undo
-                    if (PpBrowser.undoDeletePaintStrokeStepName != null)
-                    {
-                        PaintAddin.UndoStepEnd();
-                    }
-                    #endregion
                 }
             }
             catch (Exception ex)
             {
                 PaintAddin.OutputLog(LogMessageSeverity.Error, "PPReferesh:ChangeEventValues", ex.Message);
+            }
+            finally
+            {
+                #region undo
+                if (PpBrowser.undoDeletePaintStrokeStepName != null)
+                {
+                    PaintAddin.UndoStepEnd();
+                }
+                #endregion
             }
         }
         /// <summary>
@@ -530,12 +538,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             double difZ = System.Math.Abs(Z2 - Z1);
 
             // Example: (0,0,0) to (0.1,0.5,0.2) gives Y. For ties, (0,0,0) to (1,1,0) returns -1
-            // and therefore X, as does (0,1,1), even though X does not change there.
+            // and therefore X, while (0,1,1) gives Y, since X does not change there.
             int val = isGreater(difX, difY, difZ);
 
             if (val == -1)
             {
-                return IndicatorObject.EventObjectAxis.xAxis;
+                return difX < difY ? IndicatorObject.EventObjectAxis.yAxis : IndicatorObject.EventObjectAxis.xAxis;
             }
             if (0 == val)
             {
@@ -819,8 +827,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     doubOffset = (MajorAxis - vecPoint1.z) / difValuebw2Axises3 * distBw2Points;
                 }
 
-                // Only the difference for the chosen axis was computed; the other two stay 0, so
-                // those coordinates are kept from vecPoint1.
+                // All three coordinates move by the same fraction along the line.
+                difValuebw2Axises1 = CalDistBw2Point(vecPoint1.x, vecPoint2.x);
+                difValuebw2Axises2 = CalDistBw2Point(vecPoint1.y, vecPoint2.y);
+                difValuebw2Axises3 = CalDistBw2Point(vecPoint1.z, vecPoint2.z);
                 resX = vecPoint1.x + (difValuebw2Axises1 * (doubOffset / distBw2Points));
                 resY = vecPoint1.y + (difValuebw2Axises2 * (doubOffset / distBw2Points));
                 resZ = vecPoint1.z + (difValuebw2Axises3 * (doubOffset / distBw2Points));
