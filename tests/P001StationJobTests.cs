@@ -17,7 +17,8 @@ public class P001StationJobTests : System.IDisposable
     public void ModifyPaintStrokeShiftMovesItsEventsAndKeepsTheStrokesTool()
     {
         // The last stroke: SetBrush 2 \X:=150, PaintL, SetBrush 0 \X:=250, PaintL (tool1).
-        var main = OpenPaintProgram(null, "1@50", null, "2@150", null, "0@250", null).ActiveTask.PathProcedures["mainDoor"];
+        var task = OpenPaintProgram(null, "1@50", null, "2@150", null, "0@250", null).ActiveTask;
+        var main = task.PathProcedures["mainDoor"];
         var stroke = Nodes<NodeStroke>(PaintAddin.browserWindow.ActiveTabView.Nodes).Last();
         PpBrowser.tnSelectedNode = stroke;
         Helper.ModifyPaintStroke(stroke);
@@ -28,5 +29,7 @@ public class P001StationJobTests : System.IDisposable
         // Each event moves 10 mm along its major axis; the PaintL keep the tool the editor read from the stroke.
         Assert.Equal(new[] { "160.00", "260.00" }, new[] { 3, 5 }.Select(i => main.Instructions[i].InstructionArguments[1].Value));
         Assert.All(new[] { 4, 6 }, i => Assert.Equal("tool1", ((DRAVEVIO.Robotics.RobotStudio.Stations.RsMoveInstruction)main.Instructions[i]).GetToolArgument().Value));
+        // Both of the stroke's targets move 10 mm, though the stroke starts with its SetBrush.
+        Assert.All(new[] { ("Paint_40", 0.41), ("Paint_60", 0.61) }, t => Assert.Equal(t.Item2, task.Targets.Single(r => r.Name == t.Item1).Transform.GlobalMatrix.Translation.x, 6));
     }
 }

@@ -83,7 +83,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                 // TakeWhile cuts that to B, C, and the Concat adds D, giving B, C,
                                 // D. If lastInst never appears, TakeWhile runs to the end of the
                                 // procedure and the Concat adds nothing.
-                                listRsMoveInstructions = rsPathProcedure.Instructions.OfType<RsMoveInstruction>().SkipWhile(inst => inst != firstInst).TakeWhile(inst => inst != lastInst).Concat(rsPathProcedure.Instructions.OfType<RsMoveInstruction>().Where(inst => inst == lastInst)).ToList<RsMoveInstruction>();
+                                listRsMoveInstructions = rsPathProcedure.Instructions.SkipWhile(inst => inst != firstInst).TakeWhile(inst => inst != lastInst).OfType<RsMoveInstruction>().Concat(rsPathProcedure.Instructions.OfType<RsMoveInstruction>().Where(inst => inst == lastInst)).ToList<RsMoveInstruction>();
                             }
                         }
                     }
@@ -416,6 +416,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             // Stays empty when nothing is selected or the first node has no controller node, and
             // in that case the log messages below carry an empty controller name.
             string node_controller_name = string.Empty;
+            bool progressStarted = false;
             try
             {
                 if (node != null && node.ControllerNode != null)
@@ -431,6 +432,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
                 {
                     ThreadedProgressPane.StartProgressBar();
+                    progressStarted = true;
 
                     // Rebuilds the live selection list from the hashtable copy taken before the
                     // editor was closed and the dialog was shown.
@@ -579,6 +581,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                         }
 
                         ThreadedProgressPane.StopProgressBar();
+                        progressStarted = false;
                     }
                 }
             }
@@ -588,6 +591,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             }
             finally
             {
+                if (progressStarted)
+                {
+                    ThreadedProgressPane.StopProgressBar();
+                }
                 // undoStepName is still "Delete" at this point on every path, so the undo step
                 // opened before the try is always closed, whether the user confirmed, declined or
                 // an exception occurred.
@@ -611,7 +618,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             }
             else
             {
-                toolStripItem.Text = "Hide";
+                toolStripItem.Text = "Hide PaintStroke";
                 isHide = true;
             }
 
