@@ -170,8 +170,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     ThreadedProgressPane.StopProgressBar();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                PaintAddin.ErrorLog(ex);
+                ThreadedProgressPane.StopProgressBar();
+                PaintAddin.RefreshBrowser();
             }
             finally
             {
