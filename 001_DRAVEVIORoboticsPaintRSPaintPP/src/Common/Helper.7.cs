@@ -193,12 +193,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             PaintInstructionNode nodeToBeDeleted = node;
             Functionality.ContextMenu.Delete.Delete deleter = new Functionality.ContextMenu.Delete.Delete();
             string seqData = string.Empty;
+            bool undoStarted = false;
             try
             {
                 // The undo label is built from the node text, so a null node fails here inside the
-                // try and ends up in the empty catch below.
+                // try and ends up in the catch below.
                 seqData = "Delete Event : " + nodeToBeDeleted.Text.ToString();
                 PaintAddin.UndoStepStart(seqData, false);
+                undoStarted = true;
 
 
                 PaintAddin.browserWindow.ClosePropertiesSettingEditor();
@@ -218,13 +220,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PaintAddin.ErrorLog(ex);
             }
             finally
             {
-                // Any exception is discarded without logging, and the undo step is still closed.
-                PaintAddin.UndoStepEnd();
+                // Any exception is logged, and the undo step is closed if it was opened.
+                if (undoStarted)
+                    PaintAddin.UndoStepEnd();
             }
         }
 
