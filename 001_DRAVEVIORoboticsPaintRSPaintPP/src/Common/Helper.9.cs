@@ -408,9 +408,9 @@ BrushColorCollection brushIndicatorColors = controller.BrushIndicatorColors;
 // The file is expected at BaseDirectory\BrushSpecification\<BrushDefn>.bs.
 if (File.Exists((rsControllerInfo.BaseDirectory + @"\BrushSpecification\" + BrushDefn + ".bs")))
 {
-FileStream fileStream = new FileStream((rsControllerInfo.BaseDirectory + @"\BrushSpecification\" + BrushDefn + ".bs"), FileMode.Open, FileAccess.Read);
-
-StreamReader sr = new StreamReader(fileStream);
+using (FileStream fileStream = new FileStream((rsControllerInfo.BaseDirectory + @"\BrushSpecification\" + BrushDefn + ".bs"), FileMode.Open, FileAccess.Read))
+using (StreamReader sr = new StreamReader(fileStream))
+{
 
 int count = 0;
 string readLine = sr.ReadLine();
@@ -428,6 +428,7 @@ Color clr = Color.FromArgb(rgbval);
 brushIndicatorColors[count] = clr;
 }
 readLine = sr.ReadLine();
+}
 }
 }
 else
