@@ -891,11 +891,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                 DirectoryInfo di = new DirectoryInfo(dirName);
                 if (!di.Exists)
                     return false;
-                // Compares file names exactly, so a file that differs only in letter case is not
-                // found even though the Windows file system would accept it.
+                // Compares file names ignoring case, as the Windows file system does.
                 foreach (FileInfo file in di.GetFiles())
                 {
-                    if (file.Name == fileName)
+                    if (string.Equals(file.Name, fileName, StringComparison.OrdinalIgnoreCase))
                     {
                         destFile = file;
                         return true;

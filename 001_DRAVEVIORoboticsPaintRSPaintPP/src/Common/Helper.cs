@@ -141,6 +141,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             //If the tool has ToolData information
             //convert the ToolData into an RsToolData and add it to the Task.
             Mechanism mech = scTool as Mechanism;
+            if (mech == null)
+                return;
             // Tool data is copied only when the component's mechanism type is Robot. Other
             // components are attached to the flange without adding any tool data.
             if (mech.MechanismType == MechanismType.Robot)
@@ -293,9 +295,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             destFile = null;
             if (!string.IsNullOrEmpty(filePath))
             {
-                // Lists the directory and compares names with ==, so the match is case-sensitive
-                // even though Windows file names are not. For example, "Tool.rslib" does not match
-                // a file stored as "tool.rslib", and the method returns false.
+                // Lists the directory and compares names ignoring case, as Windows file names do.
+                // For example, "Tool.rslib" matches a file stored as "tool.rslib".
                 string destDirName = Path.GetDirectoryName(filePath);
                 string destFileName = Path.GetFileName(filePath);
                 DirectoryInfo destDir = new DirectoryInfo(destDirName);
@@ -305,7 +306,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 FileInfo[] fs = destDir.GetFiles();
                 foreach (FileInfo f in fs)
                 {
-                    if (f.Name == destFileName)
+                    if (string.Equals(f.Name, destFileName, StringComparison.OrdinalIgnoreCase))
                     {
                         destFile = f;
                         return true;
@@ -318,8 +319,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         public static GraphicComponent LoadLibraryFile(String path, Boolean addToStation)
         {
             FileInfo destFile = null;
-            // Reuses FileExist, so a missing directory, a missing file or a case mismatch in the
-            // name all make this return null without trying to load.
+            // Reuses FileExist, so a missing directory or a missing file makes this return null
+            // without trying to load.
             if (!FileExist(path, out destFile))
                 return null;
             GraphicComponent gc = null;
@@ -567,6 +568,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     procedure.Instructions.Add(actionInst, prevInst);
                     procedure.Instructions.Add(realFirstInst, actionInst);
                 }
+                else
+                    procedure.Instructions.Add(actionInst, prevInst);
             }
             else
             {
