@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -36,6 +37,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
         private static bool m_internalUse = false;
         private static DateTime m_buildDate = DateTime.MinValue;
         private static bool m_InitProjectFolder = true;
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
+        private static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
+
         public static char cBackSlash = '\\';
 
         /// <summary>
@@ -528,6 +533,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                         {
                             if (File.Exists(fnIni))
                                 File.SetAttributes(fnIni, File.GetAttributes(fnIni) & ~(FileAttributes.Hidden | FileAttributes.System));
+                            WritePrivateProfileString(".ShellClassInfo", "IconFile", fnIco, fnIni);
+                            WritePrivateProfileString(".ShellClassInfo", "IconIndex", "0", fnIni);
                             File.SetAttributes(path, File.GetAttributes(path) | FileAttributes.System);
                         }
                         catch

@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using RobotStudio.API.Internal;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -288,6 +289,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
                 {
                    if (File.Exists(desktopIni))
                       File.SetAttributes(desktopIni, File.GetAttributes(desktopIni) & ~(FileAttributes.Hidden | FileAttributes.System));
+                   WritePrivateProfileString(".ShellClassInfo", "IconFile", iconPath, desktopIni);
+                   WritePrivateProfileString(".ShellClassInfo", "IconIndex", "0", desktopIni);
                    // Windows Explorer applies a folder's desktop.ini only when the file is hidden
                    // and system and the folder carries the System attribute. Any failure here is
                    // swallowed by the empty catch.
@@ -540,6 +543,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
     /// Set to false after the first attempt to mark the project folder.
     /// </summary>
     private static bool m_InitProjectFolder = true;
+
+    [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
+    private static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
 
     /// <summary>
     /// The trailing backslash matters: SdkDirectory appends its version text directly to this
