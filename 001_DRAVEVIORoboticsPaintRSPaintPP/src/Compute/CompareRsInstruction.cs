@@ -16,7 +16,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
 		}
 		public int GetHashCode(RsInstruction obj)
 		{
-			return obj.GetHashCode();
+			object id = obj.UniqueId;
+			return id == null ? 0 : id.GetHashCode();
 		}
 	}
 }
