@@ -286,6 +286,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
                 if (nodeProgram != null)
                 {
                     nodeProcedure = nodeProgram.LastNode as NodeProcedure;
+                    if (nodeProcedure == null)
+                        return;
                 }
                 RsPathProcedure _RsParentProcedure = nodeProcedure.RsProcedure;
                 int _InsertIndex = nodeProcedure.Index;
@@ -340,7 +342,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
                 // Only the top-level paste makes copies here; the recursive procedure paste passes
                 // instructions already copied by CreateNewStrokeCollection.
                 Dictionary<string, IList<RsInstruction>> _CreatedInstructions = IsProcedureCopy == true ? copiedInstructions as Dictionary<string, IList<RsInstruction>> : CreateNewStrokeCollection(copiedInstructions);
-                PaintInstructionNode newStrokeNode = node;
+                PaintInstructionNode newStrokeNode = (node is NodeProcedure || node is NodeSetBrush || node is NodePaintL) ? null : node;
                 NodeProcedure nodeProcedure = node as NodeProcedure;
                 NodeSetBrush nodeSetBrush = node as NodeSetBrush;
                 NodePaintL nodePaintL = node as NodePaintL;
