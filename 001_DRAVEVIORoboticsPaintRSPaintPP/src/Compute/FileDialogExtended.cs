@@ -68,6 +68,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
 			// reads the places bar when it is created. RestorePlaces below undoes this after the
 			// dialog closes.
 			InitPlaces();
+			m_bRemoveFileSpec = false;
 			Win32.OPENFILENAME ofn = new Win32.OPENFILENAME();
 			// 8192 bytes hold 4096 UTF-16 characters, which matches nMaxFile below and the
 			// 4096-character copies made in UpdateFileNames.
@@ -359,6 +360,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
 						// template. They relabel the name box and hide the file type row, so only
 						// a folder name is asked for.
 						Win32.SendMessage(m_hWndDialog, Win32.CDM_SETCONTROLTEXT, (IntPtr)1090, textMsgBuf);
+						Marshal.FreeCoTaskMem(textMsgBuf);
 
 						// Hide the file type label
 						Win32.SendMessage(m_hWndDialog, Win32.CDM_HIDECONTROL, (IntPtr)1089, (IntPtr)0);
@@ -384,9 +386,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Compute
 						if (Win32.SendMessage(m_hWndDialog, 1125u, (IntPtr)1000, selectedFileBuffer) != IntPtr.Zero)
 						{
 							UpdateFileNames(selectedFileBuffer, false);
-							Marshal.FreeCoTaskMem(selectedFileBuffer);
 							FileNameChanged(this, EventArgs.Empty);
 						}
+						Marshal.FreeCoTaskMem(selectedFileBuffer);
 					}
 				}
 				else if (notify.hdr_code == CDN_TYPECHANGE)
