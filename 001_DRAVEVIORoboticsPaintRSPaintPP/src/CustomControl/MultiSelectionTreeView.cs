@@ -245,6 +245,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CustomControl
         public void UnsubscribeSelectionEvent()
         {
             Selection.SelectedObjects.ObjectAdded -= new SelectionEventHandler(SelectedObjects_ObjectAdded);
+            Selection.SelectedObjects.ObjectRemoved -= new SelectionEventHandler(Selection_ObjectRemoved);
         }
         /// <summary>
         /// event handler for Selection class's ObjectRemoved
@@ -286,7 +287,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CustomControl
                             otreeNode.BackColor = BackColor;
                             otreeNode.ForeColor = ForeColor;
                         }
-                        else
+                        // A stroke or support group is selected through its children, so it goes
+                        // when one of them leaves the station selection.
+                        else if ((otreeNode is NodeStroke || otreeNode is NodeSupportInstructions)
+                            && otreeNode.Nodes.OfType<PaintInstructionNode>().Any(n => n.UID == (e.SelectionObject as RsInstruction).UniqueId))
                         {
                             SelectionList.RemoveAt(i);
                             otreeNode.BackColor = BackColor;
@@ -665,7 +669,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CustomControl
                                 tmpnode = tmpnode.NextNode;
                             }
                         }
-                        else if (shiftStartNode.Index >= shiftEndNode.Index)
+                        else if (shiftStartNode.Index > shiftEndNode.Index)
                         {
                             tmpnode = shiftStartNode.PrevNode;
                             while ((tmpnode != null) && (tmpnode.Equals(shiftEndNode) == false))
@@ -734,7 +738,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CustomControl
 
                     // Following code deselects all nodes if we ctrl+click on the last selected node
                     // This will enable us to deselect all nodes without using shift key
-                    if (e.Node.IsSelected && (SelectionList.Count >= 1))
+                    if (e.Node.IsSelected && (SelectionList.Count == 0))
                     {
                         SelectedNode = null;
                     }
