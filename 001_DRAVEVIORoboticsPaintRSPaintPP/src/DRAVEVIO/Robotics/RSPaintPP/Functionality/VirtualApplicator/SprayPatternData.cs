@@ -152,7 +152,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Functionality.VirtualApplicator
                 // a maps Min..Max onto -1..1. With Min 0 and Max 10, the values 0, 2.5, 5, 7.5 and
                 // 10 give a = -1 (blue), -0.5 (cyan), 0 (green), 0.5 (yellow) and 1 (red), and
                 // between these points one channel ramps linearly.
-                double a = (wert - Min) / (Max - Min) - 0.5;
+                double a = (Max > Min) ? (wert - Min) / (Max - Min) - 0.5 : -0.5;
                 a *= 2;
                 double arc = 2 * a * 3.1415926;
                 if (a >= 0.5)
