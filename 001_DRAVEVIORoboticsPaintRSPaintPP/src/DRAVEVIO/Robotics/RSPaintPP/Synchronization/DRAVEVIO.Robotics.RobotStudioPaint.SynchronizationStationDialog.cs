@@ -67,6 +67,12 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
         /// </summary>
         ArrayList internalPrograms = new ArrayList();
         /// <summary>
+        /// Controller info and task name of the task whose tree is being built; AddToolData and
+        /// AddWorkObject search that task.
+        /// </summary>
+        private PpRsControllerInfo treeControllerInfo;
+        private string treeTaskName;
+        /// <summary>
         /// String tags written into each node's NodeType; Sync2Station picks checked items by
         /// comparing against RsPathProcedure, RsToolData and RsWorkObject, so those three values
         /// must stay in step with the tags used when nodes are created.
@@ -283,10 +289,10 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
                                 Module[] moduleList = rsControllerInformation.VirtController.Rapid.GetTask(task.Name).GetModules();
                                 this.CreateTreeByController(controller, task);
 
-                                // This check tests the add-in's current controller info, not the
-                                // loop's rsControllerInformation. A failure while filtering one
-                                // task is logged, and the loop goes on to the next task.
-                                if (PaintAddin.RsControllerInformation.VirtController != null)
+                                // This check tests the loop's rsControllerInformation. A failure
+                                // while filtering one task is logged, and the loop goes on to the
+                                // next task.
+                                if (rsControllerInformation.VirtController != null)
                                 {
                                     try
                                     {
@@ -440,6 +446,8 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
         /// </summary>
         private void CreateChildNodesOfTask(RsTask task)
         {
+            treeControllerInfo = PaintAddin.myVc.RsVirtControllers.FindRsControllerInfo(task.Parent as RsIrc5Controller);
+            treeTaskName = task.Name;
             NodeDetails nodeDetails = GetNodeObject("ToolData", "", "", "", "", CheckState.Unchecked, true, Resources.ToolData, false, NodeType.RsTask.ToString());
             treeListView.CreateChildNode(nodeDetails);
             this.AddToolData(task.ActiveTool);
@@ -457,8 +465,8 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
         
         /// <summary>
         /// Lists tooldata declarations as unchecked RsToolData nodes. The search runs on the task
-        /// named T_ROB1 of PaintAddin.RsControllerInformation, and nothing is listed when that
-        /// controller has no virtual controller.
+        /// whose tree is being built, and nothing is listed when its controller has no virtual
+        /// controller.
         /// </summary>
         private void AddToolData(DRAVEVIO.Robotics.RobotStudio.Stations.RsToolData toolDataItem)
         {
@@ -473,14 +481,14 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
             // anything references them.
             rapidSymbolSearchProperties.InUse = false;
 
-            if (PaintAddin.RsControllerInformation.VirtController != null)
+            if (treeControllerInfo.VirtController != null)
             {
-                rapidsymbols = PaintAddin.RsControllerInformation.VirtController.Rapid.GetTask("T_ROB1").SearchRapidSymbol(rapidSymbolSearchProperties, "tooldata", string.Empty);
+                rapidsymbols = treeControllerInfo.VirtController.Rapid.GetTask(treeTaskName).SearchRapidSymbol(rapidSymbolSearchProperties, "tooldata", string.Empty);
 
 
                 foreach (RapidSymbol rapidsymbol in rapidsymbols)
                 {
-                    RapidData rd = new RapidData(PaintAddin.RsControllerInformation.VirtController, rapidsymbol);
+                    RapidData rd = new RapidData(treeControllerInfo.VirtController, rapidsymbol);
                     // Skips duplicates by the symbol's ToString and never lists tool0. The same
                     // symbol reached twice through the recursive search therefore yields one node.
                     if (!addedItemList.Contains(((object)rapidsymbol).ToString()) && rapidsymbol.Name != "tool0")
@@ -510,7 +518,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
         }
 
         /// <summary>
-        /// Same procedure as AddToolData, applied to wobjdata symbols of T_ROB1. It produces
+        /// Same procedure as AddToolData, applied to wobjdata symbols of the same task. It produces
         /// RsWorkObject nodes and excludes wobj0.
         /// </summary>
         private void AddWorkObject(DRAVEVIO.Robotics.RobotStudio.Stations.RsWorkObject workObjectItem)
@@ -524,13 +532,13 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
             rapidSymbolSearchProperties.Recursive = true;
             rapidSymbolSearchProperties.InUse = false;
 
-            if (PaintAddin.RsControllerInformation.VirtController != null)
+            if (treeControllerInfo.VirtController != null)
             {
-                rapidsymbols = PaintAddin.RsControllerInformation.VirtController.Rapid.GetTask("T_ROB1").SearchRapidSymbol(rapidSymbolSearchProperties, "wobjdata", string.Empty);
+                rapidsymbols = treeControllerInfo.VirtController.Rapid.GetTask(treeTaskName).SearchRapidSymbol(rapidSymbolSearchProperties, "wobjdata", string.Empty);
 
                 foreach (RapidSymbol rapidsymbol in rapidsymbols)
                 {
-                        RapidData rd = new RapidData(PaintAddin.RsControllerInformation.VirtController, rapidsymbol);
+                        RapidData rd = new RapidData(treeControllerInfo.VirtController, rapidsymbol);
                         // Deduplicates by symbol ToString so a declaration reached twice by the
                         // recursive search is listed once.
                         if (!addedItemList.Contains(((object)rapidsymbol).ToString()) && rapidsymbol.Name != "wobj0")
@@ -790,6 +798,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
                         }
                     }
 
+                    controller1.Dispose();
                     PaintAddin.OutputLog(LogMessageSeverity.Information, controller.Name, DRAVEVIO.Robotics.Paint.RSPaintPP.ResManager.GetString("MSG_SYCTOSTATION_COMPLETED"));
                 }
 
@@ -834,6 +843,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
             }
 
             Module findModule = moduleList.Find(t => t.Name == checkedTargetItem.Module);
+            controller1.Dispose();
 
             if (findModule == null)
             {
@@ -1062,7 +1072,9 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
                 procedure.Synchronize = true;
 
                 // The procedure's AID data is deleted before being recreated for every procedure
-                // name recorded in sequenceTable, across all tasks stored there.
+                // name recorded in sequenceTable for this task.
+                sequenceTable.Clear();
+                this.SymbolSearch(controller, task, sync);
                 sync.DeleteProcAIDWhileSync2Station(procedure);
 
                 foreach (DictionaryEntry var in sequenceTable)
@@ -1181,6 +1193,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
             RapidSymbolSearchProperties symbolSearchProperties = new RapidSymbolSearchProperties(
               SymbolSearchMethod.FromTask, SymbolTypes.RecordDef, true, true, true, false);
             RapidSymbol[] symbols = controller.Rapid.GetTask(((ProjectObject)task).Name).SearchRapidSymbol(symbolSearchProperties);
+            controller.Dispose();
 
 
             TreeNode pNode = sync.GetProgramNode(irc5Controller);
