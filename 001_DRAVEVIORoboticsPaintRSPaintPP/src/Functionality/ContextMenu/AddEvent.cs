@@ -1424,7 +1424,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 							{
 								string instText = nChildNode.Text;
 								string[] words = instText.Split(' ');
-								if (words.Length >= 3)
+								if (words.Length >= 4)
 								{
 									string[] substr = words[3].Split(':');
 									if (substr.Length >= 1)
