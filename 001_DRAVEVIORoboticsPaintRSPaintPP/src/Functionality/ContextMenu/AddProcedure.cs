@@ -91,8 +91,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 
 		/// <summary>
 		/// Stores the task and module node that btnOk_Click reads, then focuses and selects the
-		/// name box so the user can type at once. btnCancel_Click later removes the theme handler
-		/// added here.
+		/// name box so the user can type at once. btnCancel_Click or Dispose later removes the theme
+		/// handler added here.
 		/// </summary>
 		public AddProcedure(SettingCtrl settingCtrl, TreeNode tNode, LgTask lgTask) : base(settingCtrl)
 		{
@@ -254,6 +254,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			bool flag = e.KeyChar == '\r';
 			if (flag)
 			{
+				e.Handled = true;
 				this.btnOk_Click(sender, e);
 			}
 			else
@@ -273,6 +274,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			{
 				this.components.Dispose();
 			}
+			UIEnvironment.VisualStyle.ThemeChanged -= new EventHandler(this.VisualStyle_ThemeChanged);
 			base.Dispose(disposing);
 		}
 
