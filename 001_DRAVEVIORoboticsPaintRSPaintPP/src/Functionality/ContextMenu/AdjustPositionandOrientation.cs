@@ -227,6 +227,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 					RestoreIntialValuesOfTargets_BrushEvents();
 					currentNodes = currentSelectedNodes;
 					currentTask = task;
+					nodeText = selectedNode;
 					// backup the global positions of the selected targets
 					this.StoreIntialValuesOfTargets_SetBrushEvents();
 
@@ -417,9 +418,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 							// else keeps X.
 							String[] text = setNode.Text.Split(' ');
 							String majorAxis = "X";
-							if (text[3].ToString().StartsWith("Y"))
+							if (text.Length > 3 && text[3].ToString().StartsWith("Y"))
 								majorAxis = "Y";
-							else if (text[3].ToString().StartsWith("Z"))
+							else if (text.Length > 3 && text[3].ToString().StartsWith("Z"))
 								majorAxis = "Z";
 
 
@@ -462,9 +463,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 
 									String[] text = setNode.Text.Split(' ');
 									String majorAxis = "X";
-									if (text[3].ToString().StartsWith("Y"))
+									if (text.Length > 3 && text[3].ToString().StartsWith("Y"))
 										majorAxis = "Y";
-									else if (text[3].ToString().StartsWith("Z"))
+									else if (text.Length > 3 && text[3].ToString().StartsWith("Z"))
 										majorAxis = "Z";
 
 
@@ -519,9 +520,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 
                                 String[] text= setNode.Text.Split(' ');
                                 String majorAxis = "X";
-                                if(text[3].ToString().StartsWith("Y"))
+                                if(text.Length > 3 && text[3].ToString().StartsWith("Y"))
                                     majorAxis = "Y";
-                                else if (text[3].ToString().StartsWith("Z"))
+                                else if (text.Length > 3 && text[3].ToString().StartsWith("Z"))
                                     majorAxis = "Z";
 
 
@@ -675,9 +676,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 
                                 String[] text = theNode.Text.Split(' ');
                                 String majorAxis = "X";
-                                if (text[3].ToString().StartsWith("Y"))
+                                if (text.Length > 3 && text[3].ToString().StartsWith("Y"))
                                     majorAxis = "Y";
-                                else if (text[3].ToString().StartsWith("Z"))
+                                else if (text.Length > 3 && text[3].ToString().StartsWith("Z"))
                                     majorAxis = "Z";
 
                                 SetBrushInfo info = new SetBrushInfo(eventPos, majorAxis);
@@ -1236,17 +1237,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 												Matrix4 pRobEvenMatrix = robwobjMatrix * eventPosi;
 												theEventNode1.EventPosition = pRobEvenMatrix;
                                                 String[] text = theEventNode1.Text.Split(' ');
-                                                if (text[3].ToString().StartsWith("X"))
+                                                if (text.Length > 3 && text[3].ToString().StartsWith("X"))
                                                 {
                                                     theEventNode1.XMajorAxis = (decimal)pRobEvenMatrix.Translation.x * 1000;
                                                     actionInstr.InstructionArguments[1].Value = System.Math.Round(theEventNode1.XMajorAxis, 2).ToString();
                                                 }
-                                                if (text[3].ToString().StartsWith("Y"))
+                                                if (text.Length > 3 && text[3].ToString().StartsWith("Y"))
                                                 {
                                                     theEventNode1.YMajorAxis = (decimal)pRobEvenMatrix.Translation.y * 1000;
                                                     actionInstr.InstructionArguments[2].Value = System.Math.Round(theEventNode1.YMajorAxis, 2).ToString();
                                                 }
-                                                 if (text[3].ToString().StartsWith("Z"))
+                                                 if (text.Length > 3 && text[3].ToString().StartsWith("Z"))
                                                 {
                                                     theEventNode1.ZMajorAxis = (decimal)pRobEvenMatrix.Translation.z * 1000;
                                                     actionInstr.InstructionArguments[3].Value = System.Math.Round(theEventNode1.ZMajorAxis, 2).ToString();
@@ -1298,14 +1299,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 		}
 
 		/// <summary>
-		/// Enter runs Apply when the Apply button is visible. Escape asks the browser window to
+		/// Enter runs Apply when the Apply button is enabled. Escape asks the browser window to
 		/// close the settings editor.
 		/// </summary>
 		private void AdjustPositionandOrientation_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			if (e.KeyChar == '\r')
 			{
-				if (btnApply.Visible)
+				if (btnApply.Enabled)
 				{
 					this.BtnApply_Click(sender, e);
 				}
