@@ -20,6 +20,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
@@ -71,7 +72,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                     Vector3 targetPosPreviousInstruction = new Vector3();
                     if (Helper.IsPrevMoveInstructionPaintL(instruction))
                     {
-                        if (Helper.IsPrevMoveInstructionPaintL(instruction))
+                        if (nextPaintLInstruction != null && Helper.IsPrevMoveInstructionPaintL(nextPaintLInstruction))
                         {
                             if ((prevPaintLInstruction != null) && (nextPaintLInstruction != null))
                             {
@@ -107,15 +108,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                                         // y and y beats x.
                                         if (inst.InstructionArguments[1].Value != "")
                                         {
-                                            slope = Helper.CalculateSlope((double.Parse(inst.InstructionArguments[1].Value)) * 0.001, targetPosPreviousInstruction.x, targetPosNextInstruction.x);
+                                            slope = Helper.CalculateSlope((double.Parse(inst.InstructionArguments[1].Value, CultureInfo.InvariantCulture)) * 0.001, targetPosPreviousInstruction.x, targetPosNextInstruction.x);
                                         }
                                         if (inst.InstructionArguments[2].Value != "")
                                         {
-                                            slope = Helper.CalculateSlope((double.Parse(inst.InstructionArguments[2].Value)) * 0.001, targetPosPreviousInstruction.y, targetPosNextInstruction.y);
+                                            slope = Helper.CalculateSlope((double.Parse(inst.InstructionArguments[2].Value, CultureInfo.InvariantCulture)) * 0.001, targetPosPreviousInstruction.y, targetPosNextInstruction.y);
                                         }
                                         if (inst.InstructionArguments[3].Value != "")
                                         {
-                                            slope = Helper.CalculateSlope((double.Parse(inst.InstructionArguments[3].Value)) * 0.001, targetPosPreviousInstruction.z, targetPosNextInstruction.z);
+                                            slope = Helper.CalculateSlope((double.Parse(inst.InstructionArguments[3].Value, CultureInfo.InvariantCulture)) * 0.001, targetPosPreviousInstruction.z, targetPosNextInstruction.z);
                                         }
                                         if (majorAxis == IndicatorObject.EventObjectAxis.xAxis)
                                         {
@@ -144,7 +145,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                                             // 0.3, argument 1 becomes "300". Clearing Y and Z
                                             // re-expresses an event that was defined on another
                                             // axis.
-                                            inst.InstructionArguments[1].Value = Convert.ToString(System.Math.Round(evVec.x * 1000, 2));
+                                            inst.InstructionArguments[1].Value = Convert.ToString(System.Math.Round(evVec.x * 1000, 2), CultureInfo.InvariantCulture);
                                             inst.InstructionArguments[2].Value = "";
                                             inst.InstructionArguments[3].Value = "";
                                         }
@@ -167,7 +168,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                                             // Y-axis result: only argument 2 keeps a value,
                                             // written as evVec.y × 1000 rounded to two decimals.
                                             inst.InstructionArguments[1].Value = "";
-                                            inst.InstructionArguments[2].Value = Convert.ToString(System.Math.Round(evVec.y * 1000, 2));
+                                            inst.InstructionArguments[2].Value = Convert.ToString(System.Math.Round(evVec.y * 1000, 2), CultureInfo.InvariantCulture);
                                             inst.InstructionArguments[3].Value = "";
                                         }
                                         else if (majorAxis == IndicatorObject.EventObjectAxis.zAxis)
@@ -190,7 +191,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                                             // same ×1000 scale rounded to two decimals.
                                             inst.InstructionArguments[1].Value = "";
                                             inst.InstructionArguments[2].Value = "";
-                                            inst.InstructionArguments[3].Value = Convert.ToString(System.Math.Round(evVec.z * 1000, 2));
+                                            inst.InstructionArguments[3].Value = Convert.ToString(System.Math.Round(evVec.z * 1000, 2), CultureInfo.InvariantCulture);
                                         }
                                         if (node != null)
                                         {
@@ -421,7 +422,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                         ppbrowser.ActiveTabView.SelectionList.Remove(controllerNode);
                     }
                     arrPpRefrence = PpBrowser.ListPpNodesBeforDeletion;
-                    Helper.FindPreviousPaintStroke(arrPpRefrence, controllerNode);
+                    TreeNode prvnode = Helper.FindPreviousPaintStroke(arrPpRefrence, controllerNode);
+                    if (!PaintAddin.PpDeletedObj.Contains(controllerNode.UID))
+                        PaintAddin.PpDeletedObj.Add(new PpDeletedObjectData(controllerNode.UID, controllerNode, controllerNode.Parent, controllerNode.Parent.Parent, prvnode, controllerNode.ControllerNode as TreeNode));
                     controllerNode.Remove();
                 }
                 // A single summary message is logged for the whole multi-selection rather than one
@@ -1197,10 +1200,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                         // caller's snapshot and the controller node.
                         PaintAddin.PpDeletedObj.Add(new PpDeletedObjectData(ProgramNode.UID, ProgramNode, prvnode, ControllerNode));
                     }
+                    // The program node is detached only once it is empty, together with the
+                    // association cleanup and the record.
+                    ProgramNode.Remove();
                 }
-                // The program node is detached whether or not children remain. Only the
-                // association cleanup and the record depend on it being empty.
-                ProgramNode.Remove();
 
             }            
             catch (Exception exc)
@@ -1231,17 +1234,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                 if (!PaintAddin.PpDeletedObj.Contains(sequenceNode.UID))
                 {
                     TreeNode prvnode = Helper.FindPreviousPaintStroke(PpBrowser.ListPpNodesBeforDeletion, sequenceNode);
+                    ppbrowser = PaintAddin.browserWindow;
+                    if (ppbrowser.ActiveTabView.SelectionList.Contains(sequenceNode))
+                    {
+                        ppbrowser.ActiveTabView.UnPaintAllSelectedNode();
+                        ppbrowser.ActiveTabView.SelectionList.Remove(sequenceNode);
+                    }
+                    PaintAddin.PpDeletedObj.Add(new PpDeletedObjectData(sequenceNode.UID, sequenceNode, sequenceNode.Parent, sequenceNode.Parent.Parent, prvnode, sequenceNode.ControllerNode as TreeNode));
                 }
-                // If this is the only child of its parent, the parent is removed instead, which
-                // takes this node with it and leaves no empty container behind.
-                if (sequenceNode.Parent != null && sequenceNode.Parent.Nodes.Count == 1)
-                {
-                    sequenceNode.Parent.Remove();
-                }
-                else
-                {
-                    sequenceNode.Remove();
-                }
+                // Only this node is detached. An emptied parent is left to the caller, which
+                // records and removes it once it has no children.
+                sequenceNode.Remove();
             }
             catch (Exception e1)
             {
