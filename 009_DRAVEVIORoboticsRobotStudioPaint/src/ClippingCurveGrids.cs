@@ -39,6 +39,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     token.ThrowIfCancellationRequested();
                 }
 
+                List<Body> copiedBodies = new List<Body>();
                 foreach (ProjectObject item in Selection.SelectedObjects)
                 {
                     // A selected body is copied into a hidden temporary part with the same world
@@ -56,7 +57,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         newBody.Transform.GlobalMatrix = body.Transform.GlobalMatrix;
                         if (part.Name == "")
                         {
-                            part.Name = newBody.Parent.Name + "_SelectedPart";
+                            part.Name = body.Parent.Name + "_SelectedPart";
                         }
                         part.Visible = false;
                         
@@ -84,18 +85,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     // A selected face is handled by copying its whole body, so the grid covers the
                     // entire body, not only the face.
-                    if (item is Face)
+                    if (item is Face && !copiedBodies.Contains(((Face)item).Body))
                     {
                         Part part = null;
                         if (part == null)
                             part = new Part();
                         Body body = ((Face)item).Body;
+                        copiedBodies.Add(body);
                         Body newBody = body.Copy() as Body;
                         part.Bodies.Add(newBody);
                         newBody.Transform.GlobalMatrix = body.Transform.GlobalMatrix;
                         if (part.Name == "")
                         {
-                            part.Name = newBody.Parent.Name + "_SelectedPart";
+                            part.Name = body.Parent.Name + "_SelectedPart";
                         }
                         part.Visible = false;
                         stn.GraphicComponents.Add(part);

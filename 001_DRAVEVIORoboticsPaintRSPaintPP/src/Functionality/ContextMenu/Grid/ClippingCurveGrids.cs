@@ -61,7 +61,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
                             // Only the first copy names the part, and later bodies keep that name.
                             if (selectedPart.Name == "")
                             {
-                                selectedPart.Name = copiedBodyInSelectedPart.Parent.Name + "_SelectedPart";
+                                selectedPart.Name = bdy.Parent.Name + "_SelectedPart";
                             }
                         }
                     }
@@ -87,6 +87,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
                 if (GraphicControl.ActiveGraphicControl.Picker.SelectionMode == SelectionModes.Face)
                 {
                     Part selectedPart = null;
+                    List<Body> copiedBodies = new List<Body>();
                     foreach (ProjectObject item in Selection.SelectedObjects)
                     {
                         if (item is Face)
@@ -96,15 +97,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
                                 selectedPart = new Part();
                             }
                             Face face = item as Face;
-                            // Each face contributes its whole owning body, so two faces of one
-                            // body add that body twice.
+                            // Each face contributes its whole owning body once, however many of
+                            // its faces are selected.
                             Body bdy = face.Body;
+                            if (copiedBodies.Contains(bdy))
+                            {
+                                continue;
+                            }
+                            copiedBodies.Add(bdy);
                             Body copiedBodyInSelectedPart = bdy.Copy() as Body;
                             selectedPart.Bodies.Add(copiedBodyInSelectedPart);
                             copiedBodyInSelectedPart.Transform.GlobalMatrix = bdy.Transform.GlobalMatrix;
                             if (selectedPart.Name == "")
                             {
-                                selectedPart.Name = copiedBodyInSelectedPart.Parent.Name + "_SelectedPart";
+                                selectedPart.Name = bdy.Parent.Name + "_SelectedPart";
                             }
                         }
                     }
