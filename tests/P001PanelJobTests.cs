@@ -137,6 +137,25 @@ public class P001PanelJobTests : System.IDisposable
     }
 
     [Fact]
+    public void UncheckingTheGridsReferenceBoxTakesItOutOfTheStation()
+    {
+        var station = OpenPaintProgram();
+        var view = PaintAddin.browserWindow.ActiveTabView;
+        view.SelectionList.Add(Nodes<NodeStroke>(view.Nodes).Last());
+        Run(TabPaintingDef.Rbn_ProgrammingGroup_ID, TabPaintingDef.Rbn_Programming_ManualPaintStroke_ID, TabPaintingDef.Rbn_Path_ID);
+        Field<Button>(PpBrowser.createPaintStrokeEditor, "btnCreateGrid").PerformClick();
+        // A face of the box picked in part mode, then the reference box checked and unchecked.
+        GraphicControl.ActiveGraphicControl.Picker.SelectionMode = SelectionModes.Part;
+        Selection.SelectedObjects.Clear();
+        Selection.SelectedObjects.Add(((Part)station.GraphicComponents["Box"]).Bodies[0].Faces[5]);
+        var box = Field<CheckBox>(PaintAddin.gridUI, "cbRefenceBB");
+        box.Checked = true;
+        Assert.True(station.GraphicComponents.Contains("ReferenceBox"));
+        box.Checked = false;
+        Assert.False(station.GraphicComponents.Contains("ReferenceBox"));
+    }
+
+    [Fact]
     public void AutoPaintStrokeSelectsThePanelAndStopsAtTheLicenceCheckAndBehindItAppliesAPaintLPerPoint()
     {
         // The systems registry outlives CloseProcessPac: drop the entry of an earlier test's station.

@@ -295,7 +295,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 			}
 
 
-			x_RotationAngle = 0;
+			x_RotationAngle = Convert.ToInt32(this.hsbXRotation.Value);
 		}
 		/// <summary>
 		/// Returns 100 unless a template named PaintDefaultTemplate has a nonzero pitch, which is
@@ -389,7 +389,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 				{
 					PaintAddin.OutputLog(LogMessageSeverity.Information, ResManager.GetString("MSG_SELECTSURFACE_FOR_GRID"));
 				}
-				ThreadedProgressPane.StopProgressBar();
 			}
 
 			catch (Exception ex)
@@ -399,6 +398,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 
 			finally
 			{
+				ThreadedProgressPane.StopProgressBar();
 				Cursor.Current = prevCursor;
 			}
 		}
@@ -453,13 +453,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 				}
 
 				//check the clip curve and remove the same.
-				foreach (GraphicComponent gc in (Project.ActiveProject as Station).GraphicComponents)
+				GraphicComponentCollection clipGraphics = (Project.ActiveProject as Station).GraphicComponents;
+				for (int index = clipGraphics.Count - 1; index >= 0; index--)
 				{
+					GraphicComponent gc = clipGraphics[index];
 					if (gc is GraphicComponentGroup)
 					{
 						if (gc.Attributes.ContainsAttributeKey("ClipCurve"))
 						{
-							(Project.ActiveProject as Station).GraphicComponents.Remove(gc);
+							clipGraphics.Remove(gc);
 						}
 					}
 				}
@@ -834,7 +836,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 					{
 						if (part_1.Bodies.Count >= 1)
 						{
+							List<Body> bodiesToRemove = new List<Body>();
 							foreach (Body bd in part_1.Bodies)
+							{
+								bodiesToRemove.Add(bd);
+							}
+							foreach (Body bd in bodiesToRemove)
 							{
 								part_1.Bodies.Remove(bd);
 							}
@@ -1139,7 +1146,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 					{
 						if (part_1.Bodies.Count >= 1)
 						{
+							List<Body> bodiesToRemove = new List<Body>();
 							foreach (Body bd in part_1.Bodies)
+							{
+								bodiesToRemove.Add(bd);
+							}
+							foreach (Body bd in bodiesToRemove)
 							{
 								part_1.Bodies.Remove(bd);
 							}
