@@ -204,8 +204,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
         /// <summary>
         /// Releases the pick mode and the marker, but only while picking is active. The marker is
         /// removed only when its Tag is "AddInstruction", so a shared graphic owned by another tool
-        /// stays. The handler is detached and the flag cleared only when PaintAddin.graphic and its
-        /// Tag are both non-null.
+        /// stays. The handler is detached and the flag cleared whenever picking is active.
         /// </summary>
         public void DisposeEvent()
         {
@@ -221,9 +220,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
                         // dialog, so later Tag checks here skip it.
                         PaintAddin.graphic.Tag = null;
                     }
-                    GraphicPicker.GraphicPick -= new GraphicPickEventHandler(GraphicPicker_GraphicPick_ViaPoint);
-                    _isGraphicPickerActive = false;
                 }
+                GraphicPicker.GraphicPick -= new GraphicPickEventHandler(GraphicPicker_GraphicPick_ViaPoint);
+                _isGraphicPickerActive = false;
             }
         }
         #region ADD INSTRUCTION EVENTS
@@ -452,9 +451,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
                 _robTarget = new RsRobTarget();
                 _robTarget.Name = txtTargetName.Text;
                 _robTarget.Local = true;
-                _robTarget.ModuleName = _myPath.ModuleName;
                 if (_myPath != null)
                 {
+                    _robTarget.ModuleName = _myPath.ModuleName;
                     // Create starts disabled and is enabled only by a pick or a typed value.
                     // Before that, this block is skipped, but the picker is still detached and the
                     // editor is still closed below.
@@ -1297,8 +1296,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
                 if (GraphicControl.ActiveGraphicControl != null && GraphicControl.ActiveGraphicControl.Picker != null)
                 {
                     GraphicControl.ActiveGraphicControl.Picker.SelectionMode = SelectionModes.Vertex;
+                    GraphicControl.ActiveGraphicControl.Picker.SelectionColor = Color.DarkBlue;
                 }
-                GraphicControl.ActiveGraphicControl.Picker.SelectionColor = Color.DarkBlue;
                 _isGraphicPickerActive = true;
                 Cursor.Current = Cursors.Cross;
             }
@@ -1468,6 +1467,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
         {
             // Disposes the designer container, which owns the three error providers, before the
             // base class disposes the control.
+            if (disposing)
+                UIEnvironment.VisualStyle.ThemeChanged -= new EventHandler(VisualStyle_ThemeChanged);
             if (disposing && (components != null))
             {
                 components.Dispose();
