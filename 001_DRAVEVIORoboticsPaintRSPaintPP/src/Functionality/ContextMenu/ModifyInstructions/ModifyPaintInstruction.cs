@@ -188,7 +188,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 Helper.SyncValidActiveTask(lgTask);
                 // Puts back the path procedure recorded when the editor opened if something else
                 // has become active, so the change lands in the same undo step as the edit.
-                if (stn.ActiveTask.ActivePathProcedure != null
+                if (activeProc != null
+                    && stn.ActiveTask.ActivePathProcedure != null
                     && stn.ActiveTask.ActivePathProcedure != activeProc)
                 {
                     stn.ActiveTask.ActivePathProcedure = activeProc;
@@ -264,16 +265,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
         {
             try
             {
-                // Enter (carriage return) works the same as Apply. Escape (27) closes the panel,
-                // but unlike the Close button it does not detach the handler or clear
-                // IsModifyOpen.
+                // Enter (carriage return) works the same as Apply. Escape (27) works the same as
+                // the Close button.
                 if (e.KeyChar == '\r')
                 {
                     btnApply_Click(sender, e);
                 }
                 else if (e.KeyChar == 27)
                 {
-                    PaintAddin.browserWindow.ClosePropertiesSettingEditor();
+                    btnClose_Click(sender, e);
                 }
             }
             catch (Exception ex)

@@ -362,7 +362,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 // Resets the active task and path procedure to the ones captured when the panel
                 // opened, so the procedure search further down looks in the right task.
                 Helper.SyncValidActiveTask(currentTask);
-                if (stn.ActiveTask.ActivePathProcedure != null)  
+                if (activeProc != null && stn.ActiveTask.ActivePathProcedure != null)  
                 {
                     if (stn.ActiveTask.ActivePathProcedure != activeProc)
                     {
