@@ -32,4 +32,19 @@ public class P001StationJobTests : System.IDisposable
         // Both of the stroke's targets move 10 mm, though the stroke starts with its SetBrush.
         Assert.All(new[] { ("Paint_40", 0.41), ("Paint_60", 0.61) }, t => Assert.Equal(t.Item2, task.Targets.Single(r => r.Name == t.Item1).Transform.GlobalMatrix.Translation.x, 6));
     }
+
+    [Fact]
+    public void ModifyPaintStrokeShiftPassesAnEventWithoutAnOffset()
+    {
+        // The last stroke: SetBrush 2 (no offset), PaintL, SetBrush 0 \X:=250, PaintL.
+        var main = OpenPaintProgram(null, "1@50", null, "2", null, "0@250", null).ActiveTask.PathProcedures["mainDoor"];
+        var stroke = Nodes<NodeStroke>(PaintAddin.browserWindow.ActiveTabView.Nodes).Last();
+        PpBrowser.tnSelectedNode = stroke;
+        Helper.ModifyPaintStroke(stroke);
+        var editor = (Control)PaintAddin.PropertiesToolWindow.SettingEditor;
+        var attributes = Field<object>(editor, "_mpsaObj");
+        attributes.GetType().GetProperty("X").SetValue(attributes, 10m);
+        Field<Button>(editor, "btnApply").PerformClick();
+        Assert.Equal("260.00", main.Instructions[5].InstructionArguments[1].Value);
+    }
 }

@@ -388,10 +388,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
 
                     Vector3 First = VFirstPaintLPosition;
                     Vector3 Last = VLastPaintLPosition;
-                    // Both offset points are derived from the same first-to-last PaintL pair of
-                    // positions, one with the grid's approach and one with its depart.
+                    // Both offset points are derived from the first and last PaintL positions, the
+                    // approach from the first with the grid's approach and the depart from the last
+                    // with its depart.
                     Vector3 FirstPaintLApproach = Helper.CalOffsetAxis(VFirstPaintLPosition, VLastPaintLPosition, _mpsaObj.Approach);
-                    Vector3 FirstPaintLDepart = Helper.CalOffsetAxis(First, Last, _mpsaObj.Depart);
+                    Vector3 FirstPaintLDepart = Helper.CalOffsetAxis(Last, First, _mpsaObj.Depart);
 
                     // GetApproachDistance returns either no entries or two, so a non-empty list
                     // makes distance[1] a valid read.
@@ -619,7 +620,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                                                 // axis is written back to the instruction, using
                                                 // argument 1, 2 or 3 for X, Y or Z.
                                                 string[] str = nsbEvent.Text.Split(' ');
-                                                if (str[3].ToString().StartsWith("X"))
+                                                if (str.Length > 3 && str[3].ToString().StartsWith("X"))
                                                 {
                                                     // Metres go back to millimetres and the argument is
                                                     // rounded to two decimals, for example 0.21 m is
@@ -627,12 +628,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                                                     nsbEvent.XMajorAxis = ((decimal)(double)mFinal.Translation.x) * 1000;
                                                     rsiSetBrush.InstructionArguments[1].Value = System.Math.Round(nsbEvent.XMajorAxis, 2).ToString();
                                                 }
-                                                if (str[3].ToString().StartsWith("Y"))
+                                                if (str.Length > 3 && str[3].ToString().StartsWith("Y"))
                                                 {
                                                     nsbEvent.YMajorAxis = ((decimal)(double)mFinal.Translation.y) * 1000;
                                                     rsiSetBrush.InstructionArguments[2].Value = System.Math.Round(nsbEvent.YMajorAxis, 2).ToString();
                                                 }
-                                                if (str[3].ToString().StartsWith("Z"))
+                                                if (str.Length > 3 && str[3].ToString().StartsWith("Z"))
                                                 {
                                                     nsbEvent.ZMajorAxis = ((decimal)(double)mFinal.Translation.z) * 1000;
                                                     rsiSetBrush.InstructionArguments[3].Value = System.Math.Round(nsbEvent.ZMajorAxis, 2).ToString();
@@ -888,7 +889,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 string strmajor = "X";
 
                 string[] strEventDetail = nsbNode.Text.Split(' ');
-                if (strEventDetail.Length > 2)
+                if (strEventDetail.Length > 3)
                 {
                     string str = strEventDetail[3].ToString();
                     string[] aix = str.Split(':');
@@ -1035,7 +1036,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 }
                 else if (e.KeyChar == (char)(Keys.Escape))
                 {
-                    PaintAddin.browserWindow.ClosePropertiesSettingEditor();
+                    btnClose_Click(sender, e);
                 }
             }
             catch (Exception ex)
