@@ -263,7 +263,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 #region Assigning Major Axis and Axis Value
 
                 string[] array = nsbNodeSetBrush.Text.Split(' ');
-                if (array.Length >= 2 && array[Constants.INDEX_THREE].StartsWith("X"))
+                if (array.Length > Constants.INDEX_THREE && array[Constants.INDEX_THREE].StartsWith("X"))
                 {
                     // The offset is rounded to two decimals before display. Math.Round on a
                     // decimal rounds halves to even by default, so 12.347 shows as 12.35 and
@@ -272,12 +272,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                     numericUpDown1[Constants.INDEX_ZERO].Value = double.Parse(System.Math.Round(nsbNodeSetBrush.XMajorAxis, 2).ToString());
                     rbX.Checked = true;
                 }
-                else if (array.Length >= 2 && array[Constants.INDEX_THREE].StartsWith("Y"))
+                else if (array.Length > Constants.INDEX_THREE && array[Constants.INDEX_THREE].StartsWith("Y"))
                 {
                     numericUpDown1[Constants.INDEX_ZERO].Value = double.Parse(System.Math.Round(nsbNodeSetBrush.YMajorAxis, 2).ToString());
                     rbY.Checked = true;
                 }
-                else if (array.Length >= 2 && array[Constants.INDEX_THREE].StartsWith("Z"))
+                else if (array.Length > Constants.INDEX_THREE && array[Constants.INDEX_THREE].StartsWith("Z"))
                 {
                     numericUpDown1[Constants.INDEX_ZERO].Value = double.Parse(System.Math.Round(nsbNodeSetBrush.ZMajorAxis, 2).ToString());
                     rbZ.Checked = true;
@@ -453,7 +453,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                                         // button for a different axis is rejected with a warning
                                         // further in.
                                         strAxis = ns.Text.Split(' ');
-                                        if (strAxis.Length >= Constants.INDEX_TWO && strAxis[Constants.INDEX_THREE].StartsWith("X"))
+                                        if (strAxis.Length > Constants.INDEX_THREE && strAxis[Constants.INDEX_THREE].StartsWith("X"))
                                         {
                                             strMajorAxis = "X";
                                             string strNumericUpAxis = numericUpDown1[Constants.INDEX_ZERO].Value.ToString();
@@ -576,7 +576,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                                         // button and ModifyYSetBrush. The X, Y and Z blocks
                                         // exclude one another because the token starts with only
                                         // one of the letters.
-                                        if (strAxis.Length >= Constants.INDEX_TWO && strAxis[Constants.INDEX_THREE].StartsWith("Y"))
+                                        if (strAxis.Length > Constants.INDEX_THREE && strAxis[Constants.INDEX_THREE].StartsWith("Y"))
                                         {
                                             strMajorAxis = "Y";
                                             if (decimal.Parse(numericUpDown1[Constants.INDEX_ZERO].Value.ToString()) != decimal.Parse("0"))
@@ -675,7 +675,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                                         #region Major Axis Z
                                         // Same checks again for z, with the Z button and
                                         // ModifyZSetBrush.
-                                        if (strAxis.Length >= Constants.INDEX_TWO && strAxis[Constants.INDEX_THREE].StartsWith("Z"))
+                                        if (strAxis.Length > Constants.INDEX_THREE && strAxis[Constants.INDEX_THREE].StartsWith("Z"))
                                         {
                                             strMajorAxis = "Z";
 
@@ -1180,7 +1180,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
             {
                 if (ClickedSetBrush is NodeSetBrush)
                 {
-                    if (!IsValidSequence) // if the new position of setbrush results in invalid sequence such as like 2,3,4 to 1,2,3 
+                    if (!IsValidSequence && newprevInstruction != null) // if the new position of setbrush results in invalid sequence such as like 2,3,4 to 1,2,3 
                     {
                         #region Delete the existing setbrush and Move it to another position
 
@@ -1822,7 +1822,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                     {
                         string strEventID = sbE.Text;
                         string[] strArrEventName = strEventID.Split(' ');
-                        if (strArrEventName.Length >= 3)
+                        if (strArrEventName.Length > 3)
                         {
                             // A token "X:120" contributes "X"; Split always yields at least one
                             // part.
@@ -1886,8 +1886,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
 
 
         /// <summary>
-        /// Enter takes the same path as the Apply button. Character 27 is Escape, which only asks
-        /// the browser window to close the editor.
+        /// Enter takes the same path as the Apply button. Character 27 is Escape, which takes the
+        /// same path as the Close button.
         /// </summary>
         private void ModifySetBrush_KeyPress(object sender, KeyPressEventArgs e)
         {
@@ -1899,7 +1899,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                 }
                 else if (e.KeyChar == (char)27)
                 {
-                    PaintAddin.browserWindow.ClosePropertiesSettingEditor();
+                    btnClose_Click(sender, e);
                 }
             }
             catch (Exception ex)
