@@ -412,7 +412,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.SprayAngle
 
                         do
                         {
-                            RsInstruction instr = Helper.GetRsInstruction(globalMatrixEnum.Key as PaintInstructionNode);
+                            RsInstruction instr = Helper.GetRsInstruction(globalMatrixEnum.Key as string);
                             if (instr != null)
                             {
                                 RsTarget target = Helper.GetTargetFromInstruction((RsMoveInstruction)instr);
