@@ -513,7 +513,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor
 
         /// <summary>
         /// Builds a WaitWObj or DropWObj action for the procedure of the given node and adds its
-        /// tree node under that node's first child. Any other instType leaves actionInst null, so
+        /// tree node under that node's first child for a wait, or its last child for a drop. Any other instType leaves actionInst null, so
         /// the DisplayName read below throws and the exception is logged.
         /// </summary>
         internal static void InsertWobj(List<string> currentSequence, PaintInstructionNode node, string instType)
@@ -567,10 +567,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor
                 else if (instType == "DropWObj")
                 {
                     actionInst = CreateActionInstruction("DropWObj","Default");
+                    tnNodeSupport = node.LastNode as PaintInstructionNode;
                     if (firstInst != null)
                     {
-                        // The drop is added anchored on the first instruction, with no reordering.
-                        procedure.Instructions.Add(actionInst,firstInst);
+                        // The drop is appended after the last instruction, with no reordering.
+                        procedure.Instructions.Add(actionInst);
                         
                     }
                     else
@@ -580,8 +581,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor
                 }
                 tnNodeInst.RsInstruction = actionInst;
                 tnNodeInst.Text = actionInst.DisplayName;
-                // The action node goes under the node's first child. That child must be a
-                // PaintInstructionNode, because a null child throws here.
+                // The action node goes under the node's first child, or its last child for a drop.
+                // That child must be a PaintInstructionNode, because a null child throws here.
                 tnNodeSupport.Nodes.Add(tnNodeInst);
             }
             catch (Exception ex)
