@@ -79,7 +79,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         {
             get
             {
-                return chartInfo.startTime.Add(TimeSpan.Parse(_numStartTime.Text));
+                return chartInfo.startTime.Add(TimeSpan.Parse(String.Format("{0}.{1}", _numStartTime.Text, _numMSec.Value.ToString("00"))));
             }
             set
             {
@@ -267,7 +267,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             double newStartTimeSeconds = timeSpan.TotalSeconds;
                             double difference = newStartTimeSeconds - oldStartTimeSeconds;
 
-                            if(difference == 0.0)
+                            if(difference != 0.0 || !rec.Tag.StartsWith("Segment"))
                             {
                                 DateTime d1 = Convert.ToDateTime(rec.StartTime);
                                 d1 = d1.AddSeconds(difference);
@@ -293,7 +293,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                 }
                             }
-                            else if (rec.Tag.StartsWith("Segment"))
+                            if (rec.Tag.StartsWith("Segment"))
                             {
 
                                 string ipContent = String.Empty;
