@@ -85,6 +85,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         private string strInfo;
         private Button _btnAddTask;
         private int printingPageIndex;
+        private double previousScaleValue;
+        private double previousScalePosition;
+        private bool printViewCaptured;
         private Label _lblDisplayInfo;
         private GroupBox gpImpExp;
         private GroupBox gbButton;
@@ -96,7 +99,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         private SplitButton sbPrint;
         /// <summary>
         /// Second clone of the drawn report, made the first time a task is deleted. SaveData
-        /// prefers it over _unsavedReport until a Save clears it.
+        /// prefers it over _unsavedReport until a Save or the drawing of a newly selected report
+        /// clears it.
         /// </summary>
         private CycleTimeStationReport editedReport;
 
@@ -188,7 +192,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         {
             try
             {
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(name);
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(name))
                 if (key != null)
                 {
                     int installed = Convert.ToInt32(key.GetValue("Install"), System.Globalization.CultureInfo.InvariantCulture);
@@ -416,12 +420,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                 int taskvalue = this.GetTaskValueBasedOnChart(executedModuleList, systemReport.ControllerName, tag);
                                 // GetRecordInfo has already changed every segment tag to
                                 // "Segment", so all segments of a controller share one row. When
-                                // the Segments box is unchecked, the first segment record ends the
-                                // loop over this component report's records.
+                                // the Segments box is unchecked, segment records are skipped and
+                                // the loop goes on with the next record.
                                 if (tag.StartsWith("Segment", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     if(_cbShowSegments.Checked==false)
-                                        break;
+                                        continue;
                                 }
 
                                 // A new pair is appended, so its row is the next free index. For
@@ -483,7 +487,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                 // save the report held here, and the print code reads it through the chart Tag as
                 // well.
                 ChartInformation dt = new ChartInformation();
-                dt.cycleReport = CycleTimeStationReport._unsavedReport;
+                dt.cycleReport = cycleTimeReport;
                 dt.startTime = scaleStartTime;
                 this.cycleTimeGraph.Tag = dt;
             }
@@ -1743,8 +1747,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                     dlg.Filter = "Cycletime Report(*.ctr)|*.ctr"; // Filter files by extension
                     if(dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        // The report written is the one in the chart Tag, that is the drawn report
-                        // as cloned into _unsavedReport, not a fresh copy from the collection.
+                        // The report written is the one in the chart Tag, that is the drawn report,
+                        // not a fresh copy from the collection.
                         ChartInformation chartInfo = (ChartInformation)this.cycleTimeGraph.Tag;
                         // Only file names ending in ".ctr" are written.
                         if(dlg.FileName.EndsWith(".ctr") && chartInfo.cycleReport != null )
@@ -2287,6 +2291,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                     // Works on a clone so that edits do not reach the stored collection until
                     // SaveData copies them back.
                     CycleTimeStationReport._unsavedReport = ctReports[selectedReport].Clone();
+                    editedReport = null;
                     CycleTimeStationReport report = CycleTimeStationReport._unsavedReport;
 
                     this.ChartRedraw(report, true);
@@ -2429,10 +2434,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
             try
             {
                 // To dipslay the chart in correct order when multiple pages
-                double previousScaleValue = 0;
-                double previousScalePosition = 0;
-                if (!e.HasMorePages)
+                if (!printViewCaptured)
                 {
+                    printViewCaptured = true;
                     previousScalePosition = this.cycleTimeGraph.ChartAreas["Default"].AxisY.ScaleView.Position;
                     previousScaleValue = this.cycleTimeGraph.ChartAreas["Default"].AxisY.ScaleView.Size;
                 }
@@ -2473,13 +2477,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                 this.cycleTimeGraph.Printing.PrintPaint(e.Graphics, position);
 
                 // Each page scrolls the time view one large step. When the position fails to
-                // advance, this was the last page: paging stops, the view captured at the start of
-                // this call is restored, and the page text is cleared.
+                // advance, this was the last page: paging stops, the view captured on the first
+                // page is restored, and the page text is cleared.
                 double previousPosition = this.cycleTimeGraph.ChartAreas["Default"].AxisY.ScaleView.Position;
                 this.cycleTimeGraph.ChartAreas["Default"].AxisY.ScaleView.Scroll(ScrollType.LargeIncrement);
                 if (previousPosition >= this.cycleTimeGraph.ChartAreas["Default"].AxisY.ScaleView.Position)
                 {
                     e.HasMorePages = false;
+                    printViewCaptured = false;
                     this.cycleTimeGraph.ChartAreas["Default"].AxisY.ScaleView.Position = previousScalePosition;
                     this.cycleTimeGraph.ChartAreas["Default"].AxisY.ScaleView.Size = previousScaleValue;
                     this.cycleTimeGraph.Text = "";
@@ -2487,6 +2492,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
             }
             catch (Exception ex)
             {
+                printViewCaptured = false;
                 PaintAddin.ErrorLog(ex);
             }
         }
@@ -2573,12 +2579,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         }
 
         /// <summary>
-        /// Any key press that reaches the list opens the delete confirmation for the current
-        /// selection.
+        /// A Backspace key press that reaches the list opens the delete confirmation for the
+        /// current selection.
         /// </summary>
         private void reportsCollectionListBox1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            DeleteReport();
+            if (e.KeyChar == (char)Keys.Back)
+                DeleteReport();
         }
 
         /// <summary>
