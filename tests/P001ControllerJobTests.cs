@@ -87,6 +87,8 @@ public class P001ControllerJobTests : System.IDisposable
         vc.Rapid.GetTask("T_ROB1").LoadModuleFromFile(file, DRAVEVIO.Robotics.Controllers.RapidDomain.RapidLoadMode.Replace);
         // A report is made at the pause while the job queue is open.
         Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_JobQueue_ID);
+        // A second controller in the station whose system is not started.
+        station.Irc5Controllers.Add(new RsIrc5Controller { Name = "Stopped", SystemState = SystemState.Stopped });
         Simulator.Start();
         // The controller ends a job: JobComplete, then the cycle's report.
         vc.IOSystem.GetSignal("JobComplete").Value = 1;

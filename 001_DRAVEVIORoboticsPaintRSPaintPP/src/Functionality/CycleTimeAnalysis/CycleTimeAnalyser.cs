@@ -99,6 +99,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         // Dictionary of controller system id and queue name
         Hashtable controllerMappings = new Hashtable();
 
+        // Slot key to the RapidData object whose ValueChanged event was subscribed
+        Hashtable htRapidData = new Hashtable();
+
         /// <summary>
         /// The window must exist before Initialize(true) runs, because the LastCycReport handlers
         /// marshal back onto this form.
@@ -138,14 +141,21 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         /// <summary>
         /// With true, this clears earlier reports, subscribes each controller slot and sets its
         /// clock signal to 1. With false, it unsubscribes, sets the signal to 0 and removes the
-        /// slot keys. Both passes rebuild the data recorder sink and rescan virtual controllers
-        /// first.
+        /// slot keys. The start pass rebuilds the data recorder sink and the stop pass removes it;
+        /// both rescan virtual controllers first.
         /// </summary>
         private void Initialize(bool value)
         {
-            // The "JobComplete" sink is rebuilt first, so job-complete flags keep flowing to this
-            // form no matter which pass runs.
-            InitializeDataRecorderSignal();
+            // The "JobComplete" sink is rebuilt when watching starts, so job-complete flags flow
+            // to this form, and it is removed when watching stops.
+            if (value)
+            {
+                InitializeDataRecorderSignal();
+            }
+            else if (Simulator.DataRecorder.Sinks.Contains("JobCompleteSink"))
+            {
+                Simulator.DataRecorder.Sinks.Remove(Simulator.DataRecorder.Sinks["JobCompleteSink"]);
+            }
 
             RsIrc5ControllerCollection irc5controllers = station.Irc5Controllers;
             // Earlier results are cleared only when watching starts. The stop pass keeps them so
@@ -185,7 +195,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                 task1 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected1);
                                 // Controllers whose RobotWare major version is 6 are skipped. They
                                 // get no flag mapping, no subscription and no clock signal.
-                                if (ControllerSelected1.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected1 == null || ControllerSelected1.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }                                
@@ -211,6 +221,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                         // is added just below. A change that arrives between the
                                         // two is ignored.
                                         rapidDataLastCycReport1.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport1_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged1"] = rapidDataLastCycReport1;
                                         // Sets "doStartVClock" on the controller to 1.
                                         DoStartVClock(ControllerSelected1, true);
                                         // The Contains check keeps a second start pass from
@@ -225,7 +236,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                         // This removes the earlier handler even though it is a new
                                         // delegate instance. C# delegate equality compares target
                                         // and method.
-                                        rapidDataLastCycReport1.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport1_ValueChanged);
+                                        RapidData subscribedData1 = htRapidData["task_ProgramPointerChanged1"] as RapidData ?? rapidDataLastCycReport1;
+                                        subscribedData1.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport1_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged1");
                                         DoStartVClock(ControllerSelected1, false);
                                         // With the key removed, any handler call still in flight
                                         // for this slot does nothing.
@@ -243,7 +256,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             {
                                 Controller ControllerSelected2 = null;
                                 task2 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected2);
-                                if (ControllerSelected2.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected2 == null || ControllerSelected2.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }                                
@@ -258,6 +271,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     {
                                         new RapidReportReader(ControllerSelected2);
                                         rapidDataLastCycReport2.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport2_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged2"] = rapidDataLastCycReport2;
                                         DoStartVClock(ControllerSelected2, true);
                                         if (!htHanders.Contains("task_ProgramPointerChanged2"))
                                         {
@@ -266,7 +280,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                     else
                                     {
-                                        rapidDataLastCycReport2.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport2_ValueChanged);
+                                        RapidData subscribedData2 = htRapidData["task_ProgramPointerChanged2"] as RapidData ?? rapidDataLastCycReport2;
+                                        subscribedData2.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport2_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged2");
                                         DoStartVClock(ControllerSelected2, false);
                                         if (htHanders.Contains("task_ProgramPointerChanged2"))
                                         {
@@ -282,7 +298,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             {
                                 Controller ControllerSelected3 = null;
                                 task3 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected3);
-                                if (ControllerSelected3.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected3 == null || ControllerSelected3.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }                                
@@ -297,6 +313,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     {
                                         new RapidReportReader(ControllerSelected3);
                                         rapidDataLastCycReport3.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport3_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged3"] = rapidDataLastCycReport3;
                                         DoStartVClock(ControllerSelected3, true);
                                         if (!htHanders.Contains("task_ProgramPointerChanged3"))
                                         {
@@ -305,7 +322,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                     else
                                     {
-                                        rapidDataLastCycReport3.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport3_ValueChanged);
+                                        RapidData subscribedData3 = htRapidData["task_ProgramPointerChanged3"] as RapidData ?? rapidDataLastCycReport3;
+                                        subscribedData3.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport3_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged3");
                                         DoStartVClock(ControllerSelected3, false);
                                         if (htHanders.Contains("task_ProgramPointerChanged3"))
                                         {
@@ -320,7 +339,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             {
                                 Controller ControllerSelected4 = null;
                                 task4 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected4);
-                                if (ControllerSelected4.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected4 == null || ControllerSelected4.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }
@@ -335,6 +354,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     {
                                         new RapidReportReader(ControllerSelected4);
                                         rapidDataLastCycReport4.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport4_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged4"] = rapidDataLastCycReport4;
                                         DoStartVClock(ControllerSelected4, true);
                                         if (!htHanders.Contains("task_ProgramPointerChanged4"))
                                         {
@@ -343,7 +363,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                     else
                                     {
-                                        rapidDataLastCycReport4.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport4_ValueChanged);
+                                        RapidData subscribedData4 = htRapidData["task_ProgramPointerChanged4"] as RapidData ?? rapidDataLastCycReport4;
+                                        subscribedData4.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport4_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged4");
                                         DoStartVClock(ControllerSelected4, false);
                                         if (htHanders.Contains("task_ProgramPointerChanged4"))
                                         {
@@ -358,7 +380,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             {
                                 Controller ControllerSelected5 = null;
                                 task5 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected5);
-                                if (ControllerSelected5.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected5 == null || ControllerSelected5.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }
@@ -373,6 +395,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     {
                                         new RapidReportReader(ControllerSelected5);
                                         rapidDataLastCycReport5.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport5_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged5"] = rapidDataLastCycReport5;
                                         DoStartVClock(ControllerSelected5, true);
                                         if (!htHanders.Contains("task_ProgramPointerChanged5"))
                                         {
@@ -381,7 +404,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                     else
                                     {
-                                        rapidDataLastCycReport5.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport5_ValueChanged);
+                                        RapidData subscribedData5 = htRapidData["task_ProgramPointerChanged5"] as RapidData ?? rapidDataLastCycReport5;
+                                        subscribedData5.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport5_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged5");
                                         DoStartVClock(ControllerSelected5, false);
                                         if (htHanders.Contains("task_ProgramPointerChanged5"))
                                         {
@@ -396,7 +421,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             {
                                 Controller ControllerSelected6 = null;
                                 task6 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected6);
-                                if (ControllerSelected6.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected6 == null || ControllerSelected6.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }
@@ -411,6 +436,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     {
                                         new RapidReportReader(ControllerSelected6);
                                         rapidDataLastCycReport6.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport6_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged6"] = rapidDataLastCycReport6;
                                         DoStartVClock(ControllerSelected6, true);
                                         if (!htHanders.Contains("task_ProgramPointerChanged6"))
                                         {
@@ -419,7 +445,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                     else
                                     {
-                                        rapidDataLastCycReport6.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport6_ValueChanged);
+                                        RapidData subscribedData6 = htRapidData["task_ProgramPointerChanged6"] as RapidData ?? rapidDataLastCycReport6;
+                                        subscribedData6.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport6_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged6");
                                         DoStartVClock(ControllerSelected6, false);
                                         if (htHanders.Contains("task_ProgramPointerChanged6"))
                                         {
@@ -434,7 +462,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             {
                                 Controller ControllerSelected7 = null;
                                 task7 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected7);
-                                if (ControllerSelected7.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected7 == null || ControllerSelected7.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }
@@ -449,6 +477,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     {
                                         new RapidReportReader(ControllerSelected7);
                                         rapidDataLastCycReport7.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport7_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged7"] = rapidDataLastCycReport7;
                                         DoStartVClock(ControllerSelected7, true);
                                         if (!htHanders.Contains("task_ProgramPointerChanged7"))
                                         {
@@ -457,7 +486,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                     else
                                     {
-                                        rapidDataLastCycReport7.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport7_ValueChanged);
+                                        RapidData subscribedData7 = htRapidData["task_ProgramPointerChanged7"] as RapidData ?? rapidDataLastCycReport7;
+                                        subscribedData7.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport7_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged7");
                                         DoStartVClock(ControllerSelected7, false);
                                         if (htHanders.Contains("task_ProgramPointerChanged7"))
                                         {
@@ -472,7 +503,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                             {                             
                                 Controller ControllerSelected8 = null;
                                 task8 = GetRapidTask(controllerInfos, arrOfController[i].SystemId, out ControllerSelected8);
-                                if (ControllerSelected8.RobotWareVersion.Major.ToString().Equals("6"))
+                                if (ControllerSelected8 == null || ControllerSelected8.RobotWareVersion.Major.ToString().Equals("6"))
                                 {
                                     continue;
                                 }
@@ -487,6 +518,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     {
                                         new RapidReportReader(ControllerSelected8);
                                         rapidDataLastCycReport8.ValueChanged += new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport8_ValueChanged);
+                                        htRapidData["task_ProgramPointerChanged8"] = rapidDataLastCycReport8;
                                         DoStartVClock(ControllerSelected8, true);
                                         if (!htHanders.Contains("task_ProgramPointerChanged8"))
                                         {
@@ -495,7 +527,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                                     }
                                     else
                                     {
-                                        rapidDataLastCycReport8.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport8_ValueChanged);
+                                        RapidData subscribedData8 = htRapidData["task_ProgramPointerChanged8"] as RapidData ?? rapidDataLastCycReport8;
+                                        subscribedData8.ValueChanged -= new EventHandler<DataValueChangedEventArgs>(rapidDataLastCycReport8_ValueChanged);
+                                        htRapidData.Remove("task_ProgramPointerChanged8");
                                         DoStartVClock(ControllerSelected8, false);
                                         if (htHanders.Contains("task_ProgramPointerChanged8"))
                                         {
