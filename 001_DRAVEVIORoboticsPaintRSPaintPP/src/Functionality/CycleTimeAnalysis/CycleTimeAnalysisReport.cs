@@ -72,9 +72,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
             {
                 mfctObj.OnModifyAskSave(sender, e);
             }
-            // Runs on every close attempt after the save prompt, whatever the prompt did with the
-            // event.
-            CycleTimeStationReport._unsavedReport = null;
+            // Runs after the save prompt, unless the prompt cancelled the close.
+            if (!e.Cancel)
+            {
+                CycleTimeStationReport._unsavedReport = null;
+            }
 
         }
     }
