@@ -15,15 +15,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
     {
         //Declarations
         private Bitmap bitmap;
+        private bool menuItemsAdded;
 
         protected override void InitLayout()
         {
             base.InitLayout();
             PaintControl(); 
-            // InitLayout runs each time the control is added to a container, and each run appends
-            // these two entries to the menu.
-            contextMenuStrip.Items.Add("Print");
-            contextMenuStrip.Items.Add("Print Preview");
+            // InitLayout runs each time the control is added to a container; the two entries
+            // are appended to the menu on the first run only.
+            if (!menuItemsAdded)
+            {
+                contextMenuStrip.Items.Add("Print");
+                contextMenuStrip.Items.Add("Print Preview");
+                menuItemsAdded = true;
+            }
         }
         
         public bool Position()
@@ -44,6 +49,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
         private void PaintControl()
         {
             //Creating bitmap graphic with this.Height
+            Bitmap previousBitmap = bitmap;
             bitmap = new Bitmap(20, this.Height);
             Graphics g = Graphics.FromImage(bitmap);
             g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
@@ -52,14 +58,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
             // (12,10): a downward triangle 10 pixels wide near the right edge.
             System.Drawing.Point[] p = { new System.Drawing.Point(bitmap.Width - 3, (bitmap.Height / 2) - 5), new System.Drawing.Point(bitmap.Width - 13, (bitmap.Height / 2) - 5), new System.Drawing.Point(bitmap.Width - 8, bitmap.Height / 2) };
             //Drawing Triangle design for Button
-            g.FillPolygon(new SolidBrush(System.Drawing.Color.Black), p);
+            using (SolidBrush brush = new SolidBrush(System.Drawing.Color.Black)) g.FillPolygon(brush, p);
             // The separator runs down the bitmap's left column, from a tenth of the height to half
             // of it; for height 21 that is y = 2 to y = 11.
-            g.DrawLine(new Pen((System.Drawing.Color.Silver)), new System.Drawing.Point(0, bitmap.Height / 10), new System.Drawing.Point(0, bitmap.Height - (bitmap.Height / 2)));
+            using (Pen pen = new Pen((System.Drawing.Color.Silver))) g.DrawLine(pen, new System.Drawing.Point(0, bitmap.Height / 10), new System.Drawing.Point(0, bitmap.Height - (bitmap.Height / 2)));
+            g.Dispose();
             //settings for button image
             this.ImageAlign = ContentAlignment.MiddleRight;
             this.TextImageRelation = TextImageRelation.TextBeforeImage;
             this.Image = bitmap;
+            if (previousBitmap != null)
+                previousBitmap.Dispose();
         }
 
         private void InitializeComponent()
