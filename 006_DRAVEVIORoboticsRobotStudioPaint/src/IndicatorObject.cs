@@ -241,7 +241,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             Indicator._showCrossHair = false;
             Indicator.CreateSideTool();
             // The path line is stored in the crosshair slot, so ShowCrossHair shows or hides it.
-            Indicator.BrushEvents(startpt, endpt, Color.Aquamarine);
+            Indicator.BrushEvents(startpt, endpt, color);
 
             return Indicator;
         }
@@ -478,7 +478,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                 new EventHandler(Indicator._graphicControl_Disposed);
 
             // Setup
-            Indicator._objectType = IndicatorObjectType.ArrowAlongZ;
+            Indicator._objectType = IndicatorObjectType.None;
             Indicator._objectPosition = position;
             Indicator._objectColor = Color.Gold;
             Indicator.CreateText(text);
@@ -517,9 +517,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             // Setup
             Indicator._objectType = IndicatorObjectType.RefFrame;
             Indicator._objectPosition = position;
-            // The size goes to the radius field, so the frame is drawn with the size field still
-            // zero.
-            Indicator._objectRadius = objSize;
+            Indicator._objectSize = objSize;
             Indicator._objectColor = Color.Blue;
             Indicator._showCrossHair = false;
             Indicator.CreateRefFrame();
@@ -763,6 +761,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                             CreateCircle();
                             break;
                         case IndicatorObjectType.SquareFace:
+                            if (_tempGraphicObjs.Length > 0 && _tempGraphicObjs[0] != null && ReferenceEquals(_tempGraphicObjs[0].Tag, this))
+                                break;
                             CreateSquareFace();
                             break;
                         case IndicatorObjectType.RefFrame:
@@ -953,7 +953,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                                     ref matrices[0], ref matrices[1], ref matrices[2]);
 
             _tempGraphicObjs[0] = _graphicControl.TemporaryGraphics.DrawCylinder(
-                                        matrices[0], _objectSize / 4.0, 10.0,
+                                        matrices[0], _objectSize / 4.0, _objectSize / 8.0,
                                         _objectColor);
 
             _tempGraphicObjs[1] = _graphicControl.TemporaryGraphics.DrawCylinder(
@@ -1561,6 +1561,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                 }
 
                 _tempGraphicCrossHair = null;
+                if (_graphicControl != null)
+                    _graphicControl.Disposed -= new EventHandler(_graphicControl_Disposed);
 
                 // The flag makes further Dispose calls do nothing.
                 _disposed = true;

@@ -250,7 +250,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
 
         /// <summary>
         /// Creates a marker whose visible content is one thick line from startpt to endpt. The
-        /// color argument is not used; the line is drawn in Aquamarine.
+        /// line is drawn in the given color.
         /// </summary>
         public static IndicatorObject CreateEventPathColor(
             Vector3 startpt, Vector3 endpt, Color color)
@@ -269,7 +269,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
             // only the line, stored in the crosshair array and hidden until ShowCrossHair is set
             // to true.
             io.CreateSideTool();
-            io.BrushEvents(startpt, endpt, Color.Aquamarine);
+            io.BrushEvents(startpt, endpt, color);
             return io;
         }
 
@@ -491,8 +491,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
             io._graphicControl = GetGraphicControl();
             io._graphicControl.Disposed += new EventHandler(io._graphicControl_Disposed);
 
-            // The type is ArrowAlongZ, so an ObjectSize change replaces the label with an arrow.
-            io._objectType = IndicatorObjectType.ArrowAlongZ;
+            // The type is None, so an ObjectSize change leaves the label as it is.
+            io._objectType = IndicatorObjectType.None;
             io._objectPosition = position;
             io._objectColor = Color.Gold;
 
@@ -524,7 +524,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
 
             io._objectType = IndicatorObjectType.RefFrame;
             io._objectPosition = position;
-            io._objectRadius = objSize;
+            io._objectSize = objSize;
             io._objectColor = Color.Blue;
             io._showCrossHair = false;
 
@@ -724,9 +724,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
                         case IndicatorObjectType.Circle:
                             CreateCircle();
                             break;
-                        // All SquareFace markers, including event boxes made by the event
-                        // factories, are redrawn here as the translucent plane.
+                        // Plane markers are redrawn here as the translucent plane. Tagged event
+                        // boxes made by the event factories have a fixed size and are kept.
                         case IndicatorObjectType.SquareFace:
+                            if (_tempGraphicObjs.Length > 0 && _tempGraphicObjs[0] != null && ReferenceEquals(_tempGraphicObjs[0].Tag, this))
+                                break;
                             CreateSquareFace();
                             break;
                         case IndicatorObjectType.RefFrame:
@@ -903,7 +905,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
 
         /// <summary>
         /// Same layout as the normal tool, but the end piece is a cylinder of radius objSize/4 and
-        /// a fixed length of 10 that does not scale with objSize. The poses come from
+        /// length objSize/8, the height of the cone it replaces. The poses come from
         /// CalcFaceToolPositions, which matches CalcNormalToolPositions.
         /// </summary>
         private void CreateFaceTool()
@@ -921,7 +923,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
                 ref objectPoses[2]
             );
             _tempGraphicObjs[0] = _graphicControl.TemporaryGraphics.DrawCylinder(objectPoses[0],
-                _objectSize / 4, 10, _objectColor);
+                _objectSize / 4, _objectSize / 8, _objectColor);
             _tempGraphicObjs[1] = _graphicControl.TemporaryGraphics.DrawCylinder(objectPoses[1],
                 _objectSize / 16, _objectSize - _objectSize / 4, _objectColor);
             _tempGraphicObjs[2] = _graphicControl.TemporaryGraphics.DrawBox(
@@ -1563,6 +1565,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
                     }
                 }
                 _tempGraphicCrossHair = null;
+                if (_graphicControl != null)
+                    _graphicControl.Disposed -= new EventHandler(_graphicControl_Disposed);
                 _disposed = true;
             }
         }
