@@ -52,6 +52,15 @@ public class P001ControllerJobTests : System.IDisposable
     }
 
     [Fact]
+    public void TheJobQueueOpensWithNoPaintSystemToList()
+    {
+        Open();
+        PpBrowser.jobQueue = null;
+        Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_JobQueue_ID);
+        Assert.Empty(Field<ComboBox>(PpBrowser.jobQueue, "cmbSystem").Items);
+    }
+
+    [Fact]
     public void TeachPositionTakesTheJoggedToolPoseAsTheHomePosition()
     {
         var station = OpenPaintSystem();

@@ -143,7 +143,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
         private void InitialzeEdit(LgTask task)
         {                           
             UpdateSystemInfo();
-            CurrentController = cmbSystem.SelectedItem.ToString();
+            CurrentController = cmbSystem.SelectedItem != null ? cmbSystem.SelectedItem.ToString() : string.Empty;
             // Caption only. The button's Tag, which btnHome_Click tests, is set later by
             // CheckInhibitSignalState or ChangeState when a doQueuePause value of 0 or 1 is seen.
             btnHome.Text = "Inhibit";                      
@@ -388,6 +388,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
             // for a disconnected controller, so both states are recomputed each second.
             btnAppend.Enabled = true;
             btnHome.Enabled = true;
+            allControllerJobsToolStripMenuItem.Enabled = true;
+            allToolStripMenuItem.Enabled = true;
             // The grid is rebuilt from scratch, which drops the selection; UpdateUIDataGrid
             // restores it below.
             dgvAppendedJobs.Rows.Clear();
@@ -1027,7 +1029,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
 
                 if (juiClient != null && juiClient.Connected == true)
                 {                    
-                    juiClient.ExecuteCommand(modifyCmd);
+                    if (materialIndex != "" && (programIndex != "" || jqEdit.ProgramName == "" || jqEdit.ProgramName == "No Program"))
+                    {
+                        juiClient.ExecuteCommand(modifyCmd);
+                    }
+                    else
+                    {
+                        PaintAddin.OutputLog(LogMessageSeverity.Warning, jqEdit.ProgramName + " / " + jqEdit.MaterialName + " is not defined in the map file");
+                    }
                     // The grid is not changed here; it shows whatever the next tick reads.
                     juiClient.Disconnect();
                 }
@@ -1564,7 +1573,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
         private void CurrentControllerToolStripMenuItem_Click(object sender, EventArgs e)
         {
             //get the current controller at the current instance
-            CurrentController = cmbSystem.SelectedItem.ToString();
+            CurrentController = cmbSystem.SelectedItem != null ? cmbSystem.SelectedItem.ToString() : string.Empty;
             // CurrentController is refreshed first because AppendToCurrentController reads it.
             AppendToCurrentController();
         }
@@ -1619,10 +1628,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                             //if the quantity is not 0, jobs are appened to queue
                             if (jqAppendDialog.Quantity != "0")
                             {
-                                if (jqAppendDialog.ProgramName == "" || jqAppendDialog.ProgramName == "No Program")
+                                if (materialIndex == "")
+                                {
+                                    PaintAddin.OutputLog(LogMessageSeverity.Warning, jqAppendDialog.MaterialName + " is not defined in the material.map file");
+                                    juiClient.Disconnect();
+                                }
+                                else if (jqAppendDialog.ProgramName == "" || jqAppendDialog.ProgramName == "No Program")
                                 {
                                     string appendNullProgram = appendCmdId + " " + guiClientID + " " + randomNumber + " " + "0" + " " + materialIndex + " " + jqAppendDialog.Options + " " + "1" + " " + "1" + " " + jqAppendDialog.Quantity;
                                     juiClient.SendCommand(appendNullProgram);
+                                    juiClient.Disconnect();
+                                }
+                                else if (programIndex == "")
+                                {
+                                    PaintAddin.OutputLog(LogMessageSeverity.Warning, jqAppendDialog.ProgramName + " is not defined in the program.map file");
                                     juiClient.Disconnect();
                                 }
                                 else
@@ -1631,6 +1650,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                                     juiClient.SendCommand(appendQueryToControllerCmd);
                                     juiClient.Disconnect();
                                 }
+                            }
+                            else
+                            {
+                                juiClient.Disconnect();
                             }
                         }
                     }
