@@ -92,6 +92,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
         {
             // The list is replaced on every call. It acts as a filter when subscribing and
             // unsubscribing: a controller not in it never gets handlers.
+            List<string> previousList = controllerList;
             controllerList = list;
             // An empty name means no controller has been chosen yet, so this is the first call.
             if (selectedController != string.Empty)
@@ -103,7 +104,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                     //
                     // Unintialize the current controller event
                     //
+                    controllerList = previousList;
                     UnitializeRapidEvents();
+                    controllerList = list;
                     //
                     // Switch to new one
                     //
@@ -151,8 +154,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
 
                     // Handlers are removed only when the selected controller is in controllerList
                     // and all five RapidData references were set by an earlier subscribe.
-                    // InitializeEdit assigns the new list before calling this, so the check runs
-                    // against the new list.
+                    // InitializeEdit restores the previous list before calling this, so the check
+                    // runs against the list the handlers were attached under.
                     if (controllerList.Contains(tempControllerInfo.ShortName)
                         && selectedController == tempControllerInfo.ShortName
                         && currentProgramIndex != null
