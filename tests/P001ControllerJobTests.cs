@@ -81,6 +81,11 @@ public class P001ControllerJobTests : System.IDisposable
         // The robot jumped there, and the controller taught Home where its robot is.
         var taught = (DRAVEVIO.Robotics.Controllers.RapidDomain.RobTarget)rapid.GetModule("sysdata").GetRapidData("pHomePos").Value;
         Assert.Equal(new[] { 800.0, 100, 1200 }, new[] { taught.Trans.X, taught.Trans.Y, taught.Trans.Z }.Select(v => System.Math.Round(v, 6)));
+        // Opened later in another station, the editor makes that station's positions too.
+        PaintAddin.CloseProcessPac();
+        var other = OpenPaintSystem().ActiveTask;
+        Run(TabPaintingDef.Rbn_SystemGroup_ID, TabPaintingDef.Rbn_System_PosTeach_ID);
+        Assert.Contains(other.Targets, t => t.Name == "pHomePos");
     }
 
     [Fact]

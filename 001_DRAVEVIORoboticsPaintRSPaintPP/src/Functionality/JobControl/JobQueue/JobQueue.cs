@@ -1029,16 +1029,22 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
 
                 if (juiClient != null && juiClient.Connected == true)
                 {                    
-                    if (materialIndex != "" && (programIndex != "" || jqEdit.ProgramName == "" || jqEdit.ProgramName == "No Program"))
+                    try
                     {
-                        juiClient.ExecuteCommand(modifyCmd);
+                        if (materialIndex != "" && (programIndex != "" || jqEdit.ProgramName == "" || jqEdit.ProgramName == "No Program"))
+                        {
+                            juiClient.ExecuteCommand(modifyCmd);
+                        }
+                        else
+                        {
+                            PaintAddin.OutputLog(LogMessageSeverity.Warning, jqEdit.ProgramName + " / " + jqEdit.MaterialName + " is not defined in the map file");
+                        }
                     }
-                    else
+                    finally
                     {
-                        PaintAddin.OutputLog(LogMessageSeverity.Warning, jqEdit.ProgramName + " / " + jqEdit.MaterialName + " is not defined in the map file");
+                        // The grid is not changed here; it shows whatever the next tick reads.
+                        juiClient.Disconnect();
                     }
-                    // The grid is not changed here; it shows whatever the next tick reads.
-                    juiClient.Disconnect();
                 }
             }
         }
@@ -1098,8 +1104,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                                     if (juiClient != null && juiClient.Connected == true)
                                     {
                                         //Send to GUIClient
-                                        juiClient.ExecuteCommand(clearCmd);
-                                        juiClient.Disconnect();
+                                        try
+                                        {
+                                            juiClient.ExecuteCommand(clearCmd);
+                                        }
+                                        finally
+                                        {
+                                            juiClient.Disconnect();
+                                        }
                                     }
                                 }
                             }
@@ -1118,8 +1130,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                             if (juiClient != null && juiClient.Connected == true)
                             {
                                 //Send to GUIClient
-                                juiClient.ExecuteCommand(clearCmd);
-                                juiClient.Disconnect();
+                                try
+                                {
+                                    juiClient.ExecuteCommand(clearCmd);
+                                }
+                                finally
+                                {
+                                    juiClient.Disconnect();
+                                }
                             }
                         }
                         break;
@@ -1194,8 +1212,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                                 string startCmd = startCmdId + " " + guiClientID + " " + randomNumber;
                                 if (juiClient != null && juiClient.Connected == true)
                                 {
-                                    juiClient.ExecuteCommand(startCmd);
-                                    juiClient.Disconnect();
+                                    try
+                                    {
+                                        juiClient.ExecuteCommand(startCmd);
+                                    }
+                                    finally
+                                    {
+                                        juiClient.Disconnect();
+                                    }
                                 }
                             }
                             else
@@ -1267,8 +1291,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                         string enableMc0Cmd = "404" + " " + guiClientID + " " + randomNumber + " " + enableMc0;
                         if (juiClient != null && juiClient.Connected == true)
                         {
-                            juiClient.ExecuteCommand(enableMc0Cmd);
-                            juiClient.Disconnect();
+                            try
+                            {
+                                juiClient.ExecuteCommand(enableMc0Cmd);
+                            }
+                            finally
+                            {
+                                juiClient.Disconnect();
+                            }
                         }
                     }
                 }
@@ -1396,8 +1426,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                         if (juiClient != null && juiClient.Connected == true)
                         {
                             //Send to GUIClient
-                            juiClient.ExecuteCommand(deleteCmd);
-                            juiClient.Disconnect();
+                            try
+                            {
+                                juiClient.ExecuteCommand(deleteCmd);
+                            }
+                            finally
+                            {
+                                juiClient.Disconnect();
+                            }
                         }
                     }
                 }
@@ -1434,8 +1470,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                     if (juiClient != null && juiClient.Connected == true)
                     {
                         //Send to GUIClient
-                        juiClient.ExecuteCommand(clearCmd);
-                        juiClient.Disconnect();
+                        try
+                        {
+                            juiClient.ExecuteCommand(clearCmd);
+                        }
+                        finally
+                        {
+                            juiClient.Disconnect();
+                        }
                     }
                 }
             }

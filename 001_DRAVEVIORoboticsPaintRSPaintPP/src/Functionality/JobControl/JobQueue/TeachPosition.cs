@@ -66,7 +66,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
         private static DRAVEVIO.Robotics.RobotStudio.Stations.RsRobTarget pUserPosRobTarget = null;
         /// <summary>
         /// Static mirror of the task attribute TargetsExists. When the active task has no such
-        /// attribute, the value left by an earlier panel is kept; true sends PosTeachInitialize
+        /// attribute, it is reset to false; true sends PosTeachInitialize
         /// down the refresh path instead of the create path.
         /// </summary>
         private static bool _isTargetsExists = false;
@@ -87,6 +87,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
         /// joint handler.
         /// </summary>
         private Station station;
+        /// <summary>
+        /// Task whose mechanism the joint handler was subscribed to; Dispose unsubscribes from it.
+        /// </summary>
+        private RsTask jointEventTask;
         /// <summary>
         /// Holds the Update button's state while cbViewRobotAtTarget moves the robot, so the jump's
         /// own joint changes do not leave Update enabled.
@@ -174,6 +178,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
             try
             {
                 station = Project.ActiveProject as Station;
+                jointEventTask = station.ActiveTask;
+                _isTargetsExists = false;
                 // The attribute on the active task records that the four targets were already
                 // created for this task, so reopening the panel refreshes them instead of adding
                 // duplicates.
@@ -220,8 +226,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 // Removing before adding leaves a single subscription on this panel if setup runs
                 // twice. The handler copies the jogged tool0 pose into the boxes and enables
                 // Update.
-                station.ActiveTask.Mechanism.JointValuesChanged -= new System.EventHandler(Mechanism_JointValuesChanged);
-                station.ActiveTask.Mechanism.JointValuesChanged += new System.EventHandler(this.Mechanism_JointValuesChanged);
+                jointEventTask.Mechanism.JointValuesChanged -= new System.EventHandler(Mechanism_JointValuesChanged);
+                jointEventTask.Mechanism.JointValuesChanged += new System.EventHandler(this.Mechanism_JointValuesChanged);
             }
             catch (Exception ex)
             {
@@ -479,8 +485,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 }
                 istargetCreated = true;
             }
-            catch (Exception)
-            {//Ignoring exception here
+            catch (Exception ex)
+            {
+                PaintAddin.OutputLog(LogMessageSeverity.Error, "TeachPosition:CreateRsTargetsWithRapidInfo", ex.Message);
             }
             return istargetCreated;
         }
@@ -656,7 +663,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 // Collects which of the four names are present, then recreates each missing one
                 // from controller values; declarations that are present are left untouched.
                 targets = station.ActiveTask.FindDataDeclarationsByType(typeof(RsRobTarget));
-                System.Collections.ArrayList listTarget = new System.Collections.ArrayList();
+                System.Collections.ArrayList listTarget = System.Collections.ArrayList.Synchronized(new System.Collections.ArrayList());
                 Parallel.ForEach(targets, (target) =>
                 {
                     if (target !=null)
@@ -703,8 +710,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                     CreateRsTargetsWithRapidInfo(ref pUserPosRobTarget, GetPositionsFromRapid("pUserPos"));
                 }
             }
-            catch
-            {//ignoring exception here
+            catch (Exception ex)
+            {
+                PaintAddin.OutputLog(LogMessageSeverity.Error, "TeachPosition:TargetsExists", ex.Message);
             }
         }
         /// <summary>
@@ -1184,8 +1192,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 {
                     // Sent only when a connection was made; the client is disconnected right
                     // after, so the next command reconnects.
-                    client.ExecuteCommand(position);
-                    client.Disconnect();
+                    try
+                    {
+                        client.ExecuteCommand(position);
+                    }
+                    finally
+                    {
+                        client.Disconnect();
+                    }
                 }
             }
             catch (Exception ex)
@@ -1206,8 +1220,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 string position = getMaster + " " + guiClientID + " " + randomNumber;
                 if (client != null && client.Connected)
                 {
-                    client.ExecuteCommand(position);
-                    client.Disconnect();
+                    try
+                    {
+                        client.ExecuteCommand(position);
+                    }
+                    finally
+                    {
+                        client.Disconnect();
+                    }
                 }
             }
             catch (Exception ex)
@@ -1228,8 +1248,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 string position = releaseMaster + " " + guiClientID + " " + randomNumber;
                 if (client != null && client.Connected)
                 {
-                    client.ExecuteCommand(position);
-                    client.Disconnect();
+                    try
+                    {
+                        client.ExecuteCommand(position);
+                    }
+                    finally
+                    {
+                        client.Disconnect();
+                    }
                 }
             }
             catch (Exception ex)
@@ -1251,8 +1277,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 string SavePosition = startPosTeach + " " + guiClientID + " " + randomNumber + " " + position;
                 if (client != null && client.Connected)
                 {
-                    client.ExecuteCommand(SavePosition);
-                    client.Disconnect();
+                    try
+                    {
+                        client.ExecuteCommand(SavePosition);
+                    }
+                    finally
+                    {
+                        client.Disconnect();
+                    }
                 }
             }
             catch (Exception ex)
@@ -1486,7 +1518,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
             }
             // Unsubscribes the joint handler so the mechanism no longer calls into the disposed
             // panel; the new delegate compares equal to the one added in PosTeachInitialize.
-            station.ActiveTask.Mechanism.JointValuesChanged -= new System.EventHandler(Mechanism_JointValuesChanged);
+            jointEventTask.Mechanism.JointValuesChanged -= new System.EventHandler(Mechanism_JointValuesChanged);
             base.Dispose(disposing);
         }
 

@@ -720,8 +720,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                         // logged failure; either way no command is sent.
                         if (null != vcbsCommand && vcbsCommand.Connected)
                         {
-                            vcbsCommand.ExecuteCommand(cmd);
-                            vcbsCommand.Disconnect();
+                            try
+                            {
+                                vcbsCommand.ExecuteCommand(cmd);
+                            }
+                            finally
+                            {
+                                vcbsCommand.Disconnect();
+                            }
                         }
                     }
                 }
