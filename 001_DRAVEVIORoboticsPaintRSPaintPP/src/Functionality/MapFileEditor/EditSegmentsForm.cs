@@ -38,8 +38,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditSegmentsForm));
             // Uses the same resource key that InitializeComponent loads, so the greyed icon
             // matches the one the button was given.
-            Bitmap test = new Bitmap((Image)resources.GetObject("btnAdd.BackgroundImage"));
-            btnAdd.BackgroundImage = ConvertToGrayScale(test);
+            using (Bitmap test = new Bitmap((Image)resources.GetObject("btnAdd.BackgroundImage")))
+            {
+                btnAdd.BackgroundImage = ConvertToGrayScale(test);
+            }
         }
 
         private void lvAliasList_SelectedIndexChanged(object sender, EventArgs e)
@@ -322,32 +324,34 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
             try
             {
                 //get a graphics object from the new image
-                Graphics g = Graphics.FromImage(gray);
+                using (Graphics g = Graphics.FromImage(gray))
+                {
+                    //create the grayscale ColorMatrix
+                    ColorMatrix colorMatrix = new ColorMatrix(
+                       new float[][]
+                        {
+                            new float[] {.3f, .3f, .3f, 0, 0},
+                            new float[] {.59f, .59f, .59f, 0, 0},
+                            new float[] {.11f, .11f, .11f, 0, 0},
+                            new float[] {0, 0, 0, 1, 0},
+                            new float[] {0, 0, 0, 0, 1}
+                        });
 
-                //create the grayscale ColorMatrix
-                ColorMatrix colorMatrix = new ColorMatrix(
-                   new float[][]
+                    //create some image attributes
+                    using (ImageAttributes attributes = new ImageAttributes())
                     {
-                        new float[] {.3f, .3f, .3f, 0, 0},
-                        new float[] {.59f, .59f, .59f, 0, 0},
-                        new float[] {.11f, .11f, .11f, 0, 0},
-                        new float[] {0, 0, 0, 1, 0},
-                        new float[] {0, 0, 0, 0, 1}
-                    });
+                        //set the color matrix attribute
+                        attributes.SetColorMatrix(colorMatrix);
 
-                //create some image attributes
-                ImageAttributes attributes = new ImageAttributes();
+                        //draw the original image on the new image
+                        //using the grayscale color matrix
+                        g.DrawImage(original, new Rectangle(0, 0, original.Width, original.Height),
+                           0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
+                    }
 
-                //set the color matrix attribute
-                attributes.SetColorMatrix(colorMatrix);
-
-                //draw the original image on the new image
-                //using the grayscale color matrix
-                g.DrawImage(original, new Rectangle(0, 0, original.Width, original.Height),
-                   0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
-
-                //dispose the Graphics object
-                g.Dispose();
+                    //dispose the Graphics object
+                    g.Dispose();
+                }
             }
             catch (Exception exceptiondetails)
             {
@@ -366,6 +370,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                 // the button's Name, such as btnMoveUp.BackgroundImage, which is the key
                 // InitializeComponent loads, so renaming a button needs a matching resource.
                 System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditSegmentsForm));
+                Image oldImage = ((Button)sender).BackgroundImage;
                 if (((Button)sender).Enabled == true)
                 {
                     ((Button)sender).BackgroundImage = (Image)resources.GetObject(((Button)sender).Name + ".BackgroundImage");
@@ -375,8 +380,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                     // The disabled icon is a greyed copy of the resource image, and enabling
                     // reloads the coloured original, so repeated toggles never grey an already
                     // grey image.
-                    Bitmap rect = new Bitmap((Image)resources.GetObject(((Button)sender).Name + ".BackgroundImage"));
-                    ((Button)sender).BackgroundImage = ConvertToGrayScale(rect);
+                    using (Bitmap rect = new Bitmap((Image)resources.GetObject(((Button)sender).Name + ".BackgroundImage")))
+                    {
+                        ((Button)sender).BackgroundImage = ConvertToGrayScale(rect);
+                    }
+                }
+                if (oldImage != null && oldImage != ((Button)sender).BackgroundImage)
+                {
+                    oldImage.Dispose();
                 }
             }
             catch (Exception exceptiondetails)
