@@ -138,14 +138,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
         private void station_Saving(object sender, SavingProjectEventArgs e)
         {
             // Only the focused document is handled. When Save is enabled, the tables are exported
-            // first and then the dirty marker is cleared, so the station save and the controller
-            // files agree.
+            // first and the dirty marker is cleared once they are written, so the station save and
+            // the controller files agree.
             foreach (var doc in PaintAddin.service.Documents)
             {
                 if (PaintAddin.service.IsDocumentFocused(doc.Id) && btnApply.Enabled)
                 {
                     btnApplyChanges(sender, e);
-                    doc.DisplayAsDirty = false;
+                    doc.DisplayAsDirty = btnApply.Enabled;
                 }
             }
         }
@@ -778,15 +778,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                         string fileName = "c" + i.ToString();
                         // Cleaning modules are recognised by "cln" in their name, but the table is
                         // named with "clean", which is the name its column and index file use.
-                        if (str.Contains(fileName) && str.Contains("cln") && str.Contains(".mod"))
+                        if (ContainsModule(str, fileName) && str.Contains("cln") && str.Contains(".mod"))
                         {
                             AddNewRow(fileName + "clean", dgvIndexFilesList.Rows.Count, fileName + "cleangrade");
                         }
-                        else if (str.Contains(fileName) && str.Contains("fill") && str.Contains(".mod"))
+                        else if (ContainsModule(str, fileName) && str.Contains("fill") && str.Contains(".mod"))
                         {
                             AddNewRow(fileName + "fill", dgvIndexFilesList.Rows.Count, fileName + "fillgrade");
                         }
-                        else if (str.Contains(fileName) && str.Contains("valve") && str.Contains(".mod"))
+                        else if (ContainsModule(str, fileName) && str.Contains("valve") && str.Contains(".mod"))
                         {
                             AddNewRow(fileName + "valve", dgvIndexFilesList.Rows.Count, "Valve Number");
                         }
@@ -870,11 +870,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
 
                                 }
                                 else if (columnName == "cbsaddr")
-                                    cbsaddr.Add(filedetail[0]);
+                                    cbsaddr.Add(strLine);
                                 else if (columnName == "cbscart")
-                                    cbscart.Add(filedetail[0]);
+                                    cbscart.Add(strLine);
                                 else if (columnName == "cbsmtrl")
-                                    cbsmtrl.Add(filedetail[0]);
+                                    cbsmtrl.Add(strLine);
                             }
                         }
                     }
@@ -1060,12 +1060,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                         File.WriteAllLines(_controllerInfo.BaseDirectory + "\\HOME\\mcdata\\" + columnName + ".ndx", lines);
                 }
 
-                // Save is disabled after every export call, even when no file was written.
+                // Save is disabled after every export call that does not fail, even when no file was written.
                 btnApply.Enabled = false;
             }
             catch (Exception ex)
             {
                 PaintAddin.OutputLog(LogMessageSeverity.Error, "ExportDataToFiles", ex.Message);
+                throw;
             }
         }
 
@@ -1283,6 +1284,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
             catch (Exception ex)
             {
                 PaintAddin.OutputLog(LogMessageSeverity.Error, "btnApplyChanges", ex.Message);
+                btnApply.Enabled = true;
+                SetWindowDirty(true);
             }
         }
 
@@ -1347,7 +1350,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                 {
                     if (PaintAddin.service.IsDocumentFocused(doc.Id))
                     {
-                        // With unsaved edits the user chooses: Yes exports then closes, No clears
+                        // With unsaved edits the user chooses: Yes exports then closes once the export succeeds, No clears
                         // the dirty marker then closes, and Cancel leaves the document open.
                         if (btnApply.Enabled)
                         {
@@ -1355,7 +1358,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                             if (result == DialogResult.Yes)
                             {
                                 btnApplyChanges(sender, e);
-                                doc.Close();
+                                if (!btnApply.Enabled)
+                                    doc.Close();
                             }
                             else if (result == DialogResult.No)
                             {
@@ -1396,6 +1400,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
 
                         btnApply.Enabled = false;
                         SelectionChanged();
+                    }
+                    else
+                    {
+                        cbProgMatrlItems.SelectedIndexChanged -= new EventHandler(cbProgMtrlItemsChanged);
+                        cbProgMatrlItems.SelectedItem = _prevSelectedItem;
+                        cbProgMatrlItems.SelectedIndexChanged += new EventHandler(cbProgMtrlItemsChanged);
                     }
                 }
                 else
@@ -1735,9 +1745,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                     else
                         segmentStr = segmentStr + editSegmentsForm.lvSegmentsList.Items[i].Text + ",";
                 }
-                // The cast makes this a reference comparison, not a text comparison; when it
-                // differs the cell is replaced, Save is enabled and the document is marked dirty.
-                if (dgvMapEditor.CurrentCell.Value != (object)segmentStr)
+                // The cell's text is compared with the joined string; when it differs the cell is
+                // replaced, Save is enabled and the document is marked dirty.
+                if (Convert.ToString(dgvMapEditor.CurrentCell.Value) != segmentStr)
                 {
                     dgvMapEditor.CurrentCell.Value = segmentStr;
                     editSegmentsForm.Close();
@@ -1798,6 +1808,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
             {
                 components.Dispose();
             }
+            if (disposing)
+                station.Saving -= new SavingProjectEventHandler(station_Saving);
             base.Dispose(disposing);
         }
 
@@ -1823,6 +1835,22 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                 PaintAddin.OutputLog(LogMessageSeverity.Error, "ToUpperFirstLetter", ex.Message);
             }
             return resultString;
+        }
+
+        /// <summary>
+        /// True when the name holds the module prefix and no further digit follows it
+        /// </summary>
+        private static bool ContainsModule(string name, string module)
+        {
+            int pos = name.IndexOf(module, StringComparison.Ordinal);
+            while (pos != -1)
+            {
+                int end = pos + module.Length;
+                if (end >= name.Length || !char.IsDigit(name[end]))
+                    return true;
+                pos = name.IndexOf(module, pos + 1, StringComparison.Ordinal);
+            }
+            return false;
         }
 
         #endregion
