@@ -106,6 +106,20 @@ public class P001EditorJobTests : System.IDisposable
     }
 
     [Fact]
+    public void BrushSpecificationLeavingASpeedCellKeepsTheEditToSave()
+    {
+        Open();
+        Run(TabPaintingDef.Rbn_PaintCellGroup_ID, TabPaintingDef.Rbn_PaintCell_BrushSpecification_ID);
+        var editor = PaintAddin.service.Documents.Select(d => d.Control).OfType<BrushSpecification>().Single();
+        editor.GetType().GetMethod("TextboxNumeric_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, new KeyPressEventArgs('2') });
+        // Focus leaves the TCP speed cell of row 1, whose value is a speed name.
+        var leave = (DataGridViewCellValidatingEventArgs)System.Activator.CreateInstance(typeof(DataGridViewCellValidatingEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { 3, 1, "v300" }, null);
+        editor.GetType().GetMethod("dataGridView1_CellValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, leave });
+        Assert.True(Field<Button>(editor, "btn_Save").Enabled);
+        PaintAddin.service.CloseAllPaintDocumentWindows();
+    }
+
+    [Fact]
     public void BrushTableNewEditAndSaveWritesTheTableFile()
     {
         Open();

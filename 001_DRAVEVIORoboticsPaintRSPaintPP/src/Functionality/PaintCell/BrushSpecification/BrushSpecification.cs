@@ -1229,7 +1229,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
                 if (e.ColumnIndex >= 0)
                 {
                     int value;
-                    if (e.ColumnIndex != 2 && e.FormattedValue.ToString().Length != 0 && !int.TryParse(e.FormattedValue.ToString(), out value))
+                    if (e.ColumnIndex != 2 && e.ColumnIndex != 3 && e.FormattedValue.ToString().Length != 0 && !int.TryParse(e.FormattedValue.ToString(), out value))
                     {
                         dgvBrushSpec.Rows[e.RowIndex].ErrorText = "Error: Invalid entry only integers allowed";
                         btn_Save.Enabled = false;
@@ -1296,6 +1296,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
                                     btnColor.Enabled = false;
                                 }
                             }
+                            ChangeStateofDatagridView();
+                            NotifyPTS();
                         }
                     }
                     else
@@ -1369,6 +1371,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
                     RsMoveInstruction moveInstruction = new RsMoveInstruction(station.ActiveTask, "ProcessDefinitions_Paint_0", "Paint", MotionType.Linear, "wobj0", target.Name, "tool0");
                     procedure.Instructions.Add(moveInstruction);
                     procedure.Instructions.Remove(moveInstruction);
+                    station.ActiveTask.DataDeclarations.Remove(robTarget);
                 }
             }
         }
@@ -1401,7 +1404,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
                             if (result == DialogResult.Yes)
                             {
                                 btn_Save_Click(sender, e);
-                                document.Close();
+                                if (!btn_Save.Enabled)
+                                {
+                                    document.Close();
+                                }
                             }
                             else if (result == DialogResult.No)
                             {
@@ -1451,11 +1457,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.BrushSpecifi
                         // Rows.Add inserts above the placeholder and returns the new row's index,
                         // so newIndex - 1 is the previous last data row, the one being copied.
                         int newIndex = dgvBrushSpec.CurrentCell.DataGridView.Rows.Add();
-                        for (int column = 0; column < dgvBrushSpec.Rows[newIndex - 1].Cells.Count; column++)
+                        for (int column = 0; newIndex > 0 && column < dgvBrushSpec.Rows[newIndex - 1].Cells.Count; column++)
                         {
                             if (column == 0)
                             {
-                                dgvBrushSpec.Rows[newIndex].Cells[column].Value = int.Parse(dgvBrushSpec.Rows[newIndex - 1].Cells[column].Value.ToString());
+                                if (dgvBrushSpec.Rows[newIndex - 1].Cells[column].Value != null)
+                                {
+                                    dgvBrushSpec.Rows[newIndex].Cells[column].Value = int.Parse(dgvBrushSpec.Rows[newIndex - 1].Cells[column].Value.ToString());
+                                }
                             }
                             else
                             {
