@@ -149,7 +149,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell
             // cbKeepOrgWorkPiece
             //
 
-            this.cbKeepOrgWorkPiece.Checked = _defaultBreakcheckStatus;
+            this.cbKeepOrgWorkPiece.Checked = DefaultKeepOriginal;
             this.cbKeepOrgWorkPiece.Text = "Keep Original";
             this.cbKeepOrgWorkPiece.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.cbKeepOrgWorkPiece.Location = new System.Drawing.Point(10, 66);
