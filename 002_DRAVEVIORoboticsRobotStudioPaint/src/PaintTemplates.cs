@@ -841,9 +841,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public void Edit(PaintTemplate oldTemplate, PaintTemplate newTemplate)
         {
             if (this._templateList.Contains(oldTemplate) && oldTemplate.PaintTemplateName == newTemplate.PaintTemplateName)
-                oldTemplate = newTemplate;
-            // Runs no matter what the check above decided, and skips the name check that
-            // AddTemplate makes. Calling it can leave two entries with the same name.
+            {
+                this._templateList[this._templateList.IndexOf(oldTemplate)] = newTemplate;
+                return;
+            }
+            // Otherwise the new template is added, skipping the name check that AddTemplate makes.
             this._templateList.Add(newTemplate);
         }
 

@@ -64,12 +64,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// </summary>
         public PaintTemplate DeSerializeDefaultsObject(string templatePath)
         {
-            // The reader is opened outside the try, so a missing file throws to the caller instead
-            // of being logged.
-            TextReader reader = new StreamReader(templatePath);
+            // The reader is opened inside the try, so a missing file is logged and gives null.
+            TextReader reader = null;
             Defaults defaults = null;
             try
             {
+                reader = new StreamReader(templatePath);
                 // The file name is taken after the last backslash only, so a path that uses
                 // forward slashes keeps its folders in the name.
                 string[] arr = templatePath.Split('\\');
@@ -95,12 +95,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
                     return paintTemplate;
                 }
+                reader.Close();
                 return null;
             }
             catch (Exception ex)
             {
                 Helper.ErrorLog(ex);
-                reader.Close();
+                if (reader != null)
+                    reader.Close();
                 return null;
             }
         }
@@ -110,11 +112,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// </summary>
         public bool SerializeTemplateToFile(PaintTemplate templateObj, string filepath)
         {
-            // Opening the writer outside the try lets a bad path throw to the caller. Any existing
-            // file is overwritten.
-            TextWriter writer = new StreamWriter(filepath);
+            // A bad path is logged and gives false. Any existing file is overwritten.
+            TextWriter writer = null;
             try
             {
+                writer = new StreamWriter(filepath);
                 XmlSerializer xSerializer = new XmlSerializer(typeof(PaintTemplate));
                 xSerializer.Serialize(writer, templateObj);
                 writer.Close();
@@ -123,7 +125,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             catch (Exception ex)
             {
                 Helper.ErrorLog(ex);
-                writer.Close();
+                if (writer != null)
+                    writer.Close();
                 return false;
             }
         }

@@ -252,7 +252,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPrefere
             {
                 if (oldTemplate.PaintTemplateName == newTemplate.PaintTemplateName)
                 {
-                    oldTemplate = newTemplate;
+                    _templateList[_templateList.IndexOf(oldTemplate)] = newTemplate;
+                    return;
                 }
             }
             _templateList.Add(newTemplate);
@@ -356,9 +357,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPrefere
 
         public PaintTemplate DeSerializeDefaultsObject(string templatePath)
         {
-            TextReader read = new StreamReader(templatePath);
+            TextReader read = null;
             try
             {
+                read = new StreamReader(templatePath);
                 // Only backslashes are split: "Cells\Blue.tpl" gives "Blue.tpl", which becomes the
                 // template name "Blue"; a file without the .tpl ending is not parsed.
                 string[] arr = templatePath.Split('\\');
@@ -378,12 +380,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPrefere
                     return template;
                 }
                 else
+                {
+                    read.Close();
                     return null;
+                }
             }
             catch (Exception e)
             {
                 PaintAddin.ErrorLog(e);
-                read.Close();
+                if (read != null) read.Close();
                 return null;
             }
         }
@@ -396,9 +401,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPrefere
         /// <returns>Whether the serialization succeeded.</returns>
         public Boolean SerializeTemplateToFile(PaintTemplate templateObj, string filepath)
         {
-            TextWriter write = new StreamWriter(filepath);
+            TextWriter write = null;
             try
             {
+                write = new StreamWriter(filepath);
                 // The file's root is PaintTemplate's own XML form, so DeSerializeTemplateFromFile
                 // reads it back, not DeSerializeDefaultsObject.
                 XmlSerializer xs = new XmlSerializer(typeof(PaintTemplate));
@@ -411,7 +417,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.PaintPrefere
                 // Logs the failure, closes the writer and reports false; the file may already
                 // exist, partly written.
                 PaintAddin.ErrorLog(e);
-                write.Close();
+                if (write != null) write.Close();
                 return false;
             }
         }
