@@ -63,7 +63,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 }
 
                 //ensure that the arranged wires start with the first original wire
-                if (arrangedWires[0].StartVertex.Position.Distance(arrangedWires[arrangedWires.Count-1].EndVertex.Position) < 0.001)
+                // The free ends are compared in world coordinates, as in the loop above.
+                Vector3 chainStartVertex = arrangedWires[0].StartVertex.Position.TransformPoint(arrangedWires[0].Body.Transform.GlobalMatrix, Matrix4.Identity);
+                Vector3 chainEndVertex = arrangedWires[arrangedWires.Count - 1].EndVertex.Position.TransformPoint(arrangedWires[arrangedWires.Count - 1].Body.Transform.GlobalMatrix, Matrix4.Identity);
+                if (chainStartVertex.Distance(chainEndVertex) < 0.001)
                 {
                     Wire[] tempWireArray = arrangedWires.ToArray();
                     // Iterates a snapshot because the list is reordered inside the loop; each wire

@@ -420,8 +420,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
                 // When the two free ends lie within 1e-3 the chain is a loop, and it is rotated so
                 // that wires[0] leads again: each wire ahead of it is moved to the back in turn,
                 // so [C, A, B] with A as wires[0] becomes [A, B, C]. This check uses positions
-                // without body transforms.
-                if (newSortWires[0].StartVertex.Position.Distance(newSortWires[newSortWires.Count - 1].EndVertex.Position) < 1e-3)
+                // in global coordinates after applying each body's transform.
+                Vector3 chainStartVertex = newSortWires[0].StartVertex.Position.TransformPoint(
+                    newSortWires[0].Body.Transform.GlobalMatrix, Matrix4.Identity);
+                Vector3 chainEndVertex = newSortWires[newSortWires.Count - 1].EndVertex.Position.TransformPoint(
+                    newSortWires[newSortWires.Count - 1].Body.Transform.GlobalMatrix, Matrix4.Identity);
+                if (chainStartVertex.Distance(chainEndVertex) < 1e-3)
                 {
                     Wire[] formerWires = newSortWires.ToArray();
                     foreach (Wire w in formerWires)
