@@ -241,8 +241,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 					PaintAddin.programNumber = 4;
 				}
 
-				// The final suggestion depends on the map file having entries; an empty list
-				// resets the number to 4.
+				// The final suggestion depends on the map file having entries; with an empty list
+				// it is the highest tree entry plus one, but at least 4.
 				if (readFileList.Count > 0)
 				{
 					if (readProgramList.Count > 0)
@@ -257,10 +257,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 						}
 						PaintAddin.programNumber = maxValue + 1;
 
-						// The last tree entry and the last sorted map entry decide the result. For
+						// The highest tree entry and the last sorted map entry decide the result. For
 						// tree nodes m4, m7 and map entries ["4","5"], 7 > 5 gives programNumber 8
 						// and the text "m8".
-						int lastItemOfReadProgramList = int.Parse(readProgramList[readProgramList.Count - 1].ToString());
+						int lastItemOfReadProgramList = maxValue;
 						int lastItemOfReadFileList = int.Parse(readFileList[readFileList.Count - 1].ToString());
 						if (lastItemOfReadProgramList > lastItemOfReadFileList)
 						{
@@ -280,6 +280,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 				else
 				{
 					PaintAddin.programNumber = 4;
+					foreach (object item in readProgramList)
+					{
+						if (Convert.ToInt32(item) + 1 > PaintAddin.programNumber)
+						{
+							PaintAddin.programNumber = Convert.ToInt32(item) + 1;
+						}
+					}
 				}
 				// Only a suggestion; the user may edit it and SetButtonStatus reacts.
 				tbProgramName.Text = "m" + PaintAddin.programNumber;
@@ -366,14 +373,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 		/// <param name="e">The event data</param>
 		private void btnCreate_Click(object sender, EventArgs e)
 		{
-			// The name is checked in trimmed form, but the untrimmed text is stored as ProgramName
+			// The name is checked in trimmed form, and the trimmed text is stored as ProgramName
 			// below.
 			if (!IsValidRapidName())
 			{
 				MessageBox.Show("Please enter a valid program name.", "Painting Powerpac", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 				return;
 			}
-			ProgramName = tbProgramName.Text;
+			ProgramName = tbProgramName.Text.Trim();
 			BrushDefn = cbBrushSpecification.Text;
 			WorkPiece = comboBox1.Text;
 			// This id becomes the UID of the procedure node; the program node gets its own GUID
@@ -571,9 +578,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 					lineNumber++;
 				}
 				stmRdr.Close();
-				// Sorts the collected entries as strings; InitializeEdit reads the last one as the
+				// Sorts the collected entries by numeric value; InitializeEdit reads the last one as the
 				// highest.
-				list.Sort();
+				list.Sort(new SortNumericStrings());
 			}
 			catch (Exception)
 			{
@@ -725,6 +732,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 			int IComparer.Compare(object x, object y)
 			{
 				return (new System.Collections.CaseInsensitiveComparer().Compare(y, x));
+			}
+		}
+
+		/// <summary>
+		/// Sorts numeric strings by their integer value, ascending
+		/// </summary>
+		private class SortNumericStrings : System.Collections.IComparer
+		{
+			int IComparer.Compare(object x, object y)
+			{
+				return int.Parse(x.ToString()).CompareTo(int.Parse(y.ToString()));
 			}
 		}
 		#endregion
