@@ -202,6 +202,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                     // PathInfo holds module@brush@workpiece. CreateProcedureNode splits it on '@'
                     // and takes element 1, so Door, BS1 and Hood give "Door@BS1@Hood" and the
                     // brush specification BS1.
+                    if (path.Attributes.ContainsAttributeKey("PathInfo"))
+                        path.Attributes.Remove("PathInfo");
                     path.Attributes.Add("PathInfo", moduleName + "@" + brushSpecification + "@" + workPieceName);
                     { 
                         currentStation.ActiveTask.ActivePathProcedure = path; 
@@ -291,6 +293,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                 // BeginUpdate and EndUpdate bracket the whole build, so the tree view repaints
                 // once instead of once for every node added.
                 paintBrowser.tv.BeginUpdate();
+                try
+                {
                 //This is done to create Instruction Nodes
                 Dictionary<int, PaintInstructionNode> paintStrkHash = CreatePaintStrokeNodes(paintStrokeCount, procedureIdentifier, pathProcedure);
                 List<String> paintFlow = CheckPaintFlow();
@@ -301,7 +305,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                 if ((paintFlow.Count == 1) && (paintFlow[0].Equals("0")))
                     PaintAddin.OutputLog(LogMessageSeverity.Warning, "Brush specification does not contain a entry for no paint flow.");
                 UpdatePaintStroke(checkProgramNodesExistance, pathProcedure, paintStrkHash);
-                paintBrowser.tv.EndUpdate();
+                }
+                finally
+                {
+                    paintBrowser.tv.EndUpdate();
+                }
             }
             catch (Exception e)
             {
@@ -437,7 +445,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                                             instWisePairing.Add(keyValues, (NodeSetBrush)value);
                                                         }
                                                         else
-                                                            if (value is NodeMove || value is NodeAction )
+                                                            if (value is NodeMove || value is NodeAction || value is NodeProcAID)
                                                             {
                                                                 tempcount++;
                                                                 instWisePairing.Add(keyValues, (PaintInstructionNode)value);
@@ -886,19 +894,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                     }
                                 }
                             }
-                            // break leaves only the loop over this module's procedures; the
-                            // remaining modules are still searched.
-                            break;
+                            // The search ends at the first matching procedure node, so the
+                            // instructions are numbered only once.
+                            return PaintStrokeInstructionAssociation;
                         }
                     }
                 }
                 return PaintStrokeInstructionAssociation;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // On failure, the entries numbered so far are returned, so the tree is built from
-                // the first part of the procedure.
-                PaintAddin.OutputLog(LogMessageSeverity.Error, "LoadPaintLogic:CreatePaintStroke", "");
+                // On failure, the entries numbered so far are discarded, so no strokes are built
+                // from part of the procedure.
+                PaintAddin.OutputLog(LogMessageSeverity.Error, "LoadPaintLogic:CreatePaintStroke", e.Message);
+                PaintStrokeInstructionAssociation.Clear();
                 return PaintStrokeInstructionAssociation;
             }
         }
@@ -1436,8 +1445,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                     {
                         // A routine with no station procedure in that module gets a new, empty
                         // procedure added to the task for the sync to fill. When one exists, the
-                        // loop replaces it with the last procedure in the whole task that has the
-                        // routine's name, whatever its module.
+                        // loop replaces it with the last procedure of that module in the task that
+                        // has the routine's name.
                         RsPathProcedure pathProcedure = currentStation.ActiveTask.FindPathProcedureFromModuleScope(routine.Name, loadedModuleName);
                         if (pathProcedure == null)
                         {
@@ -1448,7 +1457,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                         {
                             foreach (RsPathProcedure procedure in currentStation.ActiveTask.PathProcedures)
                             {
-                                if (routine.Name == procedure.Name)
+                                if (routine.Name == procedure.Name && procedure.ModuleName == loadedModuleName)
                                 {
                                     pathProcedure = procedure;
                                 }
@@ -1584,17 +1593,26 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
         private void CalculatePrevPaintInstruction(TreeNode paintTargetName)
         {
             // Looks up the node returned by FindPrevpaintL and copies the translation of the first
-            // station target whose name equals that node's text into prevTargetX, prevTargetY and
+            // station target whose name equals the first argument of the paint move just before
+            // that node into prevTargetX, prevTargetY and
             // prevTargetZ. If FindPrevpaintL returns null or no target matches, the fields keep
             // their earlier values, and UpdateIndicatorandPosition works with the last coordinates
             // found.
             Station currentStation = Project.ActiveProject as Station;
             TreeNode prevPaintTargetName = FindPrevpaintL(paintTargetName);
+            string prevTargetName = null;
+            NodePaintL prevPaintNode = (prevPaintTargetName != null) ? prevPaintTargetName.PrevNode as NodePaintL : null;
+            if (prevPaintNode != null && prevPaintNode.RsInstruction != null)
+            {
+                RsInstructionArgument[] arguments = ((RsInstruction)prevPaintNode.RsInstruction).InstructionArguments.ToArray();
+                if (arguments.Length > 0)
+                    prevTargetName = arguments[0].Value.ToString();
+            }
             foreach (RsTarget target in currentStation.ActiveTask.Targets)
             {
-                if (prevPaintTargetName != null)
+                if (prevTargetName != null)
                 {
-                    if (target.Name == prevPaintTargetName.Text)
+                    if (target.Name == prevTargetName)
                     {
                         prevTargetX = target.RobTarget.Frame.Matrix.Translation.x;
                         prevTargetY = target.RobTarget.Frame.Matrix.Translation.y;
@@ -2107,7 +2125,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                         paintLNode.XPosition = Convert.ToDecimal(currentTarget.Transform.X * 1000);
                         paintLNode.YPosition = Convert.ToDecimal(currentTarget.Transform.Y * 1000);
                         paintLNode.ZPosition = Convert.ToDecimal(currentTarget.Transform.Z * 1000);
-                        // The axis defaults to X. When the SetBrush text has more than two
+                        // The axis defaults to X. When the SetBrush text has more than three
                         // space-separated tokens, the part before ':' in the fourth token names
                         // it, so a fourth token "Y:=120" selects Y. A letter other than X, Y or Z
                         // leaves the SetBrush unchanged.
@@ -2115,7 +2133,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
 
                         string[] stringName = setBrushNode.Text.Split(' ');
                         
-                        if (stringName.Length > 2)
+                        if (stringName.Length > 3)
                         {
                             string checkForAxis = stringName[3].ToString();
                             string[] axisToPickUp = checkForAxis.Split(':');
@@ -2131,9 +2149,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                             // turned into a matrix and premultiplied by the work object's global
                             // frame, so EventPosition is in global coordinates.
                             double xValue = Convert.ToDouble(setBrushNode.XMajorAxis) * 0.001;
-                            Vector3 currentPoint = new Vector3(Convert.ToDouble(paintLNode.XPosition), Convert.ToDouble(paintLNode.YPosition), Convert.ToDouble(paintLNode.ZPosition));
+                            Vector3 currentPoint = new Vector3(Convert.ToDouble(paintLNode.XPosition) * 0.001, Convert.ToDouble(paintLNode.YPosition) * 0.001, Convert.ToDouble(paintLNode.ZPosition) * 0.001);
                             Vector3 prevPoint = new Vector3(prevTargetX, prevTargetY, prevTargetZ);
-                            double slope = Helper.CalculateSlope(Convert.ToDouble(setBrushNode.XMajorAxis) * 0.001, Convert.ToDouble(paintLNode.XPosition), prevTargetX);
+                            double slope = Helper.CalculateSlope(Convert.ToDouble(setBrushNode.XMajorAxis) * 0.001, Convert.ToDouble(paintLNode.XPosition) * 0.001, prevTargetX);
                             Vector3 eventPoint = GetEventPosition(currentPoint, prevPoint, xValue, slope, axis);
                             eventPoint.x = Convert.ToDouble(setBrushNode.XMajorAxis) * 0.001;
                             Matrix4 driftMatrix = currentTarget.WorkObject.ObjectFrame.GlobalMatrix;
@@ -2148,9 +2166,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                 // Same construction along Y: YMajorAxis and the Y coordinates feed
                                 // the slope, and Y is held fixed.
                                 double yValue = Convert.ToDouble(setBrushNode.YMajorAxis) * 0.001;
-                                Vector3 currentPoint = new Vector3(Convert.ToDouble(paintLNode.XPosition), Convert.ToDouble(paintLNode.YPosition), Convert.ToDouble(paintLNode.ZPosition));
+                                Vector3 currentPoint = new Vector3(Convert.ToDouble(paintLNode.XPosition) * 0.001, Convert.ToDouble(paintLNode.YPosition) * 0.001, Convert.ToDouble(paintLNode.ZPosition) * 0.001);
                                 Vector3 prevPoint = new Vector3(prevTargetX, prevTargetY, prevTargetZ);
-                                double slope = Helper.CalculateSlope(Convert.ToDouble(setBrushNode.YMajorAxis) * 0.001, Convert.ToDouble(paintLNode.YPosition), prevTargetY);
+                                double slope = Helper.CalculateSlope(Convert.ToDouble(setBrushNode.YMajorAxis) * 0.001, Convert.ToDouble(paintLNode.YPosition) * 0.001, prevTargetY);
                                 Vector3 eventPoint = GetEventPosition(currentPoint, prevPoint, yValue, slope, axis);
                                 eventPoint.y = Convert.ToDouble(setBrushNode.YMajorAxis) * 0.001;
                                 Matrix4 driftMatrix = currentTarget.WorkObject.ObjectFrame.GlobalMatrix;
@@ -2165,9 +2183,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                     // Same construction along Z: ZMajorAxis and the Z coordinates
                                     // feed the slope, and Z is held fixed.
                                     double zValue = Convert.ToDouble(setBrushNode.ZMajorAxis) * 0.001;
-                                    Vector3 currentPoint = new Vector3(Convert.ToDouble(paintLNode.XPosition), Convert.ToDouble(paintLNode.YPosition), Convert.ToDouble(paintLNode.ZPosition));
+                                    Vector3 currentPoint = new Vector3(Convert.ToDouble(paintLNode.XPosition) * 0.001, Convert.ToDouble(paintLNode.YPosition) * 0.001, Convert.ToDouble(paintLNode.ZPosition) * 0.001);
                                     Vector3 prevPoint = new Vector3(prevTargetX, prevTargetY, prevTargetZ);
-                                    double slope = Helper.CalculateSlope(Convert.ToDouble(setBrushNode.ZMajorAxis) * 0.001, Convert.ToDouble(paintLNode.ZPosition), prevTargetZ);
+                                    double slope = Helper.CalculateSlope(Convert.ToDouble(setBrushNode.ZMajorAxis) * 0.001, Convert.ToDouble(paintLNode.ZPosition) * 0.001, prevTargetZ);
                                     Vector3 eventPoint = GetEventPosition(currentPoint, prevPoint, zValue, slope, axis);
                                     eventPoint.z = Convert.ToDouble(setBrushNode.ZMajorAxis) * 0.001;
                                     Matrix4 driftMatrix = currentTarget.WorkObject.ObjectFrame.GlobalMatrix;
