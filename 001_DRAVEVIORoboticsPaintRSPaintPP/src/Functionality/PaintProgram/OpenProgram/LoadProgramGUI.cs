@@ -10,6 +10,7 @@
  */
 using System;
 using System.IO;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Drawing;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -89,7 +90,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
         public LoadProgramGUI()
 		{			
 			InitializeComponent();
-			InitializeEdit();
+			if (currentTask != null)
+			{
+				InitializeEdit();
+			}
 		}
 
 		/// <summary>
@@ -368,12 +372,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                                 // the first, third, fourth and sixth, giving x=100,
                                                 // y=200, z=300 and rotations 0, 0 and 90 degrees.
                                                 string[] xyzWCoOrdinateArray = cellVariable.Split(',');
-                                                this.xWCoOrdinate = Convert.ToDouble(xyzWCoOrdinateArray[0].TrimStart('['));
-                                                this.yWCoOrdinate = Convert.ToDouble(xyzWCoOrdinateArray[1].ToString());
-                                                this.zWCoOrdinate = Convert.ToDouble(xyzWCoOrdinateArray[2].TrimEnd(']').ToString());
-                                                this.xWOrientation = DRAVEVIO.Robotics.Math.Globals.DegToRad(Convert.ToDouble(xyzWCoOrdinateArray[3].Trim('[')));
-                                                this.yWOrientation = DRAVEVIO.Robotics.Math.Globals.DegToRad(Convert.ToDouble(xyzWCoOrdinateArray[4].ToString()));
-                                                this.zWOrientation = DRAVEVIO.Robotics.Math.Globals.DegToRad(Convert.ToDouble(xyzWCoOrdinateArray[5].Trim(']')));
+                                                this.xWCoOrdinate = Convert.ToDouble(xyzWCoOrdinateArray[0].TrimStart('['), CultureInfo.InvariantCulture);
+                                                this.yWCoOrdinate = Convert.ToDouble(xyzWCoOrdinateArray[1].ToString(), CultureInfo.InvariantCulture);
+                                                this.zWCoOrdinate = Convert.ToDouble(xyzWCoOrdinateArray[2].TrimEnd(']').ToString(), CultureInfo.InvariantCulture);
+                                                this.xWOrientation = DRAVEVIO.Robotics.Math.Globals.DegToRad(Convert.ToDouble(xyzWCoOrdinateArray[3].Trim('['), CultureInfo.InvariantCulture));
+                                                this.yWOrientation = DRAVEVIO.Robotics.Math.Globals.DegToRad(Convert.ToDouble(xyzWCoOrdinateArray[4].ToString(), CultureInfo.InvariantCulture));
+                                                this.zWOrientation = DRAVEVIO.Robotics.Math.Globals.DegToRad(Convert.ToDouble(xyzWCoOrdinateArray[5].Trim(']'), CultureInfo.InvariantCulture));
                                             }
                                         }                                        
                                     }
@@ -595,6 +599,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                     string[] fileNameList1 = useDialog.FileName.Split('\\', '/');
                     this.tbProgramLoad.Text = fileNameList1[fileNameList1.Length - 1].ToString();
                     this.fileName = useDialog.FileName;
+                    this.workpiece = string.Empty;
+                    this.isWorkPiecePresent = false;
                     // The module name must be read first, because the constant search matches
                     // names prefixed by it.
                     this.moduleNameLoaded = GetModuleNameFromFile( fileName );                    
