@@ -81,11 +81,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
                 // and the panel still fills.
                 PaintAddin.UndoStepStart("Set as active", false);
                 Helper.SyncValidActiveTask(lgTask);
-                PaintAddin.UndoStepEnd();
             }
             catch (Exception ex)
             {
                 PaintAddin.OutputLog(LogMessageSeverity.Error, "ProgramProperties:ProgramProperties", ex.Message);
+            }
+            finally
+            {
+                PaintAddin.UndoStepEnd();
             }
             InitializeEdit(lgTask, true);
             this.BackColor = UIHelper.GetRSBackGroundColor();
@@ -180,7 +183,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
                 }
                 foreach (string filename in filesArr1)
                 {
-                    if (!cbBrushSpecification.Items.Contains(filename))
+                    if (!cbBrushSpecification.Items.Contains(Path.GetFileName(filename).Split('.')[0]))
                     {
 
                         // The file name is cut to the text before its first dot:
@@ -211,6 +214,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
         private void btnChange_Click(object sender, EventArgs e)
         {
             String sName = "Program Properties";
+            bool undoStepStarted = false;
 
             try
             {
@@ -220,6 +224,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
                     // All changes below belong to one undo step, which is closed in the finally
                     // block.
                     PaintAddin.UndoStepStart(sName, false);
+                    undoStepStarted = true;
                     Station st = (Station)Project.ActiveProject;
                     if (tbProgramName.Text != "")
                     {
@@ -281,7 +286,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
             finally
             {
                 // Ending the undo step in finally keeps it closed even when a step above throws.
-                if (sName != null) PaintAddin.UndoStepEnd();
+                if (undoStepStarted) PaintAddin.UndoStepEnd();
             }
         }
 
@@ -321,12 +326,16 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
             // The brush list is reread from disk on each click, with the same name trimming as
             // InitializeEdit, and the first file is then selected.
             cbBrushSpecification.Items.Clear();
+            if (rsControllerInfo == null || !Directory.Exists(rsControllerInfo.BaseDirectory + "\\BrushSpecification"))
+            {
+                return;
+            }
             _brushSpecificationValue = rsControllerInfo.BaseDirectory;
 
             string[] filesArr1 = Directory.GetFiles(_brushSpecificationValue + "\\BrushSpecification", "*.bs");
             foreach (string filename in filesArr1)
             {
-                if (!cbBrushSpecification.Items.Contains(filename))
+                if (!cbBrushSpecification.Items.Contains(Path.GetFileName(filename).Split('.')[0]))
                 {
 
                     string[] str = filename.Split('\\', '/');
