@@ -373,7 +373,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         if (File.Exists(paintDepositionDetails.activeProfile.ImageFilePath))
                         {
                             //if png image generated in simulation folder
-                            TextureMapping.MapImageToRS(new Bitmap(paintDepositionDetails.activeProfile.ImageFilePath), selectedPanel);
+                            using (Bitmap image = new Bitmap(paintDepositionDetails.activeProfile.ImageFilePath))
+                                TextureMapping.MapImageToRS(image, selectedPanel);
                         }
                         else
                         {
@@ -419,7 +420,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // path, whether or not the file exists.
             if (selectedTabIndex == 3)
             {
-                if (paintDepositionDetails.activeProfile.ImageFilePath == null)
+                if (paintDepositionDetails.activeProfile == null || paintDepositionDetails.activeProfile.ImageFilePath == null)
                     btnSaveImage.Enabled = false;
                 else
                     btnSaveImage.Enabled = true;
@@ -734,8 +735,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 dgvBrushSpecification.Rows[index].Tag = brushMap;
                 index++;
             }
-            // This assumes at least one controller map exists, so that row 0 is present.
-            dgvBrushSpecification.Rows[0].Selected = true;
+            if (dgvBrushSpecification.Rows.Count > 0)
+                dgvBrushSpecification.Rows[0].Selected = true;
            
         }
 
@@ -1066,7 +1067,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // The text sink reports program changes during the run. IsRecordingSuccess is
                     // reset so that an interrupted run reads as a failure.
                     textSink = Simulator.DataRecorder.Sinks["RsPaintTextSink"] as DataRecorderTextSink;
-                    // This subscribes again on every start, and the handler is never removed here.
+                    textSink.ProgramChanged -= TextSink_ProgramChanged;
                     textSink.ProgramChanged += TextSink_ProgramChanged;
                     textSink.IsRecordingSuccess = false;
                     UpdateStatusMessage("Initializing...");
@@ -1484,6 +1485,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         indexNumber.ToString());
                 }
                 profileCollection.Profiles.Add(copiedProfile);
+                copiedProfile.StatusChanged += Profile_StatusChanged;
                 CurrentNode.ForeColor = Color.Black;
                 var imageIndex = copiedProfile.Status == ProfileStatus.SimulationCompleted ? CheckIconIndex : WarningIconIndex;
                 var newItem = new ListViewItem(copiedProfile.ProfileName, imageIndex);

@@ -269,7 +269,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
         // reported success. Setting Tag to "Stop" and calling the click handler directly runs its
         // stop branch, which resets the button and reports the failed recording. A successful run
         // does not enter here, so the button keeps reading "Stop Recording" until pressed.
-        if (Simulator.State == SimulationState.Stopping && textSink != null && !textSink.IsRecordingSuccess)
+        if (this.blnRecordingStarted && Simulator.State == SimulationState.Stopping && textSink != null && !textSink.IsRecordingSuccess)
         {
           this.btnStartRecording.Tag = "Stop";
           this.StartRecording_Click(null, new EventArgs());
@@ -649,6 +649,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
           // program switch reaches TextSink_ProgramChanged.
           this._api.SubscribeToControllers();
           this.textSink = (DataRecorderTextSink)Simulator.DataRecorder.Sinks["RsPaintTextSink"];
+          this.textSink.ProgramChanged -= new DataRecorderTextSink.ProgramChangedEventHandler(TextSink_ProgramChanged);
           this.textSink.ProgramChanged += new DataRecorderTextSink.ProgramChangedEventHandler(TextSink_ProgramChanged);
           // In job-queue mode recording is refused unless some controller reports queued jobs.
           if (this.activeProfile.IsJobQueueExection)
@@ -720,6 +721,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
           // The simulator is only stopped when still running. When this branch is entered from
           // Simulator_StateChanged the state is already Stopping, so Stop is not called again.
           this.blnRecordingStarted = false;
+          this.textSink.ProgramChanged -= new DataRecorderTextSink.ProgramChangedEventHandler(TextSink_ProgramChanged);
           CommandBarButton stopSimulationCommand = CommandBarButton.FromID("SimulationStop");
           if (Simulator.State == SimulationState.Running)
           {
@@ -873,7 +875,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
       // Index 3 is the Results tab. Export is enabled whenever the profile holds an image path.
       if (index == 3)
       {
-        if (this.activeProfile.ImageFilePath == null)
+        if (this.activeProfile == null || this.activeProfile.ImageFilePath == null)
         {
           this.btnSaveImage.Enabled = false;
         }
@@ -1077,7 +1079,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
         index++;
       }
       // Selects the first row, which raises RowEnter and shows that brush's parameters.
-      this.dgvBrushSpecification.Rows[0].Selected = true;
+      if (this.dgvBrushSpecification.Rows.Count > 0)
+        this.dgvBrushSpecification.Rows[0].Selected = true;
     }
 
     /// <summary>
@@ -1337,6 +1340,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
 
           FileStream fs_source = new FileStream(ctrlDir + "\\BrushSpecification\\" + fileName, FileMode.Open, FileAccess.Read);
           StreamReader sr_source = new StreamReader(fs_source);
+          try
+          {
 
           // Fallback pitch comes from the template named "PaintDefaultTemplate". If no such
           // template exists, First throws and the catch below logs it.
@@ -1389,6 +1394,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
 
           sr_source.Close();
           fs_source.Close();
+          }
+          finally
+          {
+            sr_source.Close();
+            fs_source.Close();
+          }
           // Clears the row selection so no parameter row appears highlighted.
           if (this.dgvBrushParameters.Rows.Count > 0)
           {
@@ -1512,6 +1523,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
         // The list icon follows the clone's status, and LoadProfileData makes the copy active,
         // finding its item by name.
         profileCollection.Profiles.Add(newProfile);
+        newProfile.StatusChanged += new Profile.StatusChangeNotifierEventHandler(Profile_StatusChanged);
         this.CurrentNode.ForeColor = Color.Black;
         int imageIndex = newProfile.Status == ProfileStatus.Executed ? CheckIconIndex : WarningIconIndex;
         ListViewItem newItem = new ListViewItem(newProfile.ProfileName, imageIndex);
@@ -1816,8 +1828,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
         {
           if (File.Exists(activeProfile.ImageFilePath))
           {
-            Bitmap tImage = new Bitmap(activeProfile.ImageFilePath);
-            TextureMapping.MapImageToRS(tImage, selectedParts);
+            using (Bitmap tImage = new Bitmap(activeProfile.ImageFilePath))
+            {
+              TextureMapping.MapImageToRS(tImage, selectedParts);
+            }
           }
         }
         else
