@@ -158,7 +158,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                     string msg = string.Empty;
                     string strBodyorFaces = "";
 
-                    if (Selection.SelectedObjects.Count == 1)
+                    if (selectedFaceList.Count == 1)
                     {
                         strBodyorFaces = "Body";
                     }
