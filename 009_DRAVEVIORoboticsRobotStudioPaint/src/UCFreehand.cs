@@ -799,22 +799,28 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 				else if (e.PickedObject is Face)
 				{
 					Shell parentShell = e.PickedObject.Parent as Shell;
+					Part pickedPart = null;
 					if (parentShell != null)
 					{
-						this.ReferencePart = parentShell.Body.Parent as Part;
+						pickedPart = parentShell.Body.Parent as Part;
 					}
 
 					NodePanel node = this.cbPanelList.SelectedItem as NodePanel;
 					PaintPanel targetPanel = this.selectedPanel?.Tag as PaintPanel;
 
 
-					if (node != null && this.ReferencePart != null && targetPanel != null)
+					if (node != null && pickedPart != null && targetPanel != null)
 					{
-						if (!targetPanel.PartRefs.Contains(ReferencePart))
+						if (!targetPanel.PartRefs.Contains(pickedPart))
 						{
 							ShowHideLabel(true, ResManager.GetString("MSG_SELECTIONNOTPARTOFPANEL"));
 							return;
 						}
+					}
+					// The part of the first point stays the reference, as stored points are in its frame.
+					if (points.Count == 0)
+					{
+						this.ReferencePart = pickedPart;
 					}
 				}
 				else

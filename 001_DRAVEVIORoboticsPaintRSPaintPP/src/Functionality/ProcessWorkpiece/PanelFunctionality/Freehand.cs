@@ -63,7 +63,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
         private PntPanel _selectedPanel;
         private Panel1 partsCollection;
         /// <summary>
-        /// Part owning the last picked face; its global matrix converts stored points to world
+        /// Part owning the face of the first picked point; its global matrix converts stored points to world
         /// positions for display and places the polyline.
         /// </summary>
         private Part _referencePart;
@@ -440,10 +440,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                 {
                     // The face's shell leads to its body and then the owning part; picks on parts
                     // outside the panel return here.
-                    _referencePart = ((Shell)e.PickedObject.Parent).Body.Parent as Part;
-                    if (!partsCollection.Contains(_referencePart))
+                    Part _pickedPart = ((Shell)e.PickedObject.Parent).Body.Parent as Part;
+                    if (!partsCollection.Contains(_pickedPart))
                     {
                         return;
+                    }
+                    if (_points.Count == 0)
+                    {
+                        _referencePart = _pickedPart;
                     }
                 }
                 if (_referencePart != null && _pointsListCtrl.SelectedIndex == 0 && _enableControl && e.PickedObject is Face)
