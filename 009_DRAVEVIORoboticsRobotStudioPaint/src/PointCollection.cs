@@ -168,7 +168,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // With no subscribers Changed is null, so the check skips the call instead of
             // throwing.
             if (Changed != null)
-                Changed(null, e);
+                Changed(this, e);
         }
         
     }

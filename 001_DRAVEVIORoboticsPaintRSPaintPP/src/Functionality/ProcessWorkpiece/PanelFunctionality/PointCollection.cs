@@ -100,7 +100,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
             EventArgs e = new EventArgs();
             // With no subscribers, changes happen without any notification.
             if (Changed != null)
-                Changed(null, e);
+                Changed(this, e);
         }
     }
 }
