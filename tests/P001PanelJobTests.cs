@@ -109,6 +109,17 @@ public class P001PanelJobTests : System.IDisposable
     }
 
     [Fact]
+    public void ClosingCuttingPlanesGivesThePanelsPartItsColourBack()
+    {
+        var station = Open();
+        BoxPanel(station);
+        var colour = BoxPart(station).Color;
+        Run(TabPaintingDef.Rbn_ShapePanelGroup_ID, TabPaintingDef.Rbn_ShapePanel_CuttingPlanes_ID, TabPaintingDef.Rbn_Panel_ID);
+        Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "_btnClose").PerformClick();
+        Assert.Equal(colour, BoxPart(station).Color);
+    }
+
+    [Fact]
     public void ManualPaintStrokeOnTheClippingCurveGridAddsAStrokeWithItsEvents()
     {
         // Program Door: PaintL, SetBrush 1, PaintL | PaintL, SetBrush 0, PaintL; the new stroke follows the selected last one.

@@ -63,8 +63,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
         /// </summary>
         private bool isPreview = true;
         /// <summary>
-        /// Color given back to panel parts when they stop being highlighted; PopulateWorkpieces
-        /// overwrites it with the first child's color of the selected workpiece.
+        /// Color given back to panel parts when they stop being highlighted; it is taken from a
+        /// panel's first part before that panel is tinted, or from the selected workpiece's first
+        /// child when no panel is chosen.
         /// </summary>
         private Color defaultColor = Color.Gray;
 
@@ -108,6 +109,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
         {
             InitializeComponent();
             selectedNode = panel;
+            if (panel != null && panel.PartCollection.Count > 0)
+            {
+                defaultColor = ((GraphicComponent)panel.PartCollection[0].RsPart).Color;
+            }
             Helper.SetSelectionMode(SelectionModes.Surface);
             InitializeEdit();
 
@@ -576,9 +581,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                 cbWorkpiece.SelectedIndex = 0;
             }
             
-            // Takes the first child's color of the chosen workpiece group as the color used for
-            // un-highlighting.
-            if (cbWorkpiece.SelectedItem is GraphicComponentGroup workpiece && workpiece.GraphicComponents.Count > 0)
+            // When no panel is chosen, takes the first child's color of the chosen workpiece group
+            // as the color used for un-highlighting.
+            if (!(cbPanelList.SelectedItem is NodePanel) && cbWorkpiece.SelectedItem is GraphicComponentGroup workpiece && workpiece.GraphicComponents.Count > 0)
             {
                 defaultColor = workpiece.GraphicComponents[0].Color;
             }
@@ -611,6 +616,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
             if (newSelectedPanel != null)
             {
                 selectedNode = newSelectedPanel;
+                defaultColor = ((GraphicComponent)selectedNode.PartCollection[0].RsPart).Color;
 
                 /* 
                    Get the last part of a selected panel and select it
@@ -645,12 +651,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
             {
                 // Asked first so a pending preview on the old workpiece is applied or discarded
                 // before the panel list changes.
-                if (ConfirmChanges())
-                    return;
+                ConfirmChanges();
                 
                 PopulatePanels();
-                // Runs after PopulatePanels, where the placeholder counts as a selected item and
-                // enables Apply.
+                // Runs after PopulatePanels; Apply is enabled only when a panel is selected.
                 UpdateButtonStatus();
             }
             catch (Exception exception)
@@ -688,8 +692,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
         /// </summary>
         private void UpdateButtonStatus()
         {
-            // Enables Apply whenever any item, placeholder included, is selected.
-            btnApply.Enabled = cbPanelList.SelectedItem != null;
+            // Enables Apply only when a panel, not the placeholder, is selected.
+            btnApply.Enabled = cbPanelList.SelectedItem is NodePanel;
         }
 
         protected override void Dispose(bool disposing)
