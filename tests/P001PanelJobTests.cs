@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
@@ -117,6 +118,24 @@ public class P001PanelJobTests : System.IDisposable
         Run(TabPaintingDef.Rbn_ShapePanelGroup_ID, TabPaintingDef.Rbn_ShapePanel_CuttingPlanes_ID, TabPaintingDef.Rbn_Panel_ID);
         Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "_btnClose").PerformClick();
         Assert.Equal(colour, BoxPart(station).Color);
+    }
+
+    [Fact]
+    public void CuttingPlanesRotationSpinnerTurnsThePlaneByItsDegrees()
+    {
+        var station = Open();
+        BoxPanel(station);
+        Run(TabPaintingDef.Rbn_ShapePanelGroup_ID, TabPaintingDef.Rbn_ShapePanel_CuttingPlanes_ID, TabPaintingDef.Rbn_Panel_ID);
+        // A plane as the preview makes it behind the licence check.
+        var plane = new Part { Name = "Plane_1" };
+        var planes = new GraphicComponentGroup { Name = "MeshModel_ClippingPlane" };
+        planes.GraphicComponents.Add(plane);
+        station.GraphicComponents.Add(planes);
+        var ucPlanes = Field<UCPlanes>(PaintAddin.PropertiesToolWindow.SettingEditor, "ucPlanes1");
+        // The click on the plane list, which fills it from the station with the first plane chosen.
+        ucPlanes.GetType().GetMethod("cbSelectPlane_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ucPlanes, new object[] { null, System.EventArgs.Empty });
+        Field<NumericUpDown>(ucPlanes, "numRotationX").Value = 90;
+        Assert.Equal(System.Math.PI / 2, plane.Transform.RX, 6);
     }
 
     [Fact]

@@ -48,22 +48,22 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
 
         private void numRotationX_ValueChanged(object sender, EventArgs e)
         {
-            // The spinner value is scaled by 0.001 before the angle conversion, e.g. 90 becomes
-            // 0.09. Nothing happens while the prompt string or nothing is selected.
+            // The spinner's degrees are converted to radians unscaled. Nothing happens while
+            // the prompt string or nothing is selected.
             if (cbSelectPlane.SelectedItem is GraphicComponent gc)
-                gc.Transform.RX = DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.ConvertAngleFromSI((double)numRotationX.Value * 0.001);
+                gc.Transform.RX = Globals.DegToRad((double)numRotationX.Value);
         }
 
         private void numRotationY_ValueChanged(object sender, EventArgs e)
         {
             if (cbSelectPlane.SelectedItem as GraphicComponent is GraphicComponent gc)
-                gc.Transform.RY = DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.ConvertAngleFromSI((double)numRotationY.Value * 0.001);
+                gc.Transform.RY = Globals.DegToRad((double)numRotationY.Value);
         }
 
         private void numRotationZ_ValueChanged(object sender, EventArgs e)
         {
             if (cbSelectPlane.SelectedItem as GraphicComponent is GraphicComponent gc)
-                gc.Transform.RZ = DRAVEVIO.Robotics.Paint.RSPaintPP.Common.Helper.ConvertAngleFromSI((double)numRotationZ.Value * 0.001);
+                gc.Transform.RZ = Globals.DegToRad((double)numRotationZ.Value);
         }
 
         private void cbSelectPlane_Click(object sender, EventArgs e)
@@ -71,10 +71,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
             // The list is rebuilt from the station on every click, so planes added or removed
             // since the last fill show up. No prompt entry is added here, so index 0 becomes the
             // first plane.
+            object selected = cbSelectPlane.SelectedItem;
             cbSelectPlane.Items.Clear();
             GraphicComponentGroup gcg = GetGraphicComponentGroup();
             if (gcg != null)
                 PopulatePlanes(gcg);
+            if (selected is GraphicComponent && cbSelectPlane.Items.Contains(selected))
+                cbSelectPlane.SelectedItem = selected;
         }
 
         private void CreateLabels(string text)
