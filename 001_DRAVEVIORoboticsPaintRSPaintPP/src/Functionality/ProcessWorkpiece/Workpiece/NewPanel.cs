@@ -180,7 +180,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
     
                     tbPanel.Text = actualWorkpiece.GetValidPanelName();
                     var CompCollection = DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData.NodeWorkpieces.Instance.ComponentCollection;
-                    Parallel.ForEach(CompCollection, (wp) =>
+                    foreach (var wp in CompCollection)
                     {
                         // Components that are null are skipped and each workpiece component is
                         // offered once.
@@ -189,7 +189,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                             if (!cbWorkpiece.Items.Contains(wp.ProjectComponent))
                                 cbWorkpiece.Items.Add(wp.ProjectComponent);
                         }
-                    });
+                    }
 
                     // make sure we get the selectednode in the drop down, to avoid save file, close, and open file, and select new panel.
                     if (cbWorkpiece.Items.Contains(actualWorkpiece.PanelCollection.ProjectComponent))
@@ -539,7 +539,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                                         }
                                     }
                                 }
-                                if (!graphCompNameColl.Contains(grpGraph.Name))
+                                if (grpGraph != null && !graphCompNameColl.Contains(grpGraph.Name))
                                 {
                                     graphCompNameColl.Add(grpGraph.Name);
                                 }
@@ -584,10 +584,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                     }
                     
                 }
-                else if (NodePanel.ValidatePanelName(tbPanel.Text) || lbPatches.Items.Count != 0 && _selectedNode != null )
+                else if (NodePanel.ValidatePanelName(tbPanel.Text) && lbPatches.Items.Count != 0 && _selectedNode != null )
                 {
-                    // Reached in edit mode when the name is valid, or when parts are listed and a
-                    // node is set (&& binds before ||). The items are GraphicComponents because
+                    // Reached in edit mode when the name is valid, parts are listed and a
+                    // node is set. The items are GraphicComponents because
                     // they come from PatchSelection or from the Part objects LoadPanel adds.
                     var items = lbPatches.Items.Cast<GraphicComponent>().ToList();
                     string panelName = this.tbPanel.Text;
@@ -694,7 +694,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                 // SingleOrDefault yields null when no node matches and throws if two nodes share
                 // the component; a throw is logged and _selectedNode keeps its old value.
                 var workPieceNode = DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData.NodeWorkpieces.Instance.Nodes.OfType<NodeWorkpiece>()
-                    .Where(n => n.Component.Equals(selectedComponent) && n.Component != null).SingleOrDefault();
+                    .Where(n => n.Component != null && n.Component.Equals(selectedComponent)).SingleOrDefault();
 
                 this._selectedNode = workPieceNode;
             }
@@ -1530,7 +1530,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                     {
                         // The exact type check skips components of types derived from
                         // GraphicComponentGroup.
-                        if (obj.GetType() == typeof(GraphicComponentGroup))
+                        if (obj.GetType() == typeof(GraphicComponentGroup) && ((GraphicComponentGroup)obj).Name == name)
                         {
                             comp = (GraphicComponentGroup)obj;
                             if (comp.Name == name)
