@@ -657,13 +657,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                     e.KeyChar == ('s'))
                 {
                     // btnCreate_Click sets bStartKeyValidate in its finally block, so the next
-                    // test is also reached in the same key press that started the stroke.
+                    // test is only reached in a later key press.
                     if (!bStartKeyValidate)
                     {
                         btnCreate_Click(sender, e);
                     }
                     // With a stroke started, S decides between finishing and discarding.
-                    if (bStartKeyValidate)
+                    else if (bStartKeyValidate)
                     {
                         // A stroke needs at least two points before it can be finished.
                         if (_currentPaintStroke.Nodes.Count >= 2)
@@ -694,7 +694,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
             finally
             {
                 // Set even after a failure, so the next S goes to the finish-or-discard branch.
-                bStartKeyValidate = true;
+                if (e.KeyChar == ('S') || e.KeyChar == ('s'))
+                {
+                    bStartKeyValidate = true;
+                }
             }
 
             // A separate try block, so a failure in the S handling cannot stop C from clearing.
@@ -831,8 +834,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 }
                 else
                 {
-                    // Without station preferences, something is loaded only when the global list
-                    // is empty; otherwise the lists stay unfilled here.
+                    // Without station preferences, a default is created when the global list is
+                    // empty; otherwise the global templates are loaded.
                     if (PaintAddin.PpPreferences.Templates.Count == 0)
                     {
                         // Create a default selection of all the template preferences here.
@@ -850,6 +853,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 
                         // Fills the lists with just the default template.
                         LoadTemplate(templateDefault);
+                    }
+                    else
+                    {
+                        // Fills the lists with every global template.
+                        loadPreference(PaintAddin.PpPreferences);
                     }
                 }
             }
@@ -936,7 +944,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 
 
                 // By default add the paint Template workobject to the tool box
-                cbWorkObject.Items.Add("wobj0");
+                if (!cbWorkObject.Items.Contains("wobj0"))
+                {
+                    cbWorkObject.Items.Add("wobj0");
+                }
                 // Each loaded template overwrites the brush numbers.
                 numStartBrushNumber.Value = template.PaintStartBrushNumber;
                 // Same range rule as the start number: 0 to 99.
@@ -1440,11 +1451,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                 if (!((numEndBrushNumber.Text.ToString() == "") ||
                     (numStartBrushNumber.Text.ToString() == "")))
                 {
-                    // Each surface pick now calls GraphicPicker_GraphicPicker. Every += adds
-                    // another call, and Finish, Clear, OnDispose and leaving the paint tab remove
-                    // it again.
-                    GraphicPicker.GraphicPick += new GraphicPickEventHandler(GraphicPicker_GraphicPicker);
-
                     // Without a graphics control or picker, the selection mode is left alone.
                     if (GraphicControl.ActiveGraphicControl != null &&
                         GraphicControl.ActiveGraphicControl.Picker != null)
@@ -1455,9 +1461,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 
                     // Highlight color for picked surfaces.
                     PaintAddin.GetGraphicControl().Picker.SelectionColor = Color.DarkBlue;
-
-                    // Leaving the paint ribbon tab pauses picking; see the handler.
-                    UIEnvironment.ActiveRibbonTabChanged += new EventHandler(UIEnvironment_ActiveRibbonTabChanged_InsertPS);
 
                     // With nothing selected in a list, SelectedItem is null and ToString throws,
                     // which the catch logs.
@@ -1493,6 +1496,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
 
                                 //Set the default workobject 0
                                 workObject = cbWorkObject.Text;
+
+                                // Each surface pick now calls GraphicPicker_GraphicPicker. Every += adds
+                                // another call, and Finish, Clear, OnDispose and leaving the paint tab remove
+                                // it again.
+                                GraphicPicker.GraphicPick += new GraphicPickEventHandler(GraphicPicker_GraphicPicker);
+
+                                // Leaving the paint ribbon tab pauses picking; see the handler.
+                                UIEnvironment.ActiveRibbonTabChanged += new EventHandler(UIEnvironment_ActiveRibbonTabChanged_InsertPS);
                             }
                         }
                     }
@@ -1501,7 +1512,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                         // Only the first empty list, in this order, is reported.
                         if (cbTemplate.SelectedItem.ToString() == "")
                         {
-                            // Information message; picking is already subscribed at this point.
+                            // Information message; picking is not subscribed.
                             PaintAddin.OutputLog(LogMessageSeverity.Information, ctrlName, "Template is empty, Please Select the value");
                         }
                         else if (cbWorkObject.SelectedItem.ToString() == "")
@@ -1631,6 +1642,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                             // Counted before anything is built, so the first accepted pick has
                             // clickCount 1.
                             clickCount++;
+                            // The stroke's first point has been clicked.
+                            clickedInTheBeginning = true;
 
                             // Its entry point and simulation flags are set at the end.
                             RsTask task = currentTask.Task;
@@ -3760,9 +3773,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                     // Replaces the finished stroke with an empty one, so Clear and OnDispose no
                     // longer touch it.
                     btnCreate_Click(sender, e);
-                    // Removes the subscription btnCreate_Click just added, so picks wait for
+                    // Removes the subscriptions btnCreate_Click just added, so picks wait for
                     // Start.
                     GraphicPicker.GraphicPick -= new GraphicPickEventHandler(GraphicPicker_GraphicPicker);
+                    UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(UIEnvironment_ActiveRibbonTabChanged_InsertPS);
 
                     // Restores the procedure active before Start.
                     if (OldActivePath != null)
@@ -3986,8 +4000,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
                             instArgs = rsInst.InstructionArguments.ToArray();
                             // Argument 2 gets the speed.
                             instArgs[2].Value = ApproachOffset1.Speed;
-                            // Argument 3 gets the zone.
-                            instArgs[3].Value = ApproachOffset1.Zone;
+                            // Argument 4 gets the zone.
+                            instArgs[4].Value = ApproachOffset1.Zone;
                             // Only the first match.
                             break;
                         }
@@ -4138,10 +4152,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
         /// <returns>value determine which axis is selected</returns>
         private int isGreaterorLesser(double diffX, double diffY, double diffZ)
         {
-            // 0 only when X > Y > Z, 1 only when Y > X > Z, 2 when Z > Y and X differs from Y,
-            // otherwise -1. For example, (1,2,3) gives 2 and (3,3,1) gives -1.
+            // 0 when X exceeds both Y and Z, 1 only when Y > X > Z, 2 when Z > Y and X differs
+            // from Y, otherwise -1. For example, (1,2,3) gives 2 and (3,3,1) gives -1.
             if (diffX > diffY &&
-                diffY > diffZ)
+                diffX > diffZ)
             {
                 // X largest.
                 return 0;
@@ -4492,14 +4506,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
             if (e.KeyChar == '\r')
             {
                 // Starts when nothing is started; btnCreate_Click sets the flag, so the next test
-                // runs in the same key press.
+                // runs in a later key press.
                 if (!bStartKeyValidate)
                 {
                     // Starts a stroke.
                     this.btnCreate_Click(sender, e);
                 }
                 // Decides between finishing and discarding.
-                if (bStartKeyValidate)
+                else if (bStartKeyValidate)
                 {
                     // At least two points.
                     if (_currentPaintStroke.Nodes.Count >= 2)
@@ -4574,6 +4588,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
         {
             // Removes the handler added in the constructor.
             UIEnvironment.VisualStyle.ThemeChanged -= VisualStyle_ThemeChanged;
+            // Removes the graphics key handler added by InitializeEdit.
+            GraphicControl.ActiveGraphicControl.KeyPress -= new KeyPressEventHandler(this.ActiveGraphicControl_KeyPress);
         }
 
         void VisualStyle_ThemeChanged(object sender, EventArgs e)
@@ -4597,6 +4613,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Programming
             {
                 // Releases the tooltip.
                 components.Dispose();
+            }
+            // An editor replaced by the next one is disposed without UnSubscribe, so its graphics
+            // key handler is removed here.
+            if (disposing && GraphicControl.ActiveGraphicControl != null)
+            {
+                GraphicControl.ActiveGraphicControl.KeyPress -= new KeyPressEventHandler(this.ActiveGraphicControl_KeyPress);
             }
             // Base disposal always runs.
             base.Dispose(disposing);
