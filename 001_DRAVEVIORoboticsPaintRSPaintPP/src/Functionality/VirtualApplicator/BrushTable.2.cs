@@ -794,21 +794,26 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                         StreamReader streamReader = new StreamReader(bsFile);
                         String strLine = streamReader.ReadLine();
                         List<int> pitchDetails = new List<int>();
-                        while (strLine != null)
+                        try
                         {
-                            if (strLine != "")
+                            while (strLine != null)
                             {
-                                bsRow = strLine.Split(new char[] { ',' });
-                                if (bsRow.Length > 4)
-                                    pitchDetails.Add(Convert.ToInt32(bsRow[4]));
-                                else
-                                    pitchDetails.Add(pitch);
+                                if (strLine != "")
+                                {
+                                    bsRow = strLine.Split(new char[] { ',' });
+                                    if (bsRow.Length > 4)
+                                        pitchDetails.Add(Convert.ToInt32(bsRow[4]));
+                                    else
+                                        pitchDetails.Add(pitch);
+                                }
+                                strLine = streamReader.ReadLine();
                             }
-                            strLine = streamReader.ReadLine();
                         }
-
-                        streamReader.Close();
-                        bsFile.Close();
+                        finally
+                        {
+                            streamReader.Close();
+                            bsFile.Close();
+                        }
 
                         // Grid rows are matched to non-blank lines by position, so the nth
                         // non-blank line fills row n. The last grid row and any extra lines are
