@@ -869,6 +869,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             // count are ignored.
             DataSet result = new DataSet();
             StreamReader readText = new StreamReader(file);
+            try
+            {
 
             result.Tables.Add(tableName);
             string text = readText.ReadToEnd();
@@ -952,6 +954,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                                 result.Tables[tableName].Columns.Add(column4);
                                 result.Tables[tableName].Columns.Add(column5);
                             }
+                            else if (!result.Tables[tableName].Columns.Contains(column4.ToString()))
+                            {
+                                result.Tables[tableName].Columns.Add(column3);
+                                result.Tables[tableName].Columns.Add(column4);
+                                column3.SetOrdinal(3);
+                                column4.SetOrdinal(4);
+                            }
                             //Add as a row
                             result.Tables[tableName].Rows.Add((Object[])record);
 
@@ -964,7 +973,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
 
                 }
             }
-            readText.Close();
+            }
+            finally
+            {
+                readText.Close();
+            }
             return result;
         }
 
