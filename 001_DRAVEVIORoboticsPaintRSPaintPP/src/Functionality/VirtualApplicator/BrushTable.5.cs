@@ -165,6 +165,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                 // The editing control is reused for every cell, so the filter is chosen from the
                 // column of the cell now being edited.
                 DataGridView dggSender = (DataGridView)sender;
+                e.Control.KeyPress -= new KeyPressEventHandler(TextboxNumeric_KeyPress);
+                e.Control.KeyPress -= new KeyPressEventHandler(TextboxNumericInteger_KeyPress);
 
                 if (dggSender.CurrentCell.OwningColumn.Name == "Fluid" ||
                     dggSender.CurrentCell.OwningColumn.Name == "Atom" ||
@@ -693,8 +695,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                     sprayPatternVisualization1.ReInitializePictureBox("Select Brush Number to Visualize Spray Pattern");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PaintAddin.ErrorLog(ex);
+                btnCalculate.Enabled = true;
                 Cursor.Current = Cursors.Default;
             }
 
