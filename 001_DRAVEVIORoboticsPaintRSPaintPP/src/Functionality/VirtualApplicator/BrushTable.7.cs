@@ -256,6 +256,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             row.Cells["SparyDist"].Style.BackColor = Color.White;
             row.Cells["SparyDist"].Style.SelectionBackColor = Color.DarkBlue;
 
+            row.Cells["TCPSpeed"].ReadOnly = false;
+            row.Cells["Pitch"].ReadOnly = false;
+            row.Cells["SparyDist"].ReadOnly = false;
+
             // This applies the same rule as ChangeGridColorOnSave, but with a SlateGray selection
             // colour, so a selected locked cell still stands out from unselected ones.
             if (!cbBrushSpecification.Text.Equals("None"))
@@ -381,7 +385,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
 
                 foreach (DataRow dr in dt.Rows)
                 {
-                    object[] itemArray = dt.Rows[rowCount].ItemArray;
+                    object[] itemArray = dr.ItemArray;
 
                     // A null or false Protection means the row is editable and gets overwritten. A
                     // true value keeps the user's locked values.
