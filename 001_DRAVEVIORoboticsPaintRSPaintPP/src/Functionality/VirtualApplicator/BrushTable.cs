@@ -1103,7 +1103,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             // The list entry holds only the number, so the prefix is added here; for example, 12
             // gives Table12.
             string filename = "Table" + fileName;
-            Delete(folderPath, filename);
+            Delete(folderPath, fileName);
             CreateBTFile(folderPath, filename);
 
             // The mapping in the station is updated only under a Valid licence, the same rule
