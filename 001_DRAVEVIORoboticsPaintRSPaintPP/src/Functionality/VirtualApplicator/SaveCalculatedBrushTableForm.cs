@@ -52,6 +52,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             this.BackColor = UIHelper.GetRSBackGroundColor();
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            UIEnvironment.VisualStyle.ThemeChanged -= new EventHandler(VisualStyle_ThemeChanged);
+            base.OnFormClosed(e);
+        }
+
         public int TableNumber
         {
             get { return newTableNumber; }
@@ -147,7 +153,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                 btnOk.Enabled = false;
                 return;
             }
-            if (Convert.ToInt32(tbBrushTableNumber.Text) <= 0)
+            int number;
+            if (!int.TryParse(tbBrushTableNumber.Text, out number))
+            {
+                btnOk.Enabled = false;
+                return;
+            }
+            if (number <= 0)
             {
                 btnOk.Enabled = false;
                 MessageBox.Show("Brush table name can not be nagetive", "Invalid Brush table name");
