@@ -232,6 +232,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
         private void LoadMaterial()
         {
             comboBox2.Items.Clear();
+            if (comboBox1.SelectedItem == null)
+            {
+                return;
+            }
             Station station = Project.ActiveProject as Station;
             // Runs again on every call, so the material list always follows the current comboBox1
             // selection.
@@ -829,9 +833,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
             Hashtable errHashTbl = new Hashtable();
             try
             {
-                // This clears the add-in's shared map. The instance materialMapFile filled below
-                // keeps entries from earlier reads, and a number that reappears is overwritten.
+                // This clears the add-in's shared map and the instance materialMapFile filled
+                // below, so only entries of the current read remain; a number that reappears in
+                // the file is overwritten.
                 PaintAddin.materialMapFile.Clear();
+                materialMapFile.Clear();
                 // The map's relative location comes from PaintAddin.materialMapFileLoc, appended
                 // to the controller system path.
                 string materialMapFilePath = systemPath + PaintAddin.materialMapFileLoc;
@@ -1863,8 +1869,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
                                             {
                                                 ArrayList ec = rEvents.EventList;
                                                 
-                                                // error is never reset in this method, so after one
-                                                // failing run no later row is written.
+                                                // error is reset for each run, so a failing run
+                                                // omits only its own row.
+                                                error = false;
                                                 if (ec.Count < 2)
                                                 {
                                                     PaintAddin.OutputLog(LogMessageSeverity.Warning, controllerName, ResManager.GetString("BEVENT_MOD_EMPTY") + moduleName);
@@ -1981,7 +1988,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
                                                             addRows = true;
                                                             if (exist)
                                                             {
-                                                                next[5] = next[5] + double.Parse(row.Cells[4].Value.ToString());
+                                                                next[5] = next[5] + (row.Cells[4].Value.ToString().Equals("Not Valid") ? 0 : double.Parse(row.Cells[4].Value.ToString()));
                                                                 row.Cells[4].Value = next[5];
                                                             }
                                                             if (row.Cells[5].Value == null)
@@ -2042,7 +2049,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualFluidDevice
                 {
                     totalGunOnTime += double.Parse(row.Cells[3].Value.ToString());
                     fluidConsumption1 += double.Parse(row.Cells[5].Value.ToString());
-                    if (row.Cells[4].Value != null)
+                    if (row.Cells[4].Value != null && !row.Cells[4].Value.ToString().Equals("Not Valid"))
                     {
                         newFluid += double.Parse(row.Cells[4].Value.ToString());
                     }
