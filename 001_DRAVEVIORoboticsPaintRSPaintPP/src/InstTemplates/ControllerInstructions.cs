@@ -1,8 +1,8 @@
 /*
  * Keeps, for one task, a table of instruction templates found on a virtual controller, and imports
  * new templates from XML files. The constructor fills the table at once, keyed by the lower-cased
- * instruction name and marked as action or move. Both import methods first delete any template
- * named after the file's base name. They then pass the file to the task's process-definition
+ * instruction name and marked as action or move. Both import methods, once the file reads as XML,
+ * delete any template named after the file's base name. They then pass the file to the task's process-definition
  * import, which logs a warning and returns false on any failure.
  */
 using System;
@@ -64,6 +64,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.InstTemplates
             bool result=false;
             LgTask lgTask = new LgTask(_Task);
             string instName = Path.GetFileNameWithoutExtension(Filename);
+            if (!IsReadableXmlFile(Filename)) return false;
             // The description to delete is named after the file without folder or extension, e.g.
             // C:\t\PaintOn.xml gives PaintOn, so the import starts with no template of that name
             // in the task.
@@ -89,6 +90,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.InstTemplates
             bool result=false;
             LgTask lgTask = new LgTask(_Task);
             string instName = Path.GetFileNameWithoutExtension(Filename);
+            if (!IsReadableXmlFile(Filename)) return false;
             lgTask.DeleteInstructionDescription(instName);
             // On failure this returns false with only the warning written by
             // ImportProcessDefinitionFile; no further line is logged here.
@@ -165,6 +167,23 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.InstTemplates
                 if (textReader != null) textReader.Close();
                 // Every exception, whether from opening the file or from the import, is logged
                 // here and turned into false; callers never see it.
+                PaintAddin.OutputLog(LogMessageSeverity.Warning, _Task.Name + " ImportInstructionDescriptionFile: ", e.Message);
+                return false;
+            }
+        }
+
+        // Reports whether the file can be opened and read as well-formed XML.
+        private bool IsReadableXmlFile(string FileName)
+        {
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.XmlResolver = null;
+                doc.Load(FileName);
+                return true;
+            }
+            catch (Exception e)
+            {
                 PaintAddin.OutputLog(LogMessageSeverity.Warning, _Task.Name + " ImportInstructionDescriptionFile: ", e.Message);
                 return false;
             }
