@@ -361,7 +361,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ObjectLogic
             Hashtable Variables = new Hashtable();
             if (SearchController)
             { 
-                string[] ControllerGenericDataNames = null;
+                string[] ControllerGenericDataNames = global::RobotStudio.API.Internal.ControllerHelper.GetDataNamesByDataType(Task, "", "", DataTypeName, true);
                 if (ControllerGenericDataNames != null && ControllerGenericDataNames.Length > 0)
                 {
                     for (int i = 0; i < ControllerGenericDataNames.Length; i++)
