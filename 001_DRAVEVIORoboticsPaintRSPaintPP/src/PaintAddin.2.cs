@@ -222,6 +222,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         {
             if (Simulator.State == SimulationState.Running)
             {
+                if (_cycleTimeAnalyser != null)
+                {
+                    _cycleTimeAnalyser.Close();
+                    _cycleTimeAnalyser.Dispose();
+                }
                 _cycleTimeAnalyser = new CycleTimeAnalyser();
                 _cycleTimeAnalyser.Show();
             }
@@ -237,6 +242,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 {
                     _cycleTimeAnalyser.Close();
                     _cycleTimeAnalyser.Dispose();
+                    _cycleTimeAnalyser = null;
                 }
             }
         }
@@ -414,21 +420,21 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                                 if (argument.Enabled)
                                 {
                                     // An empty or null value becomes 0; otherwise
-                                    // Convert.ToDecimal parses it with the current culture, so
-                                    // "12.5" gives 12.5 where the period is the decimal separator.
-                                    node.XMajorAxis = !string.IsNullOrEmpty(argument.Value) ? Convert.ToDecimal(argument.Value) : new decimal(0);
+                                    // Convert.ToDecimal parses it with the invariant culture, so
+                                    // "12.5" gives 12.5 whatever the system's decimal separator.
+                                    node.XMajorAxis = !string.IsNullOrEmpty(argument.Value) ? Convert.ToDecimal(argument.Value, System.Globalization.CultureInfo.InvariantCulture) : new decimal(0);
                                 }
                                 break;
                             case "Y":
                                 if (argument.Enabled)
                                 {
-                                    node.YMajorAxis = !string.IsNullOrEmpty(argument.Value) ? Convert.ToDecimal(argument.Value) : new decimal(0);
+                                    node.YMajorAxis = !string.IsNullOrEmpty(argument.Value) ? Convert.ToDecimal(argument.Value, System.Globalization.CultureInfo.InvariantCulture) : new decimal(0);
                                 }
                                 break;
                             case "Z":
                                 if (argument.Enabled)
                                 {
-                                    node.ZMajorAxis = !string.IsNullOrEmpty(argument.Value) ? Convert.ToDecimal(argument.Value) : new decimal(0);
+                                    node.ZMajorAxis = !string.IsNullOrEmpty(argument.Value) ? Convert.ToDecimal(argument.Value, System.Globalization.CultureInfo.InvariantCulture) : new decimal(0);
                                 }
                                 break;
                         }
@@ -530,6 +536,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 if (_cycleTimeAnalyser != null)
                 {
                     _cycleTimeAnalyser.Dispose();
+                    _cycleTimeAnalyser = null;
                 }
                 CommandBarContextPopup conveyorPopup = UIEnvironment.GetContextMenu(typeof(DRAVEVIO.Robotics.RobotStudio.Stations.Conveyor));
                 if (conveyorPopup != null)
