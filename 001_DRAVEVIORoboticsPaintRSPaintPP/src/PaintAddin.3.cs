@@ -348,6 +348,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                         // paths have been processed.
                         foreach (RsPathProcedure rsPath in newlyCreatedPathProilist)
                         {
+                            if (!rsPath.Attributes.ContainsAttributeKey("PathInfo"))
+                                continue;
                             string systemName = ((rsPath.Attributes["PathInfo"]).ToString()).Split('@')[1];
                             string UID = ((rsPath.Attributes["PathInfo"]).ToString()).Split('@')[2];
                             if (rsPath.Parent != null)
@@ -599,7 +601,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
             }
             catch (System.Runtime.InteropServices.COMException exp)
             {
-                OutputLog(LogMessageSeverity.Error, exp.Message, "");
+                OutputLog(LogMessageSeverity.Error, exp.Message);
             }
             catch (Exception exp)
             {
@@ -644,7 +646,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
             }
             catch (System.Runtime.InteropServices.COMException exp)
             {
-                OutputLog(LogMessageSeverity.Error, exp.Message, "");
+                OutputLog(LogMessageSeverity.Error, exp.Message);
             }
             catch (Exception exp)
             {
@@ -699,6 +701,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 Station stn = Paint.RSPaintPP.Common.Helper.GetStation();
                 stn.ProjectObjectRemoved += new ProjectObjectRemovedEventHandler(stationObject_ProjectObjectRemoved);
                 ProjectObject.ProjectObjectChanged += new ProjectObjectChangedEventHandler(ProjectObject_PanelObjectChanged);
+                ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
+                ProjectObject.ProjectObjectChanged += new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
             }
 
         }
