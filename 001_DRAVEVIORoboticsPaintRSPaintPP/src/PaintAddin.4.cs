@@ -164,7 +164,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         private static void DeleteGraphicComponentGroup(ProjectObjectChangedEventArgs e)
         {
             GraphicComponentGroup graphComponentGrp = e.ChangedObject as GraphicComponentGroup;
-            foreach (NodeBreakedWorkpiece workNode in NodeWorkpieces.Instance.Nodes)
+            foreach (NodeBreakedWorkpiece workNode in new ArrayList(NodeWorkpieces.Instance.Nodes))
             {
                 if (workNode != null && workNode.Component == graphComponentGrp)
                 {
