@@ -98,13 +98,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                         if (!((RsPathProcedure)e.ChangedObject).Equals(rsPathProcTask))
                         {
                             tnProcNode = Helper.GetNodeFromUniqueId(rsPathProcTask.UniqueId);
-                            if (tnProcNode != null) { tnProcNode.NodeFont = new System.Drawing.Font(System.Windows.Forms.SystemInformation.MenuFont, System.Drawing.FontStyle.Regular); }
+                            if (tnProcNode != null) { tnProcNode.NodeFont = RegularProcedureNodeFont; }
                         }
                     }
                 }
             }
         }
 
+
+        private static readonly System.Drawing.Font RegularProcedureNodeFont = new System.Drawing.Font(System.Windows.Forms.SystemInformation.MenuFont, System.Drawing.FontStyle.Regular);
 
         /// <summary>
         /// Ignores added tasks. Any other change on a task that has an active path procedure
@@ -190,7 +192,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                         }
                         else
                         {
-                            InsertInstructionToPaint(rsInst);
+                            return;
                         }
                     }
                     else

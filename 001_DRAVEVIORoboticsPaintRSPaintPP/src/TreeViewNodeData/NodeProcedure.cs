@@ -27,6 +27,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
     {
 
         private string uid;
+        private static readonly Font RegularFont = new Font(FontFamily.GenericSansSerif, 8.25F, FontStyle.Regular);
 
         /// <summary>
         /// Backing path procedure; it becomes the task's ActivePathProcedure when SetAsActive runs.
@@ -126,8 +127,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                     List<PaintInstructionNode> procedures = PaintSystemNode.GetAllProcedure(systemNode);
                     foreach(PaintInstructionNode node in procedures)
                     {
-                        Font fontTemp = new Font(FontFamily.GenericSansSerif, 8.25F);
-                        node.NodeFont = new Font(fontTemp, FontStyle.Regular);
+                        node.NodeFont = RegularFont;
                         node.ImageIndex = 2;
                         // GetAllProcedure yields PaintInstructionNode values, so only
                         // Procedure-typed entries are cast to NodeProcedure before their flag is
@@ -150,8 +150,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                             foreach(TreeNode procedureNode in taskTn.Nodes)
                             {
                                 NodeProcedure procTN = procedureNode as NodeProcedure;
-                                Font fontTemp1 = new Font(FontFamily.GenericSansSerif, 8.25F);
-                                procTN.NodeFont = new Font(fontTemp1, FontStyle.Regular);
+                                procTN.NodeFont = RegularFont;
                                 procTN.ImageIndex = 2;
                                 if(procTN.Type == InstructionType.Procedure)
                                 {
