@@ -615,9 +615,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                             if (hasController)
                             {
                                 DRAVEVIO.Robotics.Controllers.Controller context = myVc.RsVirtControllers.GetVirtController(ctrl.Name);
-                                // Handlers are removed only from connected controllers, so for a
-                                // disconnected controller nothing is detached for that entry.
-                                if (context != null && context.Connected)
+                                // Handlers are removed whether or not the controller is still
+                                // connected.
+                                if (context != null)
                                 {
                                     DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI.PpRsControllerInfo Cinfo = myVc.RsVirtControllers.FindRsControllerInfo(ctrl.Name);
                                     DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI.PpRsTaskInfo Tinfo = Cinfo.FindPpRsTaskInfo(0);
