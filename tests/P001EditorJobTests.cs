@@ -230,6 +230,16 @@ public class P001EditorJobTests : System.IDisposable
     }
 
     [Fact]
+    public void BrushSignalChangesArrivingInOneBatchAreAllRecorded()
+    {
+        var stream = Open().Irc5Controllers[0].InformationStream;
+        PaintAddin.brushEvents.Clear();
+        var batch = new InformationStreamEventArgs(new object[] { new IOSignalChangeEvent("A1Brush", 1, 1), new IOSignalChangeEvent("A1Brush", 0, 3) });
+        typeof(PaintAddin).GetMethod("Stream_EventsAvailable", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { stream, batch });
+        Assert.Equal(new[] { (1, 1.0), (0, 3.0) }, PaintAddin.brushEvents.Cast<BrushEvent>().Select(b => (b.brushNo, b.timestamp)));
+    }
+
+    [Fact]
     public void PaintDepositionProfileIsKeptWithTheStation()
     {
         var station = Open();

@@ -528,27 +528,33 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         {
             try
             {
-                // Only the first event of each batch is examined; if it is not an
-                // IOSignalChangeEvent, signalValue is null and the exception that follows is
-                // caught and logged below.
-                IOSignalChangeEvent signalValue = e.GetEvents()[0] as IOSignalChangeEvent;
-
-                // A null value, or one whose text is empty, carries no brush number, so the batch
-                // is ignored before the name test.
-                if (signalValue.Value == null || signalValue.Value.ToString() == string.Empty)
+                // Every event of each batch is examined; an event that is not an
+                // IOSignalChangeEvent is skipped.
+                foreach (var streamEvent in e.GetEvents())
                 {
-                    return;
-                }
+                    IOSignalChangeEvent signalValue = streamEvent as IOSignalChangeEvent;
+                    if (signalValue == null)
+                    {
+                        continue;
+                    }
 
-                string signalName = signalValue.Name.ToString();
+                    // A null value, or one whose text is empty, carries no brush number, so the event
+                    // is skipped before the name test.
+                    if (signalValue.Value == null || signalValue.Value.ToString() == string.Empty)
+                    {
+                        continue;
+                    }
 
-                // The signal name is lowercased before comparison, so any casing of the brush
-                // signal name matches.
-                if (signalName.ToLower() == "a1brush")
-                {
-                    // Runs inside this try block, so an exception from CreateBrushEvent, such as a
-                    // failed parse, is logged here and does not propagate back to the stream.
-                    PaintAddin.CreateBrushEvent(sender, signalValue);
+                    string signalName = signalValue.Name.ToString();
+
+                    // The signal name is lowercased before comparison, so any casing of the brush
+                    // signal name matches.
+                    if (signalName.ToLower() == "a1brush")
+                    {
+                        // Runs inside this try block, so an exception from CreateBrushEvent, such as a
+                        // failed parse, is logged here and does not propagate back to the stream.
+                        PaintAddin.CreateBrushEvent(sender, signalValue);
+                    }
                 }
             }
             catch (Exception streamEx)
