@@ -50,6 +50,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                         break;
 
                     case "en-us":
+                    default:
                         _ci = new System.Globalization.CultureInfo("en-US");
                         _rm = new ResourceManager("DRAVEVIO.Robotics.Paint.RSPaintPP.Properties.MessageText", Assembly.GetExecutingAssembly());
                         break;
@@ -82,8 +83,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 // we need to use invariant culture in any case so that
                 // we use the argument separator "," instead of ";"
                 _ci.NumberFormat = System.Globalization.CultureInfo.InvariantCulture.NumberFormat;
-                // If the language matched no case, _ci is still null, so the line before this
-                // throws; the catch then leaves _rm null and every getter returns its fallback.
+                // If the language matched no case, the default branch above picked en-US and
+                // the MessageText base name.
                 System.Threading.Thread.CurrentThread.CurrentCulture = _ci;
                 System.Threading.Thread.CurrentThread.CurrentUICulture = _ci;
                 // Set after the switch, so every lookup goes through the MessageText base name,
