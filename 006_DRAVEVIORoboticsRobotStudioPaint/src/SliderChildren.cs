@@ -134,6 +134,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             ((SliderEx)this.Parent).OnEndDrag();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_Timer.Stop();
+                m_Timer.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
 	private void InitializeComponent()
 	{
 	    this.SuspendLayout();
