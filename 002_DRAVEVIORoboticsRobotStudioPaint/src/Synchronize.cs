@@ -313,12 +313,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 						// string.
 						if (gc.ToString() == pathInfo[2].ToString())
 						{
-							string gcPosX = System.Math.Round(gc.Transform.X, 2).ToString();
-							string gcPosY = System.Math.Round(gc.Transform.Y, 2).ToString();
-							string gcPosZ = System.Math.Round(gc.Transform.Z, 2).ToString();
-							string gcPosRX = System.Math.Round(gc.Transform.RX, 6).ToString();
-							string gcPosRY = System.Math.Round(gc.Transform.RY, 6).ToString();
-							string gcPosRZ = System.Math.Round(gc.Transform.RZ, 6).ToString();
+							string gcPosX = System.Math.Round(gc.Transform.X, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+							string gcPosY = System.Math.Round(gc.Transform.Y, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+							string gcPosZ = System.Math.Round(gc.Transform.Z, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+							string gcPosRX = System.Math.Round(gc.Transform.RX, 6).ToString(System.Globalization.CultureInfo.InvariantCulture);
+							string gcPosRY = System.Math.Round(gc.Transform.RY, 6).ToString(System.Globalization.CultureInfo.InvariantCulture);
+							string gcPosRZ = System.Math.Round(gc.Transform.RZ, 6).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 							RsGenericDataDeclaration workPiecePos = new RsGenericDataDeclaration(path.ModuleName + "_WorkPiecePos", "string");
 							workPiecePos.InitialExpression = "\"[" + gcPosX + "," + gcPosY + "," + gcPosZ + "],[" + gcPosRX + "," + gcPosRY + "," + gcPosRZ + "]\"";
@@ -670,16 +670,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 							foreach (string name in names)
 							{
 								// Unlike the other rename methods, this loops over the instruction
-								// names instead of the target names. Every target in the module is
-								// renamed to each qualifying name in turn, so it ends up with the
-								// name built from the last one.
+								// names instead of the target names. A target in the module is
+								// renamed only after the qualifying name it carries.
 								if (name.Contains("_"))
 								{
 									string temp = name;
 									string[] sArr = temp.Split('_');
 									if (sArr.Length == 2)
 									{
-										if (task.IsValidRapidNameInTaskScope(pathProcedure.ModuleName + "_" + sArr[0] + "_" + sArr[1]))
+										if (task.IsValidRapidNameInTaskScope(pathProcedure.ModuleName + "_" + sArr[0] + "_" + sArr[1]) && target.RobTarget.Name == temp)
 										{
 											target.RobTarget.Name = pathProcedure.ModuleName + "_" + sArr[0] + "_" + sArr[1];
 											target.Name = target.RobTarget.Name;
@@ -717,9 +716,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
-
+				Helper.ErrorLog(e);
 			}
 		}
 

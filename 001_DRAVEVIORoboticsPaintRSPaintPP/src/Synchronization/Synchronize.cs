@@ -408,12 +408,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
                             {
                                 // Translation is rounded to 2 decimals and rotation to 6, giving a
                                 // string such as "[1200.5,0,300],[0,0,1.570796]".
-                                posX = System.Math.Round(o.Transform.X, 2).ToString();
-                                posY = System.Math.Round(o.Transform.Y, 2).ToString();
-                                posZ = System.Math.Round(o.Transform.Z, 2).ToString();
-                                axisX = System.Math.Round(o.Transform.RX, 6).ToString();
-                                axisY = System.Math.Round(o.Transform.RY, 6).ToString();
-                                axisZ = System.Math.Round(o.Transform.RZ, 6).ToString();
+                                posX = System.Math.Round(o.Transform.X, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                                posY = System.Math.Round(o.Transform.Y, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                                posZ = System.Math.Round(o.Transform.Z, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                                axisX = System.Math.Round(o.Transform.RX, 6).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                                axisY = System.Math.Round(o.Transform.RY, 6).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                                axisZ = System.Math.Round(o.Transform.RZ, 6).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                                 RsGenericDataDeclaration PosDataDeclaration = new RsGenericDataDeclaration((path.ModuleName + "_WorkPiecePos"), "string");
                                 PosDataDeclaration.InitialExpression = "\"[" + posX + "," + posY + "," + posZ + "],[" + axisX + "," + axisY + "," + axisZ + "]\"";
@@ -488,9 +488,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
                                 // The parent is looked up by its own text inside the module named
                                 // by its parent node.
                                 mainProcedureName = task.Task.FindPathProcedureFromModuleScope(procedure.Text, procedure.Parent.Text);
-                                // For the child the module scope passed is its parent node's text,
-                                // which is the procedure node above it.
-                                procedureName = task.Task.FindPathProcedureFromModuleScope(childProcedure.Text, childProcedure.Parent.Text);
+                                // The child is looked up by its own text inside the module that
+                                // holds its parent procedure.
+                                procedureName = task.Task.FindPathProcedureFromModuleScope(childProcedure.Text, moduleNode.Text);
                                 // A null procedureName throws here before the null check on the
                                 // result, and the catch logs it.
                                 RsActionInstruction rsActionInstruction = task.CreateProcedureCallInstruction(procedureName.Name);
@@ -790,9 +790,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
                                     // m1_Target_10.
                                     if (targetInfo.Length == 2)
                                     {
-                                        // When the new name is accepted in task scope, the current
-                                        // target declaration is renamed to it.
-                                        if (task.IsValidRapidNameInTaskScope(pathProcedure.ModuleName + "_" + targetInfo[0] + "_" + targetInfo[1]))
+                                        // When the new name is accepted in task scope and the current
+                                        // target carries the argument name, it is renamed.
+                                        if (task.IsValidRapidNameInTaskScope(pathProcedure.ModuleName + "_" + targetInfo[0] + "_" + targetInfo[1]) && (target.RobTarget as RsDataDeclaration).Name == s)
                                         {
                                             (target.RobTarget as RsDataDeclaration).Name = pathProcedure.ModuleName + "_" + targetInfo[0] + "_" + targetInfo[1];
                                             ((ProjectObject)target).Name = (target.RobTarget as RsDataDeclaration).Name;
@@ -806,7 +806,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
                                         }
                                         else
                                         {
-                                            // When the name is not accepted, only the mapping is
+                                            // Otherwise only the mapping is
                                             // recorded, so instructions are still rewritten to the
                                             // prefixed name without renaming a target.
                                             string reArr = pathProcedure.ModuleName + "_" + targetInfo[0] + "_" + targetInfo[1];
@@ -837,6 +837,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
             }
             catch (Exception ex)
             {
+                PaintAddin.OutputLog(LogMessageSeverity.Error, ex.Message);
             }
         }
         /// <summary>
