@@ -142,6 +142,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
 
                     foreach (RsTask task in rsController.Tasks)
                     {
+                        try
+                        {
                         // Only connected controllers are asked for their RAPID modules.
                         // Disconnected ones still contribute the station-side names below.
                         if (controller != null && controller.Connected)
@@ -167,14 +169,19 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
                             }
                         }
 
-                        if (!ModuleList.Contains(task.ActiveWorkObject.ModuleName))
+                        if (task.ActiveWorkObject != null && !ModuleList.Contains(task.ActiveWorkObject.ModuleName))
                         {
                             ModuleList.Add(task.ActiveWorkObject.ModuleName);
                         }
 
-                        if (!ModuleList.Contains(task.ActiveTool.ModuleName))
+                        if (task.ActiveTool != null && !ModuleList.Contains(task.ActiveTool.ModuleName))
                         {
                             ModuleList.Add(task.ActiveTool.ModuleName);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            PaintAddin.OutputLog(LogMessageSeverity.Error, ex.Message);
                         }
                     }
                 }
