@@ -104,22 +104,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.CAPI
                             {
                                 // Only connected controllers are logged off. Disconnected ones are
                                 // unsubscribed and disposed without a log off.
-                                if (List[numberVControl].VirtController.Connected)
+                                List[numberVControl].VirtController.ConnectionChanged -= new EventHandler<RBC.ConnectionChangedEventArgs>(VirtController_ConnectionChanged);
+                                try
                                 {
-                                    List[numberVControl].VirtController.ConnectionChanged -= new EventHandler<RBC.ConnectionChangedEventArgs>(VirtController_ConnectionChanged);
-                                    try
-                                    {
+                                    if (List[numberVControl].VirtController.Connected)
                                         List[numberVControl].ControllerLogOff();
-                                    }
-                                    finally
-                                    {
-                                        List[numberVControl].VirtController.Dispose();
-                                        List[numberVControl].VirtController = null;
-                                    }
                                 }
-                                else
+                                finally
                                 {
-                                    List[numberVControl].VirtController.ConnectionChanged -= new EventHandler<RBC.ConnectionChangedEventArgs>(VirtController_ConnectionChanged);
                                     List[numberVControl].VirtController.Dispose();
                                     List[numberVControl].VirtController = null;
                                 }
