@@ -1029,22 +1029,16 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
 
                 if (juiClient != null && juiClient.Connected == true)
                 {                    
-                    try
+                    if (materialIndex != "" && (programIndex != "" || jqEdit.ProgramName == "" || jqEdit.ProgramName == "No Program"))
                     {
-                        if (materialIndex != "" && (programIndex != "" || jqEdit.ProgramName == "" || jqEdit.ProgramName == "No Program"))
-                        {
-                            juiClient.ExecuteCommand(modifyCmd);
-                        }
-                        else
-                        {
-                            PaintAddin.OutputLog(LogMessageSeverity.Warning, jqEdit.ProgramName + " / " + jqEdit.MaterialName + " is not defined in the map file");
-                        }
+                        juiClient.ExecuteCommand(modifyCmd);
                     }
-                    finally
+                    else
                     {
-                        // The grid is not changed here; it shows whatever the next tick reads.
-                        juiClient.Disconnect();
+                        PaintAddin.OutputLog(LogMessageSeverity.Warning, jqEdit.ProgramName + " / " + jqEdit.MaterialName + " is not defined in the map file");
                     }
+                    // The grid is not changed here; it shows whatever the next tick reads.
+                    juiClient.Disconnect();
                 }
             }
         }
@@ -1104,14 +1098,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                                     if (juiClient != null && juiClient.Connected == true)
                                     {
                                         //Send to GUIClient
-                                        try
-                                        {
-                                            juiClient.ExecuteCommand(clearCmd);
-                                        }
-                                        finally
-                                        {
-                                            juiClient.Disconnect();
-                                        }
+                                        juiClient.ExecuteCommand(clearCmd);
+                                        juiClient.Disconnect();
                                     }
                                 }
                             }
@@ -1130,14 +1118,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                             if (juiClient != null && juiClient.Connected == true)
                             {
                                 //Send to GUIClient
-                                try
-                                {
-                                    juiClient.ExecuteCommand(clearCmd);
-                                }
-                                finally
-                                {
-                                    juiClient.Disconnect();
-                                }
+                                juiClient.ExecuteCommand(clearCmd);
+                                juiClient.Disconnect();
                             }
                         }
                         break;
@@ -1212,14 +1194,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                                 string startCmd = startCmdId + " " + guiClientID + " " + randomNumber;
                                 if (juiClient != null && juiClient.Connected == true)
                                 {
-                                    try
-                                    {
-                                        juiClient.ExecuteCommand(startCmd);
-                                    }
-                                    finally
-                                    {
-                                        juiClient.Disconnect();
-                                    }
+                                    juiClient.ExecuteCommand(startCmd);
+                                    juiClient.Disconnect();
                                 }
                             }
                             else
@@ -1291,14 +1267,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                         string enableMc0Cmd = "404" + " " + guiClientID + " " + randomNumber + " " + enableMc0;
                         if (juiClient != null && juiClient.Connected == true)
                         {
-                            try
-                            {
-                                juiClient.ExecuteCommand(enableMc0Cmd);
-                            }
-                            finally
-                            {
-                                juiClient.Disconnect();
-                            }
+                            juiClient.ExecuteCommand(enableMc0Cmd);
+                            juiClient.Disconnect();
                         }
                     }
                 }
@@ -1426,14 +1396,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                         if (juiClient != null && juiClient.Connected == true)
                         {
                             //Send to GUIClient
-                            try
-                            {
-                                juiClient.ExecuteCommand(deleteCmd);
-                            }
-                            finally
-                            {
-                                juiClient.Disconnect();
-                            }
+                            juiClient.ExecuteCommand(deleteCmd);
+                            juiClient.Disconnect();
                         }
                     }
                 }
@@ -1470,14 +1434,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                     if (juiClient != null && juiClient.Connected == true)
                     {
                         //Send to GUIClient
-                        try
-                        {
-                            juiClient.ExecuteCommand(clearCmd);
-                        }
-                        finally
-                        {
-                            juiClient.Disconnect();
-                        }
+                        juiClient.ExecuteCommand(clearCmd);
+                        juiClient.Disconnect();
                     }
                 }
             }

@@ -45,11 +45,22 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
             _writer.WriteLine(command);
         }
 
-        /// <summary>Sends a command and returns the controller's answer.</summary>
+        /// <summary>
+        /// Sends a command and returns the controller's answer. A failed exchange closes the
+        /// connection before the exception goes on, as the callers disconnect only after an answer.
+        /// </summary>
         public string ExecuteCommand(string command)
         {
-            SendCommand(command);
-            return _reader.ReadLine();
+            try
+            {
+                SendCommand(command);
+                return _reader.ReadLine();
+            }
+            catch
+            {
+                Disconnect();
+                throw;
+            }
         }
 
         public void Disconnect()

@@ -1192,14 +1192,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 {
                     // Sent only when a connection was made; the client is disconnected right
                     // after, so the next command reconnects.
-                    try
-                    {
-                        client.ExecuteCommand(position);
-                    }
-                    finally
-                    {
-                        client.Disconnect();
-                    }
+                    client.ExecuteCommand(position);
+                    client.Disconnect();
                 }
             }
             catch (Exception ex)
@@ -1220,14 +1214,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 string position = getMaster + " " + guiClientID + " " + randomNumber;
                 if (client != null && client.Connected)
                 {
-                    try
-                    {
-                        client.ExecuteCommand(position);
-                    }
-                    finally
-                    {
-                        client.Disconnect();
-                    }
+                    client.ExecuteCommand(position);
+                    client.Disconnect();
                 }
             }
             catch (Exception ex)
@@ -1248,14 +1236,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 string position = releaseMaster + " " + guiClientID + " " + randomNumber;
                 if (client != null && client.Connected)
                 {
-                    try
-                    {
-                        client.ExecuteCommand(position);
-                    }
-                    finally
-                    {
-                        client.Disconnect();
-                    }
+                    client.ExecuteCommand(position);
+                    client.Disconnect();
                 }
             }
             catch (Exception ex)
@@ -1277,14 +1259,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue
                 string SavePosition = startPosTeach + " " + guiClientID + " " + randomNumber + " " + position;
                 if (client != null && client.Connected)
                 {
-                    try
-                    {
-                        client.ExecuteCommand(SavePosition);
-                    }
-                    finally
-                    {
-                        client.Disconnect();
-                    }
+                    client.ExecuteCommand(SavePosition);
+                    client.Disconnect();
                 }
             }
             catch (Exception ex)

@@ -720,14 +720,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                         // logged failure; either way no command is sent.
                         if (null != vcbsCommand && vcbsCommand.Connected)
                         {
-                            try
-                            {
-                                vcbsCommand.ExecuteCommand(cmd);
-                            }
-                            finally
-                            {
-                                vcbsCommand.Disconnect();
-                            }
+                            vcbsCommand.ExecuteCommand(cmd);
+                            vcbsCommand.Disconnect();
                         }
                     }
                 }
