@@ -348,9 +348,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                         g.DrawImage(original, new Rectangle(0, 0, original.Width, original.Height),
                            0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
                     }
-
-                    //dispose the Graphics object
-                    g.Dispose();
                 }
             }
             catch (Exception exceptiondetails)
