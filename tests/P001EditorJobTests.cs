@@ -179,8 +179,10 @@ public class P001EditorJobTests : System.IDisposable
         Assert.Equal(("RED", "Waterborne", 30), (spec.PaintName, spec.PaintGroup, spec.PaintNominalThickness));
     }
 
-    [Fact]
-    public void VirtualFluidDeviceReportSumsTheFluidOfTheSimulatedBrushEvents()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void VirtualFluidDeviceReportSumsTheFluidOfTheSimulatedBrushEvents(bool afterARunWithOneBrushEvent)
     {
         Open();
         var file = Path.Combine(PaintAddin.RsControllerInformation.BaseDirectory.Replace('\\', '/'), "IPS", "A1Brush", "Table8.bt");
@@ -191,6 +193,9 @@ public class P001EditorJobTests : System.IDisposable
             // What the simulation leaves: program Door ran mainDoor with brush 1 on from 1 s to 3 s.
             PaintAddin.vfd = null; // a report of this station
             PaintAddin.brushEvents.Clear();
+            // Or preDoor ran first with a single brush event, which must not hide mainDoor's row.
+            if (afterARunWithOneBrushEvent)
+                PaintAddin.brushEvents.Add(new BrushEvent("PaintController", 1, 0.5, "Door", "preDoor"));
             PaintAddin.brushEvents.Add(new BrushEvent("PaintController", 1, 1, "Door", "mainDoor"));
             PaintAddin.brushEvents.Add(new BrushEvent("PaintController", 0, 3, "Door", "mainDoor"));
             PaintAddin.moduleList.Clear();
@@ -199,31 +204,6 @@ public class P001EditorJobTests : System.IDisposable
             Field<ComboBox>(PaintAddin.vfd, "comboBox3").SelectedItem = "Door";
             var row = Assert.Single(Field<DataGridView>(PaintAddin.vfd, "dataGridView1").Rows.Cast<DataGridViewRow>());
             // 2 s of brush 1 (300 ml/min fluid, 120 Nl/min air).
-            Assert.Equal(new object[] { "mainDoor", 2.0, 0.0, 4.0, 0.0, 10.0 }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value));
-        }
-        finally { File.Delete(file); }
-    }
-
-    [Fact]
-    public void VirtualFluidDeviceReportKeepsTheRoutinesAfterARunWithOneBrushEvent()
-    {
-        Open();
-        var file = Path.Combine(PaintAddin.RsControllerInformation.BaseDirectory.Replace('\\', '/'), "IPS", "A1Brush", "Table8.bt");
-        Directory.CreateDirectory(Path.GetDirectoryName(file));
-        File.WriteAllText(file, "300,0,120,0,0\n");
-        try
-        {
-            // preDoor ran with a single brush event, then mainDoor with brush 1 on from 1 s to 3 s.
-            PaintAddin.vfd = null;
-            PaintAddin.brushEvents.Clear();
-            PaintAddin.brushEvents.Add(new BrushEvent("PaintController", 1, 0.5, "Door", "preDoor"));
-            PaintAddin.brushEvents.Add(new BrushEvent("PaintController", 1, 1, "Door", "mainDoor"));
-            PaintAddin.brushEvents.Add(new BrushEvent("PaintController", 0, 3, "Door", "mainDoor"));
-            PaintAddin.moduleList.Clear();
-            PaintAddin.moduleList.Add("Door");
-            Run(TabPaintingDef.Rbn_ReportsGroup_ID, TabPaintingDef.Rbn_Reports_VirtualFluidDevice_ID);
-            Field<ComboBox>(PaintAddin.vfd, "comboBox3").SelectedItem = "Door";
-            var row = Assert.Single(Field<DataGridView>(PaintAddin.vfd, "dataGridView1").Rows.Cast<DataGridViewRow>());
             Assert.Equal(new object[] { "mainDoor", 2.0, 0.0, 4.0, 0.0, 10.0 }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value));
         }
         finally { File.Delete(file); }

@@ -161,8 +161,12 @@ public class P001PanelJobTests : System.IDisposable
         var top = ((Part)station.GraphicComponents["Box"]).Bodies[0].Faces[5];
         foreach (var point in new[] { new Vector3(1.1, 0.1, 0.3), new Vector3(1.4, 0.1, 0.3) })
             editor.GraphicPicker_GraphicPicker(null, new GraphicPickEventArgs(top, point));
+        var zone = Field<string>(editor, "transportZoneData");
         start.PerformClick();
         Assert.Equal(new[] { "PaintL", "SetBrush", "SetBrush", "PaintL" }, station.ActiveTask.PathProcedures["mainDoor"].Instructions.Skip(6).Select(i => i.Name));
+        // PaintL ToPoint, \ID, Speed, \T, Zone, Tool, WObj: the first move gets the transport zone, \T stays empty.
+        var first = station.ActiveTask.PathProcedures["mainDoor"].Instructions[6].InstructionArguments;
+        Assert.Equal(("", zone), (first["T"].Value, first["Zone"].Value));
         Assert.Equal(3, Nodes<NodeStroke>(view.Nodes).Count());
     }
 
@@ -183,27 +187,6 @@ public class P001PanelJobTests : System.IDisposable
         Assert.True(station.GraphicComponents.Contains("ReferenceBox"));
         box.Checked = false;
         Assert.False(station.GraphicComponents.Contains("ReferenceBox"));
-    }
-
-    [Fact]
-    public void ManualPaintStrokeFinishPutsTheTransportZoneIntoTheFirstPaintLsZone()
-    {
-        var station = OpenPaintProgram(null, "1", null, null, "0", null);
-        var view = PaintAddin.browserWindow.ActiveTabView;
-        view.SelectionList.Add(Nodes<NodeStroke>(view.Nodes).Last());
-        Run(TabPaintingDef.Rbn_ProgrammingGroup_ID, TabPaintingDef.Rbn_Programming_ManualPaintStroke_ID, TabPaintingDef.Rbn_Path_ID);
-        var editor = PpBrowser.createPaintStrokeEditor;
-        var start = Field<Button>(editor, "btnFinish");
-        start.PerformClick();
-        GraphicControl.ActiveGraphicControl.Picker.SelectionMode = SelectionModes.Surface;
-        var top = ((Part)station.GraphicComponents["Box"]).Bodies[0].Faces[5];
-        foreach (var point in new[] { new Vector3(1.1, 0.1, 0.3), new Vector3(1.4, 0.1, 0.3) })
-            editor.GraphicPicker_GraphicPicker(null, new GraphicPickEventArgs(top, point));
-        var zone = Field<string>(editor, "transportZoneData");
-        start.PerformClick();
-        // PaintL ToPoint, \ID, Speed, \T, Zone, Tool, WObj: the first move gets the transport zone, \T stays empty.
-        var first = station.ActiveTask.PathProcedures["mainDoor"].Instructions[6].InstructionArguments;
-        Assert.Equal(("", zone), (first["T"].Value, first["Zone"].Value));
     }
 
     [Fact]
