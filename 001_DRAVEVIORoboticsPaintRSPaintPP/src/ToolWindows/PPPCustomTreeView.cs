@@ -344,7 +344,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
         }
         /// <summary>
-        /// Repeats the OnMouseDown routing for the node the tree reports as selected, but only
+        /// Repeats the OnMouseDown routing for the node the tree reports as selected, except a
+        /// Ctrl toggle made by the mouse, which OnMouseDown has already applied. This runs only
         /// after a left press; after a right press the list is left as OnMouseDown set it.
         /// </summary>
         protected override void OnAfterSelect(TreeViewEventArgs e)
@@ -356,7 +357,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                 {
                     if (IsCtrlDown)
                     {
-                        OnControlKeyPress(e);
+                        if (e.Action != TreeViewAction.ByMouse)
+                            OnControlKeyPress(e);
                     }
                     else if (IsShiftDown)
                     {
@@ -379,7 +381,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
         /// Selects a sibling range from the anchor at SelectionList[0] to the clicked node when
         /// both have the same Type and parent. Example: anchor at index 2, click at index 5: the
         /// list is cleared, 2 is selected, the walk adds 3 and 4, stops at 5, and 5 is added by
-        /// SelectNode. From 5 back to 2, the walk adds 4 and 3 instead. A node of another Type or
+        /// SelectNodeInGraphics. From 5 back to 2, the walk adds 4 and 3 instead. A node of another Type or
         /// parent restarts the selection. An empty list or a non-PntPanel node changes nothing.
         /// </summary>
         private void OnShiftKeyPress(TreeViewEventArgs e)
@@ -424,9 +426,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                                 thisnode = thisnode.PrevNode;
                             }
                         }
-                        // The end node is added to the tree list only, since the walk above stops
+                        // The end node is selected here, since the walk above stops
                         // before reaching it.
-                        SelectNode(this.shiftEndNode);
+                        SelectNodeInGraphics(this.shiftEndNode);
                     }
                     else if (IsShiftDown && this.SelectionList.Count >= 1 &&
                         this.SelectionList[0].Type != curNode.Type)
@@ -853,6 +855,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
         {
             if (disposing)
             {
+                DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.ObjectRemoved -=
+                  new SelectionEventHandler(Selection_ObjectRemoved);
+                DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.ObjectAdded -=
+                  new SelectionEventHandler(SelectedObjects_ObjectAdded);
                 if (this.components != null)
                 {
                     this.components.Dispose();
