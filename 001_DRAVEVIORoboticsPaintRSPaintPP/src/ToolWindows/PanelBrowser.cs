@@ -1061,9 +1061,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                 FunctionToolEditor = new ExtractBodies(panelExtract);
                 PaintAddin.browserWindow.ShowPropertiesSettingEditor(FunctionToolEditor, FunctionToolEditor.Size);
             }
-            catch
+            catch (Exception ex)
             {
-                PaintAddin.UndoStepEnd();
+                PaintAddin.ErrorLog(ex);
             }
         }
 
@@ -1177,8 +1177,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                 FunctionToolEditor = new Freehand(currentPanel);
                 PaintAddin.browserWindow.ShowPropertiesSettingEditor(FunctionToolEditor, FunctionToolEditor.Size);
             }
-            catch
+            catch (Exception ex)
             {
+                PaintAddin.ErrorLog(ex);
             }
         }
 
