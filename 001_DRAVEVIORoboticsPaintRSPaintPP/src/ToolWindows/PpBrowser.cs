@@ -797,15 +797,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                     for (int i = 0; i < this.TabCtrl.TabPages.Count; i++)
                     {
                         TabPage tab = this.TabCtrl.TabPages[i];
+                        bool found = false;
                         for (int j = 0; j < PaintAddin.myVc.RsVirtControllers.List.Count; j++)
                         {
                             PpRsControllerInfo virtualCtrl = PaintAddin.myVc.RsVirtControllers.List[j];
-                            if ((virtualCtrl.ShortName) != tab.Name)
+                            if ((virtualCtrl.ShortName) == tab.Name)
                             {
-                                toBeRemoved.Add(tab);
-                                TreeViewNodeData.PaintSystemNode.RemoveSystem(tab.Name);
-                                TreeViewNodeData.PaintSystemNode.RemoveTask(tab.Name);
+                                found = true;
                             }
+                        }
+                        if (!found)
+                        {
+                            toBeRemoved.Add(tab);
+                            TreeViewNodeData.PaintSystemNode.RemoveSystem(tab.Name);
+                            TreeViewNodeData.PaintSystemNode.RemoveTask(tab.Name);
                         }
                     }
 
@@ -1030,7 +1035,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
 
-            g.DrawString(_tabContrl.TabPages[e.Index].Text, drawFont, br, r, new StringFormat(sf));
+            g.DrawString(_tabContrl.TabPages[e.Index].Text, drawFont, br, r, sf);
+
+            br.Dispose();
+            drawFont.Dispose();
+            sf.Dispose();
         }
 
         private void tab_Enter(object sender, EventArgs e)
@@ -1193,7 +1202,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                     // BrushIndicatorColors by index.
                     swBrshSp.WriteLine("0,0," + indi1.ToString() + ",v300,150,150");
                     swBrshSp.WriteLine("150,150," + indi2.ToString() + ",v300,150,150");
-                    swBrshSp.WriteLine("200,200," + indi2.ToString() + ",v300,150,150");
+                    swBrshSp.WriteLine("200,200," + indi3.ToString() + ",v300,150,150");
 
                     // Close flushes the buffered lines to the file and releases it.
                     swBrshSp.Close();
@@ -1215,7 +1224,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 swBrshSp.WriteLine("0,0," + indi1.ToString() + ",v300,150,150");
                 swBrshSp.WriteLine("150,150," + indi2.ToString() + ",v300,150,150");
-                swBrshSp.WriteLine("200,200," + indi2.ToString() + ",v300,150,150");
+                swBrshSp.WriteLine("200,200," + indi3.ToString() + ",v300,150,150");
 
                 swBrshSp.Close();
                 #endregion
@@ -1243,6 +1252,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
             RsIrc5Controller controller = null;
             station.Irc5Controllers.TryGetIrc5Controller(RsControllerInfo.ShortName, out controller);
+            if (controller == null)
+            {
+                return false;
+            }
 
             #region Add node for different controller
 
@@ -1265,10 +1278,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                 ret1 = Helper.ImportMoveInstructionDescription(controller, task,
                     "ProcessDefinitions_Paint.xml", DRAVEVIO.Robotics.Paint.RSPaintPP.Common.PaintMoveInstructionType.PaintL);
 
-                ret1 = Helper.ImportMoveInstructionDescription(controller, task,
+                ret1 &= Helper.ImportMoveInstructionDescription(controller, task,
                     "ProcessDefinitions_PaintDO.xml", DRAVEVIO.Robotics.Paint.RSPaintPP.Common.PaintMoveInstructionType.PaintLDO);
 
-                ret1 = Helper.ImportMoveInstructionDescription(controller, task,
+                ret1 &= Helper.ImportMoveInstructionDescription(controller, task,
                     "ProcessDefinitions_PaintC.xml", DRAVEVIO.Robotics.Paint.RSPaintPP.Common.PaintMoveInstructionType.PaintC);
 
                 // ret2 records whether the action instruction templates were imported.
@@ -1302,7 +1315,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
             }
             #endregion
 
-            // The result depends only on whether any task existed. Template failures are logged
+            // Apart from a missing controller, the result depends only on whether any task existed. Template failures are logged
             // above but never make it false.
             if (RsControllerInfo.TaskInfoList.Count > 0)
             {
