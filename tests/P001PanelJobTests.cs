@@ -82,6 +82,8 @@ public class P001PanelJobTests : System.IDisposable
         Field<Button>(PaintAddin.PropertiesToolWindow.SettingEditor, "btnApply").PerformClick();
         Assert.Equal("Roof", panel.Text);
         Assert.Contains("Roof", (string)station.GraphicComponents["Box"].Attributes["PanelInfo"]);
+        // The workpiece's panel list, which paint deposition reads, keeps the part under the new name.
+        Assert.Same(BoxPart(station), Assert.Single(((NodeWorkpiece)panel.Parent).PanelCollection["Roof"]).RsPart);
     }
 
     [Fact]

@@ -162,9 +162,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
         /// </summary>
         public void Edit(List<GraphicComponent> partsCollection, string editedName) {
             if (((partsCollection != null) 
-                        || ((partsCollection.Count != 0) 
-                        || ((editedName != null) 
-                        || (editedName != string.Empty))))) {
+                        && ((partsCollection.Count != 0) 
+                        && ((editedName != null) 
+                        && (editedName != string.Empty))))) {
                 if ((base.Parent is NodeWorkpiece)) {
                     NodeWorkpiece parentWorkpiece = ((NodeWorkpiece)(base.Parent));
                     if ((ValidatePanelName(editedName) 
@@ -175,6 +175,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
                         Panel ene = new Panel();
                         ene.Name = editedName;
                         parentWorkpiece.PanelCollection.Add(ene);
+                        this._partsCollection = ene;
                         base.Name = editedName;
                         base.Text = base.Name;
                     }
@@ -260,7 +261,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
                         if (p.RsPart.Attributes.ContainsAttributeKey("PaintMeshPartitioned")) {
                             unitedPart.Attributes.Add("PaintMeshPartitioned", true);
                         }
-                        foreach (Body body in p.RsPart.Bodies) {
+                        foreach (Body body in p.RsPart.Bodies.Cast<Body>().ToList()) {
                             Matrix4 bodyMatrix = body.Transform.GlobalMatrix;
                             p.RsPart.Bodies.Remove(body);
                             unitedPart.Bodies.Add(body);
@@ -514,7 +515,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
                             destinationNodeParentMatrix = (p.RsPart.Parent as GraphicComponentGroup).Transform.GlobalMatrix;
                         }
                         else if (p.RsPart.Parent is Station) {
-                            destinationNodeParentMatrix = (p.RsPart.Parent as Part).Transform.GlobalMatrix;
+                            destinationNodeParentMatrix = DRAVEVIO.Robotics.Math.Matrix4.Identity;
                         }
                         destinationNodeParentMatrix.InvertRigid();
                         splittedPart.Transform.Matrix = (destinationNodeParentMatrix * 
