@@ -49,7 +49,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
 		/// </summary>
 		public NodePart(PntPanel parent, Part part) {
             if ((parent.Type == PntPanel.PanelNodeType.Panel)) {
-                this.Text = base.Parent.Name;
+                this.Text = parent.Name;
                 NodePanel parent_panel = ((NodePanel)(parent));
                 if ((parent_panel.Add(this))) {
                     this._paintpart = new PaintPart(part);
