@@ -126,8 +126,19 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             }
             catch (Exception _generalException)
             {
-                // Failures are only logged, and the tree node already added stays in place.
+                // Failures are logged and the tree node already added is taken out again.
                 PaintAddin.OutputLog(RobotStudio.LogMessageSeverity.Error, _generalException.Message);
+                if (Parent != null)
+                {
+                    if (rsInstruction != null)
+                    {
+                        Remove();
+                    }
+                    else
+                    {
+                        base.Remove();
+                    }
+                }
             }
             finally
             {
