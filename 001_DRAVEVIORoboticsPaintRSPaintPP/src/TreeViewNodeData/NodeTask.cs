@@ -42,6 +42,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             }
             _imageIndex = ImageList.Images.IndexOfKey("Brw_Task");
             _selectedImageIndex = _imageIndex;
+            this.ImageIndex = _imageIndex;
+            this.SelectedImageIndex = _selectedImageIndex;
 		}
 
         internal override NodeType Type
@@ -91,6 +93,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 {
                     _taskName = value;
                     this.Text = _taskName;
+                    this.ToolTipText = _taskName;
                     AddNewTask();
                 }
                 else
