@@ -87,6 +87,20 @@ public class P001PanelJobTests : System.IDisposable
     }
 
     [Fact]
+    public void PasteWorkpieceGivesTheCopyThePanelsOnItsOwnParts()
+    {
+        var station = Open();
+        var panel = BoxPanel(station);
+        Select((PntPanel)panel.Parent);
+        Menu("menuItem_CopyWorkpiece");
+        Menu("menuItem_PasteWorkpiece");
+        var copy = NodeWorkpieces.Instance.Nodes.OfType<NodeWorkpiece>().Last();
+        var part = ((GraphicComponentGroup)copy.Component).GraphicComponents.OfType<Part>().Single();
+        Assert.Same(part, Assert.Single(Assert.Single(copy.Nodes.OfType<NodePanel>()).PartCollection).RsPart);
+        Assert.Contains("Panel_1", (string)copy.Component.Attributes["PanelInfo"]);
+    }
+
+    [Fact]
     public void ExtractBodiesStopsAtTheLicenceCheckWithoutANewPanel()
     {
         var station = Open();

@@ -65,7 +65,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                         string[] strSplit = p.Name.Split(new char[] { '_' });
                         int n2 = 0;
                         if (strSplit.Length >= 2)
-                            n2 = Convert.ToInt32(strSplit[1]);
+                            int.TryParse(strSplit[1], out n2);
                         
                         if (n2 > _num) _num = n2;
                     }
@@ -425,6 +425,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 copy.Name = name;
                 (Project.ActiveProject as Station).GraphicComponents.Add(copy);
                 n2.Component = copy;
+                foreach (NodePanel refPanel in Nodes.OfType<NodePanel>())
+                {
+                    n2.Add(refPanel.CreateSimilarPanelFromWorkpiece(n2) as NodePanel);
+                }
                 // Writes the new node's own layout onto the copied component, replacing any
                 // "PanelInfo" value already on it.
                 n2.UpdatePanelInfoAsAttributes();
