@@ -53,7 +53,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                         // The text between the first and second underscore is read as the number.
                         string[] lstTemp = itemPanel.Name.Split('_');
                         int templstID=0;
-                        if (lstTemp.Length >= 2)
+                        if (lstTemp.Length >= 2 && Helper.IsInt(lstTemp[1]))
                         {
                             templstID = Convert.ToInt32(lstTemp[1]);
                         }
@@ -115,7 +115,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         {
             get
             {
-                return Text;
+                return base.Text;
             }
             // Both hiding properties, Text and Name, reject null or empty values with an exception
             // before writing the TreeNode's own property.
@@ -135,7 +135,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         {
             get
             {
-                return Name;
+                return base.Name;
             }
             set
             {
