@@ -395,13 +395,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 				{
 					// Action and Move nodes are also taken as five levels below the controller,
 					// the same depth as PaintL.
-					if (Parent != null)
+					if (Parent != null && Parent.Parent != null && Parent.Parent.Parent != null
+						&& Parent.Parent.Parent.Parent != null && Parent.Parent.Parent.Parent.Parent != null)
 						return Parent.Parent.Parent.Parent.Parent as NodeSystem;
 					else return null;
 				}
 				else if (Type == InstructionType.Move)
 				{
-					if (Parent != null)
+					if (Parent != null && Parent.Parent != null && Parent.Parent.Parent != null
+						&& Parent.Parent.Parent.Parent != null && Parent.Parent.Parent.Parent.Parent != null)
 						return Parent.Parent.Parent.Parent.Parent as NodeSystem;
 					else return null;
 				}
