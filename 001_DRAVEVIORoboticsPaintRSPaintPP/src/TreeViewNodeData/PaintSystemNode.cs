@@ -44,7 +44,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         /// Image list shared by every node; subclasses add their icons to it once by key and then
         /// look up the index.
         /// </summary>
-        private static ImageList _imageList = new ImageList();
+        private static ImageList _imageList = null;
         #endregion
 
         #region abstract properties
@@ -90,8 +90,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         {
             get
             {
-                // The field initializer already creates a list, so the 32-bit transparent settings
-                // here apply only to a list created in this branch.
+                // The list is created here on first use, with 32-bit transparent settings.
                 if (_imageList == null)
                 {
                     _imageList = new ImageList();
@@ -234,7 +233,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             // Treats the first root node of the active browser tab as the controller node and
             // wraps that controller's first task. Returns null when there is no browser window or
             // active tab.
-            if (PaintAddin.browserWindow != null && PaintAddin.browserWindow.ActiveTabView != null && PaintAddin.browserWindow.ActiveTabView.Nodes[0] != null)
+            if (PaintAddin.browserWindow != null && PaintAddin.browserWindow.ActiveTabView != null && PaintAddin.browserWindow.ActiveTabView.Nodes.Count > 0 && PaintAddin.browserWindow.ActiveTabView.Nodes[0] is NodeSystem)
             {
                 PaintSystemNode baseController = PaintAddin.browserWindow.ActiveTabView.Nodes[0] as NodeSystem;
                 RsIrc5Controller Irc5Ctrl = baseController.RsNode as RsIrc5Controller;
@@ -438,7 +437,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             {
                 string systemName = system.ToString();
                 string key = systemName + "^" + systemName;
-                if (!_systemsCollection.Contains(key))
+                if (_systemsCollection == null || !_systemsCollection.Contains(key))
                 {
                     return null;
                 }
@@ -586,7 +585,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             {
                 _systemsCollection.Clear();
             }
-            _imageList.Dispose();
+            if (_imageList != null)
+            {
+                _imageList.Dispose();
+                _imageList = null;
+            }
         }
         #endregion
 
