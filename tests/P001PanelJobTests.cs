@@ -101,6 +101,32 @@ public class P001PanelJobTests : System.IDisposable
     }
 
     [Fact]
+    public void PanelsOfAStationWithStoredIdsLoadAfterAStationWithLiveIds()
+    {
+        var station = Open();
+        BoxPanel(station);
+        var box = station.GraphicComponents["Box"];
+        var info = (string)box.Attributes["PanelInfo"];
+        PaintAddin.CloseProcessPac();
+        // Reopened in the same session, the stored ids are the objects' own.
+        Open(station);
+        PaintAddin.CloseProcessPac();
+        // The same station saved and opened again: the ids come back as UniqueId attributes.
+        var second = P001StartTests.NewStation();
+        var part = (Part)second.GraphicComponents["Box"];
+        second.GraphicComponents.Remove(part);
+        var group = new GraphicComponentGroup { Name = "Box" };
+        group.GraphicComponents.Add(part);
+        second.GraphicComponents.Add(group);
+        group.Attributes.Add("UniqueId", box.UniqueId);
+        part.Attributes.Add("UniqueId", BoxPart(station).UniqueId);
+        group.Attributes.Add("PanelInfo", info);
+        Open(second);
+        var workpiece = Assert.Single(NodeWorkpieces.Instance.Nodes.OfType<NodeWorkpiece>());
+        Assert.Same(part, Assert.Single(Assert.Single(workpiece.Nodes.OfType<NodePanel>()).PartCollection).RsPart);
+    }
+
+    [Fact]
     public void ExtractBodiesStopsAtTheLicenceCheckWithoutANewPanel()
     {
         var station = Open();

@@ -315,12 +315,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
         /// <summary>
         /// Removing before adding replaces any earlier "PanelInfo" value, so exactly one current
-        /// layout is stored; Component must be non-null.
+        /// layout is stored; Component must be non-null. XML that could not be written leaves the
+        /// earlier value.
         /// </summary>
         public void UpdatePanelInfoAsAttributes()
         {
             PanelSerialization ps = new PanelSerialization();
             string strXml = ps.SaveInXml(this);
+            if (strXml == string.Empty)
+            {
+                return;
+            }
             if (Component.Attributes.ContainsAttributeKey("PanelInfo"))
             {
                 Component.Attributes.Remove("PanelInfo");

@@ -6,7 +6,8 @@
  * DeserializeObject fills the SelectedWorkPieces classes, and LoadProcessedWorkpiecesInformation
  * then resolves each workpiece before its surfaces; Load instead streams the XML and matches
  * everything by name. The static loadPanelBases holds the id lookup mode chosen for the first
- * workpiece that has an id, and it is reused for every later lookup on every instance.
+ * workpiece that has an id, and it is reused for every later lookup until the next
+ * LoadProcessedWorkpiecesInformation call sets it back to Undefined.
  */
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -82,9 +83,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 }
                 catch
                 {
-                    // Errors are only logged; the bytes written before the failure are still
-                    // returned below.
+                    // Errors are logged and an empty string is returned instead of partial XML.
                     PaintAddin.OutputLog(LogMessageSeverity.Error, "Serialization Error", "");
+                    return string.Empty;
                 }
                 // The stream is taken before Close because Close flushes the writer's buffer and
                 // closes the stream; MemoryStream.ToArray still works on a closed stream, so the
@@ -245,6 +246,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             // its panels and surfaces resolved with that mode. A workpiece that cannot be found is
             // skipped along with all its panels.
             Station station = Project.ActiveProject as Station;
+            loadPanelBases = LoadPanelType.Undefined;
             if (deserializedObject != null)
             {
                 PntPanel pntPanel;
@@ -514,9 +516,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
                                     GraphicComponent graphicComponent = null;
                                     station.GraphicComponents.TryGetGraphicComponent(surfaceName, out graphicComponent);
-                                    var paintPart = new PaintPart(graphicComponent as Part);
+                                    if (graphicComponent is Part)
+                                    {
+                                        var paintPart = new PaintPart(graphicComponent as Part);
 
-                                    (tempNode as NodePanel).PartCollection.Add(paintPart);
+                                        (tempNode as NodePanel).PartCollection.Add(paintPart);
+                                    }
                                 }
                             }
                         }
@@ -559,8 +564,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         /// <summary>
         /// Stores the tree on the station. Each workpiece's own XML goes into a PANELINFO attribute
         /// on its component, replacing any earlier value. When the station already carries a
-        /// PERSISTSHAPE attribute, that attribute is replaced with the XML of all workpieces. Every
-        /// workpiece node must have a component, because Component is dereferenced without a check.
+        /// PERSISTSHAPE attribute, that attribute is replaced with the XML of all workpieces. A
+        /// workpiece node without a component, or whose XML could not be written, is skipped.
         /// </summary>
         internal static void AddPanelInfoAsAttributes()
         {
@@ -568,7 +573,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             string saveString;
             foreach (NodeWorkpiece node in NodeWorkpieces.Instance.Nodes)
             {
+                if (node.Component == null)
+                {
+                    continue;
+                }
                 saveString = panelSerialization.SaveInXml(node as NodeWorkpiece);
+                if (saveString == string.Empty)
+                {
+                    continue;
+                }
                 if (node.Component.Attributes.ContainsAttributeKey(PANELINFO))
                 {
                     node.Component.Attributes.Remove(PANELINFO);
@@ -584,6 +597,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 // Passing the root node clears selectedWorkpiece, so every workpiece is written.
                 PanelSerialization panelSerializationTemp = new PanelSerialization();
                 wpPanelInfo = panelSerializationTemp.SaveInXml(NodeWorkpieces.Instance);
+                if (wpPanelInfo == string.Empty)
+                {
+                    return;
+                }
                 if (Station.ActiveStation.Attributes.ContainsAttributeKey(PERSISTSHAPE))
                 {
                     Station.ActiveStation.Attributes.Remove(PERSISTSHAPE);
@@ -601,8 +618,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         /// </summary>
         private enum LoadPanelType { Undefined, Attribute, UniqueId }
         /// <summary>
-        /// Static, so the first mode chosen is kept for every later load in the process; no code
-        /// here sets it back to Undefined.
+        /// Static, so the first mode chosen is kept for every later lookup; each call of
+        /// LoadProcessedWorkpiecesInformation sets it back to Undefined.
         /// </summary>
         private static LoadPanelType loadPanelBases;
     }
