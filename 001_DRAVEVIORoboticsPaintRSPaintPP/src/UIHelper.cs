@@ -450,7 +450,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         public static void BrowseTool()
         {
 
-            OpenFileDialog dialog = new OpenFileDialog();
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
 
             dialog.Filter = "RobotStudio Libraries|*.rslib";
             // The dialog opens in the same Paint Tools folder that feeds the gallery, but any
@@ -488,6 +489,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                     Helper.AttachTool(activeStation.ActiveTask, loadedFile);
                 }
 
+            }
             }
         }
 
