@@ -59,6 +59,10 @@ public class P009JobTests
     {
         var controller = NewPaintStation(out _);
         var device = controller.IPS.ActiveBrushDevice;
+        // A folder mirrored from the robot whose name is no number is listed too.
+        Directory.CreateDirectory(Path.Combine(controller.IPS.Path, "A1Brush", "Mirror"));
+        device.UpdateSubFolderList();
+        Assert.Equal(new[] { "A1Brush", "Mirror" }, device.SubFolders);
         device.ActiveBrushTable = device.CreateBrushTable(2, 1);
         // The document service that the start makes after the first WPF browser.
         if (UIManager.Instance.DocumentService == null)

@@ -92,9 +92,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         brushFolders.Add(folderName);
                     }
                 }
-                // Every subfolder name must parse as an integer or int.Parse throws, and then the
-                // in-progress flag is never cleared. Sorting is numeric, so "2" comes before "10".
-                SubFolders.AddRange(brushFolders.OrderBy(int.Parse));
+                // Integer subfolder names sort numerically, so "2" comes before "10". Other names
+                // follow them in name order.
+                SubFolders.AddRange(brushFolders.OrderBy(n => { int v; return int.TryParse(n, out v) ? v : int.MaxValue; }).ThenBy(n => n, StringComparer.Ordinal));
                 SetStateChange(false);
             }
         }
