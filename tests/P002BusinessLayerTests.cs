@@ -78,6 +78,10 @@ public class P002BusinessLayerTests
         Assert.Equal(new[] { 120, 300, 0.4 }, back[1].Values);
         // A field that is no number stops the line's conversion: it and the fields after it read 0.
         Assert.Equal(new double[] { 1, 0, 0 }, back[2].Values);
+        // A table whose brushes were never read keeps them when it is moved.
+        var moved = Path.Combine(dir, "table4.bt");
+        Assert.True(new BrushTable(home, moved).Save(true));
+        Assert.Equal(3, new BrushTable(moved).Brushes.Count);
         Assert.Equal(-1, new BrushTable(Path.Combine(dir, "table0.bt")).Number);
     }
 

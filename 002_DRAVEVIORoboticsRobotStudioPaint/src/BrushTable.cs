@@ -146,7 +146,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 if (_file != null)
                     stream = _file.GetReadStream();
                 else if (File.Exists(_filePath))
-                    stream = File.Open(_filePath, FileMode.Open);
+                    stream = File.Open(_filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 if (stream != null)
                 {
                     returnValue = Load(stream);
@@ -157,6 +157,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             }
             catch (FileNotFoundException)
             {
+                returnValue = false;
+            }
+            catch (IOException e)
+            {
+                Helper.ErrorLog(e);
+                returnValue = false;
+            }
+            catch (UnauthorizedAccessException e)
+            {
+                Helper.ErrorLog(e);
                 returnValue = false;
             }
 
@@ -262,6 +272,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
             try
             {
+                LoadIfNotLoadedOnce();
                 if (toHomeFolder)
                 {
                     // Moving to the home folder deletes the temp file first. If writing then
@@ -312,9 +323,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
         private Stream GetWriteStream()
         {
+            _loadedOnce = true;
             if (_file != null)
                 return _file.GetWriteStream();
-            _loadedOnce = true;
             return File.Exists(_filePath) ? File.Open(_filePath, FileMode.Truncate) : File.Create(_filePath);
         }
 
@@ -327,6 +338,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// <returns>Returns the added brush. To save it to the brush table, call BrushTable.Save().</returns>
         public IBrush AddBrush(IPS ips)
         {
+            LoadIfNotLoadedOnce();
             // Create a brush and fill it with some data.
             var channels = ips.ActiveBrushDevice.Channels;
             // Resets the table's channel count to the active device's channels, even if earlier
