@@ -49,8 +49,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 		{
 			lock(m_ReceiveBuffer)
 			{
-				// A fresh socket replaces any previous one without closing it; a failed connect is
+				// A fresh socket replaces any previous one, which is closed first; a failed connect is
 				// only logged, leaving Connected false.
+				if(m_Socket != null)
+					m_Socket.Close();
 				m_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.IP);
 				m_Socket.ReceiveTimeout = m_ReceiveTimeOut;
 				if(!m_Socket.Connected)
@@ -90,9 +92,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 				else
 					return "(null)";
 			}
+			catch(SocketException)
+			{
+				throw;
+			}
 			catch
 			{
-				// Any receive failure, including a timeout, becomes an empty string and is
+				// Any other receive failure becomes an empty string and is
 				// classified as Error.
 				return String.Empty;
 			}
@@ -154,9 +160,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 			{
 				if(m_Socket != null)
 				{
-					// Shutdown throws if the socket never connected, because Connect keeps a
+					// Shutdown is skipped if the socket never connected, because Connect keeps a
 					// socket even after a failed connect.
-					m_Socket.Shutdown(SocketShutdown.Both);
+					if(m_Socket.Connected)
+						m_Socket.Shutdown(SocketShutdown.Both);
 					m_Socket.Close();
 					m_Socket= null;
 				}
