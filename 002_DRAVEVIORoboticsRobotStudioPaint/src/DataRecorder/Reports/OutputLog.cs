@@ -72,10 +72,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder.Reports
         {
             var eventLogValues = new List<EventLogInfo>();
             var mec1 = groupObject as ST.Mechanism;
-            // Only collisions involving this controller's robot mechanism count. When both sides
-            // are null, for a non-mechanism group and a controller without a robot, the comparison
-            // also matches.
-            if (mec1?.UniqueId == HelperFunction.GetMechanicalunit(controller, ST.MechanicalUnitType.Robot)?.Mechanism?.UniqueId)
+            // Only collisions involving this controller's robot mechanism count; non-mechanism
+            // group entries never match.
+            if (mec1 != null && mec1.UniqueId == HelperFunction.GetMechanicalunit(controller, ST.MechanicalUnitType.Robot)?.Mechanism?.UniqueId)
             {
                 if (colSignal.Tag.Equals("Collision"))
                 {
