@@ -316,8 +316,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             }
             else //When recorded on T-Pro system, no controller named using the controllerPart exist.
             {
-                // Falls back to matching the segment against a controller's system ID; either way
-                // only the last path segment is used as the name.
+                // Falls back to matching the segment against a controller's system ID; a controller
+                // found either way is prefixed to the last path segment.
                 PaintController pController = PaintStation.Instance.GetPaintController(controllerPart);
                 if (pController == null)
                 {
@@ -331,6 +331,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         }
                     }
                     path = path.Substring(path.LastIndexOf('\\') + 1);
+                    if (pController != null)
+                        path = pController.Name + "/" + path;
                 }
                 else
                 {
