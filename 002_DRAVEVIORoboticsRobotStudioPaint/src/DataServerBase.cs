@@ -79,9 +79,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
         public override void Dispose(bool disposing)
         {
-            if (_timer != null)
-                _timer.Dispose();
-            _timer = null;
+            lock (_jobs)
+            {
+                _jobs.Clear();
+                if (_timer != null)
+                    _timer.Dispose();
+                _timer = null;
+            }
         }
 
         #region private functions
