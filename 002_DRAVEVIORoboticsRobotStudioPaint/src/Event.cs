@@ -59,7 +59,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 		{
 			get
 			{
-				if(m_Controller.VirtualController == null || m_Mastership == null || !m_Mastership.IsMaster)
+				if(m_Controller.VirtualController == null || m_Mastership == null || !IsMaster)
 					return  "I'm not master";
 
 				return m_Controller.VirtualController.Rapid.Name;
