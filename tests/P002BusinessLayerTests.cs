@@ -134,6 +134,9 @@ public class P002BusinessLayerTests
         var result = FileDifference.GetLoadAction(controller, module);
         Assert.Equal(LoadAction.DISCARDMERGE, result.LoadAction);
         Assert.Equal(2, result.ChangedLines);
+        // A copy that cannot be read, held by another program, is not taken for unchanged.
+        using (File.Open(Path.Combine(controller.ProgramsDirectory, module), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            Assert.Equal(LoadAction.NOTAPPLICABLE, FileDifference.GetLoadAction(controller, module).LoadAction);
         // Cache edited too, differently: all three differ.
         Write(controller.CacheProgramsDirectory, "MODULE Prog1", "PROC q()", "ENDPROC", "ENDMODULE");
         Assert.Equal(LoadAction.DISCARDMERGECONTINUE, FileDifference.GetLoadAction(controller, module).LoadAction);

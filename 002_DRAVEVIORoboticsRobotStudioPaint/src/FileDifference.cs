@@ -45,8 +45,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             // same as for identical files.
             if (!ValidFile(sourceFile)) return diffResult;
             if (!ValidFile(destinationFile)) return diffResult;
-            // IOException is dropped silently and any other exception is logged. In both cases a
-            // null list makes the method return an empty result.
+            // An IOException while reading is logged and gives null, so the pair is not taken for
+            // a match. Any other exception is logged, and a null list makes the method return an
+            // empty result.
             try
             {
                 // The file constructor throws InvalidOperationException for any line over 1024
@@ -55,8 +56,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 srcList = new DiffListString(sourceFile);
                 destList = new DiffListString(destinationFile);
             }
-            catch (IOException)
+            catch (IOException e)
             {
+                Helper.ErrorLog(e);
+                return null;
             }
             catch (Exception e)
             {
@@ -103,8 +106,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public static int GetChangedLines(string sourceFile, string destinationFile, bool includeWhiteSpace)
         {
             // Sums Length over every span whose status is not Equal. For example, a span of 2
-            // replaced lines and a span of 1 inserted line give 3.
-            return FindFileDifference(sourceFile, destinationFile)
+            // replaced lines and a span of 1 inserted line give 3. A copy that cannot be read
+            // gives -1.
+            List<DiffResultSpan> diffResult = FindFileDifference(sourceFile, destinationFile);
+            return diffResult == null ? -1 : diffResult
                 .Cast<DiffResultSpan>()
                 .Where(s => s.Status != RangeStatus.Equal)
                 .Sum(s => s.Length);
