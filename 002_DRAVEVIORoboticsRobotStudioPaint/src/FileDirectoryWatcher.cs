@@ -50,13 +50,24 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     IncludeSubdirectories = true,
                 };
 
-                // Handlers run on thread-pool threads, not the UI thread. Renamed is not
-                // subscribed.
+                // Handlers run on thread-pool threads, not the UI thread. Renamed is handled as
+                // a delete of the old name and a create of the new name.
                 watcher.Changed += OnChanged;
                 watcher.Created += OnChanged;
                 watcher.Deleted += OnChanged;
+                watcher.Renamed += OnRenamed;
                 watchers.Add(watcher);
             }
+        }
+
+        /// <summary>
+        /// Handler for the file watcher rename event.
+        /// </summary>
+        private void OnRenamed(object sender, RenamedEventArgs e)
+        {
+            string directory = ((FileSystemWatcher)sender).Path;
+            OnChanged(sender, new FileSystemEventArgs(WatcherChangeTypes.Deleted, directory, e.OldName));
+            OnChanged(sender, new FileSystemEventArgs(WatcherChangeTypes.Created, directory, e.Name));
         }
 
         /// <summary>
