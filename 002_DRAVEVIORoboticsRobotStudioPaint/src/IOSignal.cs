@@ -132,8 +132,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 		{
 			get
 			{
-				// Throws when the signal was never found, because GetSignalType reads signal.Type
-				// without a null check.
+				// Reports Unknown when the signal was never found, because GetSignalType reads
+				// signal.Type without a null check.
+				if(_ioSignal == null)
+					return TagType.Unknown;
 				return GetSignalType(_ioSignal);
 			}
 		}
