@@ -269,7 +269,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
             {
                 if (_queue == null)
                 {
-                    GetQueue().Wait(3000);
+                    Task.Run(() => GetQueue()).Wait(3000);
                     return _queue;
                 }
                 return _queue;
@@ -456,7 +456,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
         {
             if (_queueChanged != null)
             {
-                _queueChanged(this, Queue.ToList());
+                var queue = Queue;
+                List<IJobData> snapshot;
+                lock (queue)
+                {
+                    snapshot = queue.ToList();
+                }
+                _queueChanged(this, snapshot);
             }
         }
 
