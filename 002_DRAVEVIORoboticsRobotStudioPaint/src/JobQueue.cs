@@ -129,7 +129,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             _currentOptionTag.OnDataChanged += new DataChangeCallback(m_CurrentOptionTag_OnDataUpdate);
 
             // State, process state and the error output all share one handler, so a change on any
-            // of them recomputes _robotStatus from the tag that changed and raises
+            // of them recomputes _robotStatus from the robot state tag and raises
             // OperationModeChanged.
             _robotStateTag = _paintTagsServerGroup.AddTag(ROBOT_ROBOTSTATE);
             _robotStateTag.OnDataChanged += new DataChangeCallback(_robotStateTag_OnDataChanged);
@@ -147,7 +147,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         {
             try
             {
-                _robotStatus = ConvertToStatus(tag);
+                _robotStatus = ConvertToStatus(_robotStateTag);
             }
             catch (Exception ex)
             {
