@@ -470,11 +470,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                double axisPreviousValue = 0;
                double axisNextValue = 0;
 
-               // Sorts the two target coordinates ascending, so ValidateTrigPosition sees previous
-               // <= next whatever the path direction.
-               double[] offset = this.GetOffsetLimits(majorAxis, targetVectors);
-               axisPreviousValue = offset[0];
-               axisNextValue = offset[1];
+               // Keeps the target coordinates in path order, so each zone stays paired with its
+               // own end in ValidateTrigPosition.
+               axisPreviousValue = GetAxisCoordinate(majorAxis, targetVectors[0]);
+               axisNextValue = GetAxisCoordinate(majorAxis, targetVectors[1]);
 
                // The result is discarded; validation uses the axis stored in the arguments
                // instead.
@@ -693,6 +692,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
          return doublePoint2 - doublePoint1;
       }
 
+      private static double GetAxisCoordinate(Axis axis, Vector3 vector)
+      {
+         if (axis == Axis.X)
+            return vector.x;
+         if (axis == Axis.Y)
+            return vector.y;
+         if (axis == Axis.Z)
+            return vector.z;
+         return 0;
+      }
+
       /// <summary>
       /// Calculates the position of the event in the majority axis value provided by the user
       /// based on the direction of sequence 
@@ -722,29 +732,30 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                   Vector3 currentPosition = new Vector3();
                   double axisPosition = 0;
 
-                  // Only the first associated SetBrush is used, because every axis branch returns.
-                  // For that reason the position does not come from the instruction argument.
+                  // Only the associated SetBrush that matches the given instruction is used.
                   ArrayList arraySetbrush = Helper.GetAllAssociatedSetBrusheInstructions(rsPaintTargetInstructionLateral);
                   if (arraySetbrush != null && arraySetbrush.Count > 0)
                   {
 
                      foreach (RsInstruction instructionArgument in arraySetbrush)
                      {
+                        if (!object.Equals(instructionArgument, instruction))
+                           continue;
                         double axisOffsetX, axisOffsetY, axisOffsetZ;
                         // Every non-empty offset overwrites slope in X, Y, Z order, so the last
                         // filled axis wins. Offsets are in millimetres, and 0.001 converts them to
                         // metres.
-                        if (instructionArgument.InstructionArguments[1].Value != "" && double.TryParse(instructionArgument.InstructionArguments[1].Value, out axisOffsetX))
+                        if (instructionArgument.InstructionArguments[1].Value != "" && double.TryParse(instructionArgument.InstructionArguments[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out axisOffsetX))
                         {
                            //Sets the slope value
                            slope = CalculateSlope(axisOffsetX * 0.001, prevPoint.x, nextPoint.x);
                         }
-                        if (instructionArgument.InstructionArguments[2].Value != "" && double.TryParse(instructionArgument.InstructionArguments[2].Value, out axisOffsetY))
+                        if (instructionArgument.InstructionArguments[2].Value != "" && double.TryParse(instructionArgument.InstructionArguments[2].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out axisOffsetY))
                         {
                            //Sets the slope value
                            slope = CalculateSlope(axisOffsetY * 0.001, prevPoint.y, nextPoint.y);
                         }
-                        if (instructionArgument.InstructionArguments[3].Value != "" && double.TryParse(instructionArgument.InstructionArguments[3].Value, out axisOffsetZ))
+                        if (instructionArgument.InstructionArguments[3].Value != "" && double.TryParse(instructionArgument.InstructionArguments[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out axisOffsetZ))
                         {
                            //Sets the slope value
                            slope = CalculateSlope(axisOffsetZ * 0.001, prevPoint.z, nextPoint.z);
@@ -1096,7 +1107,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
       {
          rsInstruction = null;
          vecAxisSetBrush = vecAxisSetBrush / 1000;
-         double EdgesetBrush = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[0]).InstructionArguments[axisIndex].Value) / 1000;
+         double EdgesetBrush = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[0]).InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
          //check if set brush is before the first instruction
          if (prevTargetTransform <= vecAxisSetBrush && vecAxisSetBrush <= EdgesetBrush)
          {
@@ -1112,8 +1123,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             RsInstruction instructionNext = arrlistAssociatedSetbrush[i + 1] as RsInstruction;
             if (instruction != null && instructionNext != null)
             {
-               double axisSetBrushInstrValuePrev = Convert.ToDouble(instruction.InstructionArguments[axisIndex].Value) / 1000;
-               double axisSetBrushInstrValueNext = Convert.ToDouble(instructionNext.InstructionArguments[axisIndex].Value) / 1000;
+               double axisSetBrushInstrValuePrev = Convert.ToDouble(instruction.InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
+               double axisSetBrushInstrValueNext = Convert.ToDouble(instructionNext.InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
 
                if (axisSetBrushInstrValuePrev <= vecAxisSetBrush && vecAxisSetBrush <= axisSetBrushInstrValueNext)
                {
@@ -1125,7 +1136,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
          // If nothing matched and the value also lies beyond the next target, rsInstruction stays
          // null and the caller falls back to the previous move.
-         double lastsetBrushValueinSequence = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[arrlistAssociatedSetbrush.Count - 1]).InstructionArguments[axisIndex].Value) / 1000;
+         double lastsetBrushValueinSequence = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[arrlistAssociatedSetbrush.Count - 1]).InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
          //check if set brush is between the last set brush instruction and the lateral move instruction
          //if its between, set rsInstruction to the last set brush instruction
          if (lastsetBrushValueinSequence <= vecAxisSetBrush && vecAxisSetBrush <= nextTargetTransform)
@@ -1143,7 +1154,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
          rsInstruction = null;
 
          vecAxisSetBrush = vecAxisSetBrush / 1000;
-         double EdgesetBrush = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[0]).InstructionArguments[axisIndex].Value) / 1000;
+         double EdgesetBrush = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[0]).InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
 
          // Example: previous target at 0.5 m, first event at 400 mm. A new value of 450 mm becomes
          // 0.45 m, which falls in that range, so the event goes right after the previous move.
@@ -1158,8 +1169,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             RsInstruction instructionNext = arrlistAssociatedSetbrush[i + 1] as RsInstruction;
             if (instruction != null && instructionNext != null)
             {
-               double axisSetBrushInstrValuePrev = Convert.ToDouble(((RsInstruction)instruction).InstructionArguments[axisIndex].Value) / 1000;
-               double axisSetBrushInstrValueNext = Convert.ToDouble(((RsInstruction)instructionNext).InstructionArguments[axisIndex].Value) / 1000;
+               double axisSetBrushInstrValuePrev = Convert.ToDouble(((RsInstruction)instruction).InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
+               double axisSetBrushInstrValueNext = Convert.ToDouble(((RsInstruction)instructionNext).InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
 
                if (axisSetBrushInstrValuePrev >= vecAxisSetBrush && vecAxisSetBrush >= axisSetBrushInstrValueNext)
                {
@@ -1170,7 +1181,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             }
          }
 
-         double lastsetBrushValueinSequence = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[arrlistAssociatedSetbrush.Count - 1]).InstructionArguments[axisIndex].Value) / 1000;
+         double lastsetBrushValueinSequence = Convert.ToDouble(((RsInstruction)arrlistAssociatedSetbrush[arrlistAssociatedSetbrush.Count - 1]).InstructionArguments[axisIndex].Value, CultureInfo.InvariantCulture) / 1000;
 
          //check if set brush is between the last set brush instruction and the lateral move instruction
          //if its between, set rsInstruction to the last set brush instruction
