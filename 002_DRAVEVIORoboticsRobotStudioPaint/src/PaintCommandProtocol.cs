@@ -375,7 +375,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 		private void m_PCPCommandTag_OnDataUpdate(IDataServerTag tag)
 		{
 
-			if (!IsNullOrEmpty(tag.ToString()))
+			if (IsNullOrEmpty(tag.ToString()))
 			{
 				Common.Helper.OutputLogDebug("m_PCPCommandTag_OnDataUpdate", tag.ToString());
 				_eventCommandFinished.Set();
@@ -398,7 +398,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 			if (_initialized)
 				return true;
 
-			return _initializationFinished.WaitOne(3000, false);
+			if (_initializationFinished.WaitOne(3000, false))
+			{
+				_initializationFinished.Set();
+				return true;
+			}
+			return false;
 		}
 
 
