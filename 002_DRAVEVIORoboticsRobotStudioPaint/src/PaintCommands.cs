@@ -59,20 +59,24 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
         public void Dispose()
         {
+            _masterSignal.OnDataChanged -= new DataChangeCallback(_masterSignal_OnDataChanged);
+            _controller.DataServer.RemoveServerGroup(_masterGroup);
         }
 
         /// <summary>
-        /// True only when the reply result is Success; a failed send gives no response and reading
-        /// Result would throw.
+        /// True only when the reply result is Success; a failed send gives no response and yields
+        /// false.
         /// </summary>
         public bool Execute(PaintCommandIds commandId, params int[] args)
         {
-            return ExecutePCPCommand(commandId, args).Result == PaintCommandResult.Success;
+            IPcpResponse response = ExecutePCPCommand(commandId, args);
+            return response != null && response.Result == PaintCommandResult.Success;
         }
 
         public bool Execute(PaintCommandIds commandId, List<object> args)
         {
-            return ExecutePCPCommandList(commandId, args).Result == PaintCommandResult.Success;
+            IPcpResponse response = ExecutePCPCommandList(commandId, args);
+            return response != null && response.Result == PaintCommandResult.Success;
         }
 
         /// <summary>
@@ -389,8 +393,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
         private void SetupMasterSignal()
         {
-            // The group is created inactive at a 250 ms update rate, so no change events arrive
-            // until something activates it.
+            // The group is created inactive at a 250 ms update rate and activated once the tag
+            // and its change handler are in place.
             _masterGroup = _controller.DataServer.AddServerGroup("RapidMasterGroup");
             _masterGroup.UpdateRate = 250;
             _masterGroup.Active = false;
@@ -399,6 +403,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     "Rapid.pnttask.global.nMasterID");
 
             _masterSignal.OnDataChanged += new DataChangeCallback(_masterSignal_OnDataChanged);
+            _masterGroup.Active = true;
         }
 
         private void _masterSignal_OnDataChanged(IDataServerTag tag)
