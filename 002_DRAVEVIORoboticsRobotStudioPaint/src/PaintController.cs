@@ -941,7 +941,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             set
             {
                 // Make sure whatever values are set and get shouldnt cross and we should not get null value. 
-                if (m_linkControllerInfo != null)
+                if (m_linkControllerInfo != value)
                 {
                     m_linkControllerInfo = value;
                 }
@@ -2943,19 +2943,25 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 if (this.VirtualController != null && this.VirtualController.Connected)
                 {
                     // A warm restart needs mastership of both RAPID and configuration. When either
-                    // is missing, the request is left as is and false is returned.
+                    // is missing, the request is released and false is returned.
                     Mastership master = Mastership.Request(this.VirtualController);
-                    if (this.VirtualController.Rapid.IsMaster && this.VirtualController.Configuration.IsMaster)
+                    try
                     {
-                        this.VirtualController.Restart(ControllerStartMode.Warm);
-                        // Mastership is released only after a successful restart.
-                        master.Release();
-                        Helper.OutputLogDebug(Name, @"Controller was successfully warmstarted");
-                        return true;
+                        if (this.VirtualController.Rapid.IsMaster && this.VirtualController.Configuration.IsMaster)
+                        {
+                            this.VirtualController.Restart(ControllerStartMode.Warm);
+                            Helper.OutputLogDebug(Name, @"Controller was successfully warmstarted");
+                            return true;
+                        }
+                        else
+                        {
+                            Helper.OutputLog(LogMessageSeverity.Error, Name, @"Failed to warmstart the controller. Unable to get master...");
+                        }
                     }
-                    else
+                    finally
                     {
-                        Helper.OutputLog(LogMessageSeverity.Error, Name, @"Failed to warmstart the controller. Unable to get master...");
+                        // Mastership is released on every path.
+                        master.Release();
                     }
                 }
             }
