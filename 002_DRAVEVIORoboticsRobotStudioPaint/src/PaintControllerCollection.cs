@@ -51,9 +51,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             // With no open station there is nothing to compare against, so every controller is
             // treated as still present.
             RobotStudio.Stations.Station curStation = StationHelper.GetStation();
-            // Returns true here even though nothing was removed; callers cannot tell this case
-            // from a deletion.
-            if (curStation == null) return true;
+            // Returns false here because nothing was removed.
+            if (curStation == null) return false;
 
             bool controllerDeleted = false;
             // Walks backwards so RemoveAt does not shift the entries still to be visited.
@@ -122,8 +121,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             //Check if the controller of simulation is in auto mode
             foreach (PaintController ctrl in this)
             {
-                // A controller whose check throws is skipped and is not reported as out of auto
-                // mode.
+                // A controller whose check throws is reported as out of auto mode.
                 try
                 {
                     if (!ctrl.IsControllerInAutoMode(false))
@@ -132,7 +130,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         allInAutoMode = false;
                     }
                 }
-                catch { }
+                catch
+                {
+                    controllersNotInAutoMode += ctrl.Name + "\n";
+                    allInAutoMode = false;
+                }
 
             }
             return allInAutoMode;
