@@ -1014,8 +1014,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// <summary>
         /// Assigns controller module names and sync flags before transfer. The tool always goes to
         /// "GRIPPER". The work object goes to "CalibData" because gripperModuleName stays empty.
-        /// Target robtargets go to programModuleName. Every exception is swallowed, so a partial
-        /// update is possible.
+        /// Target robtargets go to programModuleName. Every exception is logged and ends the
+        /// update, so a partial update is possible.
         /// </summary>
         public void UpdateSyncReferences(string programModuleName, bool realControllerMode, Hashtable updatedData)
         {
@@ -1071,8 +1071,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Helper.ErrorLog(ex);
             }
         }
 
@@ -1136,8 +1137,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public PaintMoveInstruction GetPreviousInstruction()
         {
             // Returns a path-less wrapper, so DeleteTarget on it only logs. A missing previous
-            // PaintL instruction is passed on as null.
-            return new PaintMoveInstruction(Helper.GetPrevPaintLInstruction(MoveInstruction) as RsMoveInstruction);
+            // PaintL instruction gives null.
+            var prevInst = Helper.GetPrevPaintLInstruction(MoveInstruction) as RsMoveInstruction;
+            if (prevInst == null)
+                return null;
+            return new PaintMoveInstruction(prevInst);
         }
 
         /// <summary>
