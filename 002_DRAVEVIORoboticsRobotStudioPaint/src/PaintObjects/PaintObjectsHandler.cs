@@ -42,9 +42,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects
             // A new data object is made on every call. GetBrushWithNoPaintFlow reads brush values
             // through it together with currentController.
             dataObject = new PaintDataObject();
-            PaintStation.Instance.LoadPaintTemplates();
             if (PaintStation.Instance == null)
                 return;
+            PaintStation.Instance.LoadPaintTemplates();
 
             // currentController is kept on the instance so that helpers called deeper in the loop
             // can reach the controller's BaseDirectory without it being passed in.
@@ -105,9 +105,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects
         {
             // Only the first paint template is used. If the preferences are null, endBrush is null
             // and nothing is stamped. If the template list is empty, FirstOrDefault returns null
-            // and DeepClone is called on it.
+            // and endBrush is null as well.
             var endBrush = PaintStation.Instance.PpPreferences?.Templates.PaintTemplatesList
-                .FirstOrDefault().DeepClone();
+                .FirstOrDefault()?.DeepClone();
 
             foreach (RsInstruction setBrush in path.Path.Instructions)
             {
@@ -733,6 +733,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects
                                         }
                                         CreateInstructionNodesUnderPaintStroke(paintStrokeNodes, paintPath
                                             , tableCountNumber, paintStrokeInformationCount);
+                                        UpdatePaintStrokeHashTable(paintStrokeInstructionAssociation, paintStrokeContents);
                                     }
                                 }
                             }
