@@ -228,7 +228,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     else
                         cumlatedTargetsDistance.Add(0.0);
 
-                    if (firstSegmentPoint != null && i > 0 && lastSegmentPoint == null)
+                    if (firstSegmentPoint != null && lastSegmentPoint == null)
                     {
                         prevTarget = target;
                     }
@@ -282,18 +282,22 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         new Vector3(targets[actualPointIndex - 1].Transform.Matrix.z));
                 }
 
-                // The loop runs over target indexes but checks path.Instructions at the same
-                // index, so the two line up only when no non-move instruction comes before a move.
+                // The loop runs over target indexes; every entry in targets comes from a move
+                // instruction.
                 for (int targetIdx = 0; targetIdx < targets.Count; targetIdx++)
                 {
-                    if (path.Instructions[targetIdx] is RsMoveInstruction)
+                    if (targets[targetIdx] != null)
                     {
                         DRAVEVIO.Robotics.RobotStudio.Stations.RsTarget target = targets[targetIdx];
                         double angle = 0.0;
                         // Angles grow linearly with distance from the pivot, from negative before
                         // it to positive after it. With range 30, total 40 and pivot at 20, the
                         // first target gets -15 and the last gets +15.
-                        if (targetIdx <= actualPointIndex)
+                        if (distance == 0.0)
+                        {
+                            angle = 0.0;
+                        }
+                        else if (targetIdx <= actualPointIndex)
                         {
                             double range = rangeAngle * cumlatedTargetsDistance[actualPointIndex] / distance;
                             angle = -1.0 * range * (cumlatedTargetsDistance[actualPointIndex] - cumlatedTargetsDistance[targetIdx]) / cumlatedTargetsDistance[actualPointIndex];
