@@ -178,10 +178,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         if (line.ToUpper(CultureInfo.InvariantCulture).Contains("MODULE"))
                         {
                             var wordList = line.Split(' ').ToList();
-                            // Takes the first space-separated word after the words containing
-                            // "MODULE"; for "MODULE m4 (SYSMODULE)" this yields "m4". Returns null
+                            // Takes the first space-separated word after the word "MODULE", also
+                            // tab-indented; for "MODULE m4 (SYSMODULE)" this yields "m4". Returns null
                             // if no such word exists.
-                            myModuleName = wordList.SkipWhile(word => word.ToUpper(CultureInfo.InvariantCulture).Contains("MODULE")).FirstOrDefault(); 
+                            myModuleName = wordList.SkipWhile(word => !word.Trim().Equals("MODULE", StringComparison.InvariantCultureIgnoreCase)).Skip(1).FirstOrDefault(); 
                             break;
                         }
                     }
