@@ -63,8 +63,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         {
             this.stn = stn;
             this.InitSettings();
-            // The handler is attached to a static event, and Dispose only clears m_station. Every
-            // instance created keeps receiving change events.
+            // The handler is attached to a static event and detached again in Dispose.
             ProjectObject.ProjectObjectChanged += this.ProjectObject_ProjectObjectChanged;
         }
 
@@ -176,6 +175,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         {
             // Unlike Instance, this always replaces the singleton, even when one already exists.
             // The constructor also subscribes the new instance to ProjectObjectChanged.
+            m_station?.Dispose();
             m_station = new PaintStation(Project.ActiveProject as Station);
         }
 
@@ -295,11 +295,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// <returns>True or False.</returns>
         public bool CheckControllerChanged()
         {
-            // This throws when ActiveController is null, which happens when no active task is
-            // mapped to a loaded controller.
+            // ActiveController is null when no active task is mapped to a loaded controller,
+            // and the result is then false.
             var controller = Instance.ActiveController;
 
-            return controller.ChangedObject != null
+            return controller != null && controller.ChangedObject != null
                 && (controller.ChangedObject.ProgramFiles.Count > 0
                     || (controller.ChangedObject.AliasFiles.Count > 0 || controller.ChangedObject.IndexFiles.Count > 0));
         }
@@ -355,8 +355,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// </summary>
         public void Dispose()
         {
-            // Only the singleton reference is cleared. The next Instance access builds a new
-            // PaintStation for the active project.
+            // The change handler is detached and the singleton reference is cleared. The next
+            // Instance access builds a new PaintStation for the active project.
+            ProjectObject.ProjectObjectChanged -= this.ProjectObject_ProjectObjectChanged;
             PaintStation.m_station = null;
         }
 
@@ -1068,15 +1069,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public void MirrorProgram(RemoteDistributionServices distributionService, string sourceFile, string destinationFile)
         {
             var objPaintDataObject = new PaintDataObject();
-            // The reader is read to the end before its BaseStream is passed on. With that order
-            // the stream position may be at the end, not the start. Neither stream is disposed
-            // here.
-            var srcStream = new StreamReader(sourceFile, Encoding.GetEncoding(1252));
-            srcStream.ReadToEnd();
-            System.IO.Stream paintDataStream = distributionService.MirrorProgram(srcStream.BaseStream);
-            FileStream objFileStream = new FileStream(destinationFile, FileMode.Create, FileAccess.Write);
-
-            objPaintDataObject.ReadWriteStream(paintDataStream, objFileStream);
+            // The reader is read to the end, then its BaseStream is rewound before it is passed
+            // on. Both streams are disposed here.
+            using (var srcStream = new StreamReader(sourceFile, Encoding.GetEncoding(1252)))
+            {
+                srcStream.ReadToEnd();
+                srcStream.BaseStream.Position = 0;
+                System.IO.Stream paintDataStream = distributionService.MirrorProgram(srcStream.BaseStream);
+                using (FileStream objFileStream = new FileStream(destinationFile, FileMode.Create, FileAccess.Write))
+                {
+                    objPaintDataObject.ReadWriteStream(paintDataStream, objFileStream);
+                }
+            }
         }
 
         /// <summary>
@@ -1605,13 +1609,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
             var isSaveSuccess = false;
 
-            // For an unnamed station the save path is built from the empty name, which gives a
-            // file named just ".rsstn" in the user stations folder.
+            // For an unnamed station the save path is built from the station's unique id in the
+            // user stations folder.
             if (station.Name == string.Empty)
             {
                 if (System.Windows.Forms.MessageBox.Show("Save the Station, Click on OK to Continue.", "Paintintg PowerPac", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.OK)
                 {
-                    station.SaveAs(Path.Combine(AppConfiguration.UserStationsDirectory, station.Name + ".rsstn"));
+                    station.SaveAs(Path.Combine(AppConfiguration.UserStationsDirectory, station.UniqueId + ".rsstn"));
                     isSaveSuccess = true;
                 }
             }
@@ -1768,11 +1772,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// </returns>
         private string FormatString(string availableProgramName, string programName)
         {
-            if (!availableProgramName.Contains(programName))
+            if (!availableProgramName.Split(new[] { ',', '<', '>' }).Contains(programName))
             {
                 // Names are merged into a sorted "<a,b>" list. Merging "<A,C>" with "B" gives
-                // "<A,B,C>". The check uses Contains on a substring, so "Prog1" counts as already
-                // present in "<Prog10>".
+                // "<A,B,C>". The check compares whole names, so "Prog1" is not taken as present
+                // in "<Prog10>".
                 var programsList = availableProgramName.Split(new[] { ',', '<', '>' }).Where(x => !string.IsNullOrEmpty(x)).ToList();
                 programsList.Add(programName);
                 programsList.Sort();
