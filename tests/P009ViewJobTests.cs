@@ -125,6 +125,22 @@ public class P009ViewJobTests
     }
 
     [Fact]
+    public void PasteIntoAModuleCopiesTheProceduresCircularMove()
+    {
+        var controller = P009JobTests.NewPaintStation(out _);
+        var task = controller.Tasks[0].Task;
+        PaintProcedure(task);
+        var arc = new RsPathProcedure("pArc") { ModuleName = "Door" };
+        task.PathProcedures.Add(arc);
+        arc.Instructions.Add(new RsMoveInstruction(task, "Paint", "Default", "wobj1", "p0", "p1", "tool0"));
+        UIManager.Instance.InitPaintObjects();
+        // PasteToClipboard.Paste copies each copied procedure into the module picked in the WPF path browser, here without new targets.
+        var copy = controller.Tasks[0].CreateProcedureFromExistingProcedure(controller.Tasks[0].GetAllProcedures().Single(p => p.Path == arc), "Door", false);
+        var move = (RsMoveInstruction)Assert.Single(copy.Instructions);
+        Assert.Equal(("p0", "p1"), (move.GetCirPointArgument().Value, move.GetToPointArgument().Value));
+    }
+
+    [Fact]
     public void DeleteBatchMenuRemovesTheBatchFromTheBatchList()
     {
         P009JobTests.NewPaintStation(out _);

@@ -41,9 +41,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         {
             Task = task;
             this.wobjModuleChangedList = new Dictionary<string, WobjInfo>();
-            // SpecialFolder.Desktop.ToString() is the enum name "Desktop", not a resolved folder
-            // path.
-            this.defaultImportDirectory = System.Environment.SpecialFolder.Desktop.ToString();
+            // The import dialog starts in the resolved desktop folder path.
+            this.defaultImportDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
             AddTemplates();
         }
         #endregion
@@ -61,7 +60,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             // AddTemplates does not touch that list, so the order does not matter here.
             AddTemplates();
             this.wobjModuleChangedList = new Dictionary<string, WobjInfo>();
-            this.defaultImportDirectory = System.Environment.SpecialFolder.Desktop.ToString();
+            this.defaultImportDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
         }
         #endregion
 
@@ -192,8 +191,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         }
 
         /// <summary>
-        /// To get targets which are not associated with Module 
-        /// This is made to get targets which are inline 
+        /// To get targets which are associated with Module 
+        /// This is made to get the targets to check when the module is loaded again 
         /// </summary>
         /// <param name="modName"></param>
         /// <returns></returns>
@@ -204,9 +203,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             {
                 foreach (RsTarget target in Task.Targets)
                 {
-                    // This compares the robtarget's name, not its module name, against modName.
-                    // Every target whose name differs from modName is returned.
-                    if (!target.RobTarget.Name.Equals(modName) && !taskTargets.Contains(target))
+                    // This compares the robtarget's module name against modName.
+                    // Every target whose module name is modName is returned.
+                    if (target.RobTarget.ModuleName.Equals(modName) && !taskTargets.Contains(target))
                         taskTargets.Add(target);
                 }
             }
@@ -509,13 +508,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public RsPathProcedure CreateProcedureFromExistingProcedure(PaintProjectObject temp, string moduleName,bool ShouldNewTargetBeCreated)
         {
             var procedure = this.Task.FindPathProcedureFromModuleScope(temp.Name, moduleName);
-            // The name is made unique in the scope of the source procedure's name, which is passed
-            // as the module argument, not in the scope of moduleName.
-            RsPathProcedure newProcedure = new RsPathProcedure(GetValidRapidNameInModuleScope(procedure?.Name, "Path", "_", 10)) { ModuleName = moduleName };
+            // The name is made unique in the scope of moduleName.
+            RsPathProcedure newProcedure = new RsPathProcedure(GetValidRapidNameInModuleScope(moduleName, "Path", "_", 10)) { ModuleName = moduleName };
 
-            // If the source procedure is not found, procedure?.Instructions is null and the
-            // foreach throws a NullReferenceException.
-            foreach (var inst in procedure?.Instructions)
+            // If the source procedure is not found, the copy fails, so the caller's paste is
+            // rolled back instead of adding an empty procedure.
+            if (procedure == null)
+                throw new ArgumentException(string.Format("Procedure {0} was not found in the scope of module {1}.", temp.Name, moduleName));
+
+            foreach (var inst in procedure.Instructions)
             {
                 // Only move and action instructions are copied. Other instruction kinds are
                 // dropped, and so are instructions whose copy returns null.
@@ -600,12 +601,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     moveInst = ins.CreateMoveInstruction(rsmoveInstruction, newPointToMove);
                 }
 
-                // A circular move reuses newPointToMove from the linear branch above. That value
-                // is null whenever a circle point exists, because the linear branch requires no
-                // circle point.
+                // A circular move sets its own to-point here, because the linear branch above
+                // requires no circle point.
                 if (cirPoint != null)
                 {
                     newCircularToPointToMove = cirPoint;
+                    newPointToMove = toPoint;
                     if (shouldNewTargetBeCreated)
                     {
                         newCircularToPointToMove = ins.CreateRsTarget(procedure, cirPoint, rsmoveInstruction.GetWorkObject());
@@ -613,6 +614,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         if (newCircularToPointToMove != null)
                         {
                             Task.Targets.Add(newCircularToPointToMove);
+                        }
+
+                        if (toPoint != null)
+                        {
+                            newPointToMove = ins.CreateRsTarget(procedure, toPoint, rsmoveInstruction.GetWorkObject());
+
+                            if (newPointToMove != null)
+                            {
+                                Task.Targets.Add(newPointToMove);
+                            }
                         }
                     }
                     moveInst = ins.CreateCircularMoveInstruction(rsmoveInstruction, newCircularToPointToMove, newPointToMove);
@@ -627,10 +638,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     {
                         RsJointTarget rsJointTarget = new RsJointTarget();
                         rsJointTarget = toJointTarget.Copy() as RsJointTarget;
-                        // The new name is written to jointTargetToMove, which is the original
-                        // joint target, while the copy is what gets added to the task.
-                        jointTargetToMove.Name = PaintStation.Instance.ActiveTask.GetValidRapidNameInModuleScope(toJointTarget.ModuleName, toJointTarget.Name, "_", 1);
+                        // The copy gets the new name, is added to the task and is used by the
+                        // new instruction.
+                        rsJointTarget.Name = PaintStation.Instance.ActiveTask.GetValidRapidNameInModuleScope(toJointTarget.ModuleName, toJointTarget.Name, "_", 1);
                         Task.DataDeclarations.Add(rsJointTarget);
+                        jointTargetToMove = rsJointTarget;
                     }
 
                     moveInst = ins.CreateJointInstruction(rsmoveInstruction, jointTargetToMove);
@@ -732,8 +744,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             if (listZone != null)
             {
                 // Sorting is by the first letter, then numerically by the first run of digits.
-                // Example: z1, z5, z10 instead of z1, z10, z5. A name with no digits makes
-                // int.Parse("") throw, and the sort then fails.
+                // Example: z1, z5, z10 instead of z1, z10, z5. Names with no digits are
+                // compared as plain text.
                 listZone.Sort((s1, s2) => {
                     const string pattern = @"([A-Za-z])([0-9]+)";
                     string prefix1 = Regex.Match(s1, pattern).Groups[1].Value;
@@ -742,6 +754,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         return string.Compare(prefix1, prefix2, StringComparison.Ordinal);
                     string nStr1 = Regex.Match(s1, pattern).Groups[2].Value;
                     string nStr2 = Regex.Match(s2, pattern).Groups[2].Value;
+                    if (nStr1.Length == 0 || nStr2.Length == 0)
+                        return string.Compare(s1, s2, StringComparison.Ordinal);
                     return int.Parse(nStr1).CompareTo(int.Parse(nStr2));
                 });
             }
@@ -859,6 +873,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         return string.Compare(prefix1, prefix2, StringComparison.Ordinal);
                     string nStr1 = Regex.Match(s1, pattern).Groups[2].Value;
                     string nStr2 = Regex.Match(s2, pattern).Groups[2].Value;
+                    if (nStr1.Length == 0 || nStr2.Length == 0)
+                        return string.Compare(s1, s2, StringComparison.Ordinal);
                     return int.Parse(nStr1).CompareTo(int.Parse(nStr2));
                 });
             }
@@ -1038,10 +1054,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     else
                     {
                         // When a procedure was found, this loop replaces it with the last
-                        // procedure in the whole task that has the same name, in any module.
+                        // procedure in this module that has the same name.
                         foreach (RsPathProcedure currPathProcedure1 in Task.PathProcedures.ToList())
                         {
-                            if (path == currPathProcedure1.Name)
+                            if (path == currPathProcedure1.Name && currPathProcedure1.ModuleName == moduleName)
                             {
                                 currPathProcedure = currPathProcedure1;
                             }
@@ -1050,7 +1066,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     currPathProcedure.ModuleName = moduleName;
                     Task.ActivePathProcedure = currPathProcedure;
                     currPathProcedure.Synchronize = true;
-                    string uriString = Path.Combine("file://", rapidModulefilepath, path);
+                    string uriString = "file://" + Path.Combine(rapidModulefilepath, path);
 
                     // .Result blocks the calling thread until the sync finishes, and an exception
                     // from the sync surfaces as an AggregateException.
@@ -1089,7 +1105,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         {
                             foreach (RsPathProcedure currPath1 in Task.PathProcedures.ToList())
                             {
-                                if (routine.Name == currPath1.Name)
+                                if (routine.Name == currPath1.Name && currPath1.ModuleName == moduleName)
                                 {
                                     currPath = currPath1;
                                 }
@@ -1160,6 +1176,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             // Get a reference to the controller and RAPID representations
             RapidData virtualWData = null;
             string contents = string.Empty;
+            Controller rc = null;
             try
             {
                 if (string.IsNullOrEmpty(workobjectName)) return string.Empty;
@@ -1178,8 +1195,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 if (ParentController.IsOnline)
                 {
                     // Connecting to the real controller happens on every call, and the connection
-                    // is not disposed here.
-                    Controller rc = Controller.Connect(ParentController.LinkControllerInfo.SystemId, ConnectionType.RobotStudio, false);
+                    // is disposed when the method finishes.
+                    rc = Controller.Connect(ParentController.LinkControllerInfo.SystemId, ConnectionType.RobotStudio, false);
                     Controllers.RapidDomain.Task rTk = TaskInVC(rc);
 
                     if (rc != null && rc.Connected && vc != null && vc.Connected)
@@ -1332,6 +1349,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             {
                 Helper.ErrorLog(ex);
             }
+            finally
+            {
+                rc?.Dispose();
+            }
             return contents;
         }
 
@@ -1436,8 +1457,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        Helper.ErrorLog(ex);
                     }
                 }
             }
