@@ -87,12 +87,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
 
         /// <summary>
-        /// Unlike the parameterless constructor, this leaves Modules, WorkObjects and Libraries
-        /// null, so the indexer and UpdateStatus throw until they are assigned.
+        /// Like the parameterless constructor, this starts Modules, WorkObjects and Libraries
+        /// as empty collections.
         /// </summary>
         public Program(string name)
             : base(name)
         {
+            Modules = new ObservableCollection<ModuleInfo>();
+            WorkObjects = new ObservableCollection<WorkObject>();
+            Libraries = new ObservableCollection<Library>();
         }
 
         /// <summary>
@@ -119,9 +122,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     return new List<string>();
                 }
 
-                // Extension match is case-sensitive, so a document named with ".CSV" is not
+                // Extension match is case-insensitive, so a document named with ".CSV" is also
                 // treated as a spray fan.
-                var vServices = Station.ActiveStation.Documents.Where(projDoc => Path.GetExtension(projDoc.Name) == ".csv");
+                var vServices = Station.ActiveStation.Documents.Where(projDoc => string.Equals(Path.GetExtension(projDoc.Name), ".csv", StringComparison.OrdinalIgnoreCase));
                 return vServices.Select(projDoc => projDoc.Name).ToList();
 
             }

@@ -44,7 +44,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
                 {
                     return new List<string>();
                 }
-                return Station.ActiveStation.Documents.Where(projDoc => Path.GetExtension(projDoc.Name) == ".csv").Select(projDoc => projDoc.Name).ToList();
+                return Station.ActiveStation.Documents.Where(projDoc => string.Equals(Path.GetExtension(projDoc.Name), ".csv", StringComparison.OrdinalIgnoreCase)).Select(projDoc => projDoc.Name).ToList();
             }
         }
         public string SprayFanStatusImage
@@ -230,7 +230,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
             SprayFans.Add(string.Empty);
 			// Station.ActiveStation must be non-null at construction; SprayFansInStation guards
 			// this but the constructor does not.
-			SprayFans.AddRange(Station.ActiveStation.Documents.Where(projDoc => Path.GetExtension(projDoc.Name) == ".csv").Select(projDoc => projDoc.Name));
+			SprayFans.AddRange(Station.ActiveStation.Documents.Where(projDoc => string.Equals(Path.GetExtension(projDoc.Name), ".csv", StringComparison.OrdinalIgnoreCase)).Select(projDoc => projDoc.Name));
 		}
         #endregion Constructor
 
