@@ -85,10 +85,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// <param name="path">The path.</param>
         public async void Simulate(PaintPath path)
         {
+            var simulationStarted = false;
             try
             {
-                // The wait cursor is cleared only in the StateChanged handler, so an early return
-                // below leaves it on until the next simulator state change.
+                // The wait cursor is cleared in the StateChanged handler once the simulation starts;
+                // an early return below clears it in the finally block.
                 Application.UseWaitCursor = true;
                 this.PaintPath = path;
 
@@ -183,10 +184,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 Simulator.StateChanged -= Simulator_StateChanged;
                 Simulator.StateChanged += this.Simulator_StateChanged;
                 currentPanelHelpButton.Execute();
+                simulationStarted = true;
             }
             catch (Exception e)
             {
                 Helper.ErrorLog(e);
+            }
+            finally
+            {
+                if (!simulationStarted)
+                {
+                    Application.UseWaitCursor = false;
+                }
             }
         }
 
