@@ -167,8 +167,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     AddTagName(SYSTEM_MOTION_ROBOTPOSITION, tags, OnTagFound);
                     AddTagName(SYSTEM_MOTION_SPEEDRATIO, tags, OnTagFound);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Helper.ErrorLog(ex);
                 }
             }
 
@@ -417,7 +418,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     // released.
                     if( t.Count == 0)
                     {
-                        t.Tag.Dispose();
+                        if (t.Tag != null)
+                            t.Tag.Dispose();
                         _tags.Remove(t);
                     }
                 }
