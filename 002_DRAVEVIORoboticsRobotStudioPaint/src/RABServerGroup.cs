@@ -147,8 +147,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 //whether the tag is already exist, if exist , do not create it.
                 foreach (RABServerTag tag in _tags)
                 {
-                    // The match ignores case. The lock is released between this check and the add
-                    // below, so two concurrent calls for the same name can both add a tag.
+                    // The match ignores case. The check is repeated under the server lock before
+                    // the add below, so two concurrent calls for the same name add only one tag.
                     if (tag.Name.ToLower() == TagName.ToLower())
                     {
                         return tag;
@@ -159,6 +159,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             //if tag not exist, create it.
             lock (_server)
             {
+                lock (_tags)
+                {
+                    RABServerTag existing = _tags.FirstOrDefault(t => t.Name.ToLower() == TagName.ToLower());
+                    if (existing != null)
+                        return existing;
+                }
+
                 RABServerTag tag = _server.FindOrCreateTag(TagName);
                 if( tag == null)
                         return null;
