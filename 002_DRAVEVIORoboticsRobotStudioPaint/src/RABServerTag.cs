@@ -209,7 +209,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     List<IDataNode> list = new List<IDataNode>();
                     // Element 0 decides the type for the whole array, so an empty array throws
                     // here; the error is caught below, and the method returns null.
-                    if (array[0] is UserDefined)
+                    if ((array.Rank == 2 ? array[0, 0] : array[0]) is UserDefined)
                     {
                         if (array.Rank == 1)
                         {
@@ -278,10 +278,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                                 {
                                     arraylist.Add(new DataNode(array[i, j]));
                                 }
-                                // Each row node is labelled with array[1], whatever the row index
-                                // is, and arrays with more than two dimensions produce an empty
+                                // Each row node is labelled with the first element of its own row,
+                                // and arrays with more than two dimensions produce an empty
                                 // list.
-                                list.Add(new DataNode(array[1], arraylist));
+                                list.Add(new DataNode(array[i, 0], arraylist));
                             }
                         }
                     }
