@@ -33,6 +33,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
         /// unsubscribe running on separate tasks cannot interleave.
         /// </summary>
         private SemaphoreSlim _semaphore = new SemaphoreSlim(1, 1);
+        private bool _handlerAdded;
 
         public PaintCommands( PaintController rW6Controller)
         {
@@ -68,7 +69,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
                             {
                                 await _semaphore.WaitAsync();
 
+                                if (_handlerAdded || _masterChanged == null || _masterChanged.GetInvocationList().Count() == 0)
+                                    return;
                                 await RobApi2Connection.Mastership.Rapid.AddHandlerToChangedEvent(MasterChangedEvent);
+                                _handlerAdded = true;
                                 return;
                             }
                             catch (Exception ex)
@@ -115,7 +119,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
                         try
                         {
                             await _semaphore.WaitAsync();
-                            await RobApi2Connection.Mastership.Rapid.RemoveHandlerToChangedEvent(MasterChangedEvent);
+                            if (_handlerAdded && (_masterChanged == null || _masterChanged.GetInvocationList().Count() == 0))
+                            {
+                                _handlerAdded = false;
+                                await RobApi2Connection.Mastership.Rapid.RemoveHandlerToChangedEvent(MasterChangedEvent);
+                            }
                         }
                         finally
                         {
