@@ -64,7 +64,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
                 Helper.OutputLogDebug(this.GetType().Name, string.Format("Signal group: {0} was set to inactive after a exception. See internal log for more details", Name));
             }
             //Restart timer.
-            _updateTimer.Change(GetUpdateRate(), -1);
+            System.Threading.Timer timer = _updateTimer;
+            if (timer != null && !disposed)
+            {
+                try { timer.Change(GetUpdateRate(), -1); }
+                catch (ObjectDisposedException) { }
+            }
         }
 
         private void RefreshTags()
@@ -246,6 +251,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
 
         protected override void Dispose(bool disposing)
         {
+            disposed = true;
             base.Dispose(disposing);
             // Unregisters from the server after base disposal, so every disposed tag leaves the
             // server's tag set.
