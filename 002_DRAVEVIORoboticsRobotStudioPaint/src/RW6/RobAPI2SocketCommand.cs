@@ -47,9 +47,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
                 string commandString = command as string;
                 if (!string.IsNullOrEmpty(commandString))
                 {
-                    // Split() with no arguments splits on any whitespace, so repeated spaces yield
-                    // empty arguments.
-                    string[] commands = commandString.Split(); // Splitted at whitespace
+                    // Splits on any whitespace; empty entries from repeated spaces are dropped.
+                    string[] commands = commandString.Split((char[])null, StringSplitOptions.RemoveEmptyEntries); // Splitted at whitespace
                     if (commands.Length > 0)
                     {
                         int scmd = 0; // Main command
@@ -75,7 +74,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
                                     if (args.Count > 0)
                                         DRAVEVIO.Robotics.RobotStudioPaint.Common.Helper.OutputLog(RobotStudio.LogMessageSeverity.Information, "Start continue can be sent only when there is RAPID mastership");
                                     else
-                                        _server.paintController.JobQueue.Commands.Start(StartupMode.Continue);
+                                    {
+                                        SetResultVariable(_server.paintController.JobQueue.Commands.Start(StartupMode.Continue) ? scmd + " 0" : DRAVEVIO.Robotics.RobApi2.Paint.CommandResultCode.Failed.ToString());
+                                        return;
+                                    }
                                 }
                                 if (scmd == 104 || scmd == 107 )
                                 {
@@ -133,7 +135,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
                 // readers must poll the result variable.
                 Task.Run(() =>
                 {
-                    WriteSocketCommand(value.ToString());
+                    WriteSocketCommand(value == null ? null : value.ToString());
                 });
             }
         }
