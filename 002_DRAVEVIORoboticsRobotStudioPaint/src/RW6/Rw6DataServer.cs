@@ -136,6 +136,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
         }
         public override void Dispose(bool disposing)
         {
+            lock (this._groups)
+            {
+                foreach (Rw6ServerGroup group in this._groups.ToList())
+                    group.Dispose();
+                this._groups.Clear();
+            }
+
             if (this._rabServer != null)
                 this._rabServer.Dispose(disposing);
 
