@@ -105,7 +105,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
         public static TagType GetSignalType(IoSignal signal)
         {
             // Signal types starting with "D" count as digital.
-            if (signal.Type != null && signal.Type.StartsWith("D")) return TagType.Digital;
+            if (signal != null && signal.Type != null && signal.Type.StartsWith("D")) return TagType.Digital;
 
             return TagType.Unknown;
         }
