@@ -18,6 +18,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
         public RwsServer(DRAVEVIO.Robotics.RobApi2.RobApi2Connection robApi2Connection, string hostId) : base("RW6/RWS", "RW6_" + hostId, hostId, hostId, hostId)
         {
             _robApi2Connection = robApi2Connection;
+            if (_robApi2Connection != null)
+            {
+                _robApi2Connection.ConnectionChanged += _transport_ConnectionChanged;
+            }
         }
 
         private void _transport_ConnectionChanged(object sender, DRAVEVIO.Robotics.RobApi2.ConnectionChangedEventArgs e)
@@ -39,14 +43,21 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
             List<TagMetadata> tags = new List<TagMetadata>();
             Task.Run(async () =>
             {
-                // Find IO Signals
-                var signals = await Connection.IoSystem.GetSignalsAsync();
-                foreach (DRAVEVIO.Robotics.RobApi2.IoSystem.IoSignal signal in signals)
+                try
                 {
-                    // Every signal is listed as a String tag, whatever its real type.
-                    TagMetadata tagName = new TagMetadata("rw.io." + signal.Name, TagType.String);
-                    tags.Add(tagName);
-                    OnTagFound?.Invoke(this, tagName);
+                    // Find IO Signals
+                    var signals = await Connection.IoSystem.GetSignalsAsync();
+                    foreach (DRAVEVIO.Robotics.RobApi2.IoSystem.IoSignal signal in signals)
+                    {
+                        // Every signal is listed as a String tag, whatever its real type.
+                        TagMetadata tagName = new TagMetadata("rw.io." + signal.Name, TagType.String);
+                        tags.Add(tagName);
+                        OnTagFound?.Invoke(this, tagName);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    FireOnAlarmMessage(DateTime.Now, Name, Severity.Debug, "Browsing signals failed : " + ex.Message);
                 }
 
                 OnTagSearchComplete?.Invoke(this, tags, SearchResult.ListIsComplete);
@@ -203,7 +214,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.RW6
             if (tagTypeAndHandler == "IO")
             {
                 Helper.OutputLogDebug(GetType().Name, string.Format("Tag: {0} created.", name));
-                return new RwsIoSignalTag(this, name);
+                RwsIoSignalTag tag = new RwsIoSignalTag(this, name);
+                lock (_tags)
+                {
+                    _tags.Add(tag);
+                }
+                return tag;
             }
             else
             {
