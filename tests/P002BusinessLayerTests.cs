@@ -116,7 +116,13 @@ public class P002BusinessLayerTests
             recorder.Start();
             recorder.Stop();
             Assert.Single(sink.DbContent.GetSessions());
+            // A recording stopped before the sink's first write keeps its count, and so stays on reopening.
+            recorder.Start();
+            recorder.Record(speed, 0.75, 0.1);
+            recorder.Stop();
         }
+        using (var sink = new RecorderDbSink("PaintSink", file, new[] { speed }))
+            Assert.Equal(2, sink.NumberSessions);
     }
 
     [Fact]

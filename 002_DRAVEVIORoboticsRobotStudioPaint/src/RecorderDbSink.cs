@@ -67,6 +67,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         private readonly SqlCeCommand _insertDataCommandLogItemNumber;
         private readonly SqlCeCommand _insertDataCommandLogItemString;
         private SqlCeConnection _connection;
+        private readonly object _connectionLock = new object();
         private int _curSession;
         private DataStore _dbContent;
         private int _numberLogItems;
@@ -418,23 +419,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
             try
             {
-                var tran = _connection.BeginTransaction();
-                using (var command =
-                    new SqlCeCommand(
-                        "UPDATE Session SET SessionEnd=@sessionEnd, NumberLogItems=@numberLogItems, Duration=@duration WHERE SessionId=@sessionId",
-                        _connection, tran))
-                {
-                    // The end time and count are written before the writer is stopped. Items the
-                    // writer inserts while draining are therefore not included in NumberLogItems,
-                    // though they do update _numberLogItems.
-                    command.Parameters.AddWithValue("sessionEnd", DateTime.UtcNow);
-                    command.Parameters.AddWithValue("sessionId", _curSession);
-                    command.Parameters.AddWithValue("numberLogItems", _numberLogItems);
-                    command.Parameters.AddWithValue("duration", duration);
-                    command.ExecuteNonQuery();
-                    tran.Commit(CommitMode.Immediate);
-                }
-
                 // End Log writing & wait for end of the logging thread
                 _sessionClosedEvent.Set();
                 // Waits up to 10 s (10*1000 ms) for the final drain.
@@ -450,6 +434,22 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     while (_queuedLogData.TryDequeue(out data))
                     {
                     }
+                }
+
+                var tran = _connection.BeginTransaction();
+                using (var command =
+                    new SqlCeCommand(
+                        "UPDATE Session SET SessionEnd=@sessionEnd, NumberLogItems=@numberLogItems, Duration=@duration WHERE SessionId=@sessionId",
+                        _connection, tran))
+                {
+                    // The end time and count are written after the writer has stopped, so items
+                    // inserted while draining are included in NumberLogItems.
+                    command.Parameters.AddWithValue("sessionEnd", DateTime.UtcNow);
+                    command.Parameters.AddWithValue("sessionId", _curSession);
+                    command.Parameters.AddWithValue("numberLogItems", _numberLogItems);
+                    command.Parameters.AddWithValue("duration", duration);
+                    command.ExecuteNonQuery();
+                    tran.Commit(CommitMode.Immediate);
                 }
 
                 // Fire 'session ended' event
@@ -487,7 +487,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             // Two transactions are used: all new Signal rows are committed first, then one
             // SignalEnabled row per signal. The second phase reads _signalMap, so the first must
             // finish before it.
+            lock (_connectionLock)
+            {
             var tran = _connection.BeginTransaction();
+            var addedSignalIds = new List<string>();
 
             foreach (var signal in signals)
             {
@@ -518,6 +521,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         using (var command = new SqlCeCommand("SELECT @@IDENTITY AS [IDENTITY]", _connection, tran))
                             signalId = Convert.ToInt32(command.ExecuteScalar());
                         _signalMap.Add(signal.Id, signalId);
+                        addedSignalIds.Add(signal.Id);
                     }
                     catch
                     {
@@ -529,8 +533,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         {
                             // ignored
                         }
-                        // After a rollback, ids already added to _signalMap in this call point to
-                        // rows that were undone.
+                        // After a rollback, ids added to _signalMap in this call are removed again,
+                        // because their rows were undone.
+                        foreach (var addedSignalId in addedSignalIds)
+                            _signalMap.Remove(addedSignalId);
                         return;
                     }
                 }
@@ -579,6 +585,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 }
             }
             tran.Commit(CommitMode.Immediate);
+            }
         }
 
         /// <summary> 
@@ -633,6 +640,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             if (_curSession == 0)
                 return;
 
+            lock (_connectionLock)
+            {
             var tran = _connection.BeginTransaction();
 
             foreach (var signal in signals)
@@ -655,6 +664,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 }
             }
             tran.Commit(CommitMode.Immediate);
+            }
         }
 
         public void LogWriterThread()
@@ -664,9 +674,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 // Wakes every 200 ms to flush the queue. Once OnStop sets the event, the loop
                 // exits and one last pass writes what remains.
                 while (!_sessionClosedEvent.WaitOne(200))
-                    WriteQueuedData();
+                    lock (_connectionLock) WriteQueuedData();
 
-                WriteQueuedData();
+                lock (_connectionLock) WriteQueuedData();
             }
             catch (Exception ex)
             {
@@ -776,7 +786,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                             }
                         }
                     }
-                    cycleTimeReportTxt = GetCycleTimeReport(controller);
+                    if (controller != null)
+                        cycleTimeReportTxt = GetCycleTimeReport(controller);
                 }
             }
 
@@ -819,7 +830,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 // report is read only when MAX_CR_ENTRIES is present, non-empty and greater than
                 // 0.
                 var rapidMaxCrEntries = con.Rapid.GetTask("T_ROB1").GetModule("cycinfo").GetRapidData("MAX_CR_ENTRIES");
-                if (rapidMaxCrEntries != null)
+                if (rapidMaxCrEntries != null && rapidMaxCrEntries.StringValue != "")
                 {
                     maxReportEntries = Convert.ToInt32(rapidMaxCrEntries.StringValue);
                 }
@@ -829,10 +840,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     if (maxReportEntries > 0 && rapidLastCycReport != null)
                     {
                         cycleReportTxt = ReadLastCycleReport(maxReportEntries, rapidLastCycReport);
-                        rapidLastCycReport.Dispose();
                     }
-                    rapidMaxCrEntries.Dispose();
                 }
+                rapidLastCycReport?.Dispose();
+                rapidMaxCrEntries?.Dispose();
             }
             else
             {
