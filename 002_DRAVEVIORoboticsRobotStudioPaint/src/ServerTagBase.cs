@@ -244,9 +244,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 						{
 							bool boolNew = ToBool((string)newValue);
 							bool boolOld = ToBool(oldValue.ToString().ToLower());
-							// The operands are swapped here compared with the other branches, so
-							// the sign is inverted. Only equality (0) is consistent.
-							retVal = boolNew.CompareTo(boolOld);
+							// The operands follow the same order as the other branches.
+							retVal = boolOld.CompareTo(boolNew);
 						}
 						else
 							retVal = oldValue.ToString().ToLower().CompareTo(newValue.ToString().ToLower());
