@@ -34,10 +34,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 if (controller.Tasks.First().Programs.Count == 0)
                     continue;
                 var mechanicalUnits = controller.Irc5Controller.FindMechanicalUnitsByMechanism(controller.Irc5Controller.Tasks[0].Mechanism);
-                // A controller with no mechanical unit ends the whole loop, so controllers after
-                // it get no signal.
+                // A controller with no mechanical unit is skipped, and controllers after it still
+                // get their signal.
                 if (mechanicalUnits == null || !mechanicalUnits.Any())
-                    return;
+                    continue;
                 string unitName = mechanicalUnits[0].Name;
                 var motionSignal = controllerSignals.GetMotionSignal(controller.Irc5Controller.SystemId, unitName, BuiltInDataRecorderMotionSignal.MotionPointer);
                 // Each motion-pointer signal is added at most once.
