@@ -61,8 +61,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 				// With no command client the result stays empty and nothing is sent.
 				if (_server.paintController.CommandClient == null) return;
 
-				_server.paintController.CommandClient.Connect();
-				_server.paintController.CommandClient.ExecuteCommand(SocketCommand, out strResult);
+				try
+				{
+					_server.paintController.CommandClient.Connect();
+					_server.paintController.CommandClient.ExecuteCommand(SocketCommand, out strResult);
+				}
+				catch (Exception e)
+				{
+					Helper.ErrorLog(e);
+					strResult = "error: " + e.Message;
+				}
 
 				// The command is read back as empty once it completes, which the protocol treats
 				// as the command slot being free.
