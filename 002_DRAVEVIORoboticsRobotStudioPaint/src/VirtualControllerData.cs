@@ -33,6 +33,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             UniqueID = uniqueID;
             FileMapType = mapType;
             OnlineControllerData = new List<OnlineControllerData>();
+            SelectedPrograms = new List<string>();
+            SeletedBrushes = new List<string>();
+            SelectedSystemFiles = new List<string>();
         }
 
         /// <summary>
