@@ -103,6 +103,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
             if (null == connection || !connection.IsConnected)
                 return new string[0];
 
+            string builtInTypeName = dataType;
             try
             {
                 // get names from the controller
@@ -129,9 +130,10 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 //  Search first reccursively along the RAPID/{taskName } branch.
 
                 Task<RobSymbol[]> tsk = connection.Rapid.SearchSymbols(szp);
-                // Each search waits at most three seconds; reading Result afterwards still blocks
-                // until the task ends, and a faulted search throws into the catch below.
-                tsk.Wait(3000);
+                // Each search waits at most three seconds; a search that does not end in time, or
+                // a faulted search, throws into the catch below.
+                if (!tsk.Wait(3000))
+                    throw new TimeoutException();
                 RobSymbol[] rsarray = tsk.Result;
                 bool bSearchForData = false;
                 if (rsarray.Length > 0)
@@ -149,7 +151,8 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 szp.SymbolTypes = (RobSymbolType.Module | RobSymbolType.Procedure | RobSymbolType.Data);
 
                 tsk = connection.Rapid.SearchSymbols(szp);
-                tsk.Wait(3000);
+                if (!tsk.Wait(3000))
+                    throw new TimeoutException();
                 rsarray = tsk.Result;
                 RobSymbol[] OneMoreSymbolArray = new RobSymbol[0];
 
@@ -163,7 +166,8 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                     szp.DataType = dataType;
 
                     tsk = connection.Rapid.SearchSymbols(szp);
-                    tsk.Wait(3000);
+                    if (!tsk.Wait(3000))
+                        throw new TimeoutException();
                     OneMoreSymbolArray = tsk.Result;
                 }
 
@@ -220,8 +224,8 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
             catch (Exception)
             {
                 // Any failure, such as a timeout or a bad cast, gives the built-in names for the
-                // type after the name-to-URL swap, so a swapped URL gives an empty list.
-                return GetBuiltInDataNamesByDataType(dataType);
+                // type name as passed in.
+                return GetBuiltInDataNamesByDataType(builtInTypeName);
             }
         }
 

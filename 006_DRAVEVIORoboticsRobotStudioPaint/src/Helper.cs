@@ -1107,6 +1107,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                 return new string[0];
             }
 
+            string builtInDataType = dataType;
             try
             {
                 string taskName = task.Name;
@@ -1126,10 +1127,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                 searchProps.SymbolTypes = RobSymbolType.TypeStructure;
                 searchProps.RegEx = dataType;
                 Task<RobSymbol[]> symbolsTask = robCtrl.Rapid.SearchSymbols(searchProps);
-                // Wait gives up after three seconds, but Result then blocks until the search
-                // finishes and rethrows any fault, which the catch turns into the built-in name
+                // Wait gives up after three seconds; a search that does not end in time, or a
+                // faulted search, throws into the catch, which turns it into the built-in name
                 // list.
-                symbolsTask.Wait(3000);
+                if (!symbolsTask.Wait(3000))
+                    throw new TimeoutException();
                 RobSymbol[] dtSymbols = symbolsTask.Result;
 
                 bool isBuiltInDataType = false;
@@ -1149,7 +1151,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                 searchProps.DataType = dataType;
                 searchProps.SymbolTypes = RobSymbolType.VarConst | RobSymbolType.Persistent;
                 symbolsTask = robCtrl.Rapid.SearchSymbols(searchProps);
-                symbolsTask.Wait(3000);
+                if (!symbolsTask.Wait(3000))
+                    throw new TimeoutException();
                 RobSymbol[] dataSymbols = symbolsTask.Result;
 
                 RobSymbol[] dataSymbolsGlobal = new RobSymbol[0];
@@ -1161,7 +1164,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                     searchProps.SymbolTypes = RobSymbolType.VarConst | RobSymbolType.Persistent;
                     searchProps.DataType = dataType;
                     Task<RobSymbol[]> gSymbolsTask = robCtrl.Rapid.SearchSymbols(searchProps);
-                    gSymbolsTask.Wait(3000);
+                    if (!gSymbolsTask.Wait(3000))
+                        throw new TimeoutException();
                     dataSymbolsGlobal = gSymbolsTask.Result;
                 }
 
@@ -1209,7 +1213,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             catch (Exception e)
             {
                 OutputLog(LogMessageSeverity.Error, e.Message);
-                return GetBuiltInDataNamesByDataType(dataType);
+                return GetBuiltInDataNamesByDataType(builtInDataType);
             }
         }
 
