@@ -58,6 +58,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
         }
 
         private Type previousType;
+        private object previousTask;
         private Dictionary<string, List<string>> symbolDictionary = new Dictionary<string, List<string>>();
         private Dictionary<string, UserControl> controlsMap = new Dictionary<string, UserControl>();
         #endregion
@@ -81,7 +82,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 // controls, so editing a value does not replace the control the user is typing in.
                 if (!IsFocusWithin()) Show();                
                 RsInstruction instruction = e.ChangedObject.Parent as RsInstruction;
-                if (instruction != null)
+                if (instruction != null && !(instruction is RsMoveInstruction) && Selection.SelectedObjects.Count == 1 && Selection.SelectedObjects.First() == instruction)
                     InstructionName = instruction.DisplayName;               
             }
         }
@@ -176,8 +177,8 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 // A title is shown only for a single selection; for several instructions a generic
                 // text is shown instead.
                 InstructionName = selectedInstructions.Count == 1 ? displayname : ResManager.GetString("TXT_MULTIPLE_SELECTION");
-                //Clear the symbol dictionary if the selected type changed
-                if (previousType != type)
+                //Clear the symbol dictionary if the selected type or task changed
+                if (previousType != type || previousTask != firstInstruction.Parent.Parent)
                     symbolDictionary = new Dictionary<string, List<string>>();
                 RsInstructionDescription instructionDescription;
                 if (Station.ActiveStation.ActiveTask.InstructionDescriptions.TryGetInstructionDescription(firstInstruction.Name, out instructionDescription))
@@ -193,17 +194,18 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                             // same arguments.
                             if (firstInstruction.InstructionArguments.Contains(instructionParameter.Name)) //this is to check if the project instruction has this argument
                             {
-                                // Symbols are cached per data type, so two parameters of the same
-                                // type share one list, fetched only the first time it is needed.
-                                if(!symbolDictionary.ContainsKey(instructionParameter.DataType))
-                                    symbolDictionary.Add(instructionParameter.DataType, GetSymbols(instructionParameter.DataType, firstInstruction, instructionParameter.AccessMode));
+                                // Symbols are cached per data type and access mode, so two parameters of the same
+                                // type and mode share one list, fetched only the first time it is needed.
+                                string symbolKey = instructionParameter.DataType + "/" + instructionParameter.AccessMode;
+                                if(!symbolDictionary.ContainsKey(symbolKey))
+                                    symbolDictionary.Add(symbolKey, GetSymbols(instructionParameter.DataType, firstInstruction, instructionParameter.AccessMode));
                                 // Switch arguments get an on/off toggle; every other data type
                                 // gets a combo box filled with its symbol list.
                                 switch (type1)
                                 {
                                     case DataType.num:
                                     case DataType.mecunit:
-                                        control = new UcComboBox(instructionParameter, selectedInstructions, true, symbolDictionary[instructionParameter.DataType]) { };
+                                        control = new UcComboBox(instructionParameter, selectedInstructions, true, symbolDictionary[symbolKey]) { };
                                         (control as UcComboBox).ArgumentValueChanged += PropertyPane_ArgumentValueChanged;
                                         break;
                                     case DataType.@switch:
@@ -211,7 +213,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                                         (control as UcToggle).ArgumentValueChanged += PropertyPane_ArgumentValueChanged;
                                         break;
                                     default:
-                                        control = new UcComboBox(instructionParameter, selectedInstructions, true, symbolDictionary[instructionParameter.DataType]) { };
+                                        control = new UcComboBox(instructionParameter, selectedInstructions, true, symbolDictionary[symbolKey]) { };
                                         (control as UcComboBox).ArgumentValueChanged += PropertyPane_ArgumentValueChanged;
                                         break;
                                 }
@@ -224,8 +226,9 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                     }
                 }
                 // Stored only when the method reaches the end, so an early return keeps the cache
-                // tied to the earlier type.
+                // tied to the earlier type and task.
                 previousType = type;
+                previousTask = firstInstruction.Parent.Parent;
             }
             finally
             {
