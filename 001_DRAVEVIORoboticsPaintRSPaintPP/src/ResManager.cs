@@ -164,8 +164,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         }
 
         /// <summary>
-        /// Reads a byte-array resource as text; a missing or non-byte resource leaves barr null, so
-        /// the loop throws and the catch returns "".
+        /// Reads a byte-array resource as UTF-8 text; a missing or non-byte resource leaves barr
+        /// null, so the decoding throws and the catch returns "".
         /// </summary>
         public static String GetTextFile(String keyName)
         {
@@ -174,12 +174,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 if (_rm != null)
                 {
                     byte[] barr = _rm.GetObject(keyName,_ci) as byte[];
-                    String str = "";
-                    // Each byte becomes one char with the same code, so bytes 0x48 0x69 give "Hi";
-                    // multi-byte sequences are not combined into one character.
-                    for (int i = 0; i < barr.Length;i++)
-                        str = str + (char)(barr[i]);
-                    return str;
+                    return Encoding.UTF8.GetString(barr);
                 }
                 return "";
             }

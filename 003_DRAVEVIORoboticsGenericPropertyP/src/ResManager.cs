@@ -36,9 +36,8 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 {
                     case STR_DE_DE:
                         CultureInfo = new CultureInfo(ResManager.STR_DE_DE);
-                        // Only German and the default get a ResourceManager. Spanish, French,
-                        // Italian and Japanese set only the culture, so every lookup for them
-                        // returns the caller's default or null.
+                        // German gets its own ResourceManager. Spanish, French, Italian and
+                        // Japanese use the default resource set, looked up with their culture.
                         _rm = new ResourceManager("DRAVEVIO.Robotics.GenericPropertyPane.Properties.Resources_de", Assembly.GetExecutingAssembly());
                         break;
                     case STR_ES_ES_TRADNL:
@@ -58,6 +57,10 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                         _rm = new ResourceManager("DRAVEVIO.Robotics.GenericPropertyPane.Properties.Resources", Assembly.GetExecutingAssembly());
                         break;
 
+                }
+                if (_rm == null)
+                {
+                    _rm = new ResourceManager("DRAVEVIO.Robotics.GenericPropertyPane.Properties.Resources", Assembly.GetExecutingAssembly());
                 }
                 // Sets the culture of the thread that first touches this class, not of the whole
                 // process.
@@ -154,17 +157,10 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
             {
                 if (_rm != null)
                 {
-                    // A missing or non-byte resource gives null here, and the loop then throws
+                    // A missing or non-byte resource gives null here, and the decoding then throws
                     // into the catch, which returns null.
                     byte[] array = (_rm.GetObject(keyName, CultureInfo) as byte[]);
-                    string strRetValue = null;
-                    for (int i = 0; i < array.Length; i++)
-                    {
-                        // Each byte becomes one char, so only single-byte text keeps its meaning.
-                        // Building the string this way costs time growing with the square of the
-                        // length.
-                        strRetValue += ((char)array[i]).ToString();
-                    }
+                    string strRetValue = Encoding.UTF8.GetString(array);
                     return strRetValue;
                 }
             }

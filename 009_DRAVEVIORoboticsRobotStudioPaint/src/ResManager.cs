@@ -184,8 +184,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         }
 
         /// <summary>
-        /// Each byte becomes one char, so only single-byte text round-trips; e.g. bytes 72,105 give
-        /// "Hi". A missing key makes rawChars null, throws, and returns "".
+        /// The bytes are read as UTF-8 text. A missing key makes rawChars null, throws, and returns
+        /// "".
         /// </summary>
         public static string GetTextFile(string keyName)
         {
@@ -194,14 +194,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 if (_rm != null)
                 {
                     byte[] rawChars = _rm.GetObject(keyName, CultureInfo) as byte[];
-                    string TextFile = "";
-                    for (int i = 0; i < rawChars.Length; i++)
-                    {
-                        // String concatenation per byte makes the cost grow quadratically with
-                        // file size.
-                        TextFile += ((char)rawChars[i]).ToString();
-                    }
-                    return TextFile;
+                    return System.Text.Encoding.UTF8.GetString(rawChars);
                 }
             }
             catch (System.Exception ex)
