@@ -142,10 +142,10 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                     }
                 }
 
-                if (paramsAreSame)
+                if (paramsAreSame && Instructions.First().InstructionArguments.Contains(paramName))
                 {
-                    // This indexer assumes the first instruction has the argument; if it lacks it
-                    // while the rest agree, the lookup fails.
+                    // The value is read from the first instruction, so it shows only when that
+                    // instruction has the argument.
                     var paramValue = Instructions.First().InstructionArguments[paramName];
                     this.ParamValue = paramValue.Enabled && !string.IsNullOrEmpty(paramValue.Value) ? paramValue.Value : ARGUEMENT_DISBALED;
                 }
