@@ -99,8 +99,8 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
 
                 if (paramsAreSame)
                 {
-                    // This indexer assumes the first instruction has the argument.
-                    this.Enable = Instructions.First().InstructionArguments[paramName].Enabled;
+                    // Use the shared value found above; the first instruction may lack the argument.
+                    this.Enable = enabled;
                 }
             }
         }
