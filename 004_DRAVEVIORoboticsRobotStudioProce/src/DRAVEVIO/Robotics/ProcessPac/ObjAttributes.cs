@@ -127,10 +127,9 @@ namespace DRAVEVIO.Robotics.ProcessPac
                 try
                 {
 
-                    // The type test reads the fixed key "ppKeyPathType", not Key. If that
-                    // attribute is missing or not an int, the else branch writes the value without
-                    // comparing it first.
-                    if (Obj.Attributes.ContainsAttributeKey(Key) && Obj.Attributes["ppKeyPathType"] is int) // the ppKeyPathType check is kept as it was for stability's sake.
+                    // The type test reads the value stored under Key. If that value is not an
+                    // int, the else branch writes the value without comparing it first.
+                    if (Obj.Attributes.ContainsAttributeKey(Key) && Obj.Attributes[Key] is int) // the type check reads the same key as the lookup.
                     {
                         // ReadInt returns 0 for a value that is not an int, so such a value is
                         // overwritten by any non-zero value.
