@@ -447,10 +447,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                                     Matrix4 Trackmtx = otherMech.CalculateForwardKinematics(ja, out Result);
                                     if (Result == ForwardKinematicsResult.Success)
                                     {
-                                        // The robot base becomes the track flange pose times the
-                                        // base offset, so the target can be expressed relative to
-                                        // the moving base.
-                                        mtx = Trackmtx * bF;
+                                        // The robot base becomes the track's world pose times its
+                                        // flange pose times the base offset, so the target can be
+                                        // expressed relative to the moving base.
+                                        mtx = otherMech.Transform.GlobalMatrix * Trackmtx * bF;
                                     }
                                 }
                             }
@@ -604,7 +604,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                                 Matrix4 Trackmtx = otherMech.CalculateForwardKinematics(ja, out Result);
                                 if (Result == ForwardKinematicsResult.Success)
                                 {
-                                    Mtrx = Trackmtx * bF;
+                                    Mtrx = otherMech.Transform.GlobalMatrix * Trackmtx * bF;
                                 }
                             }
                         }
@@ -1741,6 +1741,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             RsToolData toolData = MvInstr.GetToolData();
 
             AnimationPathSegment linCircAnimationSegment = new AnimationPathSegment();
+            if (StartInstruction == null)
+            {
+                return linCircAnimationSegment;
+            }
             if (MainMechanism)
             {
                 linCircAnimationSegment.MainMechanismName = Mech.Name;
@@ -1781,8 +1785,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                 if (coordInstr != null)
                 {
                     idx = 0;
-                    // StartInstruction is used here without a null check, unlike in the linear and
-                    // circle method.
+                    // StartInstruction is known to be set here, as it is checked near the start
+                    // of this method.
                     SyncID = StartInstruction.GetSyncIdentName(out idx);
                     RsMoveInstruction coordStartInstr = procCoord.GetMultiMoveMoveInstruction(SyncID, idx);
                     if (coordStartInstr != null)
@@ -2881,13 +2885,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             {
                 return PartVisible;
             }
-            // A part counts as hidden when its nearest group ancestor is hidden, as judged by the
-            // last group visited.
+            // A part counts as hidden when any of its group ancestors is hidden.
             foreach (ProjectObject o in part.GetAllParents(false))
             {
                 if (o.TypeDisplayName == "Group")
                 {
-                    PartVisible = ((GraphicComponent)o).Visible;
+                    PartVisible = PartVisible && ((GraphicComponent)o).Visible;
                 }
             }
             return PartVisible;
