@@ -353,7 +353,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                         }
                         else
                         {
-                            if (task.Mechanism.MultiAxisRobot)
+                            if (Task.Mechanism.MultiAxisRobot)
                             {
                                 segmentToAdd = await MathHelper.GetAnimationLinCircPathSegmentMultiAxesRobot(MovInstr, MoveInstrction, new ConfigurationData(), false, 5, 5);
                             }
@@ -825,7 +825,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 
         public static double GetUpdatedJointValue(Vector3 AxisDirection, double PresentValue, double Min, double Max, Vector3 Translation)
         {
-            double newPos = 0;
+            double newPos = PresentValue;
             // The axis must lie within 0.1 rad (about 5.7°) of a world axis. The sign of the
             // matching translation component follows the axis direction. For example, an axis
             // along +Y with present value 0.5, y = 0.3 and max 0.7 gives 0.8, clamped to 0.7.
@@ -1579,7 +1579,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                             {
                                 if (ConvertToRapid)
                                 {
-                                    eaxValues[la[e] - 7] = ConvertToRapidUnit(jvs[MechanismJointIndex[e]], jointTypes[e]);
+                                    eaxValues[la[e] - 7] = ConvertToRapidUnit(jvs[MechanismJointIndex[e]], jointTypes[MechanismJointIndex[e]]);
                                 }
                                 else
                                 {
