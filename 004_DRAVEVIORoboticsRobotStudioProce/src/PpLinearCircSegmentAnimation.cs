@@ -228,9 +228,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                         }
                         else
                         {
-                            // Records progress so a caller can resume later. This is an offset
-                            // from the stored start point, not a fraction of the whole path.
-                            RetVal.AnimationPointEnd = _StoredNewStartPoint + t;
+                            // Records progress so a caller can resume later. This maps t onto the
+                            // range after the stored start point, as a fraction of the whole path.
+                            RetVal.AnimationPointEnd = _StoredNewStartPoint + t * (1 - _StoredNewStartPoint);
                             foreach (AnimationPathSegment path in _Segments)
                             {
                                 foreach (var kvp in path.MechanismList)
