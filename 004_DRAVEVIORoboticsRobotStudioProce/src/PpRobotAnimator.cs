@@ -63,7 +63,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                             if (!Token.IsCancellationRequested)
                             {
                                 // animate the robot
-                                _mechanism.SetJointValuesAsync(InterpolateArray(initialJointValues, TargetJointValues, t), false).Wait(Token);
+                                try
+                                {
+                                    _mechanism.SetJointValuesAsync(InterpolateArray(initialJointValues, TargetJointValues, t), false).Wait(Token);
+                                }
+                                catch (OperationCanceledException)
+                                {
+                                    RetVal = false;
+                                }
                             }
                             else
                             {
@@ -135,7 +142,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         public void SetTargetJointValues(double[] jointValues)
         {
             // Overwrites the target unless an update task is still running and has not faulted.
-            if (_updateTask == null || _updateTask.IsCompleted || !_updateTask.IsFaulted)
+            if (_updateTask == null || _updateTask.IsCompleted || _updateTask.IsFaulted)
             {
                 TargetJointValues = jointValues;
             }
