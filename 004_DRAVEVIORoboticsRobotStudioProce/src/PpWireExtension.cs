@@ -163,7 +163,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         }
         /// <summary>
         /// Finds the tangent at a point by projecting it onto each edge in the wire's local space.
-        /// The tangent is flipped when the first coedge is reversed or the wire is closed.
+        /// The tangent is flipped when the matching coedge is reversed or the wire is closed.
         /// </summary>
         public static bool GetPathVectorAtTestPointOrg(this Wire w, Vector3 PointOnCurve, out Vector3 PathVector)
         {
@@ -201,7 +201,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                                 Vector3 tangent = e.GetTangent(param);
                                 double length = w.GetLengthAtPoint(p);
 
-                                if (w.Coedges[0].Reversed || wireClosed)
+                                if (c.Reversed || wireClosed)
                                 {
                                     tangent = tangent.Multiply(-1);
                                 }
@@ -293,8 +293,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         public static Vector3 GetGlobalEndOfWire(this Wire w, Vector3 Start)
         {
 
+            Matrix4 transform = w.Body.Transform.GlobalMatrix;
             Vector3 cursor = w.StartVertex.Position;
-            Vector3 p = Start;
+            Vector3 p = transform.Inverse().MultiplyPoint(Start);
 
             foreach (Coedge c in w.Coedges)
             {
@@ -333,7 +334,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 
                 cursor = p;
             }
-            return cursor;
+            return transform.MultiplyPoint(cursor);
         }
     }
 }
