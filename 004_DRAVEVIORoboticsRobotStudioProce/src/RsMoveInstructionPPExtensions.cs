@@ -844,10 +844,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         private static bool IsTgtNameEmbedInFunction(string funcNameWithPara, out string functionName)
         {
             functionName = "";
+            string sBracket = funcNameWithPara.Trim();
+            int openPos = sBracket.Length > 1 ? sBracket.IndexOf("(", 1) : -1;
+            if (openPos < 0 || sBracket.IndexOf(")", openPos) < 0)
+                return false;
             // The order of these checks matters. "reltool" is tested before "offs", so any string
             // that holds both names is taken as RelTool. The match is a substring match on the
-            // lower-cased text, so any value that holds these letters anywhere counts as a
-            // function.
+            // lower-cased text, so any bracketed value that holds these letters anywhere counts
+            // as a function.
             if (funcNameWithPara.ToLower().Contains("reltool"))
             {
                 functionName = "RelTool";
