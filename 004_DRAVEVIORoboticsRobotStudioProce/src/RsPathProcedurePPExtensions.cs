@@ -301,7 +301,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             }
 
             var PathInstr = new List<RsMoveInstruction>();
-            if (IncludeApproach && FoundStart)
+            if (IncludeApproach && FoundStart && path.Instructions.Count > ResultStartIndex + 1)
             {
                 int PriorIndex = 0;
                 RsMoveInstruction? PriorMoveInstr = path.GetPriorMoveInstruction(ResultStartIndex, out PriorIndex);
