@@ -46,7 +46,9 @@ public class P005CmdServiceTests
         var noUser = Send(PaintOperationEnum.ChangeRemoteUser, remoteUser: "Remote3");
         Assert.Equal(-2, noUser.Result);
         Assert.Contains("UAS is not enabled", noUser.Message);
-        Assert.Contains("Command: 42 is not supported", Send((PaintOperationEnum)42).Message);
+        var unsupported = Send((PaintOperationEnum)42);
+        Assert.Equal((int)PaintResult.RequestedActionFailedOperationFailed, unsupported.Result);
+        Assert.Contains("Command: 42 is not supported", unsupported.Message);
     }
 
     [Fact]

@@ -125,6 +125,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.CmdService
                 }
                 else if (!_supportedCommands.Contains(data.Operation))
                 {
+                    returnValue = (int)PaintResult.RequestedActionFailedOperationFailed;
                     builder.AppendLine(string.Format("Command: {0} is not supported", data.Operation));
                 }
             }
@@ -152,8 +153,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.CmdService
         {
             try
             {
-                if (_service == null)
+                if (_service == null || _service.State == CommunicationState.Closed || _service.State == CommunicationState.Faulted)
                 {
+                    if (_service != null)
+                    {
+                        _service.Abort();
+                    }
+
                     _service = new ServiceHost(typeof(CmdControlService));
                 }
 
