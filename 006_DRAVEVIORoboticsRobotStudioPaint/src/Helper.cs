@@ -508,10 +508,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             List<BrushData> lstBrushData = new List<BrushData>();
             if (fileName != "")
             {
-                // The stream is closed only on the normal path. A parse error in any row throws
-                // out of this method and leaves the file open.
+                // A parse error in any row throws out of this method. The file is closed either way.
                 var t = new FileStream(Path.Combine(baseDirectory, fileName), FileMode.Open, FileAccess.Read);
                 var colSR = new StreamReader(t);
+                try
+                {
                 var strRow = colSR.ReadLine();
                 var index = 0;
                 while (strRow != null)
@@ -549,8 +550,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                     }
                     strRow = colSR.ReadLine();
                 }
-                colSR.Close();
-                t.Close();
+                }
+                finally
+                {
+                    colSR.Close();
+                    t.Close();
+                }
             }
             return lstBrushData;
         }
@@ -818,9 +823,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                         break;
                 }
             }
-            // This returns true even when StationSignal or Controller found no match, leaving
-            // projectObject null. Unknown types also return true.
-            return true;
+            // This returns false when no matching object was found, including for unknown types.
+            return projectObject != null;
         }
         /// <summary>
         /// Gets the EndConveyor instruction from the selected Path
@@ -1588,9 +1592,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                     var dataDeclaration =Station.ActiveStation.ActiveTask.FindDataDeclarationFromModuleScope(instArg.Value, pathProc.ModuleName);
                     if (dataDeclaration != null)
                     {
-                        // This assigns the path's module name onto the found declaration before it
-                        // is used to look up targets.
-                        dataDeclaration.ModuleName = pathProc.ModuleName;
                         targets = (Station.ActiveStation.ActiveTask.FindTargetsByRobTarget((dataDeclaration as RsRobTarget)));
                     }
                 }
