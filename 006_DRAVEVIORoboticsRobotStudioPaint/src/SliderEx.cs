@@ -195,6 +195,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 				{
 					m_bShowButtons = value;
 					CreateButtons(m_bShowButtons);
+					m_pillPos = CalcPixelPos(m_value);
+					if (m_buttonR != null)
+					{
+						// 1 pixel overlap
+						m_buttonR.Location = new Point(this.Width - m_buttonR.Width * 2 + 1, 0);
+					}
+					if (m_buttonF != null)
+					{
+						m_buttonF.Location = new Point(this.Width - m_buttonF.Width, 0);
+					}
 				}
 			}
 		}
@@ -606,7 +616,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 					brush = new LinearGradientBrush(rect, Color.FromArgb(144,238,144), Color.FromArgb(176,255,176), LinearGradientMode.Vertical);
 				}
 				g.FillRectangle(brush, rect);
-				g.DrawRectangle(new Pen(System.Drawing.SystemColors.ControlDarkDark), rect);
+				brush.Dispose();
+				g.DrawRectangle(System.Drawing.SystemPens.ControlDarkDark, rect);
 				string s;
 				int transition;
 				if (m_bShowLimits)
@@ -618,12 +629,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 						rect = new Rectangle(0, 1, transition, Metrics.SliderHeight - 2);
 						Brush brush2 = new LinearGradientBrush(rect, System.Drawing.SystemColors.ControlLightLight, System.Drawing.SystemColors.Control, LinearGradientMode.Vertical);
 						g.FillRectangle(brush2, rect);
-						g.DrawLine(new Pen(System.Drawing.SystemColors.ControlDark), transition, 1, transition, Metrics.SliderHeight - 2);
-						g.DrawLine(new Pen(System.Drawing.SystemColors.ControlDarkDark), 0, 1, 0, Metrics.SliderHeight - 2);
+						brush2.Dispose();
+						g.DrawLine(System.Drawing.SystemPens.ControlDark, transition, 1, transition, Metrics.SliderHeight - 2);
+						g.DrawLine(System.Drawing.SystemPens.ControlDarkDark, 0, 1, 0, Metrics.SliderHeight - 2);
 					}
 					s = FormatStringX(m_innerMinLimit);
 					rect = new Rectangle(transition, 0, 40, Metrics.SliderHeight - 1);
-					g.DrawString(s, Font, new SolidBrush(SystemColors.ControlDarkDark), rect, m_stringFormatMinLimit);
+					g.DrawString(s, Font, SystemBrushes.ControlDarkDark, rect, m_stringFormatMinLimit);
 
 					// The gripper width is added because CalcPixelPos gives the left edge of the
 					// pill, and the gray zone starts at its right edge.
@@ -633,16 +645,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 						rect = new Rectangle(transition, 1, this.Width - (m_bShowButtons ? (Metrics.SliderButtonWidth * 2 - transition + 1) : 0), Metrics.SliderHeight - 2);
 						Brush brush3 = new LinearGradientBrush(rect, System.Drawing.SystemColors.ControlLightLight, System.Drawing.SystemColors.Control, LinearGradientMode.Vertical);
 						g.FillRectangle(brush3, rect);
-						g.DrawLine(new Pen(System.Drawing.SystemColors.ControlDark), transition, 1, transition, Metrics.SliderHeight - 2);
+						brush3.Dispose();
+						g.DrawLine(System.Drawing.SystemPens.ControlDark, transition, 1, transition, Metrics.SliderHeight - 2);
 						if (!m_bShowButtons)
 						{
-							g.DrawLine(new Pen(System.Drawing.SystemColors.ControlDarkDark), this.Width - (m_bShowButtons ? (Metrics.SliderButtonWidth * 2 + 1) : 0), 1, this.Width - (m_bShowButtons ? (Metrics.SliderButtonWidth * 2 - 1) : 0), Metrics.SliderHeight - 2);
+							g.DrawLine(System.Drawing.SystemPens.ControlDarkDark, this.Width - (m_bShowButtons ? (Metrics.SliderButtonWidth * 2 + 1) : 0), 1, this.Width - (m_bShowButtons ? (Metrics.SliderButtonWidth * 2 - 1) : 0), Metrics.SliderHeight - 2);
 						}
 					}
 
 					s = FormatStringX(m_innerMaxLimit);
 					rect = new Rectangle(transition - 40, 0, 40, Metrics.SliderHeight - 1);
-					g.DrawString(s, Font, new SolidBrush(System.Drawing.SystemColors.ControlDarkDark), rect, m_stringFormatMaxLimit);
+					g.DrawString(s, Font, System.Drawing.SystemBrushes.ControlDarkDark, rect, m_stringFormatMaxLimit);
 				}
 
 				if (m_bShowSliderValue)
@@ -658,7 +671,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 					s = FormatStringX(Value);
 					rect.X = transition;
 					rect.Width = Metrics.SliderGripperWidth + m_ExtraButtonWidthRight;
-					g.DrawString(s, Font, new SolidBrush(Color.FromArgb(System.Drawing.SystemColors.ControlText.ToArgb())), rect, m_stringFormatValue);
+					g.DrawString(s, Font, System.Drawing.SystemBrushes.ControlText, rect, m_stringFormatValue);
 				}
 				else
 				{
