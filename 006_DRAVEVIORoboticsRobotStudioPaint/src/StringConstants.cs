@@ -148,7 +148,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 
      public const string STRCOLORNAME = "ColorName";
 
-     public const string STRREGEXP1 = @"^[a-zA-Z]|[a-zA-Z][a-zA-Z0-9]+$";
+     public const string STRREGEXP1 = @"^(?:[a-zA-Z]|[a-zA-Z][a-zA-Z0-9]+)$";
 
      public const string STRNONE = "none";
 
