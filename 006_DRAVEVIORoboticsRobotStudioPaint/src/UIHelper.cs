@@ -134,6 +134,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                 // Copies the checkbox state into a shared static flag, so suppressing the dialog
                 // once suppresses every later custom message box that checks this flag.
                 Helper.DoNotShowDialog = msgBox.DoNotShowAgain;
+                msgBox.Dispose();
                 return result;
             }
             else
@@ -1077,7 +1078,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
         {
             string value = null;
             // An empty map means the alias file has not been loaded yet. Two threads arriving here
-            // together could both load the file, and the second Add of a key would then throw.
+            // together could both load the file.
             if (KeyFileMap.Count == 0)
             {
                 // If the alias file is missing, the StreamReader constructor throws, and the
@@ -1095,11 +1096,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                         // Only lines with exactly three tokens are used: the second token is the
                         // key and the third is the page. Blank lines and lines with any other
                         // token count are skipped.
-                        if (parts.Count() == 3)
+                        if (parts.Count() == 3 && !KeyFileMap.ContainsKey(parts[1]))
                         {
-                            // Dictionary.Add throws on a duplicate key. A key repeated in the
-                            // alias file stops the load partway, leaving only the entries read
-                            // before it.
+                            // A key repeated in the alias file keeps the page from its first
+                            // line, and the later lines are skipped.
                             KeyFileMap.Add(parts[1], parts[2]);
                         }
                     }
