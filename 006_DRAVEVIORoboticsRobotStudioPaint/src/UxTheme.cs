@@ -42,7 +42,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 				m_hThemeButton = Win32.OpenThemeData(IntPtr.Zero, "BUTTON");
 			}
 			// Themes count as available only if a button theme handle was actually opened.
-			if (m_hThemeButton.ToInt32() != 0)
+			if (m_hThemeButton != IntPtr.Zero)
 			{
 				m_useThemes = true;
 			}
