@@ -182,6 +182,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                 IList<bool> cC1WaitWObj = new List<bool>();
                 IList<float> cC1Speed = new List<float>();
                 IList<RsToolData> cActiveToolData = new List<RsToolData>();
+                IList<double[]> cJointsValue = new List<double[]>();
+                IList<int> cJointIndex = new List<int>();
                 record.EmitterPositions = new List<List<OpenTK.Vector3>>();
                 Mechanism currMechanism = null;
                 IList<Mechanism> trackOffsets = new List<Mechanism>();
@@ -206,10 +208,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                     cC1WaitWObj.Add(boolDefaultValue);
                     cC1Speed.Add(floatDefaultValue);
                     cActiveToolData.Add(null);
+                    cJointsValue.Add(new double[7]);
+                    cJointIndex.Add(0);
                     record.EmitterPositions.Add(new List<OpenTK.Vector3>());
                 }
-                // Slots 0-5 hold the arm axes and slot 6 holds the track axis. The array is shared
-                // across controllers and only overwritten, never cleared.
+                // Slots 0-5 hold the arm axes and slot 6 holds the track axis. Each controller has
+                // its own array, which is only overwritten, never cleared.
                 double[] jointsValue = new double[7];
                 record.TargetList = new List<Target>();
                 int jointIndex = 0;
@@ -286,7 +290,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                         // Counts joint samples, not distinct axes. A target is emitted after 6
                         // samples without a track, or 7 with one, so the controller must send each
                         // axis exactly once per cycle.
-                        jointIndex += 1;
+                        jointsValue = cJointsValue[controllerIndex];
+                        jointIndex = cJointIndex[controllerIndex] + 1;
+                        cJointIndex[controllerIndex] = jointIndex;
                         //Track has no joints thus we need to get known this
                         jointsValue[axisIndex] = float.Parse(strSignalValue);
                         if (((jointIndex == 6 && track.Length == 0) || (jointIndex == 7 && track.Length > 0)) && controllerIndex < station.Irc5Controllers.Count)
@@ -384,6 +390,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                                 // Resets the count for the next joint set. It is only reached when
                                 // a target was actually emitted.
                                 jointIndex = 0;
+                                cJointIndex[controllerIndex] = 0;
                             }
                         }
 
@@ -517,8 +524,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                 if (cActiveToolData[id] == null || toolName != cActiveToolData[id].Name)
                 {
                     RsDataDeclaration dataDeclaration = null;
-                    // Looks only in the station's active task, not in the task of controller id.
-                    station.ActiveTask.DataDeclarations.TryGetDataDeclaration(toolName, out dataDeclaration);
+                    // Looks in the first task of the controller at position id in the station.
+                    station.Irc5Controllers[id].Tasks[0].DataDeclarations.TryGetDataDeclaration(toolName, out dataDeclaration);
                     if (dataDeclaration != null)
                     {
                         cToolData = (RsToolData)dataDeclaration;
