@@ -844,7 +844,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 						GL.LineWidth(d4);
 						GL.Color3(d4,d4,d4); GL.Vertex3(x + l, y + l, z);
 
-						break;
+						continue;
 					}
 				}
 			}
@@ -987,15 +987,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 
 							     if (_show3D)
 								 {
-									 // The height lift needs a positive raw maximum. It applies
-									 // only when raw data is shown or no smoothed maximum exists
-									 // yet. Otherwise no vertex is emitted in 3D mode.
-									 if ((!_showSmoothedData || _maxSmoothedThicknessData <= 0) && _maxRawThicknessdata > 0)
+									 // The height lift is scaled against the maximum of the data
+									 // being shown. Without a positive maximum the vertex stays flat.
+									 float max3D = _showSmoothedData ? _maxSmoothedThicknessData : _maxRawThicknessdata;
+									 if (max3D > 0)
 									 {
 										 // Raises the vertex by at most 0.2 world units in
 										 // proportion to its thickness. For example, half the
 										 // maximum gives +0.1.
-										 GL.Vertex3(position.X, position.Y, position.Z + temperature / _maxRawThicknessdata * 0.2);
+										 GL.Vertex3(position.X, position.Y, position.Z + temperature / max3D * 0.2);
+									 }
+									 else
+									 {
+										 GL.Vertex3(position.X, position.Y, position.Z);
 									 }
 								}
 							 else
