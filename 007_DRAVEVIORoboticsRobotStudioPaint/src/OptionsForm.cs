@@ -24,6 +24,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
             // Closes the dialog on the next idle tick once the engine window is gone, so the
             // options never outlive the view they control.
             Application.Idle += Application_Idle;
+            FormClosed += (s, e) => Application.Idle -= Application_Idle;
 
         }
 
