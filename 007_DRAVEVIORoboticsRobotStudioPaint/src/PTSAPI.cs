@@ -312,10 +312,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
         return;
       }
 
-      // GetUpperBound returns the last index, not the count, so the header and the loops cover one
-      // row and one column fewer than the array holds.
-      int length = paintData.GetUpperBound(0);
-      int width = paintData.GetUpperBound(1);
+      // GetLength returns the count, so the header and the loops cover every row and column the
+      // array holds.
+      int length = paintData.GetLength(0);
+      int width = paintData.GetLength(1);
 
       // If anything below throws, the writer is never closed.
       TextWriter tw = new StreamWriter(fileName);
