@@ -35,6 +35,8 @@ public class P007DepositionTests
         Assert.True(Column(4, 4) > 0);
         Assert.True(Column(4, 4) > 100 * Column(11, 11));
         Assert.True(Enumerable.Range(1, 9).Sum(k => thickness[4][4][k]) > 0, "paint reached the cells below the gun");
+        // Paint is a density: no cell, the walls' ghost cells included, holds a negative amount.
+        Assert.All(thickness.SelectMany(plane => plane).SelectMany(row => row), t => Assert.True(t >= 0));
     }
 
     [Fact]

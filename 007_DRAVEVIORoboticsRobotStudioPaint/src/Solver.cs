@@ -161,26 +161,26 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 
       Parallel.For(_iStart, _iEnd + 1, i =>
       {
-        x[i][0][0] = (b != 1 ? -x[i][1][1] : x[i][1][1]);
-        x[i][_width + 1][0] = (b != 1 ? -x[i][_width][1] : x[i][_width][1]);
-        x[i][0][_height + 1] = (b != 1 ? -x[i][1][_height] : x[i][1][_height]);
-        x[i][_width + 1][_height + 1] = (b != 1 ? -x[i][_width][_height] : x[i][_width][_height]);
+        x[i][0][0] = (b == 2 || b == 3 ? -x[i][1][1] : x[i][1][1]);
+        x[i][_width + 1][0] = (b == 2 || b == 3 ? -x[i][_width][1] : x[i][_width][1]);
+        x[i][0][_height + 1] = (b == 2 || b == 3 ? -x[i][1][_height] : x[i][1][_height]);
+        x[i][_width + 1][_height + 1] = (b == 2 || b == 3 ? -x[i][_width][_height] : x[i][_width][_height]);
       });
 
       Parallel.For(_jStart, _jEnd + 1, j =>
       {
-        x[0][j][0] = (b != 2 ? -x[1][j][1] : x[1][j][1]);
-        x[_length + 1][j][0] = (b != 2 ? -x[_length][j][1] : x[_length][j][1]);
-        x[0][j][_height + 1] = (b != 2 ? -x[1][j][_height] : x[1][j][_height]);
-        x[_length + 1][j][_height + 1] = (b != 2 ? -x[_length][j][_height] : x[_length][j][_height]);
+        x[0][j][0] = (b == 1 || b == 3 ? -x[1][j][1] : x[1][j][1]);
+        x[_length + 1][j][0] = (b == 1 || b == 3 ? -x[_length][j][1] : x[_length][j][1]);
+        x[0][j][_height + 1] = (b == 1 || b == 3 ? -x[1][j][_height] : x[1][j][_height]);
+        x[_length + 1][j][_height + 1] = (b == 1 || b == 3 ? -x[_length][j][_height] : x[_length][j][_height]);
       });
 
       Parallel.For(_kStart, _kEnd + 1, k =>
       {
-        x[0][0][k] = (b != 3 ? -x[1][1][k] : x[1][1][k]);
-        x[_length + 1][0][k] = (b != 3 ? -x[_length][1][k] : x[_length][1][k]);
-        x[0][_width + 1][k] = (b != 3 ? -x[1][_width][k] : x[1][_width][k]);
-        x[_length + 1][_width + 1][k] = (b != 3 ? -x[_length][_width][k] : x[_length][_width][k]);
+        x[0][0][k] = (b == 1 || b == 2 ? -x[1][1][k] : x[1][1][k]);
+        x[_length + 1][0][k] = (b == 1 || b == 2 ? -x[_length][1][k] : x[_length][1][k]);
+        x[0][_width + 1][k] = (b == 1 || b == 2 ? -x[1][_width][k] : x[1][_width][k]);
+        x[_length + 1][_width + 1][k] = (b == 1 || b == 2 ? -x[_length][_width][k] : x[_length][_width][k]);
       });
 
       // Each corner is set to the average of its three neighbouring ghost cells. 0.33 is slightly
@@ -250,9 +250,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
       float j0 = localDt;
       float k0 = localDt;
 
-      // All three back-trace scales use _height, which overwrites the localDt values above.
-      i0 = _api.Da.Dt * _height;
-      j0 = _api.Da.Dt * _height;
+      // Each back-trace scale uses the size of its own axis, which overwrites the localDt values above.
+      i0 = _api.Da.Dt * _length;
+      j0 = _api.Da.Dt * _width;
       k0 = _api.Da.Dt * _height;
 
       // Positions are traced back along the velocity and clamped to [0.5, n + 0.5], so x0 and x1
@@ -354,8 +354,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
       // callers must not rely on its contents afterwards.
       AddSource(x, x0);
 
-      Diffuse(3, _api.Da.Diff, x0, x);
-      Advect(3, x, x0, u, v, w);
+      Diffuse(0, _api.Da.Diff, x0, x);
+      Advect(0, x, x0, u, v, w);
     }
 
     public void VelocityStep(float[][][] u, float[][][] v, float[][][] w, float[][][] u0, float[][][] v0, float[][][] w0)
