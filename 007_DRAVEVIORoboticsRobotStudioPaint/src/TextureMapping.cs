@@ -190,7 +190,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                                 {
                                     startX = x;
                                 }
-                                else if (x > endX)
+                                if (x > endX)
                                 {
                                     endX = x;
                                 }
@@ -199,7 +199,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                                 {
                                     startY = y;
                                 }
-                                else if (y > endY)
+                                if (y > endY)
                                 {
                                     endY = y;
                                 }
@@ -215,7 +215,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                 }
 
                 // Create a bitmap based on the detected region.
-                rect = new Rectangle(0, 0, endX - startX, endY - startY);
+                rect = new Rectangle(0, 0, endX - startX + 1, endY - startY + 1);
                 using (Bitmap bmp = b = new Bitmap(rect.Width, rect.Height))
                 {
                     BitmapData data = b.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
