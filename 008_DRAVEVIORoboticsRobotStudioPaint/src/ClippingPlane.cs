@@ -187,13 +187,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                                 points[3].z = minCorner.z;
                                 // Reverse mirrors the plane coordinate against the box extent. For
                                 // example, with extent 1.0 and x = 0.3, the plane moves to 0.7.
-                                // The mirrored value is an extent minus a position, so it is not
-                                // offset by minCorner.
+                                // The mirrored value is taken relative to minCorner, so it stays
+                                // inside the box.
                                 if (reverse)
                                 {
                                     for (int p = 0; p < 4; p++)
                                     {
-                                        points[p].x = differenceBetweenCorners.x - x;
+                                        points[p].x = minCorner.x + differenceBetweenCorners.x - (x - minCorner.x);
                                     }
                                 }
                                 clippingPlanes.Add(points);
@@ -225,7 +225,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                                 {
                                     for (int p = 0; p < 4; p++)
                                     {
-                                        points[p].y = differenceBetweenCorners.y - y;
+                                        points[p].y = minCorner.y + differenceBetweenCorners.y - (y - minCorner.y);
                                     }
                                 }
                                 clippingPlanes.Add(points);
@@ -257,7 +257,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                                 {
                                     for (int p = 0; p < 4; p++)
                                     {
-                                        points[p].z = differenceBetweenCorners.z - z;
+                                        points[p].z = minCorner.z + differenceBetweenCorners.z - (z - minCorner.z);
                                     }
                                 }
                                 clippingPlanes.Add(points);
@@ -847,7 +847,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 currentPartsList.Add(newWires[0]);
                 // Should not use integer here, in some case, the total length can exceed the max value of int.
                 double longestPartsLength = 0;
-                double currentPartsLength = 0;
+                double currentPartsLength = newWires[0].Length;
                 if (newWires.GetLength(0) > 1)
                 {
                     for (int i = 0; i < newWires.GetLength(0) - 1; i++)
@@ -913,29 +913,28 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         if (isAngleBetweenTwoVectorsDeclineOver160)
                         {
                             // A run only replaces the best one when it is strictly longer, so the
-                            // earlier of two equal runs is kept. A new run starts empty, and the
-                            // wire after the fold is never added to it.
+                            // earlier of two equal runs is kept. A new run starts with the wire
+                            // after the fold.
                             if(currentPartsLength > longestPartsLength)
                             {
                                 bestPartsList = currentPartsList;
                                 longestPartsLength = currentPartsLength;
                             }
 
-                            currentPartsList = new List<Wire>();
-                            currentPartsLength = 0;
+                            currentPartsList = new List<Wire> { newWires[i + 1] };
+                            currentPartsLength = newWires[i + 1].Length;
                         }
                         else
                         {
                             currentPartsList.Add(newWires[i+1]);
-                            // The length added is that of wire i, while the wire appended is i +
-                            // 1, so the run length lags its last member by one wire.
-                            currentPartsLength = currentPartsLength+ newWires[i].Length;
+                            // The length added is that of the appended wire i + 1.
+                            currentPartsLength = currentPartsLength+ newWires[i+1].Length;
                         }
                     }
                 }
 
-                // The check uses >=, so the final run wins a tie. With a single wire, both lengths
-                // are 0 and that wire is returned.
+                // The check uses >=, so the final run wins a tie. With a single wire, that wire is
+                // returned.
                 if(currentPartsLength>= longestPartsLength)
                 {
                     bestPartsList = currentPartsList;
