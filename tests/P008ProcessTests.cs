@@ -138,6 +138,10 @@ public class P008ProcessTests
         Assert.Equal(new[] { "Paint_10", "Paint_20", "Paint_30" }, path.Instructions.Select(i => i.InstructionArguments["ToPoint"].Value));
         Assert.All(path.Instructions, i => Assert.Equal("PaintL v800 z100 tool0 wobj0", i.Name + " " + string.Join(" ", i.InstructionArguments.Skip(1).Select(a => a.Value))));
         Assert.Same(targets[1], CommonFunctions.GetTargetFromInstruction(path.Instructions[1]).RobTarget);
+        // The point list's routine (PathGeneration.CreatePath) goes through the array overload: Module1, the first process definition's moves.
+        task.InstructionDescriptions["MoveL"].InstructionParameterGroups.AddRange(paintL.InstructionParameterGroups);
+        var routine = CommonFunctions.CreatePath("Path_20", targets.ToArray(), "tool0", "wobj0", new PaintTemplate());
+        Assert.All(routine.Instructions, i => Assert.Equal("MoveL v800 z100 tool0 wobj0", i.Name + " " + string.Join(" ", i.InstructionArguments.Skip(1).Select(a => a.Value))));
     }
 
     [Fact]

@@ -213,7 +213,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 }
             }
             catch (Exception E)
-            { }
+            { throw; }
             return pathProcedure;
         }
 
@@ -362,6 +362,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
 
                             RsMoveInstruction instruction = new RsMoveInstruction(activeStation.ActiveTask, processDefinitionName, processTemplatesName, motionType,
                                 workObjectName, target.Name, toolName);
+                            // As in the other overload, the instruction is added to the path
+                            // before its arguments are filled. GetSpeedDataInstArg needs the task
+                            // as the instruction's grandparent.
+                            pathProcedure.Instructions.Add(instruction);
 
                             RsInstructionArgument speedDataArg = GetSpeedDataInstArg(instruction);//SM_Pulling_110
                             if (speedDataArg != null) speedDataArg.Value = pathParameter.PaintSpeed;
@@ -369,11 +373,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             RsInstructionArgument zonedataArg = GetZoneDataInstArg(instruction);//SM_Pulling_115
                             if (zonedataArg != null) zonedataArg.Value = pathParameter.PaintZone;
 
-                            // Unlike the other overload, arguments are filled before the
-                            // instruction is added to the path. GetSpeedDataInstArg needs the task
-                            // as the instruction's grandparent; when that lookup fails, it returns
-                            // null and the argument is left as is.
-                            pathProcedure.Instructions.Add(instruction);
                         }
                     }
                 }
@@ -508,10 +507,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         #endregion
 
                         #region Create Action Instruction before currentTarget
-                        // The axis is taken from the movement between the previous move target and
-                        // this one. The brush event is then triggered by the coordinate along the
-                        // axis with the largest travel.
-                        string majorAxis = ComputeMajorAxis(SetBrushPointList.RobTarget.Frame.Translation, prevTarget.RobTarget.Frame.Translation);
+                        // The axis is taken from the movement between the previous move target, or
+                        // the next one when none precedes, and this one. The brush event is then
+                        // triggered by the coordinate along the axis with the largest travel.
+                        Vector3 refPoint = prevTarget != null ? prevTarget.RobTarget.Frame.Translation
+                            : (nextTarget != null ? nextTarget.RobTarget.Frame.Translation : SetBrushPointList.RobTarget.Frame.Translation);
+                        string majorAxis = ComputeMajorAxis(SetBrushPointList.RobTarget.Frame.Translation, refPoint);
                         RsActionInstruction setBrushInstruction = new RsActionInstruction(task, "SetBrush", majorAxis);
 
                         RsInstructionArgument[] arguments = setBrushInstruction.InstructionArguments.ToArray();
@@ -529,20 +530,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         {
                             // Frame values are in metres and are written in millimetres rounded to
                             // two decimals. For example, x = 1.234567 m becomes "1234.57".
-                            arguments[1].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.x * 1000), 2).ToString();
+                            arguments[1].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.x * 1000), 2).ToString(CultureInfo.InvariantCulture);
                         }
                         else
                             arguments[1].Enabled = false;
                         if (majorAxis == "Y")
                         {
-                            arguments[2].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.y * 1000), 2).ToString();
+                            arguments[2].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.y * 1000), 2).ToString(CultureInfo.InvariantCulture);
                         }
                         else
                             arguments[2].Enabled = false;
 
                         if (majorAxis == "Z")
                         {
-                            arguments[3].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.z * 1000), 2).ToString();
+                            arguments[3].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.z * 1000), 2).ToString(CultureInfo.InvariantCulture);
                         }
                         else
                             arguments[3].Enabled = false;
@@ -570,20 +571,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
 
                             if (majorAxis == "X")
                             {
-                                arguments[1].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.x * 1000), 2).ToString();
+                                arguments[1].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.x * 1000), 2).ToString(CultureInfo.InvariantCulture);
                             }
                             else
                                 arguments[1].Enabled = false;
                             if (majorAxis == "Y")
                             {
-                                arguments[2].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.y * 1000), 2).ToString();
+                                arguments[2].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.y * 1000), 2).ToString(CultureInfo.InvariantCulture);
                             }
                             else
                                 arguments[2].Enabled = false;
 
                             if (majorAxis == "Z")
                             {
-                                arguments[3].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.z * 1000), 2).ToString();
+                                arguments[3].Value = System.Math.Round(Convert.ToDecimal(SetBrushPointList.RobTarget.Frame.Translation.z * 1000), 2).ToString(CultureInfo.InvariantCulture);
                             }
                             else
                                 arguments[3].Enabled = false;
@@ -1153,7 +1154,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 {
                     foreach (object cObj in activeStation.GraphicComponents)
                     {
-                        if (cObj.GetType() == typeof(GraphicComponentGroup))
+                        if (cObj.GetType() == typeof(GraphicComponentGroup) && ((GraphicComponentGroup)cObj).Name == name)
                         {
                             myGCGroup = (GraphicComponentGroup)cObj;
                             if (myGCGroup.Name == name)
@@ -1502,19 +1503,22 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             {
                 ManagementScope scope = new ManagementScope(@"\\localhost\root\cimv2");
                 ObjectQuery query = new ObjectQuery("Select * FROM Win32_OperatingSystem");
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query);
-
-                ManagementObjectCollection queryCollection = searcher.Get();
-
-                foreach (ManagementObject m in queryCollection)
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
+                using (ManagementObjectCollection queryCollection = searcher.Get())
                 {
-                    // WMI reports these values in kilobytes, and dividing by 1024 gives megabytes.
-                    // For example, 8388608 KB becomes 8192 MB. Win32_OperatingSystem has one
-                    // instance, so the loop sets each value once.
-                    totalRAMinMB = double.Parse(m["TotalVisibleMemorySize"].ToString(),
-                                                 CultureInfo.CurrentCulture) / 1024;
-                    freeRAMinMB = double.Parse(m["FreePhysicalMemory"].ToString(),
-                                                 CultureInfo.CurrentCulture) / 1024;
+                    foreach (ManagementObject m in queryCollection)
+                    {
+                        using (m)
+                        {
+                            // WMI reports these values in kilobytes, and dividing by 1024 gives megabytes.
+                            // For example, 8388608 KB becomes 8192 MB. Win32_OperatingSystem has one
+                            // instance, so the loop sets each value once.
+                            totalRAMinMB = double.Parse(m["TotalVisibleMemorySize"].ToString(),
+                                                         CultureInfo.CurrentCulture) / 1024;
+                            freeRAMinMB = double.Parse(m["FreePhysicalMemory"].ToString(),
+                                                         CultureInfo.CurrentCulture) / 1024;
+                        }
+                    }
                 }
             }
             catch (Exception E)
