@@ -73,16 +73,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                         BuildPartition(mm.Tag, mm.Triangles, p, nCountPlane, planeCornerList.Count, meshList, mm.Coordinate);
                     }
                 }
-                // The model list is replaced only when a cut produced more or fewer pieces than
-                // went in. When the counts match, the old models are kept and the new tags written
-                // into meshList are not applied.
-                if (countPartition != meshList.Count)
+                // The model list is always replaced, so that the new tags written into meshList
+                // are applied even when the counts match.
+                paintMM.MeshModelList.Clear();
+                foreach (MeshModel2 mm in meshList)
                 {
-                    paintMM.MeshModelList.Clear();
-                    foreach (MeshModel2 mm in meshList)
-                    {
-                        paintMM.MeshModelList.Add(mm);
-                    }
+                    paintMM.MeshModelList.Add(mm);
                 }
                 nCountPlane++;
             }
@@ -121,18 +117,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                                 Vector3 v;
                                 Vector3 n;
                                 Face f;
-                                // Set the height of the wall
-                                surface.TryGetNormalToSurface(edge.StartVertex.Position, out v, out n, out f);
-
                                 Vector3 sv = m.MultiplyPoint(edge.StartVertex.Position);
                                 Vector3 ev = m.MultiplyPoint(edge.EndVertex.Position);
+
+                                // Set the height of the wall
+                                if (!surface.TryGetNormalToSurface(sv, out v, out n, out f))
+                                    continue;
 
 
                                 Vector3[] myCurrentClippingPlane = new Vector3[4];
                                 // Each edge becomes a thin rectangle through its start and end
                                 // points, reaching 0.1 on either side along the surface normal
-                                // taken at the start vertex. The normal stays in surface
-                                // coordinates while the points are moved to world coordinates.
+                                // taken at the start vertex. The normal is sampled at the world
+                                // start point, so it is in world coordinates like the points.
                                 myCurrentClippingPlane[0] = sv + n * 0.1;
                                 myCurrentClippingPlane[1] = ev + n * 0.1;
                                 myCurrentClippingPlane[2] = ev - n * 0.1;
@@ -388,9 +385,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 PaintMeshModel2 paintMM = null;
                 if (isPartitioned)
                 {
-                    // An already partitioned part reuses a group named after its parent; a new
-                    // part gets a group named from the part plus the mesh model resource name.
-                    parent = (part == null || part.Parent == null || !(part.Parent is GraphicComponentGroup)) ? CommonFunctions.RetrieveGraphicComponentGroup(part.Parent.Name, false, null) : part.Parent as GraphicComponentGroup;
+                    // An already partitioned part reuses a group named after its parent, or named
+                    // like a new part's group when it has no parent; a new part gets a group named
+                    // from the part plus the mesh model resource name.
+                    parent = (part == null || part.Parent == null || !(part.Parent is GraphicComponentGroup)) ? (part.Parent == null ? CommonFunctions.RetrieveGraphicComponentGroup(part.Name + "_" + Resource_en.MeshModel, true, null) : CommonFunctions.RetrieveGraphicComponentGroup(part.Parent.Name, false, null)) : part.Parent as GraphicComponentGroup;
 
                     paintMM = new PaintMeshModel2(partList, new CancellationToken());
                     token.ThrowIfCancellationRequested();
@@ -408,6 +406,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 PartitionMesh(planeCornerList, paintMM);
 
                 List<char[]> grouping = GroupMeshedParts(paintMM);
+                try
+                {
                 for (int iNumberofPartition = 0; iNumberofPartition < grouping.Count; iNumberofPartition++)
                 {
                     token.ThrowIfCancellationRequested();
@@ -434,9 +434,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                     }
                 }
                 token.ThrowIfCancellationRequested();
-                // The name is restored only on success; on a cancel or an exception the part keeps
-                // its last "_z" name.
+                }
+                finally
+                {
+                // The name is restored on success, on a cancel and on an exception.
                 part.Name = myPartName;
+                }
             }
             catch (Exception)
             {
