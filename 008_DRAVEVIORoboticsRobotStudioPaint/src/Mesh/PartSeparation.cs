@@ -446,7 +446,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                     faceCount = info.NumberOfFaces;
                     triangleCount = info.NumberOfTriangles;
                 }
-                else
+                else if (mp != null)
                 {
                     bodyCount = mp.Bodies.Count;
                     for (int j = 0; j < mp.Bodies.Count; j++)
@@ -767,8 +767,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 throw;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                AggregateException ae = ex as AggregateException;
+                if (ae != null && ae.Flatten().InnerExceptions.Any(e => e is OperationCanceledException))
+                    throw new OperationCanceledException(cts);
                 errorCode = ErrorCodes.ErrorInExecution;
             }
 
