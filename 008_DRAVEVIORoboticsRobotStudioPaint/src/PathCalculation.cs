@@ -27,9 +27,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 points = new PaintPathPoints();
                 for (int i = 0; i < curves.Count; i++)
                 {   //handle each curve 
-                    // If cancellation is requested, ThrowIfCancellationRequested throws, but the
-                    // general catch below takes it. The method then returns the points built so
-                    // far instead of passing the cancellation on.
+                    // If cancellation is requested, ThrowIfCancellationRequested throws, and the
+                    // general catch below passes the cancellation on to the caller.
                     if (token.IsCancellationRequested)
                         token.ThrowIfCancellationRequested();
                     List<Wire[]> listWires = new List<Wire[]>();
@@ -113,7 +112,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             }
             catch (Exception ex)
             {
-
+                throw;
             }
             return points;
         }
@@ -204,11 +203,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             raP.Attribute = PointType.InterOff;
                         }
                     }
-                    if (i != pointList.Count - 1)
+                    if (i != pointList.Count - 1 && listP[listP.Count - 1].Count > 0)
                     {
                         Collection<TargetPoint> points = listP[listP.Count - 1];
-                        // This assumes the final sub-stroke is non-empty. An empty list throws
-                        // here, and the catch then abandons the remaining turn points.
+                        // The final sub-stroke is only used when it is non-empty.
                         TargetPoint p = points[points.Count - 1];
                         //Reduce Flow Before Turing
                         Matrix4 mdf = p.Frame.Transform.GlobalMatrix;
@@ -231,7 +229,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             }
             catch (Exception ex)
             {
-
+                throw;
             }
 
         }
@@ -680,7 +678,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                     // When the offsets leave no room, the end vertex becomes the trigger-off
                     // point. The start vertex is added only if even edgeTriggerOn exceeds the
                     // curve length.
-                    if (lens[edges.Count] - edgeTriggerOn + edgeTriggerOFF < 0)
+                    if (lens[edges.Count] - edgeTriggerOn - edgeTriggerOFF < 0)
                     {
                         if (lens[edges.Count] - edgeTriggerOn < 0)//Pattern Too Simple
                         {
