@@ -130,7 +130,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                                 pathParameters);
                             if (routine != null)
                             {
-                                routine.Attributes.Add(Resource_en.PaintPath, "true");
+                                if (!routine.Attributes.ContainsAttributeKey(Resource_en.PaintPath))
+                                    routine.Attributes.Add(Resource_en.PaintPath, "true");
                                 paths.Add(routine);
                                 procedureSetActive = true;
                             }
@@ -265,9 +266,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         }
 
         /// <summary>
-        /// Template-driven overload: tool and brush numbers come from pathParameters. Targets use
-        /// the task's active work object, but the routine uses the active station's work object, so
-        /// both must be set.
+        /// Template-driven overload: tool and brush numbers come from pathParameters. Targets and
+        /// the routine both use the given task's active work object, so it must be set.
         /// </summary>
         public static bool CreatePaintPath(PaintPathPoints pointList, PaintingType type, string pathName,
                                            string associatedProgramName, PaintTemplate pathParameters, RsTask task)
@@ -311,7 +311,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             var path1 = path[j];
                             var targets = AddTargets(associatedProgramName, task.ActiveWorkObject, activeStation, path1, task);
                             var routine = CommonFunctions.CreatePath(pathName, targets, pathParameters.PaintTool.ToString(),
-                                                                      activeStation.ActiveTask.ActiveWorkObject,
+                                                                      task.ActiveWorkObject,
                                                                       associatedProgramName,
                                                                       pathParameters.PaintStartBrushNumber.ToString(),
                                                                       pathParameters.PaintEndBrushNumber.ToString(),
