@@ -115,7 +115,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 			set
 			{
 				this._isLeafNode = value;
-				this.OnPropertyChanged("IsLeafNode");
+				this.OnPropertyChanged("LeafNode");
 			}
 		}
 
