@@ -2,6 +2,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
@@ -19,7 +20,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         
         /// <summary>
         /// Pitch arrives in the UI unit and is divided by 1000 for the inner call, e.g. 50 becomes
-        /// 0.05; the same value is passed as both offset and pitch. The token is not forwarded to
+        /// 0.05; the same value is passed as both offset and pitch. The token is forwarded to
         /// the inner calls.
         /// </summary>
         public void CreateGrid(bool xAxis, bool yAxis, bool zAxis, int xRotationValue,int yRotationValue, int zRotationValue,
@@ -27,6 +28,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
+                isGridCreated = false;
                 // Get/Create GraphicComponentGroup in RS
                 lstGCGAlongXYZ = new List<GraphicComponentGroup>();
                 // The three groups for X, Y and Z curves are fetched or created first, so they
@@ -40,7 +42,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
 
                 List<Body> copiedBodies = new List<Body>();
-                foreach (ProjectObject item in Selection.SelectedObjects)
+                foreach (ProjectObject item in Selection.SelectedObjects.Cast<ProjectObject>().ToList())
                 {
                     // A selected body is copied into a hidden temporary part with the same world
                     // matrix, so the curve routine gets a part to work on, and the part is taken
@@ -72,7 +74,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                 Selection.SelectedObjects.Add(part);
                             }));
                         
-                        CreateGrid(xAxis, yAxis, zAxis, pitch / 1000f, pitch / 1000f,xRotationValue,yRotationValue,zRotationValue);
+                        CreateGrid(xAxis, yAxis, zAxis, pitch / 1000f, pitch / 1000f,xRotationValue,yRotationValue,zRotationValue, token);
                         System.Windows.Application.Current.Dispatcher.Invoke(
                             new Action(() =>
                             {
@@ -81,7 +83,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     if (item is Part)
                     {
-                        CreateGrid(xAxis, yAxis, zAxis, pitch / 1000f, pitch / 1000f, xRotationValue, yRotationValue, zRotationValue);
+                        CreateGrid(xAxis, yAxis, zAxis, pitch / 1000f, pitch / 1000f, xRotationValue, yRotationValue, zRotationValue, token);
                     }
                     // A selected face is handled by copying its whole body, so the grid covers the
                     // entire body, not only the face.
@@ -108,7 +110,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                 Selection.SelectedObjects.Add(part);
                             }));
 
-                        CreateGrid(xAxis, yAxis, zAxis, pitch / 1000f, pitch / 1000f, xRotationValue, yRotationValue, zRotationValue);
+                        CreateGrid(xAxis, yAxis, zAxis, pitch / 1000f, pitch / 1000f, xRotationValue, yRotationValue, zRotationValue, token);
                         System.Windows.Application.Current.Dispatcher.Invoke(
                             new Action(() =>
                             {
@@ -116,9 +118,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             }));
                     }
                 }
-                // Every clipping group is tagged and made visible; isGridCreated turns true if any
-                // holds a component and is never reset, so a later empty call on the same instance
-                // still reports success.
+                // Every clipping group is tagged and made visible; isGridCreated is reset at the
+                // start of each call and turns true if any holds a component.
                 foreach (GraphicComponent grp in ((Station)Project.ActiveProject).GraphicComponents)
                 {
                     if (grp is GraphicComponentGroup)
