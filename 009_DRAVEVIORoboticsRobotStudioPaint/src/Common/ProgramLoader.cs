@@ -75,7 +75,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
 
         this.progressBar.Value++;
         string moduleName = module.Name;
-        this.lblStatus.Text = ResManager.GetString(string.Format(ResManager.GetString("STATUS_LOADING_PROGRAM"), module.Name));
+        this.lblStatus.Text = string.Format(ResManager.GetString("STATUS_LOADING_PROGRAM"), module.Name);
         Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("STATUS_LOADING_PROGRAM"), module.Name));
         this.lblRemainingPrograms.Text = this.modulesToBeLoaded.Count - (++index) == 0 ? string.Empty : string.Format(ResManager.GetString("STATUS_REMAINING_PROGRAMS"), this.modulesToBeLoaded.Count - index);
 
