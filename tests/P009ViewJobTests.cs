@@ -102,6 +102,10 @@ public class P009ViewJobTests
         row.Data.Single(d => d.operation == Operation.Copy).ProgramFile = true;
         var copy = System.Xml.Linq.XDocument.Load(DRuleXmlWriter.FilePath).Descendants("CopyAction").Single();
         Assert.Equal(new[] { first.Irc5Controller.UniqueId, second.Irc5Controller.UniqueId }, copy.Elements("PartOf").Select(e => e.Value));
+        // The other row's box writes the pair the other way round; clearing one box takes out the pair in both orders.
+        vm.Rules.Single(r => r.ParentControllerUniqueID == second.Irc5Controller.UniqueId).Data.Single(d => d.operation == Operation.Copy).ProgramFile = true;
+        row.Data.Single(d => d.operation == Operation.Copy).ProgramFile = false;
+        Assert.Empty(System.Xml.Linq.XDocument.Load(DRuleXmlWriter.FilePath).Descendants("CopyAction"));
     }
 
     [Fact]

@@ -81,7 +81,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Configuration.Distribution_Rule
                 else
                 {
                     XmlNode node = docc.SelectSingleNode(xpath);
-                    foreach (XmlNode childNode in node.ChildNodes)
+                    foreach (XmlNode childNode in node.ChildNodes.Cast<XmlNode>().ToList())
                     {
                         // FirstChild and LastChild are the two PartOf IDs; matching both orders
                         // treats a pair as undirected.
