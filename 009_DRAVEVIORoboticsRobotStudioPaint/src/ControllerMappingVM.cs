@@ -141,7 +141,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             set
             {
                 this.isNotInNetwork = value;
-                NotifyPropertyChanged("isNotInNetwork");
+                NotifyPropertyChanged("IsNotInNetwork");
             }
         }
 
@@ -152,7 +152,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 this.isDefaultCredentialChecked = value;
                 this.IsDirty = true;
-                this.NotifyPropertyChanged("isDefaultCredentialChecked");
+                this.NotifyPropertyChanged("IsDefaultCredentialChecked");
             }
         }
 
