@@ -137,8 +137,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             catch (CommunicationObjectFaultedException)
             {
                 // Any failure, communication or not, shuts down the file service process and
-                // returns whether anything had already succeeded; the three handlers behave the
-                // same.
+                // returns whether anything had already succeeded; only a general exception is
+                // logged as well.
                 Helper.ExitFileServiceProcess();
                 return transferSuccess;
             }
@@ -147,8 +147,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 Helper.ExitFileServiceProcess();
                 return transferSuccess;
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                Helper.ErrorLog(e);
                 Helper.ExitFileServiceProcess();
                 return transferSuccess;
             }
@@ -203,8 +204,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 Helper.ExitFileServiceProcess();
                 return transferSuccess;
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                Helper.ErrorLog(e);
                 Helper.ExitFileServiceProcess();
                 return transferSuccess;
             }
@@ -283,8 +285,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 Helper.ExitFileServiceProcess();
                 return transferSuccess;
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                Helper.ErrorLog(e);
                 Helper.ExitFileServiceProcess();
                 return transferSuccess;
             }
@@ -323,10 +326,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             // into one flat repository.
                             if (controller.IsPaintWare607)
                             {
-                                // The state-change flag is reset after each transfer on the normal
-                                // path only; if a transfer throws, the catch blocks below do not
-                                // reset it.
+                                // The state-change flag is reset in the finally block below, also
+                                // when a transfer throws.
                                 controller.IPS.ActiveBrushDevice.SetStateChange(true);
+                                try
+                                {
                                 int i;
                                 // A name with no digits, or a number too big for int, leaves i at
                                 // 0. Example: "Brush123.xml" gives 123, which maps to folder
@@ -340,11 +344,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                     // transferSuccess is passed in and returned, so an earlier
                                     // success in this batch is not lost when this file is skipped.
                                     transferSuccess = TransferRW606(controller,changeInfo,comparisonResult,brushFile,transferSuccess);                                    
-                                    controller.IPS.ActiveBrushDevice.SetStateChange(false);
                                 }
                                 else
                                 {
                                     transferSuccess = TransferRW607(controller, path, comparisonResult, changeInfo, brushFile, transferSuccess);                                    
+                                }
+                                }
+                                finally
+                                {
                                     controller.IPS.ActiveBrushDevice.SetStateChange(false);
                                 }
                             }
