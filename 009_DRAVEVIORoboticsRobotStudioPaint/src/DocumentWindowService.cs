@@ -177,9 +177,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 foreach (IPaintDocument doc in Documents)
                 {
-                    // Ids are compared by reference here, while IsDocumentOpen uses Equals, so a
-                    // boxed or copied id can count as open yet not be found.
-                    if (doc.Id == id)
+                    // Ids are compared by value, as in IsDocumentOpen.
+                    if (object.Equals(doc.Id, id))
                         doc.Show();
                 }
             }
@@ -202,7 +201,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // the window list would throw InvalidCastException.
             foreach (PaintDocumentWindow doc in Documents)
             {
-                if (doc.Id == id)
+                if (object.Equals(doc.Id, id))
                 {
                     // Iterates a snapshot list, so closing windows during the loop does not change
                     // the collection being enumerated.
@@ -215,7 +214,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             IPaintDocument result = null;
             foreach (IPaintDocument doc in Documents)
             {
-                if (doc.Id == id)
+                if (object.Equals(doc.Id, id))
                 {
                     return doc;
                 }
@@ -225,7 +224,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         public bool IsDocumentFocused(object id)
         {
-            return Window.ActiveWindow != null && Window.ActiveWindow.Id == id;
+            return Window.ActiveWindow != null && object.Equals(Window.ActiveWindow.Id, id);
         }
 
         public void SetDocumentFocus(object id)
