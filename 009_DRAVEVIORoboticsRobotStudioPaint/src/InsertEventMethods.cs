@@ -17,8 +17,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     public static class InsertEventMethods
     {
         /// <summary>
-        /// The fields below carry state between calls: each insert overwrites them, and nothing
-        /// resets them, so a value left from a previous insert can be read when the current one
+        /// The fields below carry state between calls: each insert overwrites them, and most are
+        /// never reset, so a value left from a previous insert can be read when the current one
         /// computes nothing.
         /// </summary>
         private static RsActionInstruction rsActionInstruction = null;
@@ -148,12 +148,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         nextInstrucion = selectedObject as RsMoveInstruction;
                     }
 
+                    // Reset to their first values, so a call that finds no segment does not reuse
+                    // the axis, value and point of an earlier insert.
+                    targetVectors = null;
+                    majorAxis = default(Axis);
+                    majorAxisValue = 0.0;
+                    selectedInstVector = new Vector3(0.0, 0.0, 0.0);
                     if (firstInstruction != null && nextInstrucion != null)
                     {
                         targetVectors = newInstruction.GetTargetVectors(firstInstruction, nextInstrucion);
                     }
-                    // Checked separately, so targetVectors from an earlier call is reused when no
-                    // segment is found now.
+                    // Checked separately; targetVectors stays null when no segment is found now.
                     if (targetVectors != null)
                     {
                         majorAxis = newInstruction.ComputeMajorAxis(targetVectors[0], targetVectors[1]);
@@ -243,6 +248,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     if (UIManager.Instance.pickedObject != null)
                     {
                         Matrix4 translationMatrix = new Matrix4();
+                        dominantRsTarget = null;
                         if (UIManager.Instance.pickedObject is RsActionInstruction)
                         {
                             RsInstruction nextPaintL = Helper.GetNextPaintLInstruction(UIManager.Instance.pickedObject as RsInstruction);
@@ -282,12 +288,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             double vec2y = System.Math.Round(targetVectors[1].y, 3);
                             double vec2z = System.Math.Round(targetVectors[1].z, 3);
 
-                            // The pick is accepted if it lies between the targets on any one axis;
-                            // it assumes vec1 <= vec2 on that axis, and a descending segment
-                            // passes only through another axis.
-                            if ((vec1x <= pickedPointX && pickedPointX <= vec2x) ||
-                                (vec1y <= pickedPointY && pickedPointY <= vec2y) ||
-                                (vec1z <= pickedPointZ && pickedPointZ <= vec2z))
+                            // The pick is accepted if it lies between the targets on any one axis,
+                            // whichever way the segment runs along that axis.
+                            if ((System.Math.Min(vec1x, vec2x) <= pickedPointX && pickedPointX <= System.Math.Max(vec1x, vec2x)) ||
+                                (System.Math.Min(vec1y, vec2y) <= pickedPointY && pickedPointY <= System.Math.Max(vec1y, vec2y)) ||
+                                (System.Math.Min(vec1z, vec2z) <= pickedPointZ && pickedPointZ <= System.Math.Max(vec1z, vec2z)))
                             {
                                 double convertVecX = System.Math.Round(translationMatrix.Translation.x, 3);
                                 double convertVecY = System.Math.Round(translationMatrix.Translation.y, 3);
@@ -387,13 +392,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         internal static void InsertSetBrushInstruction(RsPathProcedure pathProcedure, List<RsInstruction> instructionList,
             Vector3[] tgtVector, int startBrushNumber, int endBrushNumber)
         {
-            // The array needs at least two move instructions; a single element fails at index 1,
+            // The array needs at least two move instructions; a single element is skipped,
             // and non-move entries fail the casts.
             RsInstruction[] instructionsArray = instructionList.ToArray();
             RsInstructionTemplate templateAction = Helper.GetRsInstructionTemplate("SetBrush");
             rsActionInstruction = new RsActionInstruction(Station.ActiveStation.ActiveTask, templateAction.Parent.Name, templateAction.Name);
             Selection.SelectedObjects.Clear();
-            if (instructionsArray.Length > 0)
+            if (instructionsArray.Length > 1)
             {
                 Selection.SelectedObjects.Add(instructionsArray[0]);
                 //Start Brush Active
