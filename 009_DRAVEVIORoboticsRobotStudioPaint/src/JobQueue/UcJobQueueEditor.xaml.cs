@@ -321,7 +321,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.JobQueue
         {
             IProgram iPro = lstViewPrograms.SelectedItem as IProgram;
             IMaterial iMat = lstViewMaterials.SelectedItem as IMaterial;
-            // Value is a nullable int; a cleared up-down box makes .Value throw here.
+            // Value is a nullable int; Apply only calls this when both up-down boxes hold a value.
             int option = optionBox.Value.Value;
             int quantity = quantityBox.Value.Value;
             // Create job or edit job
@@ -369,7 +369,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.JobQueue
             }
 
             // The NoProgram and NoMaterial entries are real items, so they pass this check.
-            if (ProgramAndMaterialSelected())
+            if (ProgramAndMaterialSelected() && optionBox.Value.HasValue && quantityBox.Value.HasValue)
             {
                 CreateJob();
                 FireOnButtonClicked(ClickedButton.OK, _job, _editType);
