@@ -549,6 +549,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 {
                     stn.Saving += stn_Saving;
                     stn.Saved += stn_Saved;
+                    _stnSavedEventAdded = true;
                 }
             }
         }
@@ -563,6 +564,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     stn.Saving -= stn_Saving;
                     stn.Saved -= stn_Saved;
                 }
+                _stnSavedEventAdded = false;
             }
         }
 
@@ -585,6 +587,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
+                // The closed station's Saving and Saved handlers are let go, so the next station
+                // load subscribes its own station again.
+                DisableStnSavedEvent();
                 #region Delete Spray fans on station closed
                 // The spray pattern folder is named after the station, so it is deleted before the
                 // station is disposed.
