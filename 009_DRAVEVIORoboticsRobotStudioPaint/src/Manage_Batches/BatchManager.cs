@@ -186,7 +186,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Batches
 				await Task.Delay(1 * 1000);
 				Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_BATCH_COMPLETED"), batchItemGroup.GroupID));
 			}
-			catch (Exception) { }
+			catch (Exception ex)
+			{
+				Helper.ErrorLog(ex);
+			}
 			finally
 			{
 				//Unsubscribing event to avoid multiple subscription when batch items are run one by one which in turn calls this method repeatedly
@@ -291,6 +294,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Manage_Batches
 						else
 						{
 							PaintController pc = PaintStation.Instance.GetPaintController(batchItem.ObjectId);
+							if (pc is null)
+							{
+								return;
+							}
 							ExecuteProgram(pc, batchItem, firstProgramNumber, option, quantity, lastProgramNumber);
 							if (!controllers.Contains(pc))
 							{
