@@ -128,7 +128,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                 prevObjectFace.GetNormalToSurface(currentTargetPosition, ref NormalVector, ref Normal);
                                 NormalVector = NormalVector.Multiply(-1);
                                 NormalVector.Normalize();
-                                if (loopExists)
+                                if (loopExists && prevObjectFace.Loops.Count > 0)
                                 {
                                     Edge edge = prevObjectFace.Loops[0].Coedges[0].Edge;
                                     // Edge tangents are evaluated in the body's own frame: the
