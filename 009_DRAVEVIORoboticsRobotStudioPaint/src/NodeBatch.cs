@@ -132,9 +132,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
 		private void AddCommandBarButton(CommandBarButton cmd, CommandBarContextPopup popup)
 		{
-			// The click handler is added each time a menu is built; it is never removed here, so
-			// one button can collect several handlers.
-			cmd.ExecuteCommand += new ExecuteCommandEventHandler(cmd_Click);
+			// The click handler is added each time a menu is built; the one added last time is
+			// removed first, so each button keeps a single handler.
+			if (attachedHandlers.TryGetValue(cmd.Id, out ExecuteCommandEventHandler previousHandler))
+			{
+				cmd.ExecuteCommand -= previousHandler;
+			}
+			ExecuteCommandEventHandler handler = new ExecuteCommandEventHandler(cmd_Click);
+			cmd.ExecuteCommand += handler;
+			attachedHandlers[cmd.Id] = handler;
 			cmd.DefaultEnabled = true;
 			if (popup.Controls.Contains(cmd.Id))
 			{
@@ -298,6 +304,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
 		#region Public Properties
 		public string PreviousText { get; set; }
+
+		private static readonly Dictionary<string, ExecuteCommandEventHandler> attachedHandlers = new Dictionary<string, ExecuteCommandEventHandler>();
 
 		public Batch RefBatch { get; set; }
 		internal override string UID
