@@ -87,12 +87,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 {
                     PaintPathElement pathElement = new PaintPathElement(procedureNode.RefPath, false);
                     
-                    ((List<PaintPathElement>)procedureNode.RefPath.PathElements).Add(pathElement);
-
-                    NodeSupportInstructions maroonNode = new NodeSupportInstructions(pathElement);
                     // When isInsertAbove is false, the new node goes right after the given node,
                     // which may be at the end of the list.
                     int index = isInsertAbove ? procedureNode.Children.IndexOf(node) : procedureNode.Children.IndexOf(node) + 1;
+                    ((List<PaintPathElement>)procedureNode.RefPath.PathElements).Insert(index, pathElement);
+
+                    NodeSupportInstructions maroonNode = new NodeSupportInstructions(pathElement);
                     procedureNode.Children.Insert(index, maroonNode);
                 }
             }
