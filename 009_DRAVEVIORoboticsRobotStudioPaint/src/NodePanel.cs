@@ -16,6 +16,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     public sealed class NodePanel : PanelBrowserNode
     {
         private string uid;
+        private static readonly HashSet<CommandBarButton> wiredButtons = new HashSet<CommandBarButton>();
 
         public NodePanel(PaintPanel panel)
         {
@@ -291,14 +292,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         }
 
         /// <summary>
-        /// Handlers are attached each time the menu is built and never detached, so a button reused
-        /// across opens may raise cmd_Click and Btn_UpdateCommandUI more than once.
+        /// Handlers are attached only the first time a button is added, so a button reused across
+        /// opens raises cmd_Click and Btn_UpdateCommandUI once.
         /// </summary>
         private void AddCommandBarButton(CommandBarButton cmd, CommandBarContextPopup popup)
         {
-            cmd.ExecuteCommand += new ExecuteCommandEventHandler(cmd_Click);
+            if (wiredButtons.Add(cmd))
+            {
+                cmd.ExecuteCommand += new ExecuteCommandEventHandler(cmd_Click);
+                cmd.UpdateCommandUI += new UpdateCommandUIEventHandler(Btn_UpdateCommandUI);
+            }
             cmd.DefaultEnabled = true;
-            cmd.UpdateCommandUI += new UpdateCommandUIEventHandler(Btn_UpdateCommandUI);
             if (!popup.Controls.Contains((cmd).Id))
             {
                 popup.Controls.Add(cmd);
