@@ -200,6 +200,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
 
                 // De-Activate the other nodes
+                if (taskNode != null)
                 foreach (WpfTreeNode moduleNode in taskNode.Children)
                 {
                     foreach (WpfTreeNode node in moduleNode.Children)
