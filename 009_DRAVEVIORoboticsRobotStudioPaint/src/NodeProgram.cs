@@ -245,11 +245,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // A clipboard entry that is not a path procedure is added as null to the list.
             return PaintStation.Instance != null && PaintStation.Instance.ActiveController != null
                     && PasteToClipboard.ObjectToPaste != null &&
-                    !pathProcedures.Any(x => (task?.FindPathProcedureFromModuleScope(x.Name, x.ModuleName) == null));
+                    !pathProcedures.Any(x => x == null || (task?.FindPathProcedureFromModuleScope(x.Name, x.ModuleName) == null));
         }
+
+        // The node whose handler is attached to each shared command.
+        static readonly Dictionary<CommandBarButton, NodeProgram> cmdSubscriber = new Dictionary<CommandBarButton, NodeProgram>();
 
         void AddCommandBarButton(CommandBarButton cmd, CommandBarContextPopup popup)
         {
+            if (cmdSubscriber.TryGetValue(cmd, out NodeProgram previous))
+            {
+                cmd.ExecuteCommand -= previous.cmd_Click;
+            }
+            cmdSubscriber[cmd] = this;
             cmd.ExecuteCommand += cmd_Click;
             cmd.DefaultEnabled = true;
 
@@ -426,7 +434,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
             }
 
-            NodeTask NodeTask = Parent as NodeTask;
+            NodeTask NodeTask = program.Parent as NodeTask;
             // The pending program file entry is looked up by module name and removed only if the
             // parent is a task node and the entry is present.
             if (NodeTask != null && NodeTask.RefTask.ParentController.ChangedObject.ProgramFiles.ContainsKey(program.RefProgram.Name))
