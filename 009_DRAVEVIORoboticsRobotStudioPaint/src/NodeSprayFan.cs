@@ -146,6 +146,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         }
         private void AddCommandBarButton(CommandBarButton cmd, CommandBarContextPopup popup)
         {
+            NodeSprayFan previous;
+            if (CmdSubscriber.TryGetValue(cmd, out previous))
+            {
+                cmd.ExecuteCommand -= new ExecuteCommandEventHandler(previous.cmd_Click);
+                cmd.UpdateCommandUI -= new UpdateCommandUIEventHandler(previous.Cmd_UpdateCommandUI);
+            }
+            CmdSubscriber[cmd] = this;
             cmd.ExecuteCommand += new ExecuteCommandEventHandler(cmd_Click);
             cmd.UpdateCommandUI += new UpdateCommandUIEventHandler(Cmd_UpdateCommandUI);
             // The command is added to the popup only if a control with the same id is not already
@@ -157,6 +164,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         }
 
         static readonly Dictionary<string, string> CmdId2DisableReason = new Dictionary<string, string>();
+
+        // The node whose handlers are currently attached to each shared command.
+        private static readonly Dictionary<CommandBarButton, NodeSprayFan> CmdSubscriber = new Dictionary<CommandBarButton, NodeSprayFan>();
 
         private void Cmd_UpdateCommandUI(object sender, UpdateCommandUIEventArgs e)
         {
