@@ -525,10 +525,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public PaintTemplate(string templateName, string tool,
                      string paintSpeed, string paintZone, string transportSpeed, string transportZone,
                      double approachingOffset, int startBrushNumber, int endBrushNumber, double departingOffset)
+            : this()
         {
-            // Does not chain to the parameterless constructor. Fields that are not assigned here,
-            // such as Pitch, HoleWidth, StartingCorner and the path limits, keep CLR defaults like
-            // 0 and null.
+            // Chains to the parameterless constructor. Fields that are not assigned here,
+            // such as Pitch, HoleWidth, StartingCorner and the path limits, keep the defaults
+            // set there.
             this.PaintTemplateName = templateName;
             this.PaintTool = tool;
             this.PaintSpeed = paintSpeed;
