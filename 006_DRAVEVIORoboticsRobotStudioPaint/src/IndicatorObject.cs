@@ -1228,9 +1228,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             _tempGraphicCrossHair[0] = _graphicControl.TemporaryGraphics.DrawLine(ToPoint.Translation,
                                                     FromPoint.Translation,
                                                     4.0, _crosshairColor);
-            // The crosshair lines are made visible here regardless of the flag; setting Visible or
-            // ShowCrossHair later is what applies the flag.
-            _tempGraphicCrossHair[0].Visible = true;
+            // The crosshair lines follow the crosshair flag; setting Visible or ShowCrossHair later
+            // applies the flag again.
+            _tempGraphicCrossHair[0].Visible = _showCrossHair;
 
             ToPoint = _objectPosition;
             FromPoint = _objectPosition;
@@ -1241,7 +1241,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             _tempGraphicCrossHair[1] = _graphicControl.TemporaryGraphics.DrawLine(ToPoint.Translation,
                                                     FromPoint.Translation,
                                                     4.0, _crosshairColor);
-            _tempGraphicCrossHair[1].Visible = true;
+            _tempGraphicCrossHair[1].Visible = _showCrossHair;
 
             ToPoint = _objectPosition;
             FromPoint = _objectPosition;
@@ -1251,7 +1251,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             _tempGraphicCrossHair[2] = _graphicControl.TemporaryGraphics.DrawLine(ToPoint.Translation,
                                                     FromPoint.Translation,
                                                     4.0, _crosshairColor);
-            _tempGraphicCrossHair[2].Visible = true;
+            _tempGraphicCrossHair[2].Visible = _showCrossHair;
         }
 
         /// <summary>

@@ -1225,8 +1225,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
 
         /// <summary>
         /// Three lines of length 2·size through the anchor along its local axes, with width 4 and
-        /// the crosshair colour. They start visible even though the factories set _showCrossHair to
-        /// false. They are hidden only by ShowCrossHair = false or by setting Visible to false.
+        /// the crosshair colour. They start visible only when _showCrossHair is true.
         /// </summary>
         private void CreateSphereCrossHair(double size)
         {
@@ -1238,23 +1237,21 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality
             m2.TranslateLocal(-size, 0, 0);
             _tempGraphicCrossHair[0] = _graphicControl.TemporaryGraphics.
                 DrawLine(m1.Translation, m2.Translation, 4, this._crosshairColor);
-            // Setting visibility explicitly ensures the lines are shown as soon as they are
-            // created.
-            _tempGraphicCrossHair[0].Visible = true;
+            _tempGraphicCrossHair[0].Visible = this._showCrossHair;
             m1 = _objectPosition;
             m2 = _objectPosition;
             m1.TranslateLocal(0, size, 0);
             m2.TranslateLocal(0, -size, 0);
             _tempGraphicCrossHair[1] = _graphicControl.TemporaryGraphics.
                 DrawLine(m1.Translation, m2.Translation, 4, this._crosshairColor);
-            _tempGraphicCrossHair[1].Visible = true;
+            _tempGraphicCrossHair[1].Visible = this._showCrossHair;
             m1 = _objectPosition;
             m2 = _objectPosition;
             m1.TranslateLocal(0, 0, size);
             m2.TranslateLocal(0, 0, -size);
             _tempGraphicCrossHair[2] = _graphicControl.TemporaryGraphics.
                 DrawLine(m1.Translation, m2.Translation, 4, this._crosshairColor);
-            _tempGraphicCrossHair[2].Visible = true;
+            _tempGraphicCrossHair[2].Visible = this._showCrossHair;
         }
 
         /// <summary>
