@@ -386,9 +386,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 						pathProcedure = task.Task.FindPathProcedureFromModuleScope(tnproc.Text, tnproc.Parent.Text);
 						if (pathProcedure != null)
 						{
-							// Instructions are removed from the same collection that the foreach
-							// is walking through.
-							foreach (RsInstruction pathInstruction in pathProcedure.Instructions)
+							// Iterating a ToArray copy allows removing items from Instructions
+							// within the loop.
+							foreach (RsInstruction pathInstruction in pathProcedure.Instructions.ToArray())
 							{
 								if (pathInstruction is RsActionInstruction)
 								{
