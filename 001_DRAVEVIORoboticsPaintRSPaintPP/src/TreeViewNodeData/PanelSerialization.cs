@@ -39,10 +39,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         private const string strSurfaceCollection = "SelectedSurfaces";
         private const string strSurface = "SelectedSurface";
         /// <summary>
-        /// PANELINFO keys each workpiece component's own XML; PERSISTSHAPE keys the station-wide
-        /// XML of all workpieces.
+        /// PERSISTSHAPE keys the station-wide XML of all workpieces; each workpiece component's own
+        /// XML is kept under "PanelInfo" by NodeWorkpiece.UpdatePanelInfoAsAttributes.
         /// </summary>
-        private const string PANELINFO = "PanelInfo";
         private const string PERSISTSHAPE = "PersistMesh";
         /// <summary>
         /// Set by SaveInXml and read while writing: null means every workpiece under
@@ -562,31 +561,19 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
         #region SaveThePanelAttribute
         /// <summary>
-        /// Stores the tree on the station. Each workpiece's own XML goes into a PANELINFO attribute
+        /// Stores the tree on the station. Each workpiece's own XML goes into a "PanelInfo" attribute
         /// on its component, replacing any earlier value. When the station already carries a
         /// PERSISTSHAPE attribute, that attribute is replaced with the XML of all workpieces. A
         /// workpiece node without a component, or whose XML could not be written, is skipped.
         /// </summary>
         internal static void AddPanelInfoAsAttributes()
         {
-            PanelSerialization panelSerialization = new PanelSerialization();
-            string saveString;
             foreach (NodeWorkpiece node in NodeWorkpieces.Instance.Nodes)
             {
-                if (node.Component == null)
+                if (node.Component != null)
                 {
-                    continue;
+                    node.UpdatePanelInfoAsAttributes();
                 }
-                saveString = panelSerialization.SaveInXml(node as NodeWorkpiece);
-                if (saveString == string.Empty)
-                {
-                    continue;
-                }
-                if (node.Component.Attributes.ContainsAttributeKey(PANELINFO))
-                {
-                    node.Component.Attributes.Remove(PANELINFO);
-                }
-                node.Component.Attributes.Add(PANELINFO, saveString);
             }
 
             /*persist mesh information in the station*/
