@@ -746,20 +746,27 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                 // Sorting is by the first letter, then numerically by the first run of digits.
                 // Example: z1, z5, z10 instead of z1, z10, z5. Names with no digits are
                 // compared as plain text.
-                listZone.Sort((s1, s2) => {
-                    const string pattern = @"([A-Za-z])([0-9]+)";
-                    string prefix1 = Regex.Match(s1, pattern).Groups[1].Value;
-                    string prefix2 = Regex.Match(s2, pattern).Groups[1].Value;
-                    if (prefix1 != prefix2)
-                        return string.Compare(prefix1, prefix2, StringComparison.Ordinal);
-                    string nStr1 = Regex.Match(s1, pattern).Groups[2].Value;
-                    string nStr2 = Regex.Match(s2, pattern).Groups[2].Value;
-                    if (nStr1.Length == 0 || nStr2.Length == 0)
-                        return string.Compare(s1, s2, StringComparison.Ordinal);
-                    return int.Parse(nStr1).CompareTo(int.Parse(nStr2));
-                });
+                listZone.Sort(CompareRapidDataNames);
             }
             return listZone;
+        }
+
+        /// <summary>
+        /// Orders zone and speed names by their first letter, then numerically by the first run of
+        /// digits, e.g. z1, z5, z10. Names with no digits are compared as plain text.
+        /// </summary>
+        private static int CompareRapidDataNames(string s1, string s2)
+        {
+            const string pattern = @"([A-Za-z])([0-9]+)";
+            string prefix1 = Regex.Match(s1, pattern).Groups[1].Value;
+            string prefix2 = Regex.Match(s2, pattern).Groups[1].Value;
+            if (prefix1 != prefix2)
+                return string.Compare(prefix1, prefix2, StringComparison.Ordinal);
+            string nStr1 = Regex.Match(s1, pattern).Groups[2].Value;
+            string nStr2 = Regex.Match(s2, pattern).Groups[2].Value;
+            if (nStr1.Length == 0 || nStr2.Length == 0)
+                return string.Compare(s1, s2, StringComparison.Ordinal);
+            return int.Parse(nStr1).CompareTo(int.Parse(nStr2));
         }
 
         private List<string> GetZoneFromFile()
@@ -865,18 +872,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             if (listSpeed != null)
             {
                 // Sorting speed name in asecnding order
-                listSpeed.Sort((s1, s2) => {
-                    const string pattern = @"([A-Za-z])([0-9]+)";
-                    string prefix1 = Regex.Match(s1, pattern).Groups[1].Value;
-                    string prefix2 = Regex.Match(s2, pattern).Groups[1].Value;
-                    if (prefix1 != prefix2)
-                        return string.Compare(prefix1, prefix2, StringComparison.Ordinal);
-                    string nStr1 = Regex.Match(s1, pattern).Groups[2].Value;
-                    string nStr2 = Regex.Match(s2, pattern).Groups[2].Value;
-                    if (nStr1.Length == 0 || nStr2.Length == 0)
-                        return string.Compare(s1, s2, StringComparison.Ordinal);
-                    return int.Parse(nStr1).CompareTo(int.Parse(nStr2));
-                });
+                listSpeed.Sort(CompareRapidDataNames);
             }
 
             return listSpeed;
