@@ -195,16 +195,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 				{
 					m_bShowButtons = value;
 					CreateButtons(m_bShowButtons);
-					m_pillPos = CalcPixelPos(m_value);
-					if (m_buttonR != null)
-					{
-						// 1 pixel overlap
-						m_buttonR.Location = new Point(this.Width - m_buttonR.Width * 2 + 1, 0);
-					}
-					if (m_buttonF != null)
-					{
-						m_buttonF.Location = new Point(this.Width - m_buttonF.Width, 0);
-					}
+					PlaceButtons();
 				}
 			}
 		}
@@ -571,6 +562,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize (e);
+			PlaceButtons();
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Recomputes the pill position and moves the buttons to the right edge.
+		/// </summary>
+		private void PlaceButtons()
+		{
 			m_pillPos = CalcPixelPos(m_value);
 
 			if (m_buttonR != null)
@@ -583,7 +583,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 			{
 				m_buttonF.Location = new Point(this.Width - m_buttonF.Width, 0);
 			}
-			Invalidate();
 		}
 
 		internal string FormatStringX(double dIn)
