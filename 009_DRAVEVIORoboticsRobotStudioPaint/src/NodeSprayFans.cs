@@ -209,8 +209,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// <param name="popup">Context menu.</param>
         private void AddCommandBarButton(CommandBarButton cmd, CommandBarContextPopup popup)
         {
+            cmd.ExecuteCommand -= new ExecuteCommandEventHandler(cmd_Click);
             cmd.ExecuteCommand += new ExecuteCommandEventHandler(cmd_Click);
             cmd.DefaultEnabled = true;
+            cmd.UpdateCommandUI -= new UpdateCommandUIEventHandler(Cmd_UpdateCommandUI);
             cmd.UpdateCommandUI += new UpdateCommandUIEventHandler(Cmd_UpdateCommandUI);
             // The button is added once per id, so building the menu again does not list it twice.
             if (!popup.Controls.Contains(cmd.Id))
@@ -291,6 +293,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 // document still exist but no pane is shown.
                 if (PaintStation.Instance != null && PaintStation.Instance.ActiveController != null)
                 {
+                    if (control != null)
+                    {
+                        control.OnControlClose -= Control_OnControlClose;
+                        panelTreeModel.ExpandedNodes.CollectionChanged -= ExpandedNodes_CollectionChanged;
+                    }
                     control = new UCSprayFanDetails(nodeSprayFan);
                     control.OnControlClose += Control_OnControlClose;
                     UcSprayFanHost sprayFanHost = new UcSprayFanHost(control, ResManager.GetString("MSG_SPRAY_FANS"), new Size(control.Width, control.Height));
