@@ -235,17 +235,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     {
                         //Visibility and Icon OverLay
                         var nodeStroke = eNode as NodeStroke;
-                        // The Hidden flag of each node is flipped on its own, independent of the
-                        // visibility value sent to NodeHelper.
-                        if(!nodeStroke.Hidden)
-                        {
-                            nodeStroke.Hidden = true;
-                        }
-                        else
+                        // The Hidden flag of each node follows the visibility value sent to
+                        // NodeHelper.
+                        if(visibility)
                         {
                             nodeStroke.Hidden = false;
                         }
-                        UpdateImageKey();
+                        else
+                        {
+                            nodeStroke.Hidden = true;
+                        }
+                        nodeStroke.UpdateImageKey();
                         NodeHelper.ShowHidePaintStroke(eNode, visibility);
                     }
                 }

@@ -630,10 +630,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     if (pNode != null)
                     {
                         NodeStroke strokeNode = pNode as NodeStroke;
-                        // Each node's Hidden flag is flipped on its own, whatever the menu caption
-                        // says. In a selection with one hidden and one visible stroke, the two
-                        // swap states. Image index 21 marks a hidden stroke and 8 a visible one.
-                        if (strokeNode.Hidden == false)
+                        // Each node's Hidden flag follows the visibility value passed to
+                        // ShowHidePaintStroke. Image index 21 marks a hidden stroke and 8 a visible one.
+                        if (!isHide)
                         {
                             strokeNode.Hidden = true;
                             strokeNode.ImageIndex = 21;
