@@ -232,5 +232,13 @@ public class P001EditorJobTests : System.IDisposable
         Assert.Equal("Profile_1", (string)profile.Element("ProfileName"));
         var map = profile.Element("ControllerProgramsBrushMap").Element("ControllerProgramsBrushMap");
         Assert.Equal(("PaintController", "DefaultBrush"), ((string)map.Element("ControllerName"), (string)map.Element("BrushName")));
+        // A stored profile whose name has no number after an underscore does not stop the next one being added.
+        station.Attributes["PaintThicknessSimulation"] = ((string)station.Attributes["PaintThicknessSimulation"]).Replace(">Profile_1<", ">Door<");
+        PaintAddin.ptsHandler = null;
+        Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_PaintDeposition_ID);
+        Field<Button>(PaintAddin.ptsHandler, "btnAddProfile").PerformClick();
+        PaintAddin.ptsHandler.SaveProfileDataToStation();
+        Assert.Equal(new[] { "Door", "Profile_1" }, System.Xml.Linq.XElement.Parse((string)station.Attributes["PaintThicknessSimulation"])
+            .Element("Profiles").Elements("Profile").Select(p => (string)p.Element("ProfileName")));
     }
 }

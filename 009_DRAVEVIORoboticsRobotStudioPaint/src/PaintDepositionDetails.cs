@@ -103,9 +103,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             lstAllPanels.Add(pair);
                         }
                     }
-                    // The whole PanelRefs list is added, null entries included, unlike the pairs
-                    // built above; repeated calls add duplicates.
-                    panelcollection.AddRange(workpieces.PanelRefs);
+                    // The non-null panels of PanelRefs are added, like the pairs built above;
+                    // repeated calls add duplicates.
+                    panelcollection.AddRange(workpieces.PanelRefs.Where(p => null != p));
                 }
             }
         }
@@ -174,7 +174,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         xmlSerializer.Serialize(textWriter, profileCollection);
                         // Holds the whole collection as one XML string under PTS_ATTRIBUTE;
                         // GetProfiles reads it back with the same serializer type.
-                        stn.Attributes.Add(PTS_ATTRIBUTE, textWriter.ToString());
+                        stn.Attributes[PTS_ATTRIBUTE] = textWriter.ToString();
                     }
                 }
             }
@@ -197,8 +197,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 // Takes the number after the last underscore in every name and uses the highest.
                 // For "Profile_1" and "Profile_4" it gives 5, so the new name is "Profile_5". A
-                // name whose suffix is not an integer makes Convert.ToInt32 throw.
-                int profileCounter = (profileCollection.Profiles.ToList().Select(prof => Convert.ToInt32(prof.ProfileName.Substring(prof.ProfileName.LastIndexOf('_') + 1)))).ToList().Max();
+                // name whose suffix is not an integer counts as 0.
+                int profileCounter = (profileCollection.Profiles.ToList().Select(prof => { int n; return int.TryParse(prof.ProfileName.Substring(prof.ProfileName.LastIndexOf('_') + 1), out n) ? n : 0; })).ToList().Max();
                 profileCounter = profileCounter + 1;
                 newProfilename = "Profile_" + profileCounter;
             }
@@ -276,10 +276,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 if (selectedworkpiece.WorkPieceUniqueId == workpieceUniqueID)
                 {
-                    // The panel is looked up by name across all stored panels, not only those of
-                    // the matching workpiece, so the first panel with that name in any workpiece
-                    // is used.
-                    PaintPanel paintpanel = panelcollection.FirstOrDefault(item => panelName == item.Name);
+                    // The panel is looked up by name among the panels of the matching workpiece
+                    // only, so a panel with the same name in another workpiece is not used.
+                    PaintPanel paintpanel = selectedworkpiece.PanelRefs.FirstOrDefault(item => null != item && panelName == item.Name);
                     if (null != paintpanel)
                     {
                         foreach (GraphicComponent child in paintpanel.PartRefs)

@@ -613,12 +613,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
     {
       // Takes the integer after the last underscore of every profile name and adds one to the
       // largest. For example, Profile_1, Profile_3 and Profile_1_2 give 1, 3 and 2, so the result
-      // is Profile_4. A non-numeric suffix makes Convert.ToInt32 throw, and AddProfile's caller
-      // then logs it without adding a profile.
+      // is Profile_4. A non-numeric suffix counts as 0.
       string profileName = "Profile_1";
       if (this.profileCollection.Profiles != null && this.profileCollection.Profiles.Count > 0)
       {
-        int max = this.profileCollection.Profiles.Select(prof => Convert.ToInt32(prof.ProfileName.Substring(prof.ProfileName.LastIndexOf('_') + 1))).ToList().Max();
+        int max = this.profileCollection.Profiles.Select(prof => { int n; return int.TryParse(prof.ProfileName.Substring(prof.ProfileName.LastIndexOf('_') + 1), out n) ? n : 0; }).ToList().Max();
         max++;
         profileName = "Profile_" + max.ToString();
       }
