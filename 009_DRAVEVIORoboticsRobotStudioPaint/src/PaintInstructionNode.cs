@@ -458,13 +458,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             try
             {
                 //Exception Handling
-                if (this is NodeStroke && !(this is NodePaintL) && !(this is NodeSetBrush))
+                if (this is NodeStroke && nodeType != typeof(NodePaintL).Name && nodeType != typeof(NodeSetBrush).Name)
                     throw new HierarchyMismatch();
 
-                if (this is NodeProcedure && !(this is NodeStroke))
+                if (this is NodeProcedure && nodeType != typeof(NodeStroke).Name)
                     throw new HierarchyMismatch();
 
-                if (this is NodeProgram && !(this is NodeProcedure))
+                if (this is NodeProgram && nodeType != typeof(NodeProcedure).Name)
                     throw new HierarchyMismatch();
 
                 // Asking a node for children of its own type is treated as a hierarchy mismatch.
