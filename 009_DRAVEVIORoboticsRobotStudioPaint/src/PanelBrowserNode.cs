@@ -243,13 +243,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             int Count = 0;
             foreach (PaintPanel PaintPanel in PaintWorkpiece?.PanelRefs)
             {
-                Match _Panelname = Regex.Match(PaintPanel.Name, PaintWorkpiece.Name + "_[P|p][A|a][N|n][E|e][L|l][_][0-9]+");
+                Match _Panelname = Regex.Match(PaintPanel.Name, Regex.Escape(PaintWorkpiece.Name) + "_[P|p][A|a][N|n][E|e][L|l][_][0-9]+");
                 if (_Panelname.Success)
                 {
                     String[] StrPName = PaintPanel.Name.Split(new char[] { '_' });
                     int num = 0;
                     if (StrPName.Length >= 2)
-                      num = Convert.ToInt32(StrPName[StrPName.Length - 1]);
+                      int.TryParse(StrPName[StrPName.Length - 1], out num);
                     if (num > Count)
                         Count = num;
                 }
@@ -262,13 +262,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             int Count = 0;
             foreach (PaintPanel PaintPanel in parent?.PanelRefs)
             {
-                Match _Panelname = Regex.Match(PaintPanel.Name, existingPanelName + "[_][0-9]+");
+                Match _Panelname = Regex.Match(PaintPanel.Name, Regex.Escape(existingPanelName) + "[_][0-9]+");
                 if (_Panelname.Success)
                 {
                     String[] StrPName = PaintPanel.Name.Split(new char[] { '_' });
                     int num = 0;
                     if (StrPName.Length >= 2)
-                        num = Convert.ToInt32(StrPName[StrPName.Length - 1]);
+                        int.TryParse(StrPName[StrPName.Length - 1], out num);
                     if (num > Count)
                         Count = num;
                 }
@@ -337,6 +337,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     {
                         retVal.Add(nodePanel, false);
                     }
+
+                    if (panelTag == null)
+                        continue;
 
                     foreach (Part part in panelTag.PartRefs)
                     {
