@@ -41,8 +41,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         Matrix4 itemMx = item.Transform.GlobalMatrix; // object's current global transform matrix
                         Matrix4 parentMx = new Matrix4();
                         // The parent is looked up by the destination node's id; if it is neither a
-                        // group nor a part, parentMx stays a new Matrix4 and the local matrix is
-                        // built from that.
+                        // group nor a part, parentMx stays a new Matrix4 and the copy keeps its
+                        // world matrix under the station.
                         ProjectObject parent = Station.ActiveStation.GetObjectFromUniqueId(destinationNode.UID);
                         if (parent is GraphicComponentGroup)
                         {
@@ -56,7 +56,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         // New local = inverse(parent global) * item global, so the copy keeps the
                         // item's world position under its new parent.
                         copyPart.Transform.Matrix = parentMx * itemMx; // Preserve the world matrix, calculate new local matrix with respect to parent.
-                        (parent as GraphicComponentGroup)?.GraphicComponents.Add(copyPart);
+                        if (parent is GraphicComponentGroup)
+                        {
+                            (parent as GraphicComponentGroup).GraphicComponents.Add(copyPart);
+                        }
+                        else
+                        {
+                            copyPart.Transform.Matrix = itemMx; // No group to attach to; keep the world matrix under the station.
+                            Station.ActiveStation.GraphicComponents.Add(copyPart);
+                        }
                         partList.Add(copyPart);
                     }
                     // The name is made unique against the workpiece's existing panels, starting
@@ -117,7 +125,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
                 parentMx.InvertRigid(); // Invert parent global matrix
                 copyPart.Transform.Matrix = parentMx * itemMx; // Preserve the world matrix, calculate new local matrix with respect to parent.
-                (parent as GraphicComponentGroup)?.GraphicComponents.Add(copyPart);
+                if (parent is GraphicComponentGroup)
+                {
+                    (parent as GraphicComponentGroup).GraphicComponents.Add(copyPart);
+                }
+                else
+                {
+                    copyPart.Transform.Matrix = itemMx; // No group to attach to; keep the world matrix under the station.
+                    Station.ActiveStation.GraphicComponents.Add(copyPart);
+                }
                 partList.Add(copyPart);
             }
             // Unlike the copy path, the name here does not start from the source node's text.
