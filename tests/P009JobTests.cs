@@ -107,9 +107,19 @@ public class P009JobTests
         WorkPieceManager.Instance.WorkPieceCollection = new PaintWorkpieces { Name = "PaintWorkpieces" };
         WorkPieceManager.Instance.WorkPieceCollection.AddWorkpieceRef(workpiece);
         // Rbn_Panel_Create_ID's steps after the workpiece node (a WPF tree node) is found.
-        workpiece.CreatePanel("Panel_1");
-        PanelXmlHelper.AddPanelInfoAsAttributes();
-        Assert.Equal(new[] { "Panel_1" }, PanelXmlHelper.CreateWorkpieces(box, true).PanelRefs.Select(p => p.Name));
+        workpiece.CreatePanel("Panel_1").PanelArea = 1.5;
+        // The station is saved where the decimal separator is a comma and opened where it is a period.
+        var culture = Thread.CurrentThread.CurrentCulture;
+        try
+        {
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            PanelXmlHelper.AddPanelInfoAsAttributes();
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            var read = PanelXmlHelper.CreateWorkpieces(box, true);
+            Assert.Equal(new[] { "Panel_1" }, read.PanelRefs.Select(p => p.Name));
+            Assert.Equal(1.5, read.PanelRefs.Single().PanelArea);
+        }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer;
 using DRAVEVIO.Robotics.RobotStudioPaint.Common;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -109,10 +110,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 xmlTextWriter.WriteStartElement("SelectedPanel");
                 xmlTextWriter.WriteAttributeString("name", paintPanel.Name);
                 xmlTextWriter.WriteAttributeString("SelectedFaces", paintPanel.SelectedFaces);
-                // The area is written with the current culture's number format and read back with
-                // double.TryParse in the current culture. Loading under a different decimal
-                // separator can therefore parse wrongly or fall back to 0.
-                xmlTextWriter.WriteAttributeString("PaintPanelArea", paintPanel.PanelArea.ToString());
+                // The area is written with the invariant number format. The reader tries the
+                // invariant format first and then the current culture, for older data.
+                xmlTextWriter.WriteAttributeString("PaintPanelArea", paintPanel.PanelArea.ToString(CultureInfo.InvariantCulture));
                 // This id is read back as OldId so program-to-panel links can be moved to the
                 // recreated panel.
                 xmlTextWriter.WriteAttributeString("UniqueId", paintPanel.UniqueId);
@@ -238,7 +238,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             xmlTextReader.MoveToAttribute("PaintPanelArea");
                             double dArea;
                             // A missing or unparsable area leaves dArea at 0.
-                            double.TryParse(xmlTextReader.Value, out dArea);
+                            if (!double.TryParse(xmlTextReader.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out dArea))
+                                double.TryParse(xmlTextReader.Value, out dArea);
                             // paintWorkpiece is set only by a preceding SelectedMeshedWP element,
                             // and the writer always emits that element before any panel.
                             paintPanel.PanelArea = dArea;

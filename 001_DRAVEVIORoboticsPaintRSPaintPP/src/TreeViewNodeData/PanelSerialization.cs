@@ -184,7 +184,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 xmlTextWriter.WriteStartElement(strPanel);
                 xmlTextWriter.WriteAttributeString(strNameAttribute, panel.Text);
                 xmlTextWriter.WriteAttributeString("SelectedFaces", panel.SelectedFacesBits);
-                xmlTextWriter.WriteAttributeString("PaintPanelArea", panel.PaintPanelArea.ToString());
+                xmlTextWriter.WriteAttributeString("PaintPanelArea", panel.PaintPanelArea.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 xmlTextWriter.WriteStartElement(strSurfaceCollection);
                 foreach (PaintPart surface in panel.PartCollection)
                 {
