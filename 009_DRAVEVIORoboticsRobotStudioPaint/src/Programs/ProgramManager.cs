@@ -24,7 +24,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
             string moduleFilename = FileOperation.SelectRapidModuleFile(PaintStation.Instance.ActiveController.ProgramsDirectory);
             if (moduleFilename == null) { return; }
             string modName = PaintProgram.GetModuleNameFromFile(moduleFilename);
-            PaintTask task = PaintStation.Instance.ActiveController.Tasks.FirstOrDefault<PaintTask>();
+            PaintTask task = PaintStation.Instance.ActiveTask;
             if (task != null)
             {
                 List<RsPathProcedure> paths = task.GetPathsBasedOnModuleNameInTask(modName);
