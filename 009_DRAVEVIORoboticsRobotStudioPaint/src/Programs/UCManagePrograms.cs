@@ -33,7 +33,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
 
         private void dgModules_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
-            // CommitEdit below raises CellEditEnding again. The handler is detached for the whole
+            // CancelEdit below raises CellEditEnding again. The handler is detached for the whole
             // body and reattached at the end, so it does not run inside itself.
             dgModules.CellEditEnding -= dgModules_CellEditEnding;
             var tb = e.EditingElement as System.Windows.Controls.TextBox;
@@ -49,7 +49,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
                     if (!string.IsNullOrEmpty(renameModules))
                     {
                         Helper.OutputLog(DRAVEVIO.Robotics.RobotStudio.LogMessageSeverity.Error, renameModules);
-                        dgModules.CommitEdit(DataGridEditingUnit.Cell, true);
+                        dgModules.CancelEdit(DataGridEditingUnit.Cell);
                         e.Cancel = true;
                     }
                 }
