@@ -219,6 +219,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
             {
                 UIManager.Instance.CloseRightTWControl();
             }
+            else
+            {
+                SubscribeEvents();
+            }
         }
 
         /// <summary>
