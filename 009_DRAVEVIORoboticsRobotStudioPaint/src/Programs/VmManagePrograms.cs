@@ -502,12 +502,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
                 var modName = GetValidRapidModuleName(0);
                 using (var tw = new StreamWriter(Path.Combine(AppConfiguration.ManageProgramsCacheDirectory, modName + ".mod")))
                 {
-                    // The writes are started asynchronously and not awaited before the writer is
+                    // The writes complete in order before the writer is
                     // disposed.
-                    tw.WriteLineAsync(string.Format("MODULE {0}", modName));
-                    tw.WriteLineAsync(string.Format("PROC {0}()", "main" + modName));
-                    tw.WriteLineAsync("ENDPROC");
-                    tw.WriteLineAsync("ENDMODULE");
+                    tw.WriteLine(string.Format("MODULE {0}", modName));
+                    tw.WriteLine(string.Format("PROC {0}()", "main" + modName));
+                    tw.WriteLine("ENDPROC");
+                    tw.WriteLine("ENDMODULE");
                 }
                 var moduleEntry = new ModuleInfo(modName) { ImagePath = URI_INFORMATION };
                 moduleEntry.ToolTipInfo = string.Format(ResManager.GetString("MSG_MODULE_ADDED_TO_PROGRAM"),SelectedController.ProgramsDirectory);
@@ -683,9 +683,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
                                     if (wordsInLine.Count > procIndex)
                                     {
                                         // IndexOf('(') returns -1 when the parenthesis is not
-                                        // attached to the name, and Substring then throws; the
-                                        // catch below turns that into the rename error message.
-                                        string procName = wordsInLine[procIndex].Substring(0, wordsInLine[procIndex].IndexOf('('));
+                                        // attached to the name, and the whole word is then the name.
+                                        int parenIndex = wordsInLine[procIndex].IndexOf('(');
+                                        string procName = parenIndex >= 0 ? wordsInLine[procIndex].Substring(0, parenIndex) : wordsInLine[procIndex];
                                         string newProcName = string.Format("{0}_{1}", procName, SelectedProgram.Number);
                                         // Each retry appends the program number again, so "main"
                                         // for program 7 goes "main_7", "main_7_7", and so on until
@@ -905,9 +905,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs
                     for (int i = pgm.WorkObjects.Count - 1; i >= 0; i--)
                     {
                         var wobj = pgm.WorkObjects[i];
-                        // Work objects without a module name are dropped on save; both checks test
-                        // ModuleName.
-                        if (string.IsNullOrEmpty(wobj.ModuleName) || string.IsNullOrEmpty(wobj.ModuleName))
+                        // Work objects without a name or a module name are dropped on save.
+                        if (string.IsNullOrEmpty(wobj.Name) || string.IsNullOrEmpty(wobj.ModuleName))
                         {
                             pgm.WorkObjects.Remove(wobj);
                         }
