@@ -22,9 +22,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.PropertyPanes
             lblJointAxes.Content = ResManager.GetString("JOINT_AXES");
             lbloffsetJointAxes.Content = ResManager.GetString("OFFSET_DEGREE");
             btnResetJog.Content = ResManager.GetString("RESET_TEXT");
-            // The external axis expander uses the JOINT_AXES header text; its label inside uses
-            // EXTERNAL_AXES.
-            expanderExternalAxis.Header = ResManager.GetString("JOINT_AXES");
+            // The external axis expander and its label inside both use the EXTERNAL_AXES text.
+            expanderExternalAxis.Header = ResManager.GetString("EXTERNAL_AXES");
             lblExternalAxes.Content = ResManager.GetString("EXTERNAL_AXES");
             lblExternalOffset.Content = ResManager.GetString("OFFSET_DEGREE");
             btnExternalReset.Content = ResManager.GetString("RESET_TEXT");
