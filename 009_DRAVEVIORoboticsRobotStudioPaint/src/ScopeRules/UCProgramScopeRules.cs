@@ -549,8 +549,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                 { 
                     originController.RenamedModules.Clear();
                 }
-                if (chkSaveToRobots.Checked)
+                if (chkSaveToRobots.Checked && scopeRuleModuleInfo.DistributionsSelected != null)
                 {
+                    ChangeType originalChangeType = scopeRuleModuleInfo.ChangeType;
                     foreach (Distribution dist in scopeRuleModuleInfo.DistributionsSelected)
                     {
                         PaintController robotController = PaintStation.Instance.Controllers.GetBaseObjectByID(dist.MachineId);
@@ -559,17 +560,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                         string destinationModuleFile = System.IO.Path.Combine(robotController.ProgramsDirectory, originalFile);
                         string destinationBaselineModuleFile = System.IO.Path.Combine(robotController.BaselineProgramsDirectory, originalFile);
                         robotController.DisableFileWatcherEvents();
+                        try
+                        {
                         // If the robot lacks the module, the change is treated as Added so the
                         // baseline is seeded after the copy. Otherwise the robot's current file
                         // becomes its baseline before it is overwritten.
                         if (!System.IO.File.Exists(destinationModuleFile))
                         {
-                            // This sets ChangeType on the shared info object, so every later robot
-                            // in the loop is also treated as Added.
+                            // This sets ChangeType on the shared info object; it is restored for
+                            // a later robot that already has the module.
                             scopeRuleModuleInfo.ChangeType = ChangeType.Added;
                         }
                         else
                         {
+                            scopeRuleModuleInfo.ChangeType = originalChangeType;
                             System.IO.File.Copy(destinationModuleFile, destinationBaselineModuleFile, true);
                         }
                         ProgramInfo info = new ProgramInfo { Name = moduleName, ModulePath = destinationModuleFile, Controller = robotController, ChangeType = scopeRuleModuleInfo.ChangeType };
@@ -607,7 +611,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                                 break;
                         }
                         robotController.DistributionObject.UpdateDistributionObjects(robotController, moduleName, SpecialFolderId.RapidModule, true);
-                        robotController.EnableFileWatcherEvents();
+                        }
+                        finally
+                        {
+                            robotController.EnableFileWatcherEvents();
+                        }
                     }
                 }
             }
@@ -644,20 +652,24 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                 System.IO.File.Delete(backupFile);
             }
             originController.DistributionObject.UpdateDistributionObjects(originController, filename, SpecialFolderId.AliasFile, true);
-            if (chkSaveToRobots.Checked)
+            if (chkSaveToRobots.Checked && scopeRuleModuleInfo.DistributionsSelected != null)
             {
+                ChangeType originalChangeType = scopeRuleModuleInfo.ChangeType;
                 foreach (Distribution dist in scopeRuleModuleInfo.DistributionsSelected)
                 {
                     PaintController robotController = PaintStation.Instance.Controllers.GetBaseObjectByID(dist.MachineId);
                     string destinationfilePath = System.IO.Path.Combine(robotController.PaintMappings.HomePath, originalFile);
                     string destinationBaselineFile = System.IO.Path.Combine(robotController.PaintMappings.BaselinePath, originalFile);
                     robotController.DisableFileWatcherEvents();
+                    try
+                    {
                     if (!System.IO.File.Exists(destinationfilePath))
                     {
                         scopeRuleModuleInfo.ChangeType = ChangeType.Added;
                     }
                     else
                     {
+                        scopeRuleModuleInfo.ChangeType = originalChangeType;
                         System.IO.File.Copy(destinationfilePath, destinationBaselineFile, true);
                     }
                     switch (dist.Action)
@@ -672,7 +684,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                             break;
                     }
                     robotController.DistributionObject.UpdateDistributionObjects(robotController, filename, SpecialFolderId.AliasFile, true);
-                    robotController.EnableFileWatcherEvents();
+                    }
+                    finally
+                    {
+                        robotController.EnableFileWatcherEvents();
+                    }
                 }
             }
         }
@@ -695,20 +711,24 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                 System.IO.File.Delete(backupFile);                
             }
             originController.DistributionObject.UpdateDistributionObjects(originController, filename, SpecialFolderId.IndexFile, true);
-            if (chkSaveToRobots.Checked)
+            if (chkSaveToRobots.Checked && scopeRuleModuleInfo.DistributionsSelected != null)
             {
+                ChangeType originalChangeType = scopeRuleModuleInfo.ChangeType;
                 foreach (Distribution dist in scopeRuleModuleInfo.DistributionsSelected)
                 {
                     PaintController robotController = PaintStation.Instance.Controllers.GetBaseObjectByID(dist.MachineId);
                     string destinationfilePath = System.IO.Path.Combine(robotController.ProgramsDirectory, originalFile);
                     string destinationBaselineFile = System.IO.Path.Combine(robotController.BaselineProgramsDirectory, originalFile);
                     robotController.DisableFileWatcherEvents();
+                    try
+                    {
                     if (!System.IO.File.Exists(destinationfilePath))
                     {
                         scopeRuleModuleInfo.ChangeType = ChangeType.Added;
                     }
                     else
                     {
+                        scopeRuleModuleInfo.ChangeType = originalChangeType;
                         System.IO.File.Copy(destinationfilePath, destinationBaselineFile, true);
                     }
                     switch (dist.Action)
@@ -723,7 +743,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                             break;
                     }
                     robotController.DistributionObject.UpdateDistributionObjects(robotController, filename, SpecialFolderId.IndexFile, true);
-                    robotController.EnableFileWatcherEvents();
+                    }
+                    finally
+                    {
+                        robotController.EnableFileWatcherEvents();
+                    }
                 }
             }
         }
