@@ -211,11 +211,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation
                     controller.JobQueue.Queue.Count > 0)
                 {
                     controller.JobQueue.Clear();
-                    Task.Delay(20000);
+                    Task.Delay(20000).Wait();
                 }
 
                 // The end-of-queue handler is attached either because the caller asked for it or
                 // because the option is set. It is attached before any job is appended.
+                controller.JobQueue.ProgramChanged -= JobQueue_ProgramChanged;
                 if (stopSimulationOnQueueEmpty)
                 {
                     controller.JobQueue.ProgramChanged += JobQueue_ProgramChanged;
@@ -493,6 +494,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Simulation
         {
             _instance = null;
             UIEnvironment.ExecutedCommand -= UIEnvironment_ExecutedCommand;
+            var programComboBox = CommandBarComboBox.FromID("RBN_PROGRAM_COMBO_BOX_ID");
+            if (programComboBox is not null)
+            {
+                programComboBox.SelectionChanged -= PgmComboBox_SelectionChanged;
+                programComboBox.DropDown -= ProgramsComboBox_DropDown;
+            }
         }
 
         public void ClearPrograms()
