@@ -148,8 +148,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             try
             {
                 // Detaches the global project-change handler while the workpiece geometry loads,
-                // then reattaches it only after a successful load. If the load throws, the catch
-                // logs the error and the handler stays detached.
+                // then reattaches it in the finally block however the method exits. If the load
+                // throws, the catch logs the error.
                 ProjectObject.ProjectObjectChanged -= Project_ProjectObjectChangedGlobal;
 
                 if (PaintStation.Instance == null || PaintStation.Instance.ActiveController == null)
@@ -168,12 +168,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 // throws here and ends in the catch below.
                 string WorkpieceName = ((CommandBarButton)CommandBarButton.FromID(e.Id)).Tag.ToString();
                 WorkPieceManager.Instance.LoadWorkpieceGeometry(WorkpieceName);
-
-                ProjectObject.ProjectObjectChanged += Project_ProjectObjectChangedGlobal;
             }
             catch (Exception ex)
             {
                 Helper.ErrorLog(ex);
+            }
+            finally
+            {
+                ProjectObject.ProjectObjectChanged += Project_ProjectObjectChangedGlobal;
             }
         }
 
