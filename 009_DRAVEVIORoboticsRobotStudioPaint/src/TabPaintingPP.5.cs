@@ -74,7 +74,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 // The selection is read once here. ExecuteMoveToAnimated clears and refills the
                 // same selection for every instruction, so later selection changes do not alter
                 // this pass.
-                var items = DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects;
+                var items = DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.ToList();
                 RsMoveInstruction prevInstruction = null;
                 bool result = false;
 
@@ -146,6 +146,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                             // null and the foreach below throws. The exception
                                             // ends the whole run through the outer catch.
                                             RsPathProcedure callProcedure = pathcall.FindPathProcedure();    //..Find the call procedure
+                                            bool callFailed = false;
                                             foreach (var insr in callProcedure.Instructions)    //..Start to find all move instructions
                                             {
                                                 {
@@ -154,18 +155,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                                         result = await ExecuteMoveToAnimated(moveInstruction, _Cts.Token, speedSetting, firstInstruction, prevInstruction, false);
                                                         prevInstruction = moveInstruction;
 
-                                                        // This exits only this loop. The enclosing
-                                                        // instruction loop still goes on to the next
-                                                        // instruction even though result is false. The outer
-                                                        // check stops processing only after this selected
-                                                        // item is done.
+                                                        // This exits this loop, and the flag then stops
+                                                        // the enclosing instruction loop as well.
                                                         if (!result)
+                                                        {
+                                                            callFailed = true;
                                                             break;
+                                                        }
 
                                                         lstInstrExecuted.Add(moveInstruction.DisplayName);
                                                     }
                                                 }
                                             }
+                                            if (callFailed)
+                                                break;
                                         }
                                     }
                                 }
