@@ -307,7 +307,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     // Pause needs at least one batch and a running simulation. Event subscription
                     // is checked only once the simulation is running.
-                    if (!System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
+                    if (PaintStation.Instance == null || !System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
                     {
                         SetDisableReason(e.Id, ResManager.GetString("RBN_DISABLED_REASON_NOBATCHES"));
                         e.Enabled = false;
@@ -335,7 +335,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     // Resume needs at least one batch and the simulator to be exactly in the
                     // Paused state. Running or stopped both disable it.
-                    if (!System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
+                    if (PaintStation.Instance == null || !System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
                     {
                         SetDisableReason(e.Id, ResManager.GetString("RBN_DISABLED_REASON_NOBATCHES"));
                         e.Enabled = false;
@@ -356,7 +356,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         return;
                     }
                     // Cancel needs at least one batch and a running simulation.
-                    if (!System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
+                    if (PaintStation.Instance == null || !System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
                     {
                         SetDisableReason(e.Id, ResManager.GetString("RBN_DISABLED_REASON_NOBATCHES"));
                         e.Enabled = false;
@@ -689,7 +689,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         e.Enabled = false;
                         return;
                     }
-                    if (!System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
+                    if (PaintStation.Instance == null || !System.Linq.Enumerable.Any(PaintStation.Instance.BatchInfo.Batches))
                     {
                         SetDisableReason(e.Id, ResManager.GetString("RBN_DISABLED_REASON_NOBATCHES"));
                         e.Enabled = false;
