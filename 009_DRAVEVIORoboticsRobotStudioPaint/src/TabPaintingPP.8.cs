@@ -47,11 +47,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 				if (rbnGroup.Controls.Contains(cmdBtn))
 				{
 					// The reachability button found here is replaced by the one with the standard
-					// ID. The Add is followed right away by a Remove of the same button, and the
+					// ID. The standard button is added before the add-in's one is removed, and the
 					// loop stops at the first group that holds it.
-					cmdBtn = CommandBarButton.FromID("Rbn_Reachability_ID");
-					// Readd to refresh
-					rbnGroup.Controls.Add(cmdBtn);
+					rbnGroup.Controls.Add(CommandBarButton.FromID("Rbn_Reachability_ID"));
 					rbnGroup.Controls.Remove(cmdBtn);
 					break;
 				}
