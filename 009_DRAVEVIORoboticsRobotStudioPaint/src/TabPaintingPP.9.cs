@@ -227,7 +227,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         // If this is the first workpiece adding. Set the paint workpiece as true and paint is as visible.
                         if (rsGraphicComponent is Part || rsGraphicComponent is GraphicComponentGroup)
                         {
-                            if (!rsGraphicComponent.Attributes.ContainsAttributeKey("PanelInfo"))
+                            bool hasPanelInfo = rsGraphicComponent.Attributes.ContainsAttributeKey("PanelInfo");
+                            if (!hasPanelInfo)
                             {
                                 // If paint workpiece attribute is not set, We are importing something not using P ribbon
                                 rsGraphicComponent.Attributes.Add("PanelInfo", string.Empty);
@@ -238,7 +239,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             {
                                 rsGraphicComponent.Attributes.Add("PaintWorkpiece", true);
                             }
-                            else if (!rsGraphicComponent.Attributes.ContainsAttributeKey("PanelInfo"))
+                            else if (!hasPanelInfo)
                             {
                                 // If paint workpiece attribute is not set, We are importing something not using P ribbon
                                 rsGraphicComponent.Attributes.Add("PaintWorkpiece", false);
@@ -410,18 +411,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     PanelXmlHelper.AddPanelInfoAsAttributes();
                     // If Collision Zone is associated to the delted Workpiece, show RWH to get user confirmation
                     WorkpieceSetup workpieceSetup = WorkPieceManager.Instance.GetWorkpieceSetup(rsGraphicComponent);
-                    // A missing setup also ends the handler, so later selected components are not
-                    // processed.
+                    // A missing setup skips to the next selected component.
                     if (workpieceSetup == null)
                     {
-                        return;
+                        continue;
                     }
                     List<CollisionSetup> associatedCollisionSets = GetAssociatedCollisionSets(ref workpieceSetup);
-                    // A null collision list also ends the handler, so later selected components
-                    // are not processed.
+                    // A null collision list skips to the next selected component.
                     if (associatedCollisionSets == null)
                     {
-                        return;
+                        continue;
                     }
                     foreach (CollisionSetup collisionSetup in associatedCollisionSets)
                     {
