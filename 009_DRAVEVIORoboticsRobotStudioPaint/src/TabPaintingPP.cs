@@ -181,14 +181,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             }
 
             // Each key press writes its own key name as the argument value, so a digit key sets
-            // the brush number to that single key's text; Back and Del are skipped.
+            // the brush number to that single key's text; Back, Del and non-numeric key names are skipped.
             var kc = new KeysConverter();
             try
             {
                 string sDelKey = kc.ConvertToString(e.KeyCode);
+                int keyNumber;
                 // KeysConverter names the Delete key "Del", so these two names stand for the
                 // deletion keys.
-                if (sDelKey != "Back" && sDelKey != "Del")
+                if (sDelKey != "Back" && sDelKey != "Del" && int.TryParse(sDelKey, out keyNumber))
                 {
                     arg.Value = sDelKey;
                 }
