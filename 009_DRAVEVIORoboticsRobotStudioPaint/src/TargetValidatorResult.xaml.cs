@@ -132,11 +132,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         RsRobTarget tempTarget = tagObj as RsRobTarget;
                         if (tempTarget != null)
                         {
-                            // If a robtarget has no RsTask parent, the whole method returns, so
-                            // rows not yet visited are left out of the new station selection.
+                            // If a robtarget has no RsTask parent, only that row is skipped, and
+                            // the remaining rows are still added to the new station selection.
                             RsTask parentProcessTask = ((ProjectObject)tempTarget).Parent as RsTask;
                             if (parentProcessTask == null)
-                                return;
+                                continue;
                             // The station selects the RsTarget that refers to this robtarget,
                             // using the first match only; when the task finds no match,
                             // FirstOrDefault passes null to Add.
