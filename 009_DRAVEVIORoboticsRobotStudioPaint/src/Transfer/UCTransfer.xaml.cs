@@ -101,8 +101,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Transfer
             btnViewLog.IsEnabled = File.Exists(logFilePath);
             this.Background = UIHelper.GetRSBackGroundColor();
             // Unsubscribing before subscribing avoids adding the same handlers twice on this
-            // instance. The shown Close does not unsubscribe them, so a closed panel still
-            // refreshes on controller changes.
+            // instance. Close unsubscribes them again.
             UnsubscribeEvents();
             SubscribeEvents();
         }
@@ -236,6 +235,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Transfer
 
                 foreach (var virtualController in PaintStation.Instance.Controllers)
                 {
+                    virtualController.RcConnectionStateChanged -= controller_RcConnectionStateChanged;
                     bool isAnyFileChanged = false;
 
                     //Create node with respective controller image.
@@ -536,9 +536,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Transfer
             // the old nodes become unreachable afterwards. They are matched back by controller ID
             // and FileName, so a file that no longer appears after reload simply loses its check.
             List<TransferElement> checkedNodes = GetCheckedNodes();
-            // LoadModifiedFiles subscribes RcConnectionStateChanged again for each controller with
-            // changes, without unsubscribing. Each refresh therefore adds another handler call per
-            // connection change.
+            // LoadModifiedFiles unsubscribes RcConnectionStateChanged for each controller and
+            // subscribes it again for each controller with changes.
             LoadModifiedFiles();
             foreach (WpfTreeNode controller in ((WpfTreeNode)model.Root).Children)
             {
@@ -771,8 +770,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Transfer
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Helper.ErrorLog(ex);
+                Helper.OutputLog(LogMessageSeverity.Warning, ResManager.GetString("MSG_FILES_NOT_TRANSFERRED"));
                 Helper.ExitFileServiceProcess();
             }
         }
@@ -793,9 +794,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Transfer
         /// </summary>
         private void Close()
         {
-            // Only the theme handler is detached here, so the controller events stay subscribed
-            // after closing.
+            // The theme handler and the controller events are detached here.
             UIEnvironment.VisualStyle.ThemeChanged -= this.VisualStyle_ThemeChanged;
+            UnsubscribeEvents();
+            foreach (var virtualController in PaintStation.Instance.Controllers)
+            {
+                virtualController.RcConnectionStateChanged -= controller_RcConnectionStateChanged;
+            }
             UIManager.Instance.CloseRightTWControl();
         }
         
