@@ -623,9 +623,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             bool isApplyEnabled = this.CheckForUnsavedData();
 
-            // Unsubscribes even when the user cancels, so an open pane stops reacting to
-            // controller and panel changes.
-            this.UnsubscribeEvents();
+            // Unsubscribes only when the pane will close; after Cancel it stays open and keeps
+            // reacting to controller and panel changes.
+            if (!isApplyEnabled)
+            {
+                this.UnsubscribeEvents();
+            }
 
             return isApplyEnabled;
         }
