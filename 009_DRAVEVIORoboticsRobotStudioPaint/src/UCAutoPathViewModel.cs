@@ -663,9 +663,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             switch (e.ChangeType)
             {
                 case ProjectObjectChangeType.AddedToCollection:
-                    // When items are added under a controller, any tool, work object or module not
+                    // When items are added under the selected robot's controller, any tool, work object or module not
                     // already listed is added and becomes the selection. The last one found wins.
-                    if (e.ChangedObject.Parent is RsIrc5Controller)
+                    if (e.ChangedObject.Parent is RsIrc5Controller && SelectdRobot != null && SelectdRobot.Controller.ID == (e.ChangedObject.Parent as RsIrc5Controller).UniqueId)
                     {
                         foreach (RsTask task in (e.ChangedObject.Parent as RsIrc5Controller).Tasks)
                         {
@@ -718,11 +718,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     break;
                 default:
                     // A path procedure with no parent has been removed, so its module name is
-                    // dropped from the selected robot's list.
+                    // dropped from the selected robot's list when no other procedure uses it.
                     if(e.ChangedObject is RsPathProcedure && e.ChangedObject.Parent == null)
                     {
                         RsPathProcedure pathProc = e.ChangedObject as RsPathProcedure;
-                        if (SelectdRobot.ModuleCollection.Contains(pathProc.ModuleName))
+                        if (SelectdRobot.ModuleCollection.Contains(pathProc.ModuleName) && !SelectdRobot.Controller.Tasks.Any(t => t.Task?.PathProcedures.Any(p => p.ModuleName == pathProc.ModuleName) == true))
                         {
                             SelectdRobot.ModuleCollection.Remove(pathProc.ModuleName);
                         }
