@@ -190,10 +190,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // Validate integer
             if (newInteger.Length > 0)
             {
-                // Only digits and '-' pass, so a value like "-5" or "5-" is accepted here. An
-                // empty entry skips this check and leaves the error flag false, but ValidateRow
-                // still rejects it as empty.
-                if (!Regex.IsMatch(newInteger, @"^[0-9-]+$"))
+                // Only digits with an optional leading '-' pass, so a value like "-5" is accepted
+                // here. An empty entry skips this check and leaves the error flag false, but
+                // ValidateRow still rejects it as empty.
+                if (!Regex.IsMatch(newInteger, @"^-?[0-9]+$"))
                 {
                     cell.ErrorText = ResManager.GetString("MSG_ERROR_INFO");
 
