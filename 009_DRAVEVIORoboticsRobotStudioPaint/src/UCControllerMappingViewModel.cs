@@ -339,8 +339,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             }
 
             // Yes saves and No reverts before the panel closes; Cancel returns false and leaves
-            // the panel open. Events are already unsubscribed at this point even when the close is
-            // abandoned.
+            // the panel open. Events are subscribed again when the close is abandoned.
             if (ControllerMappingInfoVMCollection.Any(x => x.SelectedControllerMappingVM.IsDirty))
             {
                 var result = UIHelper.ShowPPPMessageBox(ResManager.GetString("MSG_CONFIRMSAVINGCHANGESFOR"), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question);
@@ -354,6 +353,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
                 else if (result == System.Windows.Forms.DialogResult.Cancel)
                 {
+                    SubscribeEvents();
                     return false;
                 }
             }
