@@ -111,10 +111,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             if (selectionObj is Face face)
             {
-                // Names are shared between part, face and body selections. Deselecting any face of
-                // a part removes that part's name even if another face or body of it is still
-                // selected.
-                if (SelectionPartsList.Contains(face.Parent.Parent.Parent.Name))
+                // Names are shared between part, face and body selections. Deselecting a face of
+                // a part removes that part's name only when nothing else of it is still selected.
+                if (SelectionPartsList.Contains(face.Parent.Parent.Parent.Name) && !IsPartStillSelected(face.Parent.Parent.Parent.Name, face))
                 {
                     SelectionPartsList.Remove(face.Parent.Parent.Parent.Name);
                 }
@@ -127,6 +126,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     SelectionPartsList.Remove(body.Parent.Name);
                 }
             }
+        }
+
+        private bool IsPartStillSelected(string partName, ProjectObject removed)
+        {
+            foreach (var obj in Selection.SelectedObjects)
+            {
+                if (ReferenceEquals(obj, removed)) continue;
+                if (obj is Part p && p.Name == partName) return true;
+                if (obj is Face f && f.Parent.Parent.Parent.Name == partName) return true;
+                if (obj is Body b && b.Parent.Name == partName) return true;
+            }
+            return false;
         }
 
         /// <summary>
@@ -261,7 +272,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             }
             catch (Exception ex)
             {
-                Helper.OutputLog(LogMessageSeverity.Information, ex.Message);
+                Helper.OutputLog(LogMessageSeverity.Error, ex.Message);
+                PPUndo.UndoStepRollback();
             }
             finally
             {
