@@ -219,8 +219,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             btnApply.Text = ResManager.GetString("BTN_PREVIEW");
             _btnClear.Text = ResManager.GetString("CustomizedPoints_ClearAllPoints");
             _btnClose.Text = ResManager.GetString("BTN_CLOSE");
-            lbWorkpiece.Text = selectedWorkpiece;
-            _lblPanelName.Text = selectedNode.Text;
+            lbWorkpiece.Text = paintWorkPiece == null ? string.Empty : selectedWorkpiece;
+            _lblPanelName.Text = selectedNode?.Text;
             _lblX.Text = $"{ResManager.GetString("LBL_SHORTEDGE")}(S)";
             _lblY.Text = $"{ResManager.GetString("LBL_LONGEDGE")}(L)";
             _lblZ.Text = $"{ResManager.GetString("LBL_MIDDLEEDGE")}(M)";
@@ -251,6 +251,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // cleared it.
             if (ConfirmChanges())
             {
+                UnSubscribe();
                 return;
             }
             UnSubscribe();
