@@ -100,7 +100,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             }
 
             _lblPanelName.Text = paintPanel.Name;
-            UpdateButton(IsPartAvalable, projectObject);
+            UpdateButton(selectedFaceList.Count > 0 && IsPartAvalable, projectObject);
         }
 
         /// <summary>
