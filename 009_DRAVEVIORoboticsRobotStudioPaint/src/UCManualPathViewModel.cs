@@ -56,9 +56,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             UnSubscribeEvents();
             SubscribeEvents();
             UpdateSelectedObject();
-            // This throws when no paint template exists. The clone keeps edits to the template out
+            // This is null when no paint template exists. The clone keeps edits to the template out
             // of the shared preferences.
-            _paintTemplateInstance = PaintStation.Instance.PpPreferences.Templates.PaintTemplatesList.FirstOrDefault().DeepClone();
+            _paintTemplateInstance = PaintStation.Instance.PpPreferences.Templates.PaintTemplatesList.FirstOrDefault()?.DeepClone();
             InitializeEdit();
             _manualPathHelper = new ManualPathHelper();
             _creategrid = new UCCreateGridViewModel();
@@ -443,12 +443,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 }
                 // Only picks made in Target selection mode create targets, and only when the task
                 // has a "Paint" process definition and a procedure is selected. ClickCount is
-                // raised before the target is built.
+                // raised once the target is built.
                 if (GraphicControl.ActiveGraphicControl.Picker.SelectionMode == SelectionModes.Target
                     && _isProcessDefinitionAvailable && _pathProcedure != null)
                 {
                     bool isDifferent = false;
-                    ClickCount++;
                     var rsTask = this.rsTask;
                     double elbow = System.Math.PI;
                     double shoulder = System.Math.PI;
@@ -469,7 +468,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     matrix = pickedPositionMatrix;
                     _robTarget.SetExternalAxes(rsTask.GetExternalAxisValues(), true);
                     matrix = _manualPathHelper.GenerateFinalmatrix(e, pickedPositionMatrix,
-                    matrix, rsTask, IsStayOn, _workObjectGlobalMatrix, ClickCount, ref isDifferent, ref _robTarget);
+                    matrix, rsTask, IsStayOn, _workObjectGlobalMatrix, ClickCount + 1, ref isDifferent, ref _robTarget);
                     // When the helper reports a different result, the target falls back to the raw
                     // picked pose with RY and RZ set to pi.
                     if (isDifferent == true)
@@ -488,6 +487,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     _robTarget.Frame.Matrix = roundedTargetMatrix;
                     rsTask.EntryPoint = _pathProcedure.Name;
                     UIManager.Instance.RefreshProjectBrowser();
+                    ClickCount++;
                 }
             }
             catch (Exception ex)
@@ -575,6 +575,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             GraphicPicker.GraphicPick -= new GraphicPickEventHandler(GraphicPicker_GraphicPick);
             try
             {
+                PPUndo.UndoStepStart(ResManager.GetString("GENERATE_PATH"));
                 UpdateRsInstructionWithTransportSpeedZoneData();
                 CreateInstructionList();
                 Vector3[] pos = GetTargetVectorsForSetBrush();
@@ -610,6 +611,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 Helper.OutputLog(LogMessageSeverity.Warning, ex.Message);
                 PPUndo.UndoStepRollback();
+            }
+            finally
+            {
+                PPUndo.UndoStepEnd();
             }
         }
 
@@ -819,6 +824,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
+                PPUndo.UndoStepStart(ResManager.GetString("GENERATE_PATH"));
                 ClickCount = 0;
                 IsStarted = false;
                 ClearTargetsAndRobTargets();
@@ -912,6 +918,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// </summary>
         private void LoadPaintTemplatesToGUI()
         {
+            if (_paintTemplateInstance == null)
+                return;
             _speedData = _paintTemplateInstance.PaintSpeed;
             _zoneData = _paintTemplateInstance.PaintZone;
             _transportSpeedData = _paintTemplateInstance.PaintTransportSpeed;
@@ -1070,15 +1078,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 if (Selection.SelectedObjects.OfType<RsPathProcedure>().Any())
                 {
-                    // This assumes the first selected object is the procedure. The OfType check
-                    // only shows that some selected object is one.
-                    _pathProcedure = (RsPathProcedure)Selection.SelectedObjects.FirstOrDefault();
+                    // The first selected object that is a procedure is used.
+                    _pathProcedure = Selection.SelectedObjects.OfType<RsPathProcedure>().FirstOrDefault();
                     _selectionType = SelectionType.SelectedProcedure;
                     SelectedObject = _pathProcedure.DisplayName;
                 }
                 else if (Selection.SelectedObjects.OfType<RsActionInstruction>().Any() || Selection.SelectedObjects.OfType<RsMoveInstruction>().Any())
                 {
-                    tempInstructions[0] = (RsInstruction)Selection.SelectedObjects.FirstOrDefault();
+                    tempInstructions[0] = Selection.SelectedObjects.OfType<RsInstruction>().FirstOrDefault();
                     if (tempInstructions[0] != null)
                     {
                         SelectedObject = tempInstructions[0].DisplayName;
