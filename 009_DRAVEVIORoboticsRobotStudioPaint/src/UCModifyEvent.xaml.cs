@@ -61,6 +61,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         private Style refFrameStyle = new Style();
         private string selectedCondText;
         private KeyValuePair<string, string> selectedCondkey;
+        private IBrushDevice subscribedBrushDevice;
 
         #endregion fields
 
@@ -640,6 +641,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             };
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private void InitUI()
         {
             try
@@ -653,10 +657,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 SetSliderMinMax();
                 refFrameStyle = this.FindResource("RefFrameStyle") as Style;
                 errorRefFrameStyle = this.FindResource("ErrorRefFrameStyle") as Style;
-                // int.Parse throws when the brush number is not a plain integer; the exception is
-                // logged, and the rest of InitUI, including re-subscribing the UI handlers, is
-                // skipped.
-                var brushIndex = int.Parse(selectedSetBrush.GetBrushNumber());
+                // A brush number that is not a plain integer, such as a variable, leaves the brush
+                // number box empty.
+                var brushIndex = int.TryParse(selectedSetBrush.GetBrushNumber(), out var parsedBrushIndex) ? parsedBrushIndex : (int?)null;
                 var applicator = selectedSetBrush.GetApplicatorNumber();
                 numBrushNumber.Value = brushIndex;
                 LoadBrushData();
@@ -707,7 +710,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 if (instruction != null)
                 {
                     paintLData.Clear();
-                    BitmapSource bmpSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(Properties.RibbonImages.RsMoveInstructionL.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(Properties.RibbonImages.RsMoveInstructionL.Width, Properties.RibbonImages.RsMoveInstructionL.Height));
+                    var hBitmap = Properties.RibbonImages.RsMoveInstructionL.GetHbitmap();
+                    BitmapSource bmpSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(Properties.RibbonImages.RsMoveInstructionL.Width, Properties.RibbonImages.RsMoveInstructionL.Height));
+                    DeleteObject(hBitmap);
                     paintLData.Add(new Tuple<DRAVEVIO.Robotics.RobotStudio.Stations.RsInstruction, string, ImageSource>(instruction, " " + instruction.DisplayName, bmpSource));
                 }
 
@@ -808,7 +813,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                 grdBrushParams.Children.Clear();
 
-                var brushNumber = numBrushNumber.Value.Value;
+                var brushNumber = numBrushNumber.Value ?? 0;
                 // The table is cleared first, so with no active table or no channels the grid
                 // stays empty and no message is shown.
                 if (ActiveBrushTable != null && ActiveBrushDevice.Channels.Count > 0)
@@ -966,6 +971,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 numOffsetX.ValueChanged -= numOffsetX_ValueChanged;
                 OffsetX = 0.00;
                 UpdatePositionUIValue();
+                UpdateValues();
                 numOffsetX.ValueChanged += numOffsetX_ValueChanged;
             }
         }
@@ -1066,9 +1072,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         {
                             controller.IPS.ActiveBrushDevice.UpdateSubFolderList();
                         }
-                        // This subscription is added on every repopulation, while
-                        // UnsubscribeEvents removes it only once, so repeated calls can leave
-                        // extra handlers attached.
+                        // Any earlier subscription is removed first, so repeated calls keep a
+                        // single handler attached.
+                        BrushDevice.ActiveBrushFolderchanged -= BrushDevice_ActiveBrushFolderchanged;
                         BrushDevice.ActiveBrushFolderchanged += BrushDevice_ActiveBrushFolderchanged;
                         (cbBrushFolder.Items).AddRange(controller.IPS.ActiveBrushDevice.SubFolders.OrderBy(x => NaturalSort(x)));
                         if (!string.IsNullOrEmpty(controller.IPS.ActiveBrushDevice.ActiveBrushDirectory))
@@ -1350,9 +1356,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                     case SetBrushArgument.BrushIndex:
                         numBrushNumber.ValueChanged -= numBrushNumber_ValueChanged;
-                        // int.Parse throws if the argument holds an expression rather than a plain
-                        // integer.
-                        numBrushNumber.Value = int.Parse(selectedSetBrush.GetInstructionArgument((int)SetBrushArgument.BrushIndex).Value);
+                        // An argument that holds an expression rather than a plain integer leaves
+                        // the brush number box empty.
+                        numBrushNumber.Value = int.TryParse(selectedSetBrush.GetInstructionArgument((int)SetBrushArgument.BrushIndex).Value, out var changedBrushIndex) ? changedBrushIndex : (int?)null;
                         LoadBrushData();
                         numBrushNumber.ValueChanged += numBrushNumber_ValueChanged;
                         break;
@@ -1366,9 +1372,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                     case SetBrushArgument.ConditionalParam:
                         cbCondParameter.SelectionChanged -= cbCondParameter_SelectionChanged;
-                        // The item assigned here is the raw parameter string, while the combo box
-                        // items are KeyValuePair entries from RapidSymbols.
-                        cbCondParameter.SelectedItem = selectedSetBrush.GetConditionalParameter();
+                        // The raw parameter string is mapped to its KeyValuePair entry in
+                        // RapidSymbols, as in InitUI.
+                        var condParam = selectedSetBrush.GetConditionalParameter();
+                        if (string.IsNullOrEmpty(condParam))
+                        {
+                            condParam = DISABLED;
+                        }
+                        else if (!RapidSymbols.ContainsKey(condParam))
+                        {
+                            RapidSymbols[EXPRESSION] = condParam;
+                            condParam = EXPRESSION;
+                        }
+                        SelectedCondKey = RapidSymbols.FirstOrDefault(x => x.Key == condParam);
                         cbCondParameter.SelectionChanged += cbCondParameter_SelectionChanged;
                         SetComboBoxToolTip(cbCondParameter);
                         break;
@@ -1413,7 +1429,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
-                control.ToolTip = SelectedCondText == null ? string.Empty : SelectedCondText;
+                control.ToolTip = control == cbCondParameter ? (SelectedCondText == null ? string.Empty : SelectedCondText) : (control.SelectedItem == null ? string.Empty : control.SelectedItem.ToString());
             }
             catch (Exception ex)
             {
@@ -1550,7 +1566,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         private void SubscribeToEvents()
         {
             BrushDevice.ActiveBrushTablechanged += BrushDevice_ActiveBrushTablechanged;
-            PaintStation.Instance.ActiveController.IPS.ActiveBrushDevice.OnBrushTableChanged += ActiveBrushDevice_OnBrushTableChanged;
+            subscribedBrushDevice = PaintStation.Instance.ActiveController.IPS.ActiveBrushDevice;
+            subscribedBrushDevice.OnBrushTableChanged += ActiveBrushDevice_OnBrushTableChanged;
             RobotStudio.Stations.Station.ActiveStation.ActiveTaskChanged += ActiveStation_ActiveTaskChanged;
             RobotStudio.ProjectObject.ProjectObjectChanged += Project_ProjectObjectChanged;
         }
@@ -1795,11 +1812,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             BrushDevice.ActiveBrushTablechanged -= BrushDevice_ActiveBrushTablechanged;
             BrushDevice.ActiveBrushFolderchanged -= BrushDevice_ActiveBrushFolderchanged;
-            if (PaintStation.Instance != null && PaintStation.Instance.ActiveController != null)
+            if (subscribedBrushDevice != null)
             {
-                // The brush-device handler is removed from the current active device, which need
-                // not be the device it was attached to.
-                PaintStation.Instance.ActiveController.IPS.ActiveBrushDevice.OnBrushTableChanged -= ActiveBrushDevice_OnBrushTableChanged;
+                // The brush-device handler is removed from the device it was attached to.
+                subscribedBrushDevice.OnBrushTableChanged -= ActiveBrushDevice_OnBrushTableChanged;
+                subscribedBrushDevice = null;
             }
             if (RobotStudio.Stations.Station.ActiveStation != null)
             {
