@@ -124,10 +124,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     RsTask task = instruction.Parent.Parent as RsTask;
                     if (PaintStation.Instance.Controllers != null && PaintStation.Instance.Controllers.Count > 0)
                     {
-                        // First throws if no paint controller's first task matches this
-                        // instruction's task. The loop keeps the last match, so with several
+                        // Instructions whose task matches no paint controller's first task are
+                        // skipped. The loop keeps the last match, so with several
                         // instructions pTask belongs to the last one resolved.
-                        var pController = PaintStation.Instance.Controllers.First(c => c.Tasks.First().ID == task.UniqueId);
+                        var pController = PaintStation.Instance.Controllers.FirstOrDefault(c => c.Tasks.First().ID == task.UniqueId);
+                        if (pController == null)
+                        {
+                            continue;
+                        }
                         pTask = pController.Tasks.First();
                     }
                     if (pTask != null)
@@ -175,6 +179,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 Station.ActiveStation.ActiveTask.ActiveWorkObject = paintMoveInstructions[0].WorkObject;
                 Station.ActiveStation.ActiveTask.ActiveTool = paintMoveInstructions[0].ToolData;
                 // Events are subscribed only when at least one instruction was resolved.
+                UnsubscribeEvents();
                 SubscribeEvents();
                 // Associations and the instruction title are shown only for a single instruction.
                 // A multiple selection shows a fixed text and an empty list.
@@ -218,9 +223,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         private static System.Windows.Media.Imaging.BitmapSource GetImageSourceFromBitmap(Bitmap bitmapImage)
         {
             // The bitmap is converted to a WPF source at its own width and height.
-            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmapImage.GetHbitmap(),
-            IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(bitmapImage.Width, bitmapImage.Height));
+            IntPtr hBitmap = bitmapImage.GetHbitmap();
+            try
+            {
+                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
+                IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(bitmapImage.Width, bitmapImage.Height));
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// This routine retrieves the first associated target point from the speeddata arg.
         /// It then determines if any Peek/Pop, associated set brush instructions are associated
@@ -380,6 +396,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             if (e.ChangeType == ProjectObjectChangeType.AfterModify && e.ChangedObject is RsInstructionArgument)
             {
                 var instructionArgument = e.ChangedObject as RsInstructionArgument;
+                // Only changes to the selected instructions are shown, because each combo writes
+                // its value back to every selected instruction.
+                if (paintMoveInstructions == null || !paintMoveInstructions.Any(pi => object.ReferenceEquals(pi.MoveInstruction, instructionArgument.Parent))) return;
                 if (instructionArgument.Name.Equals("Tool", StringComparison.InvariantCulture))
                 {
                     // Setting SelectedItem raises cbTool_SelectionChanged, which writes the value
