@@ -725,13 +725,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             movenstruction.GetCirPointArgument().Value, movenstruction.GetToPointArgument().Value);
                     }
 
+                    var instructHBitmap = RibbonImages.RsMoveInstructionL.GetHbitmap();
                     var instructIcon =
-                        Imaging.CreateBitmapSourceFromHBitmap(RibbonImages.RsMoveInstructionL.GetHbitmap(),
+                        Imaging.CreateBitmapSourceFromHBitmap(instructHBitmap,
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromWidthAndHeight(
                                 RibbonImages.RsMoveInstructionL.Width,
                                 RibbonImages.RsMoveInstructionL.Height));
+                    DeleteObject(instructHBitmap);
 
                     // Instruction
                     TargetAssociations.Add(new Tuple<ProjectObject, string, ImageSource>(movenstruction,
@@ -741,11 +743,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     if (movenstruction.GetCirPointArgument() != null && movenstruction.GetToPointArgument() != null)
                     {
                         // Target Item 1
+                        var targetHBitmap = Properties.Resources.RsTarget.GetHbitmap();
                         instructIcon =
-                            Imaging.CreateBitmapSourceFromHBitmap(Properties.Resources.RsTarget.GetHbitmap(), IntPtr.Zero,
+                            Imaging.CreateBitmapSourceFromHBitmap(targetHBitmap, IntPtr.Zero,
                                 Int32Rect.Empty,
                                 BitmapSizeOptions.FromWidthAndHeight(Properties.Resources.RsTarget.Width,
                                     Properties.Resources.RsTarget.Height));
+                        DeleteObject(targetHBitmap);
                         var targetLinked = Helper.GetTargetFromArgument(movenstruction.GetToPointArgument(), movenstruction);
                         if (targetLinked != null)
                         {
@@ -1112,10 +1116,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         var instructionArgument = movenstruction.GetToolArgument();
                         if (instructionArgument != null)
                         {
-                            // The tool declaration is looked up in the module of the first
-                            // instruction's procedure, even when a later instruction supplies the
-                            // tool argument. The first declaration found wins.
-                            var currentProc = targetInstructions[0].Parent as RsPathProcedure;
+                            // The tool declaration is looked up in the module of the procedure of
+                            // the instruction that supplies the tool argument. The first
+                            // declaration found wins.
+                            var currentProc = movenstruction.Parent as RsPathProcedure;
                             if (currentProc != null)
                             {
                                 var declared = pTask.Task.FindDataDeclarationFromModuleScope(instructionArgument.Value,
@@ -2020,10 +2024,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
-                // The list items are Tuple<ProjectObject,...>, so the cast to
-                // Tuple<RsInstruction,...> gives null and associatedTool is not set from here.
+                // The list items are Tuple<ProjectObject,...>, so they are cast to that type.
                 var selectedTuple =
-                    lstBoxInstructions.SelectedItem as Tuple<RsInstruction, string, ImageSource>;
+                    lstBoxInstructions.SelectedItem as Tuple<ProjectObject, string, ImageSource>;
                 if (selectedTuple != null)
                 {
                     {
@@ -2489,6 +2492,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// A static set, shared by every instance of this pane.
         /// </summary>
         private static HashSet<ProjectObject> movedObjects = new HashSet<ProjectObject>();
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         #endregion
 
