@@ -235,8 +235,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         void WorkpieceTree_PanelNameChanged(NodePanel sender, string panelName)
         {
-            // A rename counts only for a node under the same parent as the selected node.
-            if (sender?.Parent != null && (sender.Parent).Equals(selectedNode.Parent))
+            // A rename counts only for the selected node itself.
+            if (sender?.Tag != null && sender.Tag.Equals(selectedNode.Tag))
             {
                 _lblPanelName.Text = panelName;
             }

@@ -196,12 +196,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         }
 
         /// <summary>
-        /// Renames are shown only when the renamed node belongs to the same workpiece as the edited
-        /// panel.
+        /// Renames are shown only when the renamed node is the edited panel.
         /// </summary>
         private void WorkpieceTree_PanelNameChanged(NodePanel sender, string panelName)
         {
-            if (sender != null && sender.Parent != null && sender.Parent.Tag.Equals(panelNode.Parent.Tag))
+            if (sender != null && sender.Tag != null && sender.Tag.Equals(panelNode.Tag))
             {
                 lPanelName.Text = panelName;
             }
@@ -739,9 +738,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 {
                     foreach (GraphicComponent gObject in stn.GraphicComponents.ToArray())
                     {
-                        // Only top-level station components whose names start with "Envelope_" are
+                        // Only top-level station components whose names contain "Envelope_" are
                         // removed here.
-                        if (gObject.Name.StartsWith("Envelope_"))
+                        if (gObject.Name.Contains("Envelope_"))
                         {
                             stn.GraphicComponents.Remove(gObject);
                         }
@@ -1092,6 +1091,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                                 break;
                             }
+
+                            graphicComponentGroup = null;
                         }
                     }
                 }

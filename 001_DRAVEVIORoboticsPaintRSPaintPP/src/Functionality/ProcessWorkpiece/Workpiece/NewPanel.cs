@@ -1095,11 +1095,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Workp
                 _isEnvelopeCreated = false;
                 if (stn != null)
                 {
-                    // Station-level components whose names start with Envelope_ are removed, on a
+                    // Station-level components whose names contain Envelope_ are removed, on a
                     // snapshot so the collection can change in the loop.
                     foreach (GraphicComponent part in stn.GraphicComponents.ToArray())
                     {
-                        if (part.Name.StartsWith("Envelope_"))
+                        if (part.Name.Contains("Envelope_"))
                         {
                             stn.GraphicComponents.Remove(part);
                         }
