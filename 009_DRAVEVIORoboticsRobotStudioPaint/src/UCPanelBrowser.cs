@@ -240,7 +240,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 PaintController paintController =
                     PaintStation.Instance.GetPaintController(controllerInfo.UniqueID);
                 if (paintController == null)
-                    break;
+                    continue;
                 if (PaintStation.Instance.Controllers.Contains(paintController))
                 {
                     foreach (ModuleInfo moduleInfo in controllerInfo.Modules)
@@ -324,11 +324,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         internal void PastePanel()
         {
-            // Pasting needs a selected workpiece node. First throws if the selection has none.
+            // Pasting needs a selected workpiece node. Nothing is pasted if the selection has none.
             if (UIManager.Instance.WorkrpiecePanelHandler.copiedPanelsReference != null)
             {
-                NodeWorkpiece nodeWorkpiece = this.PaintPanelObjects.OfType<NodeWorkpiece>().First();
-                if (nodeWorkpiece.Type == PanelBrowserNode.PanelNodeType.Workpiece)
+                NodeWorkpiece nodeWorkpiece = this.PaintPanelObjects.OfType<NodeWorkpiece>().FirstOrDefault();
+                if (nodeWorkpiece != null && nodeWorkpiece.Type == PanelBrowserNode.PanelNodeType.Workpiece)
                 {
                     var wobjPanel = nodeWorkpiece as NodeWorkpiece;
                     PanelHelper.CopyPanelintoWorkpiece(UIManager.Instance.WorkrpiecePanelHandler.copiedPanelsReference, wobjPanel);
