@@ -118,7 +118,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     {
                         if (contextMenuSessions.Items.ContainsKey("menuItemAnalyze"))
                         {
-                            contextMenuSessions.Items["menuItemAnalyze"].Enabled = isLoggingEnabled;
+                            contextMenuSessions.Items["menuItemAnalyze"].Enabled = contextMenuSessions.Items["menuItemAnalyze"].Enabled && isLoggingEnabled;
                         }
                     }
                 }
@@ -239,7 +239,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             if (e.KeyCode == Keys.Delete)
             {
-                DeleteSelection();
+                if (Simulator.State != SimulationState.Running)
+                {
+                    DeleteSelection();
+                }
                 return;
             }
 
