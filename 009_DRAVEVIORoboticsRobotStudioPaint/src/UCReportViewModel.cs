@@ -669,6 +669,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 tempOutputLogWithTargetInfo.ToList().ForEach(x => OutputLogWithTargetInfo.Add(x));
                 tempControllers.ToList().ForEach(x => Controllers.Add(x));
                 tempSignalInfoDict.ToList().ForEach(x => SignalInfoDict.Add(x.Key, x.Value));
+                tempOutputLogDict.ToList().ForEach(x => OutputLogDict.Add(x.Key, x.Value));
                 tempTargetInfoDict.ToList().ForEach(x => TargetInfoDict.Add(x.Key, x.Value));
                 tempBrushInfoBasedOnTarget.ToList().ForEach(x => BrushInfoBasedOnTarget.Add(x.Key, x.Value));
                 tempReportPerController.ToList().ForEach(x => ReportPerControllerDict.Add(x.Key, x.Value));
