@@ -90,6 +90,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             currentValue = Options.GetValue("RobotStudio", "DefaultPassword");
             txtPassword.Text = currentValue.ToString();
+            Modified = false;
         }
 
         /// <summary>

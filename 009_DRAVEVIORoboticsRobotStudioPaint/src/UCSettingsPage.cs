@@ -95,6 +95,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     break;
             }
             lblMoveToSpeed.Text = (string)currentValue;
+            Modified = false;
         }
 
         /// <summary>
