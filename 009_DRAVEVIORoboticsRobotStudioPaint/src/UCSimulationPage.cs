@@ -140,8 +140,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             var defMaterial = Options.GetValue("RobotStudio", "Painting.Simulation.DefaultMaterial");
             txtMaterial.Text = (string)defMaterial;
             // Convert.ToDecimal accepts a stored string or number; a string is parsed with the
-            // current culture.
-            decimal simTime = Convert.ToDecimal(Options.GetValue("RobotStudio", "Painting.Simulation.BaseSimulationTime"));
+            // invariant culture it was written with.
+            decimal simTime = Convert.ToDecimal(Options.GetValue("RobotStudio", "Painting.Simulation.BaseSimulationTime"), System.Globalization.CultureInfo.InvariantCulture);
             // Assigning a value outside the control's Minimum or Maximum throws
             // ArgumentOutOfRangeException, e.g. a negative time since numBaselineTime has Minimum
             // 0.
