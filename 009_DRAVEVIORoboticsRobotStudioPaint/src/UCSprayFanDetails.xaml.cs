@@ -267,6 +267,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 {
 
                     UIHelper.ShowPPPMessageBox(ResManager.GetString("BRUSHSPECIFICATION_EXISTS"), System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    objBrushNumbers.Dispose();
                     return;
                 }
                 else
@@ -275,7 +276,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     tempList = BrushSpecificationList;
                     while (Convert.ToInt16(inputBrushNumber) > dgbrushSpecificationList.Items.Count)
                     {
-                        tempList.Add(brushSpecificationData);
+                        tempList.Add(new BrushData
+                        {
+                            Width = brushSpecificationData.Width,
+                            Length = brushSpecificationData.Length,
+                            SprayDistance = brushSpecificationData.SprayDistance,
+                            BackColor = brushSpecificationData.BackColor
+                        });
                     }
                     BrushSpecificationList = tempList;
                     dgbrushSpecificationList.Items.Refresh();
@@ -283,6 +290,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     objBrushNumbers.Close();
                 }
             }
+            objBrushNumbers.Dispose();
         }
         /// <summary>
         /// Applies the brush specifications of this spray fan.
@@ -299,6 +307,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             // that file into the project.
             IsSaveButtonEnabled = false;
             Save();
+            if (IsSaveButtonEnabled)
+                return;
             UpdateProjectDocument();
             if (TabPaintingPP.paintdeposition != null)
                 TabPaintingPP.paintdeposition.OnBrushSpecificationChanged();
@@ -347,6 +357,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             catch (Exception ex)
             {
                 Helper.ErrorLog(ex);
+                IsSaveButtonEnabled = true;
             }
         }
 
