@@ -39,6 +39,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
             // With no conveyor in the station, the combo stays empty and Apply is disabled, so
             // nothing can be written.
+            this.cbSelectConnection.Items.Clear();
             Conveyor cov = StationHelper.GetConveyor();
             if (cov != null)
             {
