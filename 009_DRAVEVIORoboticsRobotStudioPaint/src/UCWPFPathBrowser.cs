@@ -433,7 +433,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     {
                         PaintStation.Instance.ActiveTask.Task.ActivePathProcedure = activeProcedure.Path;
                     }
-                    // Handlers are added with += each time this method runs.
+                    // The handler is removed before it is added, so it stays attached once.
+                    this.pathTreeView.WpfTree.TreeModel.ExpandedNodes.CollectionChanged -= ExpandedNodes_CollectionChanged;
                     this.pathTreeView.WpfTree.TreeModel.ExpandedNodes.CollectionChanged += ExpandedNodes_CollectionChanged;
                     this.pathTreeView.WpfTree._treeView.Refresh(true);
                     // The flag is cleared around the initial selection of the task node, the first
