@@ -211,10 +211,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		{
 			try
 			{
-				foreach (object obj in RobotStudio.Selection.SelectedObjects)
+				foreach (object obj in RobotStudio.Selection.SelectedObjects.Cast<object>().ToList())
 				{
-					// The selection is changed while it is being enumerated; an exception from
-					// that is logged and ends the pass.
+					// A copy of the selection is enumerated, so objects can be removed from the
+					// selection during the pass.
 					if (obj is Stations.RsInstruction || obj is Stations.RsJointTarget || obj is Stations.RsTarget || obj is Stations.RsPathProcedure
 						|| obj is Stations.RsTask || obj is Stations.SmartComponent || obj is Stations.Conveyor || obj.ToString().ToUpper().Equals("SC_SPRAYFANS")
 						|| obj is Stations.CollisionSet)
