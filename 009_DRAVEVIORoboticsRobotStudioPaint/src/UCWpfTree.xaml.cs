@@ -313,7 +313,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                 this.AddToChangedObject(paintController, programName, nodeMove.RefMoveInst);
                                 return;
                             }
-                            if (toPoint != null && this.UpdateTargetObjectMove(tnNode, toPoint, programName, cirPoint))
+                            if (toPoint != null && cirPoint != null && this.UpdateTargetObjectMove(tnNode, toPoint, programName, cirPoint))
                             {
                                 this.AddToChangedObject(paintController, programName, nodeMove.RefMoveInst);
                             }
@@ -398,6 +398,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 if (NodeMoveJ != null && NodeMoveJ.RefMoveInst.MotionType == MotionType.Circular)
                 {
                     string[] nodeSplitString = tnNode.Text.Split(' ');
+                    RsInstruction[] circRefInstructions = circTarget.RobTarget.GetReferencingInstructions();
 
                     // With one word, the circle point flag is also set. The flag writes the
                     // CirPoint argument from the circle target's current name below, so that
@@ -461,10 +462,26 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // match whatever names the targets now hold.
                     if (updated)
                     {
+                        foreach (RsInstruction instruction in refInstructions)
+                        {
+                            NodeMove nodeMove = NodeHelper.GetNodeFromUniqueId(instruction.UniqueId) as NodeMove;
+                            if (nodeMove != null)
+                            {
+                                nodeMove.RefMoveInst.MoveInstruction.GetToPointArgument().Value = target.RobTarget.Name;
+                            }
+                        }
                         NodeMoveJ.RefMoveInst.MoveInstruction.GetToPointArgument().Value = target.RobTarget.Name;
                     }
                     if (toCircPointTeachPos)
                     {
+                        foreach (RsInstruction instruction in circRefInstructions)
+                        {
+                            NodeMove nodeMove = NodeHelper.GetNodeFromUniqueId(instruction.UniqueId) as NodeMove;
+                            if (nodeMove != null && nodeMove.RefMoveInst.MotionType == MotionType.Circular)
+                            {
+                                nodeMove.RefMoveInst.MoveInstruction.GetCirPointArgument().Value = circTarget.RobTarget.Name;
+                            }
+                        }
                         NodeMoveJ.RefMoveInst.MoveInstruction.GetCirPointArgument().Value = circTarget.RobTarget.Name;
                     }
                     // If either part was rejected, including text with more than two words, the
@@ -706,7 +723,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 Selection.SelectedObjects.ObjectRemoved -= new SelectionEventHandler(this.Selection_ObjectRemoved);
 
-                foreach (object selectedObject in Selection.SelectedObjects)
+                foreach (object selectedObject in Selection.SelectedObjects.ToList())
                 {
                     var selObj = selectedObject as ProjectObject;
 
