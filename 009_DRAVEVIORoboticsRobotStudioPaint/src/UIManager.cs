@@ -95,7 +95,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         private void OutputTW_VisibleChanged(object? sender, EventArgs e)
         {
-            if (OutputTW is { Visible: true })
+            if (OutputTW is { Visible: false })
             {
                 UCBase? uc = OutputTW.Control as UCBase;
                 if (uc == null)
@@ -1164,6 +1164,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 GraphicControl.ActiveGraphicControl.Leave -= ActiveGraphicControl_Leave;
             }
+
+            Project.UndoContext.Redone -= UndoContext_Redone;
+            Project.UndoContext.Undone -= UndoContext_Undone;
+            UIEnvironment.VisualStyle.ThemeChanged -= new EventHandler(this.VisualStyle_ThemeChanged);
 
             //Closing all controller specific documents
             Instance.DocumentService?.CloseAllPaintDocumentWindows();
