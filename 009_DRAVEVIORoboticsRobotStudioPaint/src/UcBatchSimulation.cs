@@ -118,7 +118,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         rbStopExecutionAfter.Checked = true;
                         // The stored double is parsed back through the invariant culture so a
                         // value like 2.5 becomes decimal 2.5 regardless of the current culture.
-                        numTimeout.Value = decimal.Parse(batchItemGroup.Timeout.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        numTimeout.Value = decimal.Parse(batchItemGroup.Timeout.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.CultureInfo.InvariantCulture);
                         break;
                 }
             }
@@ -391,7 +391,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 if (UIHelper.ShowPPPMessageBox(string.Format(ResManager.GetString("MSG_TIMEOUT_ALREADY_EXISTS"),
                         batchItems[0].ID), MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK)
                 {
-                    numTimeout.Value = decimal.Parse(batchItemGroup.Timeout.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    numTimeout.Value = decimal.Parse(batchItemGroup.Timeout.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.CultureInfo.InvariantCulture);
                     closeDialog = true;
                 }
             }
@@ -455,7 +455,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     // The decimal from the spinner is round-tripped through an invariant-culture
                     // string, so a value like 12.5 is stored as 12.5 whatever the user's decimal
                     // separator.
-                    batchItemGroup.Timeout = double.Parse(numTimeout.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    batchItemGroup.Timeout = double.Parse(numTimeout.Value.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.CultureInfo.InvariantCulture);
                     data.BatchValue = batchItemGroup.Timeout.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
                 // A resource key rather than translated text is stored as the object, as with the
@@ -483,8 +483,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             var data = new BatchData();
             data = CreateBrushData(data, batchItemGroup, ref doNotClose);
             
-            // The handler is attached on every apply, so the same group can end up holding several
-            // subscriptions to this control and raising BatchModified once per subscription.
+            // The handler is detached before being attached on every apply, so the same group holds
+            // at most one subscription to this control.
+            batchItemGroup.BatchItemChanged -= BatchItemGroup_BatchItemChanged;
             batchItemGroup.BatchItemChanged += BatchItemGroup_BatchItemChanged;
 
             if (!doNotClose)
@@ -539,6 +540,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             SendClosePressed();
             Project.ActiveProjectChanged -= Project_ActiveProjectChanged;
+            foreach (var group in Batch.BatchItemGroups)
+            {
+                group.BatchItemChanged -= BatchItemGroup_BatchItemChanged;
+            }
         }
 
         private void Project_ActiveProjectChanged(object sender, EventArgs e)
