@@ -65,12 +65,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             ProjectObject.ProjectObjectChanged += ProjectObject_ProjectObjectChanged;
             Project.ActiveProjectChanged += Project_ActiveProjectChanged;
             Selection.SelectedObjects.ObjectAdded += Selection_ObjectAdded;
+            System.Windows.Forms.Application.Idle += Application_Idle;
         }
         public static void Unsubscribe()
         {
             ProjectObject.ProjectObjectChanged -= ProjectObject_ProjectObjectChanged;
             Project.ActiveProjectChanged -= Project_ActiveProjectChanged;
             Selection.SelectedObjects.ObjectAdded -= Selection_ObjectAdded;
+            System.Windows.Forms.Application.Idle -= Application_Idle;
         }
         private static void Project_ActiveProjectChanged(object sender, EventArgs e)
         {
@@ -238,10 +240,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // A failed jog discards its partial undo step, and the exception goes no further.
-                // The caller cannot see that the jog failed.
+                // A failed jog discards its partial undo step and is logged here, and the exception
+                // goes no further. The caller cannot see that the jog failed.
+                Diagnostics.ApplicationLogger.LogExceptionOnce(ex);
                 Project.UndoContext.CancelUndoStep(CancelUndoStepType.DiscardLastStep);
             }
             finally
@@ -333,9 +336,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             // When several targets share this work object and robtarget, the first
                             // one found decides the conveyor position.
                             target1 = targs[0] as RsTarget;
-                            // Move instructions jog on a pool thread, while a selected RsTarget
-                            // jogs synchronously on the calling thread.
-                            await Task.Run(() => { JogConveyor(target1); });
+                            // Move instructions jog synchronously on the calling thread, like a
+                            // selected RsTarget.
+                            JogConveyor(target1);
                         }
                     }
                 }
