@@ -18,6 +18,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
   class ViewToolAtTarget
   {
     private static Station m_Station = null;
+    private static Station m_TaskStation = null; //station whose ActiveTaskChanged is currently handled
     private static ToolInfo m_ToolAtTarget = null; //null means not hight light any tool  
     /// <summary>
     /// Maps each selected object to the temporary graphics drawn for it; an object has at most one
@@ -33,15 +34,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
       // is reset before any project switch happens.
       Project_ActiveProjectChanged(null, EventArgs.Empty);
       Project.ActiveProjectChanged += new EventHandler(Project_ActiveProjectChanged);
-      // Station.ActiveStation must not be null here, or registration throws.
-      Station.ActiveStation.ActiveTaskChanged += new ProjectObjectPropertyChangedEventHandler(ActiveStation_ActiveTaskChanged);
+      // The active task handler is attached to the current station by Project_ActiveProjectChanged.
     }
     static public void UnRegister()
     {
       Project.ActiveProjectChanged -= new EventHandler(Project_ActiveProjectChanged);
-      if (Station.ActiveStation != null)
+      if (m_TaskStation != null)
       {
-        Station.ActiveStation.ActiveTaskChanged -= new ProjectObjectPropertyChangedEventHandler(ActiveStation_ActiveTaskChanged);
+        m_TaskStation.ActiveTaskChanged -= new ProjectObjectPropertyChangedEventHandler(ActiveStation_ActiveTaskChanged);
+        m_TaskStation = null;
       }
     }
     static private void ActiveStation_ActiveTaskChanged(object sender, ProjectObjectPropertyChangedEventArgs e)
@@ -72,6 +73,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
       ClearTool();
       Selection.SelectedObjects.ObjectAdded += new SelectionEventHandler(Selection_ObjectAdded);
       Selection.SelectedObjects.ObjectRemoved += new SelectionEventHandler(Selection_ObjectRemoved);
+      if (m_TaskStation != null)
+        m_TaskStation.ActiveTaskChanged -= new ProjectObjectPropertyChangedEventHandler(ActiveStation_ActiveTaskChanged);
+      m_TaskStation = Station.ActiveStation;
+      if (m_TaskStation != null)
+        m_TaskStation.ActiveTaskChanged += new ProjectObjectPropertyChangedEventHandler(ActiveStation_ActiveTaskChanged);
     }
     static private void Selection_ObjectAdded(object sender, SelectionEventArgs e)
     {
