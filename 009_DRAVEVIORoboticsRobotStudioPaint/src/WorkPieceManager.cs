@@ -170,11 +170,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             var workpieceSetups = new Dictionary<WorkpieceSetup, GraphicComponent>();
 
-            // Only component groups are checked, so a setup that belongs to a plain Part is never
-            // returned.
+            // Component groups and plain Parts are checked, as both can be loaded as workpieces.
             foreach (GraphicComponent component in Station.ActiveStation.GraphicComponents)
             {
-                if (!(component is GraphicComponentGroup))
+                if (!(component is GraphicComponentGroup || component is Part))
                 {
                     continue;
                 }
@@ -1283,7 +1282,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                         // The original parts are removed only when the split produced at least one
                         // panel, so a failed split keeps its source.
-                        if (partsToBeDeleted.Count > 0 && PanelCollection.Count > 0)
+                        if (partsToBeDeleted.Count > 0 && PanelCollection != null && PanelCollection.Count > 0)
                         {
                             PartSeparation.RemoveOriginalPart(partsToBeDeleted);
                         }
@@ -1328,6 +1327,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
+                this.PanelCollection = null;
                 cts.Token.ThrowIfCancellationRequested();
 
                 progressIndicator.Report(ResManager.GetString("ANALYZING"));
@@ -1344,8 +1344,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     if (clippingPlanes == null || clippingPlanes.Count == 0)
                         return;
 
-                    // The panel collection is replaced only when parts and clipping planes are
-                    // both found; otherwise the result of an earlier split stays.
+                    // The panel collection is set only when parts and clipping planes are both
+                    // found; otherwise it stays empty.
                     this.PanelCollection = PartProcess.SplitWorkpiece(this.selectedParts, clippingPlanes, cts.Token);
                 }, cts.Token, TaskCreationOptions.None, uiContext);
 
