@@ -129,6 +129,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 components.Dispose();
             }
+            if (disposing && UIManager.Instance.RightTW != null)
+                UIManager.Instance.RightTW.VisibleChanged -= RightTW_VisibleChanged;
             base.Dispose(disposing);
         }
 

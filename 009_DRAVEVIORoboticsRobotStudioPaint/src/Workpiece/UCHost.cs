@@ -62,6 +62,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Workpiece
       {
         components.Dispose();
       }
+      if (disposing && UIManager.Instance.RightTW != null)
+        UIManager.Instance.RightTW.VisibleChanged -= RightTW_VisibleChanged;
       base.Dispose(disposing);
     }
     #region Component Designer generated code

@@ -17,6 +17,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Programs.Manage_Programs
             {
                 components.Dispose();
             }
+            if (disposing && UIManager.Instance.RightTW != null)
+                UIManager.Instance.RightTW.VisibleChanged -= RightTW_VisibleChanged;
             base.Dispose(disposing);
         }
 
