@@ -162,7 +162,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         private async void m_NextJ_Click(object sender, EventArgs e)
         {
-            if (_SelectedInstruction != null)
+            if (_SelectedInstruction != null && !_MovingToTarget)
             {
                 var path = _SelectedInstruction.GetInternalParentOfType<RsPathProcedure>();
                 var nxtMvInstructionIndex = _SelectedInstruction.GetNextMoveInstruction().GetPathMoveInstructionIndex();
@@ -199,7 +199,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
                 if (EndIndex >= nxtMvInstructionIndex)
                 {
+                    _MovingToTarget = true;
                     MoveToResult result = await AnimatedJumpToMoveInstructionRange(path, nxtMvInstructionIndex, EndIndex);
+                    _MovingToTarget = false;
 
                     if (result.MoveFailed)
                     {
@@ -487,8 +489,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                 }               
             }
-            catch (Exception )
+            catch (Exception ex)
             {
+                Helper.OutputLog(LogMessageSeverity.Error, ex.Message);
             }
         }
 
@@ -501,7 +504,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             // _ConfigurationDatas becomes null once the panel is deactivated. After that, this
             // check only works if the handler no longer fires.
-            if (_BlockUpdate || _ConfigurationDatas.ConfigurationDatas.Count == 0)
+            if (_BlockUpdate || _ConfigurationDatas.ConfigurationDatas.Count == 0 || m_ConfigurationList.SelectedIndex < 0)
             {
                 return;
             }
