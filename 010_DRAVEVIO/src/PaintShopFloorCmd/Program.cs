@@ -157,6 +157,20 @@ namespace PaintShopFloorCmd
                 Console.WriteLine(error.Message);
                 Console.WriteLine(error.StackTrace);
             }
+            finally
+            {
+                try
+                {
+                    if (client.State == CommunicationState.Faulted)
+                        client.Abort();
+                    else
+                        client.Close();
+                }
+                catch (Exception)
+                {
+                    client.Abort();
+                }
+            }
         }
 
         /// <summary>
@@ -185,6 +199,12 @@ namespace PaintShopFloorCmd
                 // at most about eleven failed connection attempts are made before giving up.
                 if (i > 10)
                     return false;
+
+                if (client.State == CommunicationState.Faulted)
+                {
+                    client.Abort();
+                    client = new ControlServiceClient();
+                }
 
                 try
                 {
@@ -229,6 +249,7 @@ namespace PaintShopFloorCmd
 
             }
 
+            client.Close();
             return true;
 
         }
