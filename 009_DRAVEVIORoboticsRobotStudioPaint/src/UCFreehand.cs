@@ -477,7 +477,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 			{
 				// Without a component named "PolylinePart", components tagged with that attribute
 				// are removed instead.
-				foreach (GraphicComponent part in station.GraphicComponents)
+				foreach (GraphicComponent part in station.GraphicComponents.ToArray())
 				{
 					if (part.Attributes.ContainsAttributeKey("PolylinePart"))
 					{
@@ -897,6 +897,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 					toolStripMenuItem3.Click += this._RemoveMenuItem_Click;
 					contextMenuStrip.Items.Add(toolStripMenuItem3);
 					contextMenuStrip.Dock = DockStyle.Right;
+					contextMenuStrip.Closed += (s, a) => this.BeginInvoke((Action)contextMenuStrip.Dispose);
 					contextMenuStrip.Show(r1c2);
 				}
 			}

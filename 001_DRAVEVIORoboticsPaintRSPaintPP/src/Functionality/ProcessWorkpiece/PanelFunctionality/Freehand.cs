@@ -528,6 +528,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                     _removeItem.Click += new EventHandler(_RemoveMenuItem_Click);
                     _contextMenuStrip.Items.Add(_removeItem);
                     _contextMenuStrip.Dock = DockStyle.Right;
+                    _contextMenuStrip.Closed += (s, a) => this.BeginInvoke((Action)_contextMenuStrip.Dispose);
                     _contextMenuStrip.Show(_pnt);
                 }
             }
@@ -889,7 +890,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
             }
             else
             {
-                foreach (GraphicComponent _component in station.GraphicComponents)
+                foreach (GraphicComponent _component in station.GraphicComponents.ToArray())
                 {
                     if (((DRAVEVIO.Robotics.RobotStudio.ProjectObject)_component).Attributes.ContainsAttributeKey("PolylinePart"))
                     {
