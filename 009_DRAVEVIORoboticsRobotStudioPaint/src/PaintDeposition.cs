@@ -567,7 +567,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 ClearSelection();
                 DeinitializeSelectionEvent();
                 Simulator.StateChanged -= new EventHandler(Simulator_StateChanged);
-                ((DRAVEVIO.Robotics.RobotStudio.Environment.Window)UIManager.Instance.RightTW).VisibleChanged -= 
+                stn.Saving -= new DRAVEVIO.Robotics.RobotStudio.SavingProjectEventHandler(stn_Saving);
+                if (textSink != null)
+                    textSink.ProgramChanged -= TextSink_ProgramChanged;
+                ((DRAVEVIO.Robotics.RobotStudio.Environment.Window)UIManager.Instance.rightPropertiesTW).VisibleChanged -= 
                     new EventHandler(RightPropertiesTW_VisibleChanged);
                 UIEnvironment.VisualStyle.ThemeChanged -= new EventHandler(VisualStyle_ThemeChanged);
             }
@@ -1566,6 +1569,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 paintDepositionDetails.activeProfile.SelectedPanels.AddRange(paintDepositionDetails.lstAllPanels.ToArray());
                 LoadPanels();
                 UpdateStatusOnPanelChange();
+                SetWindowDirty(true);
             }
             catch (Exception moveException)
             {
@@ -1581,6 +1585,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 paintDepositionDetails.activeProfile.SelectedPanels.Clear();
                 LoadPanels();
                 UpdateStatusOnPanelChange();
+                SetWindowDirty(true);
             }
             catch (Exception moveException)
             {

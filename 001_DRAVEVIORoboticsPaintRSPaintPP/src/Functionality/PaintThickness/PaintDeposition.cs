@@ -1681,6 +1681,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
         activeProfile.SelectedPanels.AddRange(this.lstAllPanels.ToArray());
         LoadPanels();
         UpdateStatusOnPanelChange();
+        SetWindowDirty(true);
       }
       catch (Exception ex)
       {
@@ -1700,6 +1701,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
         activeProfile.SelectedPanels.Clear();
         LoadPanels();
         UpdateStatusOnPanelChange();
+        SetWindowDirty(true);
       }
       catch (Exception ex)
       {
