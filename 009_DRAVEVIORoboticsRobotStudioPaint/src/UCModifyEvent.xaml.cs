@@ -641,9 +641,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             };
         }
 
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         private void InitUI()
         {
             try
@@ -710,9 +707,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 if (instruction != null)
                 {
                     paintLData.Clear();
-                    var hBitmap = Properties.RibbonImages.RsMoveInstructionL.GetHbitmap();
-                    BitmapSource bmpSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(Properties.RibbonImages.RsMoveInstructionL.Width, Properties.RibbonImages.RsMoveInstructionL.Height));
-                    DeleteObject(hBitmap);
+                    BitmapSource bmpSource = UCModifyInstruction.GetImageSourceFromBitmap(Properties.RibbonImages.RsMoveInstructionL);
                     paintLData.Add(new Tuple<DRAVEVIO.Robotics.RobotStudio.Stations.RsInstruction, string, ImageSource>(instruction, " " + instruction.DisplayName, bmpSource));
                 }
 

@@ -220,7 +220,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// </summary>
         /// <param name="bitmapImage"> the input bitmap image</param>
         /// <returns> the resulting input handle</returns>
-        private static System.Windows.Media.Imaging.BitmapSource GetImageSourceFromBitmap(Bitmap bitmapImage)
+        internal static System.Windows.Media.Imaging.BitmapSource GetImageSourceFromBitmap(Bitmap bitmapImage)
         {
             // The bitmap is converted to a WPF source at its own width and height.
             IntPtr hBitmap = bitmapImage.GetHbitmap();

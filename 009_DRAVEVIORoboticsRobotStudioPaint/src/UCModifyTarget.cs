@@ -725,15 +725,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             movenstruction.GetCirPointArgument().Value, movenstruction.GetToPointArgument().Value);
                     }
 
-                    var instructHBitmap = RibbonImages.RsMoveInstructionL.GetHbitmap();
-                    var instructIcon =
-                        Imaging.CreateBitmapSourceFromHBitmap(instructHBitmap,
-                            IntPtr.Zero,
-                            Int32Rect.Empty,
-                            BitmapSizeOptions.FromWidthAndHeight(
-                                RibbonImages.RsMoveInstructionL.Width,
-                                RibbonImages.RsMoveInstructionL.Height));
-                    DeleteObject(instructHBitmap);
+                    var instructIcon = UCModifyInstruction.GetImageSourceFromBitmap(RibbonImages.RsMoveInstructionL);
 
                     // Instruction
                     TargetAssociations.Add(new Tuple<ProjectObject, string, ImageSource>(movenstruction,
@@ -743,13 +735,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     if (movenstruction.GetCirPointArgument() != null && movenstruction.GetToPointArgument() != null)
                     {
                         // Target Item 1
-                        var targetHBitmap = Properties.Resources.RsTarget.GetHbitmap();
-                        instructIcon =
-                            Imaging.CreateBitmapSourceFromHBitmap(targetHBitmap, IntPtr.Zero,
-                                Int32Rect.Empty,
-                                BitmapSizeOptions.FromWidthAndHeight(Properties.Resources.RsTarget.Width,
-                                    Properties.Resources.RsTarget.Height));
-                        DeleteObject(targetHBitmap);
+                        instructIcon = UCModifyInstruction.GetImageSourceFromBitmap(Properties.Resources.RsTarget);
                         var targetLinked = Helper.GetTargetFromArgument(movenstruction.GetToPointArgument(), movenstruction);
                         if (targetLinked != null)
                         {
@@ -2492,9 +2478,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         /// A static set, shared by every instance of this pane.
         /// </summary>
         private static HashSet<ProjectObject> movedObjects = new HashSet<ProjectObject>();
-
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         #endregion
 
