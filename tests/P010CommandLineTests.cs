@@ -6,7 +6,7 @@ public class P010CommandLineTests
 {
     internal static string Run(string args)
     {
-        var exe = Path.Combine(Repo.Root, "010_DRAVEVIO/bin/Debug/PaintShopFloorCmd.exe");
+        var exe = Path.Combine(Repo.Root, "PaintShopFloorCmd/bin/Debug/PaintShopFloorCmd.exe");
         var psi = new ProcessStartInfo("mono", $"\"{exe}\" {args}") { RedirectStandardOutput = true, UseShellExecute = false };
         using (var p = Process.Start(psi))
         {
