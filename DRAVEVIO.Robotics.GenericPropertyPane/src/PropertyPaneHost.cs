@@ -26,9 +26,9 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
 
             // Any existing pane with this id is removed first, so showing again replaces it
             // instead of adding a second one.
-            if (UIEnvironment.Windows.FindWindows(window => (string)window.Id == "ID_INST_PROP_EDITOR").Any())
+            if (UIEnvironment.Windows.FindWindows(window => window.Id == "ID_INST_PROP_EDITOR").Any())
             {
-                UIEnvironment.Windows.RemoveAll(window => (string)window.Id == "ID_INST_PROP_EDITOR");
+                UIEnvironment.Windows.RemoveAll(window => window.Id == "ID_INST_PROP_EDITOR");
             }
 
             // Add the window as a tool window docked to the right.
