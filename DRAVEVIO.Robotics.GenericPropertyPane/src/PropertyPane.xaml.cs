@@ -187,7 +187,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                     {
                         foreach (RsInstructionParameter instructionParameter in instructionParameterGroup.InstructionParameters)
                         {
-                            DataType type1 = Helper.ConvertStringToEnum(instructionParameter.DataType);
+                            DataType parameterDataType = Helper.ConvertStringToEnum(instructionParameter.DataType);
                             UserControl control = null;
                             // Only parameters the first selected instruction actually carries get
                             // a control; the other selected instructions are assumed to carry the
@@ -201,7 +201,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                                     symbolDictionary.Add(symbolKey, GetSymbols(instructionParameter.DataType, firstInstruction, instructionParameter.AccessMode));
                                 // Switch arguments get an on/off toggle; every other data type
                                 // gets a combo box filled with its symbol list.
-                                switch (type1)
+                                switch (parameterDataType)
                                 {
                                     case DataType.num:
                                     case DataType.mecunit:

@@ -80,10 +80,10 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
             {
                 if (_rm != null)
                 {
-                    string sRTNValue = _rm.GetString(keyName, CultureInfo);
-                    if (sRTNValue != null)
+                    string value = _rm.GetString(keyName, CultureInfo);
+                    if (value != null)
                     {
-                        return sRTNValue;
+                        return value;
                     }
                     else
                     {
@@ -110,13 +110,13 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
         {
             try
             {
-                object obj = null;
+                object resource = null;
                 if (_rm != null)
                 {
-                    obj = _rm.GetObject(keyName, CultureInfo);
-                    if (obj is Image)
+                    resource = _rm.GetObject(keyName, CultureInfo);
+                    if (resource is Image)
                     {
-                        return (Image)obj;
+                        return (Image)resource;
                     }
                     else
                     {
@@ -159,8 +159,8 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 {
                     // A missing or non-byte resource gives null here, and the decoding then throws
                     // into the catch, which returns null.
-                    byte[] array = (_rm.GetObject(keyName, CultureInfo) as byte[]);
-                    string strRetValue = Encoding.UTF8.GetString(array);
+                    byte[] bytes = (_rm.GetObject(keyName, CultureInfo) as byte[]);
+                    string strRetValue = Encoding.UTF8.GetString(bytes);
                     return strRetValue;
                 }
             }

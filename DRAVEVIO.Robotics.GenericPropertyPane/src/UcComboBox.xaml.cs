@@ -163,17 +163,17 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 RsInstructionArgument instArgument = instruction.InstructionArguments.Where(arg => arg.Name == paramName).FirstOrDefault();
                 if (null != instArgument)
                 {
-                    string text = specifiedValue == ARGUEMENT_DISBALED ? string.Empty : specifiedValue;
+                    string argumentValue = specifiedValue == ARGUEMENT_DISBALED ? string.Empty : specifiedValue;
                     // Listeners hear only about real values, not about the argument being cleared,
                     // and they run before the new value is written.
-                    if (!string.IsNullOrEmpty(text) && !text.Equals(ARGUEMENT_DISBALED) && ArgumentValueChanged != null)
+                    if (!string.IsNullOrEmpty(argumentValue) && !argumentValue.Equals(ARGUEMENT_DISBALED) && ArgumentValueChanged != null)
                     {
                         ArgumentValueChanged(instArgument);
                     }
                     // An empty text disables the argument, so clearing the box has the same effect
                     // as picking Disabled.
-                    instruction.InstructionArguments[paramName].Enabled = !string.IsNullOrEmpty(text);
-                    instruction.InstructionArguments[paramName].Value = text;
+                    instruction.InstructionArguments[paramName].Enabled = !string.IsNullOrEmpty(argumentValue);
+                    instruction.InstructionArguments[paramName].Value = argumentValue;
                 }
             }
         }
