@@ -160,8 +160,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                     // A missing or non-byte resource gives null here, and the decoding then throws
                     // into the catch, which returns null.
                     byte[] bytes = (_rm.GetObject(keyName, CultureInfo) as byte[]);
-                    string strRetValue = Encoding.UTF8.GetString(bytes);
-                    return strRetValue;
+                    return Encoding.UTF8.GetString(bytes);
                 }
             }
             catch (Exception ex)
