@@ -213,10 +213,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.CmdService
         public static Uri ConfigURI()
         {
             string hostName = "localhost";
-            string port1 = "9001";
-            string service1 = "CmdControlService";
-            Uri rv1 = new Uri("http://" + hostName + ":" + port1 + "/" + service1);
-            return rv1;
+            string port = "9001";
+            string serviceName = "CmdControlService";
+            Uri uri = new Uri("http://" + hostName + ":" + port + "/" + serviceName);
+            return uri;
         }
 
         private static WSHttpBinding ConfigBinding()
