@@ -135,12 +135,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.CmdService
 
         public bool ReadyForCommand()
         {
-            if (UASManager.Instance != null)
-            {
-                return true;
-            }
-
-            return false;
+            return UASManager.Instance != null;
         }
     }
 
