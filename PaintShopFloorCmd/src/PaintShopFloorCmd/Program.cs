@@ -178,13 +178,7 @@ namespace PaintShopFloorCmd
         /// </summary>
         private static bool MissingUserAndPassword(string user, string password)
         {
-            if (user == null || password == null)
-            {
-                return true;
-            }
-
-            return false;
-
+            return user == null || password == null;
         }
 
         private static bool WaitForRobotStudioPowerPacToBeReady()
