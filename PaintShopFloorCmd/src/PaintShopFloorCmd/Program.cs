@@ -277,14 +277,14 @@ namespace PaintShopFloorCmd
                     UseShellExecute = true
                 };
 
-                var result = Process.Start(psi);
-                if (result == null)
+                var robotStudio = Process.Start(psi);
+                if (robotStudio == null)
                     return false;
 
                 // Waits until the started process has an idle message loop; this only means the
                 // window is up, which is why the caller still polls the control service
                 // afterwards.
-                return result.WaitForInputIdle();
+                return robotStudio.WaitForInputIdle();
             }
             catch (Exception e)
             {
