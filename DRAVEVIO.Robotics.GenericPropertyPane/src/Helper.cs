@@ -57,7 +57,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
 
         public static string[] GetBuiltInDataNamesByDataType(string dataType)
         {
-            List<string> sList = new List<string>();
+            List<string> names = new List<string>();
 
             // The type compare ignores case, so "SpeedData" and "speeddata" both give the built-in
             // list; any other type gives an empty array.
@@ -66,15 +66,15 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 string[] speedDataNames = new string[] {"v5", "v10", "v20", "v30", "v40", "v50",
                     "v60", "v80", "v100", "v150", "v200", "v300", "v400", "v500", "v600", "v800",
                     "v1000", "v1500", "v2000", "v2500", "v3000", "v4000", "v5000", "vmax", "v6000", "v7000"};
-                sList.AddRange(speedDataNames);
+                names.AddRange(speedDataNames);
             }
             else if (string.Compare("zonedata", dataType, true) == 0)
             {
                 string[] zoneDataNames = new string[] { "fine", "z1", "z5", "z10", "z15", "z20",
                     "z30", "z40", "z50", "z60", "z80", "z100", "z150", "z200" };
-                sList.AddRange(zoneDataNames);
+                names.AddRange(zoneDataNames);
             }
-            return sList.ToArray();
+            return names.ToArray();
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                 if (!tsk.Wait(3000))
                     throw new TimeoutException();
                 rsarray = tsk.Result;
-                RobSymbol[] OneMoreSymbolArray = new RobSymbol[0];
+                RobSymbol[] rapidSymbols = new RobSymbol[0];
 
                 // if data type is not a type of a data then search for that type as such
                 if (!bSearchForData)
@@ -168,13 +168,13 @@ namespace DRAVEVIO.Robotics.GenericPropertyPane
                     tsk = connection.Rapid.SearchSymbols(szp);
                     if (!tsk.Wait(3000))
                         throw new TimeoutException();
-                    OneMoreSymbolArray = tsk.Result;
+                    rapidSymbols = tsk.Result;
                 }
 
-                RobSymbol[] symbolArray = new RobSymbol[rsarray.Length + OneMoreSymbolArray.Length];
+                RobSymbol[] symbolArray = new RobSymbol[rsarray.Length + rapidSymbols.Length];
                 List<string> lstNames = new List<string>();
                 rsarray.CopyTo(symbolArray, 0);
-                OneMoreSymbolArray.CopyTo(symbolArray, rsarray.Length);
+                rapidSymbols.CopyTo(symbolArray, rsarray.Length);
 
                 //When searching RAPID/Task1/... for data types, symbols residing on RAPID/SIS_CFG_TASK... are also returned why it looks for those from RAPID/Task ...
                 int length = symbolArray.Length;
