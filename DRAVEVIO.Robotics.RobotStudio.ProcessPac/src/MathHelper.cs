@@ -2106,9 +2106,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         public static bool GetExtAxAnimationPathIncrement(RsTask task, double[] externalAxisValues, AnimationPathSegment AnimationPathSegment)
         {
             RsMechanicalUnit[] rsMechanicalUnits = MechanismHelper.GetMechanicalUnitsOfMode(task, MechanicalUnitActivationMode.On);
-            for (int num = 0; num < rsMechanicalUnits.Length; num++)
+            for (int unitIndex = 0; unitIndex < rsMechanicalUnits.Length; unitIndex++)
             {
-                RsMechanicalUnit CoordinatedMechanicalUnit = rsMechanicalUnits[num];
+                RsMechanicalUnit CoordinatedMechanicalUnit = rsMechanicalUnits[unitIndex];
                 if(CoordinatedMechanicalUnit != null)
                 {
                     Mechanism mechanism = CoordinatedMechanicalUnit.Mechanism;
