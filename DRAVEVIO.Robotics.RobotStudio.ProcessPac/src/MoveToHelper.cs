@@ -1949,7 +1949,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                 double circleSegments = 2; // minimum number of segments
                 // When the tube radius is not smaller than the circle radius, the acos argument
                 // could leave its domain, so the minimum of 2 segments is kept.
-                if ((double)TubeRadius < radius)
+                if (TubeRadius < radius)
                 {
                     // The segment count comes from a chord tolerance of 0.6 times the tube radius.
                     // acos((r - 0.6·t) / r) is the largest angle whose chord stays within that

@@ -262,11 +262,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
                                 if (c.Reversed || (wireClosed && w.Coedges.Count == 2))
                                 {
                                     LengthToPoint += (e.Length - length);
-                                    return LengthToPoint / (double)w.Length;
+                                    return LengthToPoint / w.Length;
                                 }
 
                                 LengthToPoint += length;
-                                return LengthToPoint / (double)w.Length;
+                                return LengthToPoint / w.Length;
                             }
                         }
 
@@ -282,7 +282,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             }
             // Reached when no edge matches, or after an exception. This returns the share of
             // length summed so far, and divides by zero if the wire length is 0.
-            return LengthToPoint / (double)w.Length;
+            return LengthToPoint / w.Length;
         }
 
         /// <summary>

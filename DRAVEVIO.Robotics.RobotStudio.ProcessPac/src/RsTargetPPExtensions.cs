@@ -145,7 +145,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
           XmlSerializer Serializer = new XmlSerializer(typeof(RsTargetFunction));
           StringBuilder Sb = new StringBuilder();
           // A CleanCopy of the function is serialized, not the instance passed in.
-          Serializer.Serialize(new StringWriter(Sb), (object)TargetFunction.CleanCopy());
+          Serializer.Serialize(new StringWriter(Sb), TargetFunction.CleanCopy());
 
           ToolDataXml = Sb.ToString();
         }
@@ -183,7 +183,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             if ((StringVal.Length > 0))
             {
               XmlSerializer Deserializer = new XmlSerializer(typeof(RsTargetFunction));
-              Value = (RsTargetFunction)Deserializer.Deserialize(new StringReader((string)StringVal));
+              Value = (RsTargetFunction)Deserializer.Deserialize(new StringReader(StringVal));
             }
 
             return Value;
@@ -246,7 +246,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
           StringBuilder Sb = new StringBuilder();
           // Any exception from the serializer is swallowed, and the empty string then tells the
           // caller that serialization failed.
-          Serializer.Serialize(new StringWriter(Sb), (object)ToolGeometryProperties);
+          Serializer.Serialize(new StringWriter(Sb), ToolGeometryProperties);
 
           ToolDataXml = Sb.ToString();
         }
@@ -277,7 +277,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
             if ((StringVal.Length > 0))
             {
               XmlSerializer Deserializer = new XmlSerializer(typeof(ProcessPacToolGeometryProperties));
-              Value = (ProcessPacToolGeometryProperties)Deserializer.Deserialize(new StringReader((string)StringVal));
+              Value = (ProcessPacToolGeometryProperties)Deserializer.Deserialize(new StringReader(StringVal));
             }
 
             return Value;

@@ -85,7 +85,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
           StringBuilder Sb = new StringBuilder();
           // Any exception during serialization is swallowed, and the empty string then tells the
           // caller that it failed.
-          Serializer.Serialize(new StringWriter(Sb), (object)ToolGeometryProperties);
+          Serializer.Serialize(new StringWriter(Sb), ToolGeometryProperties);
 
           ToolDataXml = Sb.ToString();
         }
