@@ -217,27 +217,24 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                                            boundingBoxSize.x.ToString() + ";" + boundingBoxSize.y.ToString() + ";" + boundingBoxSize.z.ToString();
                 myBoundingBoxGroup.Attributes.Add("BoundingBoxValues", BoundingBoxValues);
 
-                string temp = myBoundingBoxGroup.Attributes["BoundingBoxValues"].ToString();
-                string[] tempSplit = temp.Split('@');
+                string storedValues = myBoundingBoxGroup.Attributes["BoundingBoxValues"].ToString();
+                string[] valueGroups = storedValues.Split('@');
 
                 // The values are parsed back only when exactly four groups are present; otherwise
                 // the computed values are used as they are.
-                if (tempSplit.Length == 4)
+                if (valueGroups.Length == 4)
                 {
-                    string[] temppSplit0 = tempSplit[0].Split(';');
-                    boundingboxMinVertex = new Vector3(Convert.ToDouble(temppSplit0[0]), Convert.ToDouble(temppSplit0[1]), Convert.ToDouble(temppSplit0[2]));
+                    string[] minValues = valueGroups[0].Split(';');
+                    boundingboxMinVertex = new Vector3(Convert.ToDouble(minValues[0]), Convert.ToDouble(minValues[1]), Convert.ToDouble(minValues[2]));
 
-                    string[] temp1 = temp.Split('@');
-                    string[] temppSplit1 = temp1[1].Split(';');
-                    boundingboxMaxVertex = new Vector3(Convert.ToDouble(temppSplit1[0]), Convert.ToDouble(temppSplit1[1]), Convert.ToDouble(temppSplit1[2]));
+                    string[] maxValues = valueGroups[1].Split(';');
+                    boundingboxMaxVertex = new Vector3(Convert.ToDouble(maxValues[0]), Convert.ToDouble(maxValues[1]), Convert.ToDouble(maxValues[2]));
 
-                    string[] temp2 = temp.Split('@');
-                    string[] temppSplit2 = temp2[2].Split(';');
-                    boundingboxEulerAngles = new Vector3(Convert.ToDouble(temppSplit2[0]), Convert.ToDouble(temppSplit2[1]), Convert.ToDouble(temppSplit2[2]));
+                    string[] angleValues = valueGroups[2].Split(';');
+                    boundingboxEulerAngles = new Vector3(Convert.ToDouble(angleValues[0]), Convert.ToDouble(angleValues[1]), Convert.ToDouble(angleValues[2]));
 
-                    string[] temp3 = temp.Split('@');
-                    string[] temppSplit3 = temp3[3].Split(';');
-                    boundingBoxSize = new Vector3(Convert.ToDouble(temppSplit3[0]), Convert.ToDouble(temppSplit3[1]), Convert.ToDouble(temppSplit3[2]));
+                    string[] sizeValues = valueGroups[3].Split(';');
+                    boundingBoxSize = new Vector3(Convert.ToDouble(sizeValues[0]), Convert.ToDouble(sizeValues[1]), Convert.ToDouble(sizeValues[2]));
                 }
 
                 // Get cuttingplanes for each clipping planes and insert it in list
@@ -654,19 +651,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
 
             // Extract the largest side(width) and along width
             Axis width = default(Axis), height = default(Axis);
-            Axis temp2 = default(Axis);
+            Axis smallest = default(Axis);
             if (size.x >= size.y && size.x >= size.z)
             {
                 width = Axis.X;
                 if (size.y >= size.z)
                 {
                     height = Axis.Y;
-                    temp2 = Axis.Z;
+                    smallest = Axis.Z;
                 }
                 else
                 {
                     height = Axis.Z;
-                    temp2 = Axis.Y;
+                    smallest = Axis.Y;
                 }
             }
             else if (size.y >= size.x && size.y >= size.z)
@@ -675,12 +672,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 if (size.x >= size.z)
                 {
                     height = Axis.X;
-                    temp2 = Axis.Z;
+                    smallest = Axis.Z;
                 }
                 else
                 {
                     height = Axis.Z;
-                    temp2 = Axis.X;
+                    smallest = Axis.X;
                 }
             }
             else if (size.z >= size.y && size.z >= size.x)
@@ -689,30 +686,30 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 if (size.y >= size.x)
                 {
                     height = Axis.Y;
-                    temp2 = Axis.X;
+                    smallest = Axis.X;
                 }
                 else
                 {
                     height = Axis.X;
-                    temp2 = Axis.Y;
+                    smallest = Axis.Y;
                 }
             }
 
             if ((alongEdge == EnumEdgeType.Auto && height == Axis.X) ||
                 (alongEdge == EnumEdgeType.AlongWidth && width == Axis.X) ||
-                (alongEdge == EnumEdgeType.PerpendicularToWidth && temp2 == Axis.X))
+                (alongEdge == EnumEdgeType.PerpendicularToWidth && smallest == Axis.X))
             {
                 myAxis = Axis.X;
             }
             else if ((alongEdge == EnumEdgeType.Auto && height == Axis.Y) ||
                 (alongEdge == EnumEdgeType.AlongWidth && width == Axis.Y) ||
-                (alongEdge == EnumEdgeType.PerpendicularToWidth && temp2 == Axis.Y))
+                (alongEdge == EnumEdgeType.PerpendicularToWidth && smallest == Axis.Y))
             {
                 myAxis = Axis.Y;
             }
             else if ((alongEdge == EnumEdgeType.Auto && height == Axis.Z) ||
                 (alongEdge == EnumEdgeType.AlongWidth && width == Axis.Z) ||
-                (alongEdge == EnumEdgeType.PerpendicularToWidth && temp2 == Axis.Z))
+                (alongEdge == EnumEdgeType.PerpendicularToWidth && smallest == Axis.Z))
             {
                 myAxis = Axis.Z;
             }
