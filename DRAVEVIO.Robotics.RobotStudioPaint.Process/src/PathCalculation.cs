@@ -464,8 +464,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         {
                             bool isCutLine = false;
                             double cutLen = pt1.Distance(pt2);
-                            List<Wire> list1 = new List<Wire>();
-                            List<Wire> list2 = new List<Wire>();
+                            List<Wire> wiresBeforeGap = new List<Wire>();
+                            List<Wire> wiresAfterGap = new List<Wire>();
 
                             double offsetTriggerOn = setting.OffsetTriggerOn;
                             double offsetTriggerOff = setting.OffsetTriggerOff;
@@ -483,12 +483,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                                 {
                                     if (k <= j)
                                     {
-                                        list1.Add(wires[k]);
+                                        wiresBeforeGap.Add(wires[k]);
                                         pt1ToPointOn += wires[k].Length;
                                     }
                                     else
                                     {
-                                        list2.Add(wires[k]);
+                                        wiresAfterGap.Add(wires[k]);
                                         pt2ToPointOff += wires[k].Length;
                                     }
                                 }
@@ -532,22 +532,22 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             }
                             if (isCutLine)
                             {
-                                newCurves.Add(list1.ToArray()); ;
+                                newCurves.Add(wiresBeforeGap.ToArray()); ;
                                 // The rest of the curve restarts as a new wire list, and j = −1
                                 // makes the loop begin again at index 0. Every gap further on is
                                 // then tested against the shortened list.
-                                wires = list2.ToArray();
+                                wires = wiresAfterGap.ToArray();
                                 j = -1;
                             }
                             else
                             {
 
-                                List<Wire> list = new List<Wire>(wires);
+                                List<Wire> bridgedWires = new List<Wire>(wires);
                                 Body body = Body.CreateLine(pt1, pt2);
                                 // The bridging line is inserted at j+1, so the loop next compares
                                 // it with the following wire, where the gap is zero.
-                                list.Insert(j + 1, body.Shells[0].Wires[0]);
-                                wires = list.ToArray();
+                                bridgedWires.Insert(j + 1, body.Shells[0].Wires[0]);
+                                wires = bridgedWires.ToArray();
                             }
                         }
                     }
