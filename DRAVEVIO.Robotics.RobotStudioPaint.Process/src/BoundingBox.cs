@@ -210,8 +210,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             maxCorner = new Vector3();
             try
             {
-                List<Vector3> temp = TranformVerticesToLocal(vertices, new Vector3(), ori);
-                if (temp.Count > 0) CalculateGlobalBoundingBox(temp, out minCorner, out maxCorner);
+                List<Vector3> localVertices = TranformVerticesToLocal(vertices, new Vector3(), ori);
+                if (localVertices.Count > 0) CalculateGlobalBoundingBox(localVertices, out minCorner, out maxCorner);
                 
                 double boundingBoxVolume = GetBoundingBoxVolume(minCorner, maxCorner);
                 // A zero volume after padding means the points lie on a line or a single point, so
@@ -270,8 +270,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         }
                         ori.z += pitch * multiplier;
                     }
-                    temp = TranformVerticesToLocal(vertices, new Vector3(), ori);
-                    if (temp.Count > 0) CalculateGlobalBoundingBox(temp, out minCorner, out maxCorner);
+                    localVertices = TranformVerticesToLocal(vertices, new Vector3(), ori);
+                    if (localVertices.Count > 0) CalculateGlobalBoundingBox(localVertices, out minCorner, out maxCorner);
                     var aftRotateVolume = GetBoundingBoxVolume(minCorner, maxCorner);                   
                     // When the volume does not shrink and is larger than the last trial, the
                     // search reverses direction and halves the step. A smaller volume is kept as
@@ -317,8 +317,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                     {
                         next_ori.z = main_ori.z + i * System.Math.PI / 180.0 * 90;
                     }
-                    temp = TranformVerticesToLocal(vertices, new Vector3(), next_ori);
-                    if (temp.Count > 0) CalculateGlobalBoundingBox(temp, out temp_min, out temp_max);
+                    localVertices = TranformVerticesToLocal(vertices, new Vector3(), next_ori);
+                    if (localVertices.Count > 0) CalculateGlobalBoundingBox(localVertices, out temp_min, out temp_max);
                     var newBoundingBoxVolume = GetBoundingBoxVolume(temp_min, temp_max);
                     var bBoxSize = temp_max - temp_min;
                     // If no quarter turn meets this test, the orientation and corners from the
@@ -356,7 +356,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         public static List<Vector3> TranformVerticesToLocal(IList<Vector3> vertices, Vector3 trans, Vector3 ori)
         {
             if (vertices == null) return null;
-            List<Vector3> temp = new List<Vector3>();
+            List<Vector3> localVertices = new List<Vector3>();
            
             try
             {
@@ -365,7 +365,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 if (trans.AlmostEquals(new Vector3(0, 0, 0)) && ori.AlmostEquals(new Vector3(0, 0, 0)))
                 {
                     //Clone the whole list directly for the faster control
-                    temp.AddRange(vertices);
+                    localVertices.AddRange(vertices);
                 }
                 else
                 {
@@ -375,7 +375,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                     foreach (var v in vertices)
                     {
                         Matrix4 point = M.Multiply(new Matrix4(v));
-                        temp.Add(new Vector3(point.Translation.x, point.Translation.y, point.Translation.z));
+                        localVertices.Add(new Vector3(point.Translation.x, point.Translation.y, point.Translation.z));
                     }
                 }
             }
@@ -383,7 +383,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             {
                 throw;
             }
-            return temp;
+            return localVertices;
         }
         #endregion
     }

@@ -401,9 +401,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                     var remName = rsDataDeclaration.Name.Remove(0, subString.Length);
                     if (string.IsNullOrEmpty(remName) || remName.TrimEnd(trimList).Length != 0) continue;
                     // A digit suffix too long for Int32 throws OverflowException to the caller.
-                    var num = Convert.ToInt32(remName);
-                    if (num > max)
-                        max = num;
+                    var suffixNumber = Convert.ToInt32(remName);
+                    if (suffixNumber > max)
+                        max = suffixNumber;
                 }
             }
             foreach (var pathProcedure in task.PathProcedures)
@@ -412,9 +412,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 {
                     var remName = pathProcedure.Name.Remove(0, subString.Length);
                     if (string.IsNullOrEmpty(remName) || remName.TrimEnd(trimList).Length != 0) continue;
-                    var num = Convert.ToInt32(remName);
-                    if (num > max)
-                        max = num;
+                    var suffixNumber = Convert.ToInt32(remName);
+                    if (suffixNumber > max)
+                        max = suffixNumber;
                 }
             }
             name = $"{subString}{max + stepRate}";
