@@ -192,24 +192,24 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
           
             TemporaryGraphic[] tempGraphicObjs = new TemporaryGraphic[3];
 
-            Matrix4 matrix = Matrix4.Identity;
-            Matrix4 matrix1 = Matrix4.Identity;
-            matrix1.TranslateLocal(objSize, 0.0, 0.0);
+            Matrix4 originFrame = Matrix4.Identity;
+            Matrix4 axisEndFrame = Matrix4.Identity;
+            axisEndFrame.TranslateLocal(objSize, 0.0, 0.0);
             // The arrows are built around the world origin and then moved as a group by setting
             // Position, which keeps their offsets.
-            tempGraphicObjs[0] = gc.TemporaryGraphics.DrawArrow(matrix1.Translation, matrix.Translation,
+            tempGraphicObjs[0] = gc.TemporaryGraphics.DrawArrow(axisEndFrame.Translation, originFrame.Translation,
                                                     0.015, 5.0, Color.Tomato);
 
-            matrix = Matrix4.Identity;
-            matrix1 = Matrix4.Identity;
-            matrix1.TranslateLocal(0.0, objSize, 0.0);
-            tempGraphicObjs[1] = gc.TemporaryGraphics.DrawArrow(matrix1.Translation, matrix.Translation,
+            originFrame = Matrix4.Identity;
+            axisEndFrame = Matrix4.Identity;
+            axisEndFrame.TranslateLocal(0.0, objSize, 0.0);
+            tempGraphicObjs[1] = gc.TemporaryGraphics.DrawArrow(axisEndFrame.Translation, originFrame.Translation,
                                                     0.015, 5.0, Color.Green);
 
-            matrix = Matrix4.Identity;
-            matrix1 = Matrix4.Identity;
-            matrix1.TranslateLocal(0.0, 0.0, objSize);
-            tempGraphicObjs[2] = gc.TemporaryGraphics.DrawArrow(matrix1.Translation, matrix.Translation,
+            originFrame = Matrix4.Identity;
+            axisEndFrame = Matrix4.Identity;
+            axisEndFrame.TranslateLocal(0.0, 0.0, objSize);
+            tempGraphicObjs[2] = gc.TemporaryGraphics.DrawArrow(axisEndFrame.Translation, originFrame.Translation,
                                                     0.015, 5.0, Color.Blue);
 
             IndicatorObject Indicator = new IndicatorObject(gc, tempGraphicObjs);
@@ -646,7 +646,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 
                     // Caluclate relative position
                     Matrix4[] relativeMatrices = new Matrix4[_tempGraphicObjs.Length];
-                    Matrix4[] relativeCossMatrices = new Matrix4[_tempGraphicCrossHair.Length];
+                    Matrix4[] relativeCrossHairMatrices = new Matrix4[_tempGraphicCrossHair.Length];
 
                     for (int i = 0; i < _tempGraphicObjs.Length; i++)
                     {
@@ -657,7 +657,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
                     }
                     for (int i = 0; i < _tempGraphicCrossHair.Length; i++)
                     {
-                        relativeCossMatrices[i] = _objectPosition.Inverse().Multiply(_tempGraphicCrossHair[i].Matrix);
+                        relativeCrossHairMatrices[i] = _objectPosition.Inverse().Multiply(_tempGraphicCrossHair[i].Matrix);
                     }
 
                     // Set position of indicator
@@ -671,7 +671,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
 
                     for (int i = 0; i < _tempGraphicCrossHair.Length; i++)
                     {
-                        _tempGraphicCrossHair[i].Matrix = _objectPosition.Multiply(relativeCossMatrices[i]);
+                        _tempGraphicCrossHair[i].Matrix = _objectPosition.Multiply(relativeCrossHairMatrices[i]);
                     }
                 }
             }
