@@ -1261,12 +1261,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             // option throws here.
             if ((bool)Options.GetValue("RobotStudio", "Painting.Simulation.ResetConveyor"))
             {
-                var _commandPPPResetConveyor = UIHelper.GetCmdBarPPResetConveyor();
+                var resetConveyorCommand = UIHelper.GetCmdBarPPResetConveyor();
                 // The reset runs only when the command exists and is currently enabled. Otherwise
                 // the option is silently ignored.
-                if (_commandPPPResetConveyor != null && _commandPPPResetConveyor.IsEnabled)
+                if (resetConveyorCommand != null && resetConveyorCommand.IsEnabled)
                 {
-                    _commandPPPResetConveyor.Execute();
+                    resetConveyorCommand.Execute();
                 }
             }
 
