@@ -160,7 +160,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 if (task.InstructionDescriptions.Contains("paintl"))
                 {
 
-                    string processDefinitionName = "Paint";//SM_Pulling_005 and SM_Pulling_020
+                    string processDefinitionName = "Paint";
                     string processTemplatesName = "Default";
                     RsPathProcedure newPath = null;
                     // An existing path with the same name in the module is reused, and the new
@@ -184,25 +184,25 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                     }
 
                     MotionType motionType;
-                    motionType = MotionType.Linear;//SM_Pulling_020
+                    motionType = MotionType.Linear;
 
                     //Instructions   
-                    for (int i = 0; i < targets.Count; i++)//SM_Pulling_030
+                    for (int i = 0; i < targets.Count; i++)
                     {
                         RsRobTarget target = targets[i];
                         if (target != null)
                         {   //define the template name that a new ProcessTemplates is to be created for new instructions
                             // Each target is moved into the path's module so the instruction and
                             // the robtarget resolve in the same scope.
-                            target.ModuleName = newPath.ModuleName; //SM_Pulling_050
+                            target.ModuleName = newPath.ModuleName;
                             RsMoveInstruction instruction = new RsMoveInstruction(task, processDefinitionName, processTemplatesName, motionType, wobj.Name, target.Name, toolName);
                             newPath.Instructions.Add(instruction);
                             // The speed and zone arguments are found by data type, so they can be
                             // set for any instruction layout that declares them.
-                            RsInstructionArgument speedDataArg = GetSpeedDataInstArg(instruction);//SM_Pulling_090
+                            RsInstructionArgument speedDataArg = GetSpeedDataInstArg(instruction);
                             if (speedDataArg != null) speedDataArg.Value = pathParameter.PaintSpeed;
 
-                            RsInstructionArgument zonedataArg = GetZoneDataInstArg(instruction);//SM_Pulling_100
+                            RsInstructionArgument zonedataArg = GetZoneDataInstArg(instruction);
                             if (zonedataArg != null) zonedataArg.Value = pathParameter.PaintZone;
                         }
                     }
@@ -259,7 +259,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 RsRobTarget tempRobTarget = new RsRobTarget()
                 {
                     Name = name,
-                    ModuleName = programName //SM_Pulling_040
+                    ModuleName = programName
                 };
 
                 robTarget = tempRobTarget;
@@ -289,7 +289,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 };
 
                 RsTarget target = tempTarget;
-                target.RobTarget.ModuleName = programName;//SM_Pulling_060
+                target.RobTarget.ModuleName = programName;
                 // Adding the RsTarget also creates the RAPID target, so the transform is applied
                 // afterwards.
                 task.Targets.Add(target); //Automatically a new Rapid Target is created.
@@ -325,40 +325,40 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 {
                     RsPathProcedure newPath = null;
                     // This overload always writes to "Module1" of the active task.
-                    string moduleName = "Module1";//SM_Pulling_050
+                    string moduleName = "Module1";
                     RsPathProcedure oldPath = activeStation.ActiveTask.FindPathProcedureFromModuleScope(pathName, moduleName);
                     if (oldPath == null)
                     {
                         newPath = new RsPathProcedure(pathName);
                         activeStation.ActiveTask.PathProcedures.Add(newPath);
-                        newPath.Name = pathName; //SM_Pulling_070
+                        newPath.Name = pathName;
                         pathProcedure = newPath;
-                        newPath.ModuleName = moduleName;//SM_Pulling_060
+                        newPath.ModuleName = moduleName;
 
                     }
                     else
                     {
                         newPath = oldPath;
-                        newPath.Name = pathName; //SM_Pulling_070
+                        newPath.Name = pathName;
                         pathProcedure = newPath;
-                        newPath.ModuleName = moduleName;//SM_Pulling_060
+                        newPath.ModuleName = moduleName;
                     }
                     pathProcedure = newPath;
 
 
                     // The first process definition and its first template are used for every
                     // instruction in the path.
-                    string processDefinitionName = activeStation.ActiveTask.ProcessDefinitions[0].Name;//SM_Pulling_080
+                    string processDefinitionName = activeStation.ActiveTask.ProcessDefinitions[0].Name;
                     string processTemplatesName = activeStation.ActiveTask.ProcessDefinitions[0].ProcessTemplates[0].Name;
-                    MotionType motionType = MotionType.Linear;//SM_Pulling_090
+                    MotionType motionType = MotionType.Linear;
 
                     //Instructions   
-                    for (int i = 0; i < targets.GetLength(0); i++)//SM_Pulling_100
+                    for (int i = 0; i < targets.GetLength(0); i++)
                     {
                         RsRobTarget target = targets[i];
                         if (target != null)
                         {   //define the template name that a new ProcessTemplates is to be created for new instructions
-                            target.ModuleName = (pathProcedure as RsPathProcedure).ModuleName; //SM_Pulling_110
+                            target.ModuleName = (pathProcedure as RsPathProcedure).ModuleName;
 
                             RsMoveInstruction instruction = new RsMoveInstruction(activeStation.ActiveTask, processDefinitionName, processTemplatesName, motionType,
                                 workObjectName, target.Name, toolName);
@@ -367,10 +367,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             // as the instruction's grandparent.
                             pathProcedure.Instructions.Add(instruction);
 
-                            RsInstructionArgument speedDataArg = GetSpeedDataInstArg(instruction);//SM_Pulling_110
+                            RsInstructionArgument speedDataArg = GetSpeedDataInstArg(instruction);
                             if (speedDataArg != null) speedDataArg.Value = pathParameter.PaintSpeed;
 
-                            RsInstructionArgument zonedataArg = GetZoneDataInstArg(instruction);//SM_Pulling_115
+                            RsInstructionArgument zonedataArg = GetZoneDataInstArg(instruction);
                             if (zonedataArg != null) zonedataArg.Value = pathParameter.PaintZone;
 
                         }
@@ -492,7 +492,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 foreach (DictionaryEntry item in targetsOutFinalList)
                 {
                     RsTarget SetBrushPointList = item.Key as RsTarget;
-                    RsInstruction instruction = GetRsInstruction(SetBrushPointList.WorkObject, SetBrushPointList, task);//SM_Pulling_130
+                    RsInstruction instruction = GetRsInstruction(SetBrushPointList.WorkObject, SetBrushPointList, task);
 
                     if (item.Value.ToString() == "start" || item.Value.ToString() == "reducedFlow")
                     {
@@ -706,7 +706,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         RsInstruction[] allInstructionArray = trajectory.Instructions.ToArray();
                         foreach (RsInstruction instruction in allInstructionArray)
                         {
-                            if (instruction is RsMoveInstruction)//SM_Pulling_160
+                            if (instruction is RsMoveInstruction)
                             {
                                 if (instruction.InstructionArguments.Count > 0)
                                 {
@@ -845,7 +845,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         {
             try
             {
-                if (instruction != null && instruction is RsMoveInstruction)//SM_Pulling_160
+                if (instruction != null && instruction is RsMoveInstruction)
                 {
                     if (instruction.Parent != null && instruction.Parent.Parent != null
                         && instruction.Parent.Parent is RsTask)
@@ -955,7 +955,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             Vector3[] planePoints = planeCornerVerticesList[k]; //Get the vertices of the plane
                             // The name carries the list index, so it is unique only within one
                             // call.
-                            Part plane = new Part() { Name = "Plane_" + k };//SM_Pulling_240
+                            Part plane = new Part() { Name = "Plane_" + k };
                             Body surface = Body.CreateSurfacePolygon(planePoints);
                             plane.Bodies.Add(surface);
                             plane.Color = Color.DarkRed;
@@ -964,7 +964,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             // This builds the MeshModel attribute string read back by
                             // RetrieveClippingPlanes. Every coordinate is followed by '@',
                             // including the last one.
-                            string coordinates = planePoints.Aggregate("", (current, v) => current + (v.x + "@" + v.y + "@" + v.z + "@"));//SM_Pulling_250
+                            string coordinates = planePoints.Aggregate("", (current, v) => current + (v.x + "@" + v.y + "@" + v.z + "@"));
                             plane.Attributes.Add(Resource_en.MeshModel, coordinates); 
                             myClippingPlanesGroup.GraphicComponents.Add(plane);
                         }
@@ -986,7 +986,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// </summary>
         /// <param name="group">Provides the group which has the objects</param>
         /// <param name="prefix">Provides the prefix that the name should start with</param>
-        internal static string CreateUniqueName(GraphicComponentGroup group, string prefix)//SM_Pulling_245
+        internal static string CreateUniqueName(GraphicComponentGroup group, string prefix)
         {
             string name = "";
             try
@@ -1007,7 +1007,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         if (foundComp == null)
                         {
                             name = tempName;
-                            isFound = true;//SM_Pulling_290
+                            isFound = true;
                             return name;
                         }
                     }
@@ -1027,7 +1027,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// <param name="groupName">Provides the group name to store the curves</param>
         /// <param name="token">Provides the context for cancelling the operation</param>
         [CLSCompliant(false)]
-        public static void DisplayClippingCurve(IList<Wire[]> curves, string groupName, [Optional]CancellationToken token)//SM_Pulling_280
+        public static void DisplayClippingCurve(IList<Wire[]> curves, string groupName, [Optional]CancellationToken token)
         {
             try
             {                
@@ -1147,7 +1147,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                 // name.
                 if (!activeStation.GraphicComponents.Contains(name))
                 {
-                    myGCGroup = new GraphicComponentGroup { Name = name };//SM_Pulling_290
+                    myGCGroup = new GraphicComponentGroup { Name = name };
                     activeStation.GraphicComponents.Add(myGCGroup);
                 }
                 else
@@ -1191,7 +1191,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// </summary>
         /// <returns>List of parts if it exists</returns>
         [CLSCompliant(false)]
-        public static IList<ProjectObject> RetrievePartListFromSelection()//SM_Pulling_310
+        public static IList<ProjectObject> RetrievePartListFromSelection()
         {
             Collection<ProjectObject> objList = null;
             try
@@ -1325,7 +1325,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             {
                 // Every entry must be a Part with a parent, and all parents must share one unique
                 // id. An empty list returns true.
-                if (obj is Part && obj.Parent != null)//SM_Pulling_350
+                if (obj is Part && obj.Parent != null)
                 {
                     if (tempId == null)
                         tempId = obj.Parent.UniqueId;
@@ -1344,7 +1344,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// </summary>
         /// <param name="partList">Collection of objects.</param>
         /// <returns>True if validation is successfull and False otherwise.</returns>
-        internal static bool ValidatePartsCollection(IList<GraphicComponent> partList)//SM_Pulling_100
+        internal static bool ValidatePartsCollection(IList<GraphicComponent> partList)
         {
             foreach (GraphicComponent part in partList)
             {
@@ -1441,7 +1441,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                     // plus one empty entry after the final '@'. Splitting therefore yields exactly
                     // 13 parts, for example "0@0@0@1@0@0@1@1@0@0@1@0@" gives 12 values and a
                     // trailing "". Planes with any other vertex count are skipped here.
-                    if (coordinates.GetLength(0) == 13)//SM_Pulling_330
+                    if (coordinates.GetLength(0) == 13)
                     {
                         Vector3[] polygon = new Vector3[4];
                         polygon[0].x = double.Parse(coordinates[0]);
@@ -1529,7 +1529,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         /// <summary>
         /// Check memory : At least 500 MB free
         /// </summary>
-        internal static bool CheckMemory()//SM_Pulling_350
+        internal static bool CheckMemory()
         {
             try
             {
@@ -1581,13 +1581,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             }
         }
 
-        internal static Body CreateTriangleSurface(Vector3[] triangle)//SM_Pulling_360
+        internal static Body CreateTriangleSurface(Vector3[] triangle)
         {
             Body surface=null;
             //Verify non-degenerated triangles
             double aY_bY_aX_bX_aZ_bZ_Square = (triangle[0].x - triangle[1].x) * (triangle[0].x - triangle[1].x) +
                 (triangle[0].y - triangle[1].y) * (triangle[0].y - triangle[1].y) +
-                (triangle[0].z - triangle[1].z) * (triangle[0].z - triangle[1].z);//SM_Pulling_370
+                (triangle[0].z - triangle[1].z) * (triangle[0].z - triangle[1].z);
             double cY_bY_cX_bX_cZ_bZ_Square = (triangle[2].x - triangle[1].x) * (triangle[2].x - triangle[1].x) +
                 (triangle[2].y - triangle[1].y) * (triangle[2].y - triangle[1].y) +
                 (triangle[2].z - triangle[1].z) * (triangle[2].z - triangle[1].z);
