@@ -218,39 +218,39 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 string index3Str = index3.ToString(CultureInfo.InvariantCulture);
 
                 //edge, "index1:index2",vertext index of index1 less than index2
-                string key = index1 < index2 ? index1Str + ":" + index2Str : index2Str + ":" + index1Str;
-                if (_edge2Triangles.ContainsKey(key))
-                    _edge2Triangles[key].Add(_triangles[i]);
+                string key12 = index1 < index2 ? index1Str + ":" + index2Str : index2Str + ":" + index1Str;
+                if (_edge2Triangles.ContainsKey(key12))
+                    _edge2Triangles[key12].Add(_triangles[i]);
 
                 else
                 {
-                    List<Triangle> l = new List<Triangle>();
-                    l.Add(_triangles[i]);
-                    _edge2Triangles.Add(key, l);
+                    List<Triangle> edgeTriangles = new List<Triangle>();
+                    edgeTriangles.Add(_triangles[i]);
+                    _edge2Triangles.Add(key12, edgeTriangles);
                 }
 
                 //edge,"index2:index3",vectext index of index2 less than index3
-                string key1 = index2 < index3 ? index2Str + ":" + index3Str : index3Str + ":" + index2Str;
-                if (_edge2Triangles.ContainsKey(key1))
-                    _edge2Triangles[key1].Add(_triangles[i]);
+                string key23 = index2 < index3 ? index2Str + ":" + index3Str : index3Str + ":" + index2Str;
+                if (_edge2Triangles.ContainsKey(key23))
+                    _edge2Triangles[key23].Add(_triangles[i]);
 
                 else
                 {
-                    List<Triangle> l = new List<Triangle>();
-                    l.Add(_triangles[i]);
-                    _edge2Triangles.Add(key1, l);
+                    List<Triangle> edgeTriangles = new List<Triangle>();
+                    edgeTriangles.Add(_triangles[i]);
+                    _edge2Triangles.Add(key23, edgeTriangles);
                 }
 
                 //edge, "index3:index1",vectext index of index3 less than index1
-                string key2 = index3 < index1 ? index3Str + ":" + index1Str : index1Str + ":" + index3Str;
-                if (_edge2Triangles.ContainsKey(key2))
-                    _edge2Triangles[key2].Add(_triangles[i]);
+                string key31 = index3 < index1 ? index3Str + ":" + index1Str : index1Str + ":" + index3Str;
+                if (_edge2Triangles.ContainsKey(key31))
+                    _edge2Triangles[key31].Add(_triangles[i]);
 
                 else
                 {
-                    List<Triangle> l = new List<Triangle>();
-                    l.Add(_triangles[i]);
-                    _edge2Triangles.Add(key2, l);
+                    List<Triangle> edgeTriangles = new List<Triangle>();
+                    edgeTriangles.Add(_triangles[i]);
+                    _edge2Triangles.Add(key31, edgeTriangles);
                 }
 
                 i++;
