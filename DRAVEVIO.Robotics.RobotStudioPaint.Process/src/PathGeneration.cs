@@ -608,12 +608,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
         private static bool CheckIfConveyorPresent(ProjectObject task)
         {
             var conveyorPresent = false;
-            var robotContollers = Station.ActiveStation.GraphicComponents.Where(mu => mu.GetType().Name.Equals("Conveyor"));
-            var firstOrDefault = robotContollers as IList<GraphicComponent> ?? robotContollers.ToList();
-            if (firstOrDefault.Any())
+            var conveyors = Station.ActiveStation.GraphicComponents.Where(mu => mu.GetType().Name.Equals("Conveyor"));
+            var conveyorList = conveyors as IList<GraphicComponent> ?? conveyors.ToList();
+            if (conveyorList.Any())
             {
-                var firstRob = firstOrDefault.FirstOrDefault();
-                if (firstRob is Conveyor)
+                var firstConveyor = conveyorList.FirstOrDefault();
+                if (firstConveyor is Conveyor)
                     conveyorPresent = true;
             }
             return conveyorPresent;

@@ -157,8 +157,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process.Mesh
                 // Returns null, not an empty list, when there is nothing to rebuild or the memory
                 // check fails; callers must handle null.
                 if (_meshModelList == null || _meshModelList.Count == 0) return null;
-                bool mc = CommonFunctions.CheckMemory();
-                if (!mc) return null;
+                bool hasEnoughMemory = CommonFunctions.CheckMemory();
+                if (!hasEnoughMemory) return null;
                 //change part position coordinate
                 Matrix4 matrix = new Matrix4();
                 matrix = _meshModelList[0].Coordinate;
