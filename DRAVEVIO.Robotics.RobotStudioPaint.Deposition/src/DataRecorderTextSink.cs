@@ -314,9 +314,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                                     var lsJointVals = currTrackOffset.GetJointValues();
                                     var lsJointVal = new double[1];
                                     lsJointVal[0] = jointsValue[6];
-                                    var fkResult2 = new ForwardKinematicsResult();
-                                    var trackOffsetMatrix = currTrackOffset.CalculateForwardKinematics(lsJointVal, out fkResult2);
-                                    if (fkResult2 == ForwardKinematicsResult.NoError)
+                                    var trackFkResult = new ForwardKinematicsResult();
+                                    var trackOffsetMatrix = currTrackOffset.CalculateForwardKinematics(lsJointVal, out trackFkResult);
+                                    if (trackFkResult == ForwardKinematicsResult.NoError)
                                     {
                                         // Moves the arm's forward kinematics into the track frame:
                                         // track kinematics at slot 6, then the offset frame, then
@@ -332,22 +332,22 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                                 {
                                     workObjMatrix4 = ((GraphicComponent)currMechanism).Transform.GlobalMatrix.Multiply(workObjMatrix4);
                                 }
-                                var record1 = new Target();
-                                record1.BrushValue = cBrushValue[controllerIndex];
-                                record1.System = controllerFind.SystemId;
-                                record1.ProgramName = cProgramName[controllerIndex];
-                                record1.C1Speed = cC1Speed[controllerIndex];
-                                record1.C1Connected = cC1Connected[controllerIndex];
-                                record1.C1WaitWObj = cC1WaitWObj[controllerIndex];
-                                record1.Time = float.Parse(strTime);
-                                record1.Index = controllerIndex;
-                                record1.DirPointIntoSurface = true;
+                                var newTarget = new Target();
+                                newTarget.BrushValue = cBrushValue[controllerIndex];
+                                newTarget.System = controllerFind.SystemId;
+                                newTarget.ProgramName = cProgramName[controllerIndex];
+                                newTarget.C1Speed = cC1Speed[controllerIndex];
+                                newTarget.C1Connected = cC1Connected[controllerIndex];
+                                newTarget.C1WaitWObj = cC1WaitWObj[controllerIndex];
+                                newTarget.Time = float.Parse(strTime);
+                                newTarget.Index = controllerIndex;
+                                newTarget.DirPointIntoSurface = true;
 
                                 // No brush signal seen yet for this controller means the brush is
                                 // off.
                                 if (cBrushValue[controllerIndex] == "")
                                 {
-                                    record1.BrushOff = true;
+                                    newTarget.BrushOff = true;
                                 }
                                 else
                                 {
@@ -355,13 +355,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                                     // Only brush numbers 2 to 99 inclusive count as on. For
                                     // example, 1 and 100 are both off.
                                     if (nIntOfBrushValue >= 2 && nIntOfBrushValue <= 99)
-                                        record1.BrushOff = false;
+                                        newTarget.BrushOff = false;
                                     else
-                                        record1.BrushOff = true;
+                                        newTarget.BrushOff = true;
                                 }
                                 if (cActiveToolData[controllerIndex] != null)
                                 {
-                                    record1.ToolName = cActiveToolData[controllerIndex].Name;
+                                    newTarget.ToolName = cActiveToolData[controllerIndex].Name;
                                 }
 
                                 var toolObj = cActiveToolData[controllerIndex];
@@ -382,11 +382,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 
                                     if (toolAngle > 90)
                                     {
-                                        record1.DirPointIntoSurface = false;
+                                        newTarget.DirPointIntoSurface = false;
                                     }
                                 }
-                                record1.Tcp = tempWorkobjMatrix4;
-                                record.TargetList.Add(record1);
+                                newTarget.Tcp = tempWorkobjMatrix4;
+                                record.TargetList.Add(newTarget);
                                 // Resets the count for the next joint set. It is only reached when
                                 // a target was actually emitted.
                                 jointIndex = 0;
@@ -432,18 +432,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                         string[] args = strSignalValue.ToString().Split('|');
                         if (args.Length > 1)
                         {
-                            var str1 = args[0].Split('/');
-                            cProgramName[controllerIndex] = str1[1];
+                            var programParts = args[0].Split('/');
+                            cProgramName[controllerIndex] = programParts[1];
                         }
                         // The tool name is taken as the text before the first backslash in the
                         // fourth comma-separated field.
                         var tokens = strSignalValue.Split(',');
                         if (tokens.Length >= 4)
                         {
-                            var i1 = tokens[3].IndexOf("\\");
-                            if (i1 >= 0)
+                            var backslashIndex = tokens[3].IndexOf("\\");
+                            if (backslashIndex >= 0)
                             {
-                                string toolName = tokens[3].Substring(0, i1);
+                                string toolName = tokens[3].Substring(0, backslashIndex);
                                 GetToolData(toolName, controllerIndex, cActiveToolData);
                             }
                         }
