@@ -179,11 +179,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
         /// </summary>
         static public void AddAttributeMatrix4(XmlDocument dom, XmlElement matNode, Matrix4 mat)
         {
-            XmlElement element1 = AddElement(dom, matNode, "Translation");
-            AddAttributeVector3(dom, element1, mat.Translation);
+            XmlElement translationElement = AddElement(dom, matNode, "Translation");
+            AddAttributeVector3(dom, translationElement, mat.Translation);
 
-            XmlElement element2 = AddElement(dom, matNode, "EulerZYX");
-            AddAttributeVector3(dom, element2, mat.EulerZYX);
+            XmlElement eulerElement = AddElement(dom, matNode, "EulerZYX");
+            AddAttributeVector3(dom, eulerElement, mat.EulerZYX);
         }
 
         static public Matrix4 ReadAttributeMatrix4(XmlElement matNode)
