@@ -60,10 +60,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 			_colors[19] = Color.SeaGreen;
 
             // world surface...
-            float nnn = System.Math.Max(System.Math.Max(Grids.LL, Grids.MM), Grids.NN);
+            float maxCellCount = System.Math.Max(System.Math.Max(Grids.LL, Grids.MM), Grids.NN);
             // The eye distance is the largest grid dimension in world units. For example, 40 cells
             // of 0.01 gives 0.4.
-            float maxSize = _api.Da.UnitLength * nnn;
+            float maxSize = _api.Da.UnitLength * maxCellCount;
             // The eye is placed above the cube centre, looking down with Y as up.
             _eyePosition = new Vector3(_cubeCenter.X, _cubeCenter.Y, _cubeCenter.Z + maxSize); // location of eye
             _upDirection = new Vector3(0.0f, 1.0f, 0.0f); // direction we think is "up" in world space(generally y axis)
@@ -320,9 +320,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
 		internal void KeyFunction(Object sender, KeyboardKeyEventArgs e)
 		{
 		    // world surface...
-            float nnn = System.Math.Max(System.Math.Max(Grids.LL, Grids.MM), Grids.NN);
-            float nmm = System.Math.Min(System.Math.Min(Grids.LL, Grids.MM),Grids.NN);
-            float maxSize = _api.Da.UnitLength * nnn;
+            float maxCellCount = System.Math.Max(System.Math.Max(Grids.LL, Grids.MM), Grids.NN);
+            float maxSize = _api.Da.UnitLength * maxCellCount;
 
             //resetting Parameters
             if ((sender == null) && (e == null))
@@ -527,9 +526,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
         internal void ApplyOptions(PaintViewParameters parameters)
         {
              // world surface...
-            float nnn = System.Math.Max(System.Math.Max(Grids.LL, Grids.MM), Grids.NN);
-            float nmm = System.Math.Min(System.Math.Min(Grids.LL, Grids.MM),Grids.NN);
-            float maxSize = _api.Da.UnitLength * nnn;
+            float maxCellCount = System.Math.Max(System.Math.Max(Grids.LL, Grids.MM), Grids.NN);
+            float maxSize = _api.Da.UnitLength * maxCellCount;
 
             if (Grids.BoundingBoxSize.Y > maxSize)
             {
