@@ -97,12 +97,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         var path = pointList[i];
                         for (var j = 0; j < path.Count; j++)
                         {
-                            var path1 = path[j];
+                            var segment = path[j];
                             var targets = new List<RsRobTarget>();
-                            for (var k = 0; k < path1.Count; k++)
+                            for (var k = 0; k < segment.Count; k++)
                             {
-                                var frame = path1[k].Frame;
-                                var paintPoint = path1[k];
+                                var frame = segment[k].Frame;
+                                var paintPoint = segment[k];
                                 var targetName = string.Empty;
                                 if (PathProcess.TargetsScope == TargetScope.Local)
                                 {
@@ -220,8 +220,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                             if (!procedureSet)
                                 CommonFunctions.DefineActiveWorkObject(workObject.Name, associatedProgramName, task);
                             
-                            var path1 = path[j];
-                            var targets = AddTargets(associatedProgramName, workObject, activeStation, path1, task);
+                            var segment = path[j];
+                            var targets = AddTargets(associatedProgramName, workObject, activeStation, segment, task);
                             var routine = CommonFunctions.CreatePath(pathName, targets, tool, workObject,
                                                                      associatedProgramName,
                                                                      startBrushNumber,
@@ -308,8 +308,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                                     pathName = task.GetValidRapidName(pathName, "_",1);
                                 }
                             }
-                            var path1 = path[j];
-                            var targets = AddTargets(associatedProgramName, task.ActiveWorkObject, activeStation, path1, task);
+                            var segment = path[j];
+                            var targets = AddTargets(associatedProgramName, task.ActiveWorkObject, activeStation, segment, task);
                             var routine = CommonFunctions.CreatePath(pathName, targets, pathParameters.PaintTool.ToString(),
                                                                       task.ActiveWorkObject,
                                                                       associatedProgramName,
@@ -629,20 +629,20 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
             try
             {
                 PaintPathPoints informationList = new PaintPathPoints();
-                Collection<Collection<TargetPoint>> col = new Collection<Collection<TargetPoint>>();
-                Collection<TargetPoint> col1 = new Collection<TargetPoint>();
-                col.Add(col1);
-                informationList.Add(col);
+                Collection<Collection<TargetPoint>> mergedPath = new Collection<Collection<TargetPoint>>();
+                Collection<TargetPoint> mergedPoints = new Collection<TargetPoint>();
+                mergedPath.Add(mergedPoints);
+                informationList.Add(mergedPath);
                 
                 for (int i = 0; i < pointList.Count; i++)
                 {
                     var path = pointList[i];
                     for (int j = 0; j < path.Count; j++)
                     {
-                        var path1 =path[j];
-                        for (int k = 0; k < path1.Count; k++)
+                        var segment =path[j];
+                        for (int k = 0; k < segment.Count; k++)
                         {
-                            col1.Add(path1[k]);
+                            mergedPoints.Add(segment[k]);
                         }
                     }
                 }
@@ -667,15 +667,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Process
                         for (int j = 0; j < info.Count - 1; j++)
                         {
                             var targets = info[j];
-                            var targets1 = info[j+1];
-                            if (targets[targets.Count - 1].Attribute == PointType.HoleStarts && targets1[0].Attribute == PointType.HoleEnds) 
+                            var nextTargets = info[j+1];
+                            if (targets[targets.Count - 1].Attribute == PointType.HoleStarts && nextTargets[0].Attribute == PointType.HoleEnds) 
                             {
-                                foreach (var pnt in targets1)
+                                foreach (var pnt in nextTargets)
                                 {
                                     targets.Add(pnt);
 
                                 }
-                                info.Remove(targets1);
+                                info.Remove(nextTargets);
                                 // Steps back so the grown segment is compared with the next one;
                                 // three segments joined by two holes end up as one.
                                 j--;
