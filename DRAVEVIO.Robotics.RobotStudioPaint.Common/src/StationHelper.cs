@@ -1107,7 +1107,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             {
                 // Only German gets its own manual folder; every other language falls back to
                 // English.
-                var defLanguage = Options.Language.ToLower().ToLower();
+                var defLanguage = Options.Language.ToLower();
                 if (defLanguage == "de-de")
                 {
                     return Path.Combine(PPHelpFolder, "de");
