@@ -813,14 +813,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// <returns></returns>
         private bool ContainsTemplate(PaintTemplate newTemplate)
         {
-            bool flag = false;
+            bool found = false;
             // The loop keeps going after a match, so the whole list is always scanned.
             foreach (PaintTemplate templateTmp in _templateList)
             {
                 if (templateTmp.PaintTemplateName == newTemplate.PaintTemplateName)
-                    flag = true;
+                    found = true;
             }
-            return flag;
+            return found;
         }
 
         /// <summary>

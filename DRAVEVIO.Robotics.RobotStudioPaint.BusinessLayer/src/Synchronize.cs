@@ -142,7 +142,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 		/// <returns></returns>
 		public bool CheckForMultipleTargets(Station stn)
 		{
-			bool flag = false;
+			bool targetChanged = false;
 			try
 			{
 				foreach (RsTarget target in stn.ActiveTask.Targets)
@@ -158,7 +158,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 							// this way.
 							target.RobTarget.Local = false;
 							target.RobTarget.IsInline = true;
-							flag = true;
+							targetChanged = true;
 						}
 					}
 				}
@@ -167,7 +167,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 			{
 				Helper.ErrorLog(e);
 			}
-			return flag;
+			return targetChanged;
 		}
 
 		/// <summary>
@@ -269,13 +269,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 				// workpiece name, so a value with fewer than three fields throws here and the
 				// catch below ends the method with nothing written.
 				string[] pathInfo = metaString.Split('@');
-				RsGenericDataDeclaration obj = new RsGenericDataDeclaration(path.ModuleName + "_WorkPiece", "string");
+				RsGenericDataDeclaration workPiece = new RsGenericDataDeclaration(path.ModuleName + "_WorkPiece", "string");
 				if (stn.ActiveTask.IsValidRapidNameInTaskScope(pathInfo[2].ToString()))
 				{
-					obj.InitialExpression = "\"" + pathInfo[2].ToString() + "\"";
-					obj.ModuleName = path.ModuleName;
-					obj.StorageType = RapidStorageType.Persistent;
-					obj.Synchronize = true;
+					workPiece.InitialExpression = "\"" + pathInfo[2].ToString() + "\"";
+					workPiece.ModuleName = path.ModuleName;
+					workPiece.StorageType = RapidStorageType.Persistent;
+					workPiece.Synchronize = true;
 					// If the workpiece declaration already exists, all three metadata strings for
 					// this module are removed so they can be created again. They are removed while
 					// the collection from FindDataDeclarationsByType is being enumerated.
@@ -300,10 +300,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
 					// The new declaration is added and pushed only when no declaration with this
 					// name is left in the module.
-					if (stn.ActiveTask.FindDataDeclarationFromModuleScope(obj.Name, path.ModuleName) == null)
+					if (stn.ActiveTask.FindDataDeclarationFromModuleScope(workPiece.Name, path.ModuleName) == null)
 					{
-						stn.ActiveTask.DataDeclarations.Add(obj);
-						stn.ActiveTask.SyncDataAsync(obj.ModuleName + "/" + obj.Name, SyncDirection.StationToController, new System.Collections.Generic.List<SyncLogMessage>());
+						stn.ActiveTask.DataDeclarations.Add(workPiece);
+						stn.ActiveTask.SyncDataAsync(workPiece.ModuleName + "/" + workPiece.Name, SyncDirection.StationToController, new System.Collections.Generic.List<SyncLogMessage>());
 					}
 
 					foreach (GraphicComponent gc in stn.GraphicComponents)
@@ -337,19 +337,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 					}
 				}
 
-				RsGenericDataDeclaration obj1 = new RsGenericDataDeclaration(path.ModuleName + "_BrushSpecification", "string");
+				RsGenericDataDeclaration brushSpecification = new RsGenericDataDeclaration(path.ModuleName + "_BrushSpecification", "string");
 				// The brush specification is written even when the workpiece name is not a valid
 				// RAPID name.
 				if (stn.ActiveTask.IsValidRapidNameInTaskScope(pathInfo[1].ToString()))
 				{
-					obj1.InitialExpression = "\"" + pathInfo[1].ToString() + "\"";
-					obj1.ModuleName = path.ModuleName;
-					obj1.StorageType = RapidStorageType.Persistent;
-					obj1.Synchronize = true;
-					if (stn.ActiveTask.FindDataDeclarationFromModuleScope(obj1.Name, obj1.ModuleName) == null)
+					brushSpecification.InitialExpression = "\"" + pathInfo[1].ToString() + "\"";
+					brushSpecification.ModuleName = path.ModuleName;
+					brushSpecification.StorageType = RapidStorageType.Persistent;
+					brushSpecification.Synchronize = true;
+					if (stn.ActiveTask.FindDataDeclarationFromModuleScope(brushSpecification.Name, brushSpecification.ModuleName) == null)
 					{
-						stn.ActiveTask.DataDeclarations.Add(obj1);
-						stn.ActiveTask.SyncDataAsync(obj1.ModuleName + "/" + obj1.Name, SyncDirection.StationToController, new System.Collections.Generic.List<SyncLogMessage>());
+						stn.ActiveTask.DataDeclarations.Add(brushSpecification);
+						stn.ActiveTask.SyncDataAsync(brushSpecification.ModuleName + "/" + brushSpecification.Name, SyncDirection.StationToController, new System.Collections.Generic.List<SyncLogMessage>());
 					}
 				}
 			}
