@@ -87,13 +87,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         {
             if (_name.ToLower().StartsWith("table"))
             {
-                int num;
+                int tableNumber;
                 // "table12" gives 12. A name that does not parse, or "table0", keeps the number at
                 // -1.
-                int.TryParse(_name.Substring(5), out num);
-                if (num != 0)
+                int.TryParse(_name.Substring(5), out tableNumber);
+                if (tableNumber != 0)
                 {
-                    _number = num;
+                    _number = tableNumber;
                 }
             }
         }

@@ -279,9 +279,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                             {
                                 // A numeric suffix longer than int range makes Convert.ToInt32
                                 // throw. The catch then returns an empty name.
-                                int num = Convert.ToInt32(currname);
-                                if (num > counter)
-                                    counter = num;
+                                int suffix = Convert.ToInt32(currname);
+                                if (suffix > counter)
+                                    counter = suffix;
                             }
                         }
                     }
@@ -297,9 +297,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         {
                             if (currname.TrimEnd(ch).Length == 0)
                             {
-                                int num = Convert.ToInt32(currname);
-                                if (num > counter)
-                                    counter = num;
+                                int suffix = Convert.ToInt32(currname);
+                                if (suffix > counter)
+                                    counter = suffix;
                             }
                         }
                     }

@@ -25,26 +25,26 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder.Reports
                 ct.ThrowIfCancellationRequested();
                 // Items are sorted by millisecond time so events are added in chronological order
                 // for each signal.
-                var num = System.Linq.Enumerable.ToList<LogItemBit>(System.Linq.Enumerable.OrderBy<LogItemBit, int>(dbContent.GetBitLogItemsBySignal(colSignal.SignalId), o => o.InternalTime)).AsReadOnly();
-                if (num.Count != 0)
+                var bitLogItems = System.Linq.Enumerable.ToList<LogItemBit>(System.Linq.Enumerable.OrderBy<LogItemBit, int>(dbContent.GetBitLogItemsBySignal(colSignal.SignalId), o => o.InternalTime)).AsReadOnly();
+                if (bitLogItems.Count != 0)
                 {
                     // Expects ids of the form a\#b\...; the second part without its '#' is matched
                     // against a collision set's unique id. Fewer than two parts throws
                     // IndexOutOfRangeException.
                     string[] strArray = colSignal.Id.Split('\\');
                     string controllerId = strArray[1].TrimStart('#');
-                    var collesionset = System.Linq.Enumerable.FirstOrDefault<ST.CollisionSet>(ST.Station.ActiveStation.CollisionSets, x => x.UniqueId.Equals(controllerId));
-                    if (collesionset != null)
+                    var collisionSet = System.Linq.Enumerable.FirstOrDefault<ST.CollisionSet>(ST.Station.ActiveStation.CollisionSets, x => x.UniqueId.Equals(controllerId));
+                    if (collisionSet != null)
                     {
                         // Scans both groups; if the robot appears in both, each hit is added
                         // twice.
-                        foreach (var grouop in collesionset.FirstGroup)
+                        foreach (var group in collisionSet.FirstGroup)
                         {
-                            EventInfoList.AddRange(GetCollisionEvents(colSignal, collesionset.Name, controller, num, grouop, SessionStartTime));
+                            EventInfoList.AddRange(GetCollisionEvents(colSignal, collisionSet.Name, controller, bitLogItems, group, SessionStartTime));
                         }
-                        foreach (var grouop in collesionset.SecondGroup)
+                        foreach (var group in collisionSet.SecondGroup)
                         {
-                            EventInfoList.AddRange(GetCollisionEvents(colSignal, collesionset.Name, controller, num, grouop, SessionStartTime));
+                            EventInfoList.AddRange(GetCollisionEvents(colSignal, collisionSet.Name, controller, bitLogItems, group, SessionStartTime));
                         }
                     }
                 }
@@ -68,32 +68,32 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder.Reports
             }
         }
 
-        private List<EventLogInfo> GetCollisionEvents(Signal colSignal, string collisionSetName, PaintController controller, ReadOnlyCollection<LogItemBit> num, object groupObject, DateTime SessionStartTime)
+        private List<EventLogInfo> GetCollisionEvents(Signal colSignal, string collisionSetName, PaintController controller, ReadOnlyCollection<LogItemBit> bitLogItems, object groupObject, DateTime SessionStartTime)
         {
             var eventLogValues = new List<EventLogInfo>();
-            var mec1 = groupObject as ST.Mechanism;
+            var mechanism = groupObject as ST.Mechanism;
             // Only collisions involving this controller's robot mechanism count; non-mechanism
             // group entries never match.
-            if (mec1 != null && mec1.UniqueId == HelperFunction.GetMechanicalunit(controller, ST.MechanicalUnitType.Robot)?.Mechanism?.UniqueId)
+            if (mechanism != null && mechanism.UniqueId == HelperFunction.GetMechanicalunit(controller, ST.MechanicalUnitType.Robot)?.Mechanism?.UniqueId)
             {
                 if (colSignal.Tag.Equals("Collision"))
                 {
-                    foreach (LogItemBit bit1 in num)
+                    foreach (LogItemBit bit in bitLogItems)
                     {
                         // Only rising-true samples are reported; false samples mark the end of
                         // contact and are skipped.
-                        if (bit1.Value)
-                            eventLogValues.Add(new EventLogInfo(bit1.Time, SessionStartTime.AddSeconds(bit1.Time).ToString(CultureInfo.InvariantCulture),
-                                   EventType.Collision, bit1.Value, collisionSetName, RS.LogMessageSeverity.Warning));
+                        if (bit.Value)
+                            eventLogValues.Add(new EventLogInfo(bit.Time, SessionStartTime.AddSeconds(bit.Time).ToString(CultureInfo.InvariantCulture),
+                                   EventType.Collision, bit.Value, collisionSetName, RS.LogMessageSeverity.Warning));
                     }
                 }
                 if (colSignal.Tag.Equals("NearMiss"))
                 {
-                    foreach (LogItemBit bit1 in num)
+                    foreach (LogItemBit bit in bitLogItems)
                     {
-                        if (bit1.Value)
-                            eventLogValues.Add(new EventLogInfo(bit1.Time, SessionStartTime.AddSeconds(bit1.Time).ToString(CultureInfo.InvariantCulture),
-                            EventType.NearMissCollision, bit1.Value, collisionSetName, RS.LogMessageSeverity.Warning));
+                        if (bit.Value)
+                            eventLogValues.Add(new EventLogInfo(bit.Time, SessionStartTime.AddSeconds(bit.Time).ToString(CultureInfo.InvariantCulture),
+                            EventType.NearMissCollision, bit.Value, collisionSetName, RS.LogMessageSeverity.Warning));
                     }
                 }
             }
