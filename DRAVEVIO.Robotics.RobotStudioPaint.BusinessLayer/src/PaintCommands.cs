@@ -240,8 +240,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
         public bool ResumeMaterialChange()
         {
-            PCPCommand command2 = new PCPCommand(PaintCommandIds.ResumeMaterialChange, true, null);
-            return ExecutePCPCommand(command2);
+            PCPCommand command = new PCPCommand(PaintCommandIds.ResumeMaterialChange, true, null);
+            return ExecutePCPCommand(command);
         }
         /// <summary>
         /// The double is written with the current culture's ToString when the command line is
