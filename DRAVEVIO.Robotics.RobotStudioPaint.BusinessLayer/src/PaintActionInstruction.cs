@@ -421,8 +421,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                RsMoveInstruction moveLat = (RsMoveInstruction)rsPaintTargetInstructionLateral;
 
 
-               RsTarget targetMovePrev = Helper.GetTargetFromInstruction((RsInstruction)movePrev);
-               RsTarget targetMoveLat = Helper.GetTargetFromInstruction((RsInstruction)moveLat);
+               RsTarget targetMovePrev = Helper.GetTargetFromInstruction(movePrev);
+               RsTarget targetMoveLat = Helper.GetTargetFromInstruction(moveLat);
 
                if (targetMovePrev != null && targetMoveLat != null)
                {
@@ -495,8 +495,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
       /// </summary>
       public Vector3[] GetTargetVectors(RsMoveInstruction movePrev, RsMoveInstruction moveLat)
       {
-         RsTarget targetMovePrev = Helper.GetTargetFromInstruction((RsInstruction)movePrev);
-         RsTarget targetMoveLat = Helper.GetTargetFromInstruction((RsInstruction)moveLat);
+         RsTarget targetMovePrev = Helper.GetTargetFromInstruction(movePrev);
+         RsTarget targetMoveLat = Helper.GetTargetFromInstruction(moveLat);
 
          Vector3 vecPrevMove = new Vector3();
          Vector3 vecLatMove = new Vector3();
@@ -719,8 +719,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
             //Get the point with the Transform property
             if (Helper.IsPrevMoveInstructionPaintL(instruction) && Helper.IsNextMoveInstructionPaintL(instruction) && rsPaintTargetInstructionPrev != null && rsPaintTargetInstructionLateral != null)
             {
-               RsTarget targetMovePrev = Helper.GetTargetFromInstruction((RsInstruction)((RsMoveInstruction)rsPaintTargetInstructionPrev));
-               RsTarget targetMoveLat = Helper.GetTargetFromInstruction((RsInstruction)((RsMoveInstruction)rsPaintTargetInstructionLateral));
+               RsTarget targetMovePrev = Helper.GetTargetFromInstruction((RsMoveInstruction)rsPaintTargetInstructionPrev);
+               RsTarget targetMoveLat = Helper.GetTargetFromInstruction((RsMoveInstruction)rsPaintTargetInstructionLateral);
                if (targetMovePrev != null && targetMoveLat != null)
                {
                   prevPoint = targetMovePrev.Transform.GlobalMatrix.Translation;
@@ -981,8 +981,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                rsPrevPaintLInst = Helper.GetPrevPaintLInstruction(rsLateralPaintLInst);
                if (rsPrevPaintLInst != null)
                {
-                  rsPrevTarget = Helper.GetTargetFromInstruction((RsInstruction)((RsMoveInstruction)rsPrevPaintLInst));
-                  rsLateralTarget = Helper.GetTargetFromInstruction((RsInstruction)((RsMoveInstruction)rsLateralPaintLInst));
+                  rsPrevTarget = Helper.GetTargetFromInstruction((RsMoveInstruction)rsPrevPaintLInst);
+                  rsLateralTarget = Helper.GetTargetFromInstruction((RsMoveInstruction)rsLateralPaintLInst);
 
                   if (rsPrevTarget == null || rsLateralTarget == null)
                   {

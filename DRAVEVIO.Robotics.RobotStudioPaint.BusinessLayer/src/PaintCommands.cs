@@ -139,7 +139,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     // The first reply parameter holds the volume; a reply with no parameters
                     // throws and ends in the catch.
                     volume = Convert.ToDouble(
-                                        result.PcpResponse.ReturnParameters[0],(IFormatProvider) _formatProvider);
+                                        result.PcpResponse.ReturnParameters[0],_formatProvider);
                     return true;
                 }
                 else
@@ -170,11 +170,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     // Exactly five factors are read; any extra reply parameters are ignored.
                     factors = new double[]
                     { 
-                        Convert.ToDouble(result.PcpResponse.ReturnParameters[0],(IFormatProvider) _formatProvider),
-                        Convert.ToDouble(result.PcpResponse.ReturnParameters[1],(IFormatProvider) _formatProvider),
-                        Convert.ToDouble(result.PcpResponse.ReturnParameters[2],(IFormatProvider) _formatProvider),
-                        Convert.ToDouble(result.PcpResponse.ReturnParameters[3],(IFormatProvider) _formatProvider),
-                        Convert.ToDouble(result.PcpResponse.ReturnParameters[4],(IFormatProvider) _formatProvider) 
+                        Convert.ToDouble(result.PcpResponse.ReturnParameters[0],_formatProvider),
+                        Convert.ToDouble(result.PcpResponse.ReturnParameters[1],_formatProvider),
+                        Convert.ToDouble(result.PcpResponse.ReturnParameters[2],_formatProvider),
+                        Convert.ToDouble(result.PcpResponse.ReturnParameters[3],_formatProvider),
+                        Convert.ToDouble(result.PcpResponse.ReturnParameters[4],_formatProvider) 
                     };
                     return true;
                 }

@@ -604,7 +604,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.PaintObjects
                                 {
                                     PaintMoveInstruction paintInstruction = (PaintMoveInstruction)currentInformation;
                                     tableIndex = tableIndex + 1;
-                                    paintStrokeContents.Add(tableCount, (PaintMoveInstruction)paintInstruction);
+                                    paintStrokeContents.Add(tableCount, paintInstruction);
                                     if (paintStroke != null && (paintInstruction.MoveInstruction != null))
                                     {
                                         SetPaintStrokeState(paintStroke, paintInstruction.MoveInstruction);
