@@ -48,7 +48,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 
         private void GetProgramNumber(Dictionary<int, string> existingProgramNames)
         {
-            //Program name has to start from m4 HQ00060727 
+            //Program name has to start from m4
             bool isNewProgram = false;
             // With programs present, the result starts at Count + 1 but is overwritten inside the
             // loop.
