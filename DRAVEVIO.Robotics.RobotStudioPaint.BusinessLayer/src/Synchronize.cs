@@ -147,11 +147,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 			{
 				foreach (RsTarget target in stn.ActiveTask.Targets)
 				{
-					ArrayList arrayList = new ArrayList();
-					arrayList = Helper.GetRsInstruction(target);
-					if (arrayList != null)
+					ArrayList instructions = new ArrayList();
+					instructions = Helper.GetRsInstruction(target);
+					if (instructions != null)
 					{
-						if (arrayList.Count > 1)
+						if (instructions.Count > 1)
 						{
 							// A target used by more than one instruction is made non-local and
 							// inline. The method returns true if at least one target was changed

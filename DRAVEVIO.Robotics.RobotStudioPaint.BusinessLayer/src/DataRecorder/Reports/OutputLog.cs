@@ -31,8 +31,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.DataRecorder.Reports
                     // Expects ids of the form a\#b\...; the second part without its '#' is matched
                     // against a collision set's unique id. Fewer than two parts throws
                     // IndexOutOfRangeException.
-                    string[] strArray = colSignal.Id.Split('\\');
-                    string controllerId = strArray[1].TrimStart('#');
+                    string[] idParts = colSignal.Id.Split('\\');
+                    string controllerId = idParts[1].TrimStart('#');
                     var collisionSet = System.Linq.Enumerable.FirstOrDefault<ST.CollisionSet>(ST.Station.ActiveStation.CollisionSets, x => x.UniqueId.Equals(controllerId));
                     if (collisionSet != null)
                     {
