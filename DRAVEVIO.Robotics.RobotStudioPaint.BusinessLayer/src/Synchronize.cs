@@ -674,17 +674,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 								// renamed only after the qualifying name it carries.
 								if (name.Contains("_"))
 								{
-									string temp = name;
-									string[] sArr = temp.Split('_');
+									string[] sArr = name.Split('_');
 									if (sArr.Length == 2)
 									{
-										if (task.IsValidRapidNameInTaskScope(pathProcedure.ModuleName + "_" + sArr[0] + "_" + sArr[1]) && target.RobTarget.Name == temp)
+										if (task.IsValidRapidNameInTaskScope(pathProcedure.ModuleName + "_" + sArr[0] + "_" + sArr[1]) && target.RobTarget.Name == name)
 										{
 											target.RobTarget.Name = pathProcedure.ModuleName + "_" + sArr[0] + "_" + sArr[1];
 											target.Name = target.RobTarget.Name;
-											if (!hashTable.ContainsKey(temp))
+											if (!hashTable.ContainsKey(name))
 											{
-												hashTable.Add(temp, target.RobTarget.Name);
+												hashTable.Add(name, target.RobTarget.Name);
 											}
 										}
 										else
@@ -693,9 +692,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 											// the target keeps its name, but the instruction
 											// argument is still mapped to the prefixed name.
 											string tarName = pathProcedure.ModuleName + "_" + sArr[0] + "_" + sArr[1];
-											if (!hashTable.ContainsKey(temp))
+											if (!hashTable.ContainsKey(name))
 											{
-												hashTable.Add(temp, tarName);
+												hashTable.Add(name, tarName);
 											}
 										}
 									}
