@@ -198,10 +198,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         // converted from SI into the active display unit of the signal's quantity.
                         if (valueObject is float)
                         {
-                            var tmp = Convert.ToDouble(valueObject);
+                            var value = Convert.ToDouble(valueObject);
                             if (!useSI)
-                                tmp = global::DRAVEVIO.Robotics.RobotStudio.Quantity.GetBuiltinQuantity(signals[i].Quantity).ActiveMeasuringUnit.ConvertFromSI(tmp);
-                            rowValues.Add(tmp);
+                                value = global::DRAVEVIO.Robotics.RobotStudio.Quantity.GetBuiltinQuantity(signals[i].Quantity).ActiveMeasuringUnit.ConvertFromSI(value);
+                            rowValues.Add(value);
                         }
                         else if (valueObject is bool)
                             rowValues.Add((bool)valueObject ? 1 : 0);

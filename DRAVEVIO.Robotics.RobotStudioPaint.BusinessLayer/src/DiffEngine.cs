@@ -20,22 +20,22 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
     /// </summary>
     internal class DiffStateList
     {
-        private readonly DiffState[] array;
+        private readonly DiffState[] states;
         public DiffStateList(int destCount)
         {
-            array = new DiffState[destCount];
+            states = new DiffState[destCount];
 
         }
         public DiffState GetByIndex(int index)
         {
-            DiffState tmp = array[index];
+            DiffState state = states[index];
 
-            if (tmp == null)
+            if (state == null)
             {
-                tmp = new DiffState();
-                array[index] = tmp;
+                state = new DiffState();
+                states[index] = state;
             }
-            return tmp;
+            return state;
         }
     }
     /// <summary>

@@ -930,18 +930,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                     && cnvRecord.TargetName == target.Name);
                 if (posRecord != null)
                 {
-                    var tmp = Helper.ResetConveyorObject(station);
+                    var conveyorObject = Helper.ResetConveyorObject(station);
 
                     // Attached work objects are detached from the end by index, because
                     // DetachWorkObject changes the collection.
-                    for (var count = tmp.AttachedWorkObjects.Count - 1; count >= 0; count--)
+                    for (var count = conveyorObject.AttachedWorkObjects.Count - 1; count >= 0; count--)
                     {
-                        var workObject = tmp.AttachedWorkObjects[count];
+                        var workObject = conveyorObject.AttachedWorkObjects[count];
 
-                        tmp.DetachWorkObject(workObject);
+                        conveyorObject.DetachWorkObject(workObject);
                     }
 
-                    tmp.AttachWorkObject(target.WorkObject);
+                    conveyorObject.AttachWorkObject(target.WorkObject);
 
                     // When the conveyor already stands at the recorded distance, the jog is
                     // skipped and jointValues stays null. The target work object is still
@@ -951,7 +951,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
                         break;
                     }
 
-                    station.Layout.JogObjectTo(tmp, posRecord.CnvAbsValue);
+                    station.Layout.JogObjectTo(conveyorObject, posRecord.CnvAbsValue);
                     jointValues = posRecord.JointValues;
                     break;
                 }
