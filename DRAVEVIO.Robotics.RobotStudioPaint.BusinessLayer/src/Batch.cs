@@ -76,18 +76,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public string GetUniqueGroupName()
         {
             string nameBase = "BatchGroup";
-            var value = 0;
+            var highest = 0;
             foreach (BatchItemGroup batchItem in BatchItemGroups)
             {
                 var parts = batchItem.Name.Split('_');
-                var val = 0;
+                var suffix = 0;
                 if (parts.Length >= 2)
-                    val = System.Convert.ToInt32(parts[parts.Length - 1]);
-                if (val > value)
-                    value = val;
+                    suffix = System.Convert.ToInt32(parts[parts.Length - 1]);
+                if (suffix > highest)
+                    highest = suffix;
             }
 
-            return $"{nameBase}{"_"}{(value + 1)}";
+            return $"{nameBase}{"_"}{(highest + 1)}";
         }
 
         public BatchItemGroup GetBatchItemGroup(string id)

@@ -82,25 +82,25 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public string GetUniqueBatchName()
         {
             string nameBase = "Batch";
-            var value = 0;
+            var highest = 0;
             foreach (Batch batch in Batches)
             {
                 var parts = batch.Name.Split('_');
-                var val = 0;
+                var suffix = 0;
                 try
                 {
                     if (parts.Length >= 2)
-                        val = Convert.ToInt32(parts[parts.Length - 1]);
+                        suffix = Convert.ToInt32(parts[parts.Length - 1]);
                 }
                 catch (Exception)
                 {
                     // ignored
                 }
-                if (val > value)
-                    value = val;
+                if (suffix > highest)
+                    highest = suffix;
             }
 
-            return $"{nameBase}{"_"}{(value + 1)}";
+            return $"{nameBase}{"_"}{(highest + 1)}";
         }
 
         /// <summary>

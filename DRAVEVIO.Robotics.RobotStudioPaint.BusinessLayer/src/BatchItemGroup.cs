@@ -91,18 +91,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         public string GetUniqueBatchItemName()
         {
             string nameBase = "BatchItem";
-            var value = 0;
+            var highest = 0;
             foreach (BatchItem batchItem in BatchItems)
             {
                 var parts = batchItem.Name.Split('_');
-                var val = 0;
+                var suffix = 0;
                 if (parts.Length >= 2)
-                    val = System.Convert.ToInt32(parts[parts.Length - 1]);
-                if (val > value)
-                    value = val;
+                    suffix = System.Convert.ToInt32(parts[parts.Length - 1]);
+                if (suffix > highest)
+                    highest = suffix;
             }
 
-            return $"{nameBase}{"_"}{(value + 1)}";
+            return $"{nameBase}{"_"}{(highest + 1)}";
         }
 
         /// <summary>
