@@ -868,7 +868,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
         }
 
         /// <summary>
-        /// Designer stub that adds no child components, which is why components stays null.
+        /// Empty designer method: it adds no child components, which is why components stays null.
         /// </summary>
         private void InitializeComponent()
         {

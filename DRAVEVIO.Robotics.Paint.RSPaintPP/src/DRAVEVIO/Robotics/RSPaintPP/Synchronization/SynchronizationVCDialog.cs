@@ -34,7 +34,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
             }
         }
 
-        /// <summary>Whether the dialog offers the tasks of all controllers (the stand-in lists the active task).</summary>
+        /// <summary>Whether the caller asks for the tasks of all controllers; the dialog is not changed by it and lists the active task's procedures and data.</summary>
         public bool MultipleControllers { get; set; }
 
         private void Sync()
