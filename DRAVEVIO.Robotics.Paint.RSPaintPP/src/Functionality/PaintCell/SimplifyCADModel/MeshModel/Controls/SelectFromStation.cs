@@ -315,7 +315,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
                 }
                 else if (RobotStudio.Selection.SelectedObjects.SingleSelectedObject is RobotStudio.Stations.GraphicComponentGroup)
                 {
-                    //Issue 157370  Select from Station allows workpiece of same name
+                    // Select from Station allows workpiece of same name
                     //if selected component is already a workpiece, offer to create a copy
                     RobotStudio.Stations.GraphicComponentGroup group = RobotStudio.Selection.SelectedObjects.SingleSelectedObject as RobotStudio.Stations.GraphicComponentGroup;
                     // Membership here is tested against the workpiece component collection, not
