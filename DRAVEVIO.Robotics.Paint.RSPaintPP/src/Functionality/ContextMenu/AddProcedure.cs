@@ -124,21 +124,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 					PaintAddin.UndoStepStart(AddProcedure.undoAddProcedureStepName, false);
 					Helper.SyncValidActiveTask(this.task);
 					this._procedureGuid = Guid.NewGuid();
-					string text = this.task.Task.Parent.ToString();
+					string controllerName = this.task.Task.Parent.ToString();
 					// For an empty name, only an error is logged, and the finally block still ends
 					// the undo step.
 					if (this.textProcedureName.Text == "")
 					{
-						PaintAddin.OutputLog(LogMessageSeverity.Error, text, "Procedure name cannot be empty");
+						PaintAddin.OutputLog(LogMessageSeverity.Error, controllerName, "Procedure name cannot be empty");
 					}
 					else
 					{
 						// The name must be a valid RAPID name within the task's scope. On failure,
 						// the text is reselected so the user can retype it.
-						bool flag = this.task.Task.IsValidRapidNameInTaskScope(this.textProcedureName.Text);
-						if (!flag)
+						if (!this.task.Task.IsValidRapidNameInTaskScope(this.textProcedureName.Text))
 						{
-							PaintAddin.OutputLog(LogMessageSeverity.Error, text, this.ProcedureName + " " + "is not a valid Procedure");
+							PaintAddin.OutputLog(LogMessageSeverity.Error, controllerName, this.ProcedureName + " " + "is not a valid Procedure");
 							this.textProcedureName.Focus();
 							this.textProcedureName.SelectAll();
 						}
@@ -148,16 +147,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 							// The key is the module node text and the task parent name joined by
 							// ';', for example "Mod1;R1". The first two ';'-separated parts of the
 							// value become PathInfo "Mod1@a@b".
-							object obj = PaintAddin.htProgramAssociations[this._tNode.Text + ";" + this.task.Task.Parent.ToString()];
-							string text2 = (string)obj;
-							bool flag2 = text2 != null;
-							if (flag2)
+							string association = (string)PaintAddin.htProgramAssociations[this._tNode.Text + ";" + this.task.Task.Parent.ToString()];
+							if (association != null)
 							{
-								string[] array = text2.Split(new char[]
+								string[] associationParts = association.Split(new char[]
 								{
 									';'
 								});
-								rsPathProcedure.Attributes.Add("PathInfo", this.TNode.Text + "@" + array[0].ToString() + "@" + array[1].ToString());
+								rsPathProcedure.Attributes.Add("PathInfo", this.TNode.Text + "@" + associationParts[0] + "@" + associationParts[1]);
 							}
 							else
 							{
@@ -166,18 +163,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 								// no PathInfo attribute is added.
 								foreach (DictionaryEntry dictionaryEntry in PaintAddin.htProgramAssociations)
 								{
-									string[] array2 = dictionaryEntry.Key.ToString().Split(new char[]
+									string[] keyParts = dictionaryEntry.Key.ToString().Split(new char[]
 									{
 										';'
 									});
-									bool flag3 = array2[1].ToString() == this.task.Task.Parent.ToString();
-									if (flag3)
+									if (keyParts[1] == this.task.Task.Parent.ToString())
 									{
-										string[] array3 = dictionaryEntry.Value.ToString().Split(new char[]
+										string[] valueParts = dictionaryEntry.Value.ToString().Split(new char[]
 										{
 											';'
 										});
-										rsPathProcedure.Attributes.Add("PathInfo", this.TNode.Text + "@" + array3[0].ToString() + "@" + array3[1].ToString());
+										rsPathProcedure.Attributes.Add("PathInfo", this.TNode.Text + "@" + valueParts[0] + "@" + valueParts[1]);
 										break;
 									}
 								}
@@ -199,13 +195,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 							rsPathProcedure.Attributes.Add("BeginPresent", "FALSE");
 							rsPathProcedure.Attributes.Add("EndPresent", "FALSE");
 							Helper.HightlightActiveProcedure();
-							PaintAddin.OutputLog(LogMessageSeverity.Information, text, ResManager.GetString("MSG_PROCEDURE_CREATED"));
+							PaintAddin.OutputLog(LogMessageSeverity.Information, controllerName, ResManager.GetString("MSG_PROCEDURE_CREATED"));
 							PaintAddin.browserWindow.ClosePropertiesSettingEditor();
 							PpBrowser ppBrowser = PaintAddin.browserWindow;
 							// The Add button's node is reselected only when the browser and its
 							// active tab view both exist.
-							bool flag4 = ppBrowser != null && ppBrowser.ActiveTabView != null;
-							if (flag4)
+							if (ppBrowser != null && ppBrowser.ActiveTabView != null)
 							{
 								ppBrowser.ActiveTabView.SelectedNode = this.TNode;
 							}
@@ -220,8 +215,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			finally
 			{
 				// Reached after success, validation failure or a logged exception alike.
-				bool flag5 = AddProcedure.undoAddProcedureStepName != null;
-				if (flag5)
+				if (AddProcedure.undoAddProcedureStepName != null)
 				{
 					PaintAddin.UndoStepEnd();
 					AddProcedure.undoAddProcedureStepName = null;
@@ -251,16 +245,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 
 		private void AddProcedure_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			bool flag = e.KeyChar == '\r';
-			if (flag)
+			if (e.KeyChar == '\r')
 			{
 				e.Handled = true;
 				this.btnOk_Click(sender, e);
 			}
 			else
 			{
-				bool flag2 = e.KeyChar == '\u001b';
-				if (flag2)
+				if (e.KeyChar == '\u001b')
 				{
 					PaintAddin.browserWindow.ClosePropertiesSettingEditor();
 				}
@@ -269,8 +261,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
