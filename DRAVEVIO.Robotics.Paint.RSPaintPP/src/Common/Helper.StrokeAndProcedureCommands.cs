@@ -39,8 +39,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         {
             // The undo label also serves as a flag: the finally block ends the undo step only
             // while the label is non-null, and clears it afterwards.
-            string text = "ShowHide PaintStroke : " + nodeToShowOrHide;
-            PaintAddin.UndoStepStart(text, false);
+            string undoStepName = "ShowHide PaintStroke : " + nodeToShowOrHide;
+            PaintAddin.UndoStepStart(undoStepName, false);
             try
             {
                 LgTask lgTaskFromActiveTab = TreeViewNodeData.PaintSystemNode.GetLgTaskFromActiveTab();
@@ -50,8 +50,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 station.ActiveTask = lgTaskFromActiveTab.Task;
                 // Collects the to-point argument values of the moves; the target pass below
                 // matches target names against these values as text.
-                ArrayList arrayList = new ArrayList();
-                arrayList.Clear();
+                ArrayList toPointValues = new ArrayList();
+                toPointValues.Clear();
                 // A null node skips the loop, and the target pass then finds no names to match.
                 if (nodeToShowOrHide != null)
                 {
@@ -69,7 +69,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                             // graphics visibility.
                             rsInstruction.Attributes.Add("PaintStroke_Hidden_State", state.ToString());
                             RsInstructionArgument toPointArgument = rsInstruction.GetToPointArgument();
-                            arrayList.Add(toPointArgument.Value);
+                            toPointValues.Add(toPointArgument.Value);
                             GfxProperties.SetVisible(rsInstruction, state);
                         }
                         else if (paintInstructionNode is TreeViewNodeData.NodeSetBrush)
@@ -86,17 +86,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 // Every target of the task is compared with every collected name, so the work
                 // grows with targets times moves. A target referenced by several moves is set
                 // again to the same value.
-                RsTarget[] array = station.ActiveTask.Targets.ToArray();
-                foreach (RsTarget rsTarget in array)
+                RsTarget[] targets = station.ActiveTask.Targets.ToArray();
+                foreach (RsTarget rsTarget in targets)
                 {
-                    int num = 0;
-                    while (num < int.Parse(arrayList.Count.ToString()))
+                    int index = 0;
+                    while (index < toPointValues.Count)
                     {
-                        if (rsTarget.Name == arrayList[num].ToString())
+                        if (rsTarget.Name == toPointValues[index].ToString())
                         {
                             rsTarget.Visible = state;
                         }
-                        num++;
+                        index++;
                     }
                 }
             }
@@ -108,10 +108,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             }
             finally
             {
-                if (text != null)
+                if (undoStepName != null)
                 {
                     PaintAddin.UndoStepEnd();
-                    text = null;
+                    undoStepName = null;
                 }
             }
         }
@@ -125,26 +125,26 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         internal static void DeletePaintStroke(TreeViewNodeData.PaintInstructionNode tnSelectedNode)
         {
             TreeViewNodeData.PaintInstructionNode paintInstructionNode = tnSelectedNode;
-            string text = string.Empty;
+            string logName = string.Empty;
 
             Delete delete = new Delete();
-            string text2 = "Delete PaintStroke : " + paintInstructionNode.Text;
+            string undoStepName = "Delete PaintStroke : " + paintInstructionNode.Text;
             try
             {
-                text = paintInstructionNode.Text;
+                logName = paintInstructionNode.Text;
                 // Log attribution: the controller node's text replaces the stroke text when it is
                 // set.
                 if (paintInstructionNode.ControllerNode != null)
                 {
-                    text = paintInstructionNode.ControllerNode.Text;
+                    logName = paintInstructionNode.ControllerNode.Text;
                 }
                 // Any open settings editor is closed before the tree changes under it.
                 PaintAddin.browserWindow.ClosePropertiesSettingEditor();
                 // The undo step starts before the confirmation prompt, so a No answer still opens
                 // and closes an empty step.
-                PaintAddin.UndoStepStart(text2, false);
+                PaintAddin.UndoStepStart(undoStepName, false);
                 // The parent node's text is treated as the name of the owning path procedure.
-                string text3 = tnSelectedNode.Parent.Text;
+                string procedureName = tnSelectedNode.Parent.Text;
                 if (MessageBox.Show(ResManager.GetString("MSG_DELETE_CONFIRMATION"), ResManager.GetString("MSG_DELETE_CONFIRMATION_CAPTION"), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
                 {
                     ThreadedProgressPane.StartProgressBar();
@@ -160,12 +160,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     for (int j = 0; j <= station.ActiveTask.PathProcedures.Count - 1; j++)
                     {
                         RsPathProcedure rsPathProcedure = station.ActiveTask.PathProcedures[j];
-                        if (rsPathProcedure.Name == text3)
+                        if (rsPathProcedure.Name == procedureName)
                         {
                             delete.DeletePaintStroke(tnSelectedNode);
                         }
                     }
-                    PaintAddin.OutputLog(LogMessageSeverity.Information, text, ResManager.GetString("MSG_PS_DELETED"));
+                    PaintAddin.OutputLog(LogMessageSeverity.Information, logName, ResManager.GetString("MSG_PS_DELETED"));
                     PaintAddin.RefreshBrowser();
                     ThreadedProgressPane.StopProgressBar();
                 }
@@ -179,10 +179,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             finally
             {
                 // Ends the undo step on every path, including a No answer or an exception.
-                if (text2 != null)
+                if (undoStepName != null)
                 {
                     PaintAddin.UndoStepEnd();
-                    text2 = null;
+                    undoStepName = null;
                 }
             }
         }
@@ -213,7 +213,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             {
                 // Image index for the SUPPORTINST key. IndexOfKey gives -1 when the image list has
                 // no such key.
-                int num = PaintAddin.browserWindow.tv.ImageList.Images.IndexOfKey("SUPPORTINST");
+                int imageIndex = PaintAddin.browserWindow.tv.ImageList.Images.IndexOfKey("SUPPORTINST");
                 TreeViewNodeData.NodeProcedure nodeProcedure = node.Parent as TreeViewNodeData.NodeProcedure;
                 if (nodeProcedure != null && node != null)
                 {
@@ -222,15 +222,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     nodeSupportInstructions.UID = Guid.NewGuid().ToString();
                     nodeSupportInstructions.AddNodeInHash();
                     nodeSupportInstructions.Text = "Support Instructions";
-                    nodeSupportInstructions.ImageIndex = num;
+                    nodeSupportInstructions.ImageIndex = imageIndex;
                     nodeSupportInstructions.ImageKey = "SUPPORTINST";
-                    nodeSupportInstructions.SelectedImageIndex = num;
+                    nodeSupportInstructions.SelectedImageIndex = imageIndex;
                     nodeSupportInstructions.SelectedImageKey = "SUPPORTINST";
                     // Inserting at the node's own index puts the new node above it; index + 1 puts
                     // it below. For example, a node at index 2 gives insertion index 2 above or 3
                     // below.
-                    int num2 = isInsertAbove ? node.Index : (node.Index + 1);
-                    nodeProcedure.Nodes.Insert(num2, nodeSupportInstructions);
+                    int insertIndex = isInsertAbove ? node.Index : (node.Index + 1);
+                    nodeProcedure.Nodes.Insert(insertIndex, nodeSupportInstructions);
                 }
             }
         }
@@ -454,16 +454,16 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         /// </summary>
         internal static void DeleteProcedure(TreeViewNodeData.PaintInstructionNode tnSelectedNode)
         {
-            string text = "Delete Procedure : " + tnSelectedNode.Text;
+            string undoStepName = "Delete Procedure : " + tnSelectedNode.Text;
             // The undo step opens before the prompt and is ended in the finally block.
-            PaintAddin.UndoStepStart(text, false);
-            string text2 = string.Empty;
+            PaintAddin.UndoStepStart(undoStepName, false);
+            string logName = string.Empty;
             try
             {
-                text2 = tnSelectedNode.Text;
+                logName = tnSelectedNode.Text;
                 if (tnSelectedNode.ControllerNode != null)
                 {
-                    text2 = tnSelectedNode.ControllerNode.Text;
+                    logName = tnSelectedNode.ControllerNode.Text;
                 }
                 PaintAddin.browserWindow.ClosePropertiesSettingEditor();
                 if (MessageBox.Show(ResManager.GetString("MSG_DELETE_CONFIRMATION"), ResManager.GetString("MSG_DELETE_CONFIRMATION_CAPTION"), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
@@ -478,14 +478,14 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     // text, to RemoveAssociatedSequenceNodes.
                     TreeViewNodeData.PaintInstructionNode paintInstructionNode = tnSelectedNode.Parent as TreeViewNodeData.PaintInstructionNode;
                     delete.DeleteProcedure(tnSelectedNode, null);
-                    List<PaintInstructionNode> list = RemoveAssociatedSequenceNodes(paintInstructionNode, tnSelectedNode.Text);
-                    foreach (TreeViewNodeData.PaintInstructionNode paintInstructionNode2 in list)
+                    List<PaintInstructionNode> sequenceNodes = RemoveAssociatedSequenceNodes(paintInstructionNode, tnSelectedNode.Text);
+                    foreach (TreeViewNodeData.PaintInstructionNode sequenceNode in sequenceNodes)
                     {
                         // Nodes are removed from the returned list, not while a tree collection is
                         // being walked, so no node collection changes during its own enumeration.
-                        paintInstructionNode2.Remove();
+                        sequenceNode.Remove();
                     }
-                    PaintAddin.OutputLog(LogMessageSeverity.Information, text2, ResManager.GetString("MSG_PROCEDURE_DELETED"));
+                    PaintAddin.OutputLog(LogMessageSeverity.Information, logName, ResManager.GetString("MSG_PROCEDURE_DELETED"));
                     ThreadedProgressPane.StopProgressBar();
                 }
             }
@@ -519,10 +519,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     }
                     else
                     {
-                        bool flag = false;
+                        bool procedureMarked = false;
                         foreach (TreeNode treeNode2 in PaintAddin.pPBrowserRootProgramNode.Nodes)
                         {
-                            if (!flag)
+                            if (!procedureMarked)
                             {
                                 foreach (TreeNode treeNode5 in treeNode2.Nodes)
                                 {
@@ -530,11 +530,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                     // Only the first child is taken: the inner break stops after
                                     // one node, and the flag then stops the outer loop.
                                     nodeProcedure2.SetAsActive();
-                                    flag = true;
+                                    procedureMarked = true;
                                     break;
                                 }
                             }
-                            if (flag)
+                            if (procedureMarked)
                             {
                                 break;
                             }
@@ -543,10 +543,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 }
                 // Ends the undo step only after the active procedure has been restored, so that
                 // restoration belongs to the same step.
-                if (text != null)
+                if (undoStepName != null)
                 {
                     PaintAddin.UndoStepEnd();
-                    text = null;
+                    undoStepName = null;
                 }
             }
         }
@@ -562,36 +562,36 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             LgTask lgTaskFromActiveTab = TreeViewNodeData.PaintSystemNode.GetLgTaskFromActiveTab();
             if (lgTaskFromActiveTab.Task.Attributes.ContainsAttributeKey("BeginCT"))
             {
-                string text = lgTaskFromActiveTab.Task.Attributes["BeginCT"].ToString();
-                string[] array = text.Split(new char[]
+                string sequenceText = lgTaskFromActiveTab.Task.Attributes["BeginCT"].ToString();
+                string[] entries = sequenceText.Split(new char[]
                 {
                     ';'
                 });
-                List<string> list = new List<string>();
+                List<string> sequence = new List<string>();
                 // With fewer than two entries the leading pair is skipped, and only checked
                 // entries are used.
-                if (array.Length >= 2)
+                if (entries.Length >= 2)
                 {
-                    list.Add(array[0].ToString());
-                    list.Add(array[1].ToString());
+                    sequence.Add(entries[0]);
+                    sequence.Add(entries[1]);
                 }
-                for (int i = 0; i <= array.Length - 1; i++)
+                for (int i = 0; i <= entries.Length - 1; i++)
                 {
-                    string[] array2 = array[i].ToString().Split(new char[]
+                    string[] entryParts = entries[i].Split(new char[]
                     {
                         '@'
                     });
                     // An entry must split into exactly two parts with "Checked" as the second;
                     // anything else is left out of the list.
-                    if (array2.Length == 2 && array2[1].ToString() == "Checked")
+                    if (entryParts.Length == 2 && entryParts[1] == "Checked")
                     {
-                        list.Add(array2[0].ToString());
+                        sequence.Add(entryParts[0]);
                     }
                 }
                 // The task and sequence are passed through static members of ConveyorFunctions set
                 // just before CreateInstructions, and they stay set afterwards.
                 Functionality.Conveyor.ConveyorFunctions.lgTask = lgTaskFromActiveTab;
-                Functionality.Conveyor.ConveyorFunctions.StartSequence = list;
+                Functionality.Conveyor.ConveyorFunctions.StartSequence = sequence;
                 Functionality.Conveyor.ConveyorFunctions.CreateInstructions("Start", node, true);
                 return;
             }
@@ -611,32 +611,32 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             LgTask lgTaskFromActiveTab = TreeViewNodeData.PaintSystemNode.GetLgTaskFromActiveTab();
             if (lgTaskFromActiveTab.Task.Attributes.ContainsAttributeKey("EndCT"))
             {
-                string text = lgTaskFromActiveTab.Task.Attributes["EndCT"].ToString();
-                string[] array = text.Split(new char[]
+                string sequenceText = lgTaskFromActiveTab.Task.Attributes["EndCT"].ToString();
+                string[] entries = sequenceText.Split(new char[]
                 {
                     ';'
                 });
-                List<string> list = new List<string>();
-                if (array.Length >= 2)
+                List<string> sequence = new List<string>();
+                if (entries.Length >= 2)
                 {
-                    list.Add(array[0].ToString());
-                    list.Add(array[1].ToString());
+                    sequence.Add(entries[0]);
+                    sequence.Add(entries[1]);
                 }
-                for (int i = 0; i <= array.Length - 1; i++)
+                for (int i = 0; i <= entries.Length - 1; i++)
                 {
-                    string[] array2 = array[i].ToString().Split(new char[]
+                    string[] entryParts = entries[i].Split(new char[]
                     {
                         '@'
                     });
-                    if (array2.Length == 2 && array2[1].ToString() == "Checked")
+                    if (entryParts.Length == 2 && entryParts[1] == "Checked")
                     {
-                        list.Add(array2[0].ToString());
+                        sequence.Add(entryParts[0]);
                     }
                 }
                 // Static hand-over as in the begin case, using StopSequence instead of
                 // StartSequence.
                 Functionality.Conveyor.ConveyorFunctions.lgTask = lgTaskFromActiveTab;
-                Functionality.Conveyor.ConveyorFunctions.StopSequence = list;
+                Functionality.Conveyor.ConveyorFunctions.StopSequence = sequence;
                 Functionality.Conveyor.ConveyorFunctions.CreateInstructions("Stop", node, true);
                 return;
             }
@@ -655,15 +655,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         internal static void DeleteProgram(TreeViewNodeData.PaintInstructionNode node)
         {
             TreeViewNodeData.PaintInstructionNode paintInstructionNode = node;
-            string text = "Delete Program : " + node.Text;
-            PaintAddin.UndoStepStart(text, false);
-            string text2 = string.Empty;
+            string undoStepName = "Delete Program : " + node.Text;
+            PaintAddin.UndoStepStart(undoStepName, false);
+            string logName = string.Empty;
             try
             {
-                text2 = paintInstructionNode.Text;
+                logName = paintInstructionNode.Text;
                 if (paintInstructionNode.ControllerNode != null)
                 {
-                    text2 = paintInstructionNode.ControllerNode.Text;
+                    logName = paintInstructionNode.ControllerNode.Text;
                 }
                 PaintAddin.browserWindow.ClosePropertiesSettingEditor();
                 if (MessageBox.Show(ResManager.GetString("MSG_DELETE_CONFIRMATION"), ResManager.GetString("MSG_DELETE_CONFIRMATION_CAPTION"), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
@@ -676,7 +676,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     // Snapshot of the browser nodes, taken before the program is removed.
                     ToolWindows.PpBrowser.ListPpNodesBeforDeletion = GetBrowserNodes();
                     delete.DeleteProgram(node);
-                    PaintAddin.OutputLog(LogMessageSeverity.Information, text2, ResManager.GetString("MSG_PROGRAM_DELETED"));
+                    PaintAddin.OutputLog(LogMessageSeverity.Information, logName, ResManager.GetString("MSG_PROGRAM_DELETED"));
                     ThreadedProgressPane.StopProgressBar();
                 }
             }
@@ -686,10 +686,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             }
             finally
             {
-                if (text != null)
+                if (undoStepName != null)
                 {
                     PaintAddin.UndoStepEnd();
-                    text = null;
+                    undoStepName = null;
                 }
             }
         }
