@@ -98,12 +98,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         /// </summary>
         internal ArrayList CreateContextMenuItems()
         {
-            ArrayList list = new ArrayList();
+            ArrayList menuItems = new ArrayList();
 
             ToolStripMenuItem toolStripMenuItemPs = new ToolStripMenuItem("Insert PaintStroke", Properties.RibbonImages.rsPaintstrokeInsert, new EventHandler(cmd_Click), "MENU_INSERTPS");      
             toolStripMenuItemPs.ToolTipText = "For inserting Paintstrokes after the selected PaintStroke";
-            list.Add(toolStripMenuItemPs);
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(toolStripMenuItemPs);
+            menuItems.Add(new ToolStripSeparator());
            
             // Clicking the parent item matches no case in cmd_Click, so only its Above and Below
             // children trigger an action. They call AddSupportInstructions with true and false
@@ -112,52 +112,52 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             supportinstruction.DropDownItems.Add(new ToolStripMenuItem("Above", null, new EventHandler(cmd_Click), "MENU_INSERT_ABOVE"));
             supportinstruction.DropDownItems.Add(new ToolStripMenuItem("Below", null, new EventHandler(cmd_Click), "MENU_INSERT_BELOW"));
             
-            list.Add(supportinstruction);
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(supportinstruction);
+            menuItems.Add(new ToolStripSeparator());
 
             toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("CMENU_COPY"), Properties.RibbonImages.Copy_Paint, new EventHandler(cmd_Click), "MENU_COPY");
             toolStripMenuItemPs.ToolTipText = "For copying the contents to the clipboard";
-            list.Add(toolStripMenuItemPs);
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(toolStripMenuItemPs);
+            menuItems.Add(new ToolStripSeparator());
            
             toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("CMENU_MODIFYPS"), Properties.RibbonImages.rsPaintstrokModify, new EventHandler(cmd_Click), "MENU_MODIFYPS");
 
             toolStripMenuItemPs.ToolTipText = "For modifying the paintstroke parameters";
-            list.Add(toolStripMenuItemPs);
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(toolStripMenuItemPs);
+            menuItems.Add(new ToolStripSeparator());
 
             toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("Adjust Pose"), null, new EventHandler(cmd_Click), "MENU_ADJUSTPOSE");
             toolStripMenuItemPs.ToolTipText = "Modify the position and orientation of target(s)";
-            list.Add(toolStripMenuItemPs);
+            menuItems.Add(toolStripMenuItemPs);
             
             toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("CMENU_MODSPRAYANG"), Properties.RibbonImages.spray_gun_angle, new EventHandler(cmd_Click), "MENU_MODSPRAYANG");
             toolStripMenuItemPs.ToolTipText = "Specify the orientation of the target along the path direction";
-            list.Add(toolStripMenuItemPs);
+            menuItems.Add(toolStripMenuItemPs);
 
             toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("Flip by 180"), Properties.RibbonImages.Flip, new EventHandler(cmd_Click), "MENU_FLIP180");
             toolStripMenuItemPs.ToolTipText = "Flip the selected targets by 180 degrees";
-            list.Add(toolStripMenuItemPs);
+            menuItems.Add(toolStripMenuItemPs);
 
             toolStripMenuItemPs = new ToolStripMenuItem("Rotate Clockwise", Properties.RibbonImages.AntiClockwise, new EventHandler(cmd_Click), "MENU_ROTATECLOCKWISE");
             toolStripMenuItemPs.ToolTipText = "Rotate the selected targets clockwise by 90 degrees";
-            list.Add(toolStripMenuItemPs);
+            menuItems.Add(toolStripMenuItemPs);
 
             toolStripMenuItemPs = new ToolStripMenuItem("Rotate Counter Clockwise", Properties.RibbonImages.Clockwise, new EventHandler(cmd_Click), "MENU_ROTATECOUNTERCLOCKWISE");
             toolStripMenuItemPs.ToolTipText = "Rotate the selected targets counter clockwise by 90 degrees";
-            list.Add(toolStripMenuItemPs);
+            menuItems.Add(toolStripMenuItemPs);
 
             toolStripMenuItemPs = new ToolStripMenuItem("Align Orientation", null, new EventHandler(cmd_Click), "MENU_ALIGNORIENTATION");
             toolStripMenuItemPs.ToolTipText = "Set all target orientation to the direction between first and last target of the PaintStroke";
-            list.Add(toolStripMenuItemPs);
-            list.Add(new ToolStripSeparator());            
+            menuItems.Add(toolStripMenuItemPs);
+            menuItems.Add(new ToolStripSeparator());            
             
             // This item gets no click handler; only the checkable children added by
             // AddDropDownItemsTools react.
             ToolStripMenuItem toolStripMenuItemToolAtTarget = new ToolStripMenuItem("View Tool at Target");
             toolStripMenuItemToolAtTarget.Name = "View Tool at Target";
             AddDropDownItemsTools(toolStripMenuItemToolAtTarget);
-            list.Add(toolStripMenuItemToolAtTarget);
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(toolStripMenuItemToolAtTarget);
+            menuItems.Add(new ToolStripSeparator());
 
             // Only one of the two items is added. Both route to ShowHidePaintStrokes, which
             // receives the clicked item itself, so the item's Name tells the helper which way to
@@ -166,22 +166,22 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
             {
                 toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("Hide PaintStroke"), Properties.RibbonImages.ShowHidePS, new EventHandler(cmd_Click), "MENU_HIDE");
                 toolStripMenuItemPs.ToolTipText = "Hides the Paintstroke from 3D view";
-                list.Add(toolStripMenuItemPs);
+                menuItems.Add(toolStripMenuItemPs);
             }
             else
             {
                 toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("Show PaintStroke"), Properties.RibbonImages.ShowHidePS, new EventHandler(cmd_Click), "MENU_SHOW");
                 toolStripMenuItemPs.ToolTipText = "Shows the Paintstroke in 3D view";
-                list.Add(toolStripMenuItemPs);
+                menuItems.Add(toolStripMenuItemPs);
             }
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(new ToolStripSeparator());
 
             // MENU_DELETEPS passes this node to DeletePaintStroke, unlike the multi-selection
             // MENU_DELETE.
             toolStripMenuItemPs = new ToolStripMenuItem(ResManager.GetString("CMENU_DELETEPS"), Properties.RibbonImages.EditDelete, new EventHandler(cmd_Click), "MENU_DELETEPS");
             toolStripMenuItemPs.ToolTipText = "For deleting the selected PaintStroke";
-            list.Add(toolStripMenuItemPs);
-            return list;
+            menuItems.Add(toolStripMenuItemPs);
+            return menuItems;
         }
           
         /// <summary>
@@ -193,56 +193,56 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         /// </summary>
         internal ArrayList CreateContextMenuItemsMultiNodes()
         {
-            ArrayList list = new ArrayList();      
+            ArrayList menuItems = new ArrayList();      
            
             ToolStripMenuItem contextMenu1 = new ToolStripMenuItem(ResManager.GetString("CMENU_COPY"), Properties.RibbonImages.Copy_Paint, new EventHandler(cmd_Click), "MENU_COPY");
-            list.Add(contextMenu1);  
+            menuItems.Add(contextMenu1);  
             contextMenu1.ToolTipText = "For copying the contents to the clipboard";
-            list.Add(new ToolStripSeparator());           
+            menuItems.Add(new ToolStripSeparator());           
            
             contextMenu1 = new ToolStripMenuItem(ResManager.GetString("Flip by 180"), Properties.RibbonImages.Flip, new EventHandler(cmd_Click), "MENU_FLIP180");
             contextMenu1.ToolTipText = "Flip the selected targets by 180 degrees";
-            list.Add(contextMenu1);
+            menuItems.Add(contextMenu1);
 
             contextMenu1 = new ToolStripMenuItem("Rotate Clockwise", Properties.RibbonImages.AntiClockwise, new EventHandler(cmd_Click), "MENU_ROTATECLOCKWISE");
             contextMenu1.ToolTipText = "Rotate the selected targets clockwise by 90 degrees";
-            list.Add(contextMenu1);
+            menuItems.Add(contextMenu1);
 
             contextMenu1 = new ToolStripMenuItem("Rotate Counter Clockwise", Properties.RibbonImages.Clockwise, new EventHandler(cmd_Click), "MENU_ROTATECOUNTERCLOCKWISE");
             contextMenu1.ToolTipText = "Rotate the selected targets counter clockwise by 90 degrees";
-            list.Add(contextMenu1);
+            menuItems.Add(contextMenu1);
 
             contextMenu1 = new ToolStripMenuItem("Align Orientation", null, new EventHandler(cmd_Click), "MENU_ALIGNORIENTATION");
             contextMenu1.ToolTipText = "";
-            list.Add(contextMenu1);
-            list.Add(new ToolStripSeparator());            
+            menuItems.Add(contextMenu1);
+            menuItems.Add(new ToolStripSeparator());            
            
             ToolStripMenuItem toolStripMenuItemToolAtTarget = new ToolStripMenuItem("View Tool at Target");
             toolStripMenuItemToolAtTarget.Name = "View Tool at Target";
             AddDropDownItemsTools(toolStripMenuItemToolAtTarget);
-            list.Add(toolStripMenuItemToolAtTarget);
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(toolStripMenuItemToolAtTarget);
+            menuItems.Add(new ToolStripSeparator());
 
             if (!Hidden)
             {
                 contextMenu1 = new ToolStripMenuItem(ResManager.GetString("Hide PaintStroke"), Properties.RibbonImages.ShowHidePS, new EventHandler(cmd_Click), "MENU_HIDE");
                 contextMenu1.ToolTipText = "Hides the Paintstroke from 3D view";
-                list.Add(contextMenu1);
+                menuItems.Add(contextMenu1);
             }
             else
             {
                 contextMenu1 = new ToolStripMenuItem(ResManager.GetString("Show PaintStroke"), Properties.RibbonImages.ShowHidePS, new EventHandler(cmd_Click), "MENU_SHOW");
                 contextMenu1.ToolTipText = "Shows the Paintstroke in 3D view";
-                list.Add(contextMenu1);
+                menuItems.Add(contextMenu1);
             }
-            list.Add(new ToolStripSeparator());
+            menuItems.Add(new ToolStripSeparator());
 
             // Uses the name MENU_DELETE, so cmd_Click calls DeleteCommon instead of
             // DeletePaintStroke(this).
             contextMenu1 = new ToolStripMenuItem(ResManager.GetString("Delete"), Properties.RibbonImages.EditDelete, new EventHandler(cmd_Click), "MENU_DELETE");
             contextMenu1.ToolTipText = "";
-            list.Add(contextMenu1);
-            return list;
+            menuItems.Add(contextMenu1);
+            return menuItems;
         }
         
         /// <summary>

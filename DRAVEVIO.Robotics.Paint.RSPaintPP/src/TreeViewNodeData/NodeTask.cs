@@ -281,7 +281,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         /// </summary>
         internal ArrayList CreateContextMenuItems()
         {
-            ArrayList list = new ArrayList();
+            ArrayList menuItems = new ArrayList();
             ToolStripMenuItem item = new ToolStripMenuItem("Set As Active", null, new EventHandler(cmd_Click), "MENU_SETASACTIVE");
             item.ToolTipText = "Set the Task as active";
 
@@ -309,12 +309,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 }
             }
             
-            list.Add(item);
-            list.Add(new ToolStripSeparator());
-            list.Add(jumpHome);
-            list.Add(jointJog);
+            menuItems.Add(item);
+            menuItems.Add(new ToolStripSeparator());
+            menuItems.Add(jumpHome);
+            menuItems.Add(jointJog);
 
-            return list;
+            return menuItems;
         }
 
         /// <summary>
