@@ -249,16 +249,16 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     /*There can be Nodes other than Motion.Consider below condition*/
                     if (tnChild is NodeStroke)
                     {
-                        string[] array;
+                        string[] nameParts;
                         char[] chstotest = { '_' };
-                        array = tnChild.Text.ToString().Split(chstotest);
+                        nameParts = tnChild.Text.Split(chstotest);
                         if (paintLcount == 0)
                         {
-                            paintLcount = int.Parse(array[1]);
+                            paintLcount = int.Parse(nameParts[1]);
                         }
-                        if (int.Parse(array[1]) >= paintLcount)
+                        if (int.Parse(nameParts[1]) >= paintLcount)
                         {
-                            paintLcount = int.Parse(array[1]);
+                            paintLcount = int.Parse(nameParts[1]);
 
                         }
                     }
@@ -679,7 +679,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         /// <returns></returns>
         public static List<string> ReadMapFile(string path)
         {
-            List<string> list = new List<string>();
+            List<string> mappedNames = new List<string>();
             try
             {
                 System.IO.FileStream aFile = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
@@ -694,7 +694,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                         arr = inputString.Split(new[] { ',' });
                         if (arr.GetLength(0) == 2)
                         {
-                            list.Add(arr[1].ToString());
+                            mappedNames.Add(arr[1].ToString());
                         }
                         inputString = sr.ReadLine();
                         prognumber += 1;
@@ -711,7 +711,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             {
                 PaintAddin.ErrorLog(i);
             }
-            return list;
+            return mappedNames;
         }
 
         /// <summary>

@@ -593,7 +593,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
         public ArrayList GetAllTargetNamesFromProcedure(RsPathProcedure pathProcedure)
         {
             Station station = Project.ActiveProject as Station;
-            ArrayList list = new ArrayList();
+            ArrayList targetNames = new ArrayList();
             try
             {
                 foreach (RsInstruction item in pathProcedure.Instructions)
@@ -602,7 +602,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
                         if (item.Name.StartsWith("PaintL"))
                         {
                             RsInstructionArgument[] inArgum = item.InstructionArguments.ToArray();
-                            list.Add(inArgum[0].Value.ToString());
+                            targetNames.Add(inArgum[0].Value.ToString());
                         }
                     }
                 }
@@ -611,7 +611,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
             {
                 PaintAddin.OutputLog(LogMessageSeverity.Error, "", ex.Message);
             }
-            return list;
+            return targetNames;
         }
         /// <summary>
         /// Moves every active-task target whose name appears in list into moduleName and makes it
@@ -847,7 +847,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
         private ArrayList GetAllTargetNamesFromMoveInstruction(RsPathProcedure procedure)
         {
             Station station = Project.ActiveProject as Station;
-            ArrayList list = new ArrayList();
+            ArrayList targetNames = new ArrayList();
             try
             {
                 foreach (RsInstruction item in procedure.Instructions)
@@ -856,7 +856,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
                         if ((item.Name.StartsWith("PaintL")) || (item.Name.StartsWith("PaintLDO")))
                         {
                             RsInstructionArgument[] inArgum = item.InstructionArguments.ToArray();
-                            list.Add(inArgum[0].Value.ToString());
+                            targetNames.Add(inArgum[0].Value.ToString());
                         }
                     }
                 }
@@ -865,7 +865,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Synchronization
             {
                 PaintAddin.OutputLog(LogMessageSeverity.Error, "", ex.Message);
             }
-            return list;
+            return targetNames;
         }
         /// <summary>
         /// Finds the browser tab named after the controller's short name and returns the first

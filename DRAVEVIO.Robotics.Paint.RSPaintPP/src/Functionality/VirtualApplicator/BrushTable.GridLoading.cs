@@ -814,17 +814,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                     // the parsed records agree.
                     if (head != string.Empty && head.Contains(","))
                     {
-                        List<string> list = new List<string>();
-                        list.AddRange(head.Split(','));
-                        if (list.Last().Contains('#'))
+                        List<string> fields = new List<string>();
+                        fields.AddRange(head.Split(','));
+                        if (fields.Last().Contains('#'))
                         {
-                            string turb = list.Last().Substring(list.Last().IndexOf('#') + 1);
-                            string first = list.Last().Substring(0, list.Last().IndexOf('#')); ;
-                            list.RemoveAt(list.Count - 1);
-                            list.Add(first);
-                            list.Add(turb);
+                            string turb = fields.Last().Substring(fields.Last().IndexOf('#') + 1);
+                            string first = fields.Last().Substring(0, fields.Last().IndexOf('#')); ;
+                            fields.RemoveAt(fields.Count - 1);
+                            fields.Add(first);
+                            fields.Add(turb);
                         }
-                        brushTableDataList.Add(list.ToArray());
+                        brushTableDataList.Add(fields.ToArray());
                     }
                 }
                 stream.Close();
@@ -873,10 +873,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             {
 
             result.Tables.Add(tableName);
-            string text = readText.ReadToEnd();
+            string fileText = readText.ReadToEnd();
             // Splitting on both '\r' and '\n' leaves an empty entry between the two characters of
             // each CRLF, and the empty check below skips those entries.
-            string[] lines = text.Split("\r\n".ToCharArray());
+            string[] lines = fileText.Split("\r\n".ToCharArray());
             DataColumn column0 = new DataColumn("Fluid");
             DataColumn column1 = new DataColumn("Atom");
             DataColumn column2 = new DataColumn("Shape1");

@@ -957,10 +957,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
             if (argumentCollection[4].Value != "")
             {
                 argumentCollection[4].Enabled = true;
-                int num;
-                if (int.TryParse(argumentCollection[4].Value, out num))
+                int applicatorNumber;
+                if (int.TryParse(argumentCollection[4].Value, out applicatorNumber))
                 {
-                    nodeSetBrush.ApplicatorNumber = Convert.ToInt32(num);
+                    nodeSetBrush.ApplicatorNumber = applicatorNumber;
                 }
                 else
                 {
