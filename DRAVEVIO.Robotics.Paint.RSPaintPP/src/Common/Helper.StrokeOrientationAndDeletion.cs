@@ -146,7 +146,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
 
                     // Checks by name prefix, so any instruction whose name starts with "Paint"
                     // counts.
-                    return instructions[prevIndex].Name.StartsWith("Paint") ? true : false;
+                    return instructions[prevIndex].Name.StartsWith("Paint");
                 }
             }
             catch (Exception ex)
@@ -264,7 +264,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                     if (nextIndex > lastIndex - 1)
                         return false;
 
-                    return instructions[nextIndex].Name.StartsWith("Paint") ? true : false;
+                    return instructions[nextIndex].Name.StartsWith("Paint");
                 }
             }
             catch (Exception ex)

@@ -1271,12 +1271,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 // Move to Workpiece needs at least one other workpiece: with one workpiece, 1 - 1
                 // = 0 and the item is disabled.
-                menuItem_MoveToWorkpiece.Enabled = NodeWorkpieces.Instance.GetNodeCount(false) - 1 > 0 ? true : false;
+                menuItem_MoveToWorkpiece.Enabled = NodeWorkpieces.Instance.GetNodeCount(false) - 1 > 0;
 
                 PntPanel selectedPanel = selectedPanelsList[0];
                 // Merge with needs at least one sibling panel in the same workpiece: with one
                 // panel, 1 - 1 = 0 and the item is disabled.
-                menuItem_MergeWith.Enabled = (selectedPanel.Parent as NodeWorkpiece).GetNodeCount(false) - 1 > 0 ? true : false;
+                menuItem_MergeWith.Enabled = (selectedPanel.Parent as NodeWorkpiece).GetNodeCount(false) - 1 > 0;
                 menuItem_EditPanel.Enabled = true;
                 menuItem_Split.Enabled = true;
                 menuItem_RenamePanel.Enabled = true;

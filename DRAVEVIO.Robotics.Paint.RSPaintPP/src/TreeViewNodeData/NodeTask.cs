@@ -301,7 +301,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                     Selection.SelectedObjects.Clear();
                     Selection.SelectedObjects.Add(task.Parent);
 
-                    item.Enabled = (IsActive) ? false : true;
+                    item.Enabled = !IsActive;
                     jumpHome.Enabled = true;
                     jointJog.Enabled = true;
                     jumpHome.Image = jumpToHome.Image;

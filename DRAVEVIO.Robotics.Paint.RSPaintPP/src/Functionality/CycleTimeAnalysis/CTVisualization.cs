@@ -202,7 +202,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                         int sp = Convert.ToInt32(key.GetValue("SP"), System.Globalization.CultureInfo.InvariantCulture);
                         // Convert.ToInt32 of a missing value yields 0, so an absent SP entry
                         // counts as not installed.
-                        return sp == 1 ? true : false;
+                        return sp == 1;
                     }
                 }
 
@@ -2614,7 +2614,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
             ContextMenuStrip contextMenu = sender as ContextMenuStrip;
             ToolStripMenuItem renameReportMenuItem = contextMenu.Items["renameToolStripMenuItem"] as ToolStripMenuItem;
             if(renameReportMenuItem != null)
-                renameReportMenuItem.Enabled = this.reportsCollectionListBox1.ReportsListBoxControl.SelectedItems.Count > 1 ? false : true;
+                renameReportMenuItem.Enabled = this.reportsCollectionListBox1.ReportsListBoxControl.SelectedItems.Count <= 1;
         }
 
         private void _tlpButton2_Paint(object sender, PaintEventArgs e)

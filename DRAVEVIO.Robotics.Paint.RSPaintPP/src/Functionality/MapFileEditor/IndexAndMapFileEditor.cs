@@ -275,7 +275,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
 
                 // Only the index and alias-name columns start visible. Every index-table column
                 // starts hidden and is shown through its View checkbox in dgvIndexFilesList.
-                dgvMapEditor.Columns[columnName].Visible = (columnHeaderText == "Index" || columnHeaderText == "Material Name" || columnHeaderText == "Program Name") ? true : false;
+                dgvMapEditor.Columns[columnName].Visible = columnHeaderText == "Index" || columnHeaderText == "Material Name" || columnHeaderText == "Program Name";
                 // Segments are read-only in the grid and are changed only through the dialog
                 // opened by a double-click, which writes the comma-joined list back into the cell.
                 if (columnName == "segments")
@@ -1455,7 +1455,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
                 }
                 else if (!btnApply.Enabled)
                 {
-                    btnApply.Enabled = (_prev.ToString() != _newVal.ToString()) ? true : false;
+                    btnApply.Enabled = _prev.ToString() != _newVal.ToString();
                 }
                 SetWindowDirty(btnApply.Enabled);
             }

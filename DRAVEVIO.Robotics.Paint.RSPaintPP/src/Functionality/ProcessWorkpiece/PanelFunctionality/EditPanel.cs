@@ -330,7 +330,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                 TextBox tb = sender as TextBox;
                 // Any non-empty name enables Apply, even when there are no parts; the name's
                 // validity is checked only in btnEdit_Click.
-                btnEdit.Enabled = tb.Text == "" ? false : true;
+                btnEdit.Enabled = tb.Text != "";
             }
         }
 

@@ -354,7 +354,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                     return;
                 }
 
-                bool blnModeSelection = CommonFunctions.ModeSelection == SelectionModes.Body ? true : false;
+                bool blnModeSelection = CommonFunctions.ModeSelection == SelectionModes.Body;
 
                 if (selectedFaceList.Count > 0)
                 {
@@ -369,7 +369,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
                     this.txtSelectedSurfaces.Text = "";
                     btnExtractPart.Enabled = false;
                 }
-                btnClear.Enabled = selectedFaceList.Count > 0 ? true : false;
+                btnClear.Enabled = selectedFaceList.Count > 0;
             }
             catch (Exception ex)
             {
