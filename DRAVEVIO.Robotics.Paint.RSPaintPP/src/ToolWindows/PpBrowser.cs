@@ -711,8 +711,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                     // PropertiesToolWindow whose current editor has exactly the conveyor
                     // parameters control's full type name. The deletion runs inside its own undo
                     // step.
-                    object sndr = sender;
-                    PropertiesToolWindow propWindow = sndr as PropertiesToolWindow;
+                    PropertiesToolWindow propWindow = sender as PropertiesToolWindow;
                     if (propWindow != null && propWindow.SettingEditor.GetType().ToString() == "DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.Conveyor.ConveyorParameters.UCConveyorParamaters")
                     {
                         PaintAddin.UndoStepStart("DeleteGraphics", false);
@@ -1262,8 +1261,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
             // TaskInfoList drives the loop. An empty list adds nothing and returns false.
             for (int j = 0; j < RsControllerInfo.TaskInfoList.Count; j++)
             {
-                bool ret1 = false;
-                bool ret2 = false;
+                bool moveDescriptionsImported = false;
+                bool actionDescriptionsImported = false;
                 PpRsTaskInfo taskInfo = RsControllerInfo.TaskInfoList[j];
                 // taskInfo.TaskIndex indexes the station controller's Tasks collection, so the
                 // info list need not be in task order.
@@ -1275,17 +1274,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
 
                 // Each import reads a process definition XML file for the given instruction type
                 // and reports a bool.
-                ret1 = Helper.ImportMoveInstructionDescription(controller, task,
+                moveDescriptionsImported = Helper.ImportMoveInstructionDescription(controller, task,
                     "ProcessDefinitions_Paint.xml", DRAVEVIO.Robotics.Paint.RSPaintPP.Common.PaintMoveInstructionType.PaintL);
 
-                ret1 &= Helper.ImportMoveInstructionDescription(controller, task,
+                moveDescriptionsImported &= Helper.ImportMoveInstructionDescription(controller, task,
                     "ProcessDefinitions_PaintDO.xml", DRAVEVIO.Robotics.Paint.RSPaintPP.Common.PaintMoveInstructionType.PaintLDO);
 
-                ret1 &= Helper.ImportMoveInstructionDescription(controller, task,
+                moveDescriptionsImported &= Helper.ImportMoveInstructionDescription(controller, task,
                     "ProcessDefinitions_PaintC.xml", DRAVEVIO.Robotics.Paint.RSPaintPP.Common.PaintMoveInstructionType.PaintC);
 
-                // ret2 records whether the action instruction templates were imported.
-                ret2 = Helper.ImportActionInstructionDescription(controller, task);
+                // Records whether the action instruction templates were imported.
+                actionDescriptionsImported = Helper.ImportActionInstructionDescription(controller, task);
 
                 //Create convevor action instructions
                 Helper.ImportConvActionInstructionDescription(controller, task);
@@ -1297,10 +1296,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                     AddRobotNode(tv, controller, task);
                 }
 
-                // Logs an information message only when ret1 and ret2 are both true. Otherwise it
+                // Logs an information message only when both imports succeeded. Otherwise it
                 // logs an error saying the templates were not loaded, and in either case the loop
                 // goes on to the next task.
-                if (ret1 && ret2 != false)
+                if (moveDescriptionsImported && actionDescriptionsImported)
                 {
                     PaintAddin.OutputLog(LogMessageSeverity.Information,
                                                          controller.ToString(),
@@ -2466,7 +2465,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
             // Deletes a multi-selection after asking for confirmation. The undo step starts before
             // the question and is ended whether the answer is yes or no, and also after an
             // exception, so every call closes the step it opened.
-            List<TreeNode> list = ActiveTabView.SelectionList;
+            List<TreeNode> selectedNodes = ActiveTabView.SelectionList;
             string undoInstructionStepName = "Delete Instruction";
             PaintAddin.UndoStepStart(undoInstructionStepName, false);
 
@@ -2484,7 +2483,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                 {
                     // Nodes are sorted into procedure calls, strokes and support instructions.
                     // Other kinds in the selection are ignored.
-                    foreach (TreeNode selectedNode in list)
+                    foreach (TreeNode selectedNode in selectedNodes)
                     {
                         TreeViewNodeData.PaintInstructionNode pNode = selectedNode as TreeViewNodeData.PaintInstructionNode;
                         if (pNode is TreeViewNodeData.NodeProcAID)
