@@ -250,13 +250,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
             {
                 // The progress bar runs for the whole rebuild and is stopped in the finally block.
                 ThreadedProgressPane.StartProgressBar();
-                List<object> list = new List<object>();
+                List<object> previousSelection = new List<object>();
                 // The selection is copied into a separate list because the restore loop below adds
                 // to Selection.SelectedObjects while reading these objects; enumerating the live
                 // collection there would change it during enumeration.
                 foreach (object o in Selection.SelectedObjects)
                 {
-                    list.Add(o);
+                    previousSelection.Add(o);
                 }
                 // Maps each rebuilt tree to the IDs of its expanded nodes, captured before its
                 // nodes are cleared.
@@ -313,7 +313,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                     // back.
                     tv.SelectedNode = null;
                     tv.DeselsectAllNodes();
-                    foreach (object o in list)
+                    foreach (object o in previousSelection)
                     {
                         // Only GraphicComponent objects are added back; other objects that were
                         // selected before the refresh are not restored.

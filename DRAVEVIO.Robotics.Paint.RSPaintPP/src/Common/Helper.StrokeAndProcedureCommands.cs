@@ -294,12 +294,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         /// </summary>
         internal static void TaskJumpHome(TreeViewNodeData.PaintSystemNode tnSystemNode)
         {
-            string text = null;
+            string undoStepName = null;
             try
             {
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
-                text = "JumpHome : " + paintSystemNode.Text;
-                PaintAddin.UndoStepStart(text, false);
+                undoStepName = "JumpHome : " + paintSystemNode.Text;
+                PaintAddin.UndoStepStart(undoStepName, false);
                 if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
@@ -320,9 +320,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             }
             finally
             {
-                if (text != null)
+                if (undoStepName != null)
                 {
-                    text = null;
+                    undoStepName = null;
                     PaintAddin.UndoStepEnd();
                 }
             }
@@ -334,12 +334,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         /// </summary>
         internal static void TaskJointJog(TreeViewNodeData.PaintSystemNode tnSystemNode)
         {
-            string text = null;
+            string undoStepName = null;
             try
             {
                 TreeViewNodeData.PaintSystemNode paintSystemNode = tnSystemNode;
-                text = "JointJog : " + paintSystemNode.Text;
-                PaintAddin.UndoStepStart(text, false);
+                undoStepName = "JointJog : " + paintSystemNode.Text;
+                PaintAddin.UndoStepStart(undoStepName, false);
                 if (paintSystemNode.Type == PaintSystemNode.NodeType.Task)
                 {
                     TreeViewNodeData.NodeTask nodeTask = paintSystemNode as TreeViewNodeData.NodeTask;
@@ -358,9 +358,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             }
             finally
             {
-                if (text != null)
+                if (undoStepName != null)
                 {
-                    text = null;
+                    undoStepName = null;
                     PaintAddin.UndoStepEnd();
                 }
             }
@@ -401,11 +401,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         /// </summary>
         internal static void SetActiveProcedure(TreeViewNodeData.PaintInstructionNode tnSelectedNode)
         {
-            string text = null;
+            string undoStepName = null;
             try
             {
-                text = "SetActive : " + ToolWindows.PpBrowser.tnSelectedNode.Text;
-                PaintAddin.UndoStepStart(text, false);
+                undoStepName = "SetActive : " + ToolWindows.PpBrowser.tnSelectedNode.Text;
+                PaintAddin.UndoStepStart(undoStepName, false);
                 if (tnSelectedNode.Type == InstructionType.Procedure)
                 {
                     TreeViewNodeData.NodeProcedure nodeProcedure = tnSelectedNode as TreeViewNodeData.NodeProcedure;
@@ -419,9 +419,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             }
             finally
             {
-                if (text != null)
+                if (undoStepName != null)
                 {
-                    text = null;
+                    undoStepName = null;
                     PaintAddin.UndoStepEnd();
                 }
             }
