@@ -553,8 +553,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
                         // angles.
                         if (_pickedObject != null)
                         {
-                            object obj = (object)_pickedObject;
-                            pickedFace = (Face)obj;
+                            pickedFace = (Face)_pickedObject;
 
                             Vector3 normal = new Vector3(0, 0, 0);
                             Vector3 tmp = new Vector3(0, 0, 0);

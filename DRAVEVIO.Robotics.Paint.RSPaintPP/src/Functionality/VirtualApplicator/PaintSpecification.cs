@@ -83,23 +83,23 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
         /// </summary>
         private bool ContainsPaintSpecification(PaintSpecification newPaintSpecification)
         {
-            bool flag = false;
+            bool found = false;
             try
             {
                 foreach (PaintSpecification obj in ListPaintSpecification)
                 {
                     if (obj.PaintNumber == newPaintSpecification.PaintNumber)
                     {
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
-                return flag;
+                return found;
             }
             catch (Exception ex)
             {
                 PaintAddin.OutputLog(DRAVEVIO.Robotics.RobotStudio.LogMessageSeverity.Error, "PaintSpecification:ContainsPaintSpecification", ex.Message);
-                return flag;
+                return found;
             }
         }
 

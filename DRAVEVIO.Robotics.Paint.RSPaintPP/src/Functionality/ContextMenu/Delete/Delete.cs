@@ -562,10 +562,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Delete
                         // The children are copied into a separate list first, because the delete
                         // calls below remove nodes from CPprocedureNode.Nodes and enumerating that
                         // live collection directly would break.
-                        ArrayList text1 = new ArrayList();
+                        ArrayList childNodes = new ArrayList();
                         foreach (TreeNode nnode in CPprocedureNode.Nodes)
-                            text1.Add(nnode);
-                        foreach (TreeNode item1 in text1)
+                            childNodes.Add(nnode);
+                        foreach (TreeNode item1 in childNodes)
                         {
                             // Each copied node is looked up again in the live children, so a node
                             // already removed by an earlier deletion is skipped instead of being
