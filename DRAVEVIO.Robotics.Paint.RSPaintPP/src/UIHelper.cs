@@ -276,7 +276,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
         /// <returns></returns>
         private static string[] FilterFeederTypes(string[] libFiles, string toolType)
         {
-            ArrayList list = new ArrayList();
+            ArrayList matchingFiles = new ArrayList();
             ArrayList fileList = new ArrayList();
 
             fileList.AddRange(libFiles);
@@ -315,7 +315,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                             string fileName = Path.GetFileName(file);
                             if (subNode.InnerText == fileName)
                             {
-                                list.Add(file);
+                                matchingFiles.Add(file);
                                 break;
                             }
                         }
@@ -324,7 +324,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
                 }
             }
 
-            return (string[])list.ToArray(typeof(string));
+            return (string[])matchingFiles.ToArray(typeof(string));
         }
 
         /// <summary>

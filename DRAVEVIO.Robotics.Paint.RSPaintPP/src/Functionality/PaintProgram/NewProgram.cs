@@ -555,7 +555,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 		/// <returns>An array list</returns>
 		public ArrayList ReadFile(string file)
 		{
-			ArrayList list = new ArrayList();
+			ArrayList programNumbers = new ArrayList();
 			try
 			{
 				// A missing file throws here; the catch then returns an empty list.
@@ -572,7 +572,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 					// entries 10001 and 10002.
 					if (strArray[0].ToString() != "10001" && strArray[0].ToString() != "10002")
 					{
-						list.Add(strArray[0].ToString());
+						programNumbers.Add(strArray[0].ToString());
 					}
 					currentLine = stmRdr.ReadLine();
 					lineNumber++;
@@ -580,7 +580,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 				stmRdr.Close();
 				// Sorts the collected entries by numeric value; InitializeEdit reads the last one as the
 				// highest.
-				list.Sort(new SortNumericStrings());
+				programNumbers.Sort(new SortNumericStrings());
 			}
 			catch (Exception)
 			{
@@ -589,7 +589,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram
 					PaintAddin.OutputLog(LogMessageSeverity.Information, strControllerName, ResManager.GetString("DEBUG_MSG_ERRORWHILEREADINGFILE"));
 				}
 			}
-			return list;
+			return programNumbers;
 		}
 
 		private void comboBox1_Click(object sender, EventArgs e)

@@ -262,8 +262,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
 
                 #region Assigning Major Axis and Axis Value
 
-                string[] array = nsbNodeSetBrush.Text.Split(' ');
-                if (array.Length > Constants.INDEX_THREE && array[Constants.INDEX_THREE].StartsWith("X"))
+                string[] textParts = nsbNodeSetBrush.Text.Split(' ');
+                if (textParts.Length > Constants.INDEX_THREE && textParts[Constants.INDEX_THREE].StartsWith("X"))
                 {
                     // The offset is rounded to two decimals before display. Math.Round on a
                     // decimal rounds halves to even by default, so 12.347 shows as 12.35 and
@@ -272,12 +272,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.ModifyInst
                     numericUpDown1[Constants.INDEX_ZERO].Value = double.Parse(System.Math.Round(nsbNodeSetBrush.XMajorAxis, 2).ToString());
                     rbX.Checked = true;
                 }
-                else if (array.Length > Constants.INDEX_THREE && array[Constants.INDEX_THREE].StartsWith("Y"))
+                else if (textParts.Length > Constants.INDEX_THREE && textParts[Constants.INDEX_THREE].StartsWith("Y"))
                 {
                     numericUpDown1[Constants.INDEX_ZERO].Value = double.Parse(System.Math.Round(nsbNodeSetBrush.YMajorAxis, 2).ToString());
                     rbY.Checked = true;
                 }
-                else if (array.Length > Constants.INDEX_THREE && array[Constants.INDEX_THREE].StartsWith("Z"))
+                else if (textParts.Length > Constants.INDEX_THREE && textParts[Constants.INDEX_THREE].StartsWith("Z"))
                 {
                     numericUpDown1[Constants.INDEX_ZERO].Value = double.Parse(System.Math.Round(nsbNodeSetBrush.ZMajorAxis, 2).ToString());
                     rbZ.Checked = true;
