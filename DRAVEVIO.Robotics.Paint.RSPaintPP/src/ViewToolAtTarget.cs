@@ -59,7 +59,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP
             {
                 if (e.SelectionObject is RsTarget || e.SelectionObject is RsMoveInstruction || e.SelectionObject is RsJointTarget)
                 {
-                    AddTool((ProjectObject)(object)e.SelectionObject);
+                    AddTool((ProjectObject)e.SelectionObject);
                 }
             }
         }

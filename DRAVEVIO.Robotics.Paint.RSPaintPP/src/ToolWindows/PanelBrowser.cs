@@ -723,7 +723,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
             // The selected node is passed as a NodePanel (null when it is not a panel) together
             // with the root. The path-generation editor is shown without closing the previous
             // editor first.
-            FunctionToolEditor = new AutoPaintStroke((object)_panelTreeView.SingleSelectedNode as NodePanel, NodeWorkpieces.Instance);
+            FunctionToolEditor = new AutoPaintStroke(_panelTreeView.SingleSelectedNode as NodePanel, NodeWorkpieces.Instance);
             PaintAddin.browserWindow.ShowPropertiesSettingEditor(FunctionToolEditor, FunctionToolEditor.Size);
         }
 

@@ -838,7 +838,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                             if (inst.InstructionArguments.Count == 0)
                                             {
                                                 TreeNode parentNode = Helper.GetNodeFromUniqueId(path.UniqueId);
-                                                NodeProcAID pnode = new NodeProcAID(inst, (object)parentNode as NodeProcedure);
+                                                NodeProcAID pnode = new NodeProcAID(inst, parentNode as NodeProcedure);
                                                 pnode.RsInstruction = inst as RsActionInstruction;
                                                 keyValue++;
                                                 PaintStrokeInstructionAssociation.Add(keyValue, pnode);
@@ -884,7 +884,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintProgram.OpenProgr
                                             if (inst is RsPathCallInstruction)
                                             {
                                                 TreeNode parentNode = Helper.GetNodeFromUniqueId(path.UniqueId);
-                                                NodeProcAID pnode = new NodeProcAID(inst, (object)parentNode as NodeProcedure);
+                                                NodeProcAID pnode = new NodeProcAID(inst, parentNode as NodeProcedure);
                                                 pnode.RsInstruction = inst as RsActionInstruction;
                                                 keyValue++;
                                                 PaintStrokeInstructionAssociation.Add(keyValue, pnode);

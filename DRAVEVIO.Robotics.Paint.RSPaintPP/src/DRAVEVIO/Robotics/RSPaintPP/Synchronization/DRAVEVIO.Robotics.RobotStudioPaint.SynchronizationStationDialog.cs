@@ -491,7 +491,7 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
                     RapidData rd = new RapidData(treeControllerInfo.VirtController, rapidsymbol);
                     // Skips duplicates by the symbol's ToString and never lists tool0. The same
                     // symbol reached twice through the recursive search therefore yields one node.
-                    if (!addedItemList.Contains(((object)rapidsymbol).ToString()) && rapidsymbol.Name != "tool0")
+                    if (!addedItemList.Contains(rapidsymbol.ToString()) && rapidsymbol.Name != "tool0")
                     {
                         NodeDetails nodeDetails = null;
 
@@ -501,15 +501,15 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
                         // sync path.
                         if (!rd.IsTaskPers)
                         {
-                            nodeDetails = GetNodeObject(rapidsymbol.Name, (string)rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(((object)rapidsymbol.Type).ToString()), "FALSE", CheckState.Unchecked, false, Resources.ToolDataItem, false, NodeType.RsToolData.ToString());
+                            nodeDetails = GetNodeObject(rapidsymbol.Name, rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(rapidsymbol.Type.ToString()), "FALSE", CheckState.Unchecked, false, Resources.ToolDataItem, false, NodeType.RsToolData.ToString());
                         }
                         else
                         {
-                            nodeDetails = GetNodeObject(rapidsymbol.Name, (string)rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(((object)RapidStorageType.Task).ToString()), "FALSE", CheckState.Unchecked, false, Resources.ToolDataItem, false, NodeType.RsToolData.ToString());
+                            nodeDetails = GetNodeObject(rapidsymbol.Name, rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(RapidStorageType.Task.ToString()), "FALSE", CheckState.Unchecked, false, Resources.ToolDataItem, false, NodeType.RsToolData.ToString());
                         }
 
                         treeListView.CreateChildNode(nodeDetails);
-                        addedItemList.Add(((object)rapidsymbol).ToString());
+                        addedItemList.Add(rapidsymbol.ToString());
                     }
                 }
             }
@@ -541,21 +541,21 @@ namespace DRAVEVIO.Robotics.RSPaintPP.Synchronization
                         RapidData rd = new RapidData(treeControllerInfo.VirtController, rapidsymbol);
                         // Deduplicates by symbol ToString so a declaration reached twice by the
                         // recursive search is listed once.
-                        if (!addedItemList.Contains(((object)rapidsymbol).ToString()) && rapidsymbol.Name != "wobj0")
+                        if (!addedItemList.Contains(rapidsymbol.ToString()) && rapidsymbol.Name != "wobj0")
                         {
                         NodeDetails nodeDetails = null;
 
                         if (!rd.IsTaskPers)
                         {
-                            nodeDetails = GetNodeObject(rapidsymbol.Name, (string)rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(((object)rapidsymbol.Type).ToString()), "FALSE", CheckState.Unchecked, false, Resources.WorkObjectItem, false, NodeType.RsWorkObject.ToString());
+                            nodeDetails = GetNodeObject(rapidsymbol.Name, rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(rapidsymbol.Type.ToString()), "FALSE", CheckState.Unchecked, false, Resources.WorkObjectItem, false, NodeType.RsWorkObject.ToString());
                         }
                         else
                         {
-                            nodeDetails = GetNodeObject(rapidsymbol.Name, (string)rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(((object)RapidStorageType.Task).ToString()), "FALSE", CheckState.Unchecked, false, Resources.WorkObjectItem, false, NodeType.RsWorkObject.ToString());
+                            nodeDetails = GetNodeObject(rapidsymbol.Name, rapidsymbol.Scope[1], "FALSE", treeListView.ShowStorageType(RapidStorageType.Task.ToString()), "FALSE", CheckState.Unchecked, false, Resources.WorkObjectItem, false, NodeType.RsWorkObject.ToString());
                         }
 
                         treeListView.CreateChildNode(nodeDetails);
-                            addedItemList.Add(((object)rapidsymbol).ToString());
+                            addedItemList.Add(rapidsymbol.ToString());
                         }
                 }
             }
