@@ -800,7 +800,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ProcessWorkpiece.Panel
 
                 if (Polyline != null)
                 {
-                    ((DRAVEVIO.Robotics.RobotStudio.ProjectObject)Polyline).Attributes.Add("PolylinePart", (bool)true);
+                    ((DRAVEVIO.Robotics.RobotStudio.ProjectObject)Polyline).Attributes.Add("PolylinePart", true);
                     ((DRAVEVIO.Robotics.RobotStudio.ProjectObject)Polyline).Name = "PolylinePart";
                     station.GraphicComponents.Add(Polyline);
                     Cursor.Current = Cursors.WaitCursor;
