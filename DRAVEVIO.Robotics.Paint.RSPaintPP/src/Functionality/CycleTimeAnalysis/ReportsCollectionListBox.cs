@@ -101,7 +101,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
             {
                 // Clearing the items below drops the selection, so the selected text is kept here
                 // and written back afterwards, which reselects the item with that text.
-                string text = listBoxObject.Text;
+                string selectedText = listBoxObject.Text;
 
                 ArrayList sortedList = new ArrayList(listBoxObject.Items);
                 // ArrayList.Sort is not stable, so items the comparer treats as equal may change
@@ -111,7 +111,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                 listBoxObject.Items.Clear();
                 listBoxObject.Items.AddRange(sortedList.ToArray());
 
-                listBoxObject.Text = text;
+                listBoxObject.Text = selectedText;
             }
         }
         /// <summary>

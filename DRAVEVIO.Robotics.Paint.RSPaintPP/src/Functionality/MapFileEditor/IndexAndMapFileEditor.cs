@@ -1772,9 +1772,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.MapFileEditor
             // "10". Otherwise e.Handled stays false and the grid's own comparison applies.
             if (e.CellValue1 != null && e.CellValue2 != null && int.TryParse(e.CellValue1.ToString(), out val1) && int.TryParse(e.CellValue2.ToString(), out val2))
             {
-                int num1 = int.Parse(e.CellValue1.ToString());
-                int num2 = int.Parse(e.CellValue2.ToString());
-                e.SortResult = num1.CompareTo(num2);
+                e.SortResult = val1.CompareTo(val2);
                 e.Handled = true;
             }
             //Mark document dirty
