@@ -14,7 +14,7 @@ public class P009StartTests
     // The commands that TabPaintingPP.cmd_ExecuteCommand handles, read from its switch.
     private static IEnumerable<string> HandledCommands()
     {
-        string src = File.ReadAllText(Path.Combine(Repo.Root, "DRAVEVIO.Robotics.RobotStudioPaint.UI", "src", "TabPaintingPP.4.cs"));
+        string src = File.ReadAllText(Path.Combine(Repo.Root, "DRAVEVIO.Robotics.RobotStudioPaint.UI", "src", "TabPaintingPP.ExecuteCommand.cs"));
         int start = src.IndexOf("void cmd_ExecuteCommand");
         string body = src.Substring(start, src.IndexOf("\n        }\n", start) - start);
         return Regex.Matches(body, "case \"([^\"]+)\"").Cast<Match>().Select(m => m.Groups[1].Value);
