@@ -511,7 +511,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     if (ribbonGroup.Controls.Contains(btnReachability))
                     {
                         // Modify the Reachability button from "Rapid" group
-                        // Issue - RSP-17469
                         ribbonGroup.Controls.Add(DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton.FromID("Rbn_Reachability_ID"));
                         ribbonGroup.Controls.Remove(btnReachability);
 

@@ -202,7 +202,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                         // BrushTableDirectory, so the path from the line above is kept.
                         if (controller.IsPaintWare607)
                         {
-                            //For Rel.11 controller, the brush files will be saved in the level one and two subfolder. Please refer P10LCUPD-2927. 
+                            //For Rel.11 controller, the brush files will be saved in the level one and two subfolder.
                             string destinationDirectory = Helper.ComputeFolderName(brushFile);
                             if (destinationDirectory != "A1Brush")
                             {
@@ -246,7 +246,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.ScopeRules
                                 if (controller.IsPaintWare607)
                                 {
                                     // Every installation has a A1Brush Folder (by default the toolset machine directory)
-                                    // For Rel.11 controller, the brush files will be saved in the level one and two subfolder. Please refer P10LCUPD-2927.
+                                    // For Rel.11 controller, the brush files will be saved in the level one and two subfolder.
                                     string destinationDirectory = Helper.ComputeFolderName(ScopeRule.DistributionSet.OriginalFile);
                                     if (destinationDirectory != "A1Brush")
                                     {
