@@ -72,11 +72,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		private bool CheckLabelEdit(string newLabel, out string errorMsg)
 		{
 			errorMsg = string.Empty;
-			bool flag;
+			bool isValid;
 
 			if (newLabel == null)
 			{
-				flag = true;
+				isValid = true;
 			}
 			else if (newLabel.TrimStart(new char[]
 				{
@@ -84,13 +84,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 				}) == string.Empty)
 			{
 				errorMsg = ResManager.GetString("MSG_EMPTY_NAME");
-				flag = false;
+				isValid = false;
 			}
 			else
 			{
-				flag = true;
+				isValid = true;
 			}
-			return flag;
+			return isValid;
 		}
 
 		internal bool Droppable

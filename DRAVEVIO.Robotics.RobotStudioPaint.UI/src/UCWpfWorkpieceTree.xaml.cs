@@ -131,7 +131,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         private void _treeView_Loaded(object sender, RoutedEventArgs e)
         {
-            bool flag = TreeModel.ExpandedNodes.Count == 0;
+            bool noExpandedNodes = TreeModel.ExpandedNodes.Count == 0;
         }
         private void _treeView_MouseUp(object sender, MouseButtonEventArgs e)
         {

@@ -1757,13 +1757,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
 
     private bool CheckAuthorization(string id)
     {
-      bool flag = true;
+      bool isAuthorised = true;
       if (!UASManager.Instance.IsAuthorised(id))
       {
         Helper.OutputLog(LogMessageSeverity.Warning, ResManager.GetString("RBN_DISABLEDREASON_UAS"));
-        flag = false;
+        isAuthorised = false;
       }
-      return flag;
+      return isAuthorised;
     }
 
     private static void SetMoveInstructionArguments(CommandBarButton cmdButton)
