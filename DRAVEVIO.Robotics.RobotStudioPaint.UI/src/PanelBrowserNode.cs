@@ -247,11 +247,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 if (_Panelname.Success)
                 {
                     String[] StrPName = PaintPanel.Name.Split(new char[] { '_' });
-                    int num = 0;
+                    int panelNumber = 0;
                     if (StrPName.Length >= 2)
-                      int.TryParse(StrPName[StrPName.Length - 1], out num);
-                    if (num > Count)
-                        Count = num;
+                      int.TryParse(StrPName[StrPName.Length - 1], out panelNumber);
+                    if (panelNumber > Count)
+                        Count = panelNumber;
                 }
             }
             return String.Concat(PaintWorkpiece.Name + "_Panel_" + (Count + 1));
@@ -266,11 +266,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 if (_Panelname.Success)
                 {
                     String[] StrPName = PaintPanel.Name.Split(new char[] { '_' });
-                    int num = 0;
+                    int panelNumber = 0;
                     if (StrPName.Length >= 2)
-                        int.TryParse(StrPName[StrPName.Length - 1], out num);
-                    if (num > Count)
-                        Count = num;
+                        int.TryParse(StrPName[StrPName.Length - 1], out panelNumber);
+                    if (panelNumber > Count)
+                        Count = panelNumber;
                 }
             }
             return String.Concat(existingPanelName + "_" + (Count + 1));

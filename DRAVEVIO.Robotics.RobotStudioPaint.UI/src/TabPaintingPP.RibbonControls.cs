@@ -91,7 +91,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		/// </summary>
 		internal void AddToolData()
 		{
-			string text = string.Empty;
+			string checkedId = string.Empty;
 			CommandBarPopup commandBarPopup = CommandBarPopup.FromID("Rbn_ViewToolAtTargetID");
 			if (commandBarPopup == null)
 			{
@@ -101,7 +101,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 			{
 				if (control.DefaultChecked)
 				{
-					text = control.Id;
+					checkedId = control.Id;
 					break;
 				}
 			}
@@ -110,35 +110,35 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 			{
 				return;
 			}
-			List<DRAVEVIO.Robotics.RobotStudio.Stations.Attachment> list = (from att in station.Attachments
+			List<DRAVEVIO.Robotics.RobotStudio.Stations.Attachment> robotAttachments = (from att in station.Attachments
 															   where att.AttachmentChild is Mechanism && (att.AttachmentChild as Mechanism).MechanismType == MechanismType.Robot
 															   select att).ToList();
 			// Clearing here drops the old buttons without unhooking toolData_ExecuteCommand from
 			// them.
 			commandBarPopup.Controls.Clear();
-			foreach (DRAVEVIO.Robotics.RobotStudio.Stations.Attachment item in list)
+			foreach (DRAVEVIO.Robotics.RobotStudio.Stations.Attachment item in robotAttachments)
 			{
 				Mechanism  mechanism  = item.AttachmentParent.Parent as Mechanism;
 				if (mechanism != null && mechanism.Task.UniqueId == station.ActiveTask.UniqueId)
 				{
-					Mechanism mechanism2 = item.AttachmentChild as Mechanism;
-					if (mechanism2 != null)
+					Mechanism robot = item.AttachmentChild as Mechanism;
+					if (robot != null)
 					{
-						int num = mechanism2.GetToolDataInfo().Length;
-						for (int i = 0; i < num; i++)
+						int toolCount = robot.GetToolDataInfo().Length;
+						for (int i = 0; i < toolCount; i++)
 						{
-							ToolInfo tag = new ToolInfo(mechanism2, i, mechanism2.GetToolDataInfo()[i].Name);
-							string text2 = mechanism2.Name;
-							text2 = text2 + " (" + mechanism2.GetToolDataInfo()[i].Name + ")";
+							ToolInfo tag = new ToolInfo(robot, i, robot.GetToolDataInfo()[i].Name);
+							string caption = robot.Name;
+							caption = caption + " (" + robot.GetToolDataInfo()[i].Name + ")";
 							// The id is the upper-cased caption plus "_ID". For example, a robot
 							// "IRB" with tool "tool0" gives caption "IRB (TOOL0)" and id "IRB
 							// (TOOL0)_ID", which is what the saved checked id is matched against.
-							CommandBarButton commandBarButton = new CommandBarButton(text2.ToUpper() + "_ID", text2.ToUpper());
+							CommandBarButton commandBarButton = new CommandBarButton(caption.ToUpper() + "_ID", caption.ToUpper());
 							commandBarButton.DefaultEnabled = true;
 							commandBarButton.DefaultChecked = false;
 							commandBarButton.DisplayAsCheckBox = true;
 							commandBarButton.Tag = tag;
-							if (commandBarButton.Id == text)
+							if (commandBarButton.Id == checkedId)
 							{
 								commandBarButton.DefaultChecked = true;
 							}
@@ -266,18 +266,18 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		private void menuItemPanel1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
 		{
 			NodePanel nodePanel = (sender as CommandBarButton).Tag as NodePanel;
-			List<PanelBrowserNode> list = new List<PanelBrowserNode>();
+			List<PanelBrowserNode> panelsToMerge = new List<PanelBrowserNode>();
 			if (UIManager.Instance.paintPanelBrowser.PanelTreeView != null && (from x in UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodePanel>()
 															  select x).Any())
 			{
-				NodePanel item = (from x in UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodePanel>()
+				NodePanel firstPanel = (from x in UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodePanel>()
 								 select x).First();
-				list.Add(item);
+				panelsToMerge.Add(firstPanel);
 				if (DialogResult.Yes == UIHelper.ShowPPPMessageBox(string.Format(ResManager.GetString("MSG_MERGEPANELS"), nodePanel.Text), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
 				{
-					foreach (PanelBrowserNode item2 in list)
+					foreach (PanelBrowserNode panelNode in panelsToMerge)
 					{
-						PanelHelper.MergePanel(item2 as NodePanel, nodePanel);
+						PanelHelper.MergePanel(panelNode as NodePanel, nodePanel);
 						PanelXmlHelper.AddPanelInfoAsAttributes();
 					}
 					NodeWorkpieces.Instance.RefreshTreeNode();
@@ -426,27 +426,26 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 			gallery.GalleryItemSize = new Size(140, 120);
 			gallery.GalleryTextPosition = GalleryTextPosition.Bottom;
 			gallery.NumberOfColumns = 3;
-			string[] array = libFiles;
-			foreach (string text in array)
+			foreach (string libFile in libFiles)
 			{
 				DocumentInfo documentInfo = null;
 				// Files that DocumentInfo cannot read are skipped and get no gallery entry.
-				documentInfo = DocumentInfo.FromFile(text);
+				documentInfo = DocumentInfo.FromFile(libFile);
 				if (documentInfo == null)
 				{
 					continue;
 				}
-				string caption = Path.GetFileNameWithoutExtension(text);
+				string caption = Path.GetFileNameWithoutExtension(libFile);
 				// This is set for each readable file, so after the loop it holds the last readable
 				// file only.
-				WorkPieceManager.WorkPiecePath = text;
+				WorkPieceManager.WorkPiecePath = libFile;
 				if (StationHelper.GetStation() != null)
 				{
-					CommandBarButton commandBarButton = new CommandBarButton(text);
-					commandBarButton.Tag = text;
+					CommandBarButton commandBarButton = new CommandBarButton(libFile);
+					commandBarButton.Tag = libFile;
 					commandBarButton.DefaultEnabled = true;
 					commandBarButton.LargeImage = documentInfo.Preview ?? null;
-					Path.GetDirectoryName(text);
+					Path.GetDirectoryName(libFile);
 					commandBarButton.Caption = caption;
 					commandBarButton.ExecuteCommand += btnSelectWorkpiece_ExecuteCommand;
 					gallery.GalleryControls.Add(commandBarButton);

@@ -924,13 +924,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 		{
 			if (this._pointsListCtrl.SelectedIndex > 1)
 			{
-				int num = this._pointsListCtrl.SelectedIndex;
+				int selectedIndex = this._pointsListCtrl.SelectedIndex;
 				// Point for list item n sits at points[n - 1]; moving up swaps it with the point
 				// before, and the selection follows to item n - 1.
-				Vector3 pt = this.points[num - 1];
-				this.points.RemoveAt(num - 1);
-				this.points.Insert(num - 2, pt);
-				this._pointsListCtrl.SelectedIndex = num - 1;
+				Vector3 pt = this.points[selectedIndex - 1];
+				this.points.RemoveAt(selectedIndex - 1);
+				this.points.Insert(selectedIndex - 2, pt);
+				this._pointsListCtrl.SelectedIndex = selectedIndex - 1;
 				this.UpdateIndicator(true);
 				this.SetBtnStatus();
 			}
@@ -941,13 +941,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 			// Move down is allowed only for a real point that is not the last list item.
 			if (this._pointsListCtrl.SelectedIndex > 0 && this._pointsListCtrl.SelectedIndex < this._pointsListCtrl.Items.Count - 1)
 			{
-				int num = this._pointsListCtrl.SelectedIndex;
+				int selectedIndex = this._pointsListCtrl.SelectedIndex;
 				// Removing at n - 1 and inserting at n swaps the point with its successor; the
 				// selection follows to item n + 1.
-				Vector3 pt = this.points[num - 1];
-				this.points.RemoveAt(num - 1);
-				this.points.Insert(num, pt);
-				this._pointsListCtrl.SelectedIndex = num + 1;
+				Vector3 pt = this.points[selectedIndex - 1];
+				this.points.RemoveAt(selectedIndex - 1);
+				this.points.Insert(selectedIndex, pt);
+				this._pointsListCtrl.SelectedIndex = selectedIndex + 1;
 				this.UpdateIndicator(true);
 				this.SetBtnStatus();
 			}
@@ -1079,19 +1079,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 				{
 					if (this.IsLoop)
 					{
-						List<Vector3> list = new List<Vector3>();
-						list.AddRange(this.Points.ToList());
+						List<Vector3> loopPoints = new List<Vector3>();
+						loopPoints.AddRange(this.Points.ToList());
 						// Closing the loop repeats the first point at the end, e.g. A,B,C becomes
 						// A,B,C,A.
-						list.Add(this.points[0]);
-						body = Body.CreatePolyLine(list.ToArray());
+						loopPoints.Add(this.points[0]);
+						body = Body.CreatePolyLine(loopPoints.ToArray());
 						body.Transform.GlobalMatrix = ReferencePart.Transform.GlobalMatrix;
 					}
 					else
 					{
-						List<Vector3> list = new List<Vector3>();
-						list.AddRange(this.Points.ToList());
-						body = Body.CreatePolyLine(list.ToArray());
+						List<Vector3> polylinePoints = new List<Vector3>();
+						polylinePoints.AddRange(this.Points.ToList());
+						body = Body.CreatePolyLine(polylinePoints.ToArray());
 						body.Transform.GlobalMatrix = ReferencePart.Transform.GlobalMatrix;
 					}
 				}

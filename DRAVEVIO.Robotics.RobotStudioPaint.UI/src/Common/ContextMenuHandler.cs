@@ -511,8 +511,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       {
         case "RBN_NEWMODULE_ID":
           // The value 4 is passed unchanged to GetValidRapidModuleName.
-          int num = 4;
-          string validRapidModuleName = PaintStation.Instance.ActiveTask.GetValidRapidModuleName(num);
+          int modCount = 4;
+          string validRapidModuleName = PaintStation.Instance.ActiveTask.GetValidRapidModuleName(modCount);
           RsPathProcedure path = PaintStation.Instance.ActiveTask.CreatePath(validRapidModuleName, true);
           // Selection is cleared before the browser refresh and set afterwards, so the new path
           // ends up as the only selected item.
@@ -1150,9 +1150,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         // The reachability item is anchored after "view robot at target" or, failing that, after
         // "TargetConfigurations". If neither exists, IndexOf gives -1 and the item lands at
         // position 0.
-        int num = ((CommandBarPopup) popup).Controls.IndexOf("Rbn_ViewRobotAtTargetID");
-        if (num == -1)
-          num = ((CommandBarPopup) popup).Controls.IndexOf("TargetConfigurations");
+        int anchorIndex = ((CommandBarPopup) popup).Controls.IndexOf("Rbn_ViewRobotAtTargetID");
+        if (anchorIndex == -1)
+          anchorIndex = ((CommandBarPopup) popup).Controls.IndexOf("TargetConfigurations");
         if (fromId == null)
         {
           fromId = new CommandBarButton("Rbn_Reachability_ID", ResManager.GetString("RBN_REACHABILITY_CAPTION"));
@@ -1163,7 +1163,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         // twice.
         if (((CommandBarPopup) popup).Controls.Contains((CommandBarControl) fromId))
           return;
-        ((CommandBarPopup) popup).Controls.Insert(num + 1, (CommandBarControl) fromId);
+        ((CommandBarPopup) popup).Controls.Insert(anchorIndex + 1, (CommandBarControl) fromId);
       }
       else
       {
