@@ -542,7 +542,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             // The flag guards against subscribing Saving and Saved more than once. A missing
             // station skips the subscription.
-            if (_stnSavedEventAdded == false)
+            if (!_stnSavedEventAdded)
             {
                 Station stn = StationHelper.GetStation();
                 if (stn != null)
@@ -556,7 +556,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
 
         private void DisableStnSavedEvent()
         {
-            if (_stnSavedEventAdded == true)
+            if (_stnSavedEventAdded)
             {
                 Station stn = StationHelper.GetStation();
                 if (stn != null)

@@ -952,7 +952,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     if (manualPaintPath != null)
                     {
-                        manualPaintPath.DefaultEnabled = Selection.SelectedObjects.Count > 1 ? false : true;
+                        manualPaintPath.DefaultEnabled = Selection.SelectedObjects.Count <= 1;
                     }
                     if (moveInstructionStrip != null)
                     {
@@ -966,7 +966,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     var actionInstructionStrip = ((CommandBarPopup)UIEnvironment.GetContextMenu(typeof(RsPathProcedure))).Controls.FirstOrDefault(c => c.Id.Equals("CreateActionInstructionContextMenu")) as CommandBarButton;
                     if (actionInstructionStrip != null)
                     {
-                        actionInstructionStrip.DefaultEnabled = Selection.SelectedObjects.Count > 1 ? false : true;
+                        actionInstructionStrip.DefaultEnabled = Selection.SelectedObjects.Count <= 1;
                     }
                     UIEnvironment.ShowContextMenu(types, (int)location.X, (int)location.Y);
                 }

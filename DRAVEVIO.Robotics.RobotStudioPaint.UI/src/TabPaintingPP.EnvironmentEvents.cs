@@ -34,7 +34,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 // The tag is true only while paused, so the simulate button can tell whether a
                 // press should resume or start.
-                button.Tag = (bool)(DRAVEVIO.Robotics.RobotStudio.Stations.Simulator.State == DRAVEVIO.Robotics.RobotStudio.Stations.SimulationState.Paused);
+                button.Tag = DRAVEVIO.Robotics.RobotStudio.Stations.Simulator.State == DRAVEVIO.Robotics.RobotStudio.Stations.SimulationState.Paused;
                 button.Caption = UIHelper.GetCmdBarSimulatePlay().Caption;
                 // The program combo box is looked up without a null check, so this assumes it
                 // exists whenever the simulate button exists.
@@ -583,7 +583,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 {
                     if (UIEnvironment.ActiveRibbonTab.Id == RibbonTabPainting.Id && ((Selection.SelectedObjects.OfType<GraphicComponent>().Any() || Selection.SelectedObjects.OfType<GraphicComponentGroup>().Any()) && (UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodeWorkpiece>().Any() || UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodePanel>().Any())) || (Selection.SelectedObjects.OfType<RsInstruction>().Any() || Selection.SelectedObjects.OfType<RsPathProcedure>().Any())
                         &&
-                        IsMoveToExecuting == true)
+                        IsMoveToExecuting)
                     {
                         e.Enabled = false;
                         SetDisableReason(e.Id, ResManager.GetString("MSG_CMD_COMMANDS_DISABLED"));

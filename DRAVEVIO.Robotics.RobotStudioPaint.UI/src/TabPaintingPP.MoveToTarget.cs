@@ -291,7 +291,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             SegmentMoveResult ret = await MoveToHelper.MoveToInstruction(inst, token, SpeedSetting, false, UpdateController, 0d, false);
             // Cancellation is checked before ret is inspected, so a cancelled partial move is
             // reported as a warning, not as an unreachable error.
-            if (token.IsCancellationRequested == true)
+            if (token.IsCancellationRequested)
             {
                 Helper.OutputLog(LogMessageSeverity.Warning, "MoveTo cancelled: " + inst.DisplayName);
                 return false;

@@ -666,7 +666,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     }
                     // While this button is held checked by default, it is treated as Move To
                     // running and disabled.
-                    if (cmdButton.DefaultChecked == true)
+                    if (cmdButton.DefaultChecked)
                     {
                         SetDisableReason(e.Id, ResManager.GetString("RBN_DISABLEDREASON_MOVETORUNNING"));
                         e.Enabled = false;

@@ -471,7 +471,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                     matrix, rsTask, IsStayOn, _workObjectGlobalMatrix, ClickCount + 1, ref isDifferent, ref _robTarget);
                     // When the helper reports a different result, the target falls back to the raw
                     // picked pose with RY and RZ set to pi.
-                    if (isDifferent == true)
+                    if (isDifferent)
                     {
                         _robTarget.Frame.Matrix = pickedPositionMatrix;
                         _robTarget.Frame.RY = elbow;

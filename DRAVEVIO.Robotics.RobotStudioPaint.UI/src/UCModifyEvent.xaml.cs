@@ -1208,7 +1208,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 tag.MathExpressionObject = mathExp;
                 tag.UpdatingFlag = false;
 
-                retValue = tag.MathExpressionObject.IsValid ? true : false;
+                retValue = tag.MathExpressionObject.IsValid;
             }
 
             return retValue;

@@ -212,7 +212,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             }
             // Associations are editable only when exactly one instruction is selected, counting
             // inputs that were not resolved.
-            expAssociations.IsEnabled = (selectedInstructions.Count == 1) ? true : false;
+            expAssociations.IsEnabled = selectedInstructions.Count == 1;
         }
 
         /// <summary>
@@ -369,7 +369,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 CommandBarPopup viewToolAtTarget = CommandBarPopup.FromID("Rbn_ViewToolAtTargetID");
                 // The ribbon popup is read so the view is refreshed only while one of its buttons
                 // is checked.
-                this.isToolAtTargetClicked = viewToolAtTarget.Controls.Any(control => (control as CommandBarButton).DefaultChecked == true);
+                this.isToolAtTargetClicked = viewToolAtTarget.Controls.Any(control => (control as CommandBarButton).DefaultChecked);
                 if (isToolAtTargetClicked)
                 {
                     ViewToolAtSelectedTarget(true);

@@ -753,7 +753,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                 var treeNode = NodeHelper.GetNodeFromUniqueId(rt?.UniqueId);
                                 if (treeNode != null)
                                 {
-                                    isRemove = treeNode.IsSelected ? false : true;
+                                    isRemove = !treeNode.IsSelected;
                                     if (!isRemove)
                                     {
                                         break;
@@ -779,7 +779,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                 var treeNode = NodeHelper.GetNodeFromUniqueId(rt?.UniqueId);
                                 if (treeNode != null)
                                 {
-                                    isRemove = treeNode.IsSelected ? false : true;
+                                    isRemove = !treeNode.IsSelected;
                                     if (!isRemove)
                                     {
                                         break;
