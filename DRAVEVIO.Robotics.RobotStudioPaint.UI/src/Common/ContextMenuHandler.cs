@@ -541,13 +541,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
             {
               // Each value is a resource key describing the result for the workobject named by the
               // key. Two keys use the controller's IP or name instead of the workobject name.
-              string str = dictionary[key];
-              if (str.Equals("MSG_WOBJ_NOCONNECTION", StringComparison.InvariantCultureIgnoreCase))
+              string resultKey = dictionary[key];
+              if (resultKey.Equals("MSG_WOBJ_NOCONNECTION", StringComparison.InvariantCultureIgnoreCase))
                 Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString("MSG_WOBJ_NOCONNECTION"), (object) parentController.LinkControllerIP));
-              else if (str.Equals("MESSAGE_CONTROLLER_NOT_STARTED", StringComparison.InvariantCultureIgnoreCase))
+              else if (resultKey.Equals("MESSAGE_CONTROLLER_NOT_STARTED", StringComparison.InvariantCultureIgnoreCase))
                 Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString("MESSAGE_CONTROLLER_NOT_STARTED"), (object) ((PaintProjectObject) parentController).Name));
               else
-                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString(str), (object) key));
+                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString(resultKey), (object) key));
             }
             // Workobjects are synced after the results are logged.
             PaintStation.Instance.ActiveTask.SyncWorkobjects();
@@ -1850,29 +1850,29 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       // This walks a fixed path of child indexes inside the tool control window. Any change to
       // that window's layout sends the lookup to a different control, or throws an index error.
       Control.ControlCollection controls = control.Controls[0].Controls[1].Controls[0].Controls;
-      RsPathProcedure rsPathProcedure1 = (RsPathProcedure) null;
+      RsPathProcedure pathProcedure = (RsPathProcedure) null;
       // The procedure comes either from the selection itself or from the parent of a selected
       // instruction. For anything else the method stops without changing the stored prefix or
       // number.
       if (singleSelectedObject is RsPathProcedure)
-        rsPathProcedure1 = singleSelectedObject as RsPathProcedure;
+        pathProcedure = singleSelectedObject as RsPathProcedure;
       else if (singleSelectedObject.Parent is RsPathProcedure)
-        rsPathProcedure1 = singleSelectedObject.Parent as RsPathProcedure;
-      if (controls == null || rsPathProcedure1 == null)
+        pathProcedure = singleSelectedObject.Parent as RsPathProcedure;
+      if (controls == null || pathProcedure == null)
         return;
       // The candidate name is "p_" plus the procedure name, made unique within the procedure's
       // module using "_" as the separator.
-      string str = paintTask.GetValidRapidNameInModuleScope(rsPathProcedure1.ModuleName, "p_" + ((ProjectObject) rsPathProcedure1).Name, "_", 10);
+      string targetName = paintTask.GetValidRapidNameInModuleScope(pathProcedure.ModuleName, "p_" + ((ProjectObject) pathProcedure).Name, "_", 10);
       // The name is written only when the seventh control exists, which this layout treats as the
       // target-name field.
       if (controls.Count <= 6)
         return;
-      controls[6].Text = str;
+      controls[6].Text = targetName;
       // The generated name is split at its last underscore into a prefix and a numeric suffix. For
       // "p_Path1_20" the prefix is "p_Path1_" and the number is 20. Convert.ToInt32 throws if the
       // part after the last underscore is not an integer.
-      ContextMenuHandler.defaultTargetName = str.Substring(0, controls[6].Text.LastIndexOf("_") + 1);
-      ContextMenuHandler.targetNumber = Convert.ToInt32(str.Substring(controls[6].Text.LastIndexOf("_") + 1));
+      ContextMenuHandler.defaultTargetName = targetName.Substring(0, controls[6].Text.LastIndexOf("_") + 1);
+      ContextMenuHandler.targetNumber = Convert.ToInt32(targetName.Substring(controls[6].Text.LastIndexOf("_") + 1));
     }
 
     private void SubscribeEventsForMoveAbsActionInsert()
