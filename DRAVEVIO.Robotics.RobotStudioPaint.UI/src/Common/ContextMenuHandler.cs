@@ -144,7 +144,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarPopup);
       // The caption is formatted with an empty name here. cmd_UpdateCommandUI fills in the linked
       // controller name.
-      CommandBarButton commandBarButton3 = new CommandBarButton("Cmd_Update_Workobject_Positions", string.Format(ResManager.GetString("CMD_UPDATEPOSITIONS"), (object) ""));
+      CommandBarButton commandBarButton3 = new CommandBarButton("Cmd_Update_Workobject_Positions", string.Format(ResManager.GetString("CMD_UPDATEPOSITIONS"), ""));
       commandBarButton3.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
       commandBarButton3.UpdateCommandUI += new UpdateCommandUIEventHandler(this.cmd_UpdateCommandUI);
       commandBarButton3.DefaultEnabled = true;
@@ -341,9 +341,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       if (PaintStation.Instance.ActiveController.IsOnline)
         e.Caption = ResManager.GetString("BTN_DISCONNECT");
       else if (string.IsNullOrEmpty(PaintStation.Instance.ActiveController.LinkControllerName))
-        e.Caption = string.Format(" {0} {1}", (object) ResManager.GetString("BTN_CONNECT"), (object) PaintStation.Instance.ActiveController.LinkControllerIP);
+        e.Caption = string.Format(" {0} {1}", ResManager.GetString("BTN_CONNECT"), PaintStation.Instance.ActiveController.LinkControllerIP);
       else
-        e.Caption = string.Format(" {0} {1}", (object) ResManager.GetString("BTN_CONNECT"), (object) PaintStation.Instance.ActiveController.LinkControllerName);
+        e.Caption = string.Format(" {0} {1}", ResManager.GetString("BTN_CONNECT"), PaintStation.Instance.ActiveController.LinkControllerName);
     }
 
     private async void cmdBtnConnectdisconnect_ExecuteCommand(
@@ -373,9 +373,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         Helper.OutputLog(LogMessageSeverity.Warning, string.Format("{0},{1}", (object) ResManager.GetString("MSG_FEATURE_DISABLE"), (object) ResManager.GetString("MSG_SHOPFLOOR_FULL_FEATURES_NOT_AVAILABLE")));
       }
       if (!connect)
-        Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_DISCONNECT"), (object) name));
+        Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_DISCONNECT"), name));
       else if (!controller.IsOnline)
-        Helper.OutputLog(LogMessageSeverity.Error, string.Format(ResManager.GetString("MSG_CONNECT_FAILED"), (object) name));
+        Helper.OutputLog(LogMessageSeverity.Error, string.Format(ResManager.GetString("MSG_CONNECT_FAILED"), name));
       else
         UIManager.Instance.paintPathBrowser.SetIconToControllers();
     }
@@ -543,11 +543,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
               // key. Two keys use the controller's IP or name instead of the workobject name.
               string resultKey = dictionary[key];
               if (resultKey.Equals("MSG_WOBJ_NOCONNECTION", StringComparison.InvariantCultureIgnoreCase))
-                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString("MSG_WOBJ_NOCONNECTION"), (object) parentController.LinkControllerIP));
+                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString("MSG_WOBJ_NOCONNECTION"), parentController.LinkControllerIP));
               else if (resultKey.Equals("MESSAGE_CONTROLLER_NOT_STARTED", StringComparison.InvariantCultureIgnoreCase))
-                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString("MESSAGE_CONTROLLER_NOT_STARTED"), (object) ((PaintProjectObject) parentController).Name));
+                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString("MESSAGE_CONTROLLER_NOT_STARTED"), ((PaintProjectObject) parentController).Name));
               else
-                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString(resultKey), (object) key));
+                Helper.OutputLog(LogMessageSeverity.Warning, string.Format(ResManager.GetString(resultKey), key));
             }
             // Workobjects are synced after the results are logged.
             PaintStation.Instance.ActiveTask.SyncWorkobjects();
@@ -1016,7 +1016,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
           // the command is disabled.
           if (PaintStation.Instance == null || PaintStation.Instance.ActiveController == null)
             break;
-          e.Caption = string.Format(ResManager.GetString("CMD_UPDATEPOSITIONS"), (object) PaintStation.Instance.ActiveController.LinkControllerName);
+          e.Caption = string.Format(ResManager.GetString("CMD_UPDATEPOSITIONS"), PaintStation.Instance.ActiveController.LinkControllerName);
           break;
         case "Rbn_MoveTo_ID":
           CommandBarButton fromId = CommandBarButton.FromID("Rbn_Properties_ID");
@@ -1700,7 +1700,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
           // association never stores the set twice.
           ContextMenuHandler.RemoveCollisionSetup(cmdButton, paintCellSetup);
           paintCellSetup.CollisionSetups.Add(collisionSetup1);
-          Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_ASSOCIATE_CS"), (object) ((ProjectObject) collSetObject).Name, (object) ((ProjectObject) singleSelectedObject).Name));
+          Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_ASSOCIATE_CS"), ((ProjectObject) collSetObject).Name, ((ProjectObject) singleSelectedObject).Name));
         }
         cmdButton.DefaultChecked = true;
       }
@@ -1711,7 +1711,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         if (paintCellSetup == null || singleSelectedObject == null)
           return;
         CollisionSetup collisionSetup = ContextMenuHandler.RemoveCollisionSetup(cmdButton, paintCellSetup);
-        Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_DISSOCIATE_CS"), (object) collisionSetup.Name, (object) ((ProjectObject) singleSelectedObject).Name));
+        Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_DISSOCIATE_CS"), collisionSetup.Name, ((ProjectObject) singleSelectedObject).Name));
         cmdButton.DefaultChecked = false;
       }
       if (workpieceSetup != null)
@@ -2011,7 +2011,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       // declaration into the module of the active procedure. Until SetDefaultTargetName has run
       // once, the prefix is null and nothing is recorded.
       if (ContextMenuHandler.defaultTargetName != null && ContextMenuHandler.DefaultTargetNames != null)
-        ContextMenuHandler.DefaultTargetNames.Add(ContextMenuHandler.defaultTargetName + (object) ContextMenuHandler.targetNumber);
+        ContextMenuHandler.DefaultTargetNames.Add(ContextMenuHandler.defaultTargetName + ContextMenuHandler.targetNumber);
       // The counter advances by 10 on every add or pick, whether or not a name was recorded.
       // Starting from "p_Path1_20", the next names become "p_Path1_30", "p_Path1_40" and so on.
       // This only tracks the tool window's numbering while both use the same step.
