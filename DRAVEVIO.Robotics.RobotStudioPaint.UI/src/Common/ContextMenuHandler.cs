@@ -89,47 +89,47 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       CommandBarSeparator commandBarSeparator = new CommandBarSeparator();
       commandBarSeparator.HelpId = "Task_Seperator_ID";
       ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarSeparator);
-      CommandBarButton cmdBarButton1 = CommandBarButton.FromID("MENU_CHECKTRIGERRORS");
+      CommandBarButton checkTrigErrorsButton = CommandBarButton.FromID("MENU_CHECKTRIGERRORS");
       // The icon is set only when the shared command is not yet in the menu. The command is
       // removed and re-added below so it ends up at this position.
       if (((CommandBarPopup) contextMenu).Controls.FirstOrDefault<CommandBarControl>((Func<CommandBarControl, bool>) (c => c.Id == "MENU_CHECKTRIGERRORS")) == null)
-        cmdBarButton1.Image = (Image) RibbonImages.Event_Validity_16x16px;
-      if (((CommandBarPopup) contextMenu).Controls.Contains(cmdBarButton1.Id))
-        ((CommandBarPopup) contextMenu).Controls.Remove(cmdBarButton1.Id);
-      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) cmdBarButton1);
+        checkTrigErrorsButton.Image = (Image) RibbonImages.Event_Validity_16x16px;
+      if (((CommandBarPopup) contextMenu).Controls.Contains(checkTrigErrorsButton.Id))
+        ((CommandBarPopup) contextMenu).Controls.Remove(checkTrigErrorsButton.Id);
+      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) checkTrigErrorsButton);
       CommandBarSeparator commandBarSeparator1 = new CommandBarSeparator();
       commandBarSeparator1.HelpId = "Task_Seperator_ID_1";
       ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarSeparator1);
-      CommandBarButton cmdBarButton2 = CommandBarButton.FromID("RBN_NEWMODULE_ID");
-      CommandBarButton commandBarButton1 = CommandBarButton.FromID("ProgramNewModule");
-      if (cmdBarButton2 == null)
+      CommandBarButton newModuleButton = CommandBarButton.FromID("RBN_NEWMODULE_ID");
+      CommandBarButton hostNewModuleButton = CommandBarButton.FromID("ProgramNewModule");
+      if (newModuleButton == null)
       {
-        cmdBarButton2 = new CommandBarButton("RBN_NEWMODULE_ID", ResManager.GetString("TXT_NEW_MODULE"));
-        cmdBarButton2.HelpText = ResManager.GetString("TXT_NEW_MODULE_HELPTEXT");
-        cmdBarButton2.Image = (Image) RibbonImages.new_program32;
-        cmdBarButton2.DefaultEnabled = true;
-        if (commandBarButton1 != null)
-          cmdBarButton2.Image = commandBarButton1.Image;
-        cmdBarButton2.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
+        newModuleButton = new CommandBarButton("RBN_NEWMODULE_ID", ResManager.GetString("TXT_NEW_MODULE"));
+        newModuleButton.HelpText = ResManager.GetString("TXT_NEW_MODULE_HELPTEXT");
+        newModuleButton.Image = (Image) RibbonImages.new_program32;
+        newModuleButton.DefaultEnabled = true;
+        if (hostNewModuleButton != null)
+          newModuleButton.Image = hostNewModuleButton.Image;
+        newModuleButton.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
       }
-      if (((CommandBarPopup) contextMenu).Controls.Contains(cmdBarButton2.Id))
-        ((CommandBarPopup) contextMenu).Controls.Remove(cmdBarButton2.Id);
-      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) cmdBarButton2);
-      CommandBarButton cmdBarButton3 = CommandBarButton.FromID("RBN_LOADMODULE_ID");
-      CommandBarButton commandBarButton2 = CommandBarButton.FromID("ProgramLoadModule");
-      if (cmdBarButton3 == null)
+      if (((CommandBarPopup) contextMenu).Controls.Contains(newModuleButton.Id))
+        ((CommandBarPopup) contextMenu).Controls.Remove(newModuleButton.Id);
+      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) newModuleButton);
+      CommandBarButton loadModuleButton = CommandBarButton.FromID("RBN_LOADMODULE_ID");
+      CommandBarButton hostLoadModuleButton = CommandBarButton.FromID("ProgramLoadModule");
+      if (loadModuleButton == null)
       {
-        cmdBarButton3 = new CommandBarButton("RBN_LOADMODULE_ID", ResManager.GetString("TXT_LOAD_MODULE"));
-        cmdBarButton3.HelpText = ResManager.GetString("RIBBON_LOAD_MODULE_HELP_TEXT");
-        cmdBarButton3.Image = (Image) RibbonImages.ProgramInTask;
-        cmdBarButton3.DefaultEnabled = true;
-        if (commandBarButton2 != null)
-          cmdBarButton3.Image = commandBarButton2.Image;
-        cmdBarButton3.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
+        loadModuleButton = new CommandBarButton("RBN_LOADMODULE_ID", ResManager.GetString("TXT_LOAD_MODULE"));
+        loadModuleButton.HelpText = ResManager.GetString("RIBBON_LOAD_MODULE_HELP_TEXT");
+        loadModuleButton.Image = (Image) RibbonImages.ProgramInTask;
+        loadModuleButton.DefaultEnabled = true;
+        if (hostLoadModuleButton != null)
+          loadModuleButton.Image = hostLoadModuleButton.Image;
+        loadModuleButton.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
       }
-      if (((CommandBarPopup) contextMenu).Controls.Contains(cmdBarButton3.Id))
-        ((CommandBarPopup) contextMenu).Controls.Remove(cmdBarButton3.Id);
-      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) cmdBarButton3);
+      if (((CommandBarPopup) contextMenu).Controls.Contains(loadModuleButton.Id))
+        ((CommandBarPopup) contextMenu).Controls.Remove(loadModuleButton.Id);
+      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) loadModuleButton);
       CommandBarSeparator commandBarSeparator2 = new CommandBarSeparator();
       commandBarSeparator2.HelpId = "Task_Seperator_ID_2";
       ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarSeparator2);
@@ -144,26 +144,26 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarPopup);
       // The caption is formatted with an empty name here. cmd_UpdateCommandUI fills in the linked
       // controller name.
-      CommandBarButton commandBarButton3 = new CommandBarButton("Cmd_Update_Workobject_Positions", string.Format(ResManager.GetString("CMD_UPDATEPOSITIONS"), ""));
-      commandBarButton3.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
-      commandBarButton3.UpdateCommandUI += new UpdateCommandUIEventHandler(this.cmd_UpdateCommandUI);
-      commandBarButton3.DefaultEnabled = true;
-      if (((CommandBarPopup) contextMenu).Controls.Contains(commandBarButton3.Id))
-        ((CommandBarPopup) contextMenu).Controls.Remove(commandBarButton3.Id);
-      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarButton3);
+      CommandBarButton updatePositionsButton = new CommandBarButton("Cmd_Update_Workobject_Positions", string.Format(ResManager.GetString("CMD_UPDATEPOSITIONS"), ""));
+      updatePositionsButton.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
+      updatePositionsButton.UpdateCommandUI += new UpdateCommandUIEventHandler(this.cmd_UpdateCommandUI);
+      updatePositionsButton.DefaultEnabled = true;
+      if (((CommandBarPopup) contextMenu).Controls.Contains(updatePositionsButton.Id))
+        ((CommandBarPopup) contextMenu).Controls.Remove(updatePositionsButton.Id);
+      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) updatePositionsButton);
       CommandBarSeparator commandBarSeparator3 = new CommandBarSeparator();
       commandBarSeparator3.HelpId = "Task_Seperator_ID_3";
       ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarSeparator3);
-      CommandBarButton commandBarButton4 = new CommandBarButton("Cmd_Refresh_ID", ResManager.GetString("BTN_REFRESH_TEXT"));
-      CommandBarButton commandBarButton5 = CommandBarButton.FromID("ControllerBrowserRefreshItem");
-      commandBarButton4.UpdateCommandUI += new UpdateCommandUIEventHandler(this.cmd_UpdateCommandUI);
-      commandBarButton4.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
-      commandBarButton4.DefaultEnabled = true;
-      if (commandBarButton5 != null)
-        commandBarButton4.Image = commandBarButton5.Image;
-      if (((CommandBarPopup) contextMenu).Controls.Contains(commandBarButton4.Id))
-        ((CommandBarPopup) contextMenu).Controls.Remove(commandBarButton4.Id);
-      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) commandBarButton4);
+      CommandBarButton refreshButton = new CommandBarButton("Cmd_Refresh_ID", ResManager.GetString("BTN_REFRESH_TEXT"));
+      CommandBarButton hostRefreshButton = CommandBarButton.FromID("ControllerBrowserRefreshItem");
+      refreshButton.UpdateCommandUI += new UpdateCommandUIEventHandler(this.cmd_UpdateCommandUI);
+      refreshButton.ExecuteCommand += new ExecuteCommandEventHandler(this.cmd_Click);
+      refreshButton.DefaultEnabled = true;
+      if (hostRefreshButton != null)
+        refreshButton.Image = hostRefreshButton.Image;
+      if (((CommandBarPopup) contextMenu).Controls.Contains(refreshButton.Id))
+        ((CommandBarPopup) contextMenu).Controls.Remove(refreshButton.Id);
+      ((CommandBarPopup) contextMenu).Controls.Add((CommandBarControl) refreshButton);
     }
 
     private void BtnModifyWorkobjectPopup_UpdateContent(object sender, EventArgs e)
@@ -478,17 +478,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
           if (!commandBarPopup.Controls.Contains((CommandBarControl) CommandBarPopup.FromID("SPLIT_PART_ID")))
           {
             CommandBarPopup popup = new CommandBarPopup("SPLIT_PART_ID", ResManager.GetString("TXT_SPLIT_PART_BY"));
-            CommandBarButton commandBarButton1 = new CommandBarButton("SPLIT_BY_BODY_ID", ResManager.GetString("TXT_BODY"));
-            commandBarButton1.HelpText = ResManager.GetString("HELP_TEXT_SPLIT_BY_BODY");
-            commandBarButton1.Image = (Image) Resources.Body;
-            this.AddCommandBarButton(commandBarButton1, popup);
-            CommandBarButton commandBarButton2 = new CommandBarButton("SPLIT_BY_FACE_ID", ResManager.GetString("TXT_FACE"));
-            commandBarButton2.HelpText = ResManager.GetString("HELP_TEXT_SPLIT_BY_FACE");
-            commandBarButton2.Image = (Image) Resources.Face;
-            this.AddCommandBarButton(commandBarButton2, popup);
-            CommandBarButton commandBarButton3 = new CommandBarButton("SPLIT_BY_GAP_ID", ResManager.GetString("TXT_GAP"));
-            commandBarButton3.HelpText = ResManager.GetString("HELP_TEXT_SPLIT_BY_GAP");
-            this.AddCommandBarButton(commandBarButton3, popup);
+            CommandBarButton splitByBodyButton = new CommandBarButton("SPLIT_BY_BODY_ID", ResManager.GetString("TXT_BODY"));
+            splitByBodyButton.HelpText = ResManager.GetString("HELP_TEXT_SPLIT_BY_BODY");
+            splitByBodyButton.Image = (Image) Resources.Body;
+            this.AddCommandBarButton(splitByBodyButton, popup);
+            CommandBarButton splitByFaceButton = new CommandBarButton("SPLIT_BY_FACE_ID", ResManager.GetString("TXT_FACE"));
+            splitByFaceButton.HelpText = ResManager.GetString("HELP_TEXT_SPLIT_BY_FACE");
+            splitByFaceButton.Image = (Image) Resources.Face;
+            this.AddCommandBarButton(splitByFaceButton, popup);
+            CommandBarButton splitByGapButton = new CommandBarButton("SPLIT_BY_GAP_ID", ResManager.GetString("TXT_GAP"));
+            splitByGapButton.HelpText = ResManager.GetString("HELP_TEXT_SPLIT_BY_GAP");
+            this.AddCommandBarButton(splitByGapButton, popup);
             commandBarPopup.Controls.Insert(index + 1, (CommandBarControl) popup);
           }
         }
@@ -593,19 +593,19 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       CommandBarButton fromId = CommandBarButton.FromID("MENU_CHECKTRIGERRORS");
       if (((CommandBarPopup) contextMenu).Controls.Contains("TargetConfigurations"))
       {
-        int index1 = ((CommandBarPopup) contextMenu).Controls.IndexOf("TargetConfigurations");
+        int targetConfigurationsIndex = ((CommandBarPopup) contextMenu).Controls.IndexOf("TargetConfigurations");
         // The verify-events item goes at the "TargetConfigurations" slot, and only if that entry
         // exists.
-        ContextMenuHandler.InsertVerifyEventContextMenuItem(contextMenu, index1, fromId);
+        ContextMenuHandler.InsertVerifyEventContextMenuItem(contextMenu, targetConfigurationsIndex, fromId);
       }
       ContextMenuHandler.ReachabilityMenu(contextMenu, false);
       this.ReplaceInsertMoveCommand(contextMenu, false);
       if (!((CommandBarPopup) contextMenu).Controls.Contains("CMD_ID_QUICK_SIMULATE"))
       {
-        CommandBarButton commandBarButton1 = new CommandBarButton("CMD_ID_QUICK_SIMULATE", ResManager.GetString("QUICK_SIMULATION_TEXT"));
-        commandBarButton1.ExecuteCommand += new ExecuteCommandEventHandler(this.cmdQuickSimulate_ExecuteCommand);
-        commandBarButton1.DefaultEnabled = true;
-        ((CommandBarPopup) contextMenu).Controls.Insert(3, (CommandBarControl) commandBarButton1);
+        CommandBarButton quickSimulateButton = new CommandBarButton("CMD_ID_QUICK_SIMULATE", ResManager.GetString("QUICK_SIMULATION_TEXT"));
+        quickSimulateButton.ExecuteCommand += new ExecuteCommandEventHandler(this.cmdQuickSimulate_ExecuteCommand);
+        quickSimulateButton.DefaultEnabled = true;
+        ((CommandBarPopup) contextMenu).Controls.Insert(3, (CommandBarControl) quickSimulateButton);
       }
       this.ManualPathMenu(contextMenu);
       this.MoveToMenu(contextMenu);
@@ -778,17 +778,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
 
     private void CreateProgramNodeContextMenu()
     {
-      CommandBarButton commandBarButton1 = CommandBarButton.FromID("CreatePathContextMenuCommand");
-      CommandBarButton commandBarButton2 = new CommandBarButton("Rbn_CreatePath_ID", commandBarButton1.Caption);
-      commandBarButton2.DefaultEnabled = true;
-      commandBarButton2.HelpText = ResManager.GetString("MSG_NEW_PATH_HELPTEXT");
-      commandBarButton2.Image = commandBarButton1.Image;
-      this.ProgramNodeCommands.Add((CommandBarControl) commandBarButton2);
-      CommandBarButton commandBarButton3 = new CommandBarButton("Rbn_RenameModule_ID", ResManager.GetString("CMENU_RENAME"));
-      commandBarButton3.DefaultEnabled = true;
-      commandBarButton3.HelpText = ResManager.GetString("CMENU_RENAME_PROGRAMNODE_HELPTEXT");
-      commandBarButton3.Image = UIHelper.GetCmdBarEditRename().Image;
-      this.ProgramNodeCommands.Add((CommandBarControl) commandBarButton3);
+      CommandBarButton hostCreatePathButton = CommandBarButton.FromID("CreatePathContextMenuCommand");
+      CommandBarButton createPathButton = new CommandBarButton("Rbn_CreatePath_ID", hostCreatePathButton.Caption);
+      createPathButton.DefaultEnabled = true;
+      createPathButton.HelpText = ResManager.GetString("MSG_NEW_PATH_HELPTEXT");
+      createPathButton.Image = hostCreatePathButton.Image;
+      this.ProgramNodeCommands.Add((CommandBarControl) createPathButton);
+      CommandBarButton renameModuleButton = new CommandBarButton("Rbn_RenameModule_ID", ResManager.GetString("CMENU_RENAME"));
+      renameModuleButton.DefaultEnabled = true;
+      renameModuleButton.HelpText = ResManager.GetString("CMENU_RENAME_PROGRAMNODE_HELPTEXT");
+      renameModuleButton.Image = UIHelper.GetCmdBarEditRename().Image;
+      this.ProgramNodeCommands.Add((CommandBarControl) renameModuleButton);
       CommandBarButton commandBarButtonVisible = new CommandBarButton("Rbn_VisibleModule_ID", ResManager.GetString("BTN_TXT_VISIBLE"))
       {
         DefaultEnabled = true,
@@ -802,59 +802,59 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         HelpText = ResManager.GetString("CMD_MIRROR_PROGRAM_HELPTEXT")
       };
       this.ProgramNodeCommands.Add((CommandBarControl) commandBarPopup);
-      CommandBarButton commandBarButton4 = new CommandBarButton("Cmd_Paste_ID", ResManager.GetString("CMENU_PASTE"));
+      CommandBarButton pasteButton = new CommandBarButton("Cmd_Paste_ID", ResManager.GetString("CMENU_PASTE"));
       CommandBarButton commandBarEditPaste = UIHelper.GetCmdBarEditPaste();
-      commandBarButton4.Image = commandBarEditPaste.Image;
-      commandBarButton4.HelpText = commandBarEditPaste.HelpText;
-      this.ProgramNodeCommands.Add((CommandBarControl) commandBarButton4);
-      CommandBarButton commandBarButton5 = new CommandBarButton("Cmd_DeleteModule_ID", ResManager.GetString("CMENU_DELETE"));
-      commandBarButton5.Image = UIHelper.GetCmdBarEditDelete().Image;
-      commandBarButton5.HelpText = ResManager.GetString("CMENU_DELETE_PROGRAMNODE_HELPTEXT");
-      this.ProgramNodeCommands.Add((CommandBarControl) commandBarButton5);
+      pasteButton.Image = commandBarEditPaste.Image;
+      pasteButton.HelpText = commandBarEditPaste.HelpText;
+      this.ProgramNodeCommands.Add((CommandBarControl) pasteButton);
+      CommandBarButton deleteModuleButton = new CommandBarButton("Cmd_DeleteModule_ID", ResManager.GetString("CMENU_DELETE"));
+      deleteModuleButton.Image = UIHelper.GetCmdBarEditDelete().Image;
+      deleteModuleButton.HelpText = ResManager.GetString("CMENU_DELETE_PROGRAMNODE_HELPTEXT");
+      this.ProgramNodeCommands.Add((CommandBarControl) deleteModuleButton);
     }
 
     internal void CreatePanelNodeContextMenu()
     {
-      CommandBarButton cmdBarButton1 = new CommandBarButton("MENUITEM_EDIT_PANEL", ResManager.GetString("MENUITEM_EDITPANEL"));
-      cmdBarButton1.DefaultEnabled = true;
-      cmdBarButton1.Image = (Image) RibbonImages.Edit_Panel_16x16px;
-      cmdBarButton1.HelpText = ResManager.GetString("MENUITEM_EDITPANEL_HELPTEXT");
-      this.PanelNodeCommands.Add((CommandBarControl) cmdBarButton1);
-      CommandBarButton cmdBarButton2 = CommandBarButton.FromID("Rbn_Programming_AutoPaintStroke_ID");
-      if (cmdBarButton2 == null)
+      CommandBarButton editPanelButton = new CommandBarButton("MENUITEM_EDIT_PANEL", ResManager.GetString("MENUITEM_EDITPANEL"));
+      editPanelButton.DefaultEnabled = true;
+      editPanelButton.Image = (Image) RibbonImages.Edit_Panel_16x16px;
+      editPanelButton.HelpText = ResManager.GetString("MENUITEM_EDITPANEL_HELPTEXT");
+      this.PanelNodeCommands.Add((CommandBarControl) editPanelButton);
+      CommandBarButton autoPaintStrokeButton = CommandBarButton.FromID("Rbn_Programming_AutoPaintStroke_ID");
+      if (autoPaintStrokeButton == null)
       {
-        cmdBarButton2 = new CommandBarButton("Rbn_Programming_AutoPaintStroke_ID", ResManager.GetString("AUTOPATH"));
-        cmdBarButton2.DefaultEnabled = true;
-        cmdBarButton2.Image = (Image) RibbonImages.Auto_path_stroke_16x16px;
-        cmdBarButton2.HelpText = ResManager.GetString("AUTO_GEN_PATH_ON_SELECT_PANEL");
+        autoPaintStrokeButton = new CommandBarButton("Rbn_Programming_AutoPaintStroke_ID", ResManager.GetString("AUTOPATH"));
+        autoPaintStrokeButton.DefaultEnabled = true;
+        autoPaintStrokeButton.Image = (Image) RibbonImages.Auto_path_stroke_16x16px;
+        autoPaintStrokeButton.HelpText = ResManager.GetString("AUTO_GEN_PATH_ON_SELECT_PANEL");
       }
-      this.PanelNodeCommands.Add((CommandBarControl) cmdBarButton2);
-      CommandBarButton commandBarButton1 = new CommandBarButton("MENUITEM_VISIBLE_PANEL", ResManager.GetString("BTN_TXT_VISIBLE"));
-      commandBarButton1.DefaultEnabled = true;
-      commandBarButton1.HelpText = ResManager.GetString("BTN_TXT_VISIBLE_HELPTEXT");
-      this.PanelNodeCommands.Add((CommandBarControl) commandBarButton1);
+      this.PanelNodeCommands.Add((CommandBarControl) autoPaintStrokeButton);
+      CommandBarButton visiblePanelButton = new CommandBarButton("MENUITEM_VISIBLE_PANEL", ResManager.GetString("BTN_TXT_VISIBLE"));
+      visiblePanelButton.DefaultEnabled = true;
+      visiblePanelButton.HelpText = ResManager.GetString("BTN_TXT_VISIBLE_HELPTEXT");
+      this.PanelNodeCommands.Add((CommandBarControl) visiblePanelButton);
       CommandBarPopup commandBarPopupSplit = new CommandBarPopup("MENUITEM_SPLIT", ResManager.GetString("MENUITEM_SHAPEPANEL"))
       {
         Enabled = CommandBarPopupEnableMode.Enabled
       };
       this.PanelNodeCommands.Add((CommandBarControl) commandBarPopupSplit);
-      CommandBarButton commandBarButton2 = new CommandBarButton("MENUITEM_COPY_PANEL", ResManager.GetString("CMENU_COPYPANEL"));
-      commandBarButton2.DefaultEnabled = true;
-      commandBarButton2.Image = UIHelper.GetCmdBarEditCopy().Image;
-      commandBarButton2.HelpText = ResManager.GetString("CMENU_COPYPANEL_HELPTEXT");
-      this.PanelNodeCommands.Add((CommandBarControl) commandBarButton2);
-      CommandBarPopup fromId1 = CommandBarPopup.FromID("Rbn_Organize_MoveToWorkpiece_ID");
-      this.PanelNodeCommands.Add((CommandBarControl) fromId1);
-      CommandBarPopup fromId2 = CommandBarPopup.FromID("Rbn_Organize_MergeWithPanel_ID");
-      this.PanelNodeCommands.Add((CommandBarControl) fromId2);
-      CommandBarButton commandBarButton3 = new CommandBarButton("MENUITEM_DELETE_PANEL", ResManager.GetString("CMENU_DELETEPANEL"));
-      commandBarButton3.Image = UIHelper.GetCmdBarEditDelete().Image;
-      commandBarButton3.HelpText = ResManager.GetString("CMENU_DELETEPANEL_HELPTEXT");
-      this.PanelNodeCommands.Add((CommandBarControl) commandBarButton3);
-      CommandBarButton commandBarButton4 = new CommandBarButton("MENUITEM_RENAME_PANEL", ResManager.GetString("CMENU_RENAME"));
-      commandBarButton4.Image = UIHelper.GetCmdBarEditRename().Image;
-      commandBarButton4.HelpText = ResManager.GetString("CMENU_RENAMEPANEL_HELPTEXT");
-      this.PanelNodeCommands.Add((CommandBarControl) commandBarButton4);
+      CommandBarButton copyPanelButton = new CommandBarButton("MENUITEM_COPY_PANEL", ResManager.GetString("CMENU_COPYPANEL"));
+      copyPanelButton.DefaultEnabled = true;
+      copyPanelButton.Image = UIHelper.GetCmdBarEditCopy().Image;
+      copyPanelButton.HelpText = ResManager.GetString("CMENU_COPYPANEL_HELPTEXT");
+      this.PanelNodeCommands.Add((CommandBarControl) copyPanelButton);
+      CommandBarPopup moveToWorkpiecePopup = CommandBarPopup.FromID("Rbn_Organize_MoveToWorkpiece_ID");
+      this.PanelNodeCommands.Add((CommandBarControl) moveToWorkpiecePopup);
+      CommandBarPopup mergeWithPanelPopup = CommandBarPopup.FromID("Rbn_Organize_MergeWithPanel_ID");
+      this.PanelNodeCommands.Add((CommandBarControl) mergeWithPanelPopup);
+      CommandBarButton deletePanelButton = new CommandBarButton("MENUITEM_DELETE_PANEL", ResManager.GetString("CMENU_DELETEPANEL"));
+      deletePanelButton.Image = UIHelper.GetCmdBarEditDelete().Image;
+      deletePanelButton.HelpText = ResManager.GetString("CMENU_DELETEPANEL_HELPTEXT");
+      this.PanelNodeCommands.Add((CommandBarControl) deletePanelButton);
+      CommandBarButton renamePanelButton = new CommandBarButton("MENUITEM_RENAME_PANEL", ResManager.GetString("CMENU_RENAME"));
+      renamePanelButton.Image = UIHelper.GetCmdBarEditRename().Image;
+      renamePanelButton.HelpText = ResManager.GetString("CMENU_RENAMEPANEL_HELPTEXT");
+      this.PanelNodeCommands.Add((CommandBarControl) renamePanelButton);
     }
 
     internal void CreateWorkpiecesNodeContextMenu()
@@ -875,14 +875,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
 
     internal void CreateSprayFanNodesContextMenu()
     {
-      CommandBarButton commandBarButton1 = new CommandBarButton("EDITSPRAYFAN_ID", ResManager.GetString("CMENU_EDIT"));
-      this.SprayFanCommands.Add((CommandBarControl) commandBarButton1);
-      CommandBarButton commandBarButton2 = new CommandBarButton("DELETESPRAYFAN_ID", ResManager.GetString("CMENU_DELETE"));
-      commandBarButton2.Image = UIHelper.GetCmdBarEditDelete().Image;
-      this.SprayFanCommands.Add((CommandBarControl) commandBarButton2);
-      CommandBarButton commandBarButton3 = new CommandBarButton("RENAMESPRAYFAN_ID", ResManager.GetString("CMENU_RENAME"));
-      commandBarButton3.Image = UIHelper.GetCmdBarEditRename().Image;
-      this.SprayFanCommands.Add((CommandBarControl) commandBarButton3);
+      CommandBarButton editSprayFanButton = new CommandBarButton("EDITSPRAYFAN_ID", ResManager.GetString("CMENU_EDIT"));
+      this.SprayFanCommands.Add((CommandBarControl) editSprayFanButton);
+      CommandBarButton deleteSprayFanButton = new CommandBarButton("DELETESPRAYFAN_ID", ResManager.GetString("CMENU_DELETE"));
+      deleteSprayFanButton.Image = UIHelper.GetCmdBarEditDelete().Image;
+      this.SprayFanCommands.Add((CommandBarControl) deleteSprayFanButton);
+      CommandBarButton renameSprayFanButton = new CommandBarButton("RENAMESPRAYFAN_ID", ResManager.GetString("CMENU_RENAME"));
+      renameSprayFanButton.Image = UIHelper.GetCmdBarEditRename().Image;
+      this.SprayFanCommands.Add((CommandBarControl) renameSprayFanButton);
     }
 
     internal void CustomizeMenuForWorkpiece()
