@@ -429,10 +429,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         if (control.HelpId == "Task_Seperator_ID" || control.HelpId == "Task_Seperator_ID_1" || (control.HelpId == "Task_Seperator_ID_2" || control.HelpId == "Task_Seperator_ID_3"))
         {
           List<CommandBarControl> commandBarControlList = new List<CommandBarControl>();
-          foreach (CommandBarControl control1 in ((CommandBarPopup) contextMenu).Controls)
+          foreach (CommandBarControl menuControl in ((CommandBarPopup) contextMenu).Controls)
           {
-            if (control1.HelpId != null && (control1.HelpId.Equals("Task_Seperator_ID") || control1.HelpId.Equals("Task_Seperator_ID_1") || (control1.HelpId.Equals("Task_Seperator_ID_2") || control1.HelpId.Equals("Task_Seperator_ID_3"))))
-              commandBarControlList.Add(control1);
+            if (menuControl.HelpId != null && (menuControl.HelpId.Equals("Task_Seperator_ID") || menuControl.HelpId.Equals("Task_Seperator_ID_1") || (menuControl.HelpId.Equals("Task_Seperator_ID_2") || menuControl.HelpId.Equals("Task_Seperator_ID_3"))))
+              commandBarControlList.Add(menuControl);
           }
           foreach (CommandBarControl point in commandBarControlList)
           {
@@ -701,16 +701,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
 
     private void CustomizeMenuForActionInst()
     {
-      CommandBarContextPopup contextMenu1 = UIEnvironment.GetContextMenu((object) "RsActionInstructionWithGfx");
-      this.ReplaceInsertActionCommand(contextMenu1, false);
-      this.ReplaceInsertMoveCommand(contextMenu1, false);
-      this.ManualPathMenu(contextMenu1);
-      this.AddPropertiesContextMenuItem(contextMenu1);
-      this.AddTriggerContextMenu(contextMenu1);
-      CommandBarContextPopup contextMenu2 = UIEnvironment.GetContextMenu((object) typeof (RsActionInstruction));
-      this.ReplaceInsertActionCommand(contextMenu2, false);
-      this.ReplaceInsertMoveCommand(contextMenu2, false);
-      this.AddPropertiesContextMenuItem(contextMenu2);
+      CommandBarContextPopup actionWithGfxMenu = UIEnvironment.GetContextMenu((object) "RsActionInstructionWithGfx");
+      this.ReplaceInsertActionCommand(actionWithGfxMenu, false);
+      this.ReplaceInsertMoveCommand(actionWithGfxMenu, false);
+      this.ManualPathMenu(actionWithGfxMenu);
+      this.AddPropertiesContextMenuItem(actionWithGfxMenu);
+      this.AddTriggerContextMenu(actionWithGfxMenu);
+      CommandBarContextPopup actionMenu = UIEnvironment.GetContextMenu((object) typeof (RsActionInstruction));
+      this.ReplaceInsertActionCommand(actionMenu, false);
+      this.ReplaceInsertMoveCommand(actionMenu, false);
+      this.AddPropertiesContextMenuItem(actionMenu);
     }
 
     private void CustomizeMenuForMoveInst()
@@ -955,23 +955,23 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
       // paste.
       if (contextMenu.Controls.Contains("PastePanel_ID"))
         return;
-      CommandBarButton commandBarButton1 = CommandBarButton.FromID("PastePanel_ID");
-      if (commandBarButton1 == null)
+      CommandBarButton pastePanelButton = CommandBarButton.FromID("PastePanel_ID");
+      if (pastePanelButton == null)
       {
-        commandBarButton1 = new CommandBarButton("PastePanel_ID");
-        commandBarButton1.Caption = ResManager.GetString("CMENU_PASTEPANEL");
-        commandBarButton1.HelpText = ResManager.GetString("CMENU_PASTEPANEL_HELPTEXT");
-        commandBarButton1.Image = UIHelper.GetCmdBarEditPaste().Image;
-        commandBarButton1.DefaultEnabled = true;
-        commandBarButton1.ExecuteCommand += new ExecuteCommandEventHandler(this.cmdButton_ExecuteCommand);
-        commandBarButton1.UpdateCommandUI += new UpdateCommandUIEventHandler(this.cmd_UpdateCommandUI);
+        pastePanelButton = new CommandBarButton("PastePanel_ID");
+        pastePanelButton.Caption = ResManager.GetString("CMENU_PASTEPANEL");
+        pastePanelButton.HelpText = ResManager.GetString("CMENU_PASTEPANEL_HELPTEXT");
+        pastePanelButton.Image = UIHelper.GetCmdBarEditPaste().Image;
+        pastePanelButton.DefaultEnabled = true;
+        pastePanelButton.ExecuteCommand += new ExecuteCommandEventHandler(this.cmdButton_ExecuteCommand);
+        pastePanelButton.UpdateCommandUI += new UpdateCommandUIEventHandler(this.cmd_UpdateCommandUI);
       }
       if (!contextMenu.Controls.Contains("EditPaste"))
         return;
-      int index1 = contextMenu.Controls.IndexOf("EditPaste");
+      int editPasteIndex = contextMenu.Controls.IndexOf("EditPaste");
       if (contextMenu.Controls.FirstOrDefault<CommandBarControl>((Func<CommandBarControl, bool>) (c => c.Id == "PastePanel_ID")) != null)
         return;
-      contextMenu.Controls.Insert(index1 + 1, (CommandBarControl) commandBarButton1);
+      contextMenu.Controls.Insert(editPasteIndex + 1, (CommandBarControl) pastePanelButton);
     }
 
     private void cmd_UpdateCommandUI(object sender, UpdateCommandUIEventArgs e)
@@ -1457,12 +1457,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
             if (UIManager.Instance.paintPanelBrowser == null || UIManager.Instance.paintPanelBrowser.PaintPanelObjects == null)
               break;
             // Only the first selected workpiece is shown in the association view.
-            NodeWorkpiece nodeWorkpiece1 = UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodeWorkpiece>().FirstOrDefault<NodeWorkpiece>();
-            if (nodeWorkpiece1 != null)
+            NodeWorkpiece firstWorkpiece = UIManager.Instance.paintPanelBrowser.PaintPanelObjects.OfType<NodeWorkpiece>().FirstOrDefault<NodeWorkpiece>();
+            if (firstWorkpiece != null)
             {
-              UCAssociateProcedure ucs = new UCAssociateProcedure(nodeWorkpiece1.Tag as PaintWorkpiece)
+              UCAssociateProcedure ucs = new UCAssociateProcedure(firstWorkpiece.Tag as PaintWorkpiece)
               {
-                WorkPieceName = nodeWorkpiece1.Text
+                WorkPieceName = firstWorkpiece.Text
               };
               UCAssociateProcedureHost ucHost = new UCAssociateProcedureHost(ucs, ResManager.GetString("CMENU_ASSOCIATE_PROCEDURES"), new System.Windows.Size(ucs.Width, ucs.Height));
               UIManager.Instance.ShowUCIntoRightTW(ucHost);
@@ -1659,31 +1659,31 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         }
         if (collSetObject != null)
         {
-          CollisionSetup collisionSetup1 = new CollisionSetup(((ProjectObject) collSetObject).Name)
+          CollisionSetup newCollisionSetup = new CollisionSetup(((ProjectObject) collSetObject).Name)
           {
             CollisionUniqueId = ((ProjectObject) collSetObject).UniqueId,
             CollSetObject = collSetObject
           };
-          CollisionObjects collisionObjects1 = new CollisionObjects("ObjectA");
+          CollisionObjects objectsA = new CollisionObjects("ObjectA");
           foreach (ProjectObject projectObject in collSetObject.FirstGroup)
           {
             CObject cobject = new CObject(projectObject.Name)
             {
               GraphicObject = projectObject
             };
-            collisionObjects1.CObject.Add(cobject);
+            objectsA.CObject.Add(cobject);
           }
-          collisionSetup1.CollisionObjects.Add(collisionObjects1);
-          CollisionObjects collisionObjects2 = new CollisionObjects("ObjectB");
+          newCollisionSetup.CollisionObjects.Add(objectsA);
+          CollisionObjects objectsB = new CollisionObjects("ObjectB");
           foreach (ProjectObject projectObject in collSetObject.SecondGroup)
           {
             CObject cobject = new CObject(projectObject.Name)
             {
               GraphicObject = projectObject
             };
-            collisionObjects2.CObject.Add(cobject);
+            objectsB.CObject.Add(cobject);
           }
-          collisionSetup1.CollisionObjects.Add(collisionObjects2);
+          newCollisionSetup.CollisionObjects.Add(objectsB);
           DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Properties properties = new DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer.Properties()
           {
             Active = collSetObject.Active,
@@ -1691,7 +1691,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
             ShowMarkup = collSetObject.ShowMarkup,
             NearMiss = collSetObject.NearMissDistance
           };
-          collisionSetup1.Properties = properties;
+          newCollisionSetup.Properties = properties;
           // Without a selected component or a paint-cell entry, the method returns before the
           // check state changes and before anything is serialized.
           if (paintCellSetup == null || singleSelectedObject == null)
@@ -1699,7 +1699,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
           // Any existing setup for the same collision set is removed first, so repeated
           // association never stores the set twice.
           ContextMenuHandler.RemoveCollisionSetup(cmdButton, paintCellSetup);
-          paintCellSetup.CollisionSetups.Add(collisionSetup1);
+          paintCellSetup.CollisionSetups.Add(newCollisionSetup);
           Helper.OutputLog(LogMessageSeverity.Information, string.Format(ResManager.GetString("MSG_ASSOCIATE_CS"), ((ProjectObject) collSetObject).Name, ((ProjectObject) singleSelectedObject).Name));
         }
         cmdButton.DefaultChecked = true;
@@ -1724,17 +1724,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         SelectedObjects.Add((object) singleSelectedObject);
         ((ProjectObject) singleSelectedObject).Attributes.Remove("COLLISION_SET_INFO");
         ((ProjectObject) singleSelectedObject).Attributes.Add("COLLISION_SET_INFO", (object) xml);
-        WorkpieceSetup workpieceSetup1 = WorkPieceManager.Instance.GetWorkpieceSetup(singleSelectedObject);
+        WorkpieceSetup storedSetup = WorkPieceManager.Instance.GetWorkpieceSetup(singleSelectedObject);
         // The in-memory setup is keyed by the component's UniqueId. Any earlier entry for the
         // component is replaced, so the manager holds one setup per component.
         workpieceSetup.UniqueId = ((ProjectObject) singleSelectedObject).UniqueId;
-        if (workpieceSetup1 == null)
+        if (storedSetup == null)
         {
           WorkPieceManager.Instance.WorkPieceSetups.Add(workpieceSetup);
         }
         else
         {
-          WorkPieceManager.Instance.WorkPieceSetups.Remove(workpieceSetup1);
+          WorkPieceManager.Instance.WorkPieceSetups.Remove(storedSetup);
           WorkPieceManager.Instance.WorkPieceSetups.Add(workpieceSetup);
         }
       }
@@ -1786,9 +1786,9 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         }
         else if (!(singleSelectedObject is RsActionInstruction))
         {
-          RsMoveInstruction rsMoveInstruction1 = singleSelectedObject as RsMoveInstruction;
-          if (rsMoveInstruction1 != null)
-            rsMoveInstruction = rsMoveInstruction1;
+          RsMoveInstruction selectedMoveInstruction = singleSelectedObject as RsMoveInstruction;
+          if (selectedMoveInstruction != null)
+            rsMoveInstruction = selectedMoveInstruction;
         }
       }
       foreach (ProjectObject projectObject in ((ProjectObject) Station.ActiveStation.ActiveTask.ActiveProcessDefinition.ActiveProcessTemplate).Children.ToList<ProjectObject>())
@@ -1888,13 +1888,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
         Control.ControlCollection controlCollection = controls[0].Controls;
         if (controlCollection.Count <= 1)
           return;
-        Control control1 = controlCollection[1];
-        if (control1 == null || !(control1 is Button))
+        Control createButton = controlCollection[1];
+        if (createButton == null || !(createButton is Button))
           return;
         // Detaching before attaching keeps exactly one handler on the button, however many times
         // the insert command is used.
-        control1.Click -= new EventHandler(ContextMenuHandler.CreateInstruction_Click);
-        control1.Click += new EventHandler(ContextMenuHandler.CreateInstruction_Click);
+        createButton.Click -= new EventHandler(ContextMenuHandler.CreateInstruction_Click);
+        createButton.Click += new EventHandler(ContextMenuHandler.CreateInstruction_Click);
       }
       catch (Exception ex)
       {
@@ -1917,11 +1917,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
             {
               // The move-insert layout uses the first button of the first panel for "create". The
               // MoveAbsJ/action layout uses the second control.
-              Control control1 = controlCollection[0];
-              if (control1 != null && control1 is Button)
+              Control createButton = controlCollection[0];
+              if (createButton != null && createButton is Button)
               {
-                control1.Click -= new EventHandler(ContextMenuHandler.CreateInstruction_Click);
-                control1.Click += new EventHandler(ContextMenuHandler.CreateInstruction_Click);
+                createButton.Click -= new EventHandler(ContextMenuHandler.CreateInstruction_Click);
+                createButton.Click += new EventHandler(ContextMenuHandler.CreateInstruction_Click);
               }
             }
             // The recorded names are cleared each time a move insert starts. Only targets added
@@ -1933,14 +1933,14 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
               controlCollection = controls[1].Controls;
             if (controlCollection.Count > 3)
             {
-              Control.ControlCollection controls1 = controlCollection[3].Controls;
-              if (controls1.Count > 0)
+              Control.ControlCollection addPanelControls = controlCollection[3].Controls;
+              if (addPanelControls.Count > 0)
               {
-                Control control1 = controls1[0];
-                if (control1 != null && control1 is Button)
+                Control addButton = addPanelControls[0];
+                if (addButton != null && addButton is Button)
                 {
-                  control1.Click -= new EventHandler(ContextMenuHandler.Add_Click);
-                  control1.Click += new EventHandler(ContextMenuHandler.Add_Click);
+                  addButton.Click -= new EventHandler(ContextMenuHandler.Add_Click);
+                  addButton.Click += new EventHandler(ContextMenuHandler.Add_Click);
                   // The pick handler is attached only together with the Add button handler. Both
                   // feed AddTarget, so targets picked in the view and targets added by button are
                   // numbered alike.
@@ -2137,16 +2137,16 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI.Common
 
     private void ResetMenuForActionInst()
     {
-      CommandBarContextPopup contextMenu1 = UIEnvironment.GetContextMenu((object) "RsActionInstructionWithGfx");
-      this.ReplaceInsertActionCommand(contextMenu1, true);
-      this.ReplaceInsertMoveCommand(contextMenu1, true);
-      ContextMenuHandler.RemovePropertiesMenu(contextMenu1);
-      this.RemovePaintStrokeCommand(contextMenu1, true);
-      ContextMenuHandler.RemoveTriggerMenu(contextMenu1);
-      CommandBarContextPopup contextMenu2 = UIEnvironment.GetContextMenu((object) typeof (RsActionInstruction));
-      this.ReplaceInsertActionCommand(contextMenu2, true);
-      this.ReplaceInsertMoveCommand(contextMenu2, true);
-      ContextMenuHandler.RemovePropertiesMenu(contextMenu2);
+      CommandBarContextPopup actionWithGfxMenu = UIEnvironment.GetContextMenu((object) "RsActionInstructionWithGfx");
+      this.ReplaceInsertActionCommand(actionWithGfxMenu, true);
+      this.ReplaceInsertMoveCommand(actionWithGfxMenu, true);
+      ContextMenuHandler.RemovePropertiesMenu(actionWithGfxMenu);
+      this.RemovePaintStrokeCommand(actionWithGfxMenu, true);
+      ContextMenuHandler.RemoveTriggerMenu(actionWithGfxMenu);
+      CommandBarContextPopup actionMenu = UIEnvironment.GetContextMenu((object) typeof (RsActionInstruction));
+      this.ReplaceInsertActionCommand(actionMenu, true);
+      this.ReplaceInsertMoveCommand(actionMenu, true);
+      ContextMenuHandler.RemovePropertiesMenu(actionMenu);
     }
 
     private void ResetMenuForMoveInst()
