@@ -670,10 +670,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(binPath, @"RobotStudio.exe.config") }, ConfigurationUserLevel.None);
             if (config.AppSettings.Settings.AllKeys.Contains("StartCmdControlService"))
             {
-                string? temp = config.AppSettings.Settings["StartCmdControlService"].Value;
-                if (temp != string.Empty)
+                string? settingValue = config.AppSettings.Settings["StartCmdControlService"].Value;
+                if (settingValue != string.Empty)
                 {
-                    bool.TryParse(temp, out value);
+                    bool.TryParse(settingValue, out value);
                 }
             }
             return value;
@@ -1427,15 +1427,15 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             {
                 // When the control is not hosted in a ToolWindow, the left tool window's caption
                 // is used for the prompt text.
-                string text = parentWindow != null ? parentWindow.Caption : leftTW.Caption;
+                string caption = parentWindow != null ? parentWindow.Caption : leftTW.Caption;
                 // A dirty parent caption ends with "*", so it is stripped before the caption goes
                 // into the prompt. For example "Brush Table*" becomes "Brush Table".
                 if (parentWindow?.Tag != null && (bool)parentWindow.Tag)
                 {
-                    text = text.Substring(0, text.Length - 1);
+                    caption = caption.Substring(0, caption.Length - 1);
                 }
 
-                DialogResult result = UIHelper.ConfirmClose(string.Format(ResManager.GetString("MSG_CONFIRMSAVINGCHANGESFOR"), text));
+                DialogResult result = UIHelper.ConfirmClose(string.Format(ResManager.GetString("MSG_CONFIRMSAVINGCHANGESFOR"), caption));
 
                 if (result == DialogResult.Yes)
                 {
