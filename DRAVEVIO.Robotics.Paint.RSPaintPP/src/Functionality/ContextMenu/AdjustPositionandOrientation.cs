@@ -27,7 +27,7 @@ using System.Drawing;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 {
-	//This class is used only for the propertyWindow - RI-42853 #Start
+	//This class is used only for the propertyWindow
 	public class AdjustPositionandOrientation : SettingEditor
 	{
 		/// <summary>
@@ -268,7 +268,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 			}
 		}
 
-		//// RI-42853 #End
 		void ApplyPositionOrientationModification()
 		{
 			try
@@ -1720,5 +1719,4 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 
 		#endregion
 	}
-	//RI-42853  #End
 }
