@@ -16,9 +16,9 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     }
 
     /// <summary>RAPID literal text: [..] lists, "strings" ("" and \\ escaped), numbers, TRUE/FALSE.</summary>
-    internal static class Lit
+    internal static class RapidLiteral
     {
-        static readonly CultureInfo C = CultureInfo.InvariantCulture;
+        static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 
         internal static object Parse(string s)
         {
@@ -66,39 +66,39 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
             return s.Substring(start, i - start).Trim();
         }
 
-        internal static List<object> L(object n, int count)
+        internal static List<object> AsList(object node, int count)
         {
-            var l = n as List<object>;
+            var l = node as List<object>;
             if (l == null || l.Count != count) throw new RapidDataFormatException("A list of " + count + " values was expected.");
             return l;
         }
 
-        internal static double D(object n)
+        internal static double AsNumber(object node)
         {
             double d;
-            if (!(n is string) || !double.TryParse((string)n, NumberStyles.Float, C, out d)) throw new RapidDataFormatException("Not a number: " + n);
+            if (!(node is string) || !double.TryParse((string)node, NumberStyles.Float, Invariant, out d)) throw new RapidDataFormatException("Not a number: " + node);
             return d;
         }
 
-        internal static bool B(object n)
+        internal static bool AsBool(object node)
         {
-            if ("TRUE".Equals(n as string, StringComparison.OrdinalIgnoreCase)) return true;
-            if ("FALSE".Equals(n as string, StringComparison.OrdinalIgnoreCase)) return false;
-            throw new RapidDataFormatException("Not a bool: " + n);
+            if ("TRUE".Equals(node as string, StringComparison.OrdinalIgnoreCase)) return true;
+            if ("FALSE".Equals(node as string, StringComparison.OrdinalIgnoreCase)) return false;
+            throw new RapidDataFormatException("Not a bool: " + node);
         }
 
-        internal static string S(object n)
+        internal static string Unquote(object node)
         {
-            var t = n as string;
-            if (t == null || t.Length < 2 || t[0] != '"' || t[t.Length - 1] != '"') throw new RapidDataFormatException("Not a string: " + n);
+            var t = node as string;
+            if (t == null || t.Length < 2 || t[0] != '"' || t[t.Length - 1] != '"') throw new RapidDataFormatException("Not a string: " + node);
             return t.Substring(1, t.Length - 2).Replace("\"\"", "\"").Replace("\\\\", "\\");
         }
 
-        internal static string F(double d) { return Math.Abs(d) >= 1e9 ? d.ToString("0.########E+00", C) : d.ToString("R", C); }
-        internal static string F(bool b) { return b ? "TRUE" : "FALSE"; }
-        internal static string Q(string v) { return "\"" + (v ?? "").Replace("\\", "\\\\").Replace("\"", "\"\"") + "\""; }
-        internal static string J(params object[] parts) { return "[" + string.Join(",", parts) + "]"; }
-        internal static string Text(object n) { var l = n as List<object>; return l == null ? (string)n : "[" + string.Join(",", l.Select(Text)) + "]"; }
+        internal static string Format(double d) { return Math.Abs(d) >= 1e9 ? d.ToString("0.########E+00", Invariant) : d.ToString("R", Invariant); }
+        internal static string Format(bool b) { return b ? "TRUE" : "FALSE"; }
+        internal static string Quote(string v) { return "\"" + (v ?? "").Replace("\\", "\\\\").Replace("\"", "\"\"") + "\""; }
+        internal static string Join(params object[] parts) { return "[" + string.Join(",", parts) + "]"; }
+        internal static string Text(object node) { var l = node as List<object>; return l == null ? (string)node : "[" + string.Join(",", l.Select(Text)) + "]"; }
     }
 
     internal static class RapidValue
@@ -139,7 +139,7 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         {
             var t = node as string;
             IRapidData v = t == null ? new UserDefined("") : t.StartsWith("\"") ? new String() : t.Equals("TRUE", StringComparison.OrdinalIgnoreCase) || t.Equals("FALSE", StringComparison.OrdinalIgnoreCase) ? (IRapidData)new Bool() : new Num();
-            v.FillFromString(Lit.Text(node));
+            v.FillFromString(RapidLiteral.Text(node));
             return v;
         }
     }
@@ -147,44 +147,44 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     public struct Num : IRapidData
     {
         public double Value;
-        public void FillFromString(string newValue) { Value = Lit.D(Lit.Parse(newValue)); }
-        public override string ToString() { return Lit.F(Value); }
+        public void FillFromString(string newValue) { Value = RapidLiteral.AsNumber(RapidLiteral.Parse(newValue)); }
+        public override string ToString() { return RapidLiteral.Format(Value); }
     }
 
     public struct Dnum : IRapidData
     {
         public double Value;
-        public void FillFromString(string newValue) { Value = Lit.D(Lit.Parse(newValue)); }
-        public override string ToString() { return Lit.F(Value); }
+        public void FillFromString(string newValue) { Value = RapidLiteral.AsNumber(RapidLiteral.Parse(newValue)); }
+        public override string ToString() { return RapidLiteral.Format(Value); }
     }
 
     public struct Bool : IRapidData
     {
         public bool Value;
-        public void FillFromString(string newValue) { Value = Lit.B(Lit.Parse(newValue)); }
-        public override string ToString() { return Lit.F(Value); }
+        public void FillFromString(string newValue) { Value = RapidLiteral.AsBool(RapidLiteral.Parse(newValue)); }
+        public override string ToString() { return RapidLiteral.Format(Value); }
     }
 
     public struct String : IRapidData
     {
         string value;
         public string Value { get { return value ?? ""; } set { this.value = value; } }
-        public void FillFromString(string newValue) { value = Lit.S(Lit.Parse(newValue)); }
-        public override string ToString() { return Lit.Q(Value); }
+        public void FillFromString(string newValue) { value = RapidLiteral.Unquote(RapidLiteral.Parse(newValue)); }
+        public override string ToString() { return RapidLiteral.Quote(Value); }
     }
 
     public struct Pos : IRapidData
     {
         public double X, Y, Z;
-        public void FillFromString(string newValue) { var l = Lit.L(Lit.Parse(newValue), 3); X = Lit.D(l[0]); Y = Lit.D(l[1]); Z = Lit.D(l[2]); }
-        public override string ToString() { return Lit.J(Lit.F(X), Lit.F(Y), Lit.F(Z)); }
+        public void FillFromString(string newValue) { var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 3); X = RapidLiteral.AsNumber(l[0]); Y = RapidLiteral.AsNumber(l[1]); Z = RapidLiteral.AsNumber(l[2]); }
+        public override string ToString() { return RapidLiteral.Join(RapidLiteral.Format(X), RapidLiteral.Format(Y), RapidLiteral.Format(Z)); }
     }
 
     public struct Orient : IRapidData
     {
         public double Q1, Q2, Q3, Q4;
-        public void FillFromString(string newValue) { var l = Lit.L(Lit.Parse(newValue), 4); Q1 = Lit.D(l[0]); Q2 = Lit.D(l[1]); Q3 = Lit.D(l[2]); Q4 = Lit.D(l[3]); }
-        public override string ToString() { return Lit.J(Lit.F(Q1), Lit.F(Q2), Lit.F(Q3), Lit.F(Q4)); }
+        public void FillFromString(string newValue) { var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 4); Q1 = RapidLiteral.AsNumber(l[0]); Q2 = RapidLiteral.AsNumber(l[1]); Q3 = RapidLiteral.AsNumber(l[2]); Q4 = RapidLiteral.AsNumber(l[3]); }
+        public override string ToString() { return RapidLiteral.Join(RapidLiteral.Format(Q1), RapidLiteral.Format(Q2), RapidLiteral.Format(Q3), RapidLiteral.Format(Q4)); }
 
         /// <summary>Euler angles in degrees, rotation order Z, Y, X (as RAPID's EulerZYX).</summary>
         public void ToEulerAngles(out double x, out double y, out double z)
@@ -208,8 +208,8 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     public struct ConfData : IRapidData
     {
         public int Cf1, Cf4, Cf6, Cfx;
-        public void FillFromString(string newValue) { var l = Lit.L(Lit.Parse(newValue), 4); Cf1 = (int)Lit.D(l[0]); Cf4 = (int)Lit.D(l[1]); Cf6 = (int)Lit.D(l[2]); Cfx = (int)Lit.D(l[3]); }
-        public override string ToString() { return Lit.J(Cf1, Cf4, Cf6, Cfx); }
+        public void FillFromString(string newValue) { var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 4); Cf1 = (int)RapidLiteral.AsNumber(l[0]); Cf4 = (int)RapidLiteral.AsNumber(l[1]); Cf6 = (int)RapidLiteral.AsNumber(l[2]); Cfx = (int)RapidLiteral.AsNumber(l[3]); }
+        public override string ToString() { return RapidLiteral.Join(Cf1, Cf4, Cf6, Cfx); }
     }
 
     public struct RobJoint : IRapidData
@@ -217,10 +217,10 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public double Rax_1, Rax_2, Rax_3, Rax_4, Rax_5, Rax_6;
         public void FillFromString(string newValue)
         {
-            var l = Lit.L(Lit.Parse(newValue), 6);
-            Rax_1 = Lit.D(l[0]); Rax_2 = Lit.D(l[1]); Rax_3 = Lit.D(l[2]); Rax_4 = Lit.D(l[3]); Rax_5 = Lit.D(l[4]); Rax_6 = Lit.D(l[5]);
+            var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 6);
+            Rax_1 = RapidLiteral.AsNumber(l[0]); Rax_2 = RapidLiteral.AsNumber(l[1]); Rax_3 = RapidLiteral.AsNumber(l[2]); Rax_4 = RapidLiteral.AsNumber(l[3]); Rax_5 = RapidLiteral.AsNumber(l[4]); Rax_6 = RapidLiteral.AsNumber(l[5]);
         }
-        public override string ToString() { return Lit.J(Lit.F(Rax_1), Lit.F(Rax_2), Lit.F(Rax_3), Lit.F(Rax_4), Lit.F(Rax_5), Lit.F(Rax_6)); }
+        public override string ToString() { return RapidLiteral.Join(RapidLiteral.Format(Rax_1), RapidLiteral.Format(Rax_2), RapidLiteral.Format(Rax_3), RapidLiteral.Format(Rax_4), RapidLiteral.Format(Rax_5), RapidLiteral.Format(Rax_6)); }
     }
 
     public struct ExtJoint : IRapidData
@@ -228,18 +228,18 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public double Eax_a, Eax_b, Eax_c, Eax_d, Eax_e, Eax_f;
         public void FillFromString(string newValue)
         {
-            var l = Lit.L(Lit.Parse(newValue), 6);
-            Eax_a = Lit.D(l[0]); Eax_b = Lit.D(l[1]); Eax_c = Lit.D(l[2]); Eax_d = Lit.D(l[3]); Eax_e = Lit.D(l[4]); Eax_f = Lit.D(l[5]);
+            var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 6);
+            Eax_a = RapidLiteral.AsNumber(l[0]); Eax_b = RapidLiteral.AsNumber(l[1]); Eax_c = RapidLiteral.AsNumber(l[2]); Eax_d = RapidLiteral.AsNumber(l[3]); Eax_e = RapidLiteral.AsNumber(l[4]); Eax_f = RapidLiteral.AsNumber(l[5]);
         }
-        public override string ToString() { return Lit.J(Lit.F(Eax_a), Lit.F(Eax_b), Lit.F(Eax_c), Lit.F(Eax_d), Lit.F(Eax_e), Lit.F(Eax_f)); }
+        public override string ToString() { return RapidLiteral.Join(RapidLiteral.Format(Eax_a), RapidLiteral.Format(Eax_b), RapidLiteral.Format(Eax_c), RapidLiteral.Format(Eax_d), RapidLiteral.Format(Eax_e), RapidLiteral.Format(Eax_f)); }
     }
 
     public struct Pose : IRapidData
     {
         public Pos Trans;
         public Orient Rot;
-        public void FillFromString(string newValue) { var l = Lit.L(Lit.Parse(newValue), 2); Trans.FillFromString(Lit.Text(l[0])); Rot.FillFromString(Lit.Text(l[1])); }
-        public override string ToString() { return Lit.J(Trans, Rot); }
+        public void FillFromString(string newValue) { var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 2); Trans.FillFromString(RapidLiteral.Text(l[0])); Rot.FillFromString(RapidLiteral.Text(l[1])); }
+        public override string ToString() { return RapidLiteral.Join(Trans, Rot); }
     }
 
     public struct LoadData : IRapidData
@@ -249,10 +249,10 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public Orient Aom;
         public void FillFromString(string newValue)
         {
-            var l = Lit.L(Lit.Parse(newValue), 6);
-            Mass = Lit.D(l[0]); Cog.FillFromString(Lit.Text(l[1])); Aom.FillFromString(Lit.Text(l[2])); Ix = Lit.D(l[3]); Iy = Lit.D(l[4]); Iz = Lit.D(l[5]);
+            var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 6);
+            Mass = RapidLiteral.AsNumber(l[0]); Cog.FillFromString(RapidLiteral.Text(l[1])); Aom.FillFromString(RapidLiteral.Text(l[2])); Ix = RapidLiteral.AsNumber(l[3]); Iy = RapidLiteral.AsNumber(l[4]); Iz = RapidLiteral.AsNumber(l[5]);
         }
-        public override string ToString() { return Lit.J(Lit.F(Mass), Cog, Aom, Lit.F(Ix), Lit.F(Iy), Lit.F(Iz)); }
+        public override string ToString() { return RapidLiteral.Join(RapidLiteral.Format(Mass), Cog, Aom, RapidLiteral.Format(Ix), RapidLiteral.Format(Iy), RapidLiteral.Format(Iz)); }
     }
 
     public struct RobTarget : IRapidData
@@ -263,18 +263,18 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public ExtJoint Extax;
         public void FillFromString(string newValue)
         {
-            var l = Lit.L(Lit.Parse(newValue), 4);
-            Trans.FillFromString(Lit.Text(l[0])); Rot.FillFromString(Lit.Text(l[1])); Robconf.FillFromString(Lit.Text(l[2])); Extax.FillFromString(Lit.Text(l[3]));
+            var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 4);
+            Trans.FillFromString(RapidLiteral.Text(l[0])); Rot.FillFromString(RapidLiteral.Text(l[1])); Robconf.FillFromString(RapidLiteral.Text(l[2])); Extax.FillFromString(RapidLiteral.Text(l[3]));
         }
-        public override string ToString() { return Lit.J(Trans, Rot, Robconf, Extax); }
+        public override string ToString() { return RapidLiteral.Join(Trans, Rot, Robconf, Extax); }
     }
 
     public struct JointTarget : IRapidData
     {
         public RobJoint RobAx;
         public ExtJoint ExtAx;
-        public void FillFromString(string newValue) { var l = Lit.L(Lit.Parse(newValue), 2); RobAx.FillFromString(Lit.Text(l[0])); ExtAx.FillFromString(Lit.Text(l[1])); }
-        public override string ToString() { return Lit.J(RobAx, ExtAx); }
+        public void FillFromString(string newValue) { var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 2); RobAx.FillFromString(RapidLiteral.Text(l[0])); ExtAx.FillFromString(RapidLiteral.Text(l[1])); }
+        public override string ToString() { return RapidLiteral.Join(RobAx, ExtAx); }
     }
 
     public struct ToolData : IRapidData
@@ -284,10 +284,10 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public LoadData Tload;
         public void FillFromString(string newValue)
         {
-            var l = Lit.L(Lit.Parse(newValue), 3);
-            Robhold = Lit.B(l[0]); Tframe.FillFromString(Lit.Text(l[1])); Tload.FillFromString(Lit.Text(l[2]));
+            var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 3);
+            Robhold = RapidLiteral.AsBool(l[0]); Tframe.FillFromString(RapidLiteral.Text(l[1])); Tload.FillFromString(RapidLiteral.Text(l[2]));
         }
-        public override string ToString() { return Lit.J(Lit.F(Robhold), Tframe, Tload); }
+        public override string ToString() { return RapidLiteral.Join(RapidLiteral.Format(Robhold), Tframe, Tload); }
     }
 
     public struct WobjData : IRapidData
@@ -298,10 +298,10 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public Pose Uframe, Oframe;
         public void FillFromString(string newValue)
         {
-            var l = Lit.L(Lit.Parse(newValue), 5);
-            Robhold = Lit.B(l[0]); Ufprog = Lit.B(l[1]); Ufmec = Lit.S(l[2]); Uframe.FillFromString(Lit.Text(l[3])); Oframe.FillFromString(Lit.Text(l[4]));
+            var l = RapidLiteral.AsList(RapidLiteral.Parse(newValue), 5);
+            Robhold = RapidLiteral.AsBool(l[0]); Ufprog = RapidLiteral.AsBool(l[1]); Ufmec = RapidLiteral.Unquote(l[2]); Uframe.FillFromString(RapidLiteral.Text(l[3])); Oframe.FillFromString(RapidLiteral.Text(l[4]));
         }
-        public override string ToString() { return Lit.J(Lit.F(Robhold), Lit.F(Ufprog), Lit.Q(Ufmec), Uframe, Oframe); }
+        public override string ToString() { return RapidLiteral.Join(RapidLiteral.Format(Robhold), RapidLiteral.Format(Ufprog), RapidLiteral.Quote(Ufmec), Uframe, Oframe); }
         static WobjData Read(string text) { var w = new WobjData(); w.FillFromString(text); return w; }
     }
 
@@ -313,11 +313,11 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public IRapidData[] Components { get; private set; }
         public void FillFromString(string newValue)
         {
-            var l = Lit.Parse(newValue) as List<object>;
+            var l = RapidLiteral.Parse(newValue) as List<object>;
             if (l == null) throw new RapidDataFormatException("A record value was expected: " + newValue);
             Components = l.Select(RapidValue.Guess).ToArray();
         }
-        public override string ToString() { return Lit.J(Components.Cast<object>().ToArray()); }
+        public override string ToString() { return RapidLiteral.Join(Components.Cast<object>().ToArray()); }
     }
 
     /// <summary>An array value, indexed from 0.</summary>
@@ -359,13 +359,13 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         public void FillFromString(string newValue)
         {
             int k = 0;
-            Fill(Lit.Parse(newValue), 0, ref k);
+            Fill(RapidLiteral.Parse(newValue), 0, ref k);
         }
 
         void Fill(object node, int d, ref int k)
         {
-            foreach (object x in Lit.L(node, dims[d]))
-                if (d == dims.Length - 1) items[k++] = RapidValue.Create(typeName, null, Lit.Text(x));
+            foreach (object x in RapidLiteral.AsList(node, dims[d]))
+                if (d == dims.Length - 1) items[k++] = RapidValue.Create(typeName, null, RapidLiteral.Text(x));
                 else Fill(x, d + 1, ref k);
         }
 
@@ -379,7 +379,7 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
         {
             var parts = new string[dims[d]];
             for (int i = 0; i < parts.Length; i++) parts[i] = d == dims.Length - 1 ? items[k++].ToString() : Text(d + 1, ref k);
-            return Lit.J(parts);
+            return RapidLiteral.Join(parts);
         }
     }
 

@@ -106,7 +106,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 var p = ToPose(t.Frame.Matrix);
                 var c = t.ConfigurationData;
-                value = R.Lit.J(p.Trans, p.Rot, R.Lit.J(c.Cf1, c.Cf4, c.Cf6, c.Cfx), "[9E9,9E9,9E9,9E9,9E9,9E9]");
+                value = R.RapidLiteral.Join(p.Trans, p.Rot, R.RapidLiteral.Join(c.Cf1, c.Cf4, c.Cf6, c.Cfx), "[9E9,9E9,9E9,9E9,9E9,9E9]");
             }
             else if (d is RsWorkObject o)
                 value = new R.WobjData { Robhold = o.RobotHold, Ufprog = o.UserFrameProgrammed, Ufmec = o.UserFrameMechanicalUnit, Uframe = ToPose(o.Frame.Matrix), Oframe = ToPose(o.ObjectFrame.Matrix) }.ToString();
