@@ -107,41 +107,41 @@ namespace System.Data.SqlServerCe
     /// <summary>Rows of a query; LINQ to SQL looks this type up by name for a SQL Server Compact connection.</summary>
     public class SqlCeDataReader : DbDataReader
     {
-        private readonly SqliteDataReader _r;
-        internal SqlCeDataReader(SqliteDataReader reader) { _r = reader; }
-        public override object this[int i] => _r[i];
-        public override object this[string name] => _r[name];
-        public override int Depth => _r.Depth;
-        public override int FieldCount => _r.FieldCount;
-        public override bool HasRows => _r.HasRows;
-        public override bool IsClosed => _r.IsClosed;
-        public override int RecordsAffected => _r.RecordsAffected;
-        public override bool GetBoolean(int i) => Convert.ToBoolean(_r.GetValue(i));
-        public override byte GetByte(int i) => Convert.ToByte(_r.GetValue(i));
-        public override long GetBytes(int i, long o, byte[] b, int bo, int l) => _r.GetBytes(i, o, b, bo, l);
-        public override char GetChar(int i) => _r.GetChar(i);
-        public override long GetChars(int i, long o, char[] b, int bo, int l) => _r.GetChars(i, o, b, bo, l);
-        public override string GetDataTypeName(int i) => _r.GetDataTypeName(i);
-        public override DateTime GetDateTime(int i) => _r.GetDateTime(i);
-        public override decimal GetDecimal(int i) => Convert.ToDecimal(_r.GetValue(i));
-        public override double GetDouble(int i) => Convert.ToDouble(_r.GetValue(i));
-        public override Type GetFieldType(int i) => _r.GetFieldType(i);
-        public override float GetFloat(int i) => Convert.ToSingle(_r.GetValue(i));
-        public override Guid GetGuid(int i) => _r.GetGuid(i);
-        public override short GetInt16(int i) => Convert.ToInt16(_r.GetValue(i));
-        public override int GetInt32(int i) => Convert.ToInt32(_r.GetValue(i));
-        public override long GetInt64(int i) => Convert.ToInt64(_r.GetValue(i));
-        public override string GetName(int i) => _r.GetName(i);
-        public override int GetOrdinal(string name) => _r.GetOrdinal(name);
-        public override string GetString(int i) => Convert.ToString(_r.GetValue(i));
-        public override object GetValue(int i) => _r.GetValue(i);
-        public override int GetValues(object[] values) => _r.GetValues(values);
-        public override bool IsDBNull(int i) => _r.IsDBNull(i);
-        public override bool NextResult() => _r.NextResult();
-        public override bool Read() => _r.Read();
-        public override void Close() => _r.Close();
-        public override DataTable GetSchemaTable() => _r.GetSchemaTable();
-        public override Collections.IEnumerator GetEnumerator() => ((Collections.IEnumerable)_r).GetEnumerator();
+        private readonly SqliteDataReader _reader;
+        internal SqlCeDataReader(SqliteDataReader reader) { _reader = reader; }
+        public override object this[int i] => _reader[i];
+        public override object this[string name] => _reader[name];
+        public override int Depth => _reader.Depth;
+        public override int FieldCount => _reader.FieldCount;
+        public override bool HasRows => _reader.HasRows;
+        public override bool IsClosed => _reader.IsClosed;
+        public override int RecordsAffected => _reader.RecordsAffected;
+        public override bool GetBoolean(int i) => Convert.ToBoolean(_reader.GetValue(i));
+        public override byte GetByte(int i) => Convert.ToByte(_reader.GetValue(i));
+        public override long GetBytes(int i, long o, byte[] b, int bo, int l) => _reader.GetBytes(i, o, b, bo, l);
+        public override char GetChar(int i) => _reader.GetChar(i);
+        public override long GetChars(int i, long o, char[] b, int bo, int l) => _reader.GetChars(i, o, b, bo, l);
+        public override string GetDataTypeName(int i) => _reader.GetDataTypeName(i);
+        public override DateTime GetDateTime(int i) => _reader.GetDateTime(i);
+        public override decimal GetDecimal(int i) => Convert.ToDecimal(_reader.GetValue(i));
+        public override double GetDouble(int i) => Convert.ToDouble(_reader.GetValue(i));
+        public override Type GetFieldType(int i) => _reader.GetFieldType(i);
+        public override float GetFloat(int i) => Convert.ToSingle(_reader.GetValue(i));
+        public override Guid GetGuid(int i) => _reader.GetGuid(i);
+        public override short GetInt16(int i) => Convert.ToInt16(_reader.GetValue(i));
+        public override int GetInt32(int i) => Convert.ToInt32(_reader.GetValue(i));
+        public override long GetInt64(int i) => Convert.ToInt64(_reader.GetValue(i));
+        public override string GetName(int i) => _reader.GetName(i);
+        public override int GetOrdinal(string name) => _reader.GetOrdinal(name);
+        public override string GetString(int i) => Convert.ToString(_reader.GetValue(i));
+        public override object GetValue(int i) => _reader.GetValue(i);
+        public override int GetValues(object[] values) => _reader.GetValues(values);
+        public override bool IsDBNull(int i) => _reader.IsDBNull(i);
+        public override bool NextResult() => _reader.NextResult();
+        public override bool Read() => _reader.Read();
+        public override void Close() => _reader.Close();
+        public override DataTable GetSchemaTable() => _reader.GetSchemaTable();
+        public override Collections.IEnumerator GetEnumerator() => ((Collections.IEnumerable)_reader).GetEnumerator();
     }
 
     public static class SqlCeParameterExtensions
