@@ -6,7 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using DRAVEVIO.Robotics.Math;
 using VC = DRAVEVIO.Robotics.Controllers;
-using R = DRAVEVIO.Robotics.Controllers.RapidDomain;
+using RapidDomain = DRAVEVIO.Robotics.Controllers.RapidDomain;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
@@ -30,21 +30,21 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
             var decl = vc?.FindModule(module)?.Data.FirstOrDefault(d => Same(d.Name, name));
             var v = decl?.GetValue();
-            var found = DataDeclarations.FirstOrDefault(d => Same(d.Name, name)) ?? (v is R.RobTarget ? new RsRobTarget() : v is R.WobjData ? new RsWorkObject() : v is R.ToolData ? (RsDataDeclaration)new RsToolData() : null);
+            var found = DataDeclarations.FirstOrDefault(d => Same(d.Name, name)) ?? (v is RapidDomain.RobTarget ? new RsRobTarget() : v is RapidDomain.WobjData ? new RsWorkObject() : v is RapidDomain.ToolData ? (RsDataDeclaration)new RsToolData() : null);
             if (decl == null || found == null) return NotSynchronized(messages, path);
             found.Name = decl.Name; found.ModuleName = module; found.Local = decl.IsLocal;
             found.StorageType = decl.Storage == "CONST" ? RapidStorageType.Constant : decl.Storage == "VAR" ? RapidStorageType.Variable : RapidStorageType.Persistent;
-            if (v is R.RobTarget rt && found is RsRobTarget t)
+            if (v is RapidDomain.RobTarget rt && found is RsRobTarget t)
             {
-                t.Frame.Matrix = ToMatrix(new R.Pose { Trans = rt.Trans, Rot = rt.Rot });
+                t.Frame.Matrix = ToMatrix(new RapidDomain.Pose { Trans = rt.Trans, Rot = rt.Rot });
                 t.ConfigurationData = new ConfigurationData { Cf1 = rt.Robconf.Cf1, Cf4 = rt.Robconf.Cf4, Cf6 = rt.Robconf.Cf6, Cfx = rt.Robconf.Cfx };
             }
-            else if (v is R.WobjData w && found is RsWorkObject o)
+            else if (v is RapidDomain.WobjData w && found is RsWorkObject o)
             {
                 o.RobotHold = w.Robhold; o.UserFrameProgrammed = w.Ufprog; o.UserFrameMechanicalUnit = w.Ufmec;
                 o.Frame.Matrix = ToMatrix(w.Uframe); o.ObjectFrame.Matrix = ToMatrix(w.Oframe);
             }
-            else if (v is R.ToolData td && found is RsToolData tool) { tool.RobotHold = td.Robhold; tool.Frame.Matrix = ToMatrix(td.Tframe); }
+            else if (v is RapidDomain.ToolData td && found is RsToolData tool) { tool.RobotHold = td.Robhold; tool.Frame.Matrix = ToMatrix(td.Tframe); }
             if (!DataDeclarations.Contains(found)) DataDeclarations.Add(found);
             return found.Synchronize = true;
         }
@@ -106,16 +106,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 var p = ToPose(t.Frame.Matrix);
                 var c = t.ConfigurationData;
-                value = R.RapidLiteral.Join(p.Trans, p.Rot, R.RapidLiteral.Join(c.Cf1, c.Cf4, c.Cf6, c.Cfx), "[9E9,9E9,9E9,9E9,9E9,9E9]");
+                value = RapidDomain.RapidLiteral.Join(p.Trans, p.Rot, RapidDomain.RapidLiteral.Join(c.Cf1, c.Cf4, c.Cf6, c.Cfx), "[9E9,9E9,9E9,9E9,9E9,9E9]");
             }
             else if (d is RsWorkObject o)
-                value = new R.WobjData { Robhold = o.RobotHold, Ufprog = o.UserFrameProgrammed, Ufmec = o.UserFrameMechanicalUnit, Uframe = ToPose(o.Frame.Matrix), Oframe = ToPose(o.ObjectFrame.Matrix) }.ToString();
+                value = new RapidDomain.WobjData { Robhold = o.RobotHold, Ufprog = o.UserFrameProgrammed, Ufmec = o.UserFrameMechanicalUnit, Uframe = ToPose(o.Frame.Matrix), Oframe = ToPose(o.ObjectFrame.Matrix) }.ToString();
             else if (d is RsToolData tool)
             {
                 var l = tool.LoadData ?? new RsLoadData(1, new Vector3(), new Quaternion(1, 0, 0, 0), new Vector3());
                 var cog = ToPose(new Matrix4(l.CenterOfGravity, l.AxesOfMoment));
-                var load = new R.LoadData { Mass = l.Mass, Cog = cog.Trans, Aom = cog.Rot, Ix = l.Inertia.x, Iy = l.Inertia.y, Iz = l.Inertia.z };
-                value = new R.ToolData { Robhold = tool.RobotHold, Tframe = ToPose(tool.Frame.Matrix), Tload = load }.ToString();
+                var load = new RapidDomain.LoadData { Mass = l.Mass, Cog = cog.Trans, Aom = cog.Rot, Ix = l.Inertia.x, Iy = l.Inertia.y, Iz = l.Inertia.z };
+                value = new RapidDomain.ToolData { Robhold = tool.RobotHold, Tframe = ToPose(tool.Frame.Matrix), Tload = load }.ToString();
             }
             string storage = d.StorageType == RapidStorageType.Constant ? "CONST" : d.StorageType == RapidStorageType.Variable ? "VAR" : "PERS";
             return (d.Local ? "LOCAL " : string.Empty) + storage + " " + d.DataType + " " + d.Name + (value != null ? ":=" + value : string.Empty) + ";";
@@ -157,13 +157,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return i;
         }
 
-        private static R.Pose ToPose(Matrix4 m)
+        private static RapidDomain.Pose ToPose(Matrix4 m)
         {
             var p = m.Translation * 1000;
             var q = m.Quaternion;
-            return new R.Pose { Trans = new R.Pos { X = p.x, Y = p.y, Z = p.z }, Rot = new R.Orient { Q1 = q.q1, Q2 = q.q2, Q3 = q.q3, Q4 = q.q4 } };
+            return new RapidDomain.Pose { Trans = new RapidDomain.Pos { X = p.x, Y = p.y, Z = p.z }, Rot = new RapidDomain.Orient { Q1 = q.q1, Q2 = q.q2, Q3 = q.q3, Q4 = q.q4 } };
         }
 
-        private static Matrix4 ToMatrix(R.Pose p) => new Matrix4(new Vector3(p.Trans.X, p.Trans.Y, p.Trans.Z) / 1000, new Quaternion(p.Rot.Q1, p.Rot.Q2, p.Rot.Q3, p.Rot.Q4));
+        private static Matrix4 ToMatrix(RapidDomain.Pose p) => new Matrix4(new Vector3(p.Trans.X, p.Trans.Y, p.Trans.Z) / 1000, new Quaternion(p.Rot.Q1, p.Rot.Q2, p.Rot.Q3, p.Rot.Q4));
     }
 }
