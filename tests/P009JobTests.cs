@@ -51,6 +51,9 @@ public class P009JobTests
     {
         var button = CommandBarControl.FromID(id) as CommandBarButton ?? new CommandBarButton(id);
         var handler = typeof(TabPaintingPP).GetMethod("cmd_ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
+        // A new shared progress dialog for each run: under Mono a form answers only on the thread that made it, and xunit
+        // may run each test on another thread.
+        typeof(ProgressDialog).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         return Record.Exception(() => handler.Invoke(UIManager.Instance.TabPaintingPP ?? new TabPaintingPP(), new object[] { button, new ExecuteCommandEventArgs(id) }))?.InnerException;
     }
 
