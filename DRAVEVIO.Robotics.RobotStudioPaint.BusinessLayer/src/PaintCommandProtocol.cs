@@ -13,7 +13,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 		private const string PCP_RESPONSE = PCP_PREFIX + "PCP_Response";
 		private const Int32 MAXTRY = 2;
 
-		private AutoResetEvent _initializationFinished = new AutoResetEvent(false);
+		private ManualResetEvent _initializationFinished = new ManualResetEvent(false);
 
 		protected ClientID _clientId;
 		private IDataServerGroup _PCPServerGroup;
@@ -398,12 +398,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 			if (_initialized)
 				return true;
 
-			if (_initializationFinished.WaitOne(3000, false))
-			{
-				_initializationFinished.Set();
-				return true;
-			}
-			return false;
+			return _initializationFinished.WaitOne(3000, false);
 		}
 
 
