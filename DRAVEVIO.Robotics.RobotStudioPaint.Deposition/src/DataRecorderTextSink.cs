@@ -389,7 +389,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Deposition
                                 record.TargetList.Add(newTarget);
                                 // Resets the count for the next joint set. It is only reached when
                                 // a target was actually emitted.
-                                jointIndex = 0;
                                 cJointIndex[controllerIndex] = 0;
                             }
                         }
