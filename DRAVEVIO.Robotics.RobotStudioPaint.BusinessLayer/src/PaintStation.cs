@@ -1772,12 +1772,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
         /// </returns>
         private string FormatString(string availableProgramName, string programName)
         {
-            if (!availableProgramName.Split(new[] { ',', '<', '>' }).Contains(programName))
+            string[] availableNames = availableProgramName.Split(new[] { ',', '<', '>' });
+            if (!availableNames.Contains(programName))
             {
                 // Names are merged into a sorted "<a,b>" list. Merging "<A,C>" with "B" gives
                 // "<A,B,C>". The check compares whole names, so "Prog1" is not taken as present
                 // in "<Prog10>".
-                var programsList = availableProgramName.Split(new[] { ',', '<', '>' }).Where(x => !string.IsNullOrEmpty(x)).ToList();
+                var programsList = availableNames.Where(x => !string.IsNullOrEmpty(x)).ToList();
                 programsList.Add(programName);
                 programsList.Sort();
 
