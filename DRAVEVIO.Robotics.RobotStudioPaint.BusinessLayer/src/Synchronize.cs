@@ -147,8 +147,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 			{
 				foreach (RsTarget target in stn.ActiveTask.Targets)
 				{
-					ArrayList instructions = new ArrayList();
-					instructions = Helper.GetRsInstruction(target);
+					ArrayList instructions = Helper.GetRsInstruction(target);
 					if (instructions != null)
 					{
 						if (instructions.Count > 1)
