@@ -802,7 +802,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
             try
             {
                 double distBw2Points = vecPoint1.Distance(vecPoint2);
-                double doubOffset = 0.0, difValuebw2Axises1 = 0.0, difValuebw2Axises2 = 0.0, difValuebw2Axises3 = 0.0, resX = 0.0, resY = 0.0, resZ = 0.0;
+                double doubOffset = 0.0, difValuebw2Axises1 = 0.0, difValuebw2Axises2 = 0.0, difValuebw2Axises3 = 0.0;
 
                 // Only uppercase 'X', 'Y' and 'Z' match. Any other character leaves doubOffset at
                 // 0, and vecPoint1 is returned.
@@ -828,15 +828,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                 }
 
                 // All three coordinates move by the same fraction along the line.
-                difValuebw2Axises1 = CalDistBw2Point(vecPoint1.x, vecPoint2.x);
-                difValuebw2Axises2 = CalDistBw2Point(vecPoint1.y, vecPoint2.y);
-                difValuebw2Axises3 = CalDistBw2Point(vecPoint1.z, vecPoint2.z);
-                resX = vecPoint1.x + (difValuebw2Axises1 * (doubOffset / distBw2Points));
-                resY = vecPoint1.y + (difValuebw2Axises2 * (doubOffset / distBw2Points));
-                resZ = vecPoint1.z + (difValuebw2Axises3 * (doubOffset / distBw2Points));
-
-                Vector3 finalVec = new Vector3(resX, resY, resZ);
-                return finalVec;
+                return CalPointBtwLine(vecPoint1, vecPoint2, doubOffset);
             }
             catch (Exception ex)
             {
