@@ -796,16 +796,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows
                     for (int i = 0; i < this.TabCtrl.TabPages.Count; i++)
                     {
                         TabPage tab = this.TabCtrl.TabPages[i];
-                        bool found = false;
-                        for (int j = 0; j < PaintAddin.myVc.RsVirtControllers.List.Count; j++)
-                        {
-                            PpRsControllerInfo virtualCtrl = PaintAddin.myVc.RsVirtControllers.List[j];
-                            if ((virtualCtrl.ShortName) == tab.Name)
-                            {
-                                found = true;
-                            }
-                        }
-                        if (!found)
+                        if (PaintAddin.myVc.RsVirtControllers.FindRsControllerInfo(tab.Name) == null)
                         {
                             toBeRemoved.Add(tab);
                             TreeViewNodeData.PaintSystemNode.RemoveSystem(tab.Name);
