@@ -310,7 +310,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                 }
                             }
                         }
-                        parse.Close();
                         }
                     }
                 }
@@ -344,7 +343,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                 }
                             }
                         }
-                        parse.Close();
                         }
                     }
                 }
@@ -413,7 +411,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                 }
                             }
                         }
-                        parse.Close();
                         }
                     }
                 }
@@ -445,7 +442,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
                                 }
                             }
                         }
-                        parse.Close();
                         }
                     }
                 }

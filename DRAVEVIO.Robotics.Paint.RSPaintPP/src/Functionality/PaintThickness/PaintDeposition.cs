@@ -1390,9 +1390,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintThickness
             }
             line = sr_source.ReadLine();
           }
-
-          sr_source.Close();
-          fs_source.Close();
           }
           finally
           {
