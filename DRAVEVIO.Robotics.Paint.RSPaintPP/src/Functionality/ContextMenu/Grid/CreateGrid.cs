@@ -11,6 +11,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
@@ -836,12 +837,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 					{
 						if (part_1.Bodies.Count >= 1)
 						{
-							List<Body> bodiesToRemove = new List<Body>();
-							foreach (Body bd in part_1.Bodies)
-							{
-								bodiesToRemove.Add(bd);
-							}
-							foreach (Body bd in bodiesToRemove)
+							foreach (Body bd in part_1.Bodies.Cast<Body>().ToList())
 							{
 								part_1.Bodies.Remove(bd);
 							}
@@ -1146,12 +1142,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu.Grid
 					{
 						if (part_1.Bodies.Count >= 1)
 						{
-							List<Body> bodiesToRemove = new List<Body>();
-							foreach (Body bd in part_1.Bodies)
-							{
-								bodiesToRemove.Add(bd);
-							}
-							foreach (Body bd in bodiesToRemove)
+							foreach (Body bd in part_1.Bodies.Cast<Body>().ToList())
 							{
 								part_1.Bodies.Remove(bd);
 							}
