@@ -237,14 +237,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                         var nodeStroke = eNode as NodeStroke;
                         // The Hidden flag of each node follows the visibility value sent to
                         // NodeHelper.
-                        if(visibility)
-                        {
-                            nodeStroke.Hidden = false;
-                        }
-                        else
-                        {
-                            nodeStroke.Hidden = true;
-                        }
+                        nodeStroke.Hidden = !visibility;
                         nodeStroke.UpdateImageKey();
                         NodeHelper.ShowHidePaintStroke(eNode, visibility);
                     }
