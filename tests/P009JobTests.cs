@@ -141,6 +141,17 @@ public class P009JobTests
     }
 
     [Fact]
+    public void EscapeInCuttingPlanesClosesWithoutApplying()
+    {
+        var planes = new UCCuttingPlane(null);
+        string pressed = null;
+        planes.ApplyPressed += (s, e) => pressed = "apply";
+        planes.ClosePressed += (s, e) => pressed = "close";
+        typeof(UCCuttingPlane).GetMethod("CuttingPlane_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(planes, new object[] { planes, new KeyPressEventArgs((char)Keys.Escape) });
+        Assert.Equal("close", pressed);
+    }
+
+    [Fact]
     public void SplitByFacesStopsAtTheLicenceCheck()
     {
         NewPaintStation(out var box);

@@ -426,10 +426,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
         {
             try
             {
-                // Escape triggers SendApplyPressed rather than closing.
+                // Escape closes the control, as the Close button does.
                 if (e.KeyChar == (char)Keys.Escape)
                 {
-                    SendApplyPressed();
+                    SendClosePressed();
                 }
             }
             catch (Exception ex)
