@@ -152,6 +152,23 @@ public class P009JobTests
     }
 
     [Fact]
+    public void CollisionSetupFoundByTheSetsIdIsKept()
+    {
+        NewPaintStation(out var box);
+        var set = new CollisionSet { Name = "Set1" };
+        Station.ActiveStation.CollisionSets.Add(set);
+        // As read from a migrated station: the station set's id, but an object that is no longer in the station.
+        var setup = new CollisionSetup("Set1") { CollisionUniqueId = set.UniqueId, CollSetObject = new CollisionSet() };
+        var cell = new PaintCellSetup("PaintStation", Station.ActiveStation.UniqueId);
+        cell.CollisionSetups.Add(setup);
+        var workpiece = new WorkpieceSetup("Box") { UniqueId = box.UniqueId };
+        workpiece.PaintCells.Add(cell);
+        WorkPieceManager.Instance.WorkPieceSetups = new System.Collections.Generic.List<WorkpieceSetup> { workpiece };
+        typeof(TabPaintingPP).GetMethod("UpdateCollisionSetAttribute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new TabPaintingPP(), new object[] { set });
+        Assert.Same(set, cell.CollisionSetups.Single().CollSetObject);
+    }
+
+    [Fact]
     public void SplitByFacesStopsAtTheLicenceCheck()
     {
         NewPaintStation(out var box);

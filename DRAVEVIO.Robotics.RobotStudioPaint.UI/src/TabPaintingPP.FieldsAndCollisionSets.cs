@@ -83,7 +83,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             var collisionSetUpinWp = new List<CollisionSetup>();
             var removeCollSetup = new List<CollisionSetup>();
             // Collision sets of the active station; a stored setup is kept only if its
-            // CollSetObject is among these.
+            // CollSetObject or its unique id is among these.
             var existingCollisionSets = Station.ActiveStation.CollisionSets;
             // Maps each painted workpiece that uses colSet to the graphic component that carries
             // its attributes. A null result leaves everything unchanged.
@@ -107,10 +107,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             collisionSetUpinWp = cells.CollisionSetups;
                             foreach (var collSetup in cells.CollisionSetups)
                             {
-                                // The check uses the CollSetObject held before the match below, so
-                                // a setup is queued for removal even if the match by unique id
-                                // later refreshes its object.
-                                if (!existingCollisionSets.Contains(collSetup.CollSetObject))
+                                // A setup is queued for removal only when neither its CollSetObject
+                                // nor its unique id is found among the station's collision sets, so
+                                // a setup that the match below refreshes is kept.
+                                if (!existingCollisionSets.Contains(collSetup.CollSetObject)
+                                    && !existingCollisionSets.Any(collSet => collSetup.CollisionUniqueId == collSet.UniqueId))
                                 {
                                     removeCollSetup.Add(collSetup);
                                 }
