@@ -504,6 +504,17 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                 workpieceSetup = WorkPieceManager.Instance.GetWorkpieceSetup(WorkPieceGraphicalComponent);
             }
 
+            // A workpiece with no stored setup, or no cell for the current station, gets them here
+            // so the chosen mappings have a cell to go into.
+            if (workpieceSetup == null)
+            {
+                workpieceSetup = new WorkpieceSetup(WorkPieceGraphicalComponent?.Name);
+            }
+            if (workpieceSetup.PaintCells != null && workpieceSetup.GetPaintCellInfoByUniqueId(PaintStation.Instance.Station.UniqueId) == null)
+            {
+                workpieceSetup.PaintCells.Add(new PaintCellSetup(PaintStation.Instance.Name, PaintStation.Instance.Station.UniqueId));
+            }
+
             //Add or Update controllerinfo based on whether controllerinfo already exist in selected workpiece
             if (workpieceSetup != null && workpieceSetup.PaintCells != null && workpieceSetup.PaintCells.Count > 0)
             {
