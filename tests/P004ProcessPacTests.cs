@@ -189,6 +189,14 @@ public class P004ProcessPacTests
     }
 
     [Fact]
+    public void OnlyAFreeNameIsValidForANewProcessDefinition()
+    {
+        var task = NewTask(out _);
+        Assert.False(RsTaskPPExtensions.PpProcessValidNewName(task, "Move"));
+        Assert.True(RsTaskPPExtensions.PpProcessValidNewName(task, "Paint"));
+    }
+
+    [Fact]
     public void ConfigurationsAreListedNearestToTheReferenceFirst()
     {
         var configs = new[] { new ConfigurationData(Rad(180, 0, 0, 180, -30, 180)), new ConfigurationData(Rad(10, 0, 0, 0, 30, 0)), new ConfigurationData(Rad(-170, 0, 0, 0, 30, 0)) };

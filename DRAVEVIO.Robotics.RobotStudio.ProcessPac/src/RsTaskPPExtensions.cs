@@ -336,15 +336,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
     }
 
     /// <summary>
-    /// Returns true when the name already exists among the process definitions. It does not check
-    /// whether the name is valid as a new one.
+    /// Returns false when the name already exists among the process definitions, true when it is
+    /// free for a new one.
     /// </summary>
     public static bool PpProcessValidNewName(RsTask task, string name)
     {
       if (task.ProcessDefinitions.Contains(name))
-        return true; ;
+        return false; ;
 
-      return false;
+      return true;
     }
 
     public static bool IsChild(this RsTask t, RsInstruction Instruction)
