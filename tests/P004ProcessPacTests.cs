@@ -197,6 +197,20 @@ public class P004ProcessPacTests
     }
 
     [Fact]
+    public void ProcessPathStartingAtAnExecutedMoveKeepsAnApproachAtTheFirstInstruction()
+    {
+        var task = NewTask(out _);
+        var approach = AddMoveL(task, "p10", new Vector3(0.6, 0, 0.7));
+        var start = AddMoveL(task, "p20", new Vector3(0.6, 0, 0.6));
+        var end = AddMoveL(task, "p30", new Vector3(0.6, 0.1, 0.6));
+        approach.SetInstructionType(PpInstructionType.Approach);
+        start.SetInstructionType(PpInstructionType.ProcStart);
+        end.SetInstructionType(PpInstructionType.ProcEnd);
+
+        Assert.Equal(new[] { approach, start, end }, task.ActivePathProcedure.GetProcessPath(1, true, false, true));
+    }
+
+    [Fact]
     public void ConfigurationsAreListedNearestToTheReferenceFirst()
     {
         var configs = new[] { new ConfigurationData(Rad(180, 0, 0, 180, -30, 180)), new ConfigurationData(Rad(10, 0, 0, 0, 30, 0)), new ConfigurationData(Rad(-170, 0, 0, 0, 30, 0)) };

@@ -377,7 +377,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
         /// <summary>
         /// Collects moves from the nearest preceding move with executed configuration or joint
         /// motion up to StartIndex inclusive. Falls back to index 0 when none is found, and returns
-        /// an empty result when StartIndex is 0 or less.
+        /// an empty result when StartIndex is less than 0.
         /// </summary>
         public static RsMoveInstruction[] GetPathFromExecutedInstruction(this RsPathProcedure path, int StartIndex)
         {
@@ -385,7 +385,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.ProcessPac
 
             int iStart = 0;
             //Find start move with Executed or Joint motion
-            if (StartIndex > 0)
+            if (StartIndex >= 0)
             {
                 for (int i = StartIndex; i >= 0; i--)
                 {
