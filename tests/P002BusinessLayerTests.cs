@@ -40,6 +40,30 @@ public class P002BusinessLayerTests
     }
 
     [Fact]
+    public void CommandReplyArrivingInTwoPartsIsReadWhole()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            using (var c = listener.AcceptTcpClient())
+            {
+                var s = c.GetStream();
+                s.Read(new byte[64], 0, 64);
+                s.Write(System.Text.Encoding.ASCII.GetBytes("DO"), 0, 2);
+                System.Threading.Thread.Sleep(200);
+                s.Write(System.Text.Encoding.ASCII.GetBytes("NE: 1\n"), 0, 6);
+            }
+        });
+        var client = new CommandClient(System.Net.IPAddress.Loopback, ((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+        client.Connect();
+        Assert.Equal(CommandClient.CmdResult.Success, client.ExecuteCommand("10 1 1\n", out string reply));
+        Assert.Equal("DONE: 1\n", reply);
+        client.Disconnect();
+        listener.Stop();
+    }
+
+    [Fact]
     public void JobQueueAppendsInsertsAndDeletes()
     {
         var queue = new Rw6.JobQueue(P009JobTests.NewPaintStation(out _));

@@ -76,12 +76,12 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 				StringBuilder sb = new StringBuilder();
 				int cnt = 0;
 				m_Socket.ReceiveTimeout = m_ReceiveTimeOut;
-				// Reads until the socket has nothing more queued, so a reply split across packets
-				// is joined only if its later parts have already arrived.
+				// Reads until the reply's closing newline, so a reply split across packets is
+				// joined whole.
 				while((cnt = m_Socket.Receive(m_ReceiveBuffer)) > 0)
 				{
 					sb.Append(Encoding.ASCII.GetChars(m_ReceiveBuffer, 0,  cnt));
-					if(m_Socket.Available == 0)
+					if(m_ReceiveBuffer[cnt - 1] == '\n')
 						break;
 				}
 
