@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -54,5 +55,14 @@ public class P006CommonTests
         Assert.Null(StationHelper.GetRSTaskFromControllerTaskName("PaintController", "T_ROB2"));
         Assert.Equal("Box", StationHelper.GetPartByName("Box").Name);
         Assert.Single(StationHelper.GetObjectFromUniqueId(controller.Tasks[0].UniqueId));
+    }
+
+    [Fact]
+    public void ComponentNameIsKeptWhenNoStationIsOpen()
+    {
+        Project.ActiveProject = null;
+        var name = Task.Run(() => StationHelper.CreateValidName_GraphicComponent("Box"));
+        Assert.True(name.Wait(5000));
+        Assert.Equal("Box", name.Result);
     }
 }

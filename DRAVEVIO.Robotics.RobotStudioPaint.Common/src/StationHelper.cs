@@ -846,14 +846,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
             if (String.IsNullOrEmpty(name))
                 name = "gc";
 
-            if (NameIsValid_GraphicComponent(name))
+            if (GetStation() == null || NameIsValid_GraphicComponent(name))
                 return name;
 
             Int32 i = 1;
 
             // Appends _1, _2 and so on until the name is unused; for example, if "Box" and "Box_1"
-            // exist, the result is "Box_2". When there is no active station every name is invalid
-            // and this loop never ends.
+            // exist, the result is "Box_2".
             while (true)
             {
                 String firstName = name + "_" + i;
