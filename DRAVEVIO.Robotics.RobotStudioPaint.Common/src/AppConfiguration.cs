@@ -251,10 +251,10 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.Common
         {
             get
             {
-                // In a 64-bit process this same folder is yielded a second time.
+                // In a 64-bit process the 32-bit binary folder's add-ins are searched as well.
                 yield return Path.Combine(BinDirectory, "Addins");
                 if (Environment.Is64BitProcess)
-                    yield return Path.Combine(BinDirectory, "Addins");
+                    yield return Path.Combine(ApiConfiguration.Bin32Directory, "Addins");
                 // The x86 common program files folder is preferred and the native one is used when
                 // it is empty, as happens on a 32-bit OS.
                 var s = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFilesX86);
