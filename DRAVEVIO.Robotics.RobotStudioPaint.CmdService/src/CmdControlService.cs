@@ -224,7 +224,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.CmdService
             wsb.SendTimeout = TimeSpan.FromMinutes(1.0d);
             wsb.BypassProxyOnLocal = false;
             wsb.TransactionFlow = false;
-            wsb.HostNameComparisonMode = HostNameComparisonMode.StrongWildcard;
+            wsb.HostNameComparisonMode = HostNameComparisonMode.Exact;
             wsb.MaxBufferPoolSize = 524288L;
             wsb.MaxReceivedMessageSize = 65536L;
             wsb.MessageEncoding = WSMessageEncoding.Text;
