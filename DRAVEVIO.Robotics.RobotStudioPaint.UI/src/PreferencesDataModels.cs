@@ -314,7 +314,8 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
     /// </summary>
     private BitmapSource GetImageSourceFromBitmap(Bitmap image)
     {
-      return Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(image.Width, image.Height));
+      // The shared conversion deletes the GDI bitmap handle once the WPF source is made.
+      return UCModifyInstruction.GetImageSourceFromBitmap(image);
     }
 
     private void InitializeEdits()
