@@ -34,4 +34,13 @@ public class P001StationJobTests : System.IDisposable
         // Both of the stroke's targets move 10 mm, though the stroke starts with its SetBrush.
         Assert.All(new[] { ("Paint_40", 0.41), ("Paint_60", 0.61) }, t => Assert.Equal(t.Item2, task.Targets.Single(r => r.Name == t.Item1).Transform.GlobalMatrix.Translation.x, 6));
     }
+
+    [Fact]
+    public void ComponentNameIsKeptWhenNoStationIsOpen()
+    {
+        DRAVEVIO.Robotics.RobotStudio.Project.ActiveProject = null;
+        var name = System.Threading.Tasks.Task.Run(() => Helper.CreateValidName_GraphicComponent("Gun"));
+        Assert.True(name.Wait(5000));
+        Assert.Equal("Gun", name.Result);
+    }
 }

@@ -395,13 +395,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         /// <summary>
         /// An empty name becomes "gc". A taken name gets the suffix "_1", "_2" and so on, and the
         /// first free one is returned. For example, if "Gun" and "Gun_1" exist, the result is
-        /// "Gun_2".
+        /// "Gun_2". With no station open, the name is kept as it is.
         /// </summary>
         public static String CreateValidName_GraphicComponent(String name)
         {
             if (String.IsNullOrEmpty(name))
                 name = "gc";
-            if (NameIsValid_GraphicComponent(name))
+            if (!(Project.ActiveProject is Station) || NameIsValid_GraphicComponent(name))
                 return name;
             int i = 1;
             while (true)
