@@ -793,9 +793,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 											actionInstr.InstructionArguments[2].Value = "";
 											actionInstr.InstructionArguments[3].Value = "";
 
-											theNode.Text = "SetBrush " + theNode.BrushNumber + " X:="
-											+ System.Math.Round(theNode.XMajorAxis, 2)
-											+ " Cond:=" + theNode.ConditionalParamter;
+											theNode.Text = actionInstr.DisplayName;
 
 										}
 										if (majorAxis == "Y")
@@ -805,9 +803,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 											actionInstr.InstructionArguments[2].Value = System.Math.Round(theNode.YMajorAxis, 2).ToString();
 											actionInstr.InstructionArguments[3].Value = "";
 
-											theNode.Text = "SetBrush " + theNode.BrushNumber + " Y:="
-											+ System.Math.Round(theNode.YMajorAxis, 2)
-											+ " Cond:=" + theNode.ConditionalParamter;
+											theNode.Text = actionInstr.DisplayName;
 
 										}
 										if (majorAxis == "Z")
@@ -817,9 +813,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.ContextMenu
 											actionInstr.InstructionArguments[2].Value = "";
 											actionInstr.InstructionArguments[3].Value = System.Math.Round(theNode.ZMajorAxis, 2).ToString();
 
-											theNode.Text = "SetBrush " + theNode.BrushNumber + " Z:="
-											+ System.Math.Round(theNode.ZMajorAxis, 2)
-											+ " Cond:=" + theNode.ConditionalParamter;
+											theNode.Text = actionInstr.DisplayName;
 										}
 									}
 								}
