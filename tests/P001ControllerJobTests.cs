@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Paint.RSPaintPP;
+using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.JobQueue;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
@@ -93,12 +94,7 @@ public class P001ControllerJobTests : System.IDisposable
     {
         var station = OpenPaintSystem();
         var controller = station.Irc5Controllers[0];
-        var vc = PaintAddin.myVc.RsVirtControllers.List[0].VirtController;
-        // The paint system's cycle information module.
-        var file = Path.Combine(controller.SystemPath, "RAPID", "T_ROB1", "cycinfo.sys");
-        File.WriteAllText(file, "MODULE cycinfo(SYSMODULE)\n  RECORD cycrec\n    string tag;\n    string info;\n    string start;\n    num duration;\n  ENDRECORD\n"
-            + "  CONST num MAX_CR_ENTRIES := 2;\n  PERS cycrec CurrCycReport{2} := [[\"\",\"\",\"\",0],[\"\",\"\",\"\",0]];\n  PERS cycrec LastCycReport{2} := [[\"\",\"\",\"\",0],[\"\",\"\",\"\",0]];\nENDMODULE\n");
-        vc.Rapid.GetTask("T_ROB1").LoadModuleFromFile(file, DRAVEVIO.Robotics.Controllers.RapidDomain.RapidLoadMode.Replace);
+        var vc = LoadCycleInfo(controller, "[[\"\",\"\",\"\",0],[\"\",\"\",\"\",0]]");
         // A report is made at the pause while the job queue is open.
         Run(TabPaintingDef.Rbn_ProductionGroup_ID, TabPaintingDef.Rbn_Production_JobQueue_ID);
         // A second controller in the station whose system is not started.
@@ -114,6 +110,27 @@ public class P001ControllerJobTests : System.IDisposable
         Assert.Equal(new[] { 42.5, 17 }, report.RecordCollection.Select(r => r.Duration));
         // The report's chart (Reports > Cycle Time, CTVisualization) is not built here: Mono's Chart throws NotImplementedException
         // from BeginInit and from adding a chart area or series.
+    }
+
+    [Fact]
+    public void ACycleReportReadAgainWithoutNewDataIsKeptOnce()
+    {
+        var vc = LoadCycleInfo(OpenPaintSystem().Irc5Controllers[0], "[[\"Door\",\"Prog 1\",\"10:00:00\",42.5],[\"Hood\",\"Prog 2\",\"10:01:00\",17]]");
+        new RapidReportReader(vc);
+        RapidReportReader.UpdateCycleTimeReport(vc);
+        RapidReportReader.UpdateCycleTimeReport(vc);
+        Assert.Single(RapidReportReader.CycleReport.GetReportsCollection(vc.SystemName).LastReport);
+    }
+
+    // The paint system's cycle information module, with two entries and the given last cycle's report.
+    static DRAVEVIO.Robotics.Controllers.Controller LoadCycleInfo(RsIrc5Controller controller, string last)
+    {
+        var vc = PaintAddin.myVc.RsVirtControllers.List[0].VirtController;
+        var file = Path.Combine(controller.SystemPath, "RAPID", "T_ROB1", "cycinfo.sys");
+        File.WriteAllText(file, "MODULE cycinfo(SYSMODULE)\n  RECORD cycrec\n    string tag;\n    string info;\n    string start;\n    num duration;\n  ENDRECORD\n"
+            + "  CONST num MAX_CR_ENTRIES := 2;\n  PERS cycrec CurrCycReport{2} := [[\"\",\"\",\"\",0],[\"\",\"\",\"\",0]];\n  PERS cycrec LastCycReport{2} := " + last + ";\nENDMODULE\n");
+        vc.Rapid.GetTask("T_ROB1").LoadModuleFromFile(file, DRAVEVIO.Robotics.Controllers.RapidDomain.RapidLoadMode.Replace);
+        return vc;
     }
 
     // The example station's controller as a paint system with conveyor tracking (option 606-1), reopened with program "Door":

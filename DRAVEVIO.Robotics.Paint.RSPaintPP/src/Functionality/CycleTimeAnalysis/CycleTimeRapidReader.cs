@@ -1031,10 +1031,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
 
         /// <summary>
         /// Builds a string with '1' for each matching record pair and '0' otherwise, then returns
-        /// true only for fifteen '1's, so both reports must have exactly fifteen records and all of
-        /// them must match. Example: two 15-record reports that differ only in the fourth record
-        /// give '111011111111111' and return false. Durations are compared with exact double
-        /// equality.
+        /// true only when it holds a '1' for every record, so both reports must have the same
+        /// number of records and all of them must match. Example: two 15-record reports that
+        /// differ only in the fourth record give '111011111111111' and return false. Durations are
+        /// compared with exact double equality.
         /// </summary>
         internal static bool CompareReport(Report report1, Report report2)
         {
@@ -1055,7 +1055,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.CycleTimeAnalysis
                 }
             }
 
-            if (result == "111111111111111")
+            if (result == new string('1', report1.Length))
             {
                 return true;
             }
