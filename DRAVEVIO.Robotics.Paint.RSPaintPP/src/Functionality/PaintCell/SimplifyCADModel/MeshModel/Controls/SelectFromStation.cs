@@ -5,8 +5,8 @@
  * button. Each selection change runs SelectionChanged, which shows the picked name and enables OK
  * only for a usable pick. Clicking OK rejects picks whose group is already a workpiece, wraps
  * ImportWithoutDivision (BreakWorkPiece for Divide) in an undo step, then disposes the control,
- * which unsubscribes the events, and closes the settings editor. The static station field and the
- * static undo-step name are shared by every instance.
+ * which unsubscribes the events, and closes the settings editor. The station used is the active
+ * project at each use, and the static undo-step name is shared by every instance.
  */
 using System;
 using System.Collections.Generic;
@@ -38,11 +38,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
     {
         #region [Private_Variables]
         /// <summary>
-        /// Static, so it is read once, when the type is first used, and never reassigned here. It
-        /// holds the project that was active at that moment, as a station or null. SelectionChanged
-        /// uses it as a guard, and ImportWithoutDivision adds copied groups to it.
+        /// Read on each use, so it is the project active at that moment, as a station or null.
+        /// SelectionChanged uses it as a guard, and ImportWithoutDivision adds copied groups to it.
         /// </summary>
-        private static RsStn.Station stn = RobotStudio.Project.ActiveProject as RsStn.Station;
+        private static RsStn.Station stn { get { return RobotStudio.Project.ActiveProject as RsStn.Station; } }
         private decimal _percent = 0;
         private System.ComponentModel.IContainer components = null;
         private Label label1;
