@@ -204,11 +204,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                             rdnSimGripSpeed = cbsSimTask.GetModule("cbssim").GetRapidData("nSimGripSpeed");
                             rdnSimFillFlow = cbsSimTask.GetModule("cbssim").GetRapidData("nSimFillFlow");
 
-                            VCBSParam.nSimArmVSpeed = Convert.ToDouble(rdnSimArmVSpeed.StringValue);
-                            VCBSParam.nSimArmHSpeed = Convert.ToDouble(rdnSimArmHSpeed.StringValue);
-                            VCBSParam.nSimServoResp = Convert.ToDouble(rdnSimServoResp.StringValue);
-                            VCBSParam.nSimGripSpeed = Convert.ToDouble(rdnSimGripSpeed.StringValue);
-                            VCBSParam.nSimFillFlow = Convert.ToDouble(rdnSimFillFlow.StringValue);
+                            // The controller gives point-decimal values whatever the thread culture.
+                            VCBSParam.nSimArmVSpeed = Convert.ToDouble(rdnSimArmVSpeed.StringValue, System.Globalization.CultureInfo.InvariantCulture);
+                            VCBSParam.nSimArmHSpeed = Convert.ToDouble(rdnSimArmHSpeed.StringValue, System.Globalization.CultureInfo.InvariantCulture);
+                            VCBSParam.nSimServoResp = Convert.ToDouble(rdnSimServoResp.StringValue, System.Globalization.CultureInfo.InvariantCulture);
+                            VCBSParam.nSimGripSpeed = Convert.ToDouble(rdnSimGripSpeed.StringValue, System.Globalization.CultureInfo.InvariantCulture);
+                            VCBSParam.nSimFillFlow = Convert.ToDouble(rdnSimFillFlow.StringValue, System.Globalization.CultureInfo.InvariantCulture);
 
                             // Filling the boxes fires their TextChanged handlers, which enable
                             // Save. That is why Save is disabled only after this call.
