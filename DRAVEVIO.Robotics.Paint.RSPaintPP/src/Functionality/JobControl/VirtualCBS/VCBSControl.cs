@@ -259,9 +259,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
         /// <param name="controllerInfo">Information about controller</param>
         private void LoadParamToGui(PpRsControllerInfo controllerInfo)
         {
-            // Formats each value with ToString under the current thread culture. When
-            // PaintAddin.culture does not use a point as decimal separator, points are replaced
-            // with commas; for example 1.5 prints "1.5" and is shown as "1,5".
+            // Formats each value with the invariant culture. When PaintAddin.culture does not use
+            // a point as decimal separator, points are replaced with commas; for example 1.5
+            // prints "1.5" and is shown as "1,5".
             try
             {
                 tbController.Text = controllerInfo.VirtController.SystemName;
@@ -269,20 +269,20 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                 // with and NumericTextValidation follows.
                 if (!(PaintAddin.culture.NumberFormat.NumberDecimalSeparator.ToString().Equals(".")))
                 {
-                    tbArmHSpeed.Text = VCBSParam.nSimArmHSpeed.ToString().Replace('.', ',');
-                    tbArmVSpeed.Text = VCBSParam.nSimArmVSpeed.ToString().Replace('.', ',');
-                    tbFillFlow.Text = VCBSParam.nSimFillFlow.ToString().Replace('.', ',');
-                    tbGripSpeed.Text = VCBSParam.nSimGripSpeed.ToString().Replace('.', ',');
-                    tbServoResp.Text = VCBSParam.nSimServoResp.ToString().Replace('.', ',');
+                    tbArmHSpeed.Text = VCBSParam.nSimArmHSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('.', ',');
+                    tbArmVSpeed.Text = VCBSParam.nSimArmVSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('.', ',');
+                    tbFillFlow.Text = VCBSParam.nSimFillFlow.ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('.', ',');
+                    tbGripSpeed.Text = VCBSParam.nSimGripSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('.', ',');
+                    tbServoResp.Text = VCBSParam.nSimServoResp.ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('.', ',');
                 }
                 else
                 {
-                    // With a point culture the default string is shown unchanged.
-                    tbArmHSpeed.Text = VCBSParam.nSimArmHSpeed.ToString();
-                    tbArmVSpeed.Text = VCBSParam.nSimArmVSpeed.ToString();
-                    tbFillFlow.Text = VCBSParam.nSimFillFlow.ToString();
-                    tbGripSpeed.Text = VCBSParam.nSimGripSpeed.ToString();
-                    tbServoResp.Text = VCBSParam.nSimServoResp.ToString();
+                    // With a point culture the invariant string is shown unchanged.
+                    tbArmHSpeed.Text = VCBSParam.nSimArmHSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    tbArmVSpeed.Text = VCBSParam.nSimArmVSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    tbFillFlow.Text = VCBSParam.nSimFillFlow.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    tbGripSpeed.Text = VCBSParam.nSimGripSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    tbServoResp.Text = VCBSParam.nSimServoResp.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception e)
