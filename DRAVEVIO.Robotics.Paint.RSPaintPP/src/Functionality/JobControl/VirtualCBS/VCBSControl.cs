@@ -295,7 +295,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
         /// Update the Virtual CBS model parameters from the UI parameters
         /// </summary>
         /// <param name="controllerInfo">Information about controller</param>
-        private void LoadGuiToParam(PpRsControllerInfo controllerInfo)
+        /// <returns>true only when all five values were written to the controller</returns>
+        private bool LoadGuiToParam(PpRsControllerInfo controllerInfo)
         {
             // Each box is parsed with PaintAddin.culture, allowing only a decimal point and group
             // separators, so signs and exponents fail. Under a point culture "1,250.5" gives
@@ -327,6 +328,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                         rdnSimFillFlow.StringValue = VCBSParam.nSimFillFlow.ToString().Replace(',', '.');
                         // Mastership is released only after all five writes.
                         ReleaseRapidMasterShip(master);
+                        return true;
                     }
                 }
             }
@@ -334,6 +336,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
             {
                 PaintAddin.ErrorLog(e); 
             }
+            return false;
         }
 
         /// <summary>
@@ -549,13 +552,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                 {
                     ThreadedProgressPane.StartProgressBar();
                     // Parsing, the mastership request and the writes all happen here. Their errors
-                    // are logged inside, so Save itself does not see them.
-                    LoadGuiToParam(controllerInfo);
+                    // are logged inside; Save only learns whether the values were written.
+                    bool saved = LoadGuiToParam(controllerInfo);
                     Controller ctrl = controllerInfo.VirtController;
-                    // Save is disabled and the success message logged whenever a controller exists
-                    // and is not in manual full speed. In full speed mode Save stays enabled, so
-                    // the user can retry after changing the mode.
-                    if (null != ctrl && ctrl.OperatingMode != ControllerOperatingMode.ManualFullSpeed)
+                    // Save is disabled and the success message logged only when the values were
+                    // written. Otherwise Save stays enabled, so the user can retry after fixing the
+                    // boxes or changing the mode.
+                    if (saved && null != ctrl && ctrl.OperatingMode != ControllerOperatingMode.ManualFullSpeed)
                     {
                         if (EnableSave)
                         {
