@@ -66,6 +66,18 @@ public class P001EditorJobTests : System.IDisposable
     }
 
     [Fact]
+    public void SequenceCallFromTheSupportNodeOfAnEmptyProcedureIsItsOnlyInstruction()
+    {
+        var station = Open();
+        NewProgram("Door");
+        // An empty procedure gets a support node as its only child, as the conveyor sequences give it.
+        var support = new NodeSupportInstructions { Text = "Support Instructions", UID = System.Guid.NewGuid().ToString() };
+        Node<NodeProcedure>(PaintAddin.browserWindow.ActiveTabView.Nodes).Nodes.Add(support);
+        support.GetType().GetMethod("Insert_Sequence_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(support, new object[] { new ToolStripMenuItem("Clean"), System.EventArgs.Empty });
+        Assert.Equal(new[] { "Clean" }, station.ActiveTask.PathProcedures["mainDoor"].Instructions.Select(i => i.Name));
+    }
+
+    [Fact]
     public void ModifyPaintLSetsTheSpeedAndZoneOfItsInstruction()
     {
         var main = OpenPaintProgram().ActiveTask.PathProcedures["mainDoor"];

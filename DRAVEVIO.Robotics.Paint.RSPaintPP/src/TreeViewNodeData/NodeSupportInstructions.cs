@@ -201,16 +201,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 RsTask rsTask = (ActiveProject as Station).ActiveTask;
 
                 // The first instruction is read before the branches below, because each branch
-                // that must put inst at the very front needs it.
-                RsInstruction firstRsInst = rsPathProc.Instructions[0];
+                // that must put inst at the very front needs it; an empty procedure has none.
+                RsInstruction firstRsInst = rsPathProc.Instructions.Count > 0 ? rsPathProc.Instructions[0] : null;
                 if (nodeProc.RsProcedure.Instructions.Count == 0)
                 {
-                    // With Add inserting after its reference, these three steps move inst ahead of
-                    // the first instruction: [A,B] becomes [A,inst,B], then [inst,B], then
-                    // [inst,A,B].
-                    rsPathProc.Instructions.Add(inst, firstRsInst);
-                    rsPathProc.Instructions.Remove(firstRsInst);
-                    rsPathProc.Instructions.Add(firstRsInst, inst);
+                    // An empty procedure simply receives inst.
+                    rsPathProc.Instructions.Add(inst);
                 }
 
                 else if (this.Index == this.Parent.Nodes.Count - 1)
@@ -219,6 +215,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                     RsInstruction rsInst = Helper.GetRsInstruction(prevNode);
                     if (rsInst == null)
                     {
+                        // With Add inserting after its reference, these three steps move inst ahead
+                        // of the first instruction: [A,B] becomes [A,inst,B], then [inst,B], then
+                        // [inst,A,B].
                         rsPathProc.Instructions.Add(inst, firstRsInst);
                         rsPathProc.Instructions.Remove(firstRsInst);
                         rsPathProc.Instructions.Add(firstRsInst, inst);
