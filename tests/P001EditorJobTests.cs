@@ -10,6 +10,7 @@ using DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.Ribbon;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.ToolWindows;
 using DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 using static P001JobTests;
@@ -63,6 +64,38 @@ public class P001EditorJobTests : System.IDisposable
         var support = Node<NodeSupportInstructions>(tree.Nodes);
         support.GetType().GetMethod("cmd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(support, new object[] { new ToolStripMenuItem { Name = "MENU_INSERT_MOVE_L" }, System.EventArgs.Empty });
         Assert.Equal(new[] { "MoveL", "SetBrush", "PaintL", "PaintL", "SetBrush" }, main.Instructions.Select(i => i.Name));
+    }
+
+    // The host's tool window as the node menus walk it after an insert: on the first panel the move's create button and the
+    // action's beside it; on the second the next target's name (seventh control of its first child) and, in its fourth, the Add button.
+    static ToolWindow ShowToolControlWindow(string nextTarget)
+    {
+        Control Holding(params Control[] children) { var control = new Control(); control.Controls.AddRange(children); return control; }
+        var name = Holding(new Control(), new Control(), new Control(), new Control(), new Control(), new Control(), new TextBox { Text = nextTarget });
+        var window = new ToolWindow("ToolControlWindow", Holding(Holding(Holding(new Button(), new Button()), Holding(name, new Control(), new Control(), Holding(new Button())))), "Create");
+        UIEnvironment.Windows.Add(window);
+        return window;
+    }
+
+    static Button CreateButton(ToolWindow window) => (Button)window.Control.Controls[0].Controls[0].Controls[0];
+    static Button AddButton(ToolWindow window) => (Button)window.Control.Controls[0].Controls[1].Controls[3].Controls[0];
+
+    [Fact]
+    public void CreatingAMoveLFromAnEmptySupportNodeAboveTheFirstStrokeKeepsTheProcedureWhole()
+    {
+        var main = OpenPaintProgram().ActiveTask.PathProcedures["mainDoor"];
+        var tree = PaintAddin.browserWindow.ActiveTabView;
+        tree.SelectedNode = Node<NodeStroke>(tree.Nodes);
+        Run(TabPaintingDef.Rbn_InstructionGroup_ID, TabPaintingDef.Rbn_Instruction_SupportInst_Above_ID, TabPaintingDef.Rbn_Path_ID);
+        var window = ShowToolControlWindow("Target_20");
+        try
+        {
+            var support = Node<NodeSupportInstructions>(tree.Nodes);
+            support.GetType().GetMethod("cmd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(support, new object[] { new ToolStripMenuItem { Name = "MENU_INSERT_MOVE_L" }, System.EventArgs.Empty });
+            CreateButton(window).PerformClick();
+            Assert.Equal(new[] { "MoveL", "SetBrush", "PaintL", "PaintL", "SetBrush" }, main.Instructions.Select(i => i.Name));
+        }
+        finally { window.Close(); }
     }
 
     [Fact]

@@ -366,7 +366,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
         /// <summary>
         /// Removes the first instruction of the parent procedure, which is where SelectRSNode put
-        /// the placeholder. It does nothing unless tempInstAdded is set.
+        /// the placeholder. It does nothing unless tempInstAdded is set, and clears it, so the
+        /// placeholder is removed only once.
         /// </summary>
         private void RemoveTempInstruction()
         {
@@ -375,6 +376,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 NodeProcedure nodeproc = this.Parent as NodeProcedure;
                 RsInstruction rsInst = nodeproc.RsProcedure.Instructions[0];
                 nodeproc.RsProcedure.Instructions.Remove(rsInst);
+                tempInstAdded = false;
             }
         }
 
