@@ -80,6 +80,30 @@ public class P001EditorJobTests : System.IDisposable
     static Button CreateButton(ToolWindow window) => (Button)window.Control.Controls[0].Controls[0].Controls[0];
     static Button AddButton(ToolWindow window) => (Button)window.Control.Controls[0].Controls[1].Controls[3].Controls[0];
 
+    [Theory]
+    [InlineData("NodeMove")]
+    public void TargetsAddedInAMoveInsertFromANodeMenuBecomeLocalToTheProceduresModule(string nodeType)
+    {
+        var task = OpenSupportProgram().ActiveTask;
+        var tree = PaintAddin.browserWindow.ActiveTabView;
+        var support = Node<NodeSupportInstructions>(tree.Nodes);
+        var node = support.Nodes.Cast<TreeNode>().Prepend(support).Append(Node<NodePaintL>(tree.Nodes)).First(n => n.GetType().Name == nodeType);
+        tree.SelectNode(node);
+        var window = ShowToolControlWindow("Target_20");
+        try
+        {
+            node.GetType().GetMethod("cmd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(node, new object[] { new ToolStripMenuItem { Name = "MENU_INSERT_MOVE_L" }, System.EventArgs.Empty });
+            // The window's Add button adds the target it names.
+            var added = new RsRobTarget { Name = "Target_20" };
+            task.DataDeclarations.Add(added);
+            AddButton(window).PerformClick();
+            CreateButton(window).PerformClick();
+            Assert.True(added.Local);
+            Assert.Equal("Door", added.ModuleName);
+        }
+        finally { window.Close(); }
+    }
+
     [Fact]
     public void CreatingAMoveLFromAnEmptySupportNodeAboveTheFirstStrokeKeepsTheProcedureWhole()
     {

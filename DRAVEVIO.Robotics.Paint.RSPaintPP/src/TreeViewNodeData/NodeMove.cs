@@ -370,8 +370,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
 		/// <summary>
 		/// Hooks the create button (first control of the first panel) and the add button (first
-		/// control of the fourth child of the second panel) in the tool control window. Exceptions
-		/// are swallowed, as in SubscribeEventsForAction.
+		/// control of the fourth child of the second panel) in the tool control window, and takes
+		/// the prefix and number of the window's next target name. Exceptions are swallowed, as in
+		/// SubscribeEventsForAction.
 		/// </summary>
 		void SubscribeEventsForMoveInsert()
 		{
@@ -410,6 +411,11 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 									{
 										ctrl2.Click -= new System.EventHandler(Add_Click);
 										ctrl2.Click += new System.EventHandler(Add_Click);
+										// The window names the next target in the seventh control of this panel's
+										// first child, for example "Target_20": prefix "Target_" and number 20.
+										string nextTarget = ctrlColl2[0].Controls[6].Text;
+										defaultTargetName = nextTarget.Substring(0, nextTarget.LastIndexOf('_') + 1);
+										targetNumber = Convert.ToInt32(nextTarget.Substring(defaultTargetName.Length));
 									}
 								}
 							}
