@@ -82,6 +82,7 @@ public class P001EditorJobTests : System.IDisposable
 
     [Theory]
     [InlineData("NodeMove")]
+    [InlineData("NodeAction")]
     public void TargetsAddedInAMoveInsertFromANodeMenuBecomeLocalToTheProceduresModule(string nodeType)
     {
         var task = OpenSupportProgram().ActiveTask;

@@ -347,14 +347,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         private static readonly List<string> DefaultTargetNames = new List<string>();
         private static string defaultTargetName = null;
         /// <summary>
-        /// Suffix for the next recorded target name. It grows by 10 on every Add click and is never
-        /// reset.
+        /// Suffix for the next recorded target name. It grows by 10 on every Add click and is taken
+        /// anew from the tool window on each move insert.
         /// </summary>
         private static int targetNumber = 0;
         /// <summary>
         /// Hooks the move-insert tool window in two places: the create button, first child of the
-        /// first panel, and the add button inside the fourth child of the second panel. Exceptions
-        /// are discarded here as well.
+        /// first panel, and the add button inside the fourth child of the second panel, and takes
+        /// the base name and number of the window's next target name. Exceptions are discarded
+        /// here as well.
         /// </summary>
         private void SubscribeEventsForMoveInsert()
         {
@@ -398,6 +399,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                                     {
                                         ctrl.Click -= new EventHandler(Add_Click);
                                         ctrl.Click += new EventHandler(Add_Click);
+                                        // The window names the next target in the seventh control of
+                                        // this panel's first child, for example "Target_20": base
+                                        // name "Target_" and number 20.
+                                        string nextTarget = innerControls[0].Controls[6].Text;
+                                        defaultTargetName = nextTarget.Substring(0, nextTarget.LastIndexOf('_') + 1);
+                                        targetNumber = Convert.ToInt32(nextTarget.Substring(defaultTargetName.Length));
                                     }
                                 }
                             }
