@@ -83,6 +83,7 @@ public class P001EditorJobTests : System.IDisposable
     [Theory]
     [InlineData("NodeMove")]
     [InlineData("NodeAction")]
+    [InlineData("NodePaintL")]
     public void TargetsAddedInAMoveInsertFromANodeMenuBecomeLocalToTheProceduresModule(string nodeType)
     {
         var task = OpenSupportProgram().ActiveTask;

@@ -689,7 +689,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
         /// <summary>
         /// Hooks two buttons: the control at index 0 of the first inner collection gets
-        /// CreateInstruction_Click, and the first control of the fourth tab page gets Add_Click.
+        /// CreateInstruction_Click, and the first control of the fourth tab page gets Add_Click,
+        /// which records names from the prefix and number of the window's next target name.
         /// </summary>
         void SubscribeEventsForMoveInsert()
         {
@@ -742,6 +743,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                                         // Detach-then-attach keeps Add_Click from firing twice per
                                         // click after repeated inserts.
                                         btnAdd.Click += new System.EventHandler(Add_Click);
+                                        // The window names the next target in the seventh control of
+                                        // the first tab page, for example "Target_20": prefix
+                                        // "Target_" and number 20.
+                                        string nextTarget = cc2[0].Controls[6].Text;
+                                        defaultTargetName = nextTarget.Substring(0, nextTarget.LastIndexOf('_') + 1);
+                                        targetNumber = Convert.ToInt32(nextTarget.Substring(defaultTargetName.Length));
                                     }
                                 }
                             }
@@ -762,8 +769,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                 DefaultTargetNames.Add(defaultTargetName+ targetNumber);
             }
 
-            // The counter moves in steps of 10 on every Add click, even when no name was recorded,
-            // and being static it keeps counting across inserts and nodes: 20 becomes 30.
+            // The counter moves in steps of 10 on every Add click, even when no name was recorded:
+            // 20 becomes 30. Each move insert takes it anew from the tool window.
             targetNumber += 10;
         }
 
@@ -821,7 +828,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
         /// </summary>
         private RsMoveInstruction rsInstruction;
         /// <summary>
-        /// Static and so shared by all nodes; Add_Click records names only while it is non-null.
+        /// Static and so shared by all nodes; set by each move insert from the tool window, and
+        /// Add_Click records names only while it is non-null.
         /// </summary>
         static string defaultTargetName = null;
         /// <summary>
