@@ -84,6 +84,7 @@ public class P001EditorJobTests : System.IDisposable
     [InlineData("NodeMove")]
     [InlineData("NodeAction")]
     [InlineData("NodePaintL")]
+    [InlineData("NodeSupportInstructions")]
     public void TargetsAddedInAMoveInsertFromANodeMenuBecomeLocalToTheProceduresModule(string nodeType)
     {
         var task = OpenSupportProgram().ActiveTask;

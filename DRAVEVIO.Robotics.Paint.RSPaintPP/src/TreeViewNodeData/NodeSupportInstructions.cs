@@ -383,7 +383,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 
         /// <summary>
         /// For moves, the create button is the first control at cc[0]. The target Add button is the
-        /// first child of the fourth control in the second group, and it is hooked to Add_Click.
+        /// first child of the fourth control in the second group, and it is hooked to Add_Click,
+        /// which records names from the prefix and number of the window's next target name.
         /// The shared name list is cleared first, so only targets added during this insert are made
         /// local. If only one group exists, ccAdd still points at cc[0] and the fourth-control
         /// lookup runs there.
@@ -421,6 +422,12 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                                 {
                                     btn.Click -= Add_Click;
                                     btn.Click += Add_Click;
+                                    // The window names the next target in the seventh control of
+                                    // this group's first child, for example "Target_20": prefix
+                                    // "Target_" and number 20.
+                                    string nextTarget = ccAdd[0].Controls[6].Text;
+                                    defaultTargetName = nextTarget.Substring(0, nextTarget.LastIndexOf('_') + 1);
+                                    targetNumber = Convert.ToInt32(nextTarget.Substring(defaultTargetName.Length));
                                 }
                             }
                         }
