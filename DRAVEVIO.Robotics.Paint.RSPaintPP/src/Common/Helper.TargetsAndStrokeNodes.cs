@@ -391,6 +391,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Common
         }
 
         /// <summary>
+        /// Splits a target name at its last underscore into the prefix and the number after it:
+        /// "Target_20" gives prefix "Target_" and 20. Convert.ToInt32 throws when the part after
+        /// the underscore is not a number.
+        /// </summary>
+        internal static int SplitTargetName(string targetName, out string prefix)
+        {
+            prefix = targetName.Substring(0, targetName.LastIndexOf('_') + 1);
+            return Convert.ToInt32(targetName.Substring(prefix.Length));
+        }
+
+        /// <summary>
         /// Parsing uses the current culture, so a decimal separator valid in one locale can fail in
         /// another. Convert.ToDecimal returns 0 for a null string, so null counts as a decimal;
         /// empty or non-numeric text and overflow throw and give false.

@@ -402,9 +402,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                                         // The window names the next target in the seventh control of
                                         // this panel's first child, for example "Target_20": base
                                         // name "Target_" and number 20.
-                                        string nextTarget = innerControls[0].Controls[6].Text;
-                                        defaultTargetName = nextTarget.Substring(0, nextTarget.LastIndexOf('_') + 1);
-                                        targetNumber = Convert.ToInt32(nextTarget.Substring(defaultTargetName.Length));
+                                        targetNumber = Helper.SplitTargetName(innerControls[0].Controls[6].Text, out defaultTargetName);
                                     }
                                 }
                             }

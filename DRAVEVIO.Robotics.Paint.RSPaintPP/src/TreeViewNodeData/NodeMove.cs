@@ -413,9 +413,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
 										ctrl2.Click += new System.EventHandler(Add_Click);
 										// The window names the next target in the seventh control of this panel's
 										// first child, for example "Target_20": prefix "Target_" and number 20.
-										string nextTarget = ctrlColl2[0].Controls[6].Text;
-										defaultTargetName = nextTarget.Substring(0, nextTarget.LastIndexOf('_') + 1);
-										targetNumber = Convert.ToInt32(nextTarget.Substring(defaultTargetName.Length));
+										targetNumber = Common.Helper.SplitTargetName(ctrlColl2[0].Controls[6].Text, out defaultTargetName);
 									}
 								}
 							}

@@ -425,9 +425,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData
                                     // The window names the next target in the seventh control of
                                     // this group's first child, for example "Target_20": prefix
                                     // "Target_" and number 20.
-                                    string nextTarget = ccAdd[0].Controls[6].Text;
-                                    defaultTargetName = nextTarget.Substring(0, nextTarget.LastIndexOf('_') + 1);
-                                    targetNumber = Convert.ToInt32(nextTarget.Substring(defaultTargetName.Length));
+                                    targetNumber = Helper.SplitTargetName(ccAdd[0].Controls[6].Text, out defaultTargetName);
                                 }
                             }
                         }
