@@ -107,15 +107,6 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                             collisionSetUpinWp = cells.CollisionSetups;
                             foreach (var collSetup in cells.CollisionSetups)
                             {
-                                // A setup is queued for removal only when neither its CollSetObject
-                                // nor its unique id is found among the station's collision sets, so
-                                // a setup that the match below refreshes is kept.
-                                if (!existingCollisionSets.Contains(collSetup.CollSetObject)
-                                    && !existingCollisionSets.Any(collSet => collSetup.CollisionUniqueId == collSet.UniqueId))
-                                {
-                                    removeCollSetup.Add(collSetup);
-                                }
-
                                 CollisionSet matchedCollisionSet = null;
                                 foreach (var collSet in existingCollisionSets)
                                 {
@@ -129,6 +120,13 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
                                         matchedCollisionSet = collSet;
                                         break;
                                     }
+                                }
+
+                                // Checked after the match by unique id, which refreshes CollSetObject,
+                                // so only a setup whose set is gone from the station is queued for removal.
+                                if (!existingCollisionSets.Contains(collSetup.CollSetObject))
+                                {
+                                    removeCollSetup.Add(collSetup);
                                 }
 
                                 if (matchedCollisionSet != null)
