@@ -516,7 +516,7 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.UI
             }
 
             //Add or Update controllerinfo based on whether controllerinfo already exist in selected workpiece
-            if (workpieceSetup != null && workpieceSetup.PaintCells != null && workpieceSetup.PaintCells.Count > 0)
+            if (workpieceSetup.PaintCells != null)
             {
                 foreach (var cell in workpieceSetup.PaintCells)
                 {
