@@ -554,7 +554,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.JobControl.VirtualCBS
                     // Parsing, the mastership request and the writes all happen here. Their errors
                     // are logged inside; Save only learns whether the values were written.
                     bool saved = LoadGuiToParam(controllerInfo);
-                    Controller ctrl = controllerInfo.VirtController;
+                    // controllerInfo is still null when InitializeEdit found no cbssim task; then
+                    // nothing was written and ctrl stays null.
+                    Controller ctrl = null != controllerInfo ? controllerInfo.VirtController : null;
                     // Save is disabled and the success message logged only when the values were
                     // written. Otherwise Save stays enabled, so the user can retry after fixing the
                     // boxes or changing the mode.
