@@ -42,10 +42,11 @@ namespace DRAVEVIO.Robotics.RobotStudioPaint.BusinessLayer
 						try
 						{
 							// The declaration is flagged for synchronization before the
-							// asynchronous push to the controller, addressed as "module/name".
+							// asynchronous push to the controller, addressed as "module/name". The
+							// push is waited on so that its error reaches the catch blocks below.
 							rsdd.Synchronize = true;
 							System.Collections.Generic.List<SyncLogMessage> list = new System.Collections.Generic.List<SyncLogMessage>();
-							task.SyncDataAsync(rsdd.ModuleName + "/" + rsdd.Name, SyncDirection.StationToController, list);
+							task.SyncDataAsync(rsdd.ModuleName + "/" + rsdd.Name, SyncDirection.StationToController, list).GetAwaiter().GetResult();
 						}
 						catch (UnauthorizedAccessException)
 						{
