@@ -498,11 +498,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
                             {
                                 // A part is accepted when it has geometry with at least one body,
                                 // or no geometry at all. For example, HasGeometry true with zero
-                                // bodies logs a warning and leaves the name box empty.
+                                // bodies logs a warning and leaves the name box empty and OK
+                                // disabled.
                                 if ((part.HasGeometry && part.Bodies.Count > 0) || !part.HasGeometry )
                                 {
  
                                      this.txtSelectedPart.Text = part.Name;
+                                     this.btnSeparatePart.Enabled = true;
                                 }
                                 else
                                 {
@@ -513,15 +515,15 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.SimplifyCADM
                         else if (RobotStudio.Selection.SelectedObjects.SingleSelectedObject is RobotStudio.Stations.GraphicComponentGroup)
                         {
                             grpComponent = RobotStudio.Selection.SelectedObjects.SingleSelectedObject as RobotStudio.Stations.GraphicComponentGroup;
-                            // The name is shown only for components that still belong to a
-                            // project.
+                            // The name is shown, and OK enabled, only for components that still
+                            // belong to a project.
                             if (grpComponent.ContainingProject != null)
                             {
                                 this.txtSelectedPart.Text = grpComponent.Name;
+                                this.btnSeparatePart.Enabled = true;
                             }
                         }
                         this.txtSelectedPart.SelectAll();
-                        this.btnSeparatePart.Enabled = true;
                     }
                     else
                     {
