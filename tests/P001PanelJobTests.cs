@@ -127,6 +127,22 @@ public class P001PanelJobTests : System.IDisposable
     }
 
     [Fact]
+    public void FilterSizeOfATwoPartPanelInTheStationFusesItsPartsThere()
+    {
+        var station = Open();
+        // The example station's box (x 1 to 1.5) and a second one (x 2 to 2.5), both directly in the station.
+        var lid = new Part { Name = "Lid" };
+        lid.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(2, 0, 0)), new Vector3(0.5, 0.4, 0.3)));
+        station.GraphicComponents.Add(lid);
+        var panel = new NodePanel("Panel_1");
+        panel.PartCollection.Add(new PaintPart((Part)station.GraphicComponents["Box"]));
+        panel.PartCollection.Add(new PaintPart(lid));
+        var size = panel.GetPanelFilterSize();
+        Assert.Equal(1.5 * DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.PaintCell.DivideWorpiece.DefaultFilterSize / 100, size.x, 6);
+        Assert.Same(station, Assert.Single(panel.PartCollection).RsPart.Parent);
+    }
+
+    [Fact]
     public void ExtractBodiesStopsAtTheLicenceCheckWithoutANewPanel()
     {
         var station = Open();

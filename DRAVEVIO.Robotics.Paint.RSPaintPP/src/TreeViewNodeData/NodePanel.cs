@@ -227,17 +227,17 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
         
         /// <summary>
         /// When every part has at least one body and there is more than one part, all bodies move
-        /// into a new Part in the first part's group. The old parts are deleted, the collection is
-        /// reduced to the united part, and that part is selected and measured. With one part, that
-        /// part's box is used. If some part has no bodies and the panel holds several parts, min
-        /// and max stay zero. An empty collection counts as having bodies and reaches index 0, so
-        /// the panel must not be empty.
+        /// into a new Part in the first part's group, or in the station when that part sits there.
+        /// The old parts are deleted, the collection is reduced to the united part, and that part
+        /// is selected and measured. With one part, that part's box is used. If some part has no
+        /// bodies and the panel holds several parts, min and max stay zero. An empty collection
+        /// counts as having bodies and reaches index 0, so the panel must not be empty.
         /// </summary>
         private void GetPanelBoundingBox(bool global, out DRAVEVIO.Robotics.Math.Vector3 min, out DRAVEVIO.Robotics.Math.Vector3 max) {
             min = new DRAVEVIO.Robotics.Math.Vector3();
             max = new DRAVEVIO.Robotics.Math.Vector3();
             Project ActiveProject = Project.ActiveProject;
-            GraphicComponentGroup componentGroup = null;
+            IHasGraphicComponents componentGroup = null;
             var _componentGroupMatrix = new Matrix4();
             if (IsPartContainBodies(this.PartCollection)) {
                 if (((this.PartCollection.Count > 1) 
@@ -248,12 +248,13 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
                     _unitedPartMatrix.InvertRigid();
                     foreach (PaintPart p in this.PartCollection) {
                         if (componentGroup == null) {
-                            // The first part's parent group becomes the home of the united part
-                            // and supplies the inverse matrix used for every body, including
-                            // bodies of parts from other groups.
-                            componentGroup = p.RsPart.Parent as GraphicComponentGroup;
+                            // The first part's parent group, or the station, becomes the home of
+                            // the united part and supplies the inverse matrix used for every body,
+                            // including bodies of parts from other groups. For the station that
+                            // matrix is the identity.
+                            componentGroup = (IHasGraphicComponents)p.RsPart.Parent;
                             unitedPart.Name = p.RsPart.Name;
-                            _componentGroupMatrix = componentGroup.Transform.GlobalMatrix;
+                            _componentGroupMatrix = componentGroup is GraphicComponentGroup ? (componentGroup as GraphicComponentGroup).Transform.GlobalMatrix : Matrix4.Identity;
                             _componentGroupMatrix.InvertRigid();
                         }
                         // If any source part carries PaintMeshPartitioned, the united part gets
@@ -270,7 +271,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
                             // placement expressed relative to the group.
                             body.Transform.Matrix = (_componentGroupMatrix * bodyMatrix);
                         }
-                        ((GraphicComponentGroup)(p.RsPart.Parent)).GraphicComponents.Remove(p.RsPart);
+                        ((IHasGraphicComponents)(p.RsPart.Parent)).GraphicComponents.Remove(p.RsPart);
                         p.RsPart.DeleteGeometry();
                     }
                     // Removes the first entry once for each original entry; this empties the
@@ -281,8 +282,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.TreeViewNodeData {
                             this.PartCollection.RemoveAt(0);
                         }
                     }
-                    // The united part is added to the group first. Its matrix is then set from its
-                    // global matrix, premultiplied by the group's inverse matrix.
+                    // The united part is added to the group or station first. Its matrix is then
+                    // set from its global matrix, premultiplied by the group's inverse matrix.
                     componentGroup.GraphicComponents.Add(unitedPart);
                     var unitedPartMatrix = unitedPart.Transform.GlobalMatrix;
                     unitedPart.Transform.Matrix = (_componentGroupMatrix * unitedPartMatrix);
