@@ -228,14 +228,24 @@ public class P001EditorJobTests : System.IDisposable
         Assert.True(Field<Button>(table, "btnCalculate").IsDisposed);
     }
 
+    // Opens the Paint Specification editor from its ribbon command and works it once shown.
+    static void ShowPaintSpecification(System.Action<PaintSpecificationGUI> work)
+    {
+        // The virtual applicator service lists the paint groups the editor offers.
+        using var service = new VAService.VAServer(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "VAService.xml"));
+        DRAVEVIO.Robotics.Paint.RSPaintPP.Properties.Settings.Default["DRAVEVIO_Robotics_Paint_RSPaintPP_com_dravevio_www101_VAService"] = service.Url;
+        WhenShown(work);
+        Run(TabPaintingDef.Rbn_PaintCellGroup_ID, TabPaintingDef.Rbn_PaintCell_PaintSpecification_ID);
+    }
+
+    static void Invoke(object form, string handler, params object[] args) =>
+        form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+
     [Fact]
     public void PaintSpecificationSaveStoresTheEditedSpecificationInTheStation()
     {
         var station = Open();
-        // The virtual applicator service lists the paint groups the editor offers.
-        using var service = new VAService.VAServer(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "VAService.xml"));
-        DRAVEVIO.Robotics.Paint.RSPaintPP.Properties.Settings.Default["DRAVEVIO_Robotics_Paint_RSPaintPP_com_dravevio_www101_VAService"] = service.Url;
-        WhenShown<PaintSpecificationGUI>(form =>
+        ShowPaintSpecification(form =>
         {
             var row = Field<DataGridView>(form, "dgvPaintSpecification").Rows[0];
             // Picked from the groups the cell offers.
@@ -246,9 +256,27 @@ public class P001EditorJobTests : System.IDisposable
             Field<Button>(form, "btnSave").PerformClick();
             form.Close();
         });
-        Run(TabPaintingDef.Rbn_PaintCellGroup_ID, TabPaintingDef.Rbn_PaintCell_PaintSpecification_ID);
         var spec = new RetreivePaintSpecification().DeserializeObject((string)station.Attributes["PaintSpecification"]).ListPaintSpecification.Single();
         Assert.Equal(("RED", "Waterborne", 30), (spec.PaintName, spec.PaintGroup, spec.PaintNominalThickness));
+    }
+
+    [Fact]
+    public void PaintSpecificationSaveThatCannotReadAValueFailsAndKeepsTheSpecifications()
+    {
+        Open();
+        var result = PaintSpecificationGUI.SaveResult.SUCCESS;
+        ShowPaintSpecification(form =>
+        {
+            var grid = Field<DataGridView>(form, "dgvPaintSpecification");
+            // A separator typed alone as the viscosity, which the cell's key filter lets through.
+            grid.Rows[0].Cells["ViscosityDIN4"].Value = ".";
+            // Enter on the grid saves.
+            Invoke(form, "dgvPaintSpecification_KeyPress", grid, new KeyPressEventArgs('\r'));
+            result = form.Result;
+            form.Close();
+        });
+        Assert.Equal(PaintSpecificationGUI.SaveResult.FAIL, result);
+        Assert.Equal("RED", PaintAddin.paintSpecificationObj.ListPaintSpecification.Single().PaintName);
     }
 
     [Theory]

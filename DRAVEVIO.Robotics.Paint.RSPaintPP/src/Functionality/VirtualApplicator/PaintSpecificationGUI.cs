@@ -27,7 +27,8 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
 
         /// <summary>
         /// Outcome of the latest btnSave_Click, read by the closing handler to decide whether the
-        /// form may close; FAIL is set only when a row has an empty required cell.
+        /// form may close; FAIL is set when a row has an empty required cell or the save throws,
+        /// such as on a cell value that does not parse.
         /// </summary>
         private SaveResult result;
         /// <summary>
@@ -583,10 +584,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
 
                 bool error=false;
 
-                // The shared list is emptied before parsing, so a parse exception part way leaves
-                // it holding only the rows added so far; the catch logs it and the station
-                // attribute is not written.
-                PaintAddin.paintSpecificationObj.ListPaintSpecification.Clear();
+                // The rows are parsed into a new list that replaces the shared one only after the
+                // loop, so a parse exception part way leaves the shared list as it was; the catch
+                // logs it, the station attribute is not written and the save fails.
+                PaintSpecifications paintSpecificationsFromGrid = new PaintSpecifications();
                 if (dgvPaintSpecification.RowCount > 0)
                 {
                     #region GETTING VALUE FROM DATAGREIDVIEW
@@ -632,9 +633,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                                     dViscosity = (Double.Parse(dgvPaintSpecification.Rows[i].Cells[8].Value.ToString().Replace(',', '.'), System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowThousands, PaintAddin.culture));
                                 }
                                 // Arguments follow the grid's column order; the new entry is
-                                // appended to the shared list.
+                                // appended to the new list.
                                 PaintSpecification paintSpecificationObj = new PaintSpecification(iPaintNumber, strPaintColour, strPaintGroup, iNominalThickness, dWetDensity, dDryDensity, dWeightContents, dVolumeCaontents, dViscosity);
-                                PaintAddin.paintSpecificationObj.AddPaintSpecification(paintSpecificationObj);
+                                paintSpecificationsFromGrid.AddPaintSpecification(paintSpecificationObj);
                             }
                             else
                             {
@@ -649,6 +650,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                             }
                         }
                     #endregion
+                        PaintAddin.paintSpecificationObj = paintSpecificationsFromGrid;
                         // The whole list is serialized at once and written only when serialization
                         // produced text and no row took the error branch; Save is then disabled so
                         // the form counts as saved.
@@ -671,6 +673,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
             catch (Exception ex)
             {
                 PaintAddin.ErrorLog(ex);
+                Result = SaveResult.FAIL;
             }
         }
 
