@@ -279,6 +279,21 @@ public class P001EditorJobTests : System.IDisposable
         Assert.Equal("RED", PaintAddin.paintSpecificationObj.ListPaintSpecification.Single().PaintName);
     }
 
+    [Fact]
+    public void PaintSpecificationClosingOffersToSaveADigitTypedIntoADensity()
+    {
+        var station = Open();
+        ShowPaintSpecification(form =>
+        {
+            // The last digit of "1.245" typed as the wet density, as its editing box passes it on.
+            Field<DataGridView>(form, "dgvPaintSpecification").Rows[0].Cells["WetDensity"].Value = "1.245";
+            Invoke(form, "TextboxPrecisionNumeric_KeyPress", new TextBox { Text = "1.24" }, new KeyPressEventArgs('5'));
+            Answer(DialogResult.Yes);
+            form.Close();
+        });
+        Assert.Equal(1.245, new RetreivePaintSpecification().DeserializeObject((string)station.Attributes["PaintSpecification"]).ListPaintSpecification.Single().PaintWetDensity);
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

@@ -333,10 +333,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
         private void TextboxPrecisionNumeric_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Setting Handled to true drops the typed character, so IsValid true here means
-            // reject. Digits, backspace (code 8), '.' and ',' are let through; any separator is
-            // rewritten to PaintAddin.culture's separator, and a second separator is dropped when
-            // the text already holds '.' or ','. For example, with a '.' culture typing ',' after
-            // "1" gives "1.", and another ',' in "1.5" is ignored.
+            // reject. Digits, backspace (code 8), '.' and ',' are let through and mark the data
+            // changed; any separator is rewritten to PaintAddin.culture's separator, and a second
+            // separator is dropped when the text already holds '.' or ','. For example, with a
+            // '.' culture typing ',' after "1" gives "1.", and another ',' in "1.5" is ignored.
             try
             {
                 //Is the value inserted a number?
@@ -362,6 +362,7 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                         }
                     }
                     IsValid = false;
+                    btnSave.Enabled = true;
                     //Is it a a period or a comma?
                     if (e.KeyChar == '.' || e.KeyChar == ',')
                     {
@@ -369,7 +370,6 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                         if ((((System.Windows.Forms.TextBox)(sender)).Text.Contains(",")) || ((TextBox)(sender)).Text.Contains("."))
                         {
                             IsValid = true;
-                            btnSave.Enabled = true;
                         }
                     }
                 }
