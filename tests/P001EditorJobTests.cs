@@ -294,6 +294,32 @@ public class P001EditorJobTests : System.IDisposable
         Assert.Equal(1.245, new RetreivePaintSpecification().DeserializeObject((string)station.Attributes["PaintSpecification"]).ListPaintSpecification.Single().PaintWetDensity);
     }
 
+    // A comma-decimal thread culture, with the add-in's culture comma- or point-decimal.
+    [Theory]
+    [InlineData("de-DE", "1,25", "1,5", "50,83")]
+    [InlineData("en-US", "1.25", "1.5", "50.83")]
+    public void PaintSpecificationComputesTheSolidVolumeFromFractionalDensities(string culture, string wet, string dry, string volume)
+    {
+        Open();
+        var (thread, addIn) = (System.Threading.Thread.CurrentThread.CurrentCulture, PaintAddin.culture);
+        var shown = "";
+        try
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            PaintAddin.culture = new System.Globalization.CultureInfo(culture);
+            ShowPaintSpecification(form =>
+            {
+                var grid = Field<DataGridView>(form, "dgvPaintSpecification");
+                (grid.Rows[0].Cells["WetDensity"].Value, grid.Rows[0].Cells["DryDensity"].Value, grid.Rows[0].Cells["SolidContentWeight"].Value) = (wet, dry, "61");
+                grid.CurrentCell = grid.Rows[0].Cells["ViscosityDIN4"];
+                shown = (string)grid.Rows[0].Cells["SolidContentVolume"].Value;
+                form.Close();
+            });
+        }
+        finally { (System.Threading.Thread.CurrentThread.CurrentCulture, PaintAddin.culture) = (thread, addIn); }
+        Assert.Equal(volume, shown);
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

@@ -1154,10 +1154,10 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                             if (strSolidContentWt != "" && strDensityDry != "" && strDensityWet != "")
                             {
                                 // The texts, with periods as separators, are parsed with the
-                                // thread's current culture.
-                                double solidContentWt = double.Parse(strSolidContentWt.ToString());
-                                double densityDry = double.Parse(strDensityDry.ToString());
-                                double densityWet = double.Parse(strDensityWet.ToString());
+                                // invariant culture, whatever the thread's current culture.
+                                double solidContentWt = double.Parse(strSolidContentWt.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                double densityDry = double.Parse(strDensityDry.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                double densityWet = double.Parse(strDensityWet.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                                 double resultLtr = (solidContentWt * (densityWet / densityDry));
                                 // The result is written as text with PaintAddin.culture's
                                 // separator, the form btnSave_Click expects.
@@ -1205,9 +1205,9 @@ namespace DRAVEVIO.Robotics.Paint.RSPaintPP.Functionality.VirtualApplicator
                 {
                     if (row.Cells["SolidContentWeight"].Value != null && row.Cells["SolidContentWeight"].Value.ToString() != "" && row.Cells["DryDensity"].Value != null && row.Cells["DryDensity"].Value.ToString() != "" && row.Cells["WetDensity"].Value != null && row.Cells["WetDensity"].Value.ToString() != "")
                     {
-                        double solidContentWt = double.Parse(row.Cells["SolidContentWeight"].Value.ToString());
-                        double densityDry = double.Parse(row.Cells["DryDensity"].Value.ToString());
-                        double densityWet = double.Parse(row.Cells["WetDensity"].Value.ToString());
+                        double solidContentWt = double.Parse(row.Cells["SolidContentWeight"].Value.ToString().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+                        double densityDry = double.Parse(row.Cells["DryDensity"].Value.ToString().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+                        double densityWet = double.Parse(row.Cells["WetDensity"].Value.ToString().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
                         double resultLtr = (solidContentWt * (densityWet / densityDry));
                         if (!PaintAddin.culture.NumberFormat.NumberDecimalSeparator.ToString().Equals("."))
                         {
