@@ -19,9 +19,6 @@ public class P001ControllerJobTests : System.IDisposable
 {
     public void Dispose() => PaintAddin.CloseProcessPac();
 
-    static void Invoke(object owner, string method, params object[] args) =>
-        owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
-
     // Fills in and accepts the next Append dialog, which the handler shows modally.
     static void AnswerAppend(string program, string quantity) => WhenShown<Append>(dialog =>
     {

@@ -238,9 +238,6 @@ public class P001EditorJobTests : System.IDisposable
         Run(TabPaintingDef.Rbn_PaintCellGroup_ID, TabPaintingDef.Rbn_PaintCell_PaintSpecification_ID);
     }
 
-    static void Invoke(object form, string handler, params object[] args) =>
-        form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
     [Fact]
     public void PaintSpecificationSaveStoresTheEditedSpecificationInTheStation()
     {
